@@ -134,6 +134,61 @@ public abstract class TstSelectionMaster<TConfiguration, TPageReferrer> : IMaste
         }
     }
 
+    private EventHandler _anyOptionChanged;
+
+    /// <summary>
+    /// Raised when an option of the pages reports a change (its choice, text or visibility); the options are watched
+    /// while a handler is attached.
+    /// </summary>
+    public event EventHandler AnyOptionChanged
+    {
+        add
+        {
+            if (_anyOptionChanged == null) WatchOptions(true);
+            _anyOptionChanged += value;
+        }
+        remove
+        {
+            _anyOptionChanged -= value;
+            if (_anyOptionChanged == null) WatchOptions(false);
+        }
+    }
+
+    private void WatchOptions(bool watch)
+    {
+        foreach (var option in PageCollection.Pages.SelectMany(page => page.Options).OfType<System.ComponentModel.INotifyPropertyChanged>())
+        {
+            option.PropertyChanged -= OnOptionPropertyChanged;
+            if (watch) option.PropertyChanged += OnOptionPropertyChanged;
+        }
+    }
+
+    private void OnOptionPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+    {
+        _anyOptionChanged?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// Stops watching the options and releases the view models and options of the pages.
+    /// </summary>
+    public void Dispose()
+    {
+        WatchOptions(false);
+        _anyOptionChanged = null;
+
+        foreach (var viewModel in _firstLevelViewModels)
+        {
+            viewModel.Dispose();
+        }
+        _firstLevelViewModels.Clear();
+
+        foreach (var option in PageCollection.Pages.SelectMany(page => page.Options))
+        {
+            option.Dispose();
+        }
+        PageCollection.Pages.Clear();
+    }
+
     private IConfigurationPart FindOption(IOptionViewModel viewModel)
     {
         return viewModel is PersistedOptionViewModel persisted

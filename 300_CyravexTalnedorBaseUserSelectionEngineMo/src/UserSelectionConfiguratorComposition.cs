@@ -11,4 +11,11 @@ public class UserSelectionConfiguratorComposition : UserSelectionConfiguratorBus
         get => this[nameof(AutomationId)] as string;
         set => this[nameof(AutomationId)] = value;
     }
+
+    /// <summary>Whether a rule found an error on this page; false until set.</summary>
+    public bool HasError
+    {
+        get => GetBool(nameof(HasError));
+        set => this[nameof(HasError)] = value;
+    }
 }

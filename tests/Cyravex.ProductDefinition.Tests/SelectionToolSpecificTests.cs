@@ -42,6 +42,7 @@ public class SelectionToolSpecificTests
     private sealed class ConnectedAxes(string axisType, int count) : IMotionControlAxisAccessor
     {
         public int GetConnectedAxesCount(Device device, string type) => type == axisType ? count : 0;
+        public int GetAxesWithSafetyFlagsCount(Device device) => 0;
     }
 
     [Fact]

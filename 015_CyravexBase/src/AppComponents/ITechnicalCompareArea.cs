@@ -29,5 +29,10 @@ public enum TechnicalCompareOptions
     ConfigurationWizard,
     HighlightOnlyDifferences,
     ProductGroupSelector,
-    TargetIsMlfb
+    TargetIsMlfb,
+
+    // Members that the product configurators (269) pass; compared by equality like the others.
+    NotEditable,
+    Scopes,
+    DataCompletion
 }

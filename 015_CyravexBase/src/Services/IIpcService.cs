@@ -123,6 +123,11 @@ namespace Cyravex.Base.Services
         string GetLocaleText(string textId, TextTypes textType);
 
         /// <summary>
+        /// This overload returns the program text of a text id.
+        /// </summary>
+        string GetLocaleText(string textId);
+
+        /// <summary>
         /// Gibt den L-Preis zurück.
         /// </summary>
         /// <param name="ipcTypeStructure">IPC-Typen-Struktur</param>

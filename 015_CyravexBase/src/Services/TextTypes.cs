@@ -23,5 +23,13 @@ public enum TextTypes
     TextId,
     ArticleText,
     TechnicalText,
-    StateText
+    StateText,
+
+    // Text kinds the IPC configurator (269) names; its text ids end in the kind's name.
+    LongName,
+    ShortName,
+    Label,
+    ProductTypeDescription,
+    OptionListText,
+    Eisbt2Code
 }

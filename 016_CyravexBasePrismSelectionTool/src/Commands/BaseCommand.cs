@@ -77,4 +77,9 @@ public abstract class BaseCommand : ITstCommand
     {
         return true;
     }
+
+    /// <summary>Runs the command without a parameter (the product configurators call their commands so).</summary>
+    public void Execute() => Execute(null);
+
+    public bool CanExecute() => CanExecute(null);
 }

@@ -92,6 +92,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
                 case "NcPositionAxis":
                     return AxisType.NcPositionAxisAxis;
 
+                case "NcSpindle":
+                    return AxisType.NcSpindleAxis;
+
                 case "DriveControlledAxis":
                     return AxisType.DriveControlledAxisAxis;
 
@@ -188,6 +191,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
 
                 case AxisType.NcPositionAxisAxis:
                     return "NcPositionAxis";
+
+                case AxisType.NcSpindleAxis:
+                    return "NcSpindle";
 
                 case AxisType.DriveControlledAxisAxis:
                     return "DriveControlledAxis";

@@ -80,6 +80,16 @@ public class MlfbSelectionOption : PredefinedOption<ConflictingMlfbWrapper>, IPe
         Value = AvailableValues.FirstOrDefault(entry => entry.Value.Mlfb == formerMlfb) ?? AvailableValues.FirstOrDefault();
     }
 
+    /// <summary>Marks the offered order numbers that conflict (those in <paramref name="mlfbs" />); the others are cleared.</summary>
+    public void SetConflictingMlfbs(IEnumerable<string> mlfbs)
+    {
+        var conflicting = new HashSet<string>(mlfbs ?? Enumerable.Empty<string>());
+        foreach (var entry in AvailableValues.Where(entry => entry.Value != null))
+        {
+            entry.Value.IsConflicting = conflicting.Contains(entry.Value.Mlfb);
+        }
+    }
+
     public string GetState() => SelectedMlfb;
 
     public void SetState(string state) => SelectedMlfb = state;

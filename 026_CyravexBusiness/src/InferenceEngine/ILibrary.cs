@@ -34,5 +34,10 @@ namespace Cyravex.Business.InferenceEngine
     void Remove<T>() where T : Fact;
 
     void Remove<T>(System.Func<T, bool> predicate) where T : Fact;
+
+    /// <summary>
+    /// Releases the spare capacity of the store's collections (the facts stay).
+    /// </summary>
+    void Trim();
   }
 }

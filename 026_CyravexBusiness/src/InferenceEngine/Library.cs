@@ -100,6 +100,13 @@ namespace Cyravex.Business.InferenceEngine {
       }
     }
 
+    public void Trim() {
+      _facts.TrimExcess();
+      foreach (var list in _factsByType.Values) {
+        list.TrimExcess();
+      }
+    }
+
     private void AddToTypeCache(Type type, Fact fact) {
       if (!_factsByType.TryGetValue(type, out var list)) {
         list = new List<Fact>();

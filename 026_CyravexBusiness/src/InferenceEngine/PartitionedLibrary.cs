@@ -74,5 +74,12 @@ namespace Cyravex.Business.InferenceEngine {
     public void Remove<T>(Func<T, bool> predicate) where T : Fact {
       _self.Remove(predicate);
     }
+
+    /// <summary>
+    /// Trims the local store only; the shared base is trimmed by its owner.
+    /// </summary>
+    public void Trim() {
+      _self.Trim();
+    }
   }
 }

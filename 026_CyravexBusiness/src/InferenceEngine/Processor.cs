@@ -343,6 +343,11 @@ namespace Cyravex.Business.InferenceEngine
             {
                 _library.Remove(predicate);
             }
+
+            public void Trim()
+            {
+                _library.Trim();
+            }
         }
 
         /// <summary>
@@ -422,6 +427,11 @@ namespace Cyravex.Business.InferenceEngine
             public void Remove<T>(Func<T, bool> predicate) where T : Fact
             {
                 _library.Remove(predicate);
+            }
+
+            public void Trim()
+            {
+                _library.Trim();
             }
         }
     }

@@ -22,6 +22,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.MotionControl
         CriticalSafeKinematicsUnsupported,
         CriticalSuperTrakUnsupported,
         CriticalMultiCarrierSystemsUnsupported,
-        CriticalUnsupportedCpu
+        CriticalUnsupportedCpu,
+
+        // Member that 269's CPU catalog filter uses (another version of this enum); added after the existing ones.
+        S7_1500S_NotSupported
     }
 }

@@ -8,5 +8,10 @@ namespace Cyravex.Business.SelectionTool.Plugin
         /// Returns the number of axes of the given type connected to the device.
         /// </summary>
         int GetConnectedAxesCount(Device device, string axisType);
+
+        /// <summary>
+        /// Returns the number of axes connected to the device that carry any safety function.
+        /// </summary>
+        int GetAxesWithSafetyFlagsCount(Device device);
     }
 }

@@ -124,5 +124,22 @@ namespace Cyravex.Business.SelectionTool.Services
         int GetPersistentConcurrencyFactor(Device powerSupply);
 
         ValueWithUnit GetPersistentLoadCurrentReserve(Device powerSupply);
+
+        /// <summary>
+        /// The article's own consumption (without what it feeds on).
+        /// </summary>
+        double GetCurrentConsumptionOwn(ISolutionGraph solutionGraph, Article article);
+
+        /// <summary>
+        /// True when the article is supplied with a voltage other than 24 V DC.
+        /// </summary>
+        bool HasOtherSupplyVoltage(ISolutionGraph solutionGraph, Article article);
+
+        bool CanHaveLoadCurrent2L(ISolutionGraph solutionGraph, Article article);
+
+        /// <summary>
+        /// True when one of the device's interfaces supplies power, or the device itself is a power supply.
+        /// </summary>
+        bool IsPowerSupply(ISolutionGraph graph, Device device);
     }
 }

@@ -915,5 +915,10 @@ namespace Cyravex.Business.SelectionTool.Services
         /// <param name="mlfb"></param>
         /// <returns></returns>
         IEnumerable<Tuple<string, string, ValueWithUnit>> GetAllPropertyItems(string mlfb);
+
+        /// <summary>
+        /// The maker that the user set for a foreign article (null when none is set).
+        /// </summary>
+        string GetCustomMaker(string mlfb);
     }
 }

@@ -152,6 +152,14 @@ public static class IoLinkBusinessHelper
     }
 
     /// <summary>
+    /// The devices connected to the IO-Link master through its IO-Link device connections.
+    /// </summary>
+    public static IEnumerable<IIdentifiable<string>> GetConnectedIoLinkArticle(ISolutionGraph graph, Article masterArticle)
+    {
+        return Model.Helper.ConnectionHelper.GetConnections(graph, masterArticle, false, (c) => c.ConnectionType == "IoLinkDevice").Select(c => c.Target);
+    }
+
+    /// <summary>
     /// Gets the connected readers.
     /// </summary>
     /// <param name="productService">The product service.</param>

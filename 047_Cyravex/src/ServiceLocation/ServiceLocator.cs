@@ -31,5 +31,13 @@ namespace Cyravex.ServiceLocation
         {
             _currentProvider = newProvider;
         }
+
+        /// <summary>
+        /// Sets the provider from a delegate (the shell hands on its container's locator this way).
+        /// </summary>
+        public static void SetAction(Func<IServiceLocator> action)
+        {
+            SetLocatorProvider(() => action());
+        }
     }
 }

@@ -57,7 +57,10 @@ public enum AxisType
     Synchronous360AxisWithExtractorControlledFromOnboard,
     Synchronous360AxisWithoutExtractorControlledFromOnboard,
     SynchronousAxisWithExtractor,
-    SynchronousAxisWithoutExtractor
+    SynchronousAxisWithoutExtractor,
+
+    // The NC spindle of the Sinumerik controllers (269), which no member above names; added after the existing ones.
+    NcSpindleAxis
 }
 
 /// <summary>

@@ -75,6 +75,11 @@ public abstract class Unit
     public static readonly Unit DecibelIsotropic = BaseNumberUnits.DecibelIsotropic;
 
     /// <summary>
+    /// A dot of a printed or marked code (code-reader sizes); it is its own default.
+    /// </summary>
+    public static readonly Unit Dot = new NumberUnit("dot");
+
+    /// <summary>
     /// Display unit used for values of a default unit; NumberValueWithUnit falls back to its own unit.
     /// </summary>
     public static readonly Dictionary<Unit, Unit> DefaultDisplayUnit = new();

@@ -14,7 +14,7 @@ namespace Cyravex.SelectionTool.Platform.Services;
 /// conditions, or none of whose conditions holds, has its default mode. Modes are cached until <see cref="Clear"/> or
 /// <see cref="RefreshAsync"/>, which tell the listeners that the feature context changed.
 /// </summary>
-public class FeatureService : IStaticFeatureService
+public class FeatureService : IStaticFeatureService, IFeatureCache
 {
     private readonly IFeatureConditionsStorage _storage;
     private readonly ConcurrentDictionary<Guid, FeatureMode> _modes = new();

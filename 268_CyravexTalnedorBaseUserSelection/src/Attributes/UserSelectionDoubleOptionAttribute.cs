@@ -29,7 +29,7 @@ public class UserSelectionDoubleOptionAttribute : UserSelectionOptionAttribute
     }
 
     /// <summary>
-    /// Only None and Ampere are supported; None gives a null unit, meaning no unit is shown.
+    /// None gives a null unit, meaning no unit is shown; the other members map to their unit.
     /// </summary>
     private Unit GetUnit(DisplayUnit displayUnit)
     {
@@ -39,6 +39,12 @@ public class UserSelectionDoubleOptionAttribute : UserSelectionOptionAttribute
                 return null;
             case DisplayUnit.Ampere:
                 return Unit.Ampere;
+            case DisplayUnit.Millimeters:
+                return Unit.MilliMeter;
+            case DisplayUnit.Dot:
+                return Unit.Dot;
+            case DisplayUnit.Percentage:
+                return Unit.Percent;
             default:
                 // Any other DisplayUnit throws when the option is created, not when the attribute
                 // is declared.

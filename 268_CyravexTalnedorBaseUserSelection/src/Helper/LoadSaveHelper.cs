@@ -21,6 +21,14 @@ public static class LoadSaveHelper
 	}
 
 	/// <summary>
+	/// Applies the given selections to the model; false when not every selection could be set.
+	/// </summary>
+	public static bool UpdateUserSelections(IEnumerable<KeyValuePair<string, string>> userSelections, IGraph model, IModelInitializer modelInitializer)
+	{
+		return new UserSelectionSetter(model, modelInitializer).SetUserSelections(userSelections);
+	}
+
+	/// <summary>
 	/// Stores the given selections, formatted, under <paramref name="propertyKey"/> through the service.
 	/// </summary>
 	public static void SaveUserSelection(IEnumerable<KeyValuePair<string, string>> userSelections, IBusinessObject identifiable,

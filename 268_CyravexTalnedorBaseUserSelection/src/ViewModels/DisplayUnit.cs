@@ -10,6 +10,9 @@ public enum DisplayUnit
     /// </summary>
     None = 0,
     Ampere = 1,
+    Millimeters = 2,
+    Dot = 3,
+    Percentage = 4,
 
     // The name 016's battery selector uses.
     NoDisplayUnit = None

@@ -49,4 +49,10 @@ public static class GraphicPresenterFactory
                 return new SimpleGraphicViewModel(new IdentifierComposite(source.ToString()), graphicMetaInfos, isWebGraphic);
         }
     }
+
+    /// <summary>The area of a rack's graphic that shows the slot (null when the graphic has none for it).</summary>
+    public static IGraphicPresenterArea GetSuitableGraphicArea(Slot slot, IEnumerable<IGraphicPresenterArea> areas)
+    {
+        return areas?.OfType<ArticleViewModel>().FirstOrDefault(area => area.Slot == slot);
+    }
 }

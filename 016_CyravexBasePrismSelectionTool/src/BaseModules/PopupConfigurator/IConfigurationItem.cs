@@ -8,7 +8,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator
     public enum AssistantMode
     {
         Default,
-        Alternative
+        Alternative,
+        // Modes in which the power-supply assistant (269) is opened.
+        Psu,
+        PsuSelectionWizard,
+        CreateMode,
+        InsertNew,
+        NetworkConfigurator,
+        UpdateSelected
     }
 
     /// <summary>

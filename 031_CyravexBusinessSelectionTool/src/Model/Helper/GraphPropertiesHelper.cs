@@ -20,6 +20,13 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
       return property == null ? 0 : Convert.ToInt32 (property, CultureInfo.InvariantCulture);
     }
 
+    public static double GetDoubleProperty (this IGraphElement graphElement, string propertyKey)
+    {
+      var property = graphElement.GetProperty (propertyKey);
+      // A missing property reads as 0, like GetIntegerProperty; non-numeric text throws FormatException.
+      return property == null ? 0 : Convert.ToDouble (property, CultureInfo.InvariantCulture);
+    }
+
     public static string GetStringProperty (this IGraphElement graphElement, string propertyKey)
     {
       // A stored value that is not a string reads as null.

@@ -24,4 +24,7 @@ public enum OverloadProtection
     // The UL feeder default that 016 FeederDefaultsUl sets.
     [Description("Early tripping")]
     EarlyTripping,
+
+    // The overload protection integrated in the device, a value of 269's Dalrilin feeder defaults.
+    Integrated,
 }

@@ -34,4 +34,6 @@ public enum ConnectionType
     Reversing,
     Cable,
     Busbar,
+    // The IEC/UL feeder defaults of 269's Dalrilin global settings (their fallback terminal kind).
+    CrossMountingTerminal,
 }

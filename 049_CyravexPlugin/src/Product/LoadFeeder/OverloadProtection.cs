@@ -24,4 +24,7 @@ public enum OverloadProtection
     // The load-feeder default that 016 FeederData sets.
     [Description("Cable protection")]
     CableProtection,
+
+    // The overload protection integrated in the device, a value of 269's Dalrilin feeder defaults.
+    Integrated,
 }

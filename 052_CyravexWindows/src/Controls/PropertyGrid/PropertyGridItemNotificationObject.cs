@@ -32,6 +32,21 @@ public class PropertyGridItemNotificationObject : NotificationObject, IPropertyG
 
     public string SettingName { get; }
 
+    private object _contentRightOfHeader;
+
+    /// <summary>
+    /// Extra content a configurator shows beside the row's header (e.g. an info button's view model); null for none.
+    /// </summary>
+    public object ContentRightOfHeader
+    {
+        get => _contentRightOfHeader;
+        set
+        {
+            _contentRightOfHeader = value;
+            OnPropertyChanged(nameof(ContentRightOfHeader));
+        }
+    }
+
     public string ValueType { get; }
 
     public string DefaultValue { get; }

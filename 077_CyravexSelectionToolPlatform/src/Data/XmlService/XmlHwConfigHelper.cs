@@ -27,6 +27,15 @@ public static class XmlHwConfigHelper
       return DeserializePropertyGridItem(hwConfigContextElement);
    }
 
+   /// <summary>
+   /// Reads the groups and categories below any element (a context of a device type's XML, or a whole property grid
+   /// file) into property-grid items, one per category, as for the "HwConfigImport" context; null gives no items.
+   /// </summary>
+   internal static IEnumerable<PropertyGridItem> DeserializePropertyGridItems(XElement xmlElement)
+   {
+      return DeserializePropertyGridItem(xmlElement);
+   }
+
    private static IEnumerable<PropertyGridItem> DeserializePropertyGridItem(XElement xmlElement)
    {
       if (xmlElement == null) return new List<PropertyGridItem>();

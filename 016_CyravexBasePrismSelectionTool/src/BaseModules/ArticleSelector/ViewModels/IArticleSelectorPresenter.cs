@@ -18,7 +18,7 @@ using Cyravex.ComponentModel;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModels;
 
-public interface IArticleSelectorPresenter
+public interface IArticleSelectorPresenter : IDisposable
 {
     ArticleInformationViewModel ArticleInformationArea { get; set; }
     ArticleSummaryViewModel ArticleSummaryArea { get; set; }
@@ -31,4 +31,6 @@ public interface IArticleSelectorPresenter
     string SummaryMinHeight { get; }
     IEnumerable<IEnumerable<object>> NotificationFilter(object subject, object args);
     void ObserverSubjectUpdated(object sender, object arg);
+    void Refresh();
+    void Reset();
 }

@@ -29,7 +29,23 @@ public static class MigrationRuleHelper
         yield return new MigrationWarningToConstraintViolationsRule();
     }
 
-    public static MigrationSourceFact AddDevicesToMigrationEngine(IRulesEngine migrationEngine, IEnumerable<Device> devices)
+    /// <summary>
+    /// Adds the rules of a migration: the global and constraint-violation rules, and the rules of each device type among
+    /// the devices (S7-300, S7-400, ET 200S, ET 200M; another type is not supported and throws).
+    /// </summary>
+    public static void AddRulesForDevices(IEnumerable<Device> devices, IRulesEngine migrationEngine)
+    {
+        ArgumentNullException.ThrowIfNull(migrationEngine);
+
+        var rules = GlobalRules().Concat(AddConstraintViolationRules())
+                                 .Concat(devices.Select(device => device.DeviceTypeId).Distinct().SelectMany(GetRulesForDeviceType));
+        foreach (var rule in rules)
+        {
+            migrationEngine.AddRule(rule);
+        }
+    }
+
+    public static MigrationSourceFact AddDevicesToMigrationEngine(this IRulesEngine migrationEngine, IEnumerable<Device> devices)
     {
         ArgumentNullException.ThrowIfNull(migrationEngine);
 
@@ -77,7 +93,7 @@ public static class MigrationRuleHelper
         yield return new S7400CreateDeviceRule();
     }
 
-    public static OptionGroupsFact CreateOptionGroupsFact(IRulesEngine migrationEngine)
+    public static OptionGroupsFact CreateOptionGroupsFact(this IRulesEngine migrationEngine)
     {
         ArgumentNullException.ThrowIfNull(migrationEngine);
 
@@ -138,7 +154,7 @@ public static class MigrationRuleHelper
         migrationEngine.FireAllRules();
     }
 
-    public static IEnumerable<MigrationCandidate> GetMigrationCandidates(IRulesEngine migrationEngine)
+    public static IEnumerable<MigrationCandidate> GetMigrationCandidates(this IRulesEngine migrationEngine)
     {
         ArgumentNullException.ThrowIfNull(migrationEngine);
 
@@ -190,7 +206,7 @@ public static class MigrationRuleHelper
         yield return new AllMigrationPostprocessingCompletedRule();
     }
 
-    public static void InsertFactIntoRulesEngine(IRulesEngine migrationEngine, IFact fact)
+    public static void InsertFactIntoRulesEngine(this IRulesEngine migrationEngine, IFact fact)
     {
         // Keeps at most one fact of each exact runtime type: earlier ones are retracted before the
         // new one is asserted.
@@ -212,7 +228,7 @@ public static class MigrationRuleHelper
         migrationEngine.Retract(optionGroupsFact);
     }
 
-    public static void ResetMigrationStatusConstraintViolations(IRulesEngine rulesEngine)
+    public static void ResetMigrationStatusConstraintViolations(this IRulesEngine rulesEngine)
     {
         // Clears the collected violations so a later firing does not add to results from an
         // earlier run.

@@ -31,7 +31,7 @@ using Cyravex.Windows.Prism.Popup;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.ViewModels;
 
-public interface IRuntimeOptionPresenter
+public interface IRuntimeOptionPresenter : System.IDisposable
 {
     PageViewModel MainPage { get; set; }
 }

@@ -3,6 +3,7 @@ using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product.Common;
 using System.Windows.Media.Imaging;
+using ArticleImage = Siemens.Dalrilin.CPD.Product.Common.ArticleImage;
 
 namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec;
 

@@ -3,6 +3,7 @@ using Cyravex.Base.Services;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Base.Windows.Prism.Messages;
 using Cyravex.Business.Model;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels;

@@ -6,6 +6,7 @@ using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Base.Windows.Prism.Messages;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
@@ -113,7 +114,7 @@ public class DalrilinConfiguratorModule(
             var productDefinition = DefinitionGraph?.GetProductDefinition();
             // True only for a DALRILIN product definition that also has a selected product type.
             // DefinitionGraph is checked for null before the first call but not before the second.
-            return productDefinition is not null && productDefinition.ProductFamily == ProductFamilies.DALRILIN && DefinitionGraph.GetSelectedProductType() is not null;
+            return productDefinition is not null && productDefinition.ProductFamily == ProductFamilies.Dalrilin && DefinitionGraph.GetSelectedProductType() is not null;
         }
     }
 

@@ -3,6 +3,7 @@ using Cyravex.Base.Services.Resources;
 using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Base.Windows.Prism.Messages;
 using static Cyravex.Business.GlobalConstants;
 using Cyravex.Business.ProductDefinition.Model;
 using Cyravex.Business.SelectionTool.Services;
@@ -68,7 +69,7 @@ public class DalrilinOverviewModule(
         get
         {
             var productDefinition = DefinitionGraph?.GetProductDefinition();
-            return productDefinition is not null && productDefinition.ProductFamily == ProductFamilies.DALRILIN && DefinitionGraph.GetSelectedProductType() is not null;
+            return productDefinition is not null && productDefinition.ProductFamily == ProductFamilies.Dalrilin && DefinitionGraph.GetSelectedProductType() is not null;
         }
     }
 

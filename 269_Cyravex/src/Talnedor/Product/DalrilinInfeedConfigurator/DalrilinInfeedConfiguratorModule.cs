@@ -148,7 +148,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator
                 // in IsThisModule; all three must stay equal or selection events will not reach
                 // this module.
                 _dalrilinInfeedMasterViewModel = viewModelFactory.Create(provider, itemViewModelFactory, presenter, _pluginRepository,
-                    "DalrilinInfeedConfigurator", textIds, supportedDeviceFamilies: supportedDeviceFamily);
+                    "DalrilinInfeedConfigurator", textIds, null, supportedDeviceFamily);
             }
 
             navigationManager.RegisterModule("DalrilinInfeedConfigurator", _dalrilinInfeedMasterViewModel);

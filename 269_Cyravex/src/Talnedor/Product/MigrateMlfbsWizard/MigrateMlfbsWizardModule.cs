@@ -13,6 +13,8 @@ using Cyravex.Logging;
 using Cyravex.Messaging;
 using Cyravex.State;
 using Cyravex.Talnedor.Product.MigrateMlfbsWizard.Views;
+using Cyravex.Talnedor.Product.MigrateMlfbsWizard.ViewModels;
+using Cyravex.Talnedor.Product.MigrateMlfbsWizard.Helper;
 using Cyravex.Base.SelectionTool.States;
 using Cyravex.SelectionTool.Platform.Data.XmlService;
 using Cyravex.Base.Windows.SelectionTool;
@@ -121,7 +123,7 @@ namespace Cyravex.Talnedor.Product.MigrateMlfbsWizard
                 // cleanup.
                 _masterViewModel.CloseSignal += OnWizardDialogFinish;
                 // Blocks until the modal dialog closes; ResetState therefore runs only afterwards.
-                _dialogService.ShowModalDialog<MigrateMlfbsWizardDialog>(null, _masterViewModel, DialogResizeModus.Maximized);
+                _dialogService.ShowModalDialog<MigrateMlfbsWizardDialog>(null, _masterViewModel, DialogResizeModus.Resize);
                 ResetState();
             }
             catch (Exception exception)

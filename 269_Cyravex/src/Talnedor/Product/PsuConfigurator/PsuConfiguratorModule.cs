@@ -23,6 +23,7 @@ using Cyravex.Shared.Units;
 using Cyravex.State;
 using Cyravex.Text;
 using Cyravex.Talnedor.Product.PsuConfigurator.Core;
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant;
 using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.Results;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;

@@ -161,7 +161,7 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator
             // The existence check keeps a device that was removed from the solution graph from
             // being returned out of an old state.
             if (null != stateDevices && _solutionGraph.ExistsIdentifiable(stateDevices.Device) &&
-                DeviceTypes.IndustrialCommunication.All.Contains(stateDevices.Device.DeviceTypeId))
+                DeviceTypes.IndustrialCommunication.GetAll().Contains(stateDevices.Device.DeviceTypeId))
             {
                 return stateDevices.Device;
             }

@@ -121,7 +121,7 @@ namespace Cyravex.Talnedor.Product.SimaticNetSoftwareConfigurator
             var retainedState = _businessStateMachineClient.GetState<DevicesSelectedState>();
             // A retained device of another industrial communication type passes here and then
             // makes CreateFactory throw.
-            if (null != retainedState && _solutionGraph.ExistsIdentifiable(retainedState.Device) && DeviceTypes.IndustrialCommunication.All.Contains(retainedState.Device.DeviceTypeId))
+            if (null != retainedState && _solutionGraph.ExistsIdentifiable(retainedState.Device) && DeviceTypes.IndustrialCommunication.GetAll().Contains(retainedState.Device.DeviceTypeId))
             {
                 return retainedState.Device;
             }

@@ -40,11 +40,11 @@ namespace Cyravex.Talnedor.Product.SiplusRic
 				return null;
 			}
 			// The "none" entry is a placeholder, not an article, so it is reported as null.
-			if (MemoryCardSelectionOption.SelectedValue?.Mlfb == "SiplusRic.MemoryCardSelection.None")
+			if (MemoryCardSelectionOption.SelectedMlfb == "SiplusRic.MemoryCardSelection.None")
 			{
 				return null;
 			}
-			return MemoryCardSelectionOption.SelectedValue?.Mlfb;
+			return MemoryCardSelectionOption.SelectedMlfb;
 		}
 
 		public override void Init(ITstServiceWrapper tstServiceWrapper)
@@ -94,7 +94,7 @@ namespace Cyravex.Talnedor.Product.SiplusRic
 				DisplayName = "SiplusRic.MemoryCardSelection.Title"
 			});
 			mlfbSelectionOption.SetConflictingMlfbs(list2);
-			PredefinedValue<ConflictingMlfbWrapper> predefinedValue = new PredefinedValue<ConflictingMlfbWrapper>(services.ProgramTextProvider.GetText("SiplusRic.MemoryCardSelection.None"), new ConflictingMlfbWrapper("SiplusRic.MemoryCardSelection.None"));
+			PredefinedValue<ConflictingMlfbWrapper> predefinedValue = new PredefinedValue<ConflictingMlfbWrapper>(services.ProgramTextProvider.GetText("SiplusRic.MemoryCardSelection.None"), new ConflictingMlfbWrapper("SiplusRic.MemoryCardSelection.None", false));
 			// The "none" entry is always first, and it is also the fallback when the controller's
 			// card is not in the list.
 			mlfbSelectionOption.AvailableValues.Insert(0, predefinedValue);

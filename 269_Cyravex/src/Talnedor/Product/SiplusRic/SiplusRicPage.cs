@@ -1,4 +1,5 @@
 using Cyravex.SelectionEngine.Core.Configuration.Options;
+using Cyravex.Base.SelectionEngine.Pages;
 
 namespace Cyravex.Talnedor.Product.SiplusRic;
 

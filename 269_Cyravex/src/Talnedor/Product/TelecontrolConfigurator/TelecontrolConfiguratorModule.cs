@@ -190,7 +190,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator
             var lastState = _stateMachineClientBusiness.GetState<DevicesSelectedState>();
             // The fallback accepts a wider set of types than CreateFactory does, so a device
             // returned here can still be rejected by the factory.
-            if (null != lastState && _solutionGraph.ExistsIdentifiable(lastState.Device) && DeviceTypes.IndustrialCommunication.All.Contains(lastState.Device.DeviceTypeId))
+            if (null != lastState && _solutionGraph.ExistsIdentifiable(lastState.Device) && DeviceTypes.IndustrialCommunication.GetAll().Contains(lastState.Device.DeviceTypeId))
             {
                 return lastState.Device;
             }

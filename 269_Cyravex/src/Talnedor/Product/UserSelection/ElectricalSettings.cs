@@ -72,7 +72,7 @@ public readonly partial struct TextIds
             /// <param name="conductorMaterial">The conductor material value.</param>
             /// <param name="isolation">The isolation value.</param>
             /// <returns>The text id.</returns>
-            public static string FromValue(Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial conductorMaterial, Cyravex.Plugin.Product.ElectricalSettings.Isolation isolation)
+            public static string FromValue(Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial conductorMaterial, Cyravex.Plugin.Product.ElectricalSettings.Isolation isolation)
             {
                 // The builder starts with the prefix, so every result begins with
                 // "ElectricalSettings.CableTypesIec.", even when a value has no named constant.
@@ -81,11 +81,12 @@ public readonly partial struct TextIds
                 // The material is appended before the isolation, matching the order the constants
                 // are composed in. Swapping the two would produce ids such as "...PvcCopper" that
                 // match no constant.
-                if (conductorMaterial == Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Aluminium)
+                if (conductorMaterial == Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Alu)
                 {
                     sb.Append(Aluminium);
                 }
-                else if (conductorMaterial == Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Copper)
+                // Cu is 016's name of the same copper member (its load defaults start with it).
+                else if (conductorMaterial is Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Copper or Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Cu)
                 {
                     sb.Append(Copper);
                 }
@@ -99,15 +100,15 @@ public readonly partial struct TextIds
 
                 // The isolation mapping is independent of the material. Any pairing of the two is
                 // therefore accepted, including ones with no public constant.
-                if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.Epr)
+                if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.EPR)
                 {
                     sb.Append(Epr);
                 }
-                else if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.Pvc)
+                else if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.PVC)
                 {
                     sb.Append(Pvc);
                 }
-                else if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.Xlpe)
+                else if (isolation == Cyravex.Plugin.Product.ElectricalSettings.Isolation.XLPE)
                 {
                     sb.Append(Xlpe);
                 }
@@ -160,12 +161,11 @@ public readonly partial struct TextIds
             /// </summary>
             /// <param name="value">The value.</param>
             /// <returns>The text id.</returns>
-            public static string FromValue(Cyravex.Plugin.Product.ElectricalSettings.ConnectionType value)
+            public static string FromValue(Cyravex.Plugin.Product.LoadFeeder.ConnectionType value)
             {
-                // ScrewTypeTerminal maps to the constant of the same name. The generic fallback
-                // below would produce that same string anyway, provided the enum member's name is
-                // spelled identically.
-                if (value == Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewTypeTerminal)
+                // ScrewTerminal maps to the ScrewTypeTerminal constant; the generic fallback below
+                // would give "...ScrewTerminal" instead.
+                if (value == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewTerminal)
                 {
                     return ScrewTypeTerminal;
                 }
@@ -173,13 +173,13 @@ public readonly partial struct TextIds
                 // SpringTypeTerminal deliberately maps to the SpringLoadedTerminal id, not to
                 // SpringTypeTerminal. Without this branch, the fallback would return
                 // "...ConnectionTypeIec.SpringTypeTerminal" instead.
-                if (value == Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.SpringTypeTerminal)
+                if (value == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.SpringTypeTerminal)
                 {
                     return SpringLoadedTerminal;
                 }
 
-                // All other values use the enum name after the prefix. A ScrewTerminal member, for
-                // example, would give "ElectricalSettings.ConnectionTypeIec.ScrewTerminal".
+                // All other values use the enum name after the prefix. A ThreePole member, for
+                // example, would give "ElectricalSettings.ConnectionTypeIec.ThreePole".
                 return $"{InnerPath}{value}";
             }
         }
@@ -220,18 +220,17 @@ public readonly partial struct TextIds
             /// </summary>
             /// <param name="value">The value.</param>
             /// <returns>The text id.</returns>
-            public static string FromValue(Cyravex.Plugin.Product.ElectricalSettings.ConnectionType value)
+            public static string FromValue(Cyravex.Plugin.Product.LoadFeeder.ConnectionType value)
             {
-                // This branch returns the same string the fallback would build for this member. It
-                // keeps the mapping explicit next to the spring case.
-                if (value == Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.ScrewTypeTerminal)
+                // ScrewTerminal is shown with the ScrewTypeTerminal text, as in the IEC variant.
+                if (value == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewTerminal)
                 {
                     return ScrewTypeTerminal;
                 }
 
                 // As in the IEC variant, SpringTypeTerminal is shown with the SpringLoadedTerminal
                 // text. Removing the branch would change the id that gets returned.
-                if (value == Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.SpringTypeTerminal)
+                if (value == Cyravex.Plugin.Product.LoadFeeder.ConnectionType.SpringTypeTerminal)
                 {
                     return SpringLoadedTerminal;
                 }
@@ -374,16 +373,16 @@ public readonly partial struct TextIds
             /// </summary>
             /// <param name="value">The value.</param>
             /// <returns>The text id.</returns>
-            public static string FromValue(Cyravex.Plugin.Product.ElectricalSettings.CoordinationType value)
+            public static string FromValue(Cyravex.Plugin.Product.LoadFeeder.CoordinationType value)
             {
                 // The known values map to prefixed constants. The fallback returns
                 // value.ToString() without the prefix, so an unlisted value gives a bare enum name
                 // rather than a "ElectricalSettings.CoordinationTypeIec." id.
                 return value switch
                 {
-                    Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Type1 => Type1,
-                    Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Type2 => Type2,
-                    Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Type1And2 => Type1And2,
+                    Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1 => Type1,
+                    Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType2 => Type2,
+                    Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1And2 => Type1And2,
                     _ => value.ToString(),
                 };
             }
@@ -640,11 +639,11 @@ public readonly partial struct TextIds
                 // "ElectricalSettings.MainCircuitVoltagesUl.Ac480_277".
                 return value switch
                 {
-                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.Ac240 => Ac240,
-                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.Ac480 => Ac480,
-                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.Ac480_277 => Ac480_277,
-                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.Ac600 => Ac600,
-                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.Ac600_347 => Ac600_347,
+                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.AC240 => Ac240,
+                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.AC480 => Ac480,
+                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.AC480Y_277 => Ac480_277,
+                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.AC600 => Ac600,
+                    Cyravex.Plugin.Product.ElectricalSettings.MainCircuitVoltageUl.AC600Y_347 => Ac600_347,
                     _ => $"{InnerPath}{value}",
                 };
             }
@@ -692,7 +691,7 @@ public readonly partial struct TextIds
                 return value switch
                 {
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ElectronicalOverloadRelay => ElectronicalOverloadRelay,
-                    Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMcb => InMcb,
+                    Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMCB => InMcb,
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Simocode => Simocode,
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ThermalOverloadRelay => ThermalOverloadRelay,
                     _ => $"{InnerPath}{value}",
@@ -742,7 +741,7 @@ public readonly partial struct TextIds
                 // matches a single distinct value.
                 return value switch
                 {
-                    Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMcb => InMcb,
+                    Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.InMCB => InMcb,
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ThermalOverloadRelay => ThermalOverloadRelay,
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ElectronicalOverloadRelay => ElectronicalOverloadRelay,
                     Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Simocode => Simocode,
@@ -910,8 +909,8 @@ public readonly partial struct TextIds
                 // Tns and Tnc.
                 return value switch
                 {
-                    Cyravex.Plugin.Product.ElectricalSettings.IecSystemConfiguration.Tns => Tns,
-                    Cyravex.Plugin.Product.ElectricalSettings.IecSystemConfiguration.Tnc => Tnc,
+                    Cyravex.Plugin.Product.ElectricalSettings.IecSystemConfiguration.TN_S => Tns,
+                    Cyravex.Plugin.Product.ElectricalSettings.IecSystemConfiguration.TN_C => Tnc,
                     _ => $"{InnerPath}{value}",
                 };
             }
@@ -948,7 +947,7 @@ public readonly partial struct TextIds
                 // "ElectricalSettings.SystemConfigurationsUl.SolidlyGroundedWye".
                 return value switch
                 {
-                    Cyravex.Plugin.Product.ElectricalSettings.SystemConfigurationUl.SolidlyGroundedWye => SolidlyGroundedWye,
+                    Cyravex.Plugin.Product.ElectricalSettings.SystemConfigurationUl.GroundedWye => SolidlyGroundedWye,
                     Cyravex.Plugin.Product.ElectricalSettings.SystemConfigurationUl.CornerGroundedDelta => CornerGroundedDelta,
                     _ => $"{InnerPath}{value}",
                 };

@@ -36,7 +36,7 @@ using Cyravex.SelectionTool.Business.Filters.Catalog.FeatureFilters.Features;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
 
-public interface ICatalogPresenter
+public interface ICatalogPresenter : IDisposable
 {
     DelegateCommand OpenSmartAssistantPopup { get; }
     CatalogItemViewModel SelectedCatalogItem { get; set; }

@@ -14,6 +14,5 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.DataProvid
 
 public interface ICompareDataProvider
 {
-    IDictionary<string, ComparisonStatus> ComparisonStatusByMlfb { get; }
     CompareData GetCompareData(IList<string> mlfbs);
 }

@@ -229,6 +229,11 @@ namespace Cyravex.Product.Dalrilin.Configurator.Data
             return composites ?? _slotComposites.Where(sc => sc.Value.Contains(name)).Select(sc => sc.Key);
         }
 
+        /// <summary>
+        /// A slot is a composite parent when the data lists the slots it is composed of.
+        /// </summary>
+        public bool IsCompositeParentSlot(string name) => _slotComposites.ContainsKey(name);
+
         public string GetDependentSlot(string name)
         {
             _slotDependencies.TryGetValue(name, out var dependency);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Xml.Linq;
 using Cyravex.Talnedor.Product.Dalrilin.Configurator.Data;
 

@@ -58,7 +58,7 @@ internal class MaxOcsFilterValuesRule : Rule<IProductData>
                 SelectFilters(filter, effective, GetArticles(showArticle, hideArticles)))
             .Select(filter => SelectTuple(filter.Item1, GetTuple(filter.Item2, filter.Item3)))
             .Where(filter => null != filter.Item2)
-            .Assert(Create)
+            .Assert<FilterMaxFact>(Create)
         ;
 
     private OcsPatternTuple GetTuple(IEnumerable<EffectiveFilterValueFact> effectiveFilters, IEnumerable<string> articles)

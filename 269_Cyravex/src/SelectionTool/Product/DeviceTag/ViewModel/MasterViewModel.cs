@@ -2,7 +2,6 @@ using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.ComponentModel;
-using Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels;
 
 namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
 {

@@ -117,7 +117,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
 
             // The new tag has no Guid until SaveTags assigns one, so it counts as generated in
             // RemoveDuplicateTags.
-            var item = new EquipmentTagViewModel(new Business.SelectionTool.Model.ValueObjects.EquipmentTag(), _textAppComponent);
+            var item = new EquipmentTagViewModel(new Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag(), _textAppComponent);
             item.PropertyChanged += OnSelectionChanged;
             ItemsList.Insert(0, item);
         }
@@ -191,7 +191,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
             _changeTrackingService.Manager.Attach(this);
 
             // A null result from GetItems is treated as an empty list, which clears all rows.
-            var equipmentTags = GetItems()?.ToList() ?? new List<Business.SelectionTool.Model.ValueObjects.EquipmentTag>();
+            var equipmentTags = GetItems()?.ToList() ?? new List<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag>();
             RefreshTags(equipmentTags);
         }
 
@@ -242,7 +242,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
                 .GroupBy(t => t.Identifier)
                 .Where(g => g.Count() > 1);
 
-            var invalidGroupMembers = new List<Business.SelectionTool.Model.ValueObjects.EquipmentTag>();
+            var invalidGroupMembers = new List<Cyravex.Business.SelectionTool.Model.ValueObjects.EquipmentTag>();
             foreach (var dupGroup in duplicateGroups)
             {
                 // Only a member without a Guid is dropped, and only one per group; duplicates that

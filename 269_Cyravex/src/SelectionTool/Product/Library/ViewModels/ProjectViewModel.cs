@@ -9,6 +9,7 @@ using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.SelectionTool;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Services;
@@ -83,7 +84,7 @@ namespace Cyravex.SelectionTool.Product.Library.ViewModels
                 }
                 // Devices and projects dragged in from navigation are always accepted, because
                 // they are added as new library content rather than moved.
-                case "Navigation" when selection.Item1 is Device or Project:
+                case "Navigation" when selection.Item1 is Device or Cyravex.Business.SelectionTool.Model.Project:
                     return true;
                 default:
                     return false;

@@ -23,7 +23,7 @@ public static class MigrationWizardHelper
   /// <summary>
   /// Throws MigrationWizardException if no InfoManager has been registered as an engine global.
   /// </summary>
-  public static InfoManager GetInfoManager(RulesEngine migrationEngine)
+  public static InfoManager GetInfoManager(this RulesEngine migrationEngine)
   {
     ArgumentNullException.ThrowIfNull(migrationEngine, nameof(migrationEngine));
 

@@ -374,7 +374,7 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
 
         private void OnActiveMigrationPagePropertiesChanged(object sender, ObjectChangedEventArgs e)
         {
-            FireAllRulesForDeviceType(FireRulesTypes.OptionGroups);
+            FireAllRulesForDeviceType(FireRulesTypes.OptionsOnly);
         }
 
         private static void OnShowInfoCommandExecute(string deviceTypeId)
@@ -481,7 +481,7 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
             // the results of an earlier run are kept.
             if (!ExistsMigrationCandidateForDeviceType())
             {
-                FireAllRulesForDeviceType(FireRulesTypes.OptionGroups);
+                FireAllRulesForDeviceType(FireRulesTypes.OptionsOnly);
             }
         }
 
@@ -536,7 +536,7 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
             // throws, StopWaitingPopUp is never reached.
             var infoWaitingPopUpService = ServiceLocator.Current.GetInstance<IInfoWaitingPopUpService>() ?? throw new NullReferenceException("No IInfoWaitingPopUpService");
             infoWaitingPopUpService.StartWaitingPopUp(TextAppComponent.GetText("Migration.MigrationStart.Title"), TextAppComponent.GetText("Migration.MigrationStart.Text"), null, null);
-            FireAllRulesForDeviceType(FireRulesTypes.Result);
+            FireAllRulesForDeviceType(FireRulesTypes.All);
             infoWaitingPopUpService.StopWaitingPopUp();
         }
 

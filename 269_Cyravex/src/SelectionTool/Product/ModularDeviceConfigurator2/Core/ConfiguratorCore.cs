@@ -493,7 +493,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core
         /// <param name="placementTarget">Placement target or null</param>
         /// <param name="actionToTake">If this argument is passed, the accessory selection will be bypassed.</param>
         public void RaisePlaceCatalogItems(Dictionary<CatalogItem, int> catalogItemsAreToBePlaced,
-                                           IIdentifiable<string> placementTarget,
+                                           IIdentifiable<string> placementTarget = null,
                                            AccessorySelectionContextAction actionToTake = null)
         {
             // A target other than Slot, Module, Device or null cancels the whole placement, as
@@ -582,23 +582,23 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core
                     continue;
                 }
 
-                if (AccessorySelectionFactory.HasAccessorySelection(currentCatalogItem))
+                if (AccessorySelectionFactory.HasAccessorySelection(currentCatalogItem.Mlfb))
                 {
                     // An explicit slot target wins. Otherwise the first selected slot is used, and
                     // it can be null when nothing is selected.
                     var slot = (placementTarget as Slot) ?? this.SelectedSlots.FirstOrDefault();
                     var accessorySelection = AccessorySelectionFactory.ProduceAccessorySelection(
-                        currentCatalogItem, this.CurrentDevice, slot);
+                        currentCatalogItem.Mlfb, this.CurrentDevice, slot);
                     // A caller-supplied action overrides the action resolved from the cache. Any
                     // action type other than the two handled below keeps the cached Mlfbs.
                     var actionFromAccessory = actionToTake ?? accessorySelection.ResolveActionForCachedSelection(accessoriesSelection);
                     var mlfbsToAdd = accessoriesSelection.AccessoryMlfbs;
                     switch (actionFromAccessory.Type)
                     {
-                        case AccessorySelectionContextActionType.UseArticles:
+                        case AccessorySelectionContextActionType.UseSpecific:
                             mlfbsToAdd = actionFromAccessory.MlfbsToPlug;
                             break;
-                        case AccessorySelectionContextActionType.KeepUndefinedAccessory:
+                        case AccessorySelectionContextActionType.OpenConfigurator:
                             //no accessory found -> remove old choice
                             ServiceHelper.AccessoryTypeService.RemoveAccessoriesChoice(_accessoryType, CurrentDevice.DeviceTypeId);
                             undefinedCatalogItem.Add(currentCatalogItem);

@@ -82,7 +82,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core
 
 		public static void RaiseCloseInfoPopup(PopupTypes popupType, object additionalInfos) => CloseInfoPopup?.Invoke(popupType, additionalInfos);
 
-		public static void RaiseOpenInfoPopup(PopupTypes popupType, PopupAreas area, object additionalInfos) => OpenInfoPopup?.Invoke(popupType, area, additionalInfos);
+		public static void RaiseOpenInfoPopup(PopupTypes popupType, PopupAreas area, object additionalInfos = null) => OpenInfoPopup?.Invoke(popupType, area, additionalInfos);
 
 		public static void RaiseShowDetailsArea(DetailsAreaTypes areaType, object additionalInfos) => ShowDetailsArea?.Invoke(areaType, additionalInfos);
 

@@ -22,13 +22,13 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core
 			CanExecuteContextAction = null;
 		}
 
-		public static void RaiseExecuteContextAction(ContextMenuAction menuAction, ActionSource source, object additionalInfos) => ExecuteContextAction?.Invoke(menuAction, source, additionalInfos);
+		public static void RaiseExecuteContextAction(ContextMenuAction menuAction, ActionSource source, object additionalInfos = null) => ExecuteContextAction?.Invoke(menuAction, source, additionalInfos);
 
 		/// <summary>
 		/// Asks handlers in subscription order; the first non-null answer wins, and false is
 		/// returned when none subscribed or all returned null.
 		/// </summary>
-		public static bool RaiseCanExecuteContextAction(ContextMenuAction menuAction, ActionSource source, object additionalInfos)
+		public static bool RaiseCanExecuteContextAction(ContextMenuAction menuAction, ActionSource source, object additionalInfos = null)
 		{
 			if (CanExecuteContextAction == null)
 			{

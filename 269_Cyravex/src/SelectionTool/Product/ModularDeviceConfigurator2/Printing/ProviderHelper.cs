@@ -2,6 +2,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Printing.ValueObjects;
 using System.Data;
+using System.IO;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;

@@ -160,7 +160,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
             return new UserSelectionConfiguratorCore(persistenceManager, _changeTracking,
                 _factory, _factory, _textComponent, _commercialService,
                 _waitingPopUpService, _localeAppComponent, _dialogService,
-                _userSelectionService, preventOutdatedModelError: false);
+                _userSelectionService, ignoreLoadAssert: false);
         }
 
         public void CreateDevice(ISolutionGraph solutionGraph, Project parentProject, string name)
@@ -284,7 +284,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
             // First() throws if the list has no rows, so the model must always hold at least one
             // row to use as a template.
             UserSelectionConfiguratorListElement moduleTemplateRow =
-                moduleRowList.GetOrderedChildren(core.Model).First();
+                UserSelectionConfiguratorListHelper.GetOrderedChildren(core.Model, moduleRowList).First();
             UserSelectionConfiguratorOptionalString possibleScopes =
                 StructureHelper.GetModuleScopeOption(core.Model, moduleTemplateRow);
             UserSelectionConfiguratorOptionalString possibleControlModuleTypes =
@@ -585,7 +585,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
             // After UpdateCount the list is assumed to hold at least one ordered row per group,
             // because rows are indexed by group position.
             UserSelectionConfiguratorListHelper.UpdateCount(core.Model, centralModuleList, moduleCount, _factory);
-            var orderedChildren = centralModuleList.GetOrderedChildren(core.Model).ToList();
+            var orderedChildren = UserSelectionConfiguratorListHelper.GetOrderedChildren(core.Model, centralModuleList).ToList();
 
             for (int i = 0; i < moduleCount; i++)
             {
@@ -618,7 +618,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
                 core.AddNewListElement(unitList);
             }
 
-            List<UserSelectionConfiguratorListElement> unitRows = unitList.GetOrderedChildren(core.Model).ToList();
+            List<UserSelectionConfiguratorListElement> unitRows = UserSelectionConfiguratorListHelper.GetOrderedChildren(core.Model, unitList).ToList();
             LambdaComparer<MainModule> comparer = new LambdaComparer<MainModule>(ModulesAreEqual);
 
             for (int i = 0; i < decentralUnits.Count; i++)
@@ -669,7 +669,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
             UserSelectionConfiguratorList moduleList = StructureHelper.GetUnitModulesList(core.Model, unitModel);
             int moduleCount = modules.Count;
             UserSelectionConfiguratorListHelper.UpdateCount(core.Model, moduleList, moduleCount, _factory);
-            var orderedChildren = moduleList.GetOrderedChildren(core.Model).ToList();
+            var orderedChildren = UserSelectionConfiguratorListHelper.GetOrderedChildren(core.Model, moduleList).ToList();
 
             for (int i = 0; i < moduleCount; i++)
             {

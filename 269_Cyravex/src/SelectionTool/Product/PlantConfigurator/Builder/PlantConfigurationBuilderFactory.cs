@@ -1,4 +1,5 @@
 using Cyravex.Base.Locale;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Services;
@@ -7,9 +8,11 @@ using Cyravex.Base.Text;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Base.Windows.SelectionTool;
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.DeviceCreation;
 using Cyravex.ComponentModel;
+using Cyravex.Messaging;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Windows.Clipboard;
@@ -66,6 +69,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
             IDeviceFactoryService deviceFactoryService =
                 ServiceLocator.Current.GetInstance<IDeviceFactoryService>();
             IAppSettings appSettings = ServiceLocator.Current.GetInstance<IAppSettings>();
+            ITechnicalCompareService technicalCompareService = ServiceLocator.Current.GetInstance<ITechnicalCompareService>();
+            IMessenger messenger = ServiceLocator.Current.GetInstance<IMessenger>();
+            ISolutionGraph solutionGraph = ServiceLocator.Current.GetInstance<ISolutionGraph>();
+            ICatalogInfosService catalogInfosService = ServiceLocator.Current.GetInstance<ICatalogInfosService>();
 
             // The argument order must match the PlantConfigurationBuilder constructor, since
             // several parameters could share a position by type.
@@ -88,7 +95,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Builder
                 productApplicationService,
                 stateMachineClientBusiness,
                 deviceFactoryService,
-                appSettings);
+                appSettings,
+                technicalCompareService,
+                messenger,
+                solutionGraph,
+                catalogInfosService,
+                changeTrackingService);
         }
     }
 }

@@ -194,7 +194,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
                 return GetDefaultProject(targetGraph);
             }
 
-            var project = CompositionToProjectMapping.GetProject(compositionToConnectTo);
+            // The host interface names no copy, so the first copy of the connected unit is taken.
+            var project = CompositionToProjectMapping.GetProject(compositionToConnectTo, 0);
 
             if (null != project)
             {

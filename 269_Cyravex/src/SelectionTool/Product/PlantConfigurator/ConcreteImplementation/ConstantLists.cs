@@ -1,4 +1,5 @@
 using System.Linq;
+using Cyravex.Base.Prism.SelectionTool.DeviceCreation.Software;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 {
@@ -20,7 +21,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly string[] AvailableProfinetIrtSupport =
         {
-            PlantConfiguratorIds.S71500Ids.DecentralModuleIds.NoProfinetIrtSupport
+            Constants.DecentralModules.NoProfinetIrtSupport
         };
 
         #region Modules
@@ -33,8 +34,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AuxOptions =
             {
-                PlantConfiguratorIds.S71500Ids.AuxOptions.NoAux,
-                PlantConfiguratorIds.S71500Ids.AuxOptions.YesAux
+                Constants.Aux.No,
+                Constants.Aux.Yes
             };
 
             /// <summary>
@@ -42,13 +43,13 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] ComTech =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.Communication,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.Technology
+                Constants.ModuleRow.Communication,
+                Constants.ModuleRow.Technology
             };
 
             public static readonly string[] MotorStarter =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.MotorStarter
+                Constants.ModuleRow.MotorStarter
             };
 
             /// <summary>
@@ -57,7 +58,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] CommunicationOnly =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.Communication
+                Constants.ModuleRow.Communication
             };
 
             /// <summary>
@@ -66,16 +67,16 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] ConductorConnectionTypes =
             {
-                PlantConfiguratorIds.S71500Ids.ConductorConnectionTypes.Conductor1Wire,
-                PlantConfiguratorIds.S71500Ids.ConductorConnectionTypes.Conductor2Wire,
-                PlantConfiguratorIds.S71500Ids.ConductorConnectionTypes.Conductor3Wire,
-                PlantConfiguratorIds.S71500Ids.ConductorConnectionTypes.Conductor4Wire
+                Constants.ModuleRow.ConnectionType1Wire,
+                Constants.ModuleRow.ConnectionType2Wire,
+                Constants.ModuleRow.ConnectionType3Wire,
+                Constants.ModuleRow.ConnectionType4Wire
             };
 
             public static readonly string[] DigitalInputOutput =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput
+                Constants.ModuleRow.DigitalInput,
+                Constants.ModuleRow.DigitalOutput
             };
 
             /// <summary>
@@ -85,8 +86,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] FrontPlugs =
             {
-                ArticleIdFragments.FrontPlugs.ScrewContact,
-                ArticleIdFragments.FrontPlugs.PushIn
+                Constants.FrontPlug.Screw,
+                Constants.FrontPlug.PushIn
             };
 
             /// <summary>
@@ -95,10 +96,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] SignalModuleTypesEt200Al =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput
+                Constants.ModuleRow.DigitalInput,
+                Constants.ModuleRow.DigitalOutput,
+                Constants.ModuleRow.DigitalInputOutput,
+                Constants.ModuleRow.AnalogInput
             };
 
             /// <summary>
@@ -106,11 +107,11 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] SignalModuleTypesEt200Pro =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogOutput
+                Constants.ModuleRow.DigitalInput,
+                Constants.ModuleRow.DigitalOutput,
+                Constants.ModuleRow.DigitalInputOutput,
+                Constants.ModuleRow.AnalogInput,
+                Constants.ModuleRow.AnalogOutput
             };
 
             /// <summary>
@@ -119,10 +120,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] OtherModuleTypesEt200Pro =
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.ValveTerminal,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.FrequencyConverter,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.MotorStarter,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.Rfid
+                Constants.ModuleRow.ValveTerminal,
+                Constants.ModuleRow.FrequencyConverter,
+                Constants.ModuleRow.MotorStarter,
+                Constants.ModuleRow.Rfid
             };
 
             /// <summary>
@@ -131,10 +132,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] InputOutput = 
             {
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput,
-                PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogOutput
+                Constants.ModuleRow.DigitalInput,
+                Constants.ModuleRow.DigitalOutput,
+                Constants.ModuleRow.AnalogInput,
+                Constants.ModuleRow.AnalogOutput
             };
         }
 
@@ -146,9 +147,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         {
             public static readonly string[] PanelInputTypes =
             {
-                PlantConfiguratorIds.S71500Ids.Panels.TouchPanel,
-                PlantConfiguratorIds.S71500Ids.Panels.KeyTouchPanel,
-                PlantConfiguratorIds.S71500Ids.Panels.KeyPanel
+                Constants.Panels.TouchPanel,
+                Constants.Panels.KeyTouchPanel,
+                Constants.Panels.KeyPanel
             };
 
             /// <summary>
@@ -157,21 +158,21 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] PanelPlacementsInside =
             {
-                PlantConfiguratorIds.S71500Ids.Panels.NoPanel,
-                PlantConfiguratorIds.S71500Ids.Panels.Stationary,
-                PlantConfiguratorIds.S71500Ids.Panels.Mobile
+                Constants.Panels.NoPanel,
+                Constants.Panels.Stationary,
+                Constants.Panels.Mobile
             };
 
             public static readonly string[] PanelPlacementsOutside =
             {
-                PlantConfiguratorIds.S71500Ids.Panels.NoPanel,
-                PlantConfiguratorIds.S71500Ids.Panels.Mobile
+                Constants.Panels.NoPanel,
+                Constants.Panels.Mobile
             };
 
             public static readonly string[] PanelTypes =
             {
-                PlantConfiguratorIds.S71500Ids.Panels.ComfortPanel,
-                PlantConfiguratorIds.S71500Ids.Panels.BasicPanel
+                Constants.Panels.ComfortPanel,
+                Constants.Panels.BasicPanel
             };
         }
 
@@ -188,23 +189,23 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AvailableStep7Software =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7Tia,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Combo,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5
+                SoftwareConstants.Step7.TiaPortal,
+                SoftwareConstants.Step7.Combo,
+                SoftwareConstants.Step7.V5
             };
 
             public static readonly string[] Step7TiaPortalEditions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Edition.Professional,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Edition.Basic
+                SoftwareConstants.Step7.TiaPortalProfessional,
+                SoftwareConstants.Step7.TiaPortalBasic
             };
 
             public static readonly string[] Step7V5Editions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5.Edition.Step7V5Professional,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5.Edition.Step7V5Standard,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5.Edition.Step77Standard,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5.Edition.Step7V5Professional21
+                SoftwareConstants.Step7.V5Professional,
+                SoftwareConstants.Step7.V5Standard,
+                SoftwareConstants.Step7.V5StandardV57,
+                SoftwareConstants.Step7.V5ProfessionalSRx
             };
 
             /// <summary>
@@ -213,17 +214,17 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] Step7TiaPortalAllUpgradeVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Version.ProCurrent,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Version.BasicCurrent,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Version.BasicOld,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Tia.Version.ProOld                
+                SoftwareConstants.Step7.TiaPortalProCurrentVersion,
+                SoftwareConstants.Step7.TiaPortalBasicCurrentVersion,
+                SoftwareConstants.Step7.TiaPortalBasicOldVersion,
+                SoftwareConstants.Step7.TiaPortalProOldVersion                
             };
 
             public static readonly string[] Step7ComboVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Combo.Version.V14_2017,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Combo.Version.V11_V14_2010,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Combo.Version.V18_2021
+                SoftwareConstants.Step7.Combo2010V13,
+                SoftwareConstants.Step7.Combo2010V1112,
+                SoftwareConstants.Step7.Combo2023V18
             };
 
             /// <summary>
@@ -232,7 +233,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] Step7V5SusExists =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.OriginSoftware.UpgradeType.Step7V5.SusExists.Yes
+                SoftwareConstants.Step7.YesSus
             };
 
             /// <summary>
@@ -242,8 +243,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] DeliveryTypesNew =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.New.DeliveryType.Osd,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.New.DeliveryType.Dvd
+                SoftwareConstants.Step7.NewDownload,
+                SoftwareConstants.Step7.NewDvd
             };
 
             /// <summary>
@@ -251,18 +252,18 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] DeliveryTypesDvdDownload =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.UpgradeEs.DeliveryType.Osd,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.UpgradeEs.DeliveryType.Dvd
+                SoftwareConstants.Step7.UpgradeDownload,
+                SoftwareConstants.Step7.UpgradeDvd
             };
 
             public static readonly string[] DeliveryTypesOnlyDvd =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.UpgradeEs.DeliveryType.Dvd
+                SoftwareConstants.Step7.UpgradeDvd
             };
 
             public static readonly string[] DeliveryTypesOnlyDownload =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.UpgradeEs.DeliveryType.Osd
+                SoftwareConstants.Step7.UpgradeDownload
             };
 
             /// <summary>
@@ -271,10 +272,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] Step7SafetyAllVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1500.AdvancedCurrent,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1200.AdvancedOld,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1200.BasicOld,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1500.V54
+                SoftwareConstants.Step7Safety.V20,
+                SoftwareConstants.Step7Safety.AdvancedOld,
+                SoftwareConstants.Step7Safety.BasicOld,
+                SoftwareConstants.Step7Safety.V54
             };
 
             /// <summary>
@@ -282,20 +283,20 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] Step7SafetyV5Versions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1500.V54
+                SoftwareConstants.Step7Safety.V54
             };
             
             public static readonly string[] Step7SafetyTiaVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1500.AdvancedCurrent,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1200.AdvancedOld,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.Sw.Type1200.BasicOld
+                SoftwareConstants.Step7Safety.V20,
+                SoftwareConstants.Step7Safety.AdvancedOld,
+                SoftwareConstants.Step7Safety.BasicOld
             };
 
             public static readonly string[] Step7SafetyDeliveryTypes =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.DeliveryType.Osd,
-                PlantConfiguratorIds.S71500Ids.V20Ids.Step7Ids.Safety.DeliveryType.Dvd
+                SoftwareConstants.Step7Safety.Download,
+                SoftwareConstants.Step7Safety.Dvd
             };
 
             /// <summary>
@@ -304,27 +305,27 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AvailableWinCcSoftware =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible
+                SoftwareConstants.WinCc.WinCcTia,
+                SoftwareConstants.WinCc.WinCcFlexible
             };
 
             public static readonly string[] WinCcFlexibleVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible.Version._2008,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible.Version.Lt2008
+                SoftwareConstants.WinCc.Version2008,
+                SoftwareConstants.WinCc.VersionPre2008
             };
 
             public static readonly string[] WinCcTiaVersions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Version.V20,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Version.V11_V19
+                SoftwareConstants.WinCc.VersionV20,
+                SoftwareConstants.WinCc.VersionV11V19
             };
 
             public static readonly string[] WinCcFlexibleEditions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible.Edition.Compact,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible.Edition.Standard,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCCFlexible.Edition.Advanced
+                SoftwareConstants.WinCc.FlexibleCompact,
+                SoftwareConstants.WinCc.FlexibleStandard,
+                SoftwareConstants.WinCc.FlexibleAdvanced
             };
 
             /// <summary>
@@ -332,12 +333,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] WinCcTiaEditions =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.Basic,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.Comfort,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.Advanced,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.Professional512,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.Professional4k,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.OriginSoftware.UpgradeType.WinCcTia.Edition.ProfessionalMax
+                SoftwareConstants.WinCc.TiaBasic,
+                SoftwareConstants.WinCc.TiaComfort,
+                SoftwareConstants.WinCc.TiaAdvanced,
+                SoftwareConstants.WinCc.TiaProfessional512,
+                SoftwareConstants.WinCc.TiaProfessional4096,
+                SoftwareConstants.WinCc.TiaProfessionalMax
             };
 
             /// <summary>
@@ -346,14 +347,14 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] WinCcNewDeliveryTypes =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.New.DeliveryType.Osd,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.New.DeliveryType.Dvd
+                SoftwareConstants.WinCc.NewDownload,
+                SoftwareConstants.WinCc.NewDvd
             };
 
             public static readonly string[] WinCcUpgradeDeliveryTypes =
             {
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.Upgrade.DeliveryType.Osd,
-                PlantConfiguratorIds.S71500Ids.V20Ids.V20WinCcIds.Upgrade.DeliveryType.Dvd
+                SoftwareConstants.WinCc.UpgradeDownload,
+                SoftwareConstants.WinCc.UpgradeDvd
             };
         }
 
@@ -363,8 +364,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         {
             public static readonly string[] AvailableCommunication =
             {
-                PlantConfiguratorIds.S71500Ids.DecentralCommunication.Profinet,
-                PlantConfiguratorIds.S71500Ids.DecentralCommunication.Profibus
+                Constants.System.Profinet,
+                Constants.System.Profibus
             };
 
             /// <summary>
@@ -373,37 +374,37 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AvailableControls =
             {
-                PlantConfiguratorIds.S71500Ids.Controls.S71500,
-                PlantConfiguratorIds.S71500Ids.Controls.S71500SoftwareController,
-                PlantConfiguratorIds.S71500Ids.Controls.S71200,
-                PlantConfiguratorIds.S71500Ids.Controls.NoControl
+                Constants.System.ControlS71500,
+                Constants.System.ControlS71500SoftwareController,
+                Constants.System.ControlS71200,
+                Constants.System.ControlNone
             };
 
             public static readonly string[] AvailableIpcDesignTypes =
             {
-                PlantConfiguratorIds.S71500Ids.CpuIm.IpcDesignType.BoxPc,
-                PlantConfiguratorIds.S71500Ids.CpuIm.IpcDesignType.PanelPc,
-                PlantConfiguratorIds.S71500Ids.CpuIm.IpcDesignType.RackPc
+                Constants.IpcDesignTypes.BoxPc,
+                Constants.IpcDesignTypes.PanelPc,
+                Constants.IpcDesignTypes.RackPc
             };
 
             public static readonly string[] AvailablePcSystemDisplayPlacements =
             {
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.Placement.NoDisplay,
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.Placement.BuiltIn,
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.Placement.FullyEnclosed
+                Constants.PcSystemDisplayPlacement.NoDisplay,
+                Constants.PcSystemDisplayPlacement.BuiltIn,
+                Constants.PcSystemDisplayPlacement.FullyEnclosed
             };
 
             public static readonly string[] AvailablePcSystemDisplayPanelTypes =
             {
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.PanelType.Display,
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.PanelType.Touch,
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.PanelType.Multitouch
+                Constants.PcSystemDisplayPanelType.Display,
+                Constants.PcSystemDisplayPanelType.Touch,
+                Constants.PcSystemDisplayPanelType.Multitouch
             };
 
             public static readonly string[] AvailablePcSystemDisplayProductCategories =
             {
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.ProductCategory.IndustrialFlatPanel,
-                PlantConfiguratorIds.S71500Ids.CpuIm.PcSystemDisplay.ProductCategory.IndustrialThinClient
+                Constants.PcSystemDisplayProductCategory.IndustrialFlatPanel,
+                Constants.PcSystemDisplayProductCategory.IndustrialThinClient
             };
 
             /// <summary>
@@ -412,9 +413,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AvailablePeripheryInside =
             {
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.Et200Sp,
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.Et200Mp,
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.NoPeriphery
+                Constants.System.PeripheryInsideEt200Sp,
+                Constants.System.PeripheryInsideEt200Mp,
+                Constants.System.PeripheryNone
             };
 
             /// <summary>
@@ -423,9 +424,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             /// </summary>
             public static readonly string[] AvailablePeripheryOutside =
             {
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryOutside.Et200Al,
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryOutside.Et200Pro,
-                PlantConfiguratorIds.S71500Ids.DecentralPeripheryOutside.NoPeripheryOutside
+                Constants.System.PeripheryOutsideEt200Al,
+                Constants.System.PeripheryOutsideEt200Pro,
+                Constants.System.PeripheryOutsideNone
             };
         }
 
@@ -434,8 +435,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly string[] AvailableBaseUnitOptimizationModes =
         {
-            PlantConfiguratorIds.S71500Ids.DecentralModuleIds.OneSlotOptimizationMode,
-            PlantConfiguratorIds.S71500Ids.DecentralModuleIds.TwoSlotOptimizationMode
+            Constants.BaseUnitOptimization.OneSlot,
+            Constants.BaseUnitOptimization.TwoSlot
         };
     }
 }

@@ -105,6 +105,15 @@ public struct Constants
         public const string EnergyTransformerEnableNo = MainPrefix + ".EnergyTransformerEnable.No";
     }
 
+    public struct DecentralModules
+    {
+        /// <summary>
+        /// The single value of the "no PROFINET IRT support" check box on the decentral modules
+        /// page; it is its text key as well.
+        /// </summary>
+        public const string NoProfinetIrtSupport = "PlantConfigurator.DecentralModules." + nameof(NoProfinetIrtSupport);
+    }
+
     public struct ErrorMessages
     {
         private const string ErrorMessagePrefix = "PlantConfigurator.ErrorMessage.";
@@ -277,6 +286,19 @@ public struct Constants
             public const string ColStandard = "RuntimeOption_LieferformColStandard";
             public const string ColDownload = "RuntimeOption_LieferformDownload";
         }
+    }
+
+    public struct SignalCountProperties
+    {
+        /// <summary>
+        /// Article property ids that hold a module's signal counts; each value is its member name.
+        /// </summary>
+        public const string DigitalInputCount = nameof(DigitalInputCount);
+        public const string DigitalOutputCount = nameof(DigitalOutputCount);
+        public const string AnalogInputCount = nameof(AnalogInputCount);
+        public const string AnalogOutputCount = nameof(AnalogOutputCount);
+        public const string MixedDigitalSignalCount = nameof(MixedDigitalSignalCount);
+        public const string MixedAnalogSignalCount = nameof(MixedAnalogSignalCount);
     }
 
     public struct System

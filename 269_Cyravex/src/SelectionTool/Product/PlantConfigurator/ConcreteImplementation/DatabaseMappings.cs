@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Cyravex.Business.SelectionTool.Model;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 {
@@ -14,8 +15,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly IDictionary<string, string> NetworkTypeMapping = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.DecentralCommunication.Profinet, "Profinet"},
-            {PlantConfiguratorIds.S71500Ids.DecentralCommunication.Profibus, "Profibus"}
+            {Constants.System.Profinet, "Profinet"},
+            {Constants.System.Profibus, "Profibus"}
         };
 
         /// <summary>
@@ -24,13 +25,13 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly IDictionary<string, string> SystemToDeviceType = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.Controls.S71200, "S7_1200"},
-            {PlantConfiguratorIds.S71500Ids.Controls.S71500, "S7_1500"},
-            {PlantConfiguratorIds.S71500Ids.Controls.S71500SoftwareController, "S7_1500_Software_Controller"},
-            {PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.Et200Mp, "ET200_MP"},
-            {PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.Et200Sp, "ET200_SP"},
-            {PlantConfiguratorIds.S71500Ids.DecentralPeripheryOutside.Et200Al, "ET200_AL"},
-            {PlantConfiguratorIds.S71500Ids.DecentralPeripheryOutside.Et200Pro, "ET200_PRO"}
+            {Constants.System.ControlS71200, "S7_1200"},
+            {Constants.System.ControlS71500, "S7_1500"},
+            {Constants.System.ControlS71500SoftwareController, "S7_1500_Software_Controller"},
+            {Constants.System.PeripheryInsideEt200Mp, "ET200_MP"},
+            {Constants.System.PeripheryInsideEt200Sp, "ET200_SP"},
+            {Constants.System.PeripheryOutsideEt200Al, "ET200_AL"},
+            {Constants.System.PeripheryOutsideEt200Pro, "ET200_PRO"}
         };
 
         /// <summary>
@@ -39,8 +40,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly IDictionary<string, string> SystemToAsiMasterDeviceType = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.Controls.S71200, "S7_1200"},
-            {PlantConfiguratorIds.S71500Ids.DecentralPeripheryInside.Et200Sp, "ET200_SP"}
+            {Constants.System.ControlS71200, "S7_1200"},
+            {Constants.System.PeripheryInsideEt200Sp, "ET200_SP"}
         };
 
         public static readonly IEnumerable<string> DigitalOutputArticleGroups = new[] {"DigitalOutput", "DigitalOutputRelay"};
@@ -67,22 +68,22 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly IDictionary<string, IEnumerable<string>> ModuleTypeToArticleGroups = new Dictionary<string, IEnumerable<string>>
         {
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput, DigitalInputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput, DigitalOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput, DigitalInputOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput, AnalogInputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogOutput, AnalogOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInputOutput, AnalogInputOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.FailsafeDigitalInput, DigitalInputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.FailsafeDigitalOutput, DigitalOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.FailsafeDigitalInputOutput, DigitalInputOutputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.FailsafeAnalogInput, AnalogInputArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.Technology, TechnologyArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.Communication, CommunicationArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.ValveTerminal, ValveTerminalArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.MotorStarter, MotorStarterArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.FrequencyConverter, FrequencyConverterArticleGroups},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.Rfid, RfidArticleGroups}
+            {Constants.ModuleRow.DigitalInput, DigitalInputArticleGroups},
+            {Constants.ModuleRow.DigitalOutput, DigitalOutputArticleGroups},
+            {Constants.ModuleRow.DigitalInputOutput, DigitalInputOutputArticleGroups},
+            {Constants.ModuleRow.AnalogInput, AnalogInputArticleGroups},
+            {Constants.ModuleRow.AnalogOutput, AnalogOutputArticleGroups},
+            {Constants.ModuleRow.AnalogInputOutput, AnalogInputOutputArticleGroups},
+            {Constants.ModuleRow.FailsafeDigitalInput, DigitalInputArticleGroups},
+            {Constants.ModuleRow.FailsafeDigitalOutput, DigitalOutputArticleGroups},
+            {Constants.ModuleRow.FailsafeDigitalInputOutput, DigitalInputOutputArticleGroups},
+            {Constants.ModuleRow.FailsafeAnalogInput, AnalogInputArticleGroups},
+            {Constants.ModuleRow.Technology, TechnologyArticleGroups},
+            {Constants.ModuleRow.Communication, CommunicationArticleGroups},
+            {Constants.ModuleRow.ValveTerminal, ValveTerminalArticleGroups},
+            {Constants.ModuleRow.MotorStarter, MotorStarterArticleGroups},
+            {Constants.ModuleRow.FrequencyConverter, FrequencyConverterArticleGroups},
+            {Constants.ModuleRow.Rfid, RfidArticleGroups}
         };
 
         #region SignalCount
@@ -93,12 +94,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly IEnumerable<string> SignalCountProperties = new[]
         {
-            PlantConfiguratorIds.AttributeIds.DigitalInputCount,
-            PlantConfiguratorIds.AttributeIds.DigitalOutputCount,
-            PlantConfiguratorIds.AttributeIds.AnalogInputCount,
-            PlantConfiguratorIds.AttributeIds.AnalogOutputCount,
-            PlantConfiguratorIds.AttributeIds.MixedDigitalSignalCount,
-            PlantConfiguratorIds.AttributeIds.MixedAnalogSignalCount
+            Constants.SignalCountProperties.DigitalInputCount,
+            Constants.SignalCountProperties.DigitalOutputCount,
+            Constants.SignalCountProperties.AnalogInputCount,
+            Constants.SignalCountProperties.AnalogOutputCount,
+            Constants.SignalCountProperties.MixedDigitalSignalCount,
+            Constants.SignalCountProperties.MixedAnalogSignalCount
         };
 
         /// <summary>
@@ -107,10 +108,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly Dictionary<string, string> ModuleTypeSignalCountPropertyMapping = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput, PlantConfiguratorIds.AttributeIds.DigitalInputCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput, PlantConfiguratorIds.AttributeIds.DigitalOutputCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput, PlantConfiguratorIds.AttributeIds.AnalogInputCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogOutput, PlantConfiguratorIds.AttributeIds.AnalogOutputCount}
+            {Constants.ModuleRow.DigitalInput, Constants.SignalCountProperties.DigitalInputCount},
+            {Constants.ModuleRow.DigitalOutput, Constants.SignalCountProperties.DigitalOutputCount},
+            {Constants.ModuleRow.AnalogInput, Constants.SignalCountProperties.AnalogInputCount},
+            {Constants.ModuleRow.AnalogOutput, Constants.SignalCountProperties.AnalogOutputCount}
         };
 
         /// <summary>
@@ -120,12 +121,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly Dictionary<string, string> ModuleTypeMixedSignalCountPropertyMapping = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInput, PlantConfiguratorIds.AttributeIds.MixedDigitalSignalCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalOutput, PlantConfiguratorIds.AttributeIds.MixedDigitalSignalCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput, PlantConfiguratorIds.AttributeIds.MixedDigitalSignalCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInput, PlantConfiguratorIds.AttributeIds.MixedAnalogSignalCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogOutput, PlantConfiguratorIds.AttributeIds.MixedAnalogSignalCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInputOutput, PlantConfiguratorIds.AttributeIds.MixedAnalogSignalCount}
+            {Constants.ModuleRow.DigitalInput, Constants.SignalCountProperties.MixedDigitalSignalCount},
+            {Constants.ModuleRow.DigitalOutput, Constants.SignalCountProperties.MixedDigitalSignalCount},
+            {Constants.ModuleRow.DigitalInputOutput, Constants.SignalCountProperties.MixedDigitalSignalCount},
+            {Constants.ModuleRow.AnalogInput, Constants.SignalCountProperties.MixedAnalogSignalCount},
+            {Constants.ModuleRow.AnalogOutput, Constants.SignalCountProperties.MixedAnalogSignalCount},
+            {Constants.ModuleRow.AnalogInputOutput, Constants.SignalCountProperties.MixedAnalogSignalCount}
         };
 
         /// <summary>
@@ -134,8 +135,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly Dictionary<string, string> MixedModuleTypeInputCountPropertyMapping = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput, PlantConfiguratorIds.AttributeIds.DigitalInputCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInputOutput, PlantConfiguratorIds.AttributeIds.AnalogInputCount}
+            {Constants.ModuleRow.DigitalInputOutput, Constants.SignalCountProperties.DigitalInputCount},
+            {Constants.ModuleRow.AnalogInputOutput, Constants.SignalCountProperties.AnalogInputCount}
         };
 
         /// <summary>
@@ -144,8 +145,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly Dictionary<string, string> MixedModuleTypeOutputCountPropertyMapping = new Dictionary<string, string>
         {
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.DigitalInputOutput, PlantConfiguratorIds.AttributeIds.DigitalOutputCount},
-            {PlantConfiguratorIds.S71500Ids.ModuleTypes.AnalogInputOutput, PlantConfiguratorIds.AttributeIds.AnalogOutputCount}
+            {Constants.ModuleRow.DigitalInputOutput, Constants.SignalCountProperties.DigitalOutputCount},
+            {Constants.ModuleRow.AnalogInputOutput, Constants.SignalCountProperties.AnalogOutputCount}
         };
 
         #endregion
@@ -158,8 +159,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// </summary>
         public static readonly Dictionary<string, string> FrontPlugArticleGroupMapping = new Dictionary<string, string>
         {
-            { ArticleIdFragments.FrontPlugs.ScrewContact, ArticleGroups.FrontPlugs.ScrewContact },
-            { ArticleIdFragments.FrontPlugs.PushIn, ArticleGroups.FrontPlugs.PushIn },
+            { Constants.FrontPlug.Screw, ArticleProperties.Values.ArticleGroup.FrontConnectorScrewContacts },
+            { Constants.FrontPlug.PushIn, ArticleProperties.Values.ArticleGroup.FrontConnectorPushIn },
         };
 
         #endregion

@@ -549,6 +549,6 @@ internal class PlantConfigurationFactory : ModelInitializer, IUserSelectionConfi
     /// </summary>
     private static bool IsAsiOption(IGraph model, INode node)
     {
-        return Search<IGraph, INode, IEdge>.BreadthFirst.IncomingNodes(model, node, null).OfType<UserSelectionConfiguratorBusinessObject>().Any(n => n.Name == "AsiUnits");
+        return Search<IGraph, INode, IEdge>.BreathFirst.IncomingNodes(model, node).OfType<UserSelectionConfiguratorBusinessObject>().Any(n => n.Name == "AsiUnits");
     }
 }

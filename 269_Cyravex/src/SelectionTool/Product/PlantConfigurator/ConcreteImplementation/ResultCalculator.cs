@@ -277,7 +277,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
                         var plotInfo = new NetworkingGroupHelper.DevicePlacementInfo(info.Group,
                                                                                      maxGroup,
-                                                                                     maxSort);
+                                                                                     maxSort,
+                                                                                     info.ChildrenGroupsOrientation);
 
                         NetworkingGroupHelper.SetPlacementInfo(connectedDevice, plotInfo);
                     }

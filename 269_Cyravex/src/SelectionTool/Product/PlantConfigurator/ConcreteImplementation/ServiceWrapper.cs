@@ -296,7 +296,7 @@ public class ServiceWrapper
 
     public IEnumerable<string> GetArticleDeviceTypes(string mlfb)
     {
-        return ProductService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.AllowedOrNoEdition);
+        return ProductService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use);
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public class ServiceWrapper
             // list is sorted by article number, so results are deterministic and the first element
             // is stable.
             var membersAllowed =
-                ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.OnlyAllowed, groupName);
+                ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.Use, groupName);
             var membersWithoutBaseOn =
                 MlfbFilterHelper.ExceptBaseOn(ProductService, membersAllowed);
             var membersWithoutForeign =
@@ -440,7 +440,7 @@ public class ServiceWrapper
     /// </summary>
     public string GetMobilePanel2NdConnectionBoxArticle()
     {
-        return ProductService.GetArticlesForDeviceType("ConnectionBox", false, EditionsFilterMode.OnlyAllowed, false).FirstOrDefault();
+        return ProductService.GetArticlesForDeviceType("ConnectionBox", false, EditionsFilterMode.Use, false).FirstOrDefault();
     }
 
     public string GetProgramText(string textId)
@@ -460,7 +460,7 @@ public class ServiceWrapper
     }
     public bool IsAssignedToDeviceType(string mlfb, string deviceType)
     {
-        return this.ProductService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.AllowedOrNoEdition).Any(dt => dt == deviceType);
+        return this.ProductService.GetDeviceTypeIdsForArticle(mlfb, EditionsFilterMode.Use).Any(dt => dt == deviceType);
     }
 
     public bool IsCommunicationProcessor(string mlfb)

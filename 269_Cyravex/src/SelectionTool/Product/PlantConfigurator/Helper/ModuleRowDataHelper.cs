@@ -238,7 +238,7 @@ internal static class ModuleRowDataHelper
 
     public static ValueWithUnit GetAddressSpaceInputByte(ServiceWrapper service, ModuleRowData row, string deviceType)
     {
-        var orderCode = new Business.SelectionTool.Model.Module(row.Mlfb);
+        var orderCode = new Cyravex.Business.SelectionTool.Model.Module(row.Mlfb);
         var sum = ValueWithUnit.CreateNull(Unit.Bit);
         // Technology is checked first, so a technology row never adds digital or analog space. A
         // row matching no branch adds nothing.
@@ -261,7 +261,7 @@ internal static class ModuleRowDataHelper
 
     public static ValueWithUnit GetAddressSpaceOutputByte(ServiceWrapper service, ModuleRowData row, string deviceType)
     {
-        var orderCode = new Business.SelectionTool.Model.Module(row.Mlfb);
+        var orderCode = new Cyravex.Business.SelectionTool.Model.Module(row.Mlfb);
         var sum = ValueWithUnit.CreateNull(Unit.Bit);
         if (row.IsTechnology)
         {

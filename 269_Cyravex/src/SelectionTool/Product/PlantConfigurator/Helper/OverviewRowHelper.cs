@@ -22,16 +22,16 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// </summary>
         private static readonly IEnumerable<string> OverviewRowNames = new[]
         {
-            PlantConfiguratorConstStrings.ModuleTypeDigitalInput,
-            PlantConfiguratorConstStrings.ModuleTypeDigitalOutput,
-            PlantConfiguratorConstStrings.ModuleTypeDigitalInputOutput,
-            PlantConfiguratorConstStrings.ModuleTypeAnalogInput,
-            PlantConfiguratorConstStrings.ModuleTypeAnalogOutput,
-            PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInput,
-            PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalOutput,
-            PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInputOutput,
-            PlantConfiguratorConstStrings.ModuleTypeFailsafeAnalogInput,
-            PlantConfiguratorConstStrings.ResultDeviceCount
+            Constants.ModuleRow.DigitalInput,
+            Constants.ModuleRow.DigitalOutput,
+            Constants.ModuleRow.DigitalInputOutput,
+            Constants.ModuleRow.AnalogInput,
+            Constants.ModuleRow.AnalogOutput,
+            Constants.ModuleRow.FailsafeDigitalInput,
+            Constants.ModuleRow.FailsafeDigitalOutput,
+            Constants.ModuleRow.FailsafeDigitalInputOutput,
+            Constants.ModuleRow.FailsafeAnalogInput,
+            Constants.Result.DeviceCount
         };
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// </summary>
         private static readonly IEnumerable<string> OverviewRowsWithoutTarget = new List<string>
         {
-            PlantConfiguratorConstStrings.ResultDeviceCount
+            Constants.Result.DeviceCount
         };
 
         /// <summary>
@@ -64,21 +64,21 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
                 // racks, replacing the summed Actual; all other rows keep the summed value.
                 switch (rowName)
                 {
-                    case PlantConfiguratorConstStrings.ModuleTypeDigitalInput:
-                    case PlantConfiguratorConstStrings.ModuleTypeDigitalOutput:
-                    case PlantConfiguratorConstStrings.ModuleTypeAnalogInput:
-                    case PlantConfiguratorConstStrings.ModuleTypeAnalogOutput:
+                    case Constants.ModuleRow.DigitalInput:
+                    case Constants.ModuleRow.DigitalOutput:
+                    case Constants.ModuleRow.AnalogInput:
+                    case Constants.ModuleRow.AnalogOutput:
                         actual = modules.Sum(module => GetSignalCount(service, module, rowName, false));
                         break;
                     // Failsafe rows read the plain digital signal property but count only failsafe
                     // modules.
-                    case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInput:
+                    case Constants.ModuleRow.FailsafeDigitalInput:
                         actual = modules.Sum(module => GetSignalCount(service, module,
-                            PlantConfiguratorConstStrings.ModuleTypeDigitalInput, true));
+                            Constants.ModuleRow.DigitalInput, true));
                         break;
-                    case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalOutput:
+                    case Constants.ModuleRow.FailsafeDigitalOutput:
                         actual = modules.Sum(module => GetSignalCount(service, module,
-                            PlantConfiguratorConstStrings.ModuleTypeDigitalOutput, true));
+                            Constants.ModuleRow.DigitalOutput, true));
                         break;
                 }
 
@@ -99,20 +99,20 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         {
             switch (data.ModuleType)
             {
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogInputOutput:
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogInput:
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogOutput:
-                    yield return new OverviewRow(PlantConfiguratorConstStrings.ModuleTypeAnalogInputOutput,
+                case Constants.ModuleRow.AnalogInputOutput:
+                case Constants.ModuleRow.AnalogInput:
+                case Constants.ModuleRow.AnalogOutput:
+                    yield return new OverviewRow(Constants.ModuleRow.AnalogInputOutput,
                         0,
                         data.ActualMixedSignalCount,
                         0);
                     yield break;
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalInput:
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalInputOutput:
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalOutput:
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInput:
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalOutput:
-                    yield return new OverviewRow(PlantConfiguratorConstStrings.ModuleTypeDigitalInputOutput,
+                case Constants.ModuleRow.DigitalInput:
+                case Constants.ModuleRow.DigitalInputOutput:
+                case Constants.ModuleRow.DigitalOutput:
+                case Constants.ModuleRow.FailsafeDigitalInput:
+                case Constants.ModuleRow.FailsafeDigitalOutput:
+                    yield return new OverviewRow(Constants.ModuleRow.DigitalInputOutput,
                         0,
                         data.ActualMixedSignalCount,
                         0);
@@ -130,48 +130,48 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             var unusedSignalCountOutput = data.ActualSignalCountOutput - data.TargetSignalCountOutput;
             switch (data.ModuleType)
             {
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogInputOutput:
-                    yield return new OverviewRow(PlantConfiguratorConstStrings.ModuleTypeAnalogInput,
+                case Constants.ModuleRow.AnalogInputOutput:
+                    yield return new OverviewRow(Constants.ModuleRow.AnalogInput,
                         data.TargetSignalCountInput, data.ActualSignalCountInput,
                         unusedSignalCountInput);
 
-                    yield return new OverviewRow(PlantConfiguratorConstStrings.ModuleTypeAnalogOutput,
+                    yield return new OverviewRow(Constants.ModuleRow.AnalogOutput,
                         data.TargetSignalCountOutput,
                         data.ActualSignalCountOutput,
                         unusedSignalCountOutput);
                     break;
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInputOutput:
+                case Constants.ModuleRow.FailsafeDigitalInputOutput:
                     yield return new OverviewRow(
-                        PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInput,
+                        Constants.ModuleRow.FailsafeDigitalInput,
                         data.TargetSignalCountInput, data.ActualSignalCountInput, unusedSignalCountInput);
 
                     yield return new OverviewRow(
-                        PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalOutput,
+                        Constants.ModuleRow.FailsafeDigitalOutput,
                         data.TargetSignalCountOutput,
                         data.ActualSignalCountOutput, unusedSignalCountOutput);
                     break;
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalInputOutput:
+                case Constants.ModuleRow.DigitalInputOutput:
                     yield return new OverviewRow(
-                        PlantConfiguratorConstStrings.ModuleTypeDigitalInput,
+                        Constants.ModuleRow.DigitalInput,
                         data.TargetSignalCountInput, data.ActualSignalCountInput, unusedSignalCountInput);
 
                     yield return new OverviewRow(
-                        PlantConfiguratorConstStrings.ModuleTypeDigitalOutput,
+                        Constants.ModuleRow.DigitalOutput,
                         data.TargetSignalCountOutput,
                         data.ActualSignalCountOutput, unusedSignalCountOutput);
                     break;
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogInput:
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalInput:
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalInput:
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeAnalogInput:
+                case Constants.ModuleRow.AnalogInput:
+                case Constants.ModuleRow.DigitalInput:
+                case Constants.ModuleRow.FailsafeDigitalInput:
+                case Constants.ModuleRow.FailsafeAnalogInput:
                     yield return new OverviewRow(data.ModuleType,
                         data.TargetSignalCountInput,
                         data.ActualSignalCountInput,
                         unusedSignalCountInput);
                     break;
-                case PlantConfiguratorConstStrings.ModuleTypeAnalogOutput:
-                case PlantConfiguratorConstStrings.ModuleTypeDigitalOutput:
-                case PlantConfiguratorConstStrings.ModuleTypeFailsafeDigitalOutput:
+                case Constants.ModuleRow.AnalogOutput:
+                case Constants.ModuleRow.DigitalOutput:
+                case Constants.ModuleRow.FailsafeDigitalOutput:
                     yield return new OverviewRow(data.ModuleType,
                         data.TargetSignalCountOutput,
                         data.ActualSignalCountOutput,
@@ -195,7 +195,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
 
         private static IEnumerable<OverviewRow> GetDeviceCountOverviewRows(IEnumerable<Device> allDevices)
         {
-            yield return new OverviewRow(PlantConfiguratorConstStrings.ResultDeviceCount, 0, allDevices.Count(), 0);
+            yield return new OverviewRow(Constants.Result.DeviceCount, 0, allDevices.Count(), 0);
         }
 
         /// <summary>

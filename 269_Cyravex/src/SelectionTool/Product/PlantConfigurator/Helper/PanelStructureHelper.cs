@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// Areas are included only when the matching device type is configured, unless
         /// includeHidden requests all of them.
         /// </summary>
-        public static IEnumerable<UserSelectionConfiguratorComposition> GetAllPanelCompositions(IGraph model, bool includeHidden = false)
+        public static IEnumerable<UserSelectionConfiguratorComposition> GetAllPanelCompositions(this IGraph model, bool includeHidden = false)
         {
             var result = new List<UserSelectionConfiguratorComposition>();
             if (includeHidden || StructureHelper.HasControlDeviceType(model))
@@ -28,7 +28,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return result;
         }
 
-        public static UserSelectionConfiguratorOptionalString GetPanelMlfbOption(IGraph model, UserSelectionConfiguratorComposition pageOrUnit) =>
+        public static UserSelectionConfiguratorOptionalString GetPanelMlfbOption(this IGraph model, UserSelectionConfiguratorComposition pageOrUnit) =>
             UserSelectionStructureHelper.GetChildString(model, pageOrUnit, "PanelMlfb");
 
         /// <summary>
@@ -47,7 +47,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return false;
         }
 
-        public static bool HasBasicPanels(IGraph model, IProductService productService) => GetAllPanelCompositions(model).Any(composition => HasBasicPanel(model, composition, productService));
+        public static bool HasBasicPanels(this IGraph model, IProductService productService) => GetAllPanelCompositions(model).Any(composition => HasBasicPanel(model, composition, productService));
 
         /// <summary>
         /// Same visibility rule as HasBasicPanel; either comfort or mobile membership qualifies.
@@ -65,6 +65,6 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return false;
         }
 
-        public static bool HasComfortPanels(IGraph model, IProductService productService) => GetAllPanelCompositions(model).Any(composition => HasComfortOrMobilePanel(model, composition, productService));
+        public static bool HasComfortPanels(this IGraph model, IProductService productService) => GetAllPanelCompositions(model).Any(composition => HasComfortOrMobilePanel(model, composition, productService));
     }
 }

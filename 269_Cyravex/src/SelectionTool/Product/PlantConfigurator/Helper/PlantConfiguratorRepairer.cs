@@ -47,7 +47,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
                 if(userSelectionRaw is not null)
                 {
                     List<KeyValuePair<string, string>> userSelectionsRaw =
-                        UserSelectionPersistenceHelper.GetUserSelections(plantConfiguration).ToList();
+                        UserSelectionPersistenceHelper.GetUserSelections(plantConfiguration, null).ToList();
 
                     // The leading dot limits matches to whole key segments after a separator, such
                     // as ".IoModules". Prefix matches like ".IoModulesX" would still pass.
@@ -77,7 +77,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         {
             string finalUserSelectionraw = UserSelectionPersistenceHelper
                                  .GetFormattedUserSelections(UserSelectionPersistenceHelper
-                                                            .GetUserSelections(plantConfiguration)
+                                                            .GetUserSelections(plantConfiguration, null)
                                                             .ToList()
                                                             .Where(pair => !OldOptionIds.Any(oldId => pair.Key.Contains($".{oldId}"))));
 
@@ -89,7 +89,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             string finalUserSelectionraw = UserSelectionPersistenceHelper
                                           .GetFormattedUserSelections(
                                                GetRepairedModuleDistancePairs(UserSelectionPersistenceHelper
-                                                    .GetUserSelections(plantConfiguration)
+                                                    .GetUserSelections(plantConfiguration, null)
                                                     .ToList()));
 
             plantConfiguration.SetProperty("UserSelections", finalUserSelectionraw, true);
@@ -179,7 +179,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         private static void RestructuringModuleList(Device plantConfiguration)
         {
             IList<KeyValuePair<string, string>> userSelectionsRaw = UserSelectionPersistenceHelper
-                                                    .GetUserSelections(plantConfiguration).ToList() ?? new List<KeyValuePair<string, string>>();
+                                                    .GetUserSelections(plantConfiguration, null).ToList() ?? new List<KeyValuePair<string, string>>();
             
             IList<KeyValuePair<string, string>>  userSelections = userSelectionsRaw.ToList();
 

@@ -24,7 +24,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// No value for the EqualIms option counts as equal; only an explicit false means the
         /// interface modules differ.
         /// </summary>
-        public static bool AreAllImsEqual(IGraph model)
+        public static bool AreAllImsEqual(this IGraph model)
         {
             return GetEqualImsInsideOption(model).GetValueOrDefault(true);
         }
@@ -116,7 +116,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return UserSelectionStructureHelper.GetListOnPage(model, "CentralModules", "Modules");
         }
 
-        public static UserSelectionConfiguratorOptionalString GetCommunicationOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetCommunicationOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "System", "Communication");
         }
@@ -134,7 +134,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         }
 
         public static UserSelectionConfiguratorOptionalBool GetConnectToUnitOption(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement unit)
         {
             return UserSelectionStructureHelper.GetChildBool(model, unit, "ConnectToUnit");
@@ -145,7 +145,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return UserSelectionStructureHelper.GetStringOnPage(model, "CpuIm", "MemoryCard");
         }
 
-        public static UserSelectionConfiguratorOptionalString GetControlOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetControlOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "System", "Control");
         }
@@ -164,7 +164,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return UserSelectionStructureHelper.GetChildInt(model, moduleRow, "SignalCount");
         }
 
-        public static UserSelectionConfiguratorOptionalString GetCpuMlfbOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetCpuMlfbOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "CpuIm", "Cpu");
         }
@@ -195,14 +195,14 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         }
 
         public static UserSelectionConfiguratorOptionalString GetImMlfbOption(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement imComposition)
         {
             return UserSelectionStructureHelper.GetChildString(model, imComposition, "ImMlfb");
         }
 
         public static UserSelectionConfiguratorList GetImsList(
-            IGraph model)
+            this IGraph model)
         {
             return UserSelectionStructureHelper.GetListOnPage(model, "CpuIm", "Ims");
         }
@@ -310,7 +310,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// throw if the unit does not sit in a list directly under a page.
         /// </summary>
         public static UserSelectionConfiguratorComposition GetPageOfUnit(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement unit)
         {
             var unitList = (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetParent(model, unit);
@@ -448,7 +448,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// <summary>
         /// An unset or unmapped control option yields an empty device type.
         /// </summary>
-        public static string GetSelectedControlDeviceType(IGraph model)
+        public static string GetSelectedControlDeviceType(this IGraph model)
         {
             var selectedSystem = GetControlOption(model).GetValueOrDefault(string.Empty);
             return MapToDeviceType(selectedSystem);
@@ -481,7 +481,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// </summary>
         public static string
             GetSelectedNetworkType(
-            IGraph model)
+            this IGraph model)
         {
             var selectedNetTypeKey = UserSelectionStructureHelper.GetStringOnPage(model, "System", "Communication")
                 .GetValueOrDefault(string.Empty);
@@ -495,7 +495,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
             return MapToAsiDeviceType(selectedSystem);
         }
 
-        public static string GetSelectedPeripheryInsideDeviceType(IGraph model)
+        public static string GetSelectedPeripheryInsideDeviceType(this IGraph model)
         {
             var selectedSystem = GetPeripheryInsideOption(model).GetValueOrDefault(string.Empty);
             return MapToDeviceType(selectedSystem);
@@ -554,7 +554,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// <summary>
         /// Defaults to 200 when no system max width is set.
         /// </summary>
-        public static int GetSystemMaxWidth(IGraph model)
+        public static int GetSystemMaxWidth(this IGraph model)
         {
             return GetSystemMaxWidthOption(model).GetValueOrDefault(200);
         }
@@ -567,7 +567,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// <summary>
         /// Defaults to a reserve of 0 when nothing is set.
         /// </summary>
-        public static int GetSystemReserve(IGraph model)
+        public static int GetSystemReserve(this IGraph model)
         {
             return GetSystemReserveOption(model).GetValueOrDefault(0);
         }
@@ -607,7 +607,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// all three pairs share that module. If there are units and no modules, ims[0] throws, and
         /// it throws lazily, when the result is enumerated rather than when this method returns.
         /// </summary>
-        public static IEnumerable<UnitImPair> GetUnitImPairsInside(IGraph model)
+        public static IEnumerable<UnitImPair> GetUnitImPairsInside(this IGraph model)
         {
             var units = GetAllUnits(model, "DecentralModules").ToList();
             var ims = GetAllIms(model).ToList();
@@ -657,7 +657,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
 
 
         public static UserSelectionConfiguratorOptionalInt GetUnitMaxWidthOption(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement unit)
         {
             return UserSelectionStructureHelper.GetChildInt(model, unit, "UnitMaxWidth");
@@ -688,7 +688,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// Casts directly, so this throws if the UnitReserve child exists with another option type.
         /// </summary>
         public static UserSelectionConfiguratorOptionalInt GetUnitReserveOption(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement unit)
         {
             return (UserSelectionConfiguratorOptionalInt)UserSelectionConfiguratorHelper.GetChild(
@@ -697,13 +697,13 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
                 "UnitReserve");
         }
 
-        public static UserSelectionConfiguratorList GetUnitsList(IGraph model)
+        public static UserSelectionConfiguratorList GetUnitsList(this IGraph model)
         {
             return UserSelectionStructureHelper.GetListOnPage(model, "DecentralModules", "Units");
         }
 
         public static UserSelectionConfiguratorOptionalString GetUnitToConnectToOption(
-            IGraph model,
+            this IGraph model,
             UserSelectionConfiguratorListElement unit)
         {
             return UserSelectionStructureHelper.GetChildString(model, unit, "UnitToConnectTo");
@@ -719,19 +719,19 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// GetSelectedControlDeviceType then returns a non-empty value unless the mapped value is
         /// empty itself.
         /// </summary>
-        public static bool HasControlDeviceType(IGraph model)
+        public static bool HasControlDeviceType(this IGraph model)
         {
             var system = GetControlOption(model).GetValueOrDefault(string.Empty);
             return DatabaseMappings.SystemToDeviceType.ContainsKey(system);
         }
 
-        public static bool HasPeripheryInsideDeviceType(IGraph model)
+        public static bool HasPeripheryInsideDeviceType(this IGraph model)
         {
             var system = GetPeripheryInsideOption(model).GetValueOrDefault(string.Empty);
             return DatabaseMappings.SystemToDeviceType.ContainsKey(system);
         }
 
-        public static bool HasPeripheryOutsideDeviceType(IGraph model)
+        public static bool HasPeripheryOutsideDeviceType(this IGraph model)
         {
             var system = GetPeripheryOutsideOption(model).GetValueOrDefault(string.Empty);
             return DatabaseMappings.SystemToDeviceType.ContainsKey(system);
@@ -741,7 +741,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// True only when the option is visible, has a value, and that value is true; a hidden
         /// option never counts as selected even if it still holds true.
         /// </summary>
-        public static bool IsChooseSoftwareSelected(IGraph model)
+        public static bool IsChooseSoftwareSelected(this IGraph model)
         {
             var chooseSoftware = UserSelectionStructureHelper.GetBoolOnPage(model, "System", "ChooseSoftware");
             return chooseSoftware.Visible && chooseSoftware.HasValue && chooseSoftware.Value;
@@ -750,7 +750,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
         /// <summary>
         /// A hidden failsafe option counts as not selected; an unset visible one defaults to false.
         /// </summary>
-        public static bool IsFailsafeSelected(IGraph model)
+        public static bool IsFailsafeSelected(this IGraph model)
         {
             var failsafe = GetFailsafeOption(model);
             return failsafe.Visible && failsafe.GetValueOrDefault(false);

@@ -27,8 +27,8 @@ public class CentralModulesPageViewModel : PageViewModel
 		// only made in Refresh.
 		OnModelChanged();
 		_popupService = popupService;
-		ModifyArticleCommand = new DelegateCommand<ModuleRowViewModel>(OnModifyArticleCommandExecute);
-		RemoveArticleCommand = new DelegateCommand<ModuleRowViewModel>(OnRemoveArticleCommandExecute);
+		ModifyArticleCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel>(OnModifyArticleCommandExecute);
+		RemoveArticleCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel>(OnRemoveArticleCommandExecute);
 	}
 
 	[UserSelectionTextOptionAttribute("FrontPlug", OptionStringDisplayTypes.LessOrMoreDescriptionAndValue)]

@@ -65,7 +65,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
             _userSelectionService = userSelectionService;
             // The host is created once per view model and handed both to the factory and to the
             // result page, so every core built here shares the same host instance.
-            var usrPropertiesConfigurator = new DeviceBuilder.CompositionToProjectMapping();
+            var usrPropertiesConfigurator = new ConcreteImplementation.DeviceBuilder.CompositionToProjectMapping();
             _host = new AsiConfiguratorHost(usrPropertiesConfigurator);
             _appSettings = appSettings;
             _technicalCompareService = technicalCompareService;

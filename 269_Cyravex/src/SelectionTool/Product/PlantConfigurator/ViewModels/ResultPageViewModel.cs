@@ -86,7 +86,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
 
                 foreach (var subGraphRoot in result.SubGraphRoots)
                 {
-                    var subGraph = result.ResultGraph.CreateSubGraph((Business.SelectionTool.Model.Identifiable) subGraphRoot);
+                    var subGraph = result.ResultGraph.CreateSubGraph((Cyravex.Business.SelectionTool.Model.Identifiable) subGraphRoot);
                     // Network roots belong to the solution level; all other roots go into the
                     // selected or new project.
                     var target = (subGraphRoot is Network) ? solution : project;
@@ -112,7 +112,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
                     var parent = _wrapper.SolutionGraph.GetProject(selectedPlantConfiguration);
                     addManyDevicesCommand.NewProjectParent = parent;
                 }
-                ((BaseCommand)addManyDevicesCommand).Execute(null);
+                ((Cyravex.Base.Prism.SelectionTool.Commands.BaseCommand)addManyDevicesCommand).Execute(null);
 
                 SetStatistics(result, _wrapper.StatisticsService, StatisticsEventIds.AsiPlantConfiguratorSelectedTraversal, StatisticsEventIds.AsiPlantConfiguratorSelectedTraversalWithoutIpc);
             }

@@ -35,8 +35,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
             OnModelChanged();
             _popupService = popupService;
             _textProvider = textProvider;
-            ModifyArticleCommand = new DelegateCommand<ModuleRowViewModel>(OnModifyArticleCommandExecute);
-            RemoveArticleCommand = new DelegateCommand<ModuleRowViewModel>(OnRemoveArticleCommandExecute);
+            ModifyArticleCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel>(OnModifyArticleCommandExecute);
+            RemoveArticleCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ModuleRowViewModel>(OnRemoveArticleCommandExecute);
         }
 
         #endregion

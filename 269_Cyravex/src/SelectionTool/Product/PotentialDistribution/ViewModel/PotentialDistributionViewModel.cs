@@ -142,7 +142,7 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution.ViewModel
 
             // The statistics call is started without waiting for it, so a slow or failing
             // recording does not hold up rendering.
-            _ = _statisticsService.RecordAsync(StatisticsEventIds.TabOpened_PotentialDistribution,
+            _statisticsService.RecordAsync(StatisticsEventIds.TabOpened_PotentialDistribution,
                                                null,
                                                _localeAppComponent.CurrentCulture.Name);
         }

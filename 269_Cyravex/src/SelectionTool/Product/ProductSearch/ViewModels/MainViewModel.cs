@@ -451,7 +451,7 @@ internal class MainViewModel : ModuleViewModelBase
 		_searchLocked = true;
 		_commercialService.MallConnectionChanged -= OnMallConnectionChanged;
 		ResultCountText = null;
-		List<DeviceFamily> source = (from df in ProductService.GetDeviceFamilies(EditionsFilterMode.SelectedEditions)
+		List<DeviceFamily> source = (from df in ProductService.GetDeviceFamilies(EditionsFilterMode.Use)
 			where IsVisibleInProductSearch(df)
 			select df).ToList();
 		List<string> list = new List<string>();
@@ -509,7 +509,7 @@ internal class MainViewModel : ModuleViewModelBase
 		}
 		else
 		{
-			IEnumerable<string> source = from dt in ProductService.GetDeviceTypeIds(DeviceFamilyMapping[SelectedDeviceFamily], EditionsFilterMode.SelectedEditions)
+			IEnumerable<string> source = from dt in ProductService.GetDeviceTypeIds(DeviceFamilyMapping[SelectedDeviceFamily], EditionsFilterMode.Use)
 				where !ProductService.GetPropertyValueById(dt, "HideInProductSearch").AsBool()
 				select dt;
 			List<string> list = new List<string> { "DeviceTypesAll" };

@@ -104,7 +104,7 @@ namespace Cyravex.SelectionTool.Product.ProductSearch.ViewModels
     {
       get
       {
-        var graphicMetaInfos = new GraphicMetaInfos(_core.ProductService);
+        var graphicMetaInfos = new GraphicMetaInfos(_core.ProductService, ImageTypes.Catalog);
         return GraphicPresenterFactory.GetGraphicPresenter(Id, graphicMetaInfos);
       }
     }

@@ -49,7 +49,7 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.Model
 
 			// This second pass covers connections pointing at the device; only those whose target
 			// is the device itself are kept.
-			IEnumerable<Connection> connectionsToDevice = FilterDisplayingConnections(ConnectionHelper.GetConnections(solutionGraph, device, allowIncomingConnections: true));
+			IEnumerable<Connection> connectionsToDevice = FilterDisplayingConnections(ConnectionHelper.GetConnections(solutionGraph, device, identifiableIsTarget: true));
 
 			foreach (Connection connection in connectionsToDevice)
 			{
@@ -217,13 +217,13 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.Model
 			SoftwareConnectionMode connectionModeFromConnectedDevice = Cyravex.Business.SelectionTool.Specific.SoftwareConnections.SoftwareConnectionsHelper.GetConnectionMode(productService, toConnectedDevice, connectionType);
 			switch (connectionModeFromConnectedDevice)
 			{
-				case SoftwareConnectionMode.NONE:
+				case SoftwareConnectionMode.Single:
 					return !otherConnectedDevices.Any();
 
-				case SoftwareConnectionMode.SEVERAL_DIFFERENT:
+				case SoftwareConnectionMode.OneForType:
 					return otherConnectedDevices.All(otherConnectedDevice => otherConnectedDevice.DeviceTypeId != thisDevice.DeviceTypeId);
 
-				case SoftwareConnectionMode.SEVERAL_ALL:
+				case SoftwareConnectionMode.Multiple:
 					return true;
 
 				default:

@@ -116,7 +116,7 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
                             _device,
                             software.DeviceType,
                             null,
-                            SoftwareDeviceMetaInfos.Actions.None,
+                            SoftwareDeviceMetaInfos.Actions.Add,
                             connectionType,
                             software.Mlfb);
 
@@ -132,7 +132,7 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
                             _device,
                             software.DeviceType,
                             null,
-                            SoftwareDeviceMetaInfos.Actions.None,
+                            SoftwareDeviceMetaInfos.Actions.Add,
                             connectionType);
 
                         createOrUpdateSoftwareDeviceCommand.SoftwareDeviceMetaInfos.Add(softwareDeviceMetaInfos);
@@ -142,7 +142,7 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
 
             // All collected connections are created in one command before the statistics are
             // recorded and the popup closes.
-            createOrUpdateSoftwareDeviceCommand.Execute();
+            createOrUpdateSoftwareDeviceCommand.Execute(null);
 
             var data = new Dictionary<string, string>
             {

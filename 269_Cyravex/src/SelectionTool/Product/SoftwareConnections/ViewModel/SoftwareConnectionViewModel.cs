@@ -197,12 +197,12 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel
 
             // Only the connection to the current device is removed; connections to other devices
             // stay.
-            new RemoveConnectionCommand { Connection = SoftwareConnection.ConnectionToCurrentDevice }.Execute();
+            new RemoveConnectionCommand { Connection = SoftwareConnection.ConnectionToCurrentDevice }.Execute(null);
         }
 
         private void OnSwitchToSoftwareDeviceExecute()
         {
-            new ConfigureDeviceCommand { Device = SoftwareConnection.SoftwareDevice }.Execute();
+            new ConfigureDeviceCommand { Device = SoftwareConnection.SoftwareDevice }.Execute(null);
         }
 
         private void RegistCommands()

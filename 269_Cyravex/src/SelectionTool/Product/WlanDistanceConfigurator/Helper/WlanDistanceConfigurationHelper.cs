@@ -124,7 +124,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
             // The free-space loss is already negative, so it is added. Only the receiver's cables
             // and antenna count here; the sender side is already inside eirp. A null antenna gain
             // goes through StringToDouble, whose result for null is not shown here.
-            return eirp + freeSpaceLoss - participantAttenuation + antennaGain.StringToDouble();
+            return eirp + freeSpaceLoss - participantAttenuation + InvariantCultureConverter.StringToDouble(antennaGain);
         }
 
         /// <summary>
@@ -179,8 +179,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
             // The transmit power is capped by the user's attenuation option, taken as a dBm value
             // from 5 to 20. Antenna gain is added and cable and accessory loss subtracted.
             // Example: min(18, 15) + 5 - 3 gives an EIRP of 17 dBm.
-            return System.Math.Min(transmitPower, transmitPowerAttenuationOption.Value.StringToDouble())
-                + antennaGain.StringToDouble()
+            return System.Math.Min(transmitPower, InvariantCultureConverter.StringToDouble(transmitPowerAttenuationOption.Value))
+                + InvariantCultureConverter.StringToDouble(antennaGain)
                 - participantAttenuation;
         }
 
@@ -202,7 +202,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
             }
 
             var articleNames = productService.GetArticleGroupNames(deviceMlfbOption.Value).ToList();
-            var maxEirp = productService.GetDbm(articleNames, countryOption.Value, standardOption.Value, channelOption.Value.StringToInt());
+            var maxEirp = productService.GetDbm(articleNames, countryOption.Value, standardOption.Value, InvariantCultureConverter.StringToInt(channelOption.Value));
 
             // The limit comes from the article groups of the sending device plus the country,
             // standard and channel. Equal to the limit counts as Ok.
@@ -336,7 +336,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
                 return 0;
             }
 
-            var number = antennaAmountOption.Value.StringToInt();
+            var number = InvariantCultureConverter.StringToInt(antennaAmountOption.Value);
 
             if (number == 2)
             {
@@ -380,7 +380,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
                 return null != realAntennaCount ? "2" : null;
             }
 
-            currentAntennaGain = productService.GetPropertyValueById(antennaOption.Value, antennaName).AsString().StringToDouble();
+            currentAntennaGain = InvariantCultureConverter.StringToDouble(productService.GetPropertyValueById(antennaOption.Value, antennaName).AsString());
             var antennaCountBonus = GetAntennaCountBonus(GetAntennaAmountOption(model, antennaPageName));
 
             currentAntennaGain += antennaCountBonus;
@@ -413,7 +413,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
                 return 0;
             }
 
-            return productService.GetFrequencyOfChannel(countryOption.Value, standardOption.Value, channelOption.Value.StringToInt());
+            return productService.GetFrequencyOfChannel(countryOption.Value, standardOption.Value, InvariantCultureConverter.StringToInt(channelOption.Value));
         }
 
         public static string GetIeeeStandardText(string ieeeStandard, ITextAppComponent textAppComponent)
@@ -585,7 +585,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
             }
             // Reaching here does not ensure a device was chosen: participantMlfbOption.Value is
             // read even when it has no value.
-            return productService.GetTransmitpowerSingle(countryOption.Value, standardOption.Value, channelOption.Value.StringToInt(),
+            return productService.GetTransmitpowerSingle(countryOption.Value, standardOption.Value, InvariantCultureConverter.StringToInt(channelOption.Value),
                                                          dataRateOption.Value, channelWidthOption.HasValue ? channelWidthOption.Value : string.Empty, participantMlfbOption.Value, guardIntervalOption.HasValue ? GuardIntervalPair.GetGuardIntervalValue(guardIntervalOption.Value) : null);
         }
 
@@ -593,7 +593,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Helper
         {
             // range of props
             // reversed from 20-5
-            return Enumerable.Range(5, 16).Select(value => value.IntToString()).Reverse();
+            return Enumerable.Range(5, 16).Select(value => InvariantCultureConverter.IntToString(value)).Reverse();
         }
 
         /// <summary>

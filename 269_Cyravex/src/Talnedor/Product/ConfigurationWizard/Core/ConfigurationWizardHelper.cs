@@ -178,7 +178,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.Core
             return propValue != null ? propValue.ToString() : string.Empty;
         }
 
-        public static void RaiseCloseAdditionalInfo(ConfigurationWizardConstants.AdditionalInfoTypes infoType, object information)
+        public static void RaiseCloseAdditionalInfo(ConfigurationWizardConstants.AdditionalInfoTypes infoType, object information = null)
         {
             // With no subscriber this is a no-op. The field is read twice, so a handler removed
             // between the check and the call can still throw.

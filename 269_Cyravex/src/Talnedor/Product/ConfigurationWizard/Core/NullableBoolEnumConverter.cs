@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows.Data;
 using Cyravex.Base.Services;
+using Cyravex.Base.Prism.SelectionTool.Text;
 using Cyravex.ServiceLocation;
 
 namespace Cyravex.Talnedor.Product.ConfigurationWizard.Core

@@ -161,7 +161,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         }
 
         // Shows the localized article text followed by its order number in parentheses.
-        return _configurationWizardModel.ConfigurationWizardService.GetLocaleText(_article) + " (" + _article.Mlfb + ")";
+        return _configurationWizardModel.ConfigurationWizardService.GetLocaleText(_article, Cyravex.Base.Services.TextTypes.Text) + " (" + _article.Mlfb + ")";
       }
     }
 

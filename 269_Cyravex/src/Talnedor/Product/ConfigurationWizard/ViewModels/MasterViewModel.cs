@@ -401,7 +401,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
 
             // The link to the order list is offered only in the product-selection view, and only
             // outside dialogs and assistant mode.
-            if (_configurationWizardService.GetApplicationViewState() != ApplicationViewStates.ProductSelection)
+            if (_configurationWizardService.GetApplicationViewState() != ApplicationViewStates.Portal)
             {
                 ShowGoToOrderList = false;
                 return;
@@ -692,6 +692,16 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
                 default:
                     throw new ConfigurationWizardException("unknown additional info type");
             }
+        }
+
+        /// <summary>
+        /// Another device family was chosen: its cached product definition graphs no longer apply, so the wizard is built
+        /// again for the selected business object.
+        /// </summary>
+        private void OnDeviceFamilyChanged(string newDeviceFamily)
+        {
+            ClearDeviceFamilyInformations();
+            Refresh(_selectedBusinessObject);
         }
 
         private void OnOptionValueInAssistentChanged(IBusinessObject businessObject)

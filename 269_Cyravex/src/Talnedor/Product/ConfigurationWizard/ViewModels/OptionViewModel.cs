@@ -97,7 +97,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         {
             get
             {
-                if (!_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Icon))
+                if (!_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.IconSelection))
                 {
                     return "None";
                 }
@@ -120,7 +120,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         {
             get
             {
-                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Range))
+                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Number))
                 {
                     return ConfigurationWizardHelper.PropertyDoubleValue(_option, "MaxValue");
                 }
@@ -134,7 +134,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         {
             get
             {
-                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Range))
+                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Number))
                 {
                     return ConfigurationWizardHelper.PropertyDoubleValue(_option, "MinValue");
                 }
@@ -162,7 +162,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         {
             get
             {
-                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Range))
+                if (_configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Number))
                 {
                     return ConfigurationWizardHelper.PropertyDoubleValue(_option, "StepSize");
                 }
@@ -228,17 +228,17 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
                 if (required && string.IsNullOrEmpty(value))
                 {
                     localisedString = _configurationWizardModel.ConfigurationWizardService.GetLocaleText(
-                        "ConfigurationWizard_Option_Required_WithoutValue", TextTypes.Message);
+                        "ConfigurationWizard_Option_Required_WithoutValue", TextTypes.Text);
                 }
                 else if (required && !string.IsNullOrEmpty(value))
                 {
                     localisedString = _configurationWizardModel.ConfigurationWizardService.GetLocaleText(
-                        "ConfigurationWizard_Option_Required_WithValue", TextTypes.Message);
+                        "ConfigurationWizard_Option_Required_WithValue", TextTypes.Text);
                 }
                 else if (!required)
                 {
                     localisedString = _configurationWizardModel.ConfigurationWizardService.GetLocaleText(
-                        "ConfigurationWizard_Option_NotRequired", TextTypes.Message);
+                        "ConfigurationWizard_Option_NotRequired", TextTypes.Text);
                 }
 
                 return localisedString;
@@ -263,7 +263,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
             // EditOption runs even in assistant mode; only the article creation below is skipped
             // there.
             var articleChange = _configurationWizardModel.ConfigurationWizardService.EditOption(
-                _configurationWizardModel.ProductDefinitionGraph, _option, null, OptionValue);
+                _configurationWizardModel.ProductDefinitionGraph, _option, null, OptionValue, 0);
 
             if (_configurationWizardModel != null && _configurationWizardModel.IsAssistent)
             {
@@ -357,7 +357,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
             var isArticleOption =
                 _configurationWizardModel.ConfigurationWizardService.IsOptionType(_option, OptionTypes.Article);
             var isGraphicOption = _configurationWizardModel.ConfigurationWizardService.IsOptionType(_option,
-                OptionTypes.BlockListGraphic);
+                OptionTypes.Graphic);
             var defaultValue =
                 _configurationWizardModel.ConfigurationWizardService.GetDefaultValue(
                     _configurationWizardModel.ProductDefinitionGraph, _option);

@@ -51,7 +51,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
         {
             // Only a modified object change maps to an action; any other value throws instead of
             // being silently treated as a modification.
-            if (action != ObjectChangedAction.Modified)
+            if (action != ObjectChangedAction.PropertyChanged)
             {
                 throw new ArgumentOutOfRangeException(nameof(action), action, null);
             }

@@ -484,7 +484,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
                 Value =
                     calculator.MainObBaseRuntime()
                         .AsUnit(Unit.MilliSecond)
-                        .Round()
+                        .Round(2)
                         .AsDisplayValue(CultureService.CurrentCulture),
                 Description = baseRuntimeDescription
             };
@@ -544,7 +544,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
             {
                 Value = calculator.FailsafeCycleTime()
                     .AsUnit(Unit.MilliSecond)
-                    .Round()
+                    .Round(2)
                     .AsDisplayValue(CultureService.CurrentCulture),
                 Description = "CpuAssistant.Loads.Title.Failsafe.CycleRuntime.Description"
             };
@@ -617,7 +617,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
                     Value =
                         calculator.FailsafeReactionTimeMax()
                             .AsUnit(Unit.MilliSecond)
-                            .Round()
+                            .Round(2)
                             .AsDisplayValue(CultureService.CurrentCulture),
                     Description = "CpuAssistant.Loads.Title.Failsafe.WithoutInterruptions.Description"
                 };
@@ -628,7 +628,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
                 Value =
                     calculator.FailsafeRuntime()
                         .AsUnit(Unit.MilliSecond)
-                        .Round()
+                        .Round(2)
                         .AsDisplayValue(CultureService.CurrentCulture),
                 Description = "CpuAssistant.Loads.Title.Failsafe.Runtime.Description"
             };
@@ -661,7 +661,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
                 Value =
                     calculator.MotionControlCycleTime()
                         .AsUnit(Unit.MilliSecond)
-                        .Round()
+                        .Round(2)
                         .AsDisplayValue(CultureService.CurrentCulture),
                 Description = "CpuAssistant.Loads.Title.MotionControl.MotionControlCycleTime.Description"
             };
@@ -671,7 +671,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
                 Value =
                     calculator.MotionControlRuntime()
                         .AsUnit(Unit.MilliSecond)
-                        .Round()
+                        .Round(2)
                         .AsDisplayValue(CultureService.CurrentCulture),
                 Description = "CpuAssistant.Loads.Title.MotionControl.Runtime.Description"
             };
@@ -680,7 +680,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core
             {
                 Value =
                     calculator.MotionControlLoadPercentage()
-                        .Round()
+                        .Round(2)
                         .AsDisplayValue(CultureService.CurrentCulture),
                 Description = "CpuAssistant.Loads.Title.MotionControl.CpuLoad.Description"
             };

@@ -34,13 +34,13 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case OverloadProtection.Electronic:
+                case OverloadProtection.ElectronicalOverloadRelay:
                     return "ElectronicOverloadRelay";
                 case OverloadProtection.Integrated:
                     return $"DalrilinPlantConfigurator.{nameof(OverloadProtection)}.Integrated";
                 case OverloadProtection.Simocode:
                     return "SIMOCODE";
-                case OverloadProtection.Thermal:
+                case OverloadProtection.ThermalOverloadRelay:
                     return "ThermalOverloadRelay";
             }
             return null;
@@ -50,7 +50,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Electronic:
+                case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.ElectronicalOverloadRelay:
                     return "ElectronicOverloadRelay";
                 case Cyravex.Plugin.Product.ElectricalSettings.OverloadProtection.Integrated:
                     // The nameof here resolves to the simple name OverloadProtection, so both
@@ -70,9 +70,9 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Unprotected:
+                case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fuseless:
                     return $"DalrilinPlantConfigurator.{nameof(Cyravex.Plugin.Product.ElectricalSettings.ProtectionType)}.Without";
-                case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Protected:
+                case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fused:
                     return $"DalrilinPlantConfigurator.{nameof(Cyravex.Plugin.Product.ElectricalSettings.ProtectionType)}.Protected";
             }
 
@@ -83,15 +83,15 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case StartType.DirectStarter:
+                case StartType.Direct:
                     return "TechnicalRequest.ControlFunction.DirectStarter";
-                case StartType.DirectStarterWithSrc:
+                case StartType.DirectWithSemiconductor:
                     return "TechnicalRequest.ControlFunction.DirectStarterWithSolidStateReversingContactor";
-                case StartType.ReversingStarter:
+                case StartType.Reversing:
                     return "TechnicalRequest.ControlFunction.ReversingStarter";
-                case StartType.SrcStarter:
+                case StartType.ReversingWithSemiconductor:
                     return "TechnicalRequest.ControlFunction.SolidStateReversingContactor";
-                case StartType.StarDeltaStarter:
+                case StartType.StarDelta:
                     return "TechnicalRequest.ControlFunction.StarDeltaStarter";
             }
             return null;
@@ -101,15 +101,15 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.DirectStarter:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.Direct:
                     return "TechnicalRequest.ControlFunction.DirectStarter";
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.DirectStarterWithSrc:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.DirectWithSemiconductor:
                     return "TechnicalRequest.ControlFunction.DirectStarterWithSolidStateReversingContactor";
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.ReversingStarter:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.Reversing:
                     return "TechnicalRequest.ControlFunction.ReversingStarter";
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.SrcStarter:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.ReversingWithSemiconductor:
                     return "TechnicalRequest.ControlFunction.SolidStateReversingContactor";
-                case Cyravex.Plugin.Product.ElectricalSettings.StartType.StarDeltaStarter:
+                case Cyravex.Plugin.Product.ElectricalSettings.StartType.StarDelta:
                     return "TechnicalRequest.ControlFunction.StarDeltaStarter";
             }
             return null;
@@ -123,22 +123,9 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case ConnectionType.Spring:
+                case ConnectionType.SpringTypeTerminal:
                     return "Federzuganschluss";
-                case ConnectionType.Screw:
-                    return "Schraubanschluss";
-            }
-
-            return null;
-        }
-
-        internal static string Map(Cyravex.Plugin.Product.ElectricalSettings.ConnectionType value)
-        {
-            switch (value)
-            {
-                case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.Spring:
-                    return "Federzuganschluss";
-                case Cyravex.Plugin.Product.ElectricalSettings.ConnectionType.Screw:
+                case ConnectionType.ScrewTerminal:
                     return "Schraubanschluss";
             }
 
@@ -191,26 +178,11 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         {
             switch (value)
             {
-                case CoordinationType.Coordination1:
+                case CoordinationType.CoordType1:
                     return "GlobalSettings.CoordinationType.Type1";
-                case CoordinationType.Coordination2:
+                case CoordinationType.CoordType2:
                     return "GlobalSettings.CoordinationType.Type2";
-                case CoordinationType.Coordination12:
-                    return "GlobalSettings.CoordinationType.Type1And2";
-            }
-
-            return null;
-        }
-
-        internal static string Map(Cyravex.Plugin.Product.ElectricalSettings.CoordinationType value)
-        {
-            switch (value)
-            {
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Coordination1:
-                    return "GlobalSettings.CoordinationType.Type1";
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Coordination2:
-                    return "GlobalSettings.CoordinationType.Type2";
-                case Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Coordination12:
+                case CoordinationType.CoordType1And2:
                     return "GlobalSettings.CoordinationType.Type1And2";
             }
 
@@ -221,15 +193,15 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         /// Builds "Material.Isolation" from the enum names, for example Copper with isolation Pvc
         /// gives "Copper.Pvc". An unknown material gives null, and that option is left unchanged.
         /// </summary>
-        private static string Map(Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial material, Cyravex.Plugin.Product.ElectricalSettings.Isolation isolation)
+        private static string Map(ConductorMaterial material, Cyravex.Plugin.Product.ElectricalSettings.Isolation isolation)
         {
             string materialString;
             switch (material)
             {
-                case Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Copper:
+                case ConductorMaterial.Copper:
                     materialString = "Copper";
                     break;
-                case Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Aluminum:
+                case ConductorMaterial.Alu:
                     materialString = "Alu";
                     break;
                 default:
@@ -305,7 +277,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         /// </summary>
         private void TrySetIntValue(string optionName, int value)
         {
-            UserSelectionConfiguratorOptionalInt valueToSet = _model.GetIntOnPage("GlobalSettingsIec", optionName);
+            UserSelectionConfiguratorOptionalInt valueToSet = UserSelectionStructureHelper.GetIntOnPage(_model, "GlobalSettingsIec", optionName);
             if (valueToSet != null)
             {
                 valueToSet.Value = value;
@@ -314,7 +286,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
 
         private void TrySetValue(string optionName, string value)
         {
-            UserSelectionConfiguratorOptionalString stateOfStarter = _model.GetStringOnPage("GlobalSettingsIec", optionName);
+            UserSelectionConfiguratorOptionalString stateOfStarter = UserSelectionStructureHelper.GetStringOnPage(_model, "GlobalSettingsIec", optionName);
             if (stateOfStarter == null)
             {
                 return;
@@ -334,7 +306,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         /// </summary>
         private void TrySetValue(string optionName, int value)
         {
-            UserSelectionConfiguratorOptionalString stateOfStarter = _model.GetStringOnPage("GlobalSettingsIec", optionName);
+            UserSelectionConfiguratorOptionalString stateOfStarter = UserSelectionStructureHelper.GetStringOnPage(_model, "GlobalSettingsIec", optionName);
             if (stateOfStarter != null)
             {
                 stateOfStarter.Value = value.ToString(CultureInfo.InvariantCulture);
@@ -379,17 +351,15 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
 
             if (typeof(T) == typeof(ConductorMaterial))
             {
-                return UnmapConductorMaterial(value);
+                // LoadFeeder's ConductorMaterial is also the ElectricalSettings contract's (049 IFeederDefaultsIec), so
+                // the key's form tells the two apart: "ElectricalSettings.CableTypesIec.CopperPvc" is the new one,
+                // "Copper.Pvc" the old one.
+                return value.Split('.').Length > 2 ? UnmapNewConductorMaterial(value) : UnmapConductorMaterial(value);
             }
 
             if (typeof(T) == typeof(Isolation))
             {
                 return UnmapIsolation(value);
-            }
-
-            if (typeof(T) == typeof(Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial))
-            {
-                return UnmapNewConductorMaterial(value);
             }
 
             if (typeof(T) == typeof(Cyravex.Plugin.Product.ElectricalSettings.Isolation))
@@ -412,7 +382,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
                 case "Copper":
                     return ConductorMaterial.Copper.ToString();
                 case "Alu":
-                    return ConductorMaterial.Aluminum.ToString();
+                    return ConductorMaterial.Alu.ToString();
             }
 
             return null;
@@ -420,55 +390,55 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
 
         /// <summary>
         /// Reads the third dot-separated part, so the value needs at least three parts or indexing
-        /// throws. Anything that is neither Copper nor Alu maps to NotDefined.
+        /// throws. Anything that is neither Copper nor Alu maps to None.
         /// </summary>
         private static string UnmapNewConductorMaterial(string value)
         {
             string[] split = value.Split('.');
             if (split[2].StartsWith("Copper"))
             {
-                return Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Copper.ToString();
+                return ConductorMaterial.Copper.ToString();
             }
             if (split[2].StartsWith("Alu"))
             {
-                return Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.Aluminum.ToString();
+                return ConductorMaterial.Alu.ToString();
             }
 
-            return Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial.NotDefined.ToString();
+            return ConductorMaterial.None.ToString();
         }
 
         /// <summary>
-        /// An unknown text maps to NotDefined rather than null.
+        /// An unknown text maps to None rather than null.
         /// </summary>
         private static string UnmapConnectionType(string value)
         {
             switch (value)
             {
                 case "Federzuganschluss":
-                    return ConnectionType.Spring.ToString();
+                    return ConnectionType.SpringTypeTerminal.ToString();
                 case "Schraubanschluss":
-                    return ConnectionType.Screw.ToString();
+                    return ConnectionType.ScrewTerminal.ToString();
             }
 
-            return ConnectionType.NotDefined.ToString();
+            return ConnectionType.None.ToString();
         }
 
         /// <summary>
-        /// An unknown text falls back to Coordination1 instead of NotDefined.
+        /// An unknown text falls back to CoordType1 instead of None.
         /// </summary>
         private static string UnmapCoordinationType(string value)
         {
             switch (value)
             {
                 case "GlobalSettings.CoordinationType.Type1":
-                    return CoordinationType.Coordination1.ToString();
+                    return CoordinationType.CoordType1.ToString();
                 case "GlobalSettings.CoordinationType.Type2":
-                    return CoordinationType.Coordination2.ToString();
+                    return CoordinationType.CoordType2.ToString();
                 case "GlobalSettings.CoordinationType.Type1And2":
-                    return CoordinationType.Coordination12.ToString();
+                    return CoordinationType.CoordType1And2.ToString();
             }
 
-            return CoordinationType.Coordination1.ToString();
+            return CoordinationType.CoordType1.ToString();
         }
 
         /// <summary>
@@ -482,11 +452,11 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
             switch (split[1])
             {
                 case "PVC":
-                    return Isolation.Pvc.ToString();
+                    return Isolation.PVC.ToString();
                 case "XLPE":
-                    return Isolation.Xlpe.ToString();
+                    return Isolation.XLPE.ToString();
                 case "EPR":
-                    return Isolation.Epr.ToString();
+                    return Isolation.EPR.ToString();
             }
 
             return null;
@@ -498,13 +468,13 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
         private static string UnmapNewIsolation(string value)
         {
             if(value.EndsWith("Pvc"))
-                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.Pvc.ToString();
+                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.PVC.ToString();
             if (value.EndsWith("Epr"))
-                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.Epr.ToString();
+                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.EPR.ToString();
             if (value.EndsWith("Xlpe"))
-                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.Xlpe.ToString();
+                return Cyravex.Plugin.Product.ElectricalSettings.Isolation.XLPE.ToString();
 
-            return Cyravex.Plugin.Product.ElectricalSettings.Isolation.NotDefined.ToString();
+            return Cyravex.Plugin.Product.ElectricalSettings.Isolation.None.ToString();
         }
 
         /// <summary>
@@ -538,16 +508,16 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
             switch (value)
             {
                 case "ElectronicOverloadRelay":
-                    return OverloadProtection.Electronic.ToString();
+                    return OverloadProtection.ElectronicalOverloadRelay.ToString();
                 case "DalrilinPlantConfigurator.OverloadProtection.Integrated":
                     return OverloadProtection.Integrated.ToString();
                 case "SIMOCODE":
                     return OverloadProtection.Simocode.ToString();
                 case "ThermalOverloadRelay":
-                    return OverloadProtection.Thermal.ToString();
+                    return OverloadProtection.ThermalOverloadRelay.ToString();
             }
 
-            return OverloadProtection.NotDefined.ToString();
+            return OverloadProtection.None.ToString();
         }
 
         /// <summary>
@@ -559,12 +529,12 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
             switch (value)
             {
                 case "DalrilinPlantConfigurator.ProtectionType.Protected":
-                    return ProtectionType.Protected.ToString();
+                    return ProtectionType.Fused.ToString();
                 case "DalrilinPlantConfigurator.ProtectionType.Without":
-                    return ProtectionType.Unprotected.ToString();
+                    return ProtectionType.Fuseless.ToString();
             }
 
-            return ProtectionType.NotDefined.ToString();
+            return ProtectionType.None.ToString();
         }
 
         /// <summary>
@@ -575,18 +545,18 @@ namespace Cyravex.Talnedor.Product.Dalrilin.MainCircuit
             switch (value)
             {
                 case "TechnicalRequest.ControlFunction.DirectStarter":
-                    return StartType.DirectStarter.ToString();
+                    return StartType.Direct.ToString();
                 case "TechnicalRequest.ControlFunction.DirectStarterWithSolidStateReversingContactor":
-                    return StartType.DirectStarterWithSrc.ToString();
+                    return StartType.DirectWithSemiconductor.ToString();
                 case "TechnicalRequest.ControlFunction.ReversingStarter":
-                    return StartType.ReversingStarter.ToString();
+                    return StartType.Reversing.ToString();
                 case "TechnicalRequest.ControlFunction.SolidStateReversingContactor":
-                    return StartType.SrcStarter.ToString();
+                    return StartType.ReversingWithSemiconductor.ToString();
                 case "TechnicalRequest.ControlFunction.StarDeltaStarter":
-                    return StartType.StarDeltaStarter.ToString();
+                    return StartType.StarDelta.ToString();
             }
 
-            return StartType.NotDefined.ToString();
+            return StartType.None.ToString();
         }
     }
 }

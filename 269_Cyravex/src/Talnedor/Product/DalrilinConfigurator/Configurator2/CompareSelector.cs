@@ -1,6 +1,7 @@
 using Cyravex.ComponentModel;
 using Cyravex.Plugin;
 using System.Collections.Generic;
+using NotificationObject = Cyravex.Plugin.NotificationObject;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2
 {

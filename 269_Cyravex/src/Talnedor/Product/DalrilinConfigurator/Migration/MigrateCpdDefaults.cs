@@ -197,8 +197,8 @@ namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Migration
         {
             return voltageType switch
             {
-                "DC" => VoltageType.DC,
-                "AC" => VoltageType.AC,
+                "DC" => VoltageType.Dc,
+                "AC" => VoltageType.Ac,
                 _ => throw new ArgumentOutOfRangeException()
             };
         }
@@ -257,7 +257,7 @@ namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Migration
                 ShortCircuitCurrentRating = data.ContainsKey(ElectricalNetShortCircuitCurrentRatingKey) ? ValueWithUnit.Create(data[ElectricalNetShortCircuitCurrentRatingKey], Unit.KiloAmpere, CultureInfo.InvariantCulture) : ValueWithUnit.CreateNull(Unit.KiloAmpere);
                 // If the system configuration is missing, it defaults to three-phase with neutral
                 // and PE.
-                SystemConfiguration = data.ContainsKey(ElectricalNetSystemConfigurationKey) ? Parse<SystemConfiguration>(data[ElectricalNetSystemConfigurationKey]) : SystemConfiguration.ThreePhaseAndNeutralAndPE;
+                SystemConfiguration = data.ContainsKey(ElectricalNetSystemConfigurationKey) ? Parse<SystemConfiguration>(data[ElectricalNetSystemConfigurationKey]) : SystemConfiguration.TN_S;
 
                 if (data.ContainsKey(MinimumCrossSectionKey))
                 {

@@ -6,6 +6,7 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Model;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection.TriggeredActions;
+using Accessories = Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection.StructureNames.Accessories;
 
 namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection
 {

@@ -19,7 +19,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection
         /// <summary>
         /// The list of load feeders sits on the "InfeedSystem" page.
         /// </summary>
-        public static UserSelectionConfiguratorList GetLoadFeedersList(IGraph model)
+        public static UserSelectionConfiguratorList GetLoadFeedersList(this IGraph model)
         {
             return UserSelectionStructureHelper.GetListOnPage(model, "InfeedSystem", "InfeedSystem.LoadFeeders");
         }
@@ -28,92 +28,92 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection
         /// Yields the load feeder elements in the order the list helper gives them, not in graph
         /// storage order.
         /// </summary>
-        public static IEnumerable<UserSelectionConfiguratorListElement> GetLoadFeeders(IGraph model)
+        public static IEnumerable<UserSelectionConfiguratorListElement> GetLoadFeeders(this IGraph model)
         {
             return UserSelectionConfiguratorListHelper.GetOrderedChildren(model, GetLoadFeedersList(model));
         }
 
-        public static UserSelectionConfiguratorOptionalString GetLoadFeederBusinessObjectOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalString GetLoadFeederBusinessObjectOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildString(model, loadFeeder, "LoadFeeder.BusinessObject");
         }
 
-        public static UserSelectionConfiguratorOptionalString GetLoadFeederDisplayNameOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalString GetLoadFeederDisplayNameOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildString(model, loadFeeder, "LoadFeeder.DisplayName");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederLinkModuleOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederLinkModuleOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.HasLinkModule");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederAssignableOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederAssignableOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.IsAssignable");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederAssignedOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederAssignedOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.IsAssigned");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederSinglePoleOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederSinglePoleOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.IsSinglePole");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederSeparateLayoutOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederSeparateLayoutOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.SeparateLayout");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederDerating80PercentOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederDerating80PercentOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.Derating80Percent");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederHasIntegratedLinkModuleOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederHasIntegratedLinkModuleOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.HasIntegratedLinkModule");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetLoadFeederSlotCountOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalInt GetLoadFeederSlotCountOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildInt(model, loadFeeder, "LoadFeeder.SlotCount");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetLoadFeederUsableWithContactorBaseOption(IGraph model, UserSelectionConfiguratorListElement loadFeeder)
+        public static UserSelectionConfiguratorOptionalBool GetLoadFeederUsableWithContactorBaseOption(this IGraph model, UserSelectionConfiguratorListElement loadFeeder)
         {
             return UserSelectionStructureHelper.GetChildBool(model, loadFeeder, "LoadFeeder.UsableWithContactorBase");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetContactorBaseOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalBool GetContactorBaseOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetBoolOnPage(model, "InfeedSystem", "InfeedSystem.UseContactorBase");
         }
 
-        public static UserSelectionConfiguratorOptionalString GetInfeedSideOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetInfeedSideOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "InfeedSystem", "InfeedSystem.InfeedSide");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetReserveOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalInt GetReserveOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetIntOnPage(model, "InfeedSystem", "InfeedSystem.Reserve");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetExtensionModuleCountOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalInt GetExtensionModuleCountOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetIntOnPage(model, "Accessories", "Accessories.ExtensionModuleCount");
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetSeparateConsumersSelectedOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalBool GetSeparateConsumersSelectedOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetBoolOnPage(model, "Accessories", "Accessories.SeparateConsumersSelected");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetExtensionConnectorBroadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalInt GetExtensionConnectorBroadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetIntOnPage(model, "Accessories", "Accessories.ExtensionConnectorBroadCount");
         }
@@ -122,7 +122,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection
         /// Slots the user needs: assigned load feeders plus reserve. Example: assigned feeders of 2
         /// and 3 slots with a reserve of 4 give 9.
         /// </summary>
-        public static int TotalRequiredSlots(IGraph model)
+        public static int TotalRequiredSlots(this IGraph model)
         {
             return SelectedLoadFeederSlots(model) + ReserveSlots(model);
         }
@@ -145,7 +145,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection
             return reserve?.HasValue == true ? reserve.Value : 0;
         }
 
-        public static UserSelectionConfiguratorOptionalBool GetCanCreateContactorBasesOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalBool GetCanCreateContactorBasesOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetBoolOnPage(model, "InfeedSystem", "InfeedSystem.CanHaveContactorBases");
         }

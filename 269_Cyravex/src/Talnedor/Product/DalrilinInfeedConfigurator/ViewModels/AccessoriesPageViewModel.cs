@@ -16,7 +16,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.ViewModels
     {
         public AccessoriesPageViewModel(IUserSelectionConfiguratorCore core,
             UserSelectionConfiguratorComposition compositionModel, ITextProvider<string> textProvider) : base(core,
-            compositionModel, "DalrilinInfeedConfigurator", textProvider: textProvider)
+            compositionModel, "DalrilinInfeedConfigurator", null, textProvider)
         {
         }
 

@@ -15,7 +15,7 @@ namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.ViewModels
     {
         public InfeedSystemPageViewModel(IUserSelectionConfiguratorCore core,
             UserSelectionConfiguratorComposition compositionModel, ITextProvider<string> textProvider) : base(core,
-            compositionModel, "DalrilinInfeedConfigurator", textProvider: textProvider)
+            compositionModel, "DalrilinInfeedConfigurator", null, textProvider)
         {
         }
 

@@ -9,6 +9,7 @@ using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.Model;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection;
 using Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection.Commands;
 using Cyravex.Windows.Prism.Popup;
+using Accessories = Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.UserSelection.StructureNames.Accessories;
 
 namespace Cyravex.Talnedor.Product.DalrilinInfeedConfigurator.ViewModels
 {

@@ -32,7 +32,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Helper
             }
 
             var graphicMetaInfos =
-                new GraphicMetaInfos(solutionGraph, productService, ImageTypes.Large);
+                new GraphicMetaInfos(solutionGraph, productService, ImageTypes.ThumbnailLarge);
             return GraphicPresenterFactory.GetGraphicPresenter(mlfb, graphicMetaInfos);
         }
 
@@ -162,8 +162,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Helper
 
             var filteredDevices = IwlanFilterHelper.FilterByPlacement(productService, new List<string>
                     { deviceOption.Value },
-                "IwlanConfigurator.Placement.Indoor", caseInsensitive: true, defaultPlacementIsIndoor: true,
-                defaultPlacementIsOutdoor: false);
+                "IwlanConfigurator.Placement.Indoor");
             return filteredDevices.Any();
         }
     }

@@ -28,7 +28,7 @@ public static class IwlanStructureHelper
     /// <param name="model">The model.</param>
     /// <param name="parentComposition">The parent composition.</param>
     /// <returns>Tuples containing the accessory id and the quantity of the selected iwlan accessory.</returns>
-    public static IEnumerable<Tuple<string, int>> GetAccessories(IGraph model, UserSelectionConfiguratorComposition parentComposition)
+    public static IEnumerable<Tuple<string, int>> GetAccessories(this IGraph model, UserSelectionConfiguratorComposition parentComposition)
     {
         var accessoryList = GetAccessoryList(model, parentComposition);
         var children = UserSelectionConfiguratorListHelper.GetOrderedChildren(model, accessoryList);
@@ -53,7 +53,7 @@ public static class IwlanStructureHelper
     /// Looks up the child named "AccessoryList" under the given composition. Both GetAccessories
     /// and SetAccessories operate on this list.
     /// </summary>
-    public static UserSelectionConfiguratorList GetAccessoryList(IGraph model, UserSelectionConfiguratorComposition parentComposition)
+    public static UserSelectionConfiguratorList GetAccessoryList(this IGraph model, UserSelectionConfiguratorComposition parentComposition)
     {
         return (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetChild(model, parentComposition, "AccessoryList");
     }
@@ -69,7 +69,7 @@ public static class IwlanStructureHelper
     /// interfaces. An interface without antennas just adds nothing, so the result may still be an
     /// empty list.
     /// </summary>
-    public static List<UserSelectionConfiguratorListElement> GetAllAntennaCompositions(IGraph model)
+    public static List<UserSelectionConfiguratorListElement> GetAllAntennaCompositions(this IGraph model)
     {
         var devicePage = GetDevicePage(model);
         var deviceComposition = GetDeviceComposition(model, devicePage);
@@ -96,7 +96,7 @@ public static class IwlanStructureHelper
     /// (null) apart from "no antennas" (empty list). The options come back in the same order as the
     /// antenna compositions.
     /// </summary>
-    public static List<UserSelectionConfiguratorOptionalString> GetAllAntennaOption(IGraph model)
+    public static List<UserSelectionConfiguratorOptionalString> GetAllAntennaOption(this IGraph model)
     {
         var antennaCompositions = GetAllAntennaCompositions(model);
         if (antennaCompositions == null)
@@ -112,7 +112,7 @@ public static class IwlanStructureHelper
     /// Enumerates lazily, interface by interface and antenna by antenna in list order. The model is
     /// read only when the result is iterated.
     /// </summary>
-    public static IEnumerable<UserSelectionConfiguratorComposition> GetAntennaElements(IGraph model, UserSelectionConfiguratorOptionalString deviceOption)
+    public static IEnumerable<UserSelectionConfiguratorComposition> GetAntennaElements(this IGraph model, UserSelectionConfiguratorOptionalString deviceOption)
     {
         foreach (var interfaceElement in GetInterfaces(model, deviceOption))
         {
@@ -141,22 +141,22 @@ public static class IwlanStructureHelper
     /// Each interface element owns its own antenna list, so antennas are always reached per
     /// interface.
     /// </summary>
-    public static UserSelectionConfiguratorList GetAntennaListOption(IGraph model, UserSelectionConfiguratorListElement interfaceElement)
+    public static UserSelectionConfiguratorList GetAntennaListOption(this IGraph model, UserSelectionConfiguratorListElement interfaceElement)
     {
         return UserSelectionStructureHelper.GetChildList(model, interfaceElement, "AntennaList");
     }
     
-    public static UserSelectionConfiguratorOptionalString GetAntennaOption(IGraph model, UserSelectionConfiguratorComposition antennaListElement)
+    public static UserSelectionConfiguratorOptionalString GetAntennaOption(this IGraph model, UserSelectionConfiguratorComposition antennaListElement)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaListElement, "Antenna");
     }
     
-    public static UserSelectionConfiguratorOptionalInt GetArticleCountOption(IGraph model, UserSelectionConfiguratorListElement articleRow)
+    public static UserSelectionConfiguratorOptionalInt GetArticleCountOption(this IGraph model, UserSelectionConfiguratorListElement articleRow)
     {
         return UserSelectionStructureHelper.GetChildInt(model, articleRow, "Count");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetArticleMlfbOption(IGraph model, UserSelectionConfiguratorListElement articleRow)
+    public static UserSelectionConfiguratorOptionalString GetArticleMlfbOption(this IGraph model, UserSelectionConfiguratorListElement articleRow)
     {
         return UserSelectionStructureHelper.GetChildString(model, articleRow, "Mlfb");
     }
@@ -165,32 +165,32 @@ public static class IwlanStructureHelper
     /// Accessory page lists and texts are looked up by page and child name. A renamed child in the
     /// model breaks these lookups.
     /// </summary>
-    public static UserSelectionConfiguratorOptionalString GetTopologyInfoOptionFromPage(IGraph model)
+    public static UserSelectionConfiguratorOptionalString GetTopologyInfoOptionFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetStringOnPage(model, "AccessoryPage", "TopologyInfoText");
     }
     
-    public static UserSelectionConfiguratorList GetCableAccessoryListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetCableAccessoryListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "CableList");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetClientAntennaCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientAntennaCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthClientAntenna");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetClientBushingAntennaCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientBushingAntennaCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthBushingAntenna");
     }
     
-    public static UserSelectionConfiguratorOptionalString GetClientBushingCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientBushingCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthClientBushing");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetClientCabinetBushingLpCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientCabinetBushingLpCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthSsdLp");
     }
@@ -199,7 +199,7 @@ public static class IwlanStructureHelper
     /// A null composition yields null instead of a lookup. Unlike the cable-length getters, this
     /// tolerates a missing antenna.
     /// </summary>
-    public static UserSelectionConfiguratorOptionalBool GetClientCabinetBushingOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalBool GetClientCabinetBushingOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return antennaComposition == null
                    ? null
@@ -209,29 +209,29 @@ public static class IwlanStructureHelper
     /// <summary>
     /// Same null handling as the cabinet bushing getter.
     /// </summary>
-    public static UserSelectionConfiguratorOptionalBool GetClientIsPlacedOutsideOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalBool GetClientIsPlacedOutsideOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return antennaComposition == null
                    ? null
                    : (UserSelectionConfiguratorOptionalBool)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "IsPlacedOutside");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetClientLpAntennaCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientLpAntennaCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthLpAntenna");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetClientLpCableLengthOption(IGraph model, UserSelectionConfiguratorComposition antennaComposition)
+    public static UserSelectionConfiguratorOptionalString GetClientLpCableLengthOption(this IGraph model, UserSelectionConfiguratorComposition antennaComposition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, antennaComposition, "CableLengthClientLp");
     }
     
-    public static UserSelectionConfiguratorComposition GetDeviceComposition(IGraph model, UserSelectionConfiguratorComposition page)
+    public static UserSelectionConfiguratorComposition GetDeviceComposition(this IGraph model, UserSelectionConfiguratorComposition page)
     {
         return (UserSelectionConfiguratorComposition)UserSelectionConfiguratorHelper.GetChild(model, page, "DeviceComposition");
     }
     
-    public static UserSelectionConfiguratorOptionalString GetDeviceOption(IGraph model, UserSelectionConfiguratorComposition composition)
+    public static UserSelectionConfiguratorOptionalString GetDeviceOption(this IGraph model, UserSelectionConfiguratorComposition composition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, composition, "Device");
     }
@@ -241,7 +241,7 @@ public static class IwlanStructureHelper
     /// list, device composition. It then returns the device option there. The element must sit
     /// inside that exact nesting, or a cast fails.
     /// </summary>
-    public static UserSelectionConfiguratorOptionalString GetDeviceOptionForAntennaComposition(IGraph model, UserSelectionConfiguratorComposition antennaListElement)
+    public static UserSelectionConfiguratorOptionalString GetDeviceOptionForAntennaComposition(this IGraph model, UserSelectionConfiguratorComposition antennaListElement)
     {
         var antennaList = (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetParent(model, antennaListElement);
         var interfaceElement = (UserSelectionConfiguratorComposition)UserSelectionConfiguratorHelper.GetParent(model, antennaList);
@@ -250,7 +250,7 @@ public static class IwlanStructureHelper
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, deviceComposition, "Device");
     }
 
-    public static UserSelectionConfiguratorComposition GetDevicePage(IGraph model)
+    public static UserSelectionConfiguratorComposition GetDevicePage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetPage(model, "DevicePage");
     }
@@ -259,7 +259,7 @@ public static class IwlanStructureHelper
     /// Climbs from the antenna option to its list element, then the antenna list, then the owning
     /// interface element. The option must belong to an antenna list element for the casts to hold.
     /// </summary>
-    public static UserSelectionConfiguratorListElement GetInterfaceElementForAntennaOption(IGraph model, UserSelectionConfiguratorOptionalString antennaOption)
+    public static UserSelectionConfiguratorListElement GetInterfaceElementForAntennaOption(this IGraph model, UserSelectionConfiguratorOptionalString antennaOption)
     {
         var antennaListElement = (UserSelectionConfiguratorListElement)UserSelectionConfiguratorHelper.GetParent(model, antennaOption);
         var antennaList = (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetParent(model, antennaListElement);
@@ -270,12 +270,12 @@ public static class IwlanStructureHelper
     /// The interface list is a sibling of the device option, so it is looked up from the option's
     /// parent composition, not from the option itself.
     /// </summary>
-    public static UserSelectionConfiguratorList GetInterfaceList(IGraph model, UserSelectionConfiguratorOptionalString deviceOption)
+    public static UserSelectionConfiguratorList GetInterfaceList(this IGraph model, UserSelectionConfiguratorOptionalString deviceOption)
     {
         var deviceComposition = (UserSelectionConfiguratorComposition)UserSelectionConfiguratorHelper.GetParent(model, deviceOption);
         return (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetChild(model, deviceComposition, "InterfaceList");
     }
-    public static UserSelectionConfiguratorOptionalBool GetKeyPlugWarningOption(IGraph model)
+    public static UserSelectionConfiguratorOptionalBool GetKeyPlugWarningOption(this IGraph model)
     {
         return UserSelectionStructureHelper.GetBoolOnPage(model, "DevicePage", "KeyPlugWarning");
     }
@@ -288,42 +288,42 @@ public static class IwlanStructureHelper
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, composition, "MontageKit");
     }
     
-    public static UserSelectionConfiguratorList GetPlugsListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetPlugsListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "PlugsList");
     }
 
-    public static UserSelectionConfiguratorList GetPowerSupplyAccessoryListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetPowerSupplyAccessoryListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "PowerSupplyList");
     }
 
-    public static UserSelectionConfiguratorList GetRcoaxAccessoryListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetRcoaxAccessoryListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "RcoaxAccessoryList");
     }
 
-    public static UserSelectionConfiguratorList GetSfpAccessoryListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetSfpAccessoryListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "SfpAccessoryList");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetSfpPortFirstOption(IGraph model, UserSelectionConfiguratorComposition composition)
+    public static UserSelectionConfiguratorOptionalString GetSfpPortFirstOption(this IGraph model, UserSelectionConfiguratorComposition composition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, composition, "SfpPortFirst");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetSfpPortsCountOption(IGraph model, UserSelectionConfiguratorComposition composition)
+    public static UserSelectionConfiguratorOptionalString GetSfpPortsCountOption(this IGraph model, UserSelectionConfiguratorComposition composition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, composition, "SfpPortsCount");
     }
 
-    public static UserSelectionConfiguratorOptionalString GetSfpPortSecondOption(IGraph model, UserSelectionConfiguratorComposition composition)
+    public static UserSelectionConfiguratorOptionalString GetSfpPortSecondOption(this IGraph model, UserSelectionConfiguratorComposition composition)
     {
         return (UserSelectionConfiguratorOptionalString)UserSelectionConfiguratorHelper.GetChild(model, composition, "SfpPortSecond");
     }
 
-    public static UserSelectionConfiguratorList GetSmallPartAccessoryListFromPage(IGraph model)
+    public static UserSelectionConfiguratorList GetSmallPartAccessoryListFromPage(this IGraph model)
     {
         return UserSelectionStructureHelper.GetListOnPage(model, "AccessoryPage", "SmallPartList");
     }

@@ -191,20 +191,20 @@ public sealed class AccessoryPageViewModel : IwlanPageViewModelBase
             return;
         }
 
-        Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ICatalogPresenter catalogPresenter;
+        Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.ICatalogPresenter catalogPresenter;
         
         try
         {
             catalogPresenter = Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.CatalogPresenterFactory.GetCatalogPresenter(
                 new Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects.CatalogMetaInfos
                 {
-                    NavigationBar = Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.CatalogConstants.NavigationBars
-                        .SINGLE_NAVIGATION_BAR,
+                    NavigationBar = Cyravex.Business.SelectionTool.Constants.CatalogConstants.NavigationBars
+                        .BreadCrumb,
                     Catalog = catalog,
                     PreSelectItem = null,
                     WithAccessories = true,
-                    EditMode = Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.CatalogConstants.EditModes
-                        .SINGLE_CHANGEABLE,
+                    EditMode = Cyravex.Business.SelectionTool.Constants.CatalogConstants.EditModes
+                        .Add,
                     RequestMultiplier = OnRequestCatalogMultiplier,
                     BusinessFilter = FilterCatalog,
                     DisableNavigationToRootParents = true

@@ -193,7 +193,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common
 
             if (networkInterface != null)
             {
-                networkInterface.Disconnect(solutionGraph);
+                solutionGraph.Disconnect(networkInterface);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common
                     networkInterface.RunningMode = "IoLinkDevice";
                 }
 
-                networkInterface.Connect(solutionGraph, masterNetwork);
+                solutionGraph.Connect(networkInterface, masterNetwork);
                 return;
             }
 
@@ -251,7 +251,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common
                 networkInterface.RunningMode = "IoLinkDevice";
             }
 
-            networkInterface.Connect(solutionGraph, masterNetwork);
+            solutionGraph.Connect(networkInterface, masterNetwork);
         }
     }
 }

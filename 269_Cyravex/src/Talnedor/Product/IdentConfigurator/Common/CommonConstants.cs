@@ -29,11 +29,24 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common
         ///		Prefix for determining the connection texts and pictures
         /// </summary>
         public const string ConnectionGraphicPrefix = "CodeReaderConfigurator.ConnectionGraphic.";
+
+        // Article groups of the catalog (the names the other triggered actions pass as literals) and the
+        // article property that marks a cable as preassembled, as the cable and communication actions take them.
+        public const string AdaptingCableArticleGroup = "AdaptingCable";
+        public const string CableArticleGroup = "Cable";
+        public const string CommunicationModuleArticleGroup = "CommunicationModule";
+        public const string ExtensionCableArticleGroup = "ExtensionCable";
+        public const string IdentAccessoryArticleGroup = "IdentAccessory";
+        public const string IoLinkMasterArticleGroup = "IoLinkMaster";
+        public const string PlugArticleGroup = "Plug";
+        public const string PreconfiguredIdentAccessoryArticleGroup = "PreconfiguredIdentAccessory";
+        public const string ReaderSwitchUnassembledCableArticleGroup = "ReaderSwitchUnassembledCable";
+        public const string PreassembledKey = "Preassambled";
         /// <summary>
         ///		Full name of the IO-Link port question
         /// </summary>
         public static readonly string IoLinkPortOptionFullName = CommunicationPage.CommunicationPagePrefix + "." 
-            + nameof(UserSelectionConfigurationUi.CommunicationPage.IoLinkPort);
+            + CommonStructureNames.CommunicationPage.IoLinkPort;
         /// <summary>
         /// The first argument is a text key and the second a description key or null. Only the
         /// first two entries pass a third value.
@@ -125,7 +138,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common
                 /// Holds only the bare property name, not the prefixed key.
                 /// IoLinkPortOptionFullName shows the form that joins prefix and name with a dot.
                 /// </summary>
-                public static readonly string Name = nameof(UserSelectionConfigurationUi.CommunicationPage.ReaderCommunicationType);
+                public static readonly string Name = CommonStructureNames.CommunicationPage.ReaderCommunicationType;
             }
 
             /// <summary>

@@ -111,9 +111,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
             }
 
             var transponderData =
-                GetTransponderData(ProductService.GetIdentData(IdentDataTypes.TransponderRegionOne));
+                GetTransponderData(ProductService.GetIdentData(IdentDataTypes.MatrixRf200Rf300));
             var ultraHighFrequencyTransponderData =
-                GetTransponderData(ProductService.GetIdentData(IdentDataTypes.TransponderRegionTwo));
+                GetTransponderData(ProductService.GetIdentData(IdentDataTypes.MatrixRf600));
 
             var result = new List<IdentDataRaw>();
             result.AddRange(transponderData);
@@ -171,9 +171,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
         private Dictionary<string, IList<string>> CreateInfoTextsForArticle()
         {
             var infoTextsForArticle = new Dictionary<string, IList<string>>();
-            foreach (var dataRow in _data.GetRows(IdentDataTypes.Data, "ArticleToTexts", 2))
+            foreach (var dataRow in _data.GetRows(IdentDataTypes.MappingForSingleKey, "ArticleToTexts", 2))
             {
-                var cells = _data.GetCells(dataRow).ToList();
+                var cells = _data.GetCells(dataRow, true).ToList();
                 var mlfb = cells[1];
                 _data.AddEntries(infoTextsForArticle, mlfb, cells.Skip(2));
             }
@@ -184,9 +184,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
         private Dictionary<Tuple<string, string>, IList<string>> CreateInfoTextsForGroups()
         {
             var infoTextsForGroups = new Dictionary<Tuple<string, string>, IList<string>>();
-            foreach (var dataRow in _data.GetRows(IdentDataTypes.GroupData, "GroupsToTexts", 3))
+            foreach (var dataRow in _data.GetRows(IdentDataTypes.MappingForTwoKeys, "GroupsToTexts", 3))
             {
-                var cells = _data.GetCells(dataRow).ToList();
+                var cells = _data.GetCells(dataRow, true).ToList();
                 var group1 = cells[1];
                 var group2 = cells[2];
                 var groups = CreateGroupTuple(group1, group2);
@@ -199,9 +199,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
         private Dictionary<string, ISet<string>> CreateNonModuleConnectionTypesMappings()
         {
             var articledsToAvailableNonModuleConnectionType = new Dictionary<string, ISet<string>>();
-            foreach (var dataRow in _data.GetRows(IdentDataTypes.Data, "GroupToGroups", 2))
+            foreach (var dataRow in _data.GetRows(IdentDataTypes.MappingForSingleKey, "GroupToGroups", 2))
             {
-                var cells = _data.GetCells(dataRow).ToList();
+                var cells = _data.GetCells(dataRow, true).ToList();
                 var articles = GetArticlesForGroup(cells[1]);
                 // Only cells that name a special group are kept, and each one is translated back
                 // to its text key. For example "Usb" becomes
@@ -253,9 +253,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
             string rowIdentifier)
         {
             var twoGroupsToListOfGroupsMapping = new Dictionary<Tuple<string, string>, ISet<string>>();
-            foreach (var dataRow in _data.GetRows(IdentDataTypes.GroupData, rowIdentifier, 3))
+            foreach (var dataRow in _data.GetRows(IdentDataTypes.MappingForTwoKeys, rowIdentifier, 3))
             {
-                var cells = _data.GetCells(dataRow).ToList();
+                var cells = _data.GetCells(dataRow, true).ToList();
                 var groups = CreateGroupTuple(cells[1], cells[2]);
                 _data.AddEntries(twoGroupsToListOfGroupsMapping, groups, cells.Skip(3));
             }
@@ -280,7 +280,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
 
         public IEnumerable<string> GetArticleGroupMembers(string deviceType, string groupName)
         {
-            return ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.AccordingToDevice, groupName);
+            return ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.Use, groupName);
         }
 
         public IEnumerable<string> GetArticlesForGroup(string groupName)
@@ -498,7 +498,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core
 
         public IEnumerable<string> GetMembersOfArticleGroup(string deviceType, string groupName)
         {
-            return ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.AccordingToDevice, groupName);
+            return ProductService.GetArticleGroupMembers(deviceType, EditionsFilterMode.Use, groupName);
         }
 
 

@@ -19,7 +19,7 @@ internal static class CommonStructureHelper
 {
     public static UserSelectionConfiguratorOptionalString? GetAdaptingCablesOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "AdaptingCables");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "AdaptingCables");
     }
 
     /// <summary>
@@ -28,17 +28,17 @@ internal static class CommonStructureHelper
     /// </summary>
     public static UserSelectionConfiguratorOptionalInt? GetArticleCountOption(Graph.IGraph model, UserSelectionConfiguratorListElement articleRow)
     {
-        return model.GetChildInt((UserSelectionConfiguratorComposition) articleRow, "ArticleCount");
+        return UserSelectionStructureHelper.GetChildInt(model, (UserSelectionConfiguratorComposition) articleRow, "ArticleCount");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetArticleMlfbOption(Graph.IGraph model, UserSelectionConfiguratorListElement articleRow)
     {
-        return model.GetChildString((UserSelectionConfiguratorComposition) articleRow, "ArticleMlfb");
+        return UserSelectionStructureHelper.GetChildString(model, (UserSelectionConfiguratorComposition) articleRow, "ArticleMlfb");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetCableInformationOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "CableChooserInformation");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "CableChooserInformation");
     }
 
     /// <summary>
@@ -47,34 +47,34 @@ internal static class CommonStructureHelper
     /// </summary>
     public static UserSelectionConfiguratorComposition? GetCommunicationCableGroup(Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "CommunicationCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "CommunicationCableGroup");
     }
 
     public static UserSelectionConfiguratorComposition? GetProfibusCableGroup(Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "ProfibusCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "ProfibusCableGroup");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetCommunicationInfoTextsOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "InfoTexts");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "InfoTexts");
     }
 
     public static UserSelectionConfiguratorList? GetCommunicationModuleAccessoryList(Graph.IGraph model)
     {
-        return model.GetListOnPage("CommunicationPage", "CommunicationModuleAccessoryRows");
+        return UserSelectionStructureHelper.GetListOnPage(model, "CommunicationPage", "CommunicationModuleAccessoryRows");
     }
 
     public static UserSelectionConfiguratorOptionalInt? GetCommunicationModuleCountOption(Graph.IGraph model)
     {
-        return model.GetIntOnPage("CommunicationPage", "CommunicationModuleCount");
+        return UserSelectionStructureHelper.GetIntOnPage(model, "CommunicationPage", "CommunicationModuleCount");
     }
 
     public static UserSelectionConfiguratorOptionalInt? GetCommunicationModuleCountPerBackplaneBusOption(Graph.IGraph model)
     {
-        return model.GetIntOnPage("CommunicationPage", "CommunicationModuleCountPerBackplaneBus");
+        return UserSelectionStructureHelper.GetIntOnPage(model, "CommunicationPage", "CommunicationModuleCountPerBackplaneBus");
     }
 
     /// <summary>
@@ -126,18 +126,18 @@ internal static class CommonStructureHelper
 
     public static UserSelectionConfiguratorOptionalString? GetCommunicationModuleMlfbOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "CommunicationModuleMlfb");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "CommunicationModuleMlfb");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetConnectionBlockMlfbOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "ConnectionBlockMlfb");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "ConnectionBlockMlfb");
     }
 
-    public static UserSelectionConfiguratorComposition? GetConnectionCableGroup(Graph.IGraph model)
+    public static UserSelectionConfiguratorComposition? GetConnectionCableGroup(this Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition connectionPage = model.GetPage("ConnectionPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(connectionPage, "ConnectionCableGroup");
+        UserSelectionConfiguratorComposition connectionPage = UserSelectionStructureHelper.GetPage(model, "ConnectionPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, connectionPage, "ConnectionCableGroup");
     }
 
     /// <summary>
@@ -151,79 +151,79 @@ internal static class CommonStructureHelper
 
     public static UserSelectionConfiguratorOptionalString? GetConnectionTypeOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "ConnectionType");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "ConnectionType");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetExtensionCablesOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "ExtensionCables");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "ExtensionCables");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetForeignArticleDescriptionIdOption(Graph.IGraph model, UserSelectionConfiguratorListElement foreignArticleRow)
     {
-        return model.GetChildString((UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleDescriptionId");
+        return UserSelectionStructureHelper.GetChildString(model, (UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleDescriptionId");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetForeignArticleImageIdOption(Graph.IGraph model, UserSelectionConfiguratorListElement foreignArticleRow)
     {
-        return model.GetChildString((UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleImageId");
+        return UserSelectionStructureHelper.GetChildString(model, (UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleImageId");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetForeignArticleTextIdOption(Graph.IGraph model, UserSelectionConfiguratorListElement foreignArticleRow)
     {
-        return model.GetChildString((UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleTextId");
+        return UserSelectionStructureHelper.GetChildString(model, (UserSelectionConfiguratorComposition) foreignArticleRow, "ForeignArticleTextId");
     }
 
     public static UserSelectionConfiguratorList? GetForeignCableAccessoryList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "ForeignCableAccessoryRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "ForeignCableAccessoryRows");
     }
 
     public static UserSelectionConfiguratorList? GetForeignExtensionCableList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "ForeignExtensionCableRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "ForeignExtensionCableRows");
     }
 
     public static UserSelectionConfiguratorList? GetForeignPlugList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "ForeignPlugRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "ForeignPlugRows");
     }
 
     public static UserSelectionConfiguratorList? GetForeignPreassembledCableList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "ForeignPreassembledCableRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "ForeignPreassembledCableRows");
     }
 
     public static UserSelectionConfiguratorList? GetForeignUnassembledCableList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "ForeignUnassembledCableRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "ForeignUnassembledCableRows");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetFrontConnectorMlfbOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "FrontConnectorMlfb");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "FrontConnectorMlfb");
     }
 
     public static UserSelectionConfiguratorComposition? GetHybridCableGroup(Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "HybridCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "HybridCableGroup");
     }
 
     public static UserSelectionConfiguratorComposition? GetSensorCableGroup(Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "SensorCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "SensorCableGroup");
     }
 
-    public static UserSelectionConfiguratorOptionalString? GetIdentCommunicationDeviceOption(Graph.IGraph model)
+    public static UserSelectionConfiguratorOptionalString? GetIdentCommunicationDeviceOption(this Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "IdentCommunicationDevice");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "IdentCommunicationDevice");
     }
 
-    public static UserSelectionConfiguratorOptionalString? GetIoLinkPortOption(Graph.IGraph model)
+    public static UserSelectionConfiguratorOptionalString? GetIoLinkPortOption(this Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "IoLinkPort");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "IoLinkPort");
     }
 
     /// <summary>
@@ -259,59 +259,59 @@ internal static class CommonStructureHelper
 
     public static UserSelectionConfiguratorOptionalString? GetNoCablesInformationOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "NoCablesInformation");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "NoCablesInformation");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetNoCablesTextOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "NoCablesText");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "NoCablesText");
     }
 
-    public static UserSelectionConfiguratorComposition? GetNonModuleCableGroup(Graph.IGraph model)
+    public static UserSelectionConfiguratorComposition? GetNonModuleCableGroup(this Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "NonModuleCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "NonModuleCableGroup");
     }
 
-    public static UserSelectionConfiguratorOptionalString? GetNonModuleConnectionOption(Graph.IGraph model)
+    public static UserSelectionConfiguratorOptionalString? GetNonModuleConnectionOption(this Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "NonModuleConnection");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "NonModuleConnection");
     }
 
     public static UserSelectionConfiguratorOptionalBool? GetOrderedArticleOrderedOption(Graph.IGraph model, UserSelectionConfiguratorListElement articleRow)
     {
-        return model.GetChildBool((UserSelectionConfiguratorComposition) articleRow, "ArticleOrdered");
+        return UserSelectionStructureHelper.GetChildBool(model, (UserSelectionConfiguratorComposition) articleRow, "ArticleOrdered");
     }
 
     public static UserSelectionConfiguratorList? GetOrderedCableAccessoryList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "CableAccessorys");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "CableAccessorys");
     }
 
     public static UserSelectionConfiguratorList? GetOrderedPlugsList(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildList(cableGroup, "OrderedPlugRows");
+        return UserSelectionStructureHelper.GetChildList(model, cableGroup, "OrderedPlugRows");
     }
 
     public static UserSelectionConfiguratorComposition? GetPowerCableGroup(Graph.IGraph model)
     {
-        UserSelectionConfiguratorComposition communicationPage = model.GetPage("CommunicationPage");
-        return (UserSelectionConfiguratorComposition?)model.GetChild(communicationPage, "PowerCableGroup");
+        UserSelectionConfiguratorComposition communicationPage = UserSelectionStructureHelper.GetPage(model, "CommunicationPage");
+        return (UserSelectionConfiguratorComposition?)UserSelectionConfiguratorHelper.GetChild(model, communicationPage, "PowerCableGroup");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetPreassembledCablesOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "PreassembledCables");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "PreassembledCables");
     }
 
     public static UserSelectionConfiguratorOptionalString? GetReaderCommunicationTypeOption(Graph.IGraph model)
     {
-        return model.GetStringOnPage("CommunicationPage", "ReaderCommunicationType");
+        return UserSelectionStructureHelper.GetStringOnPage(model, "CommunicationPage", "ReaderCommunicationType");
     }
 
     public static UserSelectionConfiguratorOptionalInt? GetReaderCountPerCommunicationModuleOption(Graph.IGraph model)
     {
-        return model.GetIntOnPage("CommunicationPage", "ReaderCountPerCommunicationModule");
+        return UserSelectionStructureHelper.GetIntOnPage(model, "CommunicationPage", "ReaderCountPerCommunicationModule");
     }
 
     /// <summary>
@@ -346,12 +346,12 @@ internal static class CommonStructureHelper
 
     public static UserSelectionConfiguratorOptionalString? GetUnassembledCablesOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildString(cableGroup, "UnassembledCables");
+        return UserSelectionStructureHelper.GetChildString(model, cableGroup, "UnassembledCables");
     }
 
     public static UserSelectionConfiguratorOptionalBool? GetUsePreassembledCableOption(Graph.IGraph model, UserSelectionConfiguratorComposition cableGroup)
     {
-        return model.GetChildBool(cableGroup, "UsePreassembledCable");
+        return UserSelectionStructureHelper.GetChildBool(model, cableGroup, "UsePreassembledCable");
     }
 
     /// <summary>

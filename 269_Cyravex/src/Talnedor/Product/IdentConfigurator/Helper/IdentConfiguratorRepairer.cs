@@ -27,7 +27,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 					continue;
 				}
 
-				var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(device).ToList();
+				var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList();
 				var keys = new List<string>();
 
 				// Keys are matched by suffix, so any prefixed variant counts as present.
@@ -108,7 +108,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 		{
 			foreach (var device in identDevices)
 			{
-				var userSelections = UserSelectionPersistenceHelper.GetUserSelections(device).ToList();
+				var userSelections = UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList();
 
 				var oldSystemsValue = userSelections.FirstOrDefault(k => k.Key == "RfidConfigurator.TransponderAndReaderPage.ReaderMlfb").Value;
 				var oldSystemCommunicationType = userSelections.FirstOrDefault(k => k.Key == "RfidConfigurator.PropertiesPage.System").Value;
@@ -163,7 +163,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 					continue;
 				}
 
-				var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(device).ToList();
+				var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList();
 				// Substring match on these fragments decides whether a removal is queued.
 				if (userSelectionsPairs.Any(pair => pair.Key.Contains("CommunicationType") || pair.Key.Contains("IoLinkMasterModuleMlfb") || pair.Key.Contains("DirectSwitchConnection")))
 				{

@@ -63,7 +63,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "BOption");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetDataVolumeOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetDataVolumeOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "DataVolume");
         }
@@ -71,7 +71,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
         /// <summary>
         /// The option node is named "SelectedTarget", not "GivenData". Look it up by the node name.
         /// </summary>
-        public static UserSelectionConfiguratorOptionalString GetGivenDataOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetGivenDataOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "FieldDataPage", "SelectedTarget");
         }
@@ -122,17 +122,17 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
         /// <summary>
         /// The node names here are abbreviated ("KRDOption", "KWROption"), unlike the method names.
         /// </summary>
-        public static UserSelectionConfiguratorOptionalDouble GetKReadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetKReadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "KRDOption");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetKWriteOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetKWriteOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "KWROption");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetLxOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalInt GetLxOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetIntOnPage(model, "FieldDataPage", "LxOption");
         }
@@ -156,7 +156,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
             return UserSelectionStructureHelper.GetIntOnPage(model, "TransponderAndReaderPage", "MaxReadDistanceMillimeter");
         }
 
-        public static UserSelectionConfiguratorOptionalInt GetMemsizeOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalInt GetMemsizeOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetIntOnPage(model, "FieldDataPage", "MemsizeOption");
         }
@@ -186,12 +186,12 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
         /// "NResRead", "NResWrite", "VResRead" and "VResWrite" start with a capital letter in the
         /// model, but the method names use lower case.
         /// </summary>
-        public static UserSelectionConfiguratorOptionalDouble GetnResReadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetnResReadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "NResRead");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetnResWriteOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetnResWriteOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "NResWrite");
         }
@@ -205,17 +205,17 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
             return UserSelectionStructureHelper.GetPage(model, pageName);
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetProcessingTimeReadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetProcessingTimeReadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "ProcessingTimeRead");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetProcessingTimeWriteOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetProcessingTimeWriteOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "ProcessingTimeWrite");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetReadDataOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetReadDataOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "ReadData");
         }
@@ -248,16 +248,16 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
         /// The reader explosion-zone flag is "ReaderExplosionZone". The transponder's flag is plain
         /// "ExplosionZone".
         /// </summary>
-        public static UserSelectionConfiguratorOptionalBool GetReaderExZoneOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalBool GetReaderExZoneOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetBoolOnPage(model, "PropertiesPage", "ReaderExplosionZone");
         }
-        public static UserSelectionConfiguratorOptionalString GetReaderMlfbOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetReaderMlfbOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "TransponderAndReaderPage", "ReaderMlfb");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetReadSpeedOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetReadSpeedOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "ReadSpeed");
         }
@@ -286,12 +286,12 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
             return UserSelectionStructureHelper.GetIntOnPage(model, "FieldDataPage", "SgOption");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetSpeedOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetSpeedOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "Speed");
         }
         
-        public static UserSelectionConfiguratorOptionalString GetSystemOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetSystemOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetStringOnPage(model, "PropertiesPage", "System");
         }
@@ -300,12 +300,12 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
         /// The two node names differ in the case of their first letter ("t_" and "T_"). Lookups use
         /// the exact string given here.
         /// </summary>
-        public static UserSelectionConfiguratorOptionalDouble GetTbyteReadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetTbyteReadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "t_ByteRDOption");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetTbyteWriteOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetTbyteWriteOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "T_ByteWROption");
         }
@@ -389,22 +389,22 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
             return UserSelectionStructureHelper.GetStringOnPage(model, "PropertiesPage", "TransponderTemperature");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetvResReadOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetvResReadOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "VResRead");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetvResWriteOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetvResWriteOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "VResWrite");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetWriteDataOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetWriteDataOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "WriteData");
         }
 
-        public static UserSelectionConfiguratorOptionalDouble GetWriteSpeedOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalDouble GetWriteSpeedOption(this IGraph model)
         {
             return UserSelectionStructureHelper.GetDoubleOnPage(model, "FieldDataPage", "WriteSpeed");
         }

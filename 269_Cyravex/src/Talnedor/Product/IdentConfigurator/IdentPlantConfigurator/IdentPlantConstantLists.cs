@@ -10,8 +10,8 @@ internal struct IdentPlantConstantLists
     /// changes the stored values.
     /// </summary>
     public static readonly string[] IdentificationTypes = {
-        nameof(IdentificationType.Rfid),
-        nameof(IdentificationType.OpticalIdentification)
+        IdentPlantConstants.IdentificationTypes.Rfid,
+        IdentPlantConstants.IdentificationTypes.OpticalIdentification
     };
     #endregion
 }

@@ -139,7 +139,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.RfidConfigurator
             yield return new TransponderReaderConflicts(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);
             yield return new TransponderFilter(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);
             yield return new CommunicationPageVisibility(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);
-            yield return new ConnectionTypes(serviceWrapper, ModelInitializer);
+            yield return new TriggeredActions.ConnectionTypes(serviceWrapper, ModelInitializer);
             yield return new ReaderCommunicationType(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);
             yield return new UpdateReaderConnectionType(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);
             yield return new NonModuleConnections(serviceWrapper, ModelInitializer, _solutionGraph, _currentDevice);

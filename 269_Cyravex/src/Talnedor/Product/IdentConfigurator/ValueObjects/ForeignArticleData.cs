@@ -6,7 +6,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.ValueObjects
     /// </summary>
     internal class ForeignArticleData
     {
-        public ForeignArticleData(string textId, string descriptionId, string imageId)
+        public ForeignArticleData(string textId, string descriptionId, string imageId = null)
         {
             TextId = textId;
             DescriptionId = descriptionId;

@@ -325,7 +325,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             return graph;
         }
 
-        private IProductDefinitionGraph IsIpcTypeStructure(IXGraph structure, ProductLevels? productLevel = ProductLevels.IpcType)
+        private IProductDefinitionGraph IsIpcTypeStructure(IXGraph structure, ProductLevels? productLevel = ProductLevels.ProductType)
         {
             if (!(structure is IProductDefinitionGraph pdGraph))
             {
@@ -496,7 +496,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
 
             // CheckCapdFile throws on an empty or missing path, so the false branch above is never
             // taken; loading failures from the serializer are not caught here.
-            IProductDefinitionGraph graph = _deliveryXmlSerializer.Deserialize(capdFilePath, "Ipc", ProductLevels.IpcFamily);
+            IProductDefinitionGraph graph = _deliveryXmlSerializer.Deserialize(capdFilePath, "Ipc", ProductLevels.ProductFamily);
             if (null == graph)
             {
                 return null;
@@ -559,8 +559,8 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
 
             var result = new Dictionary<IBusinessObject, IEnumerable<IBusinessObject>>();
 
-            foreach (var option in ((IEnumerable<IGraphNode>)graph.Nodes).OfType<OptionList>()
-                                                                         .Where(ol => ol.DefinedIn == ProductLevels.IpcType)
+            foreach (var option in ((IEnumerable<IXNode>)graph.Nodes).OfType<OptionList>()
+                                                                         .Where(ol => ol.DefinedIn == ProductLevels.ProductType)
                                                                          .OrderBy(option => option.Sorting))
             {
                 if (option.Internal)
@@ -605,7 +605,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             }
             try
             {
-                IProductDefinitionGraph graph = _deliveryXmlSerializer.Deserialize(capdFilePath, ipcType);
+                IProductDefinitionGraph graph = _deliveryXmlSerializer.Deserialize(capdFilePath, ipcType, ProductLevels.ProductType);
                 if (null == graph)
                 {
                     return null;
@@ -722,6 +722,9 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             {
                 case TextTypes.Eisbt2Code:
                     return _textProvider.GetText(textId);
+                // The product service asks for an IPC article's name (TextTypes.Name) by its order number: that is
+                // the option list text of the model the number configures.
+                case TextTypes.Name:
                 case TextTypes.OptionListText:
                     IAppSettingsExtension settings = GetIpcAppSettings();
                     if (null == settings)
@@ -744,11 +747,16 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
                     // The cached type graph is changed by this preselection, so later users of the
                     // same cached graph see these selections.
                     PreSelectIpcOptions(structure, textId, false);
-                    return GetLocaleText(structure, null, textType);
+                    return GetLocaleText(structure, null, TextTypes.OptionListText);
             }
 
-            // Any text type other than the two handled cases throws.
+            // Any text type other than the handled cases throws.
             throw new Exception("This text case was not specified");
+        }
+
+        public string GetLocaleText(string textId)
+        {
+            return _textProvider.GetText(textId);
         }
 
         /// <summary>
@@ -950,7 +958,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             // Indices start at 1 and count only interfaces that are included, so they are dense in
             // node order.
             int networkInterfaceIndex = 1;
-            foreach (IpcNetworkInterface networkInterface in ((IEnumerable<IGraphNode>)graph.Nodes).OfType<IpcNetworkInterface>()
+            foreach (IpcNetworkInterface networkInterface in ((IEnumerable<IXNode>)graph.Nodes).OfType<IpcNetworkInterface>()
                                                                                                    .Where(ni => ni.Active))
             {
                 var isSelectable = graph.GetNodesFromIncomingEdges<OptionListValue>(networkInterface)
@@ -986,7 +994,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
                         foreach (NetworkPort port in ports)
                         {
                             string portName = GetPortName(port, ref portNameCounter);
-                            networkInterfaceProperties.Ports.Add(new PortProperties(0, 0, portName, port.PlugTypeGroup));
+                            networkInterfaceProperties.Ports.Add(new PortProperties(0, 0, portName, port.PlugTypeGroup, portName));
                         }
                     }
 
@@ -1057,10 +1065,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             switch (businessObject)
             {
                 case Group _:
-                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.ERP);
+                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.L);
                     break;
                 case OptionListValue _:
-                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.ERP);
+                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.L);
                     break;
                 case Device _:
                     var devArt = ((Device)businessObject).GetArticlesAllWithOrderOnly<Module>(_solutionGraph, false)
@@ -1078,10 +1086,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
                     }
                     return Convert.ToDouble(value);
                 case ArticleDefinition _:
-                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.ERP);
+                    priceForElement = PriceHelper.GetPriceForElement(graph, (DeliveryElement)businessObject, PriceType.L);
                     break;
                 case null:
-                    priceForElement = IpcHelper.GetTotalPriceForIpc(graph, PriceType.ERP);
+                    priceForElement = IpcHelper.GetTotalPriceForIpc(graph, PriceType.L);
                     break;
             }
 
@@ -1107,7 +1115,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
                 return false;
             }
 
-            return PriceHelper.GetPriceForElement(graph, ipcElement, PriceType.ERP) != null;
+            return PriceHelper.GetPriceForElement(graph, ipcElement, PriceType.L) != null;
         }
 
         public int GetFirstInvalidMlfbIndexForMlfb(IXGraph ipcTypeStructure, string mlfb)

@@ -288,7 +288,7 @@ internal class MasterViewModel : ModuleViewModelBase, IObserver
             updateConfiguredIpcMlfbCommand.PropertiesToSet =
                 new Dictionary<string, object>
                 {
-                    { nameof(_currentIpcArticle.IsInvalidIpcConfiguration), invalidMlfbsAsText }
+                    { ArticleProperties.Keys.IsInvalidIpcConfiguration, invalidMlfbsAsText }
                 };
 
             updateConfiguredIpcMlfbCommand.PropertiesToRemove = [];
@@ -296,7 +296,7 @@ internal class MasterViewModel : ModuleViewModelBase, IObserver
         else
         {
             updateConfiguredIpcMlfbCommand.PropertiesToSet = [];
-            updateConfiguredIpcMlfbCommand.PropertiesToRemove = [nameof(_currentIpcArticle.IsInvalidIpcConfiguration)];
+            updateConfiguredIpcMlfbCommand.PropertiesToRemove = [ArticleProperties.Keys.IsInvalidIpcConfiguration];
         }
 
         updateConfiguredIpcMlfbCommand.Execute(null);
@@ -377,7 +377,7 @@ internal class MasterViewModel : ModuleViewModelBase, IObserver
             TargetPath = saveFileDialog.FileName,
             TargetFormat = printFormat,
             PrintPageNumbers = true,
-            ReportName = _ipcService.GetLocaleText("IpcConfigurator.IpcConfigurator", TextTypes.Updated)
+            ReportName = _ipcService.GetLocaleText("IpcConfigurator.IpcConfigurator")
         };
         try
         {
@@ -393,7 +393,7 @@ internal class MasterViewModel : ModuleViewModelBase, IObserver
                 if (!string.IsNullOrEmpty(printOptions.TargetPath)
                     && printOptions.TargetFormat == printFormat)
                 {
-                    Base.ProcessHelper.StartProcess(printOptions.TargetPath);
+                    ProcessHelper.StartProcess(printOptions.TargetPath);
                 }
             }
             catch (Exception exc)

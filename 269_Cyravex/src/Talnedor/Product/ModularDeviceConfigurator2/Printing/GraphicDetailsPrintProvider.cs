@@ -67,7 +67,7 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.Printing
         private static DeviceGraphicPrintObject CreateDevicePrintObject(List<Slot> slots)
         {
             var graphicMetaInfos =
-                new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Print);
+                new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Export);
 
             var graphicsList = new List<GraphicObject>();
 
@@ -82,8 +82,8 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.Printing
                 // as PNG, so no rendering happens for graphics that are never printed.
                 var graphicObject = new GraphicObject(graphicPresenter.AreaSize.Item1, height, () =>
                         graphicPresenter.ExportImage(
-                            Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects.ImageEncoders.Png,
-                            Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects.ImageExportFormats.Default,
+                            Cyravex.Windows.ImageEncoders.Png,
+                            Cyravex.Windows.ImageExportFormats.Default,
                             96d
                         ) as byte[])
                     { Properties = properties, Slot = slot.Name };

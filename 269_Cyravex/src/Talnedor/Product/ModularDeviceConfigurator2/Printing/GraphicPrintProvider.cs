@@ -82,21 +82,21 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.Printing
         private static DeviceGraphicPrintObject CreateRackPrintObject(Rack rack)
         {
             const int maxTextSizeInPx = 550;
-            var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Rack);
+            var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Mdc);
             var graphics = new List<GraphicObject>();
             var graphicPresenter = GraphicPresenterFactory.GetGraphicPresenter(rack, graphicMetaInfos);
-            var height = graphicPresenter.GetHeight();
+            var height = ProviderHelper.GetHeight(graphicPresenter);
             // The image bytes are exported lazily through the delegate; the rack name becomes the
             // label of the single graphic.
             graphics.Add(new GraphicObject(graphicPresenter.AreaSize.Item1, height, () => graphicPresenter.ExportImage() as byte[]) { Slot = rack.Name });
             // The graphics are scaled in one dimension so that the row fits within 550 px.
-            return new DeviceGraphicPrintObject(graphics.GetScaledGraphics1D(maxTextSizeInPx));
+            return new DeviceGraphicPrintObject(ProviderHelper.GetScaledGraphics1D(graphics, maxTextSizeInPx));
         }
 
         private static DeviceGraphicPrintObject CreateSlotsPrintObject(List<Slot> slots)
         {
             const int maxTextSizeInPx = 550;
-            var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Rack);
+            var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Mdc);
             var graphics = new List<GraphicObject>();
             foreach (var slot in slots)
             {
@@ -114,10 +114,10 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.Printing
                     break;
                 }
                 var graphicPresenter = GraphicPresenterFactory.GetGraphicPresenter(slot, graphicMetaInfos);
-                var height = graphicPresenter.GetHeight();
+                var height = ProviderHelper.GetHeight(graphicPresenter);
                 graphics.Add(new GraphicObject(graphicPresenter.AreaSize.Item1, height, () => graphicPresenter.ExportImage() as byte[]) { Slot = slot.Name });
             }
-            return new DeviceGraphicPrintObject(graphics.GetScaledGraphics1D(maxTextSizeInPx));
+            return new DeviceGraphicPrintObject(ProviderHelper.GetScaledGraphics1D(graphics, maxTextSizeInPx));
         }
 
         public Task<PrintData> GetPrintData(object printTarget, ProviderConfiguration configuration)

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
@@ -696,7 +697,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
 						return false;
 					}
 
-					if (objectChangedEventArgs is not { Action: ObjectChangedAction.PropertyValueChange })
+					if (objectChangedEventArgs is not { Action: ObjectChangedAction.PropertyChanged })
 					{
 						return false;
 					}

@@ -7,6 +7,9 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
     {
         Logical,
         Physical,
-        Dc24Volt
+        Dc24Volt,
+
+        // Member of another version (a combined view); DeviceViewModel compares against it. No view of this version sets it.
+        All
     }
 }

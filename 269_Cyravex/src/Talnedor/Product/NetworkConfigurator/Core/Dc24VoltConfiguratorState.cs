@@ -1,3 +1,5 @@
+using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Views;
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant;
 using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
 using Cyravex.Base.SelectionTool;
@@ -20,7 +22,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
     {
         #region Konstruktoren
 
-        public Dc24VoltConfiguratorState(IPsuAssistantPresenter psuAssistantPresenter) : base(ConfiguratorTypes.Dc24Volt, GlobalConstants.PlacementLocations.Supply)
+        public Dc24VoltConfiguratorState(IPsuAssistantPresenter psuAssistantPresenter) : base(ConfiguratorTypes.Dc24Volt, GlobalConstants.PlacementLocations.Dc24VoltNetview)
         {
             _psuAssistantPresenter = psuAssistantPresenter;
         }

@@ -18,7 +18,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
         #region CTOR
 
         public LogicalConfiguratorState()
-            : base(ConfiguratorTypes.Logical, PlacementLocations.LogNet)
+            : base(ConfiguratorTypes.Logical, PlacementLocations.LogicalNetview)
         {
         }
 

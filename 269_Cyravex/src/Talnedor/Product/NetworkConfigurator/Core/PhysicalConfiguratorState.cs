@@ -18,7 +18,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
         #region CTOR
 
         public PhysicalConfiguratorState()
-            : base(ConfiguratorTypes.Physical, PlacementLocations.PhyNet)
+            : base(ConfiguratorTypes.Physical, PlacementLocations.PhysicalNetview)
         {
         }
 
@@ -111,7 +111,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Core
 
         public override void UpdateRegionForChangedPositionDevice(Device device, ConfiguratorViewModel configuratorViewModel)
         {
-            var mediums = SolutionGraph.GetTransmissionMediums(device).ToList();
+            var mediums = DeviceExtensions.GetTransmissionMediums(SolutionGraph, device).ToList();
 
             this.UpdateByTransmissionMediums(configuratorViewModel, mediums);
         }

@@ -45,7 +45,7 @@ internal abstract class ModuleColumnBase : IModuleColumn
         Module = module;
         // The image is looked up from the slot the module is plugged into.
         var incomingSlot = module.GetSlotIncoming(Graph);
-        var graphicMetaInfos = new GraphicMetaInfos(Graph, ProductService);
+        var graphicMetaInfos = new GraphicMetaInfos(Graph, ProductService, ImageTypes.DeviceView);
         Image = GraphicPresenterFactory.GetGraphicPresenter(incomingSlot, graphicMetaInfos);
         InfeedSelection = new InfeedSelectionViewModel(module);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Base.Windows.Prism;
@@ -15,6 +16,7 @@ using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Windows;
+using Cyravex.Windows.Controls.Image;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels;
 
@@ -179,6 +181,40 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
     public System.Collections.ObjectModel.ObservableCollection<IGraphicPresenterArea> SubImageAreas { get; private set; }
     public System.Collections.Generic.IEnumerable<IGraphicPresenterArea> ActionFields { get; private set; }
 
+    /// <summary>
+    /// The network drawing shows many objects, not one, so the master has no identifiable of its own.
+    /// </summary>
+    public IIdentifiable<string> GetIdentifiable() => null;
+
+    /// <summary>
+    /// The graphics of the devices drawn in the configurator area (none while no area exists).
+    /// </summary>
+    public System.Collections.Generic.IEnumerable<IGraphicPresenterArea> GetNetworkComponents()
+    {
+        return ConfiguratorViewArea?.NetworkComponents
+                   .OfType<Configurator.DeviceViewModel>()
+                   .Select(device => device.GraphicPresenter)
+                   .Where(graphicPresenter => graphicPresenter != null)
+                   .ToList()
+               ?? Enumerable.Empty<IGraphicPresenterArea>();
+    }
+
+    /// <summary>
+    /// Redraws every component of the configurator area from its model.
+    /// </summary>
+    public void RefreshPresenter()
+    {
+        if (ConfiguratorViewArea == null)
+        {
+            return;
+        }
+
+        foreach (var component in ConfiguratorViewArea.NetworkComponents.ToList())
+        {
+            component.Refresh();
+        }
+    }
+
     #endregion Implementation of IGraphicPresenterArea
 
     #region Implementation of IGraphicPresenter
@@ -198,7 +234,7 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
                 Encoder = imageEncoder,
                 Format = outputFormat,
                 Resolution = resolution,
-                RenderMode = RenderModes.Full
+                RenderMode = RenderModes.Immediate
             };
 
             // If Reset or Dispose ran last and Refresh has not, ConfiguratorViewArea is null here.
@@ -206,7 +242,7 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
         }
         catch (Exception exception)
         {
-            this.GLog().Error(new GraphicPresenterException("Graphic export failed. For more information see at inner exception.", exception));
+            this.Error(new GraphicPresenterException("Graphic export failed. For more information see at inner exception.", exception));
             return null;
         }
     }
@@ -225,7 +261,7 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
                 Encoder = imageEncoder,
                 Format = outputFormat,
                 Resolution = resolution,
-                RenderMode = RenderModes.Full
+                RenderMode = RenderModes.Immediate
             };
 
             GraphicExportHelper.GetExportImageAsync<NetworkConfigurationView>(ConfiguratorViewArea, ImageId,
@@ -233,7 +269,7 @@ public class MasterViewModel : ModuleViewModelBase, IGraphicPresenterArea
         }
         catch (Exception exception)
         {
-            this.GLog().Error(new GraphicPresenterException("Graphic export failed. For more information see at inner exception.", exception));
+            this.Error(new GraphicPresenterException("Graphic export failed. For more information see at inner exception.", exception));
         }
     }
 

@@ -329,7 +329,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Core
                 throw new ArgumentNullException(nameof(cableGroups));
             }
 
-            var cables = _productService.GetArticleGroupMembers(null, EditionsFilterMode.AfterSales, cableGroups.ToArray())
+            var cables = _productService.GetArticleGroupMembers(null, EditionsFilterMode.IncludeDeprecated, cableGroups.ToArray())
                                         .Where(mlfb => _groupService.GetGroupNames(mlfb).Contains("Cable"))
                                         .Select(mlfb => new Cable(mlfb, 20));
 

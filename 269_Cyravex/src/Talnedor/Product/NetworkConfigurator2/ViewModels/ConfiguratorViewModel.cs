@@ -21,7 +21,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.ViewModels
             : base("LogicalNetworkConfigurator2")
         {
             _plugin = plugin;
-            SelectCommand = new DelegateCommand<string>(OnSelected);
+            SelectCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<string>(OnSelected);
         }
 
         public Microsoft.Practices.Prism.Commands.DelegateCommand<string> SelectCommand { get; }

@@ -17,6 +17,7 @@ using Cyravex.Collections;
 using Cyravex.Logging;
 using Cyravex.Text;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels;
+using Cyravex.Business.SelectionTool.Constants;
 
 namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
 {
@@ -332,7 +333,7 @@ namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
             {
                 var metaInfos = new CatalogMetaInfos
                 {
-                    NavigationBar = CatalogConstants.NavigationBars.Filter,
+                    NavigationBar = CatalogConstants.NavigationBars.BreadCrumb,
                     Catalog = _productService.GetCatalog("Family"),
                 };
 
@@ -341,7 +342,7 @@ namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
                 if (!string.IsNullOrEmpty(PreCatalogItem))
                 {
                     metaInfos.PreSelectItem = PreCatalogItem;
-                    metaInfos.EditMode = CatalogConstants.EditModes.Edit;
+                    metaInfos.EditMode = CatalogConstants.EditModes.CatalogItem;
                 }
 
                 // The old presenter is detached before being replaced so a stale presenter cannot

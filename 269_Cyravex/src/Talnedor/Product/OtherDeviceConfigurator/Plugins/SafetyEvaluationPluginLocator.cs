@@ -10,7 +10,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.Plugins
   /// <summary>
   /// Locator for plugin.
   /// </summary>
-  [Cyravex.Plugin.Plugin(ApplicationType.TstSize, DeviceType.Configurators, "Safety")]
+  [Cyravex.Plugin.Export(typeof(ISafetyEvaluationPluginLocator), Cyravex.Plugin.ExportMode.Session)]
   public class SafetyEvaluationPluginLocator : ISafetyEvaluationPluginLocator
   {
     /// <summary>

@@ -367,7 +367,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
             // filled before numbering goes past the end.
             int sort = NetworkHelper.GetFirstMissingPortSort(_solutionGraph, networkInterface);
             var port = SolutionFactory.CreatePort(portName, networkInterface, portType, sort);
-            new AddPortCommand{NetworkInterface = networkInterface, Port = port, FromUndefinedPort = fromUndefinedPort}.Execute();
+            new AddPortCommand{NetworkInterface = networkInterface, Port = port, FromUndefinedPort = fromUndefinedPort}.Execute(null);
         }
 
         private ObservableCollection<PortViewModel> CreatePortViewModels()
@@ -451,7 +451,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
                 Article = _otherDeviceArticle,
                 NetworkType = protocol,
                 PortsCount = portCount
-            }.Execute();
+            }.Execute(null);
         }
 
         private void LoadArticles()
@@ -601,7 +601,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
                                                    }
                                            };
 
-            createArticleCommand.Execute();
+            createArticleCommand.Execute(null);
             LoadArticles();
         }
 
@@ -611,7 +611,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
                 {
                     Article = _otherDeviceArticle,
                     NetworkInterface = _networkInterfaceLogic.CreateNetworkInterface(DefaultNetworkInterfaceType, _currentDevice)
-                }.Execute();
+                }.Execute(null);
             LoadNetworkInterfaces();
         }
 
@@ -693,7 +693,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
 
         private void OnRemoveArticleCommandExecute()
         {
-            new RemoveArticlesCommand {Articles={SelectedArticle.Article} }.Execute();
+            new RemoveArticlesCommand {Articles={SelectedArticle.Article} }.Execute(null);
             LoadArticles();
         }
 
@@ -705,7 +705,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
 
         private void OnRemoveNetworkInterfaceCommandExecute()
         {
-            new RemoveNetworkInterfaceCommand{NetworkInterface = SelectedNetworkInterface.NetworkInterface}.Execute();
+            new RemoveNetworkInterfaceCommand{NetworkInterface = SelectedNetworkInterface.NetworkInterface}.Execute(null);
             LoadNetworkInterfaces();
         }
 
@@ -718,7 +718,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
 
         private void OnRemovePortCommandExecute()
         {
-            new RemovePortCommand{NetworkInterface = SelectedPort.NetworkInterface, Ports = new List<Port> { SelectedPort.Port }}.Execute();
+            new RemovePortCommand{NetworkInterface = SelectedPort.NetworkInterface, Ports = new List<Port> { SelectedPort.Port }}.Execute(null);
             LoadPorts();
         }
 

@@ -9,6 +9,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Graph;
+using Cyravex.Windows;
 using Cyravex.SelectionTool.Product.PotentialDistribution.Printing.ValueObjects;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,7 +85,7 @@ namespace Cyravex.Talnedor.Product.PotentialDistribution.Printing
 		private IEnumerable<PotentialPrintObject> CreatePotentialsPrintData(Device device)
 		{
 			var racks = device.GetArticlesUnplugged<Rack>(_solutionGraph);
-			var imageMeta = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.Panel);
+			var imageMeta = new GraphicMetaInfos(_solutionGraph, _productService, ImageTypes.Potential);
 			// The heading is shared by all racks of the device.
 			var identifiableText = $"{_textAppComponent.GetText("PotentialDistribution")}: {PrintingHelper.GetIdentifiableText(device, _solutionGraph)}";
 

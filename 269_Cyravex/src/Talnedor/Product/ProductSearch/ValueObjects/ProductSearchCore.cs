@@ -1,3 +1,4 @@
+using Cyravex.TstCloud.Business.Web.Models;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool;
 using Cyravex.Base.Prism.SelectionTool.data.AI;
@@ -123,7 +124,7 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
         {
             // A null response or null content makes this return null, which the caller treats as
             // the signal to fall back to the local search.
-            var response = HttpService.Get<WebResponse<AdvancedSearchResult>>(url, null);
+            var response = HttpService.Get<WebResponseBase<AdvancedSearchResult>>(url, null);
             if (response?.DataContent != null)
             {
                 return new SearchContext(SearchSources.TstCloud)
@@ -188,7 +189,7 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
                 {
                     // Only articles are filtered; an article with no allowed device type is
                     // skipped entirely rather than shown without one.
-                    devices = ProductService.GetDeviceTypeIdsForArticle(id, EditionsFilterMode.Restricted).Where(deviceType => CatalogFeatureFilterHelper.IsAllowedCatalogItem(id, deviceType, ProductService, FeatureService)).ToList();
+                    devices = ProductService.GetDeviceTypeIdsForArticle(id, EditionsFilterMode.Use).Where(deviceType => CatalogFeatureFilterHelper.IsAllowedCatalogItem(id, deviceType, ProductService, FeatureService)).ToList();
                     if (!devices.Any())
                     {
                         continue;
@@ -301,7 +302,7 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
         {
             var id = searchResult.Id;
             var deviceTypes = searchResult.Type == "Article"
-                ? ProductService.GetDeviceTypeIdsForArticle(searchResult.Id, EditionsFilterMode.Restricted).ToList()
+                ? ProductService.GetDeviceTypeIdsForArticle(searchResult.Id, EditionsFilterMode.Use).ToList()
                 : searchResult.DeviceTypes is { Count: > 0 } resultDeviceTypes ? resultDeviceTypes : new List<string> { id };
 
             return deviceTypes.Any(deviceType => CatalogFeatureFilterHelper.IsAllowedCatalogItem(id, deviceType, ProductService, FeatureService));

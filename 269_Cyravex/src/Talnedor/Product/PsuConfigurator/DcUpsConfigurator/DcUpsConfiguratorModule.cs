@@ -258,8 +258,8 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator
             // The property key is built from nameof, so renaming UpsProperties or its members
             // changes the key. The "as int?" cast yields null when the device is missing, the
             // property is absent, or the stored value is not an int.
-            int? configuredBufferTime = dcUsvDevice?.GetProperty($"{nameof(UpsProperties)}.{nameof(UpsProperties.ConfiguredBufferTime)}") as int?;
-            int? configuredRechargeTime = dcUsvDevice?.GetProperty($"{nameof(UpsProperties)}.{nameof(UpsProperties.ConfiguredRechargeTime)}") as int?;
+            int? configuredBufferTime = dcUsvDevice?.GetProperty("UpsProperties.ConfiguredBufferTime") as int?;
+            int? configuredRechargeTime = dcUsvDevice?.GetProperty("UpsProperties.ConfiguredRechargeTime") as int?;
 
             // Both times must be present. A device that has only one of them gets no times view at
             // all rather than a partial one.

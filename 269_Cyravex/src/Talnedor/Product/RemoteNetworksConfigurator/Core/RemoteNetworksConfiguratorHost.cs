@@ -57,8 +57,8 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Core
             }
 
             var braridexProductUnitsList = StructureHelper.GeBraridexProductUnitsList(model);
-            var availableBraridexVpn = model
-                .GetOrderedChildren(braridexProductUnitsList)
+            var availableBraridexVpn = UserSelectionConfiguratorListHelper
+                .GetOrderedChildren(model, braridexProductUnitsList)
                 .Cast<UserSelectionConfiguratorListElement>()
                 .ToList()
                 .Sum(row => GetAvailableVpnValue(model, row));
@@ -66,8 +66,8 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Core
             var networkUnitsList = StructureHelper.GetNetworkUnitsList(model);
             // Every network row with a UnitFactor counts as used connections. Rows without one
             // count as 0.
-            var usedBraridexVpn = model
-                .GetOrderedChildren(networkUnitsList)
+            var usedBraridexVpn = UserSelectionConfiguratorListHelper
+                .GetOrderedChildren(model, networkUnitsList)
                 .Sum(row =>
                 {
                     var unitFactor = StructureHelper.GetUnitFactorOption(model, row);

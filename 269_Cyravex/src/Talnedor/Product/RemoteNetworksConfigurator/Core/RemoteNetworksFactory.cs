@@ -222,7 +222,7 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Core
         private static bool IsNetworksPageOption(IGraph model, UserSelectionConfiguratorBusinessObject element)
         {
             IEnumerable<UserSelectionConfiguratorBusinessObject> predecessors =
-                Search<IGraph, INode, IEdge>.BreadthFirst.IncomingNodes(model, element)
+                Search<IGraph, INode, IEdge>.BreathFirst.IncomingNodes(model, element)
                             .OfType<UserSelectionConfiguratorBusinessObject>();
 
             return predecessors.Any(n => n.Name == "Networks");

@@ -21,6 +21,7 @@ using Cyravex.Text;
 using Cyravex.Windows.Prism.Popup;
 using System.Collections.Generic;
 using System.Linq;
+using Cyravex.Business.SelectionTool.Constants;
 
 namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers
 {
@@ -87,7 +88,7 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers
             // even though no popup was shown.
             var result = serviceWrapper.PopupService?.ShowModal<PopupServiceWrapperView>(viewModel);
 
-            return result?.ResultState == PopupRequestResultStates.Cancel ? null : viewModel.CatalogResult.FinalCatalogItem?.Item?.Mlfb;
+            return result?.ResultState == PopupCloseStates.Cancel ? null : viewModel.CatalogResult.FinalCatalogItem?.Item?.Mlfb;
         }
 
         public static CatalogMetaInfos? CreateBraridexRemoteConnectCatalogMetaInfos(IProductService productService)
@@ -98,7 +99,7 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers
 
             return new CatalogMetaInfos
             {
-                NavigationBar = CatalogConstants.NavigationBars.Technical,
+                NavigationBar = CatalogConstants.NavigationBars.BreadCrumb,
                 Catalog = catalog,
             };
         }
@@ -145,8 +146,8 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers
         public static void SetBraridexRemoteConnectItem(IUserSelectionConfiguratorCore core, IGraph model, UserSelectionConfiguratorComposition compositionModel, string braridexRemoteConnect)
         {
             var unitsList = StructureHelper.GetBraridexProductUnitsList(model);
-            var element = model
-                .GetOrderedChildren(unitsList)
+            var element = UserSelectionConfiguratorListHelper
+                .GetOrderedChildren(model, unitsList)
                 .Cast<UserSelectionConfiguratorListElement>()
                 .ToList()
                 .FirstOrDefault(item => StructureHelper.GetBraridexUnitProductsOption(model, item).HasValue == false);

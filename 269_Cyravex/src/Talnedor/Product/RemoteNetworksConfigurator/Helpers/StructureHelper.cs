@@ -49,7 +49,7 @@ namespace Cyravex.Talnedor.Product.RemoteNetworksConfigurator.Helpers
         {
             // Casts the child directly rather than using the shared list lookup, so the
             // "UnitAccessories" child must be a list.
-            return (UserSelectionConfiguratorList)model.GetChild(parent, "UnitAccessories");
+            return (UserSelectionConfiguratorList)UserSelectionConfiguratorHelper.GetChild(model, parent, "UnitAccessories");
         }
 
         public static UserSelectionConfiguratorOptionalString GetAntennaAccessoriesMlfbOption(IGraph model, UserSelectionConfiguratorListElement articleRow)

@@ -134,7 +134,7 @@ public class BraridexRemoteConnectItemViewModel : TileNumericListElementBaseView
                 return null;
             }
 
-            var graphics = new GraphicMetaInfos(base.ServiceWrapper.ProductService, ImageTypes.ProductPackage);
+            var graphics = new GraphicMetaInfos(base.ServiceWrapper.ProductService, ImageTypes.ThumbnailLarge);
             _imagePresenter = GraphicPresenterFactory.GetGraphicPresenter(value, graphics);
 
             return _imagePresenter;

@@ -25,7 +25,7 @@ public class ResultPageViewModel : ResultPageViewModelBase
     public readonly ServiceWrapper ServiceWrapper;
 
     public ResultPageViewModel(IUserSelectionConfiguratorCore core, ServiceWrapper serviceWrapper)
-        : base(core, core.GetPage("Result"), "RemoteNetworksConfigurator")
+        : base(core, core.GetPage("Result"), "RemoteNetworksConfigurator", null)
     {
         ServiceWrapper = serviceWrapper;
     }
@@ -160,6 +160,38 @@ public class ResultPageViewModel : ResultPageViewModelBase
         // Reset detaches the handlers so the page gets no core events until the next Refresh.
         Core.ModelChanged -= OnModelChanged;
         Core.AvailableProjectsChanged -= OnAvailableProjectsChanged;
+    }
+
+    protected override void StartCalculation()
+    {
+        // Each start creates a fresh calculator that runs in the background and reports through
+        // Completed.
+        CalculationFinished = false;
+        _calculator = new ResultCalculator(ServiceWrapper, Core.Model);
+        _calculator.Completed += OnCalculationCompleted;
+        _calculator.Start();
+    }
+
+    protected override void CancelCalculation()
+    {
+        if (_calculator == null)
+        {
+            return;
+        }
+
+        _calculator.Completed -= OnCalculationCompleted;
+        _calculator.Cancel();
+    }
+
+    private void OnCalculationCompleted(object sender, ResultCalculatedEventArgsBase e)
+    {
+        if (_calculator != null)
+        {
+            _calculator.Completed -= OnCalculationCompleted;
+        }
+
+        Result = e.Result;
+        RefreshAfterCalculation();
     }
 
     public ConfiguratorResultBase StartAndGetCalculationResult()

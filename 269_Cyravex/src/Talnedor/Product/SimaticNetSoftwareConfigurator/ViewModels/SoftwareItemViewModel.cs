@@ -33,7 +33,7 @@ namespace Cyravex.Talnedor.Product.SimaticNetSoftwareConfigurator.ViewModels
         /// <summary>
         /// Gets and sets the value for <see cref="SoftwareMlfbOption"/>
         /// </summary>
-        [UserSelectionTextOption("SoftwareMlfb", ignoreUserInput: false)]
+        [UserSelectionTextOption("SoftwareMlfb")]
         public TextOptionViewModel SoftwareMlfbOption { get; set; }
 
 

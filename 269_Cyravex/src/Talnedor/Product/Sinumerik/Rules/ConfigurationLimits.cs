@@ -13,6 +13,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
         HandlingChannels,
         CncRam,
         PlcRam,
-        MotionControlCredits
+        MotionControlCredits,
+        MaximumAxes
     }
 }

@@ -1,4 +1,3 @@
-using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 {
     /// <summary>

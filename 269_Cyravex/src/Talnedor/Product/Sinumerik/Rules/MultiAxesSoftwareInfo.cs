@@ -3,7 +3,6 @@ using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Helper;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules;
 

@@ -5,7 +5,6 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Talnedor.Product.Sinumerik.Core.Helper;
 using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.SoftwareForHardware.Core;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 {
@@ -130,7 +129,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
         /// <returns>The CNC software article on a device.</returns>
         private string GetCncSoftware()
         {
-            var sinumerikOneMotionControl = _graph.GetContainer(_device, "CncSoftware");
+            var sinumerikOneMotionControl = ArticleContainerHelper.GetContainer(_graph, _device, "CncSoftware");
             if (sinumerikOneMotionControl == null)
             {
                 // An empty string stands for "no CNC software found" and is passed on to every

@@ -4,8 +4,8 @@ using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Dat
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules;
 
 /// <summary>
-/// Rule object for one controller model; each override below always returns zero, so no extra axes,
-/// spindles, channels or mode groups are counted.
+/// Rule object for one controller model; the Additional overrides below always return zero, so no extra axes,
+/// spindles, channels or mode groups are counted. The maximum axis count comes from the PPU.
 /// </summary>
 internal class Sinumerik808DAdvancedDevice : SinumerikBaseDevice
 {
@@ -13,6 +13,18 @@ internal class Sinumerik808DAdvancedDevice : SinumerikBaseDevice
         ISinumerik808DataProvider dataProvider)
         : base(device, graph, dataProvider)
     {
+        _dataProvider = dataProvider;
+    }
+
+    private readonly ISinumerik808DataProvider _dataProvider;
+
+    /// <summary>
+    /// The maximum axis count of the selected PPU; 0 without one.
+    /// </summary>
+    public override int GetMaxAxesCount()
+    {
+        var ppu = GetCpuMlfb();
+        return string.IsNullOrEmpty(ppu) ? 0 : _dataProvider.MaximumAxisCount(ppu);
     }
 
     public override int GetAdditionalNcInterpolationAxisAndSpindleCount()

@@ -108,14 +108,14 @@ internal class Sinumerik828DDevice : SinumerikBaseDevice, ISinumerik828DDevice, 
 
     public override int GetConnectedNcPositioningAxesAndAuxiliarySpindles()
     {
-        return _dataProvider.ConnectedAxisCount(_device, AxisType.NcPositioningAxis) +
-               _dataProvider.ConnectedAxisCount(_device, AxisType.NcAuxiliarySpindle);
+        return _dataProvider.ConnectedAxisCount(_device, AxisType.NcPositionAxisAxis) +
+               _dataProvider.ConnectedAxisCount(_device, AxisType.NcAuxiliarySpindleAxis);
     }
 
     public override int GetConnectedNcInterpolationAxesAndSpindles()
     {
-        return _dataProvider.ConnectedAxisCount(_device, AxisType.NcInterpolationAxis) +
-               _dataProvider.ConnectedAxisCount(_device, AxisType.NcMainSpindle);
+        return _dataProvider.ConnectedAxisCount(_device, AxisType.FeedAxis) +
+               _dataProvider.ConnectedAxisCount(_device, AxisType.NcSpindleAxis);
     }
 
 

@@ -534,7 +534,7 @@ internal abstract class SinumerikBaseDevice : ISinumerikDevice
     {
         // The CNC software is reported only when exactly one article sits in its container. None
         // or several give an empty string.
-        var cncSoftwareContainer = ArticleContainerHelper.GetContainer(_graph, _device, "CncSoftware");
+        var cncSoftwareContainer = Core.Helper.ArticleContainerHelper.GetContainer(_graph, _device, "CncSoftware");
         if (cncSoftwareContainer == null)
         {
             return "";

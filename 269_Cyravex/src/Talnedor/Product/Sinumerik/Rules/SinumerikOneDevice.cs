@@ -157,10 +157,10 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
         public override int CalculateAvailableNcAxesAndSpindlesCount()
         {
             var remainingMaxNcAxes = GetMaxInterpolationAxisCount();
-            var connectedNcAxes = _dataProvider.ConnectedAxisCount(_device, AxisType.PositionNc)
-                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.DriveNc)
-                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.AuxiliaryNc)
-                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.ExternalNc);
+            var connectedNcAxes = _dataProvider.ConnectedAxisCount(_device, AxisType.FeedAxis)
+                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.NcSpindleAxis)
+                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.NcAuxiliarySpindleAxis)
+                                  + _dataProvider.ConnectedAxisCount(_device, AxisType.NcPositionAxisAxis);
             var configuredNcAxes = GetConfiguredNcInterpolationAxesAndSpindlesCount() + GetConfiguredNcPositioningAxesAndAuxiliarySpindlesCount();
             // This compares against the interpolation-axis maximum only. The connected count still
             // includes all four NC axis types, positioning axes as well.
@@ -169,12 +169,12 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 
         public override int GetConnectedNcPositioningAxesAndAuxiliarySpindles()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.AuxiliaryNc) + _dataProvider.ConnectedAxisCount(_device, AxisType.ExternalNc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.NcAuxiliarySpindleAxis) + _dataProvider.ConnectedAxisCount(_device, AxisType.NcPositionAxisAxis);
         }
 
         public override int GetConnectedNcInterpolationAxesAndSpindles()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.PositionNc) + _dataProvider.ConnectedAxisCount(_device, AxisType.DriveNc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.FeedAxis) + _dataProvider.ConnectedAxisCount(_device, AxisType.NcSpindleAxis);
         }
 
         public override int GetMaxAxisMotionControlCredits()
@@ -244,17 +244,17 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 
         public override int GetConnectedPlcS71500PositionAxisCount()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.PositionPlc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.PositionAxis);
         }
 
         public override int GetConnectedPlcS71500SynchronousAxisCount()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.SynchronousPlc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.SynchronizingAxisAxis);
         }
 
         public override int GetConnectedPlcS71500RotationAxisCount()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.DrivePlc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.RotationAxis);
         }
 
         public override int GetMaxPlcS71500AxisCount(int creditsPerAxis)
@@ -409,7 +409,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Rules
 
         private int GetConnectedExternalPlcAuxiliaryAxesCount()
         {
-            return _dataProvider.ConnectedAxisCount(_device, AxisType.ExternalPlc);
+            return _dataProvider.ConnectedAxisCount(_device, AxisType.ExternalPlcAuxiliaryAxis);
         }
 
         private Dictionary<string, int> GetLicensesToAdd(ConfigurationLimits licenseType, IEnumerable<SoftwareGrouping> groupings, string cpuMlfb)

@@ -4,8 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Talnedor.Product.Sinumerik.Core.Persistence;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl.Data;
 using Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Data;
+using Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Data;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Rules;
 
@@ -28,6 +30,9 @@ internal class WrapperFactory
 
     public IEnumerable<Sinumerik828DDevice> Sinumerik828DDevices(ISinumerik828DDataProvider dataProvider) =>
         Devices("Sinumerik828D").Select(d => new Sinumerik828DDevice(d, _graph, dataProvider, _productService));
+
+    public IEnumerable<SinumerikOneDevice> SinumerikOneDevices(ISinumerikOneDataProvider dataProvider) =>
+        Devices("SinumerikOne").Select(d => new SinumerikOneDevice(d, _graph, dataProvider, _productService, GenericJsonLoader.Static));
 
     private IEnumerable<Device> Devices(string deviceTypeId) =>
         _graph.GetDevices().Where(d => d.DeviceTypeId == deviceTypeId);

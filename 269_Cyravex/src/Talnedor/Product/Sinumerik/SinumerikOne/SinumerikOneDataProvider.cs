@@ -249,7 +249,7 @@ internal class SinumerikOneDataProvider : SinumerikSearchTextProvider, ISinumeri
     {
         // Only members of the "SinumerikOne" article group's "CncSoftware" subgroup, resolved with
         // the Brother editions mode.
-        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Brother, "CncSoftware");
+        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Use, "CncSoftware");
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ internal class SinumerikOneDataProvider : SinumerikSearchTextProvider, ISinumeri
 
     public IEnumerable<string> Controllers()
     {
-        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Brother, "MachineControlUnit");
+        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Use, "MachineControlUnit");
     }
 
     /// <summary>
@@ -290,7 +290,7 @@ internal class SinumerikOneDataProvider : SinumerikSearchTextProvider, ISinumeri
 
     public IEnumerable<string> Software()
     {
-        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Brother, "Software");
+        return _productService.GetArticleGroupMembers("SinumerikOne", EditionsFilterMode.Use, "Software");
     }
 
     /// <summary>

@@ -63,7 +63,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core
             // The count is read and the module count computed now, when the action is built; the
             // returned action only writes these captured values, so model changes made before it
             // runs are not seen.
-            var requiredCount = Helper.CalculateRequiredSelectivityModuleCount(minCurrentDistributionCount, currentDistributionCountOption.Value);
+            var requiredCount = Cyravex.Business.SelectionTool.Specific.PowerSupplies.Helper.CalculateRequiredSelectivityModuleCount(minCurrentDistributionCount, currentDistributionCountOption.Value);
             return () =>
                 {
                     ((IGraphElement)Identifiable).SetProperty("CurrentDistributionCount", currentDistributionCountOption.Value, true);

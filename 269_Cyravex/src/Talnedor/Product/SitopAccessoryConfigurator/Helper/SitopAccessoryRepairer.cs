@@ -13,6 +13,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Business.SelectionTool.Specific.PowerSupplies;
 using System.Linq;
 using Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core;
+using Constants = Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core.Constants;
 
 namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Helper;
 

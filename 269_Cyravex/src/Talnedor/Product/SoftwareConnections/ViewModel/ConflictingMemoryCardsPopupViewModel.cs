@@ -80,8 +80,9 @@ namespace Cyravex.Talnedor.Product.SoftwareConnections.ViewModel
             }
 
             // The software card is updated whatever the selection, after any controller update,
-            // and before the popup closes.
-            _memoryCardUpdater.UpdateSoftwareMemoryCard();
+            // and before the popup closes: the software device keeps no card of its own (null), as
+            // SiplusRicPersistence does after handing a card to the controller.
+            _memoryCardUpdater.UpdateSoftwareMemoryCard(null);
             
             base.OnAcceptCommandExecute();
   

@@ -171,8 +171,7 @@ namespace Cyravex.Talnedor.Product.SoftwarePackageConfigurator.ViewModels
                                                             title,
                                                             text,
                                                             PopupButtons.YesNo,
-                                                            PopupButton.Yes,
-                                                            PopupIcon.Question);
+                                                            PopupButton.Yes);
 
             // Any close other than Yes, including dismissing the popup, counts as a refusal.
             return popupResult.ResultState == PopupCloseStates.Yes;

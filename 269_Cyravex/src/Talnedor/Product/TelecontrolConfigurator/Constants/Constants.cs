@@ -10,6 +10,22 @@ public static class Constants
 {
     public const string TelecontrolConfiguratorPrefix = "TelecontrolConfigurator";
 
+    // Short names of the network type and protocol ids that the controller tables use; the ids
+    // themselves are kept in TelecontrolConstants.
+    public const string NETWORK_TYPE_IP_WIRELESS_COMMUNICATION = TelecontrolConstants.NetworkType.IpWirelessCommunication;
+    public const string NETWORK_TYPE_IP_DSL = TelecontrolConstants.NetworkType.IpDsl;
+    public const string NETWORK_TYPE_SHDSL = TelecontrolConstants.NetworkType.Shdsl;
+    public const string NETWORK_TYPE_INDUSTRIAL_ETHERNET = TelecontrolConstants.NetworkType.IndustrialEthernet;
+    public const string NETWORK_TYPE_WLAN = TelecontrolConstants.NetworkType.Wlan;
+    public const string NETWORK_TYPE_SERIAL_WIRELESS_COMUNICATION = TelecontrolConstants.NetworkType.SerialWirelessCommunication;
+    public const string NETWORK_TYPE_SERIAL = TelecontrolConstants.NetworkType.Serial;
+    public const string NETWORK_TYPE_OTHER = TelecontrolConstants.NetworkType.OtherNetworkTypes;
+    public const string PROTOCOL_IXVONO3 = TelecontrolConstants.Protocol.Ixvono3;
+    public const string PROTOCOL_IEC60870 = TelecontrolConstants.Protocol.Iec60870;
+    public const string PROTOCOL_IEC60870_5_101 = TelecontrolConstants.Protocol.Iec60870_5_101;
+    public const string PROTOCOL_TELECONTROL_BASIC = TelecontrolConstants.Protocol.TelecontrolBasic;
+    public const string PROTOCOL_ST7 = TelecontrolConstants.Protocol.St7;
+
     /// <summary>
     /// Das an unterster Stelle im Baum liegende Element.
     /// </summary>

@@ -185,7 +185,7 @@ public class TelecontrolConfiguratorFactory : ModelInitializer, IUserSelectionCo
     private static bool IsNetworksPageOption(IGraph                                      model,
                                       UserSelectionConfiguratorBusinessObject element)
     {
-        return Search<IGraph, INode, IEdge>.BreadthFirst.IncomingNodes(model, element, null)
+        return Search<IGraph, INode, IEdge>.BreathFirst.IncomingNodes(model, element, null)
             .OfType<UserSelectionConfiguratorBusinessObject>()
             .Any(n => n.Name == "Networks");
     }

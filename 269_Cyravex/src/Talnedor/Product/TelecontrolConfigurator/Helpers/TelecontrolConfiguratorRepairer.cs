@@ -36,7 +36,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
                 {
                     continue;
                 }
-                var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(configuration).ToList();
+                var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(configuration, null).ToList();
 
                 var controllerPair = userSelectionsPairs.FirstOrDefault(item => item.Key.Contains("Controller"));
                 var compactRtuOptionPair = userSelectionsPairs.FirstOrDefault(item => item.Key.Contains("CompactRtuOption"));

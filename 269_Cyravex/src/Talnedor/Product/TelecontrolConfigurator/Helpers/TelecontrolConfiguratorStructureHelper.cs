@@ -13,7 +13,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="accessoryElement">The accessoryElement</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetAntennaAccessoryMlfbOption(IGraph model, UserSelectionConfiguratorListElement accessoryElement)
+        public static UserSelectionConfiguratorOptionalString GetAntennaAccessoryMlfbOption(this IGraph model, UserSelectionConfiguratorListElement accessoryElement)
         {
             return UserSelectionStructureHelper.GetChildString(model, accessoryElement, "AccessoryMlfb");
         }
@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorList GetAntennaCableListOption(IGraph model)
+        public static UserSelectionConfiguratorList GetAntennaCableListOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetListOnPage(model, "System",
@@ -36,7 +36,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="antennaOptionRow">The antennaOptionRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorList GetAntennaItemAntennasAccessoriesList(IGraph model, UserSelectionConfiguratorListElement antennaOptionRow)
+        public static UserSelectionConfiguratorList GetAntennaItemAntennasAccessoriesList(this IGraph model, UserSelectionConfiguratorListElement antennaOptionRow)
         {
             return UserSelectionStructureHelper.GetChildList(model, antennaOptionRow, "Accessories");
         }
@@ -47,7 +47,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="accessoriesRow">The accessoriesRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetAntennaItemAntennasAccessoriesMlfbOption(IGraph model, UserSelectionConfiguratorListElement accessoriesRow)
+        public static UserSelectionConfiguratorOptionalString GetAntennaItemAntennasAccessoriesMlfbOption(this IGraph model, UserSelectionConfiguratorListElement accessoriesRow)
         {
             return UserSelectionStructureHelper.GetChildString(model, accessoriesRow, "AccessoryMlfb");
         }
@@ -58,7 +58,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="actualModel">The configurator model</param>
         /// <param name="antennaOptionRow">The antennaOptionRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalInt GetAntennaItemAntennasFactorOption(IGraph actualModel, UserSelectionConfiguratorListElement antennaOptionRow)
+        public static UserSelectionConfiguratorOptionalInt GetAntennaItemAntennasFactorOption(this IGraph actualModel, UserSelectionConfiguratorListElement antennaOptionRow)
         {
             return UserSelectionStructureHelper.GetChildInt(actualModel, antennaOptionRow, "AntennaFactor");
         }
@@ -69,7 +69,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="antennaItemRow">The antennaItemRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorList GetAntennaItemAntennasList(IGraph model, UserSelectionConfiguratorListElement antennaItemRow)
+        public static UserSelectionConfiguratorList GetAntennaItemAntennasList(this IGraph model, UserSelectionConfiguratorListElement antennaItemRow)
         {
             return UserSelectionStructureHelper.GetChildList(model, antennaItemRow, "Antennas");
         }
@@ -80,7 +80,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="actualModel">The configurator model</param>
         /// <param name="antennaOptionRow">The antennaOptionRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetAntennaItemAntennasMlfbOption(IGraph actualModel, UserSelectionConfiguratorListElement antennaOptionRow)
+        public static UserSelectionConfiguratorOptionalString GetAntennaItemAntennasMlfbOption(this IGraph actualModel, UserSelectionConfiguratorListElement antennaOptionRow)
         {
             return UserSelectionStructureHelper.GetChildString(actualModel, antennaOptionRow, "AntennaMlfb");
         }
@@ -91,7 +91,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="articleRow">The articleRow</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalBool GetAntennaItemAntennasVisibilityOption(IGraph model, UserSelectionConfiguratorListElement articleRow)
+        public static UserSelectionConfiguratorOptionalBool GetAntennaItemAntennasVisibilityOption(this IGraph model, UserSelectionConfiguratorListElement articleRow)
         {
             return UserSelectionStructureHelper.GetChildBool(model, articleRow, "AntennasVisibility");
         }
@@ -103,7 +103,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="articleRow">The articleRow</param>
         /// <param name="componentOption">The componentOption</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetAntennaItemOption(IGraph model, UserSelectionConfiguratorListElement articleRow, string componentOption)
+        public static UserSelectionConfiguratorOptionalString GetAntennaItemOption(this IGraph model, UserSelectionConfiguratorListElement articleRow, string componentOption)
         {
             return UserSelectionStructureHelper.GetChildString(model, articleRow, componentOption);
         }
@@ -113,7 +113,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetCompactRtuOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetCompactRtuOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -125,7 +125,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetControllerOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetControllerOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -137,7 +137,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorList GetNetworkComponentAntennaItemsList(IGraph model)
+        public static UserSelectionConfiguratorList GetNetworkComponentAntennaItemsList(this IGraph model)
         {
             return UserSelectionStructureHelper.GetListOnPage(model, "NetworkComponents",
                 "NetworkComponentAntennaItems");
@@ -149,7 +149,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="networkComponent">The networkComponent</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetNetworkComponentOption(IGraph model, string networkComponent)
+        public static UserSelectionConfiguratorOptionalString GetNetworkComponentOption(this IGraph model, string networkComponent)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "NetworkComponents",
@@ -161,7 +161,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetNetworkTypeOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetNetworkTypeOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -173,7 +173,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorList GetNetworkUnitsList(IGraph model)
+        public static UserSelectionConfiguratorList GetNetworkUnitsList(this IGraph model)
         {
 
             return UserSelectionStructureHelper.GetListOnPage(model, "Networks",
@@ -186,7 +186,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="model">The configurator model</param>
         /// <param name="pageName">The pageName</param>
         /// <returns>The Childcollection of the page</returns>
-        public static UserSelectionConfiguratorComposition GetPage(IGraph model, string pageName)
+        public static UserSelectionConfiguratorComposition GetPage(this IGraph model, string pageName)
         {
            
             return UserSelectionStructureHelper.GetPage(model, pageName);
@@ -197,7 +197,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetProtocolOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetProtocolOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -209,7 +209,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetTelecontrolComponentOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetTelecontrolComponentOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -221,7 +221,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetRtuTypeOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetRtuTypeOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -233,7 +233,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetBusAdapterOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetBusAdapterOption(this IGraph model)
         {
            
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -245,7 +245,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalString GetNetworkComponentOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalString GetNetworkComponentOption(this IGraph model)
         {
 
             return UserSelectionStructureHelper.GetStringOnPage(model, "System",
@@ -256,7 +256,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         /// <param name="model">The configurator model</param>
         /// <returns>The Optional</returns>
-        public static UserSelectionConfiguratorOptionalBool GetRailwayApplicationOption(IGraph model)
+        public static UserSelectionConfiguratorOptionalBool GetRailwayApplicationOption(this IGraph model)
         {
 
             return UserSelectionStructureHelper.GetBoolOnPage(model, "System",
@@ -269,7 +269,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// <param name="pageName">The page Name</param>
         /// <param name="optionName">The option Name</param>
         /// <returns>The Value or empty String</returns>
-        public static string TryGetValueFromOption(IGraph actualModel, string pageName, string optionName)
+        public static string TryGetValueFromOption(this IGraph actualModel, string pageName, string optionName)
         {
             UserSelectionConfiguratorOptionalString option = UserSelectionStructureHelper.GetStringOnPage(actualModel, pageName, optionName);
 

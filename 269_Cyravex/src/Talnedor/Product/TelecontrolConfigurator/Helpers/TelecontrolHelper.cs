@@ -88,7 +88,8 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         private static IEnumerable<string> GetRtuTypeMobileRouter()
         {
-            return new[] { Cyravex.Talnedor.Product.TelecontrolConfigurator.Properties.Resources.SELECT_VALUE };
+            // The RTU with the internal modem (CompactRtuConstants: no network types of its own, antennas in Constants.CompactRtusToAntenna).
+            return new[] { "6NH3112-5BB00-0XX0" };
         }
 
         /// <summary>
@@ -96,7 +97,8 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers
         /// </summary>
         private static IEnumerable<string> GetRtuTypeExternalRouter()
         {
-            return new[] { Cyravex.Talnedor.Product.TelecontrolConfigurator.Properties.Resources.SELECT_VALUE };
+            // The RTU for an external router (CompactRtuDeviceCreator's fixed article for that option).
+            return new[] { "6NH3112-0BB00-0XX0" };
         }
 
 

@@ -26,7 +26,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels
         public ResultPageViewModel(
             IUserSelectionConfiguratorCore core,
             ServiceWrapper serviceWrapper)
-            : base(core, core.GetPage("Result"), "TelecontrolConfigurator")
+            : base(core, core.GetPage("Result"), "TelecontrolConfigurator", null)
         {
             _serviceWrapper = serviceWrapper;
         }
@@ -169,6 +169,38 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels
             base.Reset();
         }
 
+
+        protected override void StartCalculation()
+        {
+            // Each start creates a fresh calculator that runs in the background and reports
+            // through Completed.
+            CalculationFinished = false;
+            _calculator = new ResultCalculator(_serviceWrapper, Core.Model);
+            _calculator.Completed += OnCalculationCompleted;
+            _calculator.Start();
+        }
+
+        protected override void CancelCalculation()
+        {
+            if (_calculator == null)
+            {
+                return;
+            }
+
+            _calculator.Completed -= OnCalculationCompleted;
+            _calculator.Cancel();
+        }
+
+        private void OnCalculationCompleted(object sender, ResultCalculatedEventArgsBase e)
+        {
+            if (_calculator != null)
+            {
+                _calculator.Completed -= OnCalculationCompleted;
+            }
+
+            Result = e.Result;
+            RefreshAfterCalculation();
+        }
 
         /// <summary>
         /// CalculationFinished goes false then true around creating the calculator, and devices are

@@ -16,6 +16,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.ViewMod
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
+using Cyravex.Base.Prism.SelectionTool.Commands.Business.ValueObjects;
 using Cyravex.Base.Services;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Collections.Generic;
@@ -222,8 +223,14 @@ internal partial class UserSelectionAssistantFactory
         // nothing. Connections alone are never added.
         if (devicesCommand.SubGraphMetaInfos.Any())
         {
-            devicesCommand.Execute();
+            devicesCommand.Execute(null);
         }
+    }
+
+    /// <summary>One sub graph per root (with everything below it), to be added under the target.</summary>
+    private static IEnumerable<SubGraphMetaInfo> CreateMetaInfos(IEnumerable<Identifiable> roots, ISolutionGraph graph, Identifiable target)
+    {
+        return roots.Select(root => new SubGraphMetaInfo { SubGraph = graph.CreateSubGraph(root), Target = target }).ToList();
     }
 
     /// <summary>

@@ -5,7 +5,7 @@ using System;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Connections;
 
-public interface IActionConnectionPresenter
+public interface IActionConnectionPresenter : IDisposable
 {
     double EndX { get; set; }
     double EndY { get; set; }

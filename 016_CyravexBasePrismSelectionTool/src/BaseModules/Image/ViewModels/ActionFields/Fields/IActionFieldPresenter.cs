@@ -13,7 +13,7 @@ using System.Linq;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Fields;
 
-public interface IActionFieldPresenter
+public interface IActionFieldPresenter : IDisposable
 {
     event Action<object> StartAction;
     string ActionFieldName { get; set; }

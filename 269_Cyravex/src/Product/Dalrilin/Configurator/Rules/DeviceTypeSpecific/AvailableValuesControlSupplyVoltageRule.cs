@@ -42,7 +42,7 @@ internal class AvailableValuesControlSupplyVoltageRule : Rule<IProductData>
         .AndForAll<AvailableArticleFact>()
         .Where(IsControlSupplyVoltageFilter)
         .SelectMany(CreateValues)
-        .Assert(CreateFact);
+        .Assert<SelectableFilterValueFact>(CreateFact);
 
     private void CreateFact(SelectableFilterValueFact fact, Item item, int index)
     {

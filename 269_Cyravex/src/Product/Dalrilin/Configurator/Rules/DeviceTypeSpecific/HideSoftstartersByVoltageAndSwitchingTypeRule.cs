@@ -70,7 +70,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             return For<FilterValuePreparationFact>().Where(IsVoltageAndHasValue)
                 .AndFor<FilterValuePreparationFact>().Where(IsSwitchingTypeAndHasValue)
                 .AndFor<AvailableArticleFact>().Where(ShouldFilter)
-                .Assert(CreateFact);
+                .Assert<HideWithoutAccessoryGroupFact>(CreateFact);
         }
 
         private bool IsSwitchingTypeAndHasValue(FilterValuePreparationFact voltage, FilterValuePreparationFact switchingType)

@@ -48,7 +48,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             .AndFor<AvailableArticleFact>()
             .Select(GetSupplyVoltageData)
             .Where(ShouldHideVoltageFilter)
-            .Assert(CreateFact);
+            .Assert<HideFilterValueFact>(CreateFact);
 
         /// <summary>
         /// Both article voltages are read for every pair, but only the one matching the filter's AC

@@ -20,7 +20,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             For<SelectableFilterValueFact>()
             .AndFor<FilterValuePreparationFact>()
             .Where(ShouldBeHidden)
-            .Assert(CreateFact);
+            .Assert<HideFilterValueFact>(CreateFact);
 
         /// <summary>
         /// Hides the root-3 choice only while the mains voltage filter holds 690 V; with no voltage

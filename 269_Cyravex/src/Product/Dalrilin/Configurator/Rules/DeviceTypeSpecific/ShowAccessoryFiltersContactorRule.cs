@@ -24,7 +24,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             For<SelectedAccessoryGroupFact>()
             .AndFor<AvailableFilterFact>()
             .Where(IsVisible)
-            .Assert(CreateFact);
+            .Assert<ShowFilterFact>(CreateFact);
 
         /// <summary>
         /// Filters not listed here are never shown by this rule, while the connection type filter

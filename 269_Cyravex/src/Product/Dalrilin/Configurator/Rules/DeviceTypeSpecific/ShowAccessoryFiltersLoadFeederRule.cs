@@ -25,7 +25,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             For<SelectedAccessoryGroupFact>()
             .AndFor<AvailableFilterFact>()
             .Where(IsVisible)
-            .Assert(CreateFact);
+            .Assert<ShowFilterFact>(CreateFact);
 
         private static bool IsVisible(SelectedAccessoryGroupFact accessoryGroup, AvailableFilterFact filter)
         {

@@ -21,7 +21,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             For<SelectedAccessoryGroupFact>()
             .AndFor<AvailableFilterFact>()
             .Where(IsVisible)
-            .Assert(CreateFact);
+            .Assert<ShowFilterFact>(CreateFact);
 
         /// <summary>
         /// Depends on the group alone, so all available filters are shown with that group and none

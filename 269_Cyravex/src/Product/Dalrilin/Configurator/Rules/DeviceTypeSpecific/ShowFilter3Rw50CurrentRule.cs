@@ -21,7 +21,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             .AndFor<FilterValuePreparationFact>().Where(IsVoltageWithValue)
             .AndFor<FilterValuePreparationFact>().Where(IsSwitchingType)
             .AndFor<AvailableFilterFact>().Where(IsVisible)
-            .Assert(CreateFact);
+            .Assert<ShowFilterFact>(CreateFact);
 
         private static bool IsStandardWithValue(FilterValuePreparationFact standard)
         {

@@ -37,10 +37,10 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
 
                 // The IEC and UL/CSA supply voltage filters are mutually exclusive, because each
                 // needs its own standard value.
-                case MainArticleSelectionIds.NetzspannungIEC:
+                case MainArticleSelectionIds.MainVoltageIec:
                     return value.FilterId == MainArticleSelectionIds.Standard && value.HasValue && value.Value.Id == GetSuffix("MainArticleSelection.Standard.IEC");
 
-                case MainArticleSelectionIds.NetzspannungULCSA:
+                case MainArticleSelectionIds.MainVoltageUl:
                     return value.FilterId == MainArticleSelectionIds.Standard && value.HasValue && value.Value.Id == GetSuffix("MainArticleSelection.Standard.ULCSA");
 
                 // When no switch type is chosen the current filter stays visible; only the starter

@@ -33,7 +33,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
             }
 
             // Any effective IEC supply voltage value satisfies this check, not just 400V.
-            if (value1.FilterId != MainArticleSelectionIds.NetzspannungIEC)
+            if (value1.FilterId != MainArticleSelectionIds.MainVoltageIec)
             {
                 return false;
             }

@@ -56,7 +56,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
                 return false;
             }
 
-            if ( available.FilterId != MainArticleSelectionIds.Netzspannung )
+            if ( available.FilterId != MainArticleSelectionIds.MainVoltage )
             {
                 return false;
             }

@@ -45,7 +45,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
 
                 // The supply voltage filter appears for either standard; its values are narrowed
                 // by ShowFilterSoftStarterFilterSupplyVoltage.
-                case MainArticleSelectionIds.Netzspannung:
+                case MainArticleSelectionIds.MainVoltage:
                     return true;
 
                 default:

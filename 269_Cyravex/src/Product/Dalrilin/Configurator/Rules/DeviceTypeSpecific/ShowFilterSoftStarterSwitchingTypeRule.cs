@@ -26,17 +26,17 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
         {
             // Both checks are needed, because a voltage value left from earlier may still exist
             // while its filter is hidden.
-            if ( showVoltage.FilterId != MainArticleSelectionIds.Netzspannung )
+            if ( showVoltage.FilterId != MainArticleSelectionIds.MainVoltage )
             {
                 return false;
             }
 
-            if ( voltage.FilterId != MainArticleSelectionIds.Netzspannung || !voltage.HasValue )
+            if ( voltage.FilterId != MainArticleSelectionIds.MainVoltage || !voltage.HasValue )
             {
                 return false;
             }
 
-            return filter.FilterId == MainArticleSelectionIds.Schaltungsart;
+            return filter.FilterId == MainArticleSelectionIds.SwitchingType;
         }
     }
 }

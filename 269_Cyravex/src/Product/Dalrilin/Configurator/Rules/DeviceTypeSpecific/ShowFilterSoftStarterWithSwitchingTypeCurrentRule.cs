@@ -17,16 +17,16 @@ internal class ShowFilterSoftStarterWithSwitchingTypeCurrentRule
     /// Both connection-type suffixes are resolved once when the class is first used, so every
     /// evaluation compares against the same strings.
     /// </summary>
-    private static readonly string SwitchTypeStandard = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Schaltungsart.Standard");
-    private static readonly string SwitchTypeRoot3 = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Schaltungsart.Wurzel3");
+    private static readonly string SwitchTypeStandard = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Schaltungsart.Standard");
+    private static readonly string SwitchTypeRoot3 = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Schaltungsart.Wurzel3");
 
     /// <summary>
     /// The standard and 690 V values are compared as suffixes of the selection ids, not as full
     /// filter ids.
     /// </summary>
-    private static readonly string StandardIec = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Standard.IEC");
-    private static readonly string StandardUl = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Standard.ULCSA");
-    private static readonly string V690 = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Netzspannung.690V");
+    private static readonly string StandardIec = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Standard.IEC");
+    private static readonly string StandardUl = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Standard.ULCSA");
+    private static readonly string V690 = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Netzspannung.690V");
 
     /// <summary>
     /// The rule fires once per combination of a set standard, a set mains voltage, the

@@ -15,9 +15,9 @@ internal class ShowFilterSoftStarterWithSwitchingTypeMotorPowerRule
     /// <summary>
     /// These suffixes are compared with voltage.Value.Id and switchingType.Value.Id in IsVisible.
     /// </summary>
-    private static readonly string SwitchTypeStandard = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Schaltungsart.Standard");
-    private static readonly string SwitchTypeRoot3 = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Schaltungsart.Wurzel3");
-    private static readonly string V690 = MainArticleSelectionIds.GetSuffix(idPart: "MainArticleSelection.Netzspannung.690V");
+    private static readonly string SwitchTypeStandard = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Schaltungsart.Standard");
+    private static readonly string SwitchTypeRoot3 = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Schaltungsart.Wurzel3");
+    private static readonly string V690 = MainArticleSelectionIds.GetSuffix("MainArticleSelection.Netzspannung.690V");
 
     /// <summary>
     /// Maps each standard-connection motor-power filter to the mains voltage it belongs to; a

@@ -34,7 +34,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
 
             // The operating current filter waits until a supply voltage is chosen, not only a
             // standard.
-            if ( voltage.FilterId != MainArticleSelectionIds.Netzspannung || !voltage.HasValue )
+            if ( voltage.FilterId != MainArticleSelectionIds.MainVoltage || !voltage.HasValue )
             {
                 return false;
             }

@@ -42,7 +42,7 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules.DeviceTypeSpecific
         private static bool IsVisible(AvailableFilterFact filter, FilterValuePreparationFact voltage)
         {
             // No motor power filter is shown until a supply voltage is chosen.
-            if ( voltage.FilterId != MainArticleSelectionIds.Netzspannung || !voltage.HasValue )
+            if ( voltage.FilterId != MainArticleSelectionIds.MainVoltage || !voltage.HasValue )
             {
                 return false;
             }

@@ -79,7 +79,7 @@ namespace Cyravex.SelectionTool.Product.Limits.View.Behaviors
                 // Only CalculationResult cells are kept, in column order; other cell types are
                 // dropped, so values shift left. For example, columns [name, result A, result B]
                 // yield two values for three header columns.
-                var values = dataRowView.Row.ItemArray.OfType<Business.SelectionTool.Model.ValueObjects.CalculationResult>().Select(calculationResultItem => (object) calculationResultItem.Value).ToArray();
+                var values = dataRowView.Row.ItemArray.OfType<Cyravex.Business.SelectionTool.Model.ValueObjects.CalculationResult>().Select(calculationResultItem => (object) calculationResultItem.Value).ToArray();
                 System.Data.DataRow row = table.NewRow();
                 // Supplying fewer values than columns leaves the remaining cells at their
                 // defaults.

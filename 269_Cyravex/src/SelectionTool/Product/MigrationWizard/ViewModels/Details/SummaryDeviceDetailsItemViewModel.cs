@@ -87,7 +87,7 @@ public class SummaryDeviceDetailsItemViewModel : ViewModelBase
 
     // DistinctBy on Id avoids duplicate nodes when the graph returns the same sub-article more
     // than once.
-    IEnumerable<Article> articles = Article.GetSubArticlesDirect(_migratedDeviceSolutionGraph).DistinctBy(article => article.Id);
+    IEnumerable<Article> articles = Article.GetSubArticlesDirect<Article>(_migratedDeviceSolutionGraph).DistinctBy(article => article.Id);
     // Rack children keep the graph order, which reflects slot order; other children are sorted by
     // Mlfb.
     if (Article.Type != "Rack")

@@ -1,3 +1,4 @@
+using System.IO;
 using Cyravex.Base;
 using Cyravex.Logging;
 using Cyravex.Windows.Prism.Popup;
@@ -42,7 +43,7 @@ internal class MigrationLogViewModel : BasePopupViewModel
     }
     catch (Exception ex)
     {
-      GLog.Error(this, new("file path could not open.", ex));
+      GLog.Error(this, new Exception("file path could not open.", ex));
     }
   }
 

@@ -39,7 +39,7 @@ internal class TechnicalCompareWrapperViewModel : BasePopupViewModel
         
     // The scheduler is taken from the current synchronization context, so this has to run on the
     // UI thread; in a thread without a context it throws.
-    CompareArea = TechnicalCompareFactory.GetTechnicalCompareArea(isDialog: true, new object[]
+    CompareArea = TechnicalCompareFactory.GetTechnicalCompareArea(shouldArticleCompare: true, new object[]
                                                                                   {
                                                                                     TaskScheduler.FromCurrentSynchronizationContext(),
                                                                                     TechnicalCompareOptions.Scopes, 

@@ -27,7 +27,7 @@ public class TechnicalCompareRowHeader
 	}
 
 	public bool IsHeaderType =>
-		_technicalStructureObject != null && _technicalStructureObject.Type == TechnicalStructureTypes.Headline;
+		_technicalStructureObject != null && _technicalStructureObject.Type == TechnicalStructureTypes.Header;
 
 	public int StructureLevel => _technicalStructureObject?.Indentation ?? 0;
 

@@ -50,7 +50,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
             RegistCommands();
             RegistEvents();
             
-            _accessorySelectionFactory = new AccessorySelectionFactory(new TalnedorServiceWrapper(ServiceLocator.Current));
+            _accessorySelectionFactory = new AccessorySelectionFactory(new TstServiceWrapper(ServiceLocator.Current));
         }
 
         #region Commands
@@ -108,7 +108,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
             var catalogItem = articles.First();
             // Accessory lookup uses the first selected slot, or null when no slot is selected.
             var hasDirectAccessory = ServiceHelper.AccessoryTypeService.HasAccessoriesType(ServiceHelper.SolutionGraph, catalogItem.Mlfb, _core.SelectedSlots.FirstOrDefault());
-            var hasAdvancedAccessory = _accessorySelectionFactory.HasAccessorySelection(catalogItem);
+            var hasAdvancedAccessory = _accessorySelectionFactory.HasAccessorySelection(catalogItem.Mlfb);
             if (!hasDirectAccessory && !hasAdvancedAccessory)
                 return false;
 
@@ -151,7 +151,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
             PopupTypes popupType = PopupTypes.AccessoriesChooser;
             // Articles with an advanced accessory selection open the selection engine popup
             // instead of the plain chooser.
-            if (_accessorySelectionFactory.HasAccessorySelection(selectedItem))
+            if (_accessorySelectionFactory.HasAccessorySelection(selectedItem.Mlfb))
             {
                 popupType = PopupTypes.AccessoriesChooserSelectionEngine;
             }

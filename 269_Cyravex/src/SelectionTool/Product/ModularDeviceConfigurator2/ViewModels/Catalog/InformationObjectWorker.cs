@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base.SelectionTool.Globalization;
 using Cyravex.Base.Tracking;
 using Cyravex.Business.SelectionTool.Model;
@@ -352,7 +353,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
                 if (informationObject != null)
                 {
                     informationObject.PriceMode = commercialData.PriceMode;
-                    informationObject.ArticlePrize = Cyravex.Base.SelectionTool.Globalization.CurrencyHelper.GetDisplayedPrize(commercialData, ServiceHelper.ProductService, ServiceHelper.LocaleText, true);
+                    informationObject.ArticlePrize = Cyravex.Base.SelectionTool.Globalization.CurrencyHelper.GetDisplayedPrize(commercialData.Currency, commercialData.GetPrice(1), true);
                 }
             }
         }

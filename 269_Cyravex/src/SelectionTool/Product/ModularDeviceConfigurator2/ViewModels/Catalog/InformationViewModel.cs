@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Base;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.ValueObjects.ModuleAccessories;

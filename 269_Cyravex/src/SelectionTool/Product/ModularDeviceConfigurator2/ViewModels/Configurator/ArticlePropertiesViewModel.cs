@@ -131,7 +131,7 @@ public class ArticlePropertiesViewModel : DetailsViewModelBase
         // The area is always opened read-only here; the device's "ConfigurationControl" flag only
         // selects between inline properties and the data popup.
         var configurationOptionMetaInfo = new ConfigurationOptionsMetaInfo(ServiceHelper.LocaleText,
-            ServiceHelper.SolutionGraph, ServiceHelper.ChangeTracking, readOnly: true, ServiceHelper.ProductService)
+            ServiceHelper.SolutionGraph, ServiceHelper.ChangeTracking, areConfigOptionsEditable: false, ServiceHelper.ProductService)
         {
             ConfigurationOptionType =
                 configurationControlValue

@@ -192,7 +192,7 @@ public class ProductOverviewViewModel : MdcBaseViewModel, IDataReceiver
             slot.RefreshConnections();
         });
         var actionFieldMetaInfo = new ActionFieldMetaInfo {
-		    ActionFieldsType = ActionFieldsTypes.ProductOverview,
+		    ActionFieldsType = ActionFieldsTypes.BackplaneBusPort,
             ProductService = ServiceHelper.ProductService,
             SolutionGraph = ServiceHelper.SolutionGraph,
             Device = this._core.CurrentDevice,

@@ -501,7 +501,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
             {
                 return false;
             }
-            return container.Source == DragAndDropSource.Wiki || container.Source == DragAndDropSource.Slot;
+            return container.Source == DragAndDropSource.Catalog || container.Source == DragAndDropSource.Slot;
         }
 
         public void ReceiveData(ReceiverData data)
@@ -514,7 +514,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
 
             switch (container.Source)
             {
-                    case DragAndDropSource.Wiki:
+                    case DragAndDropSource.Catalog:
                         // Each dropped catalog item is placed once; ToDictionary throws if the
                         // same item appears twice in the drop.
                         var items = container.CatalogItems.ToDictionary(item => item, item => 1);

@@ -21,6 +21,9 @@ using Microsoft.Practices.Prism.Commands;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups
 {
+    // The guided accessory chooser (016), not this configurator's own MasterViewModel in the enclosing namespace.
+    using MasterViewModel = Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.ViewModels.MasterViewModel;
+
     /// <summary>
     /// Popup that lets the user pick accessories for the selected slots, either from a plain list
     /// or through a guided user selection. Which of the two is shown is decided in Refresh.

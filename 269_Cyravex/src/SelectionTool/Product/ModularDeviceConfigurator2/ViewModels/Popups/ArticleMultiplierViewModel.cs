@@ -66,7 +66,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
                 var articleGroups = ServiceHelper.GroupService.GetIntersectGroupNames(_currentCatalogItems.Select(item => item.Mlfb).ToArray());
                 return articleGroups.Any(articleGroup =>
-                    ArticleGroup.SignalModules.Contains(articleGroup)
+                    ArticleProperties.Values.ArticleGroup.SignalModules.Contains(articleGroup)
                     || "PowerOutputModule" == articleGroup
                 );
             }

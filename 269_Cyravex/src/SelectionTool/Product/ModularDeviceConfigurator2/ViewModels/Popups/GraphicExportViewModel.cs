@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
@@ -351,7 +352,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
         private void RefreshExportContent(Resolutions resolution)
         {
-            var exportMetaInfo = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.ModularConfigurator)
+            var exportMetaInfo = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Mdc)
             {
                 WithEmptySlot = WithEmptySlots ?? false,
                 DisplaySlotNumbers = DisplaySlotNames ?? false,
@@ -416,7 +417,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
             // The enum value is used directly as the numeric resolution argument, so the
             // Resolutions values must hold the intended numbers.
-            graphicPresenter.ExportImageAsync(OnExportCompletedCallback, ImageEncoders.Normal, ImageExportFormats.Normal, Convert.ToDouble((int)resolution));
+            graphicPresenter.ExportImageAsync(OnExportCompletedCallback, Cyravex.Windows.ImageEncoders.Normal, Cyravex.Windows.ImageExportFormats.Normal, Convert.ToDouble((int)resolution));
         }
 
         private void RefreshExportContentAsync(Resolutions resolution)

@@ -17,7 +17,8 @@ using Microsoft.Practices.Prism.Commands;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups;
 
-public class IdentEditorViewModel : BasePopupViewModel
+// Shown through the program's popup service (IPopupService.Show, Closed): the program's popup base, not this configurator's own.
+public class IdentEditorViewModel : Cyravex.Windows.Prism.Popup.BasePopupViewModel
 {
     private readonly Module _communicationModule;
 
@@ -110,8 +111,8 @@ public class IdentEditorViewModel : BasePopupViewModel
 
         // Collects the modules plugged into every IO-Link device connected to this master, so
         // their order numbers can be subtracted from the master's address space.
-        IEnumerable<Module> pluggedModulesFromRight = ServiceHelper.SolutionGraph.GetConnections(_communicationModule, outgoing: false, (Connection connection) => connection.ConnectionType == "IoLinkDevice").Select((Connection conn) => conn.Target).OfType<Device>()
-            .SelectMany((Device ioLinkDevice) => ioLinkDevice.GetModulesInSlots(ServiceHelper.SolutionGraph));
+        IEnumerable<Module> pluggedModulesFromRight = ServiceHelper.SolutionGraph.GetConnections(_communicationModule, identifiableIsTarget: false, (Connection connection) => connection.ConnectionType == "IoLinkDevice").Select((Connection conn) => conn.Target).OfType<Device>()
+            .SelectMany((Device ioLinkDevice) => IoLinkBusinessHelper.GetModulesInSlots(ioLinkDevice, ServiceHelper.SolutionGraph));
         Shared.Units.ValueWithUnit availableAddressSpace = IoLinkBusinessHelper.GetAvailableAddressSpace(ServiceHelper.ProductService, _communicationModule, pluggedModulesFromRight.Select((Module article) => article.Mlfb));
         Shared.Units.ValueWithUnit addressSpace = IoLinkBusinessHelper.GetAddressSpace(ServiceHelper.ProductService, article.Mlfb);
         // Equal values pass, so a reader that exactly fills the remaining address space is still

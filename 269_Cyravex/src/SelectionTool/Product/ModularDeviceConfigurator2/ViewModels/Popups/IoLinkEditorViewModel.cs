@@ -127,7 +127,7 @@ public class IoLinkEditorViewModel : BasePopupViewModel
             }
             else
             {
-                var modulesInSlots = (devicePort.Item1).GetModulesInSlots(ServiceHelper.SolutionGraph);
+                var modulesInSlots = IoLinkBusinessHelper.GetModulesInSlots(devicePort.Item1, ServiceHelper.SolutionGraph);
                 // Item positions are 1-based while modulesInSlots is 0-based, e.g. position 2
                 // shows modulesInSlots[1].
                 for (int i = 1; i <= modulesInSlots.Count; i++)

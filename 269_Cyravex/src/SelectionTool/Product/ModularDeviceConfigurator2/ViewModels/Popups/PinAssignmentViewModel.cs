@@ -125,14 +125,13 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
       var data = new PinAssignmentObject(
         _pinAssignmentTables.Select(pinAssignment =>
         {
-          return new PinAssignmentPrintObject(pinAssignment.Item1, pinAssignment.Item2, pinAssignment.Item3)
+          var printObject = new PinAssignmentPrintObject(pinAssignment.Item1, pinAssignment.Item2, pinAssignment.Item3)
           {
             ArticleText = ServiceHelper.ProductService.GetArticleText(pinAssignment.Item1, ServiceHelper.LocaleText.CurrentCulture),
             AccessoryText = ServiceHelper.ProductService.GetArticleText(pinAssignment.Item2, ServiceHelper.LocaleText.CurrentCulture),
-          }.Do((x) =>
-          {
-            x.Slot = x.ArticleText;
-          });
+          };
+          printObject.Slot = printObject.ArticleText;
+          return printObject;
         }))
       { IdentifiableText = idText };
       return data;
@@ -291,7 +290,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
         var caption = ServiceLocator.Current.GetInstance<Text.ITextProvider<string>>().GetText("PinAssignment");
 
-        var printOptions = new PrintOptions(printTableOfContent: false, printHeader: true)
+        var printOptions = new PrintOptions(printTableOfContent: false, printDisclaimer: true)
         {
           TargetPath = targetPath,
           TargetFormat = PrintFormats.Pdf,

@@ -225,7 +225,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             List<SearchResultViewModel> possibleSearchResults = new List<SearchResultViewModel>();
 
             IEnumerable<string> allArticleOfProduct =
-                ServiceHelper.ProductService.GetArticlesForDeviceType(_currentDevice.DeviceTypeId, false, EditionsFilterMode.OnlyProductive);
+                ServiceHelper.ProductService.GetArticlesForDeviceType(_currentDevice.DeviceTypeId, false, EditionsFilterMode.Use);
 
             if (allArticleOfProduct != null)
             {

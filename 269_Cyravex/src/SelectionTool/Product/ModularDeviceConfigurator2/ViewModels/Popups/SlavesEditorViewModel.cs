@@ -311,7 +311,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
     /// </summary>
     private IEnumerable<Article> GetRedundantArticles(IEnumerable<SlaveViewModel> redundantDeltas)
     {
-        var networkInterfaces = ServiceHelper.SolutionGraph.GetConnectedArticles(_asiNetwork);
+        var networkInterfaces = NetworkHelper.GetConnectedArticles(ServiceHelper.SolutionGraph, _asiNetwork);
         var result = new List<Article>();
 
         foreach (var redundantDelta in redundantDeltas)
@@ -363,7 +363,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
             return false;
         }
 
-        return article.GetSubArticlesDirect(ServiceHelper.SolutionGraph).SelectMany(a => Enumerable.Repeat(a.Mlfb, a.ProposedOrderQuantity))
+        return article.GetSubArticlesDirect<Article>(ServiceHelper.SolutionGraph).SelectMany(a => Enumerable.Repeat(a.Mlfb, a.ProposedOrderQuantity))
             .OrderBy(a => a)
             .SequenceEqual(slaveToRemove.Accessories.OrderBy(a => a));
     }
@@ -574,7 +574,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
 
         // Several interfaces can belong to one article, so articles are de-duplicated to count
         // each physical slave once.
-        var slaves = ServiceHelper.SolutionGraph.GetSlaveNetworkInterfaces(_asiNetwork).Select(nInterface => ServiceHelper.SolutionGraph.GetArticleForNetworkInterface(nInterface)).Distinct()
+        var slaves = NetworkHelper.GetSlaveNetworkInterfaces(ServiceHelper.SolutionGraph, _asiNetwork).Select(nInterface => NetworkHelper.GetArticleForNetworkInterface(ServiceHelper.SolutionGraph, nInterface)).Distinct()
             .ToList();
 
         if (!slaves.Any())
@@ -586,7 +586,7 @@ public class SlavesEditorViewModel : BasePopupViewModel
         // by article number.
         foreach (var slave in slaves.OrderBy(article => article.Mlfb))
         {
-            var accessories = slave.GetSubArticlesDirect(ServiceHelper.SolutionGraph).Select(a => a.Mlfb);
+            var accessories = slave.GetSubArticlesDirect<Article>(ServiceHelper.SolutionGraph).Select(a => a.Mlfb);
             var sameSlave = Slaves.FirstOrDefault(s => s.IsSameConfiguration(slave.Mlfb, accessories));
             if (sameSlave == null)
             {
@@ -638,8 +638,8 @@ public class SlavesEditorViewModel : BasePopupViewModel
 
         GoToNetViewCommand = new DelegateCommand(OnGoToNetViewCommandExecute, OnGoToNetViewCommandCanExecute);
         ApplyChangesCommand = new DelegateCommand(OnApplyChangesCommandExecute, OnApplyChangesCommandCanExecute);
-        OpenSlavesChooserCommand = new DelegateCommand<SlaveViewModel>(OnOpenSlavesChooserCommandExecute, OnOpenSlavesChooserCommandCanExecute);
-        RemoveSlaveCommand = new DelegateCommand<SlaveViewModel>(OnRemoveSlaveCommandExecute, OnRemoveSlaveCommandCanExecute);
+        OpenSlavesChooserCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<SlaveViewModel>(OnOpenSlavesChooserCommandExecute, OnOpenSlavesChooserCommandCanExecute);
+        RemoveSlaveCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<SlaveViewModel>(OnRemoveSlaveCommandExecute, OnRemoveSlaveCommandCanExecute);
         AbortCommand = new DelegateCommand(OnAbortCommandExecute);
     }
 

@@ -25,6 +25,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 	using Cyravex.XGraph;
 
 	using Constants = Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.Constants;
+	using ResultCalculatorBase = Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.ResultCalculatorBase;
+	using MlfbHelper = SelectionTool.Product.PlantConfigurator.Helper.MlfbHelper;
 	using StructureHelper = SelectionTool.Product.PlantConfigurator.Helper.StructureHelper;
 	using UserSelectionPlantConfiguratorHelper = SelectionTool.Product.PlantConfigurator.Helper.UserSelectionPlantConfiguratorHelper;
 
@@ -160,7 +162,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 			ModelInitializer modelInitializer = new ModelInitializer();
 			RuntimeOptionFactory userSelectionConfiguratorFactory = new RuntimeOptionFactory(modelInitializer, mlfb, panelDevice, ServiceWrapper.AccessoryTypeService, ServiceWrapper.ConfigurationWizardService, ServiceWrapper.ProductService, ServiceWrapper.SolutionGraph, ServiceWrapper.LocaleAppComponent);
 			LocalGraphUserSelectionService userSelectionService = new LocalGraphUserSelectionService(SolutionGraph, ServiceWrapper.ProductService, panelDevice);
-			IUserSelectionPersistenceManager userSelectionPersistenceManager = PersistenceManager.UserSelectionPersistenceManager.CreateManagerWithPersistence(panelDevice, userSelectionService);
+			IUserSelectionPersistenceManager userSelectionPersistenceManager = Cyravex.Talnedor.Base.UserSelection.Engine.Core.PersistenceManager.UserSelectionPersistenceManager.CreateManagerWithPersistence(panelDevice, userSelectionService);
 			// The key separates these runtime-option selections from other user selections stored
 			// on the same device.
 			userSelectionPersistenceManager.UserSelectionsKey = "RuntimeOptions";
@@ -743,28 +745,28 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 			accessoryTypeItem.EditOption("ModuleMlfb", cpuMlfb, default(EditOptionMode));
 			if (opcUaOption.Visible)
 			{
-				accessoryTypeItem.EditOption("RuntimeOption_Opc_Ua", opcUaOption.Value, EditOptionMode.Restore);
+				accessoryTypeItem.EditOption("RuntimeOption_Opc_Ua", opcUaOption.Value, EditOptionMode.UserValue);
 				if (proDiagOption.Visible)
 				{
-					accessoryTypeItem.EditOption("RuntimeOption_Simatic_ProDiag", proDiagOption.Value, EditOptionMode.Restore);
-					accessoryTypeItem.EditOption("RuntimeOption_SimaticProDiag_AnzahlTags", numberTagsOption.Value, EditOptionMode.Restore);
+					accessoryTypeItem.EditOption("RuntimeOption_Simatic_ProDiag", proDiagOption.Value, EditOptionMode.UserValue);
+					accessoryTypeItem.EditOption("RuntimeOption_SimaticProDiag_AnzahlTags", numberTagsOption.Value, EditOptionMode.UserValue);
 				}
 				if (energySuiteOption.Visible)
 				{
-					accessoryTypeItem.EditOption("RuntimeOption_Simatic_EnergySuiteRt", energySuiteOption.Value, EditOptionMode.Restore);
-					accessoryTypeItem.EditOption("RuntimeOption_SimaticEnergySuiteRt_verbundeneEnergyObjects", numberEnergyObjectsOption.Value, EditOptionMode.Restore);
+					accessoryTypeItem.EditOption("RuntimeOption_Simatic_EnergySuiteRt", energySuiteOption.Value, EditOptionMode.UserValue);
+					accessoryTypeItem.EditOption("RuntimeOption_SimaticEnergySuiteRt_verbundeneEnergyObjects", numberEnergyObjectsOption.Value, EditOptionMode.UserValue);
 				}
 			}
 			if (simaticSafeKinematicsOption.Visible)
 			{
-				accessoryTypeItem.EditOption("RuntimeOption_SafeKinematics", simaticSafeKinematicsOption.Value, EditOptionMode.Restore);
+				accessoryTypeItem.EditOption("RuntimeOption_SafeKinematics", simaticSafeKinematicsOption.Value, EditOptionMode.UserValue);
 
 				if (singleRuntimeLicenseOption.Visible)
 				{
-					accessoryTypeItem.EditOption("RuntimeOption_SafeKinematicsSoftware", singleRuntimeLicenseOption.Value, EditOptionMode.Restore);
+					accessoryTypeItem.EditOption("RuntimeOption_SafeKinematicsSoftware", singleRuntimeLicenseOption.Value, EditOptionMode.UserValue);
 				}
 			}
-			accessoryTypeItem.EditOption("RuntimeOption_Lieferform", selectedDeliverFormOption.Value, EditOptionMode.Restore);
+			accessoryTypeItem.EditOption("RuntimeOption_Lieferform", selectedDeliverFormOption.Value, EditOptionMode.UserValue);
 		}
 
 		private void GetRuntimeOptions(
@@ -867,8 +869,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
 					IAccessoryTypeService accessoryTypeService = ServiceWrapper.AccessoryTypeService;
 					AccessoryTypeItem accessoryTypeItem = new AccessoryTypeItem(accessoryTypeService, ServiceWrapper.ConfigurationWizardService, ServiceWrapper.ProductService, ServiceWrapper.SolutionGraph, ServiceWrapper.LocaleAppComponent, accessoryTypeService.GetAccessoryTypeReader(mlfb));
-					accessoryTypeItem.EditOption("RuntimeOption_ProDiag", true, EditOptionMode.Restore);
-					accessoryTypeItem.EditOption("RuntimeOption_Lieferform", selectedDeliverFormOption.Value, EditOptionMode.Restore);
+					accessoryTypeItem.EditOption("RuntimeOption_ProDiag", true, EditOptionMode.UserValue);
+					accessoryTypeItem.EditOption("RuntimeOption_Lieferform", selectedDeliverFormOption.Value, EditOptionMode.UserValue);
 					var graphPathValues = accessoryTypeItem.AccessoryTypeReader.GetGraphPathValues();
 					var graphPathString = new GraphPathSerializer().Serialize(graphPathValues);
 					graphPathValuesOption.Value = graphPathString;

@@ -426,11 +426,11 @@ internal class PowerSupplyDeviceCreator : DeviceCreator
                 // accepts universal input units, and both the AC-or-DC and DC choices accept
                 // universal input and DC units.
                 var matchesInput = (this._phase == "InputTension.OnePhaseAC" &&
-                                    (ps.InputVoltageType == InputVoltageType.SinglePhaseAC || ps.InputVoltageType == InputVoltageType.UniversalInput))
-                                   || (this._phase == "InputTension.ThreePhaseAC" && ps.InputVoltageType == InputVoltageType.ThreePhaseAC)
-                                   || (this._phase == "InputTension.OnePhaseACOrDC" && (ps.InputVoltageType == InputVoltageType.UniversalInput || ps.InputVoltageType == InputVoltageType.DC))
-                                   || (this._phase == "InputTension.OneAndTwoPhaseAC" && ps.InputVoltageType == InputVoltageType.OneAndTwoPhaseAC)
-                                   || (this._phase == "InputTension.DC" && (ps.InputVoltageType == InputVoltageType.UniversalInput || ps.InputVoltageType == InputVoltageType.DC));
+                                    (ps.InputVoltageType == InputVoltageType.OnePhaseAc || ps.InputVoltageType == InputVoltageType.OnePhaseAcDc))
+                                   || (this._phase == "InputTension.ThreePhaseAC" && ps.InputVoltageType == InputVoltageType.ThreePhaseAc)
+                                   || (this._phase == "InputTension.OnePhaseACOrDC" && (ps.InputVoltageType == InputVoltageType.OnePhaseAcDc || ps.InputVoltageType == InputVoltageType.Dc))
+                                   || (this._phase == "InputTension.OneAndTwoPhaseAC" && ps.InputVoltageType == InputVoltageType.OneTwoPhaseAc)
+                                   || (this._phase == "InputTension.DC" && (ps.InputVoltageType == InputVoltageType.OnePhaseAcDc || ps.InputVoltageType == InputVoltageType.Dc));
 
                 return matchesInput;
             },

@@ -33,7 +33,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             {
                 var displayPanelPartNumber = displayPanelOption.Value;
                 // The first device type id is taken, which is null if the article has none.
-                string deviceTypeIdForDisplayPanel = ServiceWrapper.ProductService.GetDeviceTypeIdsForArticle(displayPanelPartNumber, Business.EditionsFilterMode.None).FirstOrDefault();
+                string deviceTypeIdForDisplayPanel = ServiceWrapper.ProductService.GetDeviceTypeIdsForArticle(displayPanelPartNumber, Cyravex.Business.EditionsFilterMode.None).FirstOrDefault();
                 var additionalParameters = Enumerable.Empty<string>();
                 CreatePanel(deviceTypeIdForDisplayPanel, displayPanelPartNumber, additionalParameters, project);
             }

@@ -87,7 +87,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
             var units = StructureHelper.GetAllUnits(model, "DecentralModules").ToList();
             SetAvailableValuesAndSelectValue(
-                option: unitToConnectToOption,
+                stringOption: unitToConnectToOption,
                 availableValues: units.Select((UserSelectionConfiguratorListElement unitInside) => unitInside.TreeId).ToList());
 
             var availableUnitToConnectToNames = units.Select(unitInside => StructureHelper.GetSelectedUnitName(model, unitInside));

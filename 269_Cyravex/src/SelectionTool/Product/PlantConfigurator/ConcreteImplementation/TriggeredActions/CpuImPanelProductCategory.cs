@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using Cyravex.Collections.Generic;
 using Cyravex.Graph;
+using Cyravex.SelectionTool.Product.PlantConfigurator.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 
 namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation.TriggeredActions {
@@ -16,6 +18,23 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
                 yield return "Placement";
                 yield return "CpuImPanelType";
             }
+        }
+
+        /// <summary>
+        /// Offers the product categories of the catalog panels that fit the chosen placement and,
+        /// while that option is shown and set, the chosen panel type.
+        /// </summary>
+        public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions) {
+            var placementOption = StructureHelper.GetIpcSystemDisplayPlacementOption(model);
+            var panelTypeOption = StructureHelper.GetIpcSystemDisplayPanelTypeOption(model);
+            var productCategories = Panels
+                .Where(panel =>
+                    panel.Placement == placementOption.Value &&
+                    (!panelTypeOption.Visible || !panelTypeOption.HasValue || panel.PanelType == panelTypeOption.Value))
+                .Select(panel => panel.ProductCategory)
+                .Distinct();
+
+            SetAvailableValuesAndSelectValue(StructureHelper.GetIpcSystemDisplayProductCategoryOption(model), productCategories);
         }
     }
 }

@@ -30,7 +30,7 @@ internal class CpuImPeripheryMemoryCardMlfbs : TriggeredAction {
     /// </summary>
     public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions) {
         var imsList = StructureHelper.GetImsList(model);
-        var ims = model.GetOrderedChildren(imsList);
+        var ims = UserSelectionConfiguratorListHelper.GetOrderedChildren(model, imsList);
         foreach (var im in ims) {
             var imMlfbOption = StructureHelper.GetImMlfbOption(model, im);
             // A module with no article chosen, or one that is hidden, keeps its memory card option

@@ -29,12 +29,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions) {
             // Only string options are handled; changed options of other types are skipped.
             foreach (UserSelectionConfiguratorOptionalString option in changedOptions.OfType<UserSelectionConfiguratorOptionalString>()) {
-                var parentOption = model.GetParent(option);
+                var parentOption = model.GetParent<UserSelectionConfiguratorBusinessObject>(option);
                 var isSoftwareController = option.TreeId.Equals("PlantConfiguration.CpuIm.SoftwareController");
                 if (isSoftwareController) {
                     // The software controller's runtime options sit under its SoftwareControllerRT
                     // child, not beside it.
-                    parentOption = model.GetChild(parentOption, "SoftwareControllerRT");
+                    parentOption = UserSelectionConfiguratorHelper.GetChild(model, parentOption, "SoftwareControllerRT");
                 }
                 // The OpcUaOption entry stands for the whole runtime options block here.
                 var runtimeOptionsOption = StructureHelper.GetRuntimeOptionOptionOfParent(model, parentOption, "OpcUaOption");

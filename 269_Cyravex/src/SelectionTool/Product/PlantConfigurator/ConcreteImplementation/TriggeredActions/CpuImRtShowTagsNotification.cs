@@ -18,7 +18,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions) {
             foreach (var option in changedOptions.OfType<UserSelectionConfiguratorOptionalInt>()) {
-                var parentOption = model.GetParent(option);
+                var parentOption = model.GetParent<UserSelectionConfiguratorBusinessObject>(option);
                 var notificationOption =
                     (UserSelectionConfiguratorOptionalString)StructureHelper.GetRuntimeOptionOptionOfParent(model, parentOption, "ShowTagsNotification");
 

@@ -3,6 +3,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     using System.Collections.Generic;
     using System.Linq;
     using Cyravex.Business.SelectionTool.Specific.Dc24Volt;
+    using Cyravex.SelectionTool.Business.Calculation.PowerSupplies;
     using Graph;
     using Helper;
     using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
@@ -46,7 +47,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 			if (isRedundancyEnabled)
 			{
 				allAvailablePowerSupplyUnitData = allAvailablePowerSupplyUnitData.Where(
-					psu => psu.IsRedundancyEnabled(this.ServiceWrapper.ProductService));
+					psu => RedundancyUpdater.SupportsRedundancy(psu.Mlfb, this.ServiceWrapper.ProductService));
 			}
 
 			// Distinct is needed because several units share a device type. SitopPsu4200 is

@@ -13,6 +13,7 @@ using Cyravex.Base.Windows.SelectionTool;
 using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.SelectionTool.Product.ProductSearch.ValueObjects;
 using Cyravex.ServiceLocation;
 using Cyravex.Talnedor.Product.ProductSearch.ValueObjects;
 using Cyravex.TstCloud.Business.Web.Models.Search;

@@ -17,6 +17,7 @@ using Cyravex.Business.SelectionTool.Specific.DeviceCreation;
 using Cyravex.ComponentModel;
 using Cyravex.DesignPatterns;
 using Cyravex.SelectionTool.Product.SoftwareConnections.Model;
+using Cyravex.SelectionTool.Product.SoftwareConnections.View;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;

@@ -45,7 +45,7 @@ internal class AntennaArticles : WlanDistanceArticleActions
         var remainingConnections = participanCount - amount * antennaCount;
 
         var terminationMlfb = _wlanDistanceConfiguratorMetaInfos.ProductService
-            .GetArticleGroupMembers("IWLAN_DistanceCalculator", EditionsFilterMode.SelectCurrentEditionMembers, CsvResourceConstants.GroupNames.WlanDistance.TerminationImpediance)
+            .GetArticleGroupMembers("IWLAN_DistanceCalculator", EditionsFilterMode.Use, Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup.TerminationImpediance)
             .FirstOrDefault(mlfb => _wlanDistanceConfiguratorMetaInfos.ProductService.GetPropertyValueById(mlfb, "AntennaConnectionType").AsString() == connectionTypeImpediance);
         if (terminationMlfb == null)
         {
@@ -88,9 +88,9 @@ internal class AntennaArticles : WlanDistanceArticleActions
             yield break;
         }
 
-        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage1);
-        var mlfbOption1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, CsvResourceConstants.ParticipantNames.AntennaPage1);
-        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, CsvResourceConstants.ParticipantNames.AntennaPage1);
+        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+        var mlfbOption1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
 
 
         // Terminating resistors depend on an antenna being chosen: a device without an antenna on
@@ -104,9 +104,9 @@ internal class AntennaArticles : WlanDistanceArticleActions
             }
         }
         
-        var deviceMlfbOption2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage2);
-        var mlfbOption2 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, CsvResourceConstants.ParticipantNames.AntennaPage2);
-        var antennaAmountOption2 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, CsvResourceConstants.ParticipantNames.AntennaPage2);
+        var deviceMlfbOption2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
+        var mlfbOption2 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
+        var antennaAmountOption2 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
 
 
         if (mlfbOption2.HasValue)

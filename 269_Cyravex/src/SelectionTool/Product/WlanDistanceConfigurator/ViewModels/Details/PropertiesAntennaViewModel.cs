@@ -246,7 +246,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
             // Null or empty MLFB gives no image, so callers can assign the result directly.
             if (string.IsNullOrEmpty(mlfb)) return null;
 
-            GraphicMetaInfos graphicMetaInfos = new GraphicMetaInfos(SolutionGraph, _productService, ImageTypes.Front);
+            GraphicMetaInfos graphicMetaInfos = new GraphicMetaInfos(SolutionGraph, _productService, ImageTypes.Normal);
             IGraphicPresenterArea graphicPresenter = GraphicPresenterFactory.GetGraphicPresenter(mlfb, graphicMetaInfos);
 
             return graphicPresenter;
@@ -375,7 +375,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
             // The current antenna is passed in so the dialog opens with it preselected.
             _selectWlanDistanceConfiguratorViewModel.SetCurrentObject(AntennaMlfbOption.SelectedValue);
 
-            _dialogService.ShowModalDialog<SelectWlanDistanceConfiguratorView>(this, _selectWlanDistanceConfiguratorViewModel, DialogResizeModus.Maximized);
+            _dialogService.ShowModalDialog<SelectWlanDistanceConfiguratorView>(this, _selectWlanDistanceConfiguratorViewModel, DialogResizeModus.Resize);
         }
 
         /// <summary>

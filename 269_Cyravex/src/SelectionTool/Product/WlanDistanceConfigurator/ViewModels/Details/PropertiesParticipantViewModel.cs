@@ -150,7 +150,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
             _selectWlanDistanceConfiguratorViewModel.PropertyChanged += OnSelectWlanDistanceCalculatorViewModelChanged;
             _selectWlanDistanceConfiguratorViewModel.SetCurrentObject(DeviceMlfbOption.SelectedValue);
 
-            _dialogService.ShowModalDialog<SelectWlanDistanceConfiguratorView>(this, _selectWlanDistanceConfiguratorViewModel, DialogResizeModus.CanResize);
+            _dialogService.ShowModalDialog<SelectWlanDistanceConfiguratorView>(this, _selectWlanDistanceConfiguratorViewModel, DialogResizeModus.Resize);
         }
 
         /// <summary>

@@ -376,7 +376,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Resu
 
             // A data rate that is empty or parses to zero counts as not chosen and gives null
             // rather than "0 Mbit/s".
-            if (!string.IsNullOrEmpty(dataRateOption.Value) && !Equals(dataRateOption.Value.StringToDouble(), 0d))
+            if (!string.IsNullOrEmpty(dataRateOption.Value) && !Equals(InvariantCultureConverter.StringToDouble(dataRateOption.Value), 0d))
             {
                 return $"{dataRateOption.Value} {Core.TextAppComponent.GetText(Unit.MegaBitPerSecond.Symbol)}";
             }

@@ -66,7 +66,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.Core.TechnicalCompare
         private void GetLanguageSpecificText()
         {
             if (string.IsNullOrEmpty(_textId)) return;
-            var text = _configurationWizardModel.ConfigurationWizardService.GetLocaleText(_textId, TextTypes.Identification);
+            var text = _configurationWizardModel.ConfigurationWizardService.GetLocaleText(_textId, Cyravex.Base.Services.TextTypes.TechnicalText);
             _languageSpecificText = text;
         }
     }

@@ -100,7 +100,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation
 
             // Falls back to the requested article when the base article is missing, null or not a
             // valid article number.
-            return basedOnProduct != null && !basedOnProduct.IsNull && basedOnProduct.AsString().IsValidMlfb()
+            return basedOnProduct != null && !basedOnProduct.IsNull && Mlfbs.IsValidMlfb(basedOnProduct.AsString())
                 ? basedOnProduct.AsString()
                 : forCpuMlfb;
         }

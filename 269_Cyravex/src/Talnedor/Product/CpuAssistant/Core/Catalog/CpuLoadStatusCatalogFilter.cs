@@ -40,16 +40,16 @@ public class CpuLoadStatusCatalogFilter : ICpuLoadStatusCatalogFilter
             {
                 // Green only sets the colour and tooltip. Any ColorStatusText or IsEnabledTextIds
                 // left from an earlier run stay as they were.
-                case CpuLoadStatus.Recommended:
+                case CpuLoadStatus.Okay:
                     catalogItem.ColorStatus = "Green";
                     catalogItem.ColorStatusToolTip = ToolTipGreen;
                     break;
-                case CpuLoadStatus.Critical:
+                case CpuLoadStatus.Warning:
                     catalogItem.ColorStatus = "Yellow";
                     catalogItem.ColorStatusToolTip = ToolTipYellow;
                     catalogItem.ColorStatusText = StatusCritical;
                     break;
-                case CpuLoadStatus.Exceeded:
+                case CpuLoadStatus.CriticalLoadExceeded:
                     catalogItem.ColorStatus = "Red";
                     catalogItem.ColorStatusToolTip = ToolTipRed;
                     catalogItem.ColorStatusText = StatusExceeded;
@@ -57,7 +57,7 @@ public class CpuLoadStatusCatalogFilter : ICpuLoadStatusCatalogFilter
                     // unchanged. Only S7_1500S_NotSupported actually disables the item.
                     catalogItem.IsEnabledTextIds = ["CpuAssistant.Catalog.LoadExceeded"];
                     break;
-                case CpuLoadStatus.CreditSystemNotSupportedByFirmwareVersion:
+                case CpuLoadStatus.CriticalCreditSystemExceeded:
                     catalogItem.ColorStatus = "Red";
                     catalogItem.ColorStatusToolTip = ToolTipRed;
                     catalogItem.ColorStatusText = StatusExceeded;
@@ -72,29 +72,12 @@ public class CpuLoadStatusCatalogFilter : ICpuLoadStatusCatalogFilter
                     catalogItem.IsEnabledTextIds = [CatalogDisabledTextIdS71500Standard];
                     break;
                 }
-                case CpuLoadStatus.MinimumMotionCycleExceeded:
+                case CpuLoadStatus.CriticalMotionClockTooLow:
                     catalogItem.ColorStatus = "Red";
                     catalogItem.ColorStatusToolTip = ToolTipRed;
                     catalogItem.IsEnabledTextIds = ["CpuAssistant.Catalog.MinimumMotionCycleExceeded"];
                     break;
-                case CpuLoadStatus.CreditLimitExceeded:
-                    catalogItem.ColorStatus = "Red";
-                    catalogItem.ColorStatusToolTip = ToolTipRed;
-                    // Several credit and firmware statuses share one reason text, so the user sees
-                    // the same message for each.
-                    catalogItem.IsEnabledTextIds = ["CpuAssistant.Catalog.CreditSystemNotSupported"];
-                    break;
-                case CpuLoadStatus.NoCreditSystemSupport:
-                    catalogItem.ColorStatus = "Red";
-                    catalogItem.ColorStatusToolTip = ToolTipRed;
-                    catalogItem.IsEnabledTextIds = ["CpuAssistant.Catalog.CreditSystemNotSupported"];
-                    break;
-                case CpuLoadStatus.NoSupportedFirmwareVersionForADUseCases:
-                    catalogItem.ColorStatus = "Red";
-                    catalogItem.ColorStatusToolTip = ToolTipRed;
-                    catalogItem.IsEnabledTextIds = ["CpuAssistant.Catalog.CreditSystemNotSupported"];
-                    break;
-                case CpuLoadStatus.Undefined:
+                case CpuLoadStatus.Inconclusive:
                     // Undefined and unknown statuses clear the colour and tooltip, so no marker is
                     // shown. The null-forgiving operator hides these nulls from nullable analysis.
                     catalogItem.ColorStatus = null!;

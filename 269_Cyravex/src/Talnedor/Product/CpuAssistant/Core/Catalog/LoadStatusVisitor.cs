@@ -40,18 +40,18 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Catalog
             // keeps the default LoadStatus built above.
             switch (status)
             {
-                case CpuLoadStatus.Green:
+                case CpuLoadStatus.Okay:
                     loadStatus = new LoadStatus(StatusColor.Green, ToolTipGreen);
                     break;
-                case CpuLoadStatus.Yellow:
+                case CpuLoadStatus.Warning:
                     loadStatus = new LoadStatus(StatusColor.Yellow, ToolTipYellow);
                     break;
-                case CpuLoadStatus.Red:
-                case CpuLoadStatus.MultiCarrierCapacityExceeded:
-                case CpuLoadStatus.SuperTrakCapacityExceeded:
-                case CpuLoadStatus.SafeKinematicsUnsupported:
-                case CpuLoadStatus.AdditionalRuntimeRequired:
-                case CpuLoadStatus.CreditsExceeded:
+                case CpuLoadStatus.CriticalLoadExceeded:
+                case CpuLoadStatus.CriticalMultiCarrierSystemsUnsupported:
+                case CpuLoadStatus.CriticalSuperTrakUnsupported:
+                case CpuLoadStatus.CriticalSafeKinematicsUnsupported:
+                case CpuLoadStatus.Critical:
+                case CpuLoadStatus.CriticalCreditSystemExceeded:
                     loadStatus = new LoadStatus(StatusColor.Red, ToolTipRed);
                     break;
                 default:

@@ -163,7 +163,7 @@ public sealed class MotionControlProperties : BaseProperties
     private static bool HasMoreThanOneSynchronizationOption(ICollection<IPropertyItem> properties)
     {
         // A missing item, a non-combo item or null PossibleValues all count as zero options.
-        return ((properties.FirstOrDefault(prop => prop.PropertyInternal.SettingName == "SynchronizationFunctionality")?.PropertyInternal as PropertyGridComboBoxItem)?.PossibleValues?.Count ?? 0) > 1;
+        return ((properties.FirstOrDefault(prop => prop.PropertyInternal.SettingName == "SynchronizationFunctionality")?.PropertyInternal as PropertyGridComboBoxItem)?.PossibleValues?.Count() ?? 0) > 1;
     }
 
     private void SetMotionControlAdditionalHeaderVisibility(ICollection<IPropertyItem> properties)

@@ -15,9 +15,9 @@ using Cyravex.Talnedor.Base.UserSelection.Engine.Helper;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Model;
 using Cyravex.Talnedor.Product.Dalrilin.MainCircuit;
-using ConductorMaterial = Cyravex.Plugin.Product.ElectricalSettings.ConductorMaterial;
-using ConnectionType = Cyravex.Plugin.Product.ElectricalSettings.ConnectionType;
-using CoordinationType = Cyravex.Plugin.Product.ElectricalSettings.CoordinationType;
+using ConductorMaterial = Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
+using CoordinationType = Cyravex.Plugin.Product.LoadFeeder.CoordinationType;
 using InfeedDefaultsIec = Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings.InfeedDefaultsIec;
 using InfeedDefaultsUl = Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings.InfeedDefaultsUl;
 using InstallationAltitudeIec = Cyravex.Plugin.Product.ElectricalSettings.InstallationAltitudeIec;
@@ -143,7 +143,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
             // All property updates go out in one command, so the defaults groups and the raw
             // selections are written together.
             new UpdatePropertiesBusinessObjectsCommand
-                { UpdateBusinessObjectsProperties = propertyUpdates }.Execute();
+                { UpdateBusinessObjectsProperties = propertyUpdates }.Execute(null);
         }
 
         /// <summary>
@@ -259,9 +259,9 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
                 StructureHelper.GetFeederDefaultsIecConnectionTypeOption(model).Value switch
                 {
                     "ElectricalSettings.ConnectionTypeIec.SpringLoadedTerminal" => ConnectionType
-                        .SpringLoadedTerminal,
+                        .SpringTypeTerminal,
                     "ElectricalSettings.ConnectionTypeIec.ScrewTypeTerminal" => ConnectionType
-                        .ScrewTypeTerminal,
+                        .ScrewTerminal,
                     _ => ConnectionType.CrossMountingTerminal
                 };
 
@@ -325,10 +325,10 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
                 ? ulSystemConfigurationOption.Value switch
                 {
                     "ElectricalSettings.SystemConfigurationsUl.SolidlyGroundedWye" =>
-                        SystemConfigurationUl.SolidlyGroundedWye,
+                        SystemConfigurationUl.GroundedWye,
                     "ElectricalSettings.SystemConfigurationsUl.CornerGroundedDelta" =>
                         SystemConfigurationUl.CornerGroundedDelta,
-                    _ => SystemConfigurationUl.ThreePhase3Wires
+                    _ => SystemConfigurationUl.UngroundedDelta
                 }
                 : default;
         }
@@ -394,9 +394,9 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
                 StructureHelper.GetFeederDefaultsUlConnectionTypeOption(model).Value switch
                 {
                     "ElectricalSettings.ConnectionTypesUl.SpringLoadedTerminal" => ConnectionType
-                        .SpringLoadedTerminal,
+                        .SpringTypeTerminal,
                     "ElectricalSettings.ConnectionTypesUl.ScrewTypeTerminal" => ConnectionType
-                        .ScrewTypeTerminal,
+                        .ScrewTerminal,
                     _ => ConnectionType.CrossMountingTerminal
                 };
 
@@ -425,11 +425,11 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
             return option.HasValue
                 ? option.Value switch
                 {
-                    "1" => CoordinationType.Type1,
-                    "2" => CoordinationType.Type2,
-                    _ => CoordinationType.Type1And2
+                    "1" => CoordinationType.CoordType1,
+                    "2" => CoordinationType.CoordType2,
+                    _ => CoordinationType.CoordType1And2
                 }
-                : CoordinationType.Type1And2;
+                : CoordinationType.CoordType1And2;
         }
 
         /// <summary>
@@ -476,7 +476,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
             StructureHelper.SetValue(model, "LoadDefaultsIec", "InstallationMethod",
                 MapIec(loadDefaults.InstallationMethod));
             StructureHelper.SetValue(model, "LoadDefaultsIec", "CableType",
-                new CableType(loadDefaults.ConductorMaterial, loadDefaults.Isolation).TextId);
+                Cyravex.Talnedor.Product.UserSelection.TextIds.ElectricalSettings.CableTypesIec.FromValue(loadDefaults.ConductorMaterial, loadDefaults.Isolation));
         }
 
         /// <summary>
@@ -530,7 +530,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
             StructureHelper.SetValue(model, "FeederDefaultsIec", "InstallationMethod",
                 MapIec(feederDefaults.InstallationMethod));
             StructureHelper.SetValue(model, "FeederDefaultsIec", "CableType",
-                new CableType(feederDefaults.ConductorMaterial, feederDefaults.Isolation).TextId);
+                Cyravex.Talnedor.Product.UserSelection.TextIds.ElectricalSettings.CableTypesIec.FromValue(feederDefaults.ConductorMaterial, feederDefaults.Isolation));
         }
 
         /// <summary>
@@ -539,7 +539,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         /// </summary>
         private static string MapIec(UtilizationCategoryIec utilizationCategory)
         {
-            return utilizationCategory == UtilizationCategoryIec.Ac2
+            return utilizationCategory == UtilizationCategoryIec.AC2
                 ? "ElectricalSettings.UtilizationCategoriesIec.AC2"
                 : utilizationCategory.ToString();
         }
@@ -552,8 +552,8 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return systemConfiguration switch
             {
-                IecSystemConfiguration.ThreePhase4WiresTns => "ElectricalSettings.SystemConfigurationsIec.Tns",
-                IecSystemConfiguration.ThreePhase4WiresTnc => "ElectricalSettings.SystemConfigurationsIec.Tnc",
+                IecSystemConfiguration.TN_S => "ElectricalSettings.SystemConfigurationsIec.Tns",
+                IecSystemConfiguration.TN_C => "ElectricalSettings.SystemConfigurationsIec.Tnc",
                 _ => systemConfiguration.ToString()
             };
         }
@@ -585,7 +585,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return overloadProtection switch
             {
-                OverloadProtection.InMcb => "ElectricalSettings.OverloadProtectionIec.InMcb",
+                OverloadProtection.InMCB => "ElectricalSettings.OverloadProtectionIec.InMcb",
                 OverloadProtection.ThermalOverloadRelay=> "ElectricalSettings.OverloadProtectionIec.ThermalOverloadRelay",
                 OverloadProtection.ElectronicalOverloadRelay => "ElectricalSettings.OverloadProtectionIec.ElectronicalOverloadRelay",
                 OverloadProtection.Simocode=> "ElectricalSettings.OverloadProtectionIec.Simocode",
@@ -597,9 +597,9 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return coordinationType switch
             {
-                CoordinationType.Type1 => "ElectricalSettings.CoordinationTypeIec.Type1",
-                CoordinationType.Type2 => "ElectricalSettings.CoordinationTypeIec.Type2",
-                CoordinationType.Type1And2=> "ElectricalSettings.CoordinationTypeIec.Type1And2",
+                CoordinationType.CoordType1 => "ElectricalSettings.CoordinationTypeIec.Type1",
+                CoordinationType.CoordType2 => "ElectricalSettings.CoordinationTypeIec.Type2",
+                CoordinationType.CoordType1And2=> "ElectricalSettings.CoordinationTypeIec.Type1And2",
                 _ => coordinationType.ToString()
             };
         }
@@ -635,8 +635,8 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return connectionType switch
             {
-                ConnectionType.SpringLoadedTerminal => "ElectricalSettings.ConnectionTypeIec.SpringLoadedTerminal",
-                ConnectionType.ScrewTypeTerminal => "ElectricalSettings.ConnectionTypeIec.ScrewTypeTerminal",
+                ConnectionType.SpringTypeTerminal => "ElectricalSettings.ConnectionTypeIec.SpringLoadedTerminal",
+                ConnectionType.ScrewTerminal => "ElectricalSettings.ConnectionTypeIec.ScrewTypeTerminal",
                 _ => connectionType.ToString()
             };
         }
@@ -748,11 +748,11 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return nominalVoltage switch
             {
-                MainCircuitVoltageUl.Ac240 => "ElectricalSettings.MainCircuitVoltagesUl.Ac240",
-                MainCircuitVoltageUl.Ac480 => "ElectricalSettings.MainCircuitVoltagesUl.Ac480",
-                MainCircuitVoltageUl.Ac480VacDelta => "ElectricalSettings.MainCircuitVoltagesUl.Ac480_277",
-                MainCircuitVoltageUl.Ac600 => "ElectricalSettings.MainCircuitVoltagesUl.Ac600",
-                MainCircuitVoltageUl.Ac600VacDelta => "ElectricalSettings.MainCircuitVoltagesUl.Ac600_347",
+                MainCircuitVoltageUl.AC240 => "ElectricalSettings.MainCircuitVoltagesUl.Ac240",
+                MainCircuitVoltageUl.AC480 => "ElectricalSettings.MainCircuitVoltagesUl.Ac480",
+                MainCircuitVoltageUl.AC480Y_277 => "ElectricalSettings.MainCircuitVoltagesUl.Ac480_277",
+                MainCircuitVoltageUl.AC600 => "ElectricalSettings.MainCircuitVoltagesUl.Ac600",
+                MainCircuitVoltageUl.AC600Y_347 => "ElectricalSettings.MainCircuitVoltagesUl.Ac600_347",
                 _ => nominalVoltage.ToString()
             };
         }
@@ -761,7 +761,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return systemConfiguration switch
             {
-                SystemConfigurationUl.SolidlyGroundedWye => "ElectricalSettings.SystemConfigurationsUl.SolidlyGroundedWye",
+                SystemConfigurationUl.GroundedWye => "ElectricalSettings.SystemConfigurationsUl.SolidlyGroundedWye",
                 SystemConfigurationUl.CornerGroundedDelta => "ElectricalSettings.SystemConfigurationsUl.CornerGroundedDelta",
                 _ => systemConfiguration.ToString()
             };
@@ -781,8 +781,8 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return connectionType switch
             {
-                ConnectionType.SpringLoadedTerminal => "ElectricalSettings.ConnectionTypesUl.SpringLoadedTerminal",
-                ConnectionType.ScrewTypeTerminal => "ElectricalSettings.ConnectionTypesUl.ScrewTypeTerminal",
+                ConnectionType.SpringTypeTerminal => "ElectricalSettings.ConnectionTypesUl.SpringLoadedTerminal",
+                ConnectionType.ScrewTerminal => "ElectricalSettings.ConnectionTypesUl.ScrewTypeTerminal",
                 _ => connectionType.ToString()
             };
         }
@@ -805,8 +805,8 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return coordinationType switch
             {
-                CoordinationType.Type1 => "1",
-                CoordinationType.Type2 => "2",
+                CoordinationType.CoordType1 => "1",
+                CoordinationType.CoordType2 => "2",
                 _ => coordinationType.ToString()
             };
         }
@@ -815,7 +815,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         {
             return overloadProtection switch
             {
-                OverloadProtection.InMcb => "ElectricalSettings.OverloadProtectionsUl.InMcb",
+                OverloadProtection.InMCB => "ElectricalSettings.OverloadProtectionsUl.InMcb",
                 OverloadProtection.ThermalOverloadRelay=>
                     "ElectricalSettings.OverloadProtectionsUl.ThermalOverloadRelay",
                 OverloadProtection.ElectronicalOverloadRelay=>
@@ -856,7 +856,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core
         /// </summary>
         private static string MapIec(InstallationAltitudeIec altitude)
         {
-            return altitude == InstallationAltitudeIec.LessThan1000
+            return altitude == InstallationAltitudeIec.Equals1000
                 ? "ElectricalSettings.InstallationAltitudesIec.1000"
                 : altitude.ToString();
         }

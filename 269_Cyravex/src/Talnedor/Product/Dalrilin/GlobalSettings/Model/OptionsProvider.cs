@@ -354,16 +354,16 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Model
         {
             var option = StructureHelper.GetInfeedDefaultsUlNominalVoltageOption(model);
             if (!option.HasValue)
-                return MainCircuitVoltageUl.Undefined;
+                return MainCircuitVoltageUl.None;
 
             switch (option.Value)
             {
-                case "ElectricalSettings.MainCircuitVoltagesUl.Ac240": return MainCircuitVoltageUl.Ac240;
-                case "ElectricalSettings.MainCircuitVoltagesUl.Ac480": return MainCircuitVoltageUl.Ac480;
-                case "ElectricalSettings.MainCircuitVoltagesUl.Ac600": return MainCircuitVoltageUl.Ac600;
-                case "ElectricalSettings.MainCircuitVoltagesUl.Ac480_277": return MainCircuitVoltageUl.Ac480_277;
-                case "ElectricalSettings.MainCircuitVoltagesUl.Ac600_347": return MainCircuitVoltageUl.Ac600_347;
-                default: return MainCircuitVoltageUl.Undefined;
+                case "ElectricalSettings.MainCircuitVoltagesUl.Ac240": return MainCircuitVoltageUl.AC240;
+                case "ElectricalSettings.MainCircuitVoltagesUl.Ac480": return MainCircuitVoltageUl.AC480;
+                case "ElectricalSettings.MainCircuitVoltagesUl.Ac600": return MainCircuitVoltageUl.AC600;
+                case "ElectricalSettings.MainCircuitVoltagesUl.Ac480_277": return MainCircuitVoltageUl.AC480Y_277;
+                case "ElectricalSettings.MainCircuitVoltagesUl.Ac600_347": return MainCircuitVoltageUl.AC600Y_347;
+                default: return MainCircuitVoltageUl.None;
             }
         }
 

@@ -97,7 +97,7 @@ namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2.ViewModels
                     return;
                 }
 
-                _manager.SelectAccessory(vm.SelectedMlfb);
+                _manager.SelectAccessory(vm.SelectedMlfb, null);
             }
             finally
             {

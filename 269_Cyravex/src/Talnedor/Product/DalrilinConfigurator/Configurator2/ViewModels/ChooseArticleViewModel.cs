@@ -1,3 +1,4 @@
+using ConfiguratorTextIds = Cyravex.Talnedor.Product.DalrilinConfigurator.Core.TextIds;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Service;
 using Cyravex.Base.Windows.Prism.Dialogs;

@@ -311,7 +311,7 @@ internal abstract class ChooseArticleViewModelBase : BasePopupViewModel
 
             try
             {
-                PopupResult? popupResult = _popupService?.ShowModal<ChooseAccessoryView>(viewModel);
+                PopupResult? popupResult = _popupService?.ShowModal<ChooseArticleView>(viewModel);
 
                 if (popupResult is not { ResultState: PopupCloseStates.Accepted } || viewModel.SelectedMlfb == null)
                 {
@@ -346,13 +346,13 @@ internal abstract class ChooseArticleViewModelBase : BasePopupViewModel
 
         // The popup is accepted only after any add-on choice has succeeded. A cancelled add-on
         // choice returns before reaching this point.
-        DelegateCommand? delegateCommand = AcceptCommand;
+        DelegateCommand<object>? delegateCommand = AcceptCommand;
         if (delegateCommand == null)
         {
             return;
         }
 
-        delegateCommand.Execute();
+        delegateCommand.Execute(null);
     }
 
     /// <summary>

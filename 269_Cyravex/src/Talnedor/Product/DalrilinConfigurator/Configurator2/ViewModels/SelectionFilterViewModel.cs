@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Product.Dalrilin.Configurator;
+using Cyravex.Talnedor.Product.DalrilinConfigurator.Core;
 
 namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2.ViewModels
 {

@@ -280,11 +280,11 @@ public class AccessoryCalculator : ViewModelBase
         AntennaMlfb = _actualAntennaOption?.Value;
 
         if (!string.IsNullOrEmpty(DeviceMlfb))
-            ApClientConnectionType = _productService.GetArticlePropertyValue(DeviceMlfb, "AntennaConnectionType").AsString(useShortName: false);
+            ApClientConnectionType = _productService.GetArticlePropertyValue(DeviceMlfb, "AntennaConnectionType").AsString();
 
         if (!string.IsNullOrEmpty(AntennaMlfb))
         {
-            AntennaConnectionType = _productService.GetArticlePropertyValue(AntennaMlfb, "AntennaConnectionType").AsString(useShortName: false);
+            AntennaConnectionType = _productService.GetArticlePropertyValue(AntennaMlfb, "AntennaConnectionType").AsString();
             IsDirectMounted = _productService.GetArticlePropertyValue(AntennaMlfb, "AntennaDirectMounting").AsBool();
         }
 

@@ -28,8 +28,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get {
 				yield return "CommunicationPage";
-				yield return CodeReaderConfiguratorConstants.NonModuleConnectionOptionId;
-				yield return CodeReaderConfiguratorConstants.CommunicationModuleMlfbOptionId;
+				yield return Common.CommonStructureNames.CommunicationPage.NonModuleConnection;
+				yield return Common.CommonStructureNames.CommunicationPage.CommunicationModuleMlfb;
 			}
 		}
 
@@ -187,7 +187,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 							// other type adds none.
 							if (connectionType.Value == "RfidConfigurator.CommunicationPage.ConnectionType.ForeignIoLinkMaster" || connectionType.Value == "RfidConfigurator.CommunicationPage.ConnectionType.Other")
 							{
-								var nonModuleConnection = userSelections.First(item => item.Key.EndsWith(CodeReaderConfiguratorConstants.NonModuleConnectionOptionId));
+								var nonModuleConnection = userSelections.First(item => item.Key.EndsWith(Common.CommonStructureNames.CommunicationPage.NonModuleConnection));
 								if (nonModuleConnection.Value == null)
 									yield break;
 

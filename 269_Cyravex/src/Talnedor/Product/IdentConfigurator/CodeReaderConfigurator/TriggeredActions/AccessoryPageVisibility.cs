@@ -29,24 +29,24 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConfiguratorConstants.MobileCodeReaderMlfbOptionId;
-				yield return CodeReaderConfiguratorConstants.CameraAndLensPageId;
-				yield return CodeReaderConfiguratorConstants.CodeReaderMlfbOptionId;
-				yield return CodeReaderConfiguratorConstants.CableRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.DiDoCableRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.GeneralAccessoryRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.LensAccessoryRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.LensCoverOptionId;
-				yield return CodeReaderConfiguratorConstants.LensCoverExtenderOptionId;
-				yield return CodeReaderConfiguratorConstants.MountingRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.PowerSupplyRowsOptionId;
-				yield return CodeReaderConfiguratorConstants.WebInterfaceCableRowsOptionId;
+				yield return CodeReaderStructureNames.SystemPage.MobileCodeReaderMlfb;
+				yield return CodeReaderStructureNames.CameraAndLensPage.Name;
+				yield return CodeReaderStructureNames.CameraAndLensPage.CodeReaderMlfb;
+				yield return CodeReaderStructureNames.AccessoryPage.CableRows;
+				yield return CodeReaderStructureNames.AccessoryPage.DiDoCableRows;
+				yield return CodeReaderStructureNames.AccessoryPage.GeneralAccessoryRows;
+				yield return CodeReaderStructureNames.AccessoryPage.LensAccessoryRows;
+				yield return CodeReaderStructureNames.AccessoryPage.LensCover;
+				yield return CodeReaderStructureNames.AccessoryPage.LensCoverExtender;
+				yield return CodeReaderStructureNames.AccessoryPage.MountingRows;
+				yield return CodeReaderStructureNames.AccessoryPage.PowerSupplyRows;
+				yield return CodeReaderStructureNames.AccessoryPage.WebInterfaceCableRows;
 			}
 		}
 
 		public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)
 		{
-			var accessoryPage = UserSelectionStructureHelper.GetPage(model, CodeReaderConfiguratorConstants.AccessoryPageId);
+			var accessoryPage = UserSelectionStructureHelper.GetPage(model, CodeReaderStructureNames.AccessoryPage.Name);
 
 			var readerMlfb = CodeReaderHelper.GetSelectedMobileOrStationaryReader(model);
 			// A null or empty MLFB counts as no reader selected.

@@ -21,7 +21,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
 		public override IEnumerable<string> Triggers
 		{
-			get { yield return CodeReaderConfiguratorConstants.IdentifyBarcodeOptionId; }
+			get { yield return CodeReaderStructureNames.SystemPage.IdentifyBarcode; }
 		}
 
 		public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)

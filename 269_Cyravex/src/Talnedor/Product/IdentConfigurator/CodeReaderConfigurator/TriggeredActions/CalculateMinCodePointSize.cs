@@ -24,11 +24,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConfiguratorConstants.CodePointSizeDmcOptionId;
-				yield return CodeReaderConfiguratorConstants.BarcodeLineSizeOptionId;
-				yield return CodeReaderConfiguratorConstants.TextSizeOptionId;
-				yield return CodeReaderConfiguratorConstants.CodePointSizeVerificationOptionId;
-				yield return CodeReaderConfiguratorConstants.MinStructureSizePatternMatchingId;
+				yield return CodeReaderStructureNames.SystemPage.CodePointSizeDmc;
+				yield return CodeReaderStructureNames.SystemPage.BarcodeLineSize;
+				yield return CodeReaderStructureNames.SystemPage.TextSize;
+				yield return CodeReaderStructureNames.SystemPage.CodePointSizeVerification;
+				yield return CodeReaderStructureNames.SystemPage.MinStructureSizePatternMatching;
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConfiguratorConstants.IdentifyPatternOptionId;
+				yield return CodeReaderStructureNames.SystemPage.IdentifyPattern;
 				foreach (var qualityOption in QualityOptions)
 					yield return qualityOption;
 			}
@@ -35,12 +35,12 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConfiguratorConstants.CodeQualityDmcOptionId;
-				yield return CodeReaderConfiguratorConstants.CodeQualityBarcodeOptionId;
+				yield return CodeReaderStructureNames.SystemPage.CodeQualityDmc;
+				yield return CodeReaderStructureNames.SystemPage.CodeQualityBarcode;
 				// Plain literal; it has to equal the option id on SystemPage or the text quality
 				// is never read.
 				yield return "CodeQualityText";
-				yield return CodeReaderConfiguratorConstants.CodeQualityVerificationOptionId;
+				yield return CodeReaderStructureNames.SystemPage.CodeQualityVerification;
 			}
 		}
 
@@ -66,16 +66,16 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
 		private static readonly Dictionary<string,double> QualityToPixelPerDot = new Dictionary<string, double>()
         {
-			{CodeReaderConfiguratorConstants.QualityDmcGood, 3d},
-			{CodeReaderConfiguratorConstants.QualityDmcMedium, 5d},
-			{CodeReaderConfiguratorConstants.QualityDmcBad, 8d},
-			{CodeReaderConfiguratorConstants.QualityBarcodeGood, 1.5},
-			{CodeReaderConfiguratorConstants.QualityBarcodeMedium, 2d},
-			{CodeReaderConfiguratorConstants.QualityBarcodeBad, 4d},
-			{CodeReaderConfiguratorConstants.QualityTextGood, 15d},
-			{CodeReaderConfiguratorConstants.QualityTextBad, 35d},
-			{CodeReaderConfiguratorConstants.QualityVerificationDmc, 10d},
-			{CodeReaderConfiguratorConstants.QualityVerificationBarcode, 4d},
+			{CodeReaderConstants.System.Quality.DmcGood, 3d},
+			{CodeReaderConstants.System.Quality.DmcMedium, 5d},
+			{CodeReaderConstants.System.Quality.DmcBad, 8d},
+			{CodeReaderConstants.System.Quality.BarcodeGood, 1.5},
+			{CodeReaderConstants.System.Quality.BarcodeMedium, 2d},
+			{CodeReaderConstants.System.Quality.BarcodeBad, 4d},
+			{CodeReaderConstants.System.Quality.TextGood, 15d},
+			{CodeReaderConstants.System.Quality.TextBad, 35d},
+			{CodeReaderConstants.System.Quality.VerificationDmc, 10d},
+			{CodeReaderConstants.System.Quality.VerificationBarcode, 4d},
         };
 
         /// <summary>

@@ -27,11 +27,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConfiguratorConstants.CodePointSizeDmcOptionId;
-				yield return CodeReaderConfiguratorConstants.BarcodeLineSizeOptionId;
-				yield return CodeReaderConfiguratorConstants.TextSizeOptionId;
-				yield return CodeReaderConfiguratorConstants.CodePointSizeVerificationOptionId;
-				yield return CodeReaderConfiguratorConstants.MinStructureSizePatternMatchingId;
+				yield return CodeReaderStructureNames.SystemPage.CodePointSizeDmc;
+				yield return CodeReaderStructureNames.SystemPage.BarcodeLineSize;
+				yield return CodeReaderStructureNames.SystemPage.TextSize;
+				yield return CodeReaderStructureNames.SystemPage.CodePointSizeVerification;
+				yield return CodeReaderStructureNames.SystemPage.MinStructureSizePatternMatching;
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 			var isTextSelected = IsSelected(CodeReaderStructureHelper.GetTextSizeOption(model));
 			var isVerificationSelected = IsSelected(CodeReaderStructureHelper.GetCodePointSizeVerificationOption(model));
 
-			var cameraAndLensPage = UserSelectionStructureHelper.GetPage(model, CodeReaderConfiguratorConstants.CameraAndLensPageId);
+			var cameraAndLensPage = UserSelectionStructureHelper.GetPage(model, CodeReaderStructureNames.CameraAndLensPage.Name);
 
 			cameraAndLensPage.Visible =
 				isPatternMatchingSelected || isDmcSelected || isBarcodeSelected || isTextSelected || isVerificationSelected;

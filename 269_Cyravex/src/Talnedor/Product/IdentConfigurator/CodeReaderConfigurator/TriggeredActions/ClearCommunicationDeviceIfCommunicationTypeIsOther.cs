@@ -24,7 +24,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
 		public override IEnumerable<string> Triggers
 		{
-			get { yield return CodeReaderConfiguratorConstants.ReaderCommunicationTypeOptionId; }
+			get { yield return Common.CommonStructureNames.CommunicationPage.ReaderCommunicationType; }
 		}
 
 		/// <summary>

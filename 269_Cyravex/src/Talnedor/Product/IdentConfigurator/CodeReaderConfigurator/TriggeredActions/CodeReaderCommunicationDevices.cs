@@ -29,8 +29,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 		{
 			get
 			{
-				yield return CodeReaderConstants.CodeReaderMlfbOptionId;
-				yield return CodeReaderConstants.MobileCodeReaderMlfbOptionId;
+				yield return CodeReaderStructureNames.CameraAndLensPage.CodeReaderMlfb;
+				yield return CodeReaderStructureNames.SystemPage.MobileCodeReaderMlfb;
 			}
 		}
 

@@ -21,7 +21,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
 		public override IEnumerable<string> Triggers
 		{
-			get { yield return CodeReaderConfiguratorConstants.IdentifyCodeOptionId; }
+			get { yield return CodeReaderStructureNames.SystemPage.IdentifyCode; }
 		}
 
 		public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)

@@ -31,7 +31,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)
         {
-            UserSelectionConfiguratorPage page = UserSelectionStructureHelper.GetPage(model, "LightsAndFiltersPage");
+            UserSelectionConfiguratorComposition page = UserSelectionStructureHelper.GetPage(model, "LightsAndFiltersPage");
             page.Visible = CodeReaderHelper.GetSelectedStationaryReader(model) != null;
         }
     }

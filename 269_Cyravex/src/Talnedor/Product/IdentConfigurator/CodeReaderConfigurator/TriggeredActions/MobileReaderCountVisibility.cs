@@ -32,7 +32,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
         {
             UserSelectionConfiguratorOptionalString mobileReaderMlfbOption = CodeReaderStructureHelper.GetMobileReaderMlfbOption(model);
 
-            UserSelectionConfiguratorOption mobileReaderCountOption = CodeReaderStructureHelper.GetMobileReaderCountOption(model);
+            UserSelectionConfiguratorOptionalInt mobileReaderCountOption = CodeReaderStructureHelper.GetMobileReaderCountOption(model);
             // This reads the mobile reader option's visibility, not its value. It is correct only
             // if that visibility was already updated for the same "StationaryOrMobile" change.
             mobileReaderCountOption.Visible = mobileReaderMlfbOption.Visible && CurrentDevice.DeviceTypeId == "IdentPlantConfiguration";

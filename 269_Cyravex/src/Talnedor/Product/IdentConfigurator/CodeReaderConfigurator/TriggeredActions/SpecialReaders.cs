@@ -37,7 +37,7 @@ internal class SpecialReaders
 
             // The options below count only while visible, so a value left on a hidden option is
             // ignored.
-            var nonModuleConnectionOption = GetNonModuleConnectionOption(model);
+            var nonModuleConnectionOption = model.GetNonModuleConnectionOption();
             if (nonModuleConnectionOption.Visible && nonModuleConnectionOption.ValueIsEqualTo("RfidConfigurator.CommunicationPage.NonModuleConnection.DirectOrSwitch"))
             {
                 return true;

@@ -71,7 +71,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
             // A cover that is also in the Accessory group goes only to the extender option. All
             // other covers go to the lens cover option. Each option is hidden when its list is
             // empty.
-            List<string?> lensCoverExtenders = lensCovers.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, nameof(ArticleGroups.Accessory))).ToList();
+            List<string?> lensCoverExtenders = lensCovers.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, "Accessory")).ToList();
             UserSelectionConfiguratorOptionalString cover = CodeReaderStructureHelper.GetLensCoverExtenderOption(model);
             cover.Visible = lensCoverExtenders.Any();
             SetAvailableValuesAndTrySelectValue(cover, lensCoverExtenders);
@@ -96,7 +96,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
                     yield break;
                 }
 
-                foreach (string? mlfb in allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, nameof(ArticleGroups.DiDoCable))))
+                foreach (string? mlfb in allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, "DiDoCable")))
                 {
                     yield return mlfb;
                 }
@@ -111,7 +111,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
                     yield break;
                 }
 
-                foreach (string? mlfb in allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, nameof(ArticleGroups.DiDoCable))))
+                foreach (string? mlfb in allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, "DiDoCable")))
                 {
                     yield return mlfb;
                 }
@@ -120,17 +120,17 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
         private IEnumerable<string?> GetLensAccessories(IEnumerable<string?> allAccessories)
         {
-            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, nameof(ArticleGroups.LensAccessory)));
+            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, "LensAccessory"));
         }
 
         private IEnumerable<string?> GetLensCovers(IEnumerable<string?> allAccessories)
         {
-            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, nameof(ArticleGroups.LensCover)));
+            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, "LensCover"));
         }
 
         private IEnumerable<string?> GetMounting(IEnumerable<string?> allAccessories)
         {
-            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, nameof(ArticleGroups.MountingAccessory)));
+            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, "MountingAccessory"));
         }
 
         private IEnumerable<string?> GetPowerSupplyAccessories(Graph.IGraph model, IEnumerable<string?> allAccessories)
@@ -142,7 +142,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
                 return Enumerable.Empty<string?>();
             }
 
-            return allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, nameof(ArticleGroups.PowerCable)));
+            return allAccessories.Where(mlfb => ServiceWrapper.IsMemberOfArticleGroup(mlfb, "PowerCable"));
         }
 
         private string? GetSelectedNonModuleConnection(Graph.IGraph model)
@@ -192,7 +192,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
         private IEnumerable<string?> GetWebInterfaceCables(IEnumerable<string?> allAccessories)
         {
-            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, nameof(ArticleGroups.WebInterfaceCable)));
+            return allAccessories.Where(article => ServiceWrapper.IsMemberOfArticleGroup(article, "WebInterfaceCable"));
         }
     }
 }

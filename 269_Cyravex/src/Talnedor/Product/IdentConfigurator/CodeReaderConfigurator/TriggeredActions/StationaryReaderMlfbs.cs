@@ -45,7 +45,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
         {
             if (CodeReaderHelper.IsMv420Allowed(model))
             {
-                IEnumerable<string?> mv420Readers = ServiceWrapper.GetMembersOfArticleGroup(nameof(ArticleGroups.CodeReadingSystems), nameof(ArticleGroups.ReaderMv420));
+                IEnumerable<string?> mv420Readers = ServiceWrapper.GetMembersOfArticleGroup("CodeReadingSystems", "ReaderMv420");
 
                 foreach (string? product in mv420Readers)
                 {
@@ -53,7 +53,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
                 }
             }
 
-            IEnumerable<string?> mv440Readers = ServiceWrapper.GetMembersOfArticleGroup(nameof(ArticleGroups.CodeReadingSystems), nameof(ArticleGroups.ReaderMv440));
+            IEnumerable<string?> mv440Readers = ServiceWrapper.GetMembersOfArticleGroup("CodeReadingSystems", "ReaderMv440");
 
             foreach (string? product in mv440Readers)
             {
@@ -62,7 +62,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
 
             if (CodeReaderHelper.IsMv500Allowed(model))
             {
-                IEnumerable<string?> mv500Readers = ServiceWrapper.GetMembersOfArticleGroup(nameof(ArticleGroups.CodeReadingSystems), nameof(ArticleGroups.ReaderMv500));
+                IEnumerable<string?> mv500Readers = ServiceWrapper.GetMembersOfArticleGroup("CodeReadingSystems", "ReaderMv500");
 
                 foreach (string? product in mv500Readers)
                 {

@@ -53,12 +53,12 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.CodeReaderConfigurator.Trig
             // between TextGeniusPlus and TextGenius.
             if (specialTextOption.Visible && specialTextOption.ValueIsEqualTo(true))
             {
-                availableValues = ServiceWrapper.GetMembersOfArticleGroup(nameof(ArticleGroups.CodeReadingSystems), nameof(ArticleGroups.TextGeniusPlus));
+                availableValues = ServiceWrapper.GetMembersOfArticleGroup("CodeReadingSystems", "TextGeniusPlus");
                 UpdateOrderedArticleList(model, softwareTextList, availableValues);
             }
             else
             {
-                availableValues = ServiceWrapper.GetMembersOfArticleGroup(nameof(ArticleGroups.CodeReadingSystems), nameof(ArticleGroups.TextGenius));
+                availableValues = ServiceWrapper.GetMembersOfArticleGroup("CodeReadingSystems", "TextGenius");
                 UpdateOrderedArticleList(model, softwareTextList, availableValues);
             }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Helper;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -59,7 +59,7 @@ internal abstract class IdentCommunicationDevices : CommonSystemTriggeredAction
 
         // The option is re-taken from the actual connection. If nothing is connected, or the
         // connected id is not offered for this reader, the value is cleared.
-        var selectedCommunicationId = GetConnectedDeviceId(IdentCommunication);
+        var selectedCommunicationId = GetConnectedDeviceId(ConnectionTypes.IdentCommunication);
         if (string.IsNullOrEmpty(selectedCommunicationId) || !identCommunicationOption.AvailableValues.Contains(selectedCommunicationId))
         {
             identCommunicationOption.ClearValue();
@@ -103,7 +103,7 @@ internal abstract class IdentCommunicationDevices : CommonSystemTriggeredAction
         {
             // Communication devices without a module offer their own device id. All other devices
             // offer the ids of allowed modules plugged in their racks.
-            if (device.DeviceTypeId == Constants.DeviceIdentifiers.IdentCommunication)
+            if (device.DeviceTypeId == DeviceTypes.IdentificationSystems.IdentCommunication)
             {
                 // Either read the preset or the user selected communication type
                 // first search for non module connection types
@@ -112,7 +112,7 @@ internal abstract class IdentCommunicationDevices : CommonSystemTriggeredAction
                 {
                     // Each non-empty selection set is expected to hold a key ending in the
                     // connection type key. First throws if none does.
-                    var connectionType = userSelections.First(item => item.Key.EndsWith(CommonConstants.CommunicationModuleConfigurator.Keys.ConnectionType));
+                    var connectionType = userSelections.First(item => item.Key.EndsWith(CommonStructureNames.CommunicationPage.ConnectionType));
                     if (connectionType.Value is not null)
                     {
                         if (allowedNonModules.Contains(GetNameFromTreeId(connectionType.Value)))
@@ -155,7 +155,7 @@ internal abstract class IdentCommunicationDevices : CommonSystemTriggeredAction
                         {
                             // For "Other", the concrete non-module connection is stored under its
                             // own key, and it must also be allowed for this reader.
-                            var nonModuleConnection = userSelections.First(item => item.Key.EndsWith(CommonConstants.RfidConfigurator.Keys.NonModuleConnection));
+                            var nonModuleConnection = userSelections.First(item => item.Key.EndsWith(CommonStructureNames.CommunicationPage.NonModuleConnection));
                             if (nonModuleConnection.Value is not null && allowedNonModules.Contains(GetNameFromTreeId(nonModuleConnection.Value)))
                             {
                                 // only for connections without communication module

@@ -34,5 +34,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions
 		/// Hand held readers.
 		/// </summary>
 		HandheldSystems,
+
+		// Members another version of the configurator branches on (ident sensors, RUGGED field devices);
+		// GetIdentTypeSystem maps no device type to them.
+		IdentSensor,
+
+		RuggedField,
 	}
 }

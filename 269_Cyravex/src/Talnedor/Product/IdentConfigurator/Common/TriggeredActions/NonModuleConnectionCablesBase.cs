@@ -50,7 +50,7 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
 
         // A foreign IO-Link master uses the connection cable group. Every other connection type
         // uses the non-module cable group.
-        var isForeignMaster = nonModuleConnectionType == CommonConstants.RfidConfigurator.NonModuleConnections.ForeignIoLinkMaster;
+        var isForeignMaster = nonModuleConnectionType == CommonConstants.CommunicationPage.NonModuleConnection.ForeignIoLinkMaster;
 
         var foreignConnectionCableGroup = model.GetConnectionCableGroup();
 
@@ -105,8 +105,8 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
     {
         // Preassembled and unassembled accessories come from separate context mapping keys.
         var contextKey = preassembled ?
-                             CommonConstants.RfidConfigurator.GroupKeys.NonModuleConnectionPreassembledAccessory :
-                             CommonConstants.RfidConfigurator.GroupKeys.NonModuleConnectionUnassembledAccessory;
+                             Data.Contexts.NonModuleConnectionCablePreassembledAccessory :
+                             Data.Contexts.NonModuleConnectionCableUnassembledAccessory;
 
         var availableAccessories = ServiceWrapper.ContextSpecificMapping.GetAvailableMlfbs(SolutionGraph, model, contextKey).ToList();
 
@@ -139,11 +139,11 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
     /// </summary>
     private static IEnumerable<ForeignArticleData> GetForeignAccessories(string nonModuleConnectionType)
     {
-        if (nonModuleConnectionType == RfidConfigurator.NonModuleConnections.Rs232Rs422)
+        if (nonModuleConnectionType == CommonConstants.CommunicationPage.NonModuleConnection.Rs232Rs422)
         {
             yield return ForeignArticleDatas.InterfaceConverterRs232Rs422;
         }
-        else if (nonModuleConnectionType == RfidConfigurator.NonModuleConnections.Serial)
+        else if (nonModuleConnectionType == CommonConstants.CommunicationPage.NonModuleConnection.Serial)
         {
             yield return ForeignArticleDatas.TerminalBoxSwitchingCabinet;
         }
@@ -234,7 +234,7 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
     {
         // For direct or switch connections, reader-switch unassembled cables never count as
         // preassembled, whatever their preassembled property says.
-        if (nonModuleConnectionType == CommonConstants.RfidConfigurator.NonModuleConnections.DirectOrSwitch &&
+        if (nonModuleConnectionType == CommonConstants.CommunicationPage.NonModuleConnection.DirectOrSwitch &&
             ServiceWrapper.IsMemberOfArticleGroup(mlfb, ReaderSwitchUnassembledCableArticleGroup))
         {
             return false;
@@ -245,7 +245,7 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
 
     private bool IsUnassembled(string mlfb, string nonModuleConnectionType)
     {
-        if (nonModuleConnectionType == CommonConstants.RfidConfigurator.NonModuleConnections.DirectOrSwitch &&
+        if (nonModuleConnectionType == CommonConstants.CommunicationPage.NonModuleConnection.DirectOrSwitch &&
             ServiceWrapper.IsMemberOfArticleGroup(mlfb, ReaderSwitchUnassembledCableArticleGroup))
         {
             return true;
@@ -323,7 +323,7 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
         // Except also drops duplicate article numbers among the normal cables.
         var normalCables = cables.Except(extensions).Except(adaptings).ToList();
 
-        var cableContextArticles = GetMlfbsFromContext(model, RfidConfigurator.GroupKeys.NonModuleConnectionPreassembledCable);
+        var cableContextArticles = GetMlfbsFromContext(model, Data.Contexts.NonModuleConnectionCablePreassembledCable);
 
         // Extension and adapting cables get their own lists only when extension cables exist next
         // to normal or adapting ones. For example, 2 normal and 1 extension gives 2 in the main
@@ -349,7 +349,7 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
 
     private void UpdatePreassembledPlugs(IGraph model, UserSelectionConfiguratorComposition cableGroup, string nonModuleConnectionType)
     {
-        if (nonModuleConnectionType != CommonConstants.RfidConfigurator.NonModuleConnections.DirectOrSwitch)
+        if (nonModuleConnectionType != CommonConstants.CommunicationPage.NonModuleConnection.DirectOrSwitch)
         {
             return;
         }

@@ -45,9 +45,9 @@ internal abstract class NonModuleConnectionCablesVisibilityBase : IdentTriggered
         {
             // Visibility is recomputed whenever the connection type, the non-module connection or
             // the reader communication type changes.
-            yield return CommonConstants.RfidConfigurator.GroupKeys.ConnectionType;
-            yield return CommonConstants.RfidConfigurator.GroupKeys.NonModuleConnection;
-            yield return CommonConstants.RfidConfigurator.GroupKeys.ReaderCommunicationType;
+            yield return CommonStructureNames.CommunicationPage.ConnectionType;
+            yield return CommonStructureNames.CommunicationPage.NonModuleConnection;
+            yield return CommonStructureNames.CommunicationPage.ReaderCommunicationType;
         }
     }
 
@@ -67,7 +67,7 @@ internal abstract class NonModuleConnectionCablesVisibilityBase : IdentTriggered
     {
         // Context-mapped preassembled cables make the group visible even when no reader or
         // connection type is known.
-        if (GetMlfbsFromContext(model, CommonConstants.RfidConfigurator.GroupKeys.NonModuleConnectionPreassembledCable).Any())
+        if (GetMlfbsFromContext(model, Data.Contexts.NonModuleConnectionCablePreassembledCable).Any())
         {
             return true;
         }

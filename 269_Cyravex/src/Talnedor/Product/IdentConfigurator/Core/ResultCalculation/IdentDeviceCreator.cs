@@ -490,7 +490,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
                     continue;
                 }
 
-                var connectedModules = ioLinkConnections.Select(connection => connection.Source).OfType<Device>().SelectMany(ioLinkDevice => ioLinkDevice.GetModulesInSlots(ResultCalculator.ResultSolutionGraph));
+                var connectedModules = ioLinkConnections.Select(connection => connection.Source).OfType<Device>().SelectMany(ioLinkDevice => IoLinkBusinessHelper.GetModulesInSlots(ioLinkDevice, ResultCalculator.ResultSolutionGraph));
                 var availableSpace = IoLinkBusinessHelper.GetAvailableAddressSpace(ResultCalculator.ServiceWrapper.ProductService, communicationArticle, connectedModules.Select(article => article.Mlfb));
                 var neededSpace = IoLinkBusinessHelper.GetAddressSpace(ResultCalculator.ServiceWrapper.ProductService, sourceArticle?.Mlfb);
 

@@ -44,8 +44,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
 				GetReaderCommunicationTypeOption(targetModel).Value = "RfidConfigurator.CommunicationPage.ReaderCommunicationType.CommunicationModule";
 			    GetConnectionTypeOption(targetModel).Value = connectionTypeOption.Value;
 				
-				var indOption = GetNonModuleConnectionOption(ResultCalculator.CodeReaderModel);
-				var idOption = GetNonModuleConnectionOption(targetModel);
+				var indOption = CommonStructureHelper.GetNonModuleConnectionOption(ResultCalculator.CodeReaderModel);
+				var idOption = CommonStructureHelper.GetNonModuleConnectionOption(targetModel);
 
 				if (indOption.HasValue)
 				{
@@ -63,8 +63,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
 				GetReaderCommunicationTypeOption(targetModel).Value = "RfidConfigurator.CommunicationPage.ReaderCommunicationType.Other";
 			    GetConnectionTypeOption(targetModel).Value = connectionTypeOption.Value;
 				
-				var indOption = GetNonModuleConnectionOption(ResultCalculator.CodeReaderModel);
-				var idOption = GetNonModuleConnectionOption(targetModel);
+				var indOption = CommonStructureHelper.GetNonModuleConnectionOption(ResultCalculator.CodeReaderModel);
+				var idOption = CommonStructureHelper.GetNonModuleConnectionOption(targetModel);
 
                 if (indOption.HasValue)
                 {

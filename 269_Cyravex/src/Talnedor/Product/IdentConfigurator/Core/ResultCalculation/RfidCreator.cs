@@ -135,7 +135,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
 			// entry.
 			userSelections.RemoveAll(item => item.Key.EndsWith("IoLinkPort"));
 			userSelections.Add(new KeyValuePair<string, string>(CommonConstants.IoLinkPortOptionFullName, portName));
-			return userSelections.GetFormattedUserSelections();
+			return UserSelectionPersistenceHelper.GetFormattedUserSelections(userSelections);
 		}
 
 		public override void CreatePlantDevices()

@@ -28,7 +28,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.Triggere
         /// </summary>
         public override IEnumerable<string> Triggers
         {
-            get { yield return UserSelectionConfiguratorSelections.CommunicationModuleMlfb; }
+            get { yield return Common.CommonStructureNames.CommunicationPage.CommunicationModuleMlfb; }
         }
 
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)

@@ -10,7 +10,7 @@ using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.TriggeredActions
 {
     /// <summary>
-    /// Hides the <see cref="UserSelectionConfiguratorSelections.CommunicationModuleCount" /> option
+    /// Hides the <see cref="Common.CommonStructureNames.CommunicationPage.CommunicationModuleCount" /> option
     /// </summary>
     internal class HideCommunicationCountOption : IdentTriggeredActionBase
     {
@@ -25,7 +25,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.Triggere
 
         public override IEnumerable<string> Triggers
         {
-            get { yield return UserSelectionConfiguratorPages.CommunicationPage; }
+            get { yield return Common.CommonStructureNames.CommunicationPage.Name; }
         }
 
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)

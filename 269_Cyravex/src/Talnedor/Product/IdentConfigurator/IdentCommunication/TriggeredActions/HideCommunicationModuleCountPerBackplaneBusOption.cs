@@ -11,7 +11,7 @@ using System.Collections.Generic;
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.TriggeredActions
 {
     /// <summary>
-    /// Hides the <see cref="UserSelectionConfiguratorSelections.CommunicationModuleCountPerBackplaneBus" /> option
+    /// Hides the <see cref="Common.CommonStructureNames.CommunicationPage.CommunicationModuleCountPerBackplaneBus" /> option
     /// </summary>
     internal class HideCommunicationModuleCountPerBackplaneBusOption : CommonSystemTriggeredAction
     {
@@ -30,7 +30,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.Triggere
         /// </summary>
         public override IEnumerable<string> Triggers
         {
-            get { yield return UserSelectionConfiguratorPages.CommunicationPage; }
+            get { yield return Common.CommonStructureNames.CommunicationPage.Name; }
         }
 
         public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)

@@ -12,7 +12,7 @@ using Cyravex.Talnedor.Product.IdentConfigurator.Helper;
 namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.TriggeredActions
 {
     /// <summary>
-    /// Hides the <see cref="UserSelectionConfiguratorSelections.ReaderCountPerCommunicationModule" /> option
+    /// Hides the <see cref="Common.CommonStructureNames.CommunicationPage.ReaderCountPerCommunicationModule" /> option
     /// </summary>
     internal class HideReaderCountPerCommunicationModuleOption : CommonSystemTriggeredAction
     {
@@ -27,7 +27,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.IdentCommunication.Triggere
 
         public override IEnumerable<string> Triggers
         {
-            get { yield return UserSelectionConfiguratorPages.CommunicationPage; }
+            get { yield return Common.CommonStructureNames.CommunicationPage.Name; }
         }
 
         /// <summary>

@@ -182,6 +182,38 @@ internal partial class ResultPageViewModel : ResultPageViewModelBase
         base.Reset();
     }
 
+    protected override void StartCalculation()
+    {
+        // Each start creates a fresh calculator that runs in the background and reports through
+        // Completed.
+        CalculationFinished = false;
+        _calculator = new ResultCalculator(_serviceWrapper, Core.Model, _rfidCore.Model, _codeReaderCore.Model, _serviceWrapper.AccessoryTypeService, _deviceFactoryService);
+        _calculator.Completed += OnCalculationCompleted;
+        _calculator.Start();
+    }
+
+    protected override void CancelCalculation()
+    {
+        if (_calculator == null)
+        {
+            return;
+        }
+
+        _calculator.Completed -= OnCalculationCompleted;
+        _calculator.Cancel();
+    }
+
+    private void OnCalculationCompleted(object sender, ResultCalculatedEventArgsBase e)
+    {
+        if (_calculator != null)
+        {
+            _calculator.Completed -= OnCalculationCompleted;
+        }
+
+        Result = e.Result;
+        RefreshAfterCalculation();
+    }
+
     #endregion
 
     public ResultCalculator StartAndGetCalculationResult()

@@ -25,7 +25,7 @@ internal class HandheldArticles : IdentConfiguratorArticleActionBase
 
 	public override IEnumerable<Tuple<string, int>> GetArticles(IGraph model)
 	{
-		UserSelectionConfiguratorPage page = (UserSelectionConfiguratorPage)UserSelectionStructureHelper.GetPage(model, "TransponderAndReaderPage");
+		UserSelectionConfiguratorComposition page = UserSelectionStructureHelper.GetPage(model, "TransponderAndReaderPage");
 		if (!page.Visible)
 		{
 			yield break;

@@ -15,7 +15,7 @@ internal class TransponderArticles : IdentConfiguratorArticleActionBase
 {
 	public override IEnumerable<Tuple<string, int>> GetArticles(IGraph model)
 	{
-		UserSelectionConfiguratorPage page = (UserSelectionConfiguratorPage)UserSelectionStructureHelper.GetPage(model, "TransponderAndReaderPage");
+		UserSelectionConfiguratorComposition page = UserSelectionStructureHelper.GetPage(model, "TransponderAndReaderPage");
 		if (!page.Visible)
 		{
 			yield break;

@@ -42,7 +42,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
 		public static DataTable GetExportContent(MasterViewModel master, IEnumerable<IpcOptionViewModel> ipcOptions, IpcConfiguratorMetaInfos ipcMetaInfos, PriceGroup ipcPriceGroup, IpcConfiguratorPrintMetaInfo ipcConfiguratorPrintMetaInfo)
 		{
 			var dataTable = new DataTable();
-			var columnsCount = GetPrintWithPrice(ipcConfiguratorPrintMetaInfo) == IpcPricePrintingStates.NoPrices ? 4 : 6;
+			var columnsCount = GetPrintWithPrice(ipcConfiguratorPrintMetaInfo) == IpcPricePrintingStates.WithoutPrice ? 4 : 6;
 			for (int i = 0; i < columnsCount; i++)
 			{
 				dataTable.Columns.Add(new DataColumn());
@@ -87,21 +87,21 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
 		#region Private Members
 
 		/// <summary>
-		/// Without print info this counts as printing single prices. Prices off gives NoPrices;
-		/// prices on with single prices off gives TotallPrices; otherwise IpcPrices.
+		/// Without print info this counts as printing single prices. Prices off gives WithoutPrice;
+		/// prices on with single prices off gives WithoutSinglePrice; otherwise WithPrice.
 		/// </summary>
 		public static IpcPricePrintingStates GetPrintWithPrice(IpcConfiguratorPrintMetaInfo ipcConfiguratorPrintMetaInfo)
 		{
             if (ipcConfiguratorPrintMetaInfo == null)
             {
-                return IpcPricePrintingStates.IpcPrices;
+                return IpcPricePrintingStates.WithPrice;
             }
 
 			if (ipcConfiguratorPrintMetaInfo.PrintWithPrices == false)
 			{
-				return IpcPricePrintingStates.NoPrices;
+				return IpcPricePrintingStates.WithoutPrice;
 			}
-			return ipcConfiguratorPrintMetaInfo.PrintWithPrices && ipcConfiguratorPrintMetaInfo.PrintWithSinglePrices == false ? IpcPricePrintingStates.TotallPrices : IpcPricePrintingStates.IpcPrices;
+			return ipcConfiguratorPrintMetaInfo.PrintWithPrices && ipcConfiguratorPrintMetaInfo.PrintWithSinglePrices == false ? IpcPricePrintingStates.WithoutSinglePrice : IpcPricePrintingStates.WithPrice;
 		}
 
 		#endregion

@@ -12,6 +12,7 @@ using Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Windows;
 
 namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
 {
@@ -53,9 +54,9 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
 
                 var                groupRow          = new IpcGroupObject {Header = selectedOption.ParentOptionText};
 
-                // The group delta is printed only in the PriceAndBasePrice mode and never for
+                // The group delta is printed only in the WithPrice mode and never for
                 // fixed-content groups.
-                if (!selectedOption.OptionIsFixContent && printWithPrice == IpcPricePrintingStates.PriceAndBasePrice)
+                if (!selectedOption.OptionIsFixContent && printWithPrice == IpcPricePrintingStates.WithPrice)
                 {
                     var l2Price = selectedOption.L2OptionPrice;
                     groupRow.Price = GetFormatedPrice(master, false, l2Price);
@@ -94,7 +95,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
                         ipcOptionRow.MlfbDigit = mlfbSign;
                         ipcOptionRow.Option = iPcOptionViewModel.OptionText;
 
-                        if (printWithPrice == IpcPricePrintingStates.PriceAndBasePrice)
+                        if (printWithPrice == IpcPricePrintingStates.WithPrice)
                         {
                             var discount = iPcOptionViewModel.DiscountedPrice;
                             // In a fixed-content group every option row shows the device base
@@ -136,9 +137,9 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
             printObject.IpcConfigurationPrintObject.OptionText = ipcMetaInfos.IpcService.GetLocaleText("Export.Header.OptionName");
 
             var printWithPrice = GetPrintWithPrice(ipcConfiguratorPrintMetaInfo);
-            // Price column labels are set only in the PriceAndBasePrice mode. Other modes leave
+            // Price column labels are set only in the WithPrice mode. Other modes leave
             // them unset.
-            if (printWithPrice != IpcPricePrintingStates.PriceAndBasePrice)
+            if (printWithPrice != IpcPricePrintingStates.WithPrice)
                 return;
 
             // Wenn kein Rabatt gefunden wurde, muss keine Spalte für diesen hinzugefügt werden.
@@ -170,16 +171,16 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
 
             var printWithPrice = GetPrintWithPrice(ipcConfiguratorPrintMetaInfo);
 
-            var deviceImage = new GraphicMetaInfos(ipcMetaInfos.SolutionGraph, ipcMetaInfos.ProductService, ImageTypes.Dimension);
+            var deviceImage = new GraphicMetaInfos(ipcMetaInfos.SolutionGraph, ipcMetaInfos.ProductService, ImageTypes.Export);
             var ipcView     = GraphicPresenterFactory.GetGraphicPresenter(ipcMetaInfos.Device, deviceImage);
             // The device image is exported as a colour PNG at 96 dpi.
             printObject.DeviceImage = ipcView.ExportImage(ImageEncoders.Png, ImageExportFormats.Color, 96) as byte[];
             printObject.DeviceType = master.IpcTypeName;
             printObject.Mlfb = master.CurrentMlfb;
             printObject.MlfbText = ipcMetaInfos.IpcService.GetLocaleText("Export.Ipc.Mlfb");
-            // Any mode except MlfbOnly prints a device price: the edited price if the user changed
+            // Any mode except WithoutPrice prints a device price: the edited price if the user changed
             // it, otherwise the original.
-            if (printWithPrice != IpcPricePrintingStates.MlfbOnly)
+            if (printWithPrice != IpcPricePrintingStates.WithoutPrice)
             {
                 if (master.IsUserEditIpcPrice)
                 {
@@ -193,9 +194,9 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
                 }
             }
 
-            // In the PriceAndBasePrice mode an edited price is printed together with the original
+            // In the WithPrice mode an edited price is printed together with the original
             // price.
-            if (printWithPrice == IpcPricePrintingStates.PriceAndBasePrice
+            if (printWithPrice == IpcPricePrintingStates.WithPrice
                 && master.IsUserEditIpcPrice)
             {
                 printObject.DevicePriceText = ipcMetaInfos.IpcService.GetLocaleText("IpcConfigurator.IpcPrice.Original");

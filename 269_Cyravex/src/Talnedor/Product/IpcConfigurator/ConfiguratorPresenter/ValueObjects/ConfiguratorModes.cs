@@ -26,5 +26,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ValueOb
 		/// Mode for development only,
 		/// </summary>
 		Debug = 99,
+
+		/// <summary>
+		/// Mode in which the configuration is only shown (the option view models read it; another version's member).
+		/// </summary>
+		ReadOnly,
 	}
 }

@@ -40,7 +40,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ViewMod
 
         protected virtual void RefreshCommand()
         {
-            ((DelegateCommand<object>)this.ResetEditIpcPriceCommand)?.RaiseCanExecuteChanged();
+            this.ResetEditIpcPriceCommand?.RaiseCanExecuteChanged();
         }
 
         protected virtual void RegistCommands()

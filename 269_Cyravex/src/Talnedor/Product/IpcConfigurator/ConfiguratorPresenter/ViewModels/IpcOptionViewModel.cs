@@ -355,10 +355,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ViewMod
                 {
                     // Fixed content looks up its parent by name, because its parent list is not
                     // part of the type structure.
-                    return null == this.ParentOption ? null : this.IpcMetaInfos.IpcService.GetLocaleText(this.ParentOption.Name, TextTypes.Name);
+                    return null == this.ParentOption ? null : this.IpcMetaInfos.IpcService.GetLocaleText(this.ParentOption.Name);
                 }
 
-                return null == this.Option || this.IpcMetaInfos == null ? null : this.IpcMetaInfos.IpcService.GetLocaleText(this.IpcMetaInfos.IpcTypeStructure, this.ParentOption);
+                return null == this.Option || this.IpcMetaInfos == null ? null : this.IpcMetaInfos.IpcService.GetLocaleText(this.IpcMetaInfos.IpcTypeStructure, this.ParentOption, TextTypes.ShortName);
             }
         }
 
@@ -445,7 +445,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.ViewMod
             this.InvalidOptions = this.IpcMetaInfos.IpcService.IsValid(this.IpcMetaInfos.IpcTypeStructure, this.Option, invalidOptions);
             // Each invalid option becomes one localized line; no invalid options gives null rather
             // than an empty text.
-            this.InvalidOptionText = this.InvalidOptions == null ? null : string.Join("\n", this.InvalidOptions.Select(item => this.IpcMetaInfos.IpcService.GetLocaleText(this.IpcMetaInfos.IpcTypeStructure, item)));
+            this.InvalidOptionText = this.InvalidOptions == null ? null : string.Join("\n", this.InvalidOptions.Select(item => this.IpcMetaInfos.IpcService.GetLocaleText(this.IpcMetaInfos.IpcTypeStructure, item, TextTypes.ShortName)));
 
             this.TempModifiedMlfb = this.IpcMetaInfos.IpcService.GetIpcMlfbWithSelectedListOptionValue(this.IpcMetaInfos.IpcTypeStructure, this.Option);
             // MlfbDigit depends on InvalidOptionText, which is set above, so it is raised last.

@@ -839,7 +839,7 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		{
 			return;
 		}
-		DataTable intent = ExportIpcHelperBase.GetExportContent(this, IpcOptions, IpcMetaInfos);
+		DataTable intent = ExportIpcHelperBase.GetExportContent(this, IpcOptions, IpcMetaInfos, null, IpcConfiguratorPrintMetaInfo);
 		if (intent == null)
 		{
 			return;
@@ -873,7 +873,7 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		// Print metainfo is rebuilt so that the export reflects the current connection and
 		// price-edit state.
 		DefineIpcConfiguratorPrintMetaInfos();
-		Export?.Invoke(PrintFormats.IpcDocxListPrint);
+		Export?.Invoke(PrintFormats.Docx);
 	}
 
 	private bool OnCreatePdfCommandCanExecute()
@@ -888,7 +888,7 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 	private void OnCreatePdfCommandExecute()
 	{
 		DefineIpcConfiguratorPrintMetaInfos();
-		Export?.Invoke(PrintFormats.IpcPdfPrint);
+		Export?.Invoke(PrintFormats.Pdf);
 	}
 
 	private void OnGoToOrderListCommandExecute()
@@ -1056,7 +1056,7 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		}
 
 		var globalValue = IpcMetaInfos.GetGlobalFactorFunc();
-		var result = !productIndependentValue.Value.Equal(globalValue);
+		var result = !DoubleExtensions.Equal(productIndependentValue.Value, globalValue);
 		return result;
 	}
 
@@ -1190,7 +1190,7 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 	{
 		SetCurrentMlfb(ipcType);
 		DefineStockVariants(ipcType);
-		IpcTypeName = _ipcService.GetLocaleText(IpcMetaInfos.IpcTypeStructure, ipcType);
+		IpcTypeName = _ipcService.GetLocaleText(IpcMetaInfos.IpcTypeStructure, ipcType, TextTypes.ShortName);
 		SetIpcGraphic();
 	}
 

@@ -104,7 +104,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Core.Calculation
 
     public double GetCurrentConsumption(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
     {
-      Article article = solutionGraph.GetArticleForNetworkInterface(networkInterface);
+      Article article = NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface);
       if (article != null)
       {
         // A network interface without an article contributes 0 A instead of failing.
@@ -153,7 +153,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Core.Calculation
 
     public double GetCurrentConsumptionMax(ISolutionGraph solutionGraph, NetworkInterface networkInterface)
     {
-      Article article = solutionGraph.GetArticleForNetworkInterface(networkInterface);
+      Article article = NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface);
       if (article != null)
       {
         return GetCurrentConsumptionOwnMax(article);

@@ -113,7 +113,7 @@ namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator
                     return new VacuumContactor3Tf6Configurator(forDevice, inSolutionGraph, _defaultModifiers, _listResultProcessor);
                 // Receives only the device and graph; no modifiers, processor or connection info.
                 case "SizerDriveSystemProject":
-                    return new SizerConfigurator(forDevice, inSolutionGraph);
+                    return new Specific.SizerConfigurator(forDevice, inSolutionGraph);
                 case "SentronPac":
                     return new SentronPacConfigurator(forDevice, inSolutionGraph, DefaultConfiguratorConnectionInfo, _defaultModifiers, _defaultResultProcessor);
             }

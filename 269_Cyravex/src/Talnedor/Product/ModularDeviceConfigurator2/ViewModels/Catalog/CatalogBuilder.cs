@@ -141,14 +141,14 @@ internal class CatalogBuilder
 
             var infos = messages.OfType<ICatalogItemMessage>().ToList();
 
-            // Any message with mode Default hides the item. Without one, the item stays visible,
-            // and a Disable message greys it out while keeping it in the tree.
-            if (!infos.Any(x => x.ItemMode == CatalogItemMode.Default))
+            // Any message with mode Removed hides the item. Without one, the item stays visible,
+            // and a Disabled message greys it out while keeping it in the tree.
+            if (!infos.Any(x => x.ItemMode == CatalogItemMode.Removed))
             {
-                if (infos.Any(x => x.ItemMode == CatalogItemMode.Disable))
+                if (infos.Any(x => x.ItemMode == CatalogItemMode.Disabled))
                     child.IsEnabled = false;
 
-                // Tooltip ids are taken from all catalog item messages, not only from Disable
+                // Tooltip ids are taken from all catalog item messages, not only from Disabled
                 // ones.
                 child.IsEnabledTextIds = infos.Select(x => x.ToolTipTextId);
 

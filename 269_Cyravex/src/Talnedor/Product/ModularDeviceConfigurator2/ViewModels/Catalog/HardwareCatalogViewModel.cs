@@ -128,7 +128,7 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.ViewModels.Catalog
         /// </summary>
         private readonly Dictionary<string, BasisSelectionExpand> _deviceTypeBasisSelectionExpands = new Dictionary<string, BasisSelectionExpand>
         {
-            { nameof(DeviceTypes.AsInterface), BasisSelectionExpand.ExpandFirstFolders }
+            { DeviceTypes.IndustrialCommunication.AsInterface, BasisSelectionExpand.ExpandFirstFolders }
         };
 
         private readonly Dictionary<BasisSelectionExpand, Action> _selectionExpandMethods;
@@ -536,7 +536,7 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.ViewModels.Catalog
                         OpenSmartFilterCommand.Execute(catalogVm).Wait();
                         break;
                     case nameof(BaseDeviceCatalogItems.GoToDc24VoltCommand):
-                        new ShowNetworkConfiguratorCommand().Execute(nameof(DeviceTypes.Dc24VoltConfigurator));
+                        new ShowNetworkConfiguratorCommand().Execute(Cyravex.Base.SelectionTool.ModuleNames.Dc24VoltConfigurator);
                         break;
                     case nameof(BaseDeviceCatalogItems.GoToSignalConverterCommand):
                         new CreateConnectedDeviceCommand("DalrilinRelais")

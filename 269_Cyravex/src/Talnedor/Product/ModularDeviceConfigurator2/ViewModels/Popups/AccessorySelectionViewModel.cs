@@ -90,7 +90,7 @@ internal class AccessorySelectionViewModel : BasePopupViewModel
         var catalogItem = catalogItems.First();
         var slot = Core.SelectedSlots.FirstOrDefault();
 
-        AccessorySelection = _accessorySelectionFactory.ProduceAccessorySelection(catalogItem, Core.CurrentDevice, slot);
+        AccessorySelection = _accessorySelectionFactory.ProduceAccessorySelection(catalogItem.Mlfb, Core.CurrentDevice, slot);
 
         var desktopSpecificServiceWrapper =
             new DesktopSpecificServiceWrapper(_popupService, _dialogService, _tstServiceWrapper);

@@ -142,7 +142,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Specific
 
         public virtual IEnumerable<IDetailsNetwork> GetNetworks(CircuitViewModel circuitViewModel)
         {
-            if (circuitViewModel.Circuit == Circuits.Circuit1L)
+            if (circuitViewModel.Circuit == Circuits.CircuitOwn)
             {
                 var modulesConnectedTo1L = new List<ModuleColumnBase>();
                 foreach (var module in Modules)
@@ -224,7 +224,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Specific
 
             // A power-supply device is shown as its article. Any other supplying device is
             // returned unchanged.
-            return powerSupplyDevice.IsPowerSupply() ? powerSupplyDevice.GetPowerSupplyArticle(Graph) : powerSupplyDevice;
+            return powerSupplyDevice.IsPowerSupply() ? Dc24VoltNetworkHelper.GetPowerSupplyArticle(powerSupplyDevice, Graph) : powerSupplyDevice;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Dialogs;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,8 @@ using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Services;
 using Cyravex.Windows.DragAndDrop;
 using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
+using Cyravex.Windows;
+using Cyravex.Windows.Controls.Image;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 
 namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
@@ -339,7 +342,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             if (obj is IConnector)
             {
                 IConnector connector = (IConnector) obj;
-                Port port = _configuratorCore.SolutionGraph.GetFirstLevelPort(connector);
+                Port port = NetworkHelper.GetFirstLevelPort(_configuratorCore.SolutionGraph, connector);
                 if (null == port)
                     throw new NetworkConfiguratorException("no first level port found.");
 
@@ -387,7 +390,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             if (obj is IConnector)
             {
                 IConnector connector = (IConnector) obj;
-                Port port = _configuratorCore.SolutionGraph.GetFirstLevelPort(connector);
+                Port port = NetworkHelper.GetFirstLevelPort(_configuratorCore.SolutionGraph, connector);
                 if (null == port)
                     throw new NetworkConfiguratorException("no first level port found.");
 
@@ -633,7 +636,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
         {
             // A missing dialog service or a cancelled dialog ends the export without the waiting
             // popup.
-            System.Windows.Forms.FileDialog saveFileDialog = _dialogService?.CreateSaveFileDialog("png");
+            System.Windows.Forms.FileDialog saveFileDialog = _dialogService?.CreateSaveFileDialog("png", string.Empty);
             if (saveFileDialog == null || saveFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
@@ -656,10 +659,10 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                                                              Encoder = ImageEncoders.PngBitmapEncoder,
                                                              Format = ImageExportFormats.Bitmap,
                                                              Resolution = 120,
-                                                             RenderMode = RenderModes.HighQuality
+                                                             RenderMode = RenderModes.Immediate
                                                          };
 
-                    var item = this.GetExportImage<NetworkConfigurationView>(ImageId, exportOptions);
+                    var item = GraphicExportHelper.GetExportImage<NetworkConfigurationView>(this, ImageId, exportOptions);
                     // When the view yields no BitmapSource, the early return skips the rest of the
                     // method, so no file is opened and no error is shown.
                     if (!(item is BitmapSource exportImage))
@@ -787,7 +790,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             else if (obj is Network)
             {
                 Network network = (Network) obj;
-                IEnumerable<LogicalConnection> logicalConnections = _configuratorCore.SolutionGraph.GetLogicalConnections(network);
+                IEnumerable<LogicalConnection> logicalConnections = NetworkHelper.GetLogicalConnections(_configuratorCore.SolutionGraph, network);
                 UpdateRegionBy(logicalConnections);
                 return;
             }
@@ -845,7 +848,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             }
             else if (obj is Network)
             {
-                List<LogicalConnection> logicalConnections = _configuratorCore.SolutionGraph.GetLogicalConnections(obj as Network).ToList();
+                List<LogicalConnection> logicalConnections = NetworkHelper.GetLogicalConnections(_configuratorCore.SolutionGraph, obj as Network).ToList();
                 if (logicalConnections.Any())
                     UpdateRegionBy(logicalConnections.ToList());
             }
@@ -867,7 +870,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
         {
             switch (infoType)
             {
-                case AdditionalInfoTypes.Connection:
+                case AdditionalInfoTypes.PhysicalConnectionChooser:
                 {
                     if (portConnection == null)
                     {
@@ -1388,7 +1391,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                         networkViewModel.Refresh();
                         // Refreshing a network re-reconciles its logical connections. That can
                         // call back into the logical connection overload for each one.
-                        UpdateRegionBy(_configuratorCore.SolutionGraph.GetLogicalConnections(network));
+                        UpdateRegionBy(NetworkHelper.GetLogicalConnections(_configuratorCore.SolutionGraph, network));
                     }
                     else
                     {
@@ -1446,7 +1449,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                     {
                         physicalConnectionViewModel.Refresh();
 
-                        Port port = _configuratorCore.SolutionGraph.GetPort(physicalConnection);
+                        Port port = NetworkHelper.GetPort(_configuratorCore.SolutionGraph, physicalConnection);
                         UpdateRegionBy(new GraphElement[] { port });
                     }
                     else

@@ -146,7 +146,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                 {
                     IoDevice = Device,
                     NewController = value?.Device
-                }.Execute();
+                }.Execute(null);
             }
         }
 
@@ -334,7 +334,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 
         private void OnConfigurDeviceCommandExecute()
         {
-            new ConfigureDeviceCommand { Device = Device }.Execute();
+            new ConfigureDeviceCommand { Device = Device }.Execute(null);
         }
 
 
@@ -363,12 +363,12 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 
         private static bool OnTiaPortalOpennessExportCommandCanExecute()
         {
-            return new TiaPortalOpennessExportCommand().CanExecute();
+            return new TiaPortalOpennessExportCommand().CanExecute(null);
         }
 
         private static void OnTiaPortalOpennessExportCommandExecute()
         {
-            new TiaPortalOpennessExportCommand().Execute();
+            new TiaPortalOpennessExportCommand().Execute(null);
         }
 
         /// <summary>
@@ -462,10 +462,10 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                     var isBlockedByRedundancy = nwInterface.GetProperty("IsBlockedByRedundancy")?.ToString() is "True";
                     var networkInterfaceViewModel = new NetworkInterfaceViewModel(nwInterface, overlay, ConfiguratorCore)
                     {
-                        X = overlay.AreaPosition.X + NetworkComponentMargin,
-                        Y = overlay.AreaPosition.Y + NetworkComponentMargin,
-                        Width = overlay.AreaSize.width,
-                        Height = overlay.AreaSize.height,
+                        X = overlay.AreaPosition.Item1 + NetworkComponentMargin,
+                        Y = overlay.AreaPosition.Item2 + NetworkComponentMargin,
+                        Width = overlay.AreaSize.Item1,
+                        Height = overlay.AreaSize.Item2,
                         IsBlockedByRedundancy = isBlockedByRedundancy
                     };
                     networkComponents.Add(networkInterfaceViewModel);
@@ -477,10 +477,10 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                 {
                     var portViewModel = new PortViewModel(port, overlay, ConfiguratorCore)
                     {
-                        X = overlay.AreaPosition.X + NetworkComponentMargin,
-                        Y = overlay.AreaPosition.Y + NetworkComponentMargin,
-                        Width = overlay.AreaSize.width,
-                        Height = overlay.AreaSize.height
+                        X = overlay.AreaPosition.Item1 + NetworkComponentMargin,
+                        Y = overlay.AreaPosition.Item2 + NetworkComponentMargin,
+                        Width = overlay.AreaSize.Item1,
+                        Height = overlay.AreaSize.Item2
                     };
                     networkComponents.Add(portViewModel);
                 }

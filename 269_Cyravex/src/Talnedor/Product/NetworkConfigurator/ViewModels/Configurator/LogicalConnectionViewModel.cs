@@ -137,7 +137,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
         {
             var command = new DisconnectNetworkInterfaceCommand();
             command.NetworkInterfaces.Add(_logicalConnection.NetworkInterface);
-            command.Execute();
+            command.Execute(null);
         }
 
         public override void OnSelectedObjectsChanged(IEnumerable<object> selectedObjects)
@@ -341,7 +341,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                 }
             };
 
-            command.Execute();
+            command.Execute(null);
         }
         #endregion
     }

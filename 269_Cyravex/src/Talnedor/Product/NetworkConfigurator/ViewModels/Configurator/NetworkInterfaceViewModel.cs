@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Popups;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -219,7 +220,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 				return;
 			}
 
-			connectWithoutNetwork.Execute();
+			connectWithoutNetwork.Execute(null);
 		}
 
 		public override void Dispose()
@@ -274,7 +275,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 					YPosition = ConfiguratorLayoutHelper.FindNetworkYPosition(ConfiguratorCore.SolutionGraph, new List<NetworkInterface> { NetworkInterface })
 				}
 			};
-			connectWithoutNetwork.Execute();
+			connectWithoutNetwork.Execute(null);
 		}
 
 		private bool OnHwConfigExportCommandCanExecute()
@@ -288,7 +289,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 					Identifiable = NetworkInterface,
 				};
 
-				return command.CanExecute();
+				return command.CanExecute(null);
 			}
 
 			return false;
@@ -304,7 +305,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 				Identifiable = NetworkInterface,
 			};
 
-			command.Execute();
+			command.Execute(null);
 		}
 
 		private bool OnRemoveConnectionCommandCanExecute()
@@ -329,7 +330,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 				NetworkInterfaces = { NetworkInterface }
 			};
 
-			command.Execute();
+			command.Execute(null);
 		}
 		#endregion
 

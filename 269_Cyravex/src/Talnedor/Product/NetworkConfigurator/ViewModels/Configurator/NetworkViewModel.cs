@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.NetworkConfigurator.Views.Popups;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -53,7 +54,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                     NetworkComponent = Network,
                     Y = Y
                 } }
-            }.Execute();
+            }.Execute(null);
         }
 
         private bool OnCreateConnectedAsiSlaveCommandCanExecute()
@@ -102,12 +103,12 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 
         private static bool OnTiaPortalOpennessExportCommandCanExecute()
         {
-            return new TiaPortalOpennessExportCommand().CanExecute();
+            return new TiaPortalOpennessExportCommand().CanExecute(null);
         }
 
         private static void OnTiaPortalOpennessExportCommandExecute()
         {
-            new TiaPortalOpennessExportCommand().Execute();
+            new TiaPortalOpennessExportCommand().Execute(null);
         }
 
         private void UpdateVisibility()
@@ -148,7 +149,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             RemoveNetworkComponentsCommand command = new RemoveNetworkComponentsCommand();
             command.Networks = new[] { Network };
             command.PlacementLocation = ConfiguratorCore.ConvertConfiguratorType();
-            command.Execute();
+            command.Execute(null);
         }
 
         public override void OnSelectedObjectsChanged(IEnumerable<object> selectedObjects)
@@ -493,7 +494,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                 {
                     Network = Network
                 }
-            }.Execute();
+            }.Execute(null);
         }
 
         #endregion Implementation of IDataReceiver

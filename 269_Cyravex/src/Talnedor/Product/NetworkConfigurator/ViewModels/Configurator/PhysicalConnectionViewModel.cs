@@ -44,7 +44,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             RemoveNetworkComponentsCommand command = new RemoveNetworkComponentsCommand();
             command.TransmissionMediums = new[] { _physicalConnection.TransmissionMedium };
             command.PlacementLocation = ConfiguratorCore.ConvertConfiguratorType();
-            command.Execute();
+            command.Execute(null);
         }
 
         #endregion private Methods
@@ -131,7 +131,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             }
             else
             {
-                Device sourceDevice = ConfiguratorCore.SolutionGraph.GetParent<Device>(source);
+                Device sourceDevice = ConfiguratorCore.SolutionGraph.GetParent<Device>((IIdentifiable<string>)source);
 
                 // The device's visibility value is passed through Convert.ToBoolean, so a null
                 // value counts as hidden.

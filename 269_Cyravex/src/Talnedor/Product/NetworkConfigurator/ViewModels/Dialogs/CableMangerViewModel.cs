@@ -126,8 +126,8 @@ public class CableMangerViewModel : ViewModelBase
         _isLeftConnectorBlocked = isLeftConnectorBlocked;
         _isRightConnectorBlocked = isRightConnectorBlocked;
 
-        _leftPort = configuratorCore.SolutionGraph.GetPort(leftConnector);
-        _rightPort = configuratorCore.SolutionGraph.GetPort(rightConnector);
+        _leftPort = NetworkHelper.GetPort(configuratorCore.SolutionGraph, leftConnector);
+        _rightPort = NetworkHelper.GetPort(configuratorCore.SolutionGraph, rightConnector);
     }
 
     #endregion Public Constructors
@@ -307,8 +307,8 @@ public class CableMangerViewModel : ViewModelBase
     /// </summary>
     private bool AreCablesOnExpertAdvice()
     {
-        var leftParent = _configuratorCore.SolutionGraph.GetParent<Article>(_leftPort.Source);
-        var rightParent = _configuratorCore.SolutionGraph.GetParent<Article>(_rightPort.Source);
+        var leftParent = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)_leftPort.Source);
+        var rightParent = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)_rightPort.Source);
 
         var leftCablesOnExpertAdvice = _configuratorCore.ProductService.GetPropertyValueById(leftParent.Mlfb, "CablesOnExpertAdvice", false);
         var rightCablesOnExpertAdvice = _configuratorCore.ProductService.GetPropertyValueById(rightParent.Mlfb, "CablesOnExpertAdvice", false);
@@ -351,7 +351,7 @@ public class CableMangerViewModel : ViewModelBase
             throw new ArgumentNullException(nameof(cableGroups));
         }
 
-        var possibleMlfbs = _configuratorCore.ProductService.GetArticleGroupMembers(null, EditionsFilterMode.Preference, cableGroups);
+        var possibleMlfbs = _configuratorCore.ProductService.GetArticleGroupMembers(null, EditionsFilterMode.Use, cableGroups);
 
         // This is a deferred query, so group lookups run again each time the list is enumerated.
         // Single cables get the default length 20, and preassembled entries get quantity 1.
@@ -408,7 +408,8 @@ public class CableMangerViewModel : ViewModelBase
             return mlfb;
         }
 
-        return mlfb.Replace(10, 12, string.Empty);
+        // The characters 10 to 12 hold the length code, e.g. "6XV1871-5BH20" gives "6XV1871-5B".
+        return mlfb.Remove(10, 3);
     }
 
     /// <summary>
@@ -703,7 +704,7 @@ public class CableMangerViewModel : ViewModelBase
 
         if (_leftPort.Connector != null)
         {
-            var leftNeighbors = _configuratorCore.SolutionGraph.GetNeighborConnectors(_leftPort.Connector).ToList();
+            var leftNeighbors = NetworkHelper.GetNeighborConnectors(_configuratorCore.SolutionGraph, _leftPort.Connector).ToList();
             // The left connector must have exactly one neighbour, and that neighbour must be the
             // right connector. Otherwise the existing link is not a single cable between these
             // ports.
@@ -718,7 +719,7 @@ public class CableMangerViewModel : ViewModelBase
 
         if (_rightPort.Connector != null)
         {
-            var rightNeighbors = _configuratorCore.SolutionGraph.GetNeighborConnectors(_rightPort.Connector).ToList();
+            var rightNeighbors = NetworkHelper.GetNeighborConnectors(_configuratorCore.SolutionGraph, _rightPort.Connector).ToList();
             // Unlike the left check, an empty neighbour list passes here.
             if (rightNeighbors.Any() && (1 != rightNeighbors.Count || !rightNeighbors.Select(connector => connector.Item1).Contains(_leftPort.Connector)))
             {
@@ -935,7 +936,7 @@ public class CableMangerViewModel : ViewModelBase
         // A plain connector at the port allows loose plugs.
         var leftLooseAllowed = _leftPort.Connector is Connector;
 
-        var leftPlugParent = _configuratorCore.SolutionGraph.GetParent<Article>(_leftPort.Source);
+        var leftPlugParent = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)_leftPort.Source);
 
         var possLeftPlugs = PortManagerHelper.GetPossiblePlugs(_configuratorCore.ProductService,
                                                                _configuratorCore.SolutionGraph,
@@ -954,7 +955,7 @@ public class CableMangerViewModel : ViewModelBase
 
         var rightLooseAllowed = _rightPort.Connector is Connector;
 
-        var rightPlugParent = _configuratorCore.SolutionGraph.GetParent<Article>(_rightPort.Source);
+        var rightPlugParent = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)_rightPort.Source);
 
         var possRightPlugs = PortManagerHelper.GetPossiblePlugs(_configuratorCore.ProductService,
                                                                 _configuratorCore.SolutionGraph,

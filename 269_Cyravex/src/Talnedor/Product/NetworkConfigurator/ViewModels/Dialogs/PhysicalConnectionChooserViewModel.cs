@@ -113,7 +113,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
             var connectors = _configuratorCore.SolutionGraph.GetConnectors(cable).ToList();
             if (connectors == null || !connectors.Any())
             {
-                throw new Base.Prism.SelectionTool.Helper.NetworkConfiguratorException("no connectors found");
+                throw new Cyravex.Base.Prism.SelectionTool.Helper.NetworkConfiguratorException("no connectors found");
             }
 
             LeftPortArea = new PortManagerViewModel(_configuratorCore, connectors[LeftConnector], "LeftPlugConnectionSide");

@@ -56,8 +56,8 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
             PlugConnectionSide = plugConnectionSide;
             PortName = port.Name;
             PortTypeGroup = port.PlugTypeGroup;
-            _device = _configuratorCore.SolutionGraph.GetParent<Device>(port.Source);
-            _article = _configuratorCore.SolutionGraph.GetParent<Article>(port.Source);
+            _device = _configuratorCore.SolutionGraph.GetParent<Device>((IIdentifiable<string>)port.Source);
+            _article = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)port.Source);
             InvestigateUseOption();
         }
 
@@ -89,12 +89,12 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
 
             _configuratorCore = configuratorCore;
             PlugConnectionSide = plugConnectionSide;
-            CurrentPort = _configuratorCore.SolutionGraph.GetPort(connectorTuple.Item1);
+            CurrentPort = NetworkHelper.GetPort(_configuratorCore.SolutionGraph, connectorTuple.Item1);
             ExistingConnector = connectorTuple.Item1;
             PortName = CurrentPort.Name;
-            _device = _configuratorCore.SolutionGraph.GetParent<Device>(CurrentPort.Source);
+            _device = _configuratorCore.SolutionGraph.GetParent<Device>((IIdentifiable<string>)CurrentPort.Source);
 
-            _article = _configuratorCore.SolutionGraph.GetParent<Article>(CurrentPort.Source);
+            _article = _configuratorCore.SolutionGraph.GetParent<Article>((IIdentifiable<string>)CurrentPort.Source);
             PortTypeGroup = CurrentPort.PlugTypeGroup;
             var cable = connectorTuple.Item2.TransmissionMedium as Cable;
             var preconfigured = false;
@@ -455,7 +455,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
                 {
                     // With no selection a generic "Plug" connector is created, so a new-plug
                     // choice never yields null.
-                    return SelectedPlug ?? SolutionFactory.CreateConnector("Plug");
+                    return SelectedPlug ?? (IConnector)SolutionFactory.CreateConnector("Plug");
                 }
 
                 if (UseExistingPlug) //Case AssembleCable - use existing Mlfb

@@ -146,7 +146,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Commands
             // interface of each article; later interfaces of that article fall through and are
             // rejected.
             if (interfaceType == "Dc24VoltPowerSupply"
-                && mode == ConnectModes.Dc24VoltL1L2L3)
+                && mode == ConnectModes.All)
             {
                 var article = Cyravex.Business.SelectionTool.Model.Network.NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface);
                 if (!psuList.Contains(article))
@@ -160,7 +160,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Commands
             // their own type.
             if (interfaceType == "Dc24Volt1L")
             {
-                if (mode == ConnectModes.Dc24VoltL1L2L3 || mode == ConnectModes.Dc24Volt1L)
+                if (mode == ConnectModes.All || mode == ConnectModes.Dc24Volt1L)
                 {
                     return true;
                 }
@@ -168,7 +168,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Commands
 
             if (interfaceType == "Dc24Volt2L")
             {
-                if (mode == ConnectModes.Dc24VoltL1L2L3 || mode == ConnectModes.Dc24Volt2L)
+                if (mode == ConnectModes.All || mode == ConnectModes.Dc24Volt2L)
                 {
                     return true;
                 }

@@ -109,7 +109,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins.Logical
         /// <inheritdoc />
         public bool RemoveComponents(params string[] businessIds)
         {
-            return base.RemoveComponents(_graph, PlacementLocations.Logical, businessIds);
+            return base.RemoveComponents(_graph, PlacementLocations.LogicalNetview, businessIds);
         }
 
         /// <inheritdoc />

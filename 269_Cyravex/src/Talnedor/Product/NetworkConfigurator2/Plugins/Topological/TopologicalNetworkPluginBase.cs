@@ -124,7 +124,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins.Topological
         /// <inheritdoc />
         public bool RemoveComponents(params string[] businessIds)
         {
-            return base.RemoveComponents(_graph, PlacementLocations.Topological, businessIds);
+            return base.RemoveComponents(_graph, PlacementLocations.PhysicalNetview, businessIds);
         }
 
         /// <inheritdoc />

@@ -16,6 +16,7 @@ using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Business.SelectionTool.Constants;
 
 using Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.Shared.ViewModels;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
@@ -223,16 +224,16 @@ namespace Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.Direct.ViewMo
       {
         // Free mode is for adding; Replace mode, with the current Mlfb preselected, is used when
         // an article is being edited.
-        var editMode = CatalogConstants.EditModes.Free;
+        var editMode = CatalogConstants.EditModes.Add;
         if (this.SelectedArticle != null)
         {
-          editMode = CatalogConstants.EditModes.Replace;
+          editMode = CatalogConstants.EditModes.Edit;
         }
 
         catalogPresenter = CatalogPresenterFactory.GetCatalogPresenter(
           new CatalogMetaInfos
           {
-            NavigationBar = CatalogConstants.NavigationBars.Mlfb,
+            NavigationBar = CatalogConstants.NavigationBars.BreadCrumb,
             Catalog = productCatalog,
             PreSelectItem = this.SelectedArticle?.Mlfb,
             WithAccessories = false,

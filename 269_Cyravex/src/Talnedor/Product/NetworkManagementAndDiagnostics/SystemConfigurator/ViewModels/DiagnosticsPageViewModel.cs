@@ -11,6 +11,7 @@ using Cyravex.Base.Windows.Prism.Dialogs.InfoWaiting;
 using Cyravex.Base.Windows.Prism.Views;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.Business.SelectionTool.Constants;
 using Cyravex.ComponentModel;
 using Cyravex.Logging;
 using Cyravex.Messaging;
@@ -214,12 +215,12 @@ namespace Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.SystemConfigu
 
             var catalogMetaInfos = new CatalogMetaInfos
             {
-                NavigationBar = CatalogConstants.NavigationBars.HideNavigationBar,
+                NavigationBar = CatalogConstants.NavigationBars.Non,
                 Catalog = diagnosticsArticlesCatalog,
                 PreSelectItem = initialSelection,
                 WithAccessories = false,
                 AccessoriesGraphPathValues = null,
-                EditMode = CatalogConstants.EditModes.SingleItemPreselection,
+                EditMode = CatalogConstants.EditModes.CatalogItem,
                 BusinessFilter = Filter
             };
 

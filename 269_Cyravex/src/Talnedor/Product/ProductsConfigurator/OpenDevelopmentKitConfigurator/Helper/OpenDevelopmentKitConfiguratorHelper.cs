@@ -22,7 +22,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.OpenDevelopmentKitConfig
             return metaInfos.ProductService.GetArticlesForDeviceType(
                 "OpenDevelopmentKit",
                 false,
-                EditionsFilterMode.OnlyLatest,
+                EditionsFilterMode.OnlyNewest,
                 false);
         }
     }

@@ -35,7 +35,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
             
             CreateNewIpcCommand = new DelegateCommand(OnCreateNewIpcCommandExecute, OnCreateNewIpcCommandCanExecute);
             
-            GotToIpcConfiguratorCommand = new DelegateCommand<string>(OnGotToIpcConfiguratorCommandExecute);
+            GotToIpcConfiguratorCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<string>(OnGotToIpcConfiguratorCommandExecute);
         }
 
             #endregion

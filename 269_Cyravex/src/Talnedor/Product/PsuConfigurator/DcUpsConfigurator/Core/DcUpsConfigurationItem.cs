@@ -88,7 +88,7 @@ public class DcUpsConfigurationItem : IConfigurationItem
         }
 
         var backupArticles = mainModule
-            .GetSubArticles(solutionGraph)
+            .GetSubArticles<Article>(solutionGraph)
             .Where(a => productService.IsMemberOfArticleGroup(a.Mlfb, "BatteryModule"))
             .Select(a => new ArticleItem(a, Enumerable.Empty<IConfigurationItem>()));
 

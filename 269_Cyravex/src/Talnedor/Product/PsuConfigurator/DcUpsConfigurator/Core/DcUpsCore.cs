@@ -256,7 +256,7 @@ internal class DcUpsCore : IDcUpsCore
         foreach (var comboBox in comboBoxes)
         {
             var requirementsParameter = _requirementsConverter.Convert(comboBox.SettingName);
-            if (requirementsParameter == DcUpsRequirementsParameter.None)
+            if (requirementsParameter == DcUpsRequirementsParameter.Undefined)
             {
                 continue;
             }

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Popups;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -260,7 +261,7 @@ internal class PopupMainViewModel : BasePopupViewModel
     private async Task<System.Collections.Generic.IList<Cyravex.Base.Printing.IPrintProvider>> PrintProviderForComparison(
         CompareState comparePresenterState)
     {
-        var printProvider = new System.Collections.Generic.List<Base.Printing.IPrintProvider>();
+        var printProvider = new System.Collections.Generic.List<Cyravex.Base.Printing.IPrintProvider>();
         var metaInfos = _comparisonFactory.ProduceMetaInfos(
             ResultsViewModel.SelectedConfigurationsForComparison.Select(c => c.DcUpsConfiguration).ToList(), true, true);
 

@@ -52,7 +52,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Common
     /// </summary>
     /// <param name="currentConsumptionOption">the user selection option for the current consumption.</param>
     /// <returns>Indicates if the current consumption is not set or greater than 10A.</returns>
-    public static bool HasMaxAllowedSelectivityCurrentConsumption(UserSelectionConfiguratorOptionalDouble currentConsumptionOption)
+    public static bool HasMaxAllowedSelectivityCurrentConsumption(this UserSelectionConfiguratorOptionalDouble currentConsumptionOption)
     {
       // An absent or unset value is treated like an excess, so such consumers are never counted.
       if (null == currentConsumptionOption || !currentConsumptionOption.HasValue)

@@ -49,7 +49,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 
         private string GetFormattedArticleNumber(string unformattedMlfb)
         {
-            return Mlfbs.FormatMlfbForTalnedor(unformattedMlfb);
+            return Mlfbs.FormatMlfbForTst(unformattedMlfb);
         }
 
         private static MatchCollection GetXmlMatches(string configuration)

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.ValueObjects.PowerFailureBridging;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -143,7 +143,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
         private string GetProductLine(string powerSupply)
         {
             return _productService
-                .GetDeviceTypeIdsForArticle(powerSupply, EditionsFilterMode.Item).FirstOrDefault();
+                .GetDeviceTypeIdsForArticle(powerSupply, EditionsFilterMode.Use).FirstOrDefault();
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
             ValueWithUnit selectivityOutputsCount)
         {
             return _productService
-                .GetArticleGroupMembers(null, EditionsFilterMode.Item, "SitopPsu8600ExtensionModule")
+                .GetArticleGroupMembers(null, EditionsFilterMode.Use, "SitopPsu8600ExtensionModule")
                 .Select(articleNumber => new SelectivityModule(articleNumber)
                                          {
                                              OutputCurrentPreChannel = GetOutputCurrentPerChannel(articleNumber),
@@ -173,7 +173,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
         private IEnumerable<ISelectivityModule> GetPsu6200SelectivityModules(ValueWithUnit selectivityOutputCurrent,
             ValueWithUnit selectivityOutputCount)
         {
-            return _productService.GetArticleGroupMembers(null, EditionsFilterMode.Item, "SelectivityModule")
+            return _productService.GetArticleGroupMembers(null, EditionsFilterMode.Use, "SelectivityModule")
                 .Where(article => article.Equals("6EP4437-7EB00-3CX0"))
                 .Select(articleNumber => new SelectivityModule(articleNumber)
                                          {
@@ -220,7 +220,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
             ValueWithUnit selectivityOutputsCount)
         {
             var topLayerArticleGroupQuery = _productService
-                .GetArticleGroupMembers(null, EditionsFilterMode.Item, "SelectivityModule")
+                .GetArticleGroupMembers(null, EditionsFilterMode.Use, "SelectivityModule")
                 .Select(articleNumber => new SelectivityModule(articleNumber)
                                          {
                                              OutputCurrentPreChannel = GetOutputCurrentPerChannel(articleNumber),

@@ -1,3 +1,4 @@
+using Cyravex.Business;
 using static Cyravex.Business.SelectionTool.Model.DeviceTypes;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
@@ -300,7 +301,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
             var selectedPowerSupply = GetSelectedPowerSupplyOption(model)?.Value;
 
             return productService
-                .GetDeviceTypeIdsForArticle(selectedPowerSupply, EditionsFilterMode.OnlyEdition)
+                .GetDeviceTypeIdsForArticle(selectedPowerSupply, EditionsFilterMode.CurrentEdition)
                 .FirstOrDefault(d => PowerSupplies.All.Contains(d));
         }
 

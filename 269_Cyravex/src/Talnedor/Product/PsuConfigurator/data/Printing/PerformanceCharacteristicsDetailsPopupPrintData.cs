@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Popups.Controls;
 using Cyravex.Base.Prism.SelectionTool.Printing.Utility;
 using System.Collections.Generic;
 using System.Linq;

@@ -304,9 +304,10 @@ namespace Cyravex.Talnedor.Product.Sidoor.Configurator.ViewModels
             // With no popup service, result is null and the method returns null.
             var result = _popupService?.ShowModal<PopupServiceWrapperView>(viewModel);
 
-            // Only a Closed state counts as a confirmed choice; any other state discards the
-            // catalog result.
-            if (result?.ResultState == PopupResultState.Closed)
+            // Only a popup that the catalog closed itself counts as a confirmed choice (016's
+            // wrapper closes with Undefined once the catalog finished); a popup the user closed
+            // (Close/Cancel) discards the catalog result.
+            if (result?.ResultState == PopupCloseStates.Undefined && viewModel.CatalogResult != null)
             {
                 return viewModel.CatalogResult;
             }

@@ -39,18 +39,18 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Catalog
       if (catalog == null)
         return null;
 
-      // Without a main article the catalog opens in New mode, otherwise in Replace mode;
-      // editAccessories overrides both with Accessory mode.
-      var mode = mainArticle == null ? CatalogConstants.EditModes.New : CatalogConstants.EditModes.Replace;
+      // Without a main article the catalog opens to add a component, otherwise at the current
+      // article (to replace it); editAccessories overrides both with Accessories mode.
+      var mode = mainArticle == null ? CatalogConstants.EditModes.Add : CatalogConstants.EditModes.CatalogItem;
       if (editAccessories)
       {
-        mode = CatalogConstants.EditModes.Accessory;
+        mode = CatalogConstants.EditModes.Accessories;
       }
 
       var filter = new CatalogFilter(_validator);
       return new CatalogMetaInfos
       {
-        NavigationBar = CatalogConstants.NavigationBars.Classic,
+        NavigationBar = CatalogConstants.NavigationBars.Tabs,
         PreSelectItem = mainArticle?.Mlfb,
         Catalog = catalog,
         EditMode = mode,

@@ -251,7 +251,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Models
             // Throws when the slot id is not on the rack.
             var slot = GetRack().GetSlots(_graph).First(s => s.Id.Equals(slotId, StringComparison.InvariantCulture));
 
-            var command = new Base.Prism.SelectionTool.Commands.Business.CreateModuleCommand
+            var command = new Cyravex.Base.Prism.SelectionTool.Commands.Business.CreateModuleCommand
             {
                 ArticleMetaInfos =
                 {
@@ -298,7 +298,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Models
         {
             // Uses GetAllSlots, unlike AddOrUpdateArticle, which searches only GetSlots.
             var slot = GetRack().GetAllSlots(_graph).First(s => s.Id.Equals(slotId, StringComparison.InvariantCulture));
-            var removeCommand = new Base.Prism.SelectionTool.Commands.Business.RemoveCommand();
+            var removeCommand = new Cyravex.Base.Prism.SelectionTool.Commands.Business.RemoveCommand();
             removeCommand.Execute(slot);
         }
 

@@ -17,7 +17,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Rules
 
         public ConfigurationInvalidRule(ISidoorValidator validator)
         {
-            RuleType = RuleViolationType.Error;
+            RuleType = Cyravex.Rule.RuleTypes.Error;
             _validator = validator;
         }
 

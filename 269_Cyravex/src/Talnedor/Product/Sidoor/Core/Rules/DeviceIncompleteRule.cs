@@ -12,7 +12,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Rules
     {
         public DeviceIncompleteRule()
         {
-            RuleType = RuleViolationType.Warning;
+            RuleType = Cyravex.Rule.RuleTypes.Warning;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

@@ -18,7 +18,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Rules
 
         public MandatoryCircuitBreakerRule()
         {
-            RuleType = RuleViolationType.Info;
+            RuleType = Cyravex.Rule.RuleTypes.Info;
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)

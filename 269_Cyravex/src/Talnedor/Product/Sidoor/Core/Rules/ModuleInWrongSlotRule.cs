@@ -12,7 +12,7 @@ namespace Cyravex.Talnedor.Product.Sidoor.Core.Rules
     {
         public ModuleInWrongSlotRule()
         {
-            RuleType = RuleViolationType.Error;
+            RuleType = Cyravex.Rule.RuleTypes.Error;
         }
 
         private void CheckModuleSlotPosition(Slot currentSlot, Module module, Device device, ISolutionGraph deviceGraph)

@@ -103,7 +103,10 @@ namespace Cyravex.Talnedor.Product.Sidoor.Overview.ViewModels
 			}
 			else
 			{
-				ArticlePrice = CurrencyHelper.GetDisplayedPrize(commercialData, _services.ProductService, _services.TextProvider);
+				// A price that may not be shown (price on request) shows the on-request text instead.
+				ArticlePrice = commercialData.ShowPrice
+					? CurrencyHelper.GetDisplayedPrize(commercialData.Currency, commercialData.GetPrice(1))
+					: _services.TextProvider.GetText("Order.MasterView.PrizeOnRequest");
 
 				PriceMode = commercialData.PriceMode;
 			}

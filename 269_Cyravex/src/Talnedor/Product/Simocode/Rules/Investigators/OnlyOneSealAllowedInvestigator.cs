@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Product.Simocode.Rules.Investigators
             var messages = results.Of<OnlyOneSealAllowedResult>().In<ISimocodeDevice>();
             foreach (var result in messages)
             {
-                yield return new Message(Id, TextId, result.AssociatedObject);
+                yield return new Message(Id, TextId, result.AssociatedObject, MessageType.Error, OldRuleId);
             }
         }
     }

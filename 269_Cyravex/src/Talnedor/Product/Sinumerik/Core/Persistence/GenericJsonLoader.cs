@@ -3,7 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Newtonsoft.Json;
+using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
 {
@@ -14,14 +15,20 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
         /// </summary>
         public static IGenericJsonLoader Static { get; } = new GenericJsonLoader();
 
+        /// <summary>
+        /// Enums stand in the files by name, and the structure classes name their JSON keys with JsonPropertyName, as
+        /// the 808D control panel loader reads its file.
+        /// </summary>
+        private static readonly JsonSerializerOptions Options = new() { Converters = { new JsonStringEnumConverter() } };
+
         public static T LoadItem<T>(string resourceName)
         {
-            return JsonConvert.DeserializeObject<T>(ReadResource(resourceName));
+            return JsonSerializer.Deserialize<T>(ReadResource(resourceName), Options);
         }
 
         public static List<T> LoadItems<T>(string resourceName)
         {
-            return JsonConvert.DeserializeObject<List<T>>(ReadResource(resourceName)) ?? new List<T>();
+            return JsonSerializer.Deserialize<List<T>>(ReadResource(resourceName), Options) ?? new List<T>();
         }
 
         T IGenericJsonLoader.LoadItem<T>(string resourceName) => LoadItem<T>(resourceName);

@@ -64,7 +64,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
             softwareModel808DA.DisclaimerAccepted = Device.GetKeyValueAsBool("SinumerikDisclaimerWarning");
             // Any value other than the exact string "Export", including a missing property,
             // selects the National variant.
-            softwareModel808DA.SelectedCncVariant = Device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.National;
+            softwareModel808DA.SelectedCncVariant = Device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.Default;
             // Defaults to true when the property is absent or not a valid bool; only a stored
             // "False" turns the default selection off.
             softwareModel808DA.ApplyDefaultSoftwareArticlesSelection = !bool.TryParse((Device.GetProperty("ApplyDefaultSoftwareArticlesSelection"))?.ToString(), out bool applyDefaultSoftwareArticles) || applyDefaultSoftwareArticles;

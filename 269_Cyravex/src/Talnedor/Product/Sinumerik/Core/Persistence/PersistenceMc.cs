@@ -126,8 +126,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
                         };
 
             // Any value other than the exact string "Export", missing included, maps to
-            // Variant.Standard.
-            model.SelectedCncVariant = Device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.Standard;
+            // Variant.Default.
+            model.SelectedCncVariant = Device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.Default;
 
             // Each stored article counts as one unit, so three articles with the same Mlfb give a
             // count of 3; proposed order quantity is not used.

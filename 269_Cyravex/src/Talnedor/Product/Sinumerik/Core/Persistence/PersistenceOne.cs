@@ -165,9 +165,9 @@ internal class PersistenceOne : PersistenceBase, IPersistenceOne
 
         // Duplicate articles become counts. For example, three articles with one Mlfb become that
         // Mlfb with count 3.
-        model.SelectedSoftwareWithCount.AddRange(GetArticlesInContainer("Software").GroupBy(a => a.Mlfb).Select(x => new KeyValuePair<string, int>(x.Key, x.Count())), updateExisting: true);
+        model.SelectedSoftwareWithCount.AddRange(GetArticlesInContainer("Software").GroupBy(a => a.Mlfb).Select(x => new KeyValuePair<string, int>(x.Key, x.Count())), overwrite: true);
 
-        model.SelectedCncSoftwareWithCount.AddRange(GetArticlesInContainer("CncSoftware").GroupBy(a => a.Mlfb).Select(x => new KeyValuePair<string, int>(x.Key, x.Count())), updateExisting: true);
+        model.SelectedCncSoftwareWithCount.AddRange(GetArticlesInContainer("CncSoftware").GroupBy(a => a.Mlfb).Select(x => new KeyValuePair<string, int>(x.Key, x.Count())), overwrite: true);
 
         return model;
     }

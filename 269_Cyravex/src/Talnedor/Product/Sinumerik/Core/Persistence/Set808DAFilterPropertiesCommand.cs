@@ -117,22 +117,22 @@ internal class Set808DAFilterPropertiesCommand : SetSoftwareFilterPropertiesComm
     /// </summary>
     public override void ExecuteWithoutTransaction()
     {
-        // Transient property writes happen before the container changes, all in the same command.
+        // The property writes happen before the container changes, all in the same command.
         if (MarkAsNonDefault)
         {
-            Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", false, isTransient: true);
+            Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", false);
         }
 
-        Device.SetProperty("Filter.ApplicationArea", _newFilterModel.ApplicationArea.ToString(), isTransient: true);
-        Device.SetProperty("Filter.Layout", _newFilterModel.Layout.ToString(), isTransient: true);
-        Device.SetProperty("Filter.MainAxes", _newFilterModel.RequiredAxes.ToString(), isTransient: true);
-        Device.SetProperty("Filter.MountingPosition", _newFilterModel.MountingPosition.ToString(), isTransient: true);
+        Device.SetProperty("Filter.ApplicationArea", _newFilterModel.ApplicationArea.ToString());
+        Device.SetProperty("Filter.Layout", _newFilterModel.Layout.ToString());
+        Device.SetProperty("Filter.MainAxes", _newFilterModel.RequiredAxes.ToString());
+        Device.SetProperty("Filter.MountingPosition", _newFilterModel.MountingPosition.ToString());
 
         // The disclaimer is only ever set to true here. Turning it off in the model leaves the
         // stored flag as it was.
         if (_newFilterModel.DisclaimerAccepted)
         {
-            Device.SetProperty("SinumerikDisclaimerWarning", true, isTransient: true);
+            Device.SetProperty("SinumerikDisclaimerWarning", true);
         }
 
         var ppuContainer = GetOrCreateContainer("Ppu");

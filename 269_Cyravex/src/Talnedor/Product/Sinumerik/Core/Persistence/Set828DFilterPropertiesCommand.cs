@@ -99,12 +99,12 @@ internal class Set828DFilterPropertiesCommand : SetSoftwareFilterPropertiesComma
 
         if (MarkAsNonDefault)
         {
-            Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", false, isTransient: true);
+            Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", false);
         }
 
         if (_newFilterModel.DisclaimerAccepted)
         {
-            Device.SetProperty("SinumerikDisclaimerWarning", true, isTransient: true);
+            Device.SetProperty("SinumerikDisclaimerWarning", true);
         }
 
         // A mounting position change never resets Periphery. Only the application area or software
@@ -165,7 +165,7 @@ internal class Set828DFilterPropertiesCommand : SetSoftwareFilterPropertiesComma
             }
             else
             {
-                Device.SetProperty(key, value?.ToString(), isTransient: true);
+                Device.SetProperty(key, value?.ToString());
             }
 
             return true;
@@ -176,7 +176,7 @@ internal class Set828DFilterPropertiesCommand : SetSoftwareFilterPropertiesComma
             return false;
         }
             
-        Device.SetProperty(key, value?.ToString(), isTransient: true);
+        Device.SetProperty(key, value?.ToString());
         return true;
 
     }

@@ -102,11 +102,11 @@ internal class Set828DMotionControllerCommand : UpdateCommandBase
     public override void ExecuteWithoutTransaction()
     {
         // Choosing a controller always turns default software selection back on.
-        Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", true, isTransient: true);
+        Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", true);
 
         if (_model.DisclaimerAccepted)
         {
-            Device.SetProperty("SinumerikDisclaimerWarning", true, isTransient: true);
+            Device.SetProperty("SinumerikDisclaimerWarning", true);
         }
 
         var ppuContainer = GetOrCreateContainer("Ppu");

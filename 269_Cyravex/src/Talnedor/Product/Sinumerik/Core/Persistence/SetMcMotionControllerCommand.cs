@@ -102,11 +102,11 @@ internal class SetMcMotionControllerCommand : UpdateCommandBase
     /// </summary>
     public override void ExecuteWithoutTransaction()
     {
-        Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", true, isTransient: true);
+        Device.SetProperty("ApplyDefaultSoftwareArticlesSelection", true);
 
         if (_model.DisclaimerAccepted)
         {
-            Device.SetProperty("SinumerikDisclaimerWarning", true, isTransient: true);
+            Device.SetProperty("SinumerikDisclaimerWarning", true);
         }
 
         var ppuContainer = GetOrCreateContainer("Ppu");

@@ -1,5 +1,6 @@
 using System.Linq;
 using Cyravex.Base.SelectionTool;
+using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;

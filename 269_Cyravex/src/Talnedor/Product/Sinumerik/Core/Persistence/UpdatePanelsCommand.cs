@@ -96,7 +96,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
         {
             var articles = SolutionGraph.GetDirectChildren<Article>(container).ToList();
             
-            // Articles are matched to panels by the locked ControlPanelItemId property, not by
+            // Articles are matched to panels by their ControlPanelItemId property, not by
             // Mlfb, so two panels with the same Mlfb stay separate.
             var toDelete = articles
                 .Where(a => _model.Panels.All(x => x.Id.ToString() != a.GetProperty("ControlPanelItemId")?.ToString()));
@@ -121,7 +121,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
                 }
                 // Set on existing articles as well, so the lookup by Id keeps working the next
                 // time the command runs.
-                article.SetProperty("ControlPanelItemId", item.Id.ToString(), setPropertyLocked: true);
+                article.SetProperty("ControlPanelItemId", item.Id.ToString());
 
                 var children = SolutionGraph.GetDirectChildren<Article>(article).ToList();
 

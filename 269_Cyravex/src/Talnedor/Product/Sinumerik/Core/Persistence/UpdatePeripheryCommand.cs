@@ -115,7 +115,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
 
                     SolutionProductHelper.SetNetworkInterfacesAndPortsToArticle(article, SolutionGraph, ProductService);
                 }
-                article.SetProperty("PeripheryItemId", item.Id.ToString(), setPropertyLocked: true);
+                article.SetProperty("PeripheryItemId", item.Id.ToString());
 
                 var children = SolutionGraph.GetDirectChildren<Article>(article).ToList();
 

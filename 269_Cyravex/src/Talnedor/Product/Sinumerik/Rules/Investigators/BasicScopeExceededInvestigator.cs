@@ -28,7 +28,7 @@ internal sealed class BasicScopeExceededInvestigator : IInvestigator
                 string errorText = $"{result.DeviceTypeId}.{Id}.{result.Kind}";
                 // The exceeded limit is the single involved object that the rectifier reads back
                 // with First().
-                yield return new Message(Id, errorText, result.AssociatedObject, Ppp, [result.Kind]);
+                yield return new Message(Id, errorText, result.AssociatedObject, Error, [result.Kind]);
             }
         }
     }

@@ -19,7 +19,7 @@ internal sealed class IntegratedSafetyAxisInvestigator : IInvestigator
         foreach (var result in results.Of<Result>().In<ISinumerikDevice>())
         {
             string errorText = result.Device.DeviceTypeId + $".{Id}";
-            yield return new Message(Id, errorText, result.AssociatedObject, Ppp);
+            yield return new Message(Id, errorText, result.AssociatedObject, Error);
         }
     }
 }

@@ -30,7 +30,7 @@ internal class MaximumExceededInvestigator : IInvestigator
                 if (Show(result.Kind, allConfigurationLimits))
                 {
                     string errorText = $"{result.DeviceTypeId}.{Id}.{result.Kind}";
-                    yield return new Message(Id, errorText, result.AssociatedObject, Ppp);
+                    yield return new Message(Id, errorText, result.AssociatedObject, Error);
                 }
             }
         }

@@ -21,7 +21,7 @@ internal sealed class PrerequisitesNotFulfilledInvestigator : IInvestigator
         {
             string errorText = ((Device)result.AssociatedObject.Identifiable).DeviceTypeId + $".{Id}";
             List<object> involvedObjects = GetInvolvedObjects(result);
-            yield return new Message(Id, errorText, result.AssociatedObject, Ppp, involvedObjects);
+            yield return new Message(Id, errorText, result.AssociatedObject, Error, involvedObjects);
         }
     }
 

@@ -43,7 +43,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Rules
             var solutionGraph = FactLocator.ResolveGlobal<ISolutionGraph>();
             // Any value other than "Export", including a missing property, is treated as the
             // Germany variant.
-            var cncVariant = device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.Germany;
+            var cncVariant = device.GetProperty("CncSoftwareVersion") as string == "Export" ? Variant.Export : Variant.Default;
             // Grouped by Mlfb so every copy of a rejected article is removed together.
             var embeddedSoftware = GetArticlesInContainer("Software", solutionGraph, device).GroupBy(a => a.Mlfb);
             var cncSoftware = GetArticlesInContainer("CncSoftware", solutionGraph, device).GroupBy(a => a.Mlfb);

@@ -37,7 +37,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core.TriggeredActi
                 var currentDistributionCountOption = StructureHelper.GetCurrentDistributionCountOption(model);
                 // The required module count comes from the total distribution count and the
                 // largest per-module output count, which can be 0 when the module list is empty.
-                var selectivityModuleCount = Helper.CalculateRequiredSelectivityModuleCount(StructureHelper.GetMinCurrentDistributionCount(model), currentDistributionCountOption.Value);
+                var selectivityModuleCount = Cyravex.Business.SelectionTool.Specific.PowerSupplies.Helper.CalculateRequiredSelectivityModuleCount(StructureHelper.GetMinCurrentDistributionCount(model), currentDistributionCountOption.Value);
                 // The program text is expected to hold a {0} placeholder that receives the
                 // computed module count.
                 adviceOption.Value = string.Format(_serviceWrapper.GetProgramText("SitopAccessoryConfigurator.Selectivity.Advice"), selectivityModuleCount);

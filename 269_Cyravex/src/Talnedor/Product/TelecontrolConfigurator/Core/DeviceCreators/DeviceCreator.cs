@@ -89,7 +89,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Core.DeviceCreators
                 {
                     var antennaAccessories = ResultCalculator.CurrentModel.GetAntennaItemAntennasAccessoriesList(antennaOptionRow);
 
-                    var accessoriesMlfb = ResultCalculator.CurrentModel.GetOrderedChildren(antennaAccessories).Select(item =>
+                    var accessoriesMlfb = UserSelectionConfiguratorListHelper.GetOrderedChildren(ResultCalculator.CurrentModel, antennaAccessories).Select(item =>
                         ResultCalculator.CurrentModel.GetAntennaItemAntennasAccessoriesMlfbOption(item).Value).ToList();
 
                     // The amount option is the antenna count per row. For example, 2 rows with
@@ -175,7 +175,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Core.DeviceCreators
 
                 var antennaItemAntennasList = ResultCalculator.CurrentModel.GetAntennaItemAntennasList(articleRow);
 
-                var antennaOptionRows = ResultCalculator.CurrentModel.GetOrderedChildren(antennaItemAntennasList).ToList();
+                var antennaOptionRows = UserSelectionConfiguratorListHelper.GetOrderedChildren(ResultCalculator.CurrentModel, antennaItemAntennasList).ToList();
 
                 var skip = skipFirstAntenna && (rowIndex == 0);
 
@@ -196,7 +196,7 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Core.DeviceCreators
         protected string GetNetworkComponentDeviceType(string networkComponent)
         {
             var allowedDeviceTypes =
-                ResultCalculator.ServiceWrapper.ProductService.GetDeviceTypeIdsForArticle(networkComponent, EditionsFilterMode.Any).ToList();
+                ResultCalculator.ServiceWrapper.ProductService.GetDeviceTypeIdsForArticle(networkComponent, EditionsFilterMode.None).ToList();
 
             if (allowedDeviceTypes.Contains("TelecontrolDevice"))
             {

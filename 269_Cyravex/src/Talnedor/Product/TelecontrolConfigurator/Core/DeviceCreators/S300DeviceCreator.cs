@@ -51,11 +51,11 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.Core.DeviceCreators
 
             if (antennaCableListOption != null)
             {
-                articleRows.AddRange(ResultCalculator.CurrentModel.GetOrderedChildren(antennaCableListOption));
+                articleRows.AddRange(UserSelectionConfiguratorListHelper.GetOrderedChildren(ResultCalculator.CurrentModel, antennaCableListOption));
             }
             else if (networkComponentAntennaItemsList != null)
             {
-                articleRows.AddRange(ResultCalculator.CurrentModel.GetOrderedChildren(networkComponentAntennaItemsList));
+                articleRows.AddRange(UserSelectionConfiguratorListHelper.GetOrderedChildren(ResultCalculator.CurrentModel, networkComponentAntennaItemsList));
             }
 
             CreateArticleRowsDevices(articleRows, CreateComponent);

@@ -17,6 +17,7 @@ using Cyravex.Messaging;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers;
 using System.Linq;
+using Cyravex.Business.SelectionTool.Constants;
 
 namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels.BaseViewModels;
 
@@ -76,7 +77,7 @@ internal static class AntennaCatalog
         // no selection.
         var catalogPopupResult = services.PopupService?.ShowModal<PopupServiceWrapperView>(selectionPopupViewModel);
 
-        if (catalogPopupResult?.ResultState is not Cyravex.Windows.Prism.Popup.PopupResults.ResultState.Ok)
+        if (catalogPopupResult?.ResultState is not Cyravex.Windows.Prism.Popup.PopupCloseStates.Ok)
         {
             return null;
         }
@@ -131,9 +132,9 @@ internal static class AntennaCatalog
 
         return new CatalogMetaInfos
         {
-            NavigationBar = CatalogConstants.NavigationBars.Card,
+            NavigationBar = CatalogConstants.NavigationBars.BreadCrumb,
             Catalog = catalog,
-            EditMode = CatalogConstants.EditModes.SingleLine,
+            EditMode = CatalogConstants.EditModes.Add,
             WithAccessories = true,
             BusinessFilter = filterFunc,
             AccessoriesInputOptions = accessoriesInputOptions

@@ -107,7 +107,7 @@ public sealed class AntennaItemTileViewModel : TileNumericListElementBaseViewMod
     /// </summary>
     private void OnChangeCommandExecute()
     {
-        var catalogInfosService = _deviceFactoryService.GetCatalogInfos(Core.Model as IComputableTransactionParentGraph);
+        var catalogInfosService = _catalogInfosService;
         var catalogResult = AntennaCatalog.ChooseAntenna(ServiceWrapper,
             _dialogService, _appSettings, Core.Model, _textProvider, _commercialService, _technicalCompareService,
             _messenger, _solutionGraph, _stateMachineClientBusiness, _groupService, catalogInfosService,
@@ -177,7 +177,7 @@ public sealed class AntennaItemTileViewModel : TileNumericListElementBaseViewMod
             }
 
             var graphicMetaInfos =
-                new GraphicMetaInfos(ServiceWrapper.ProductService, Business.SelectionTool.Model.ImageTypes.PA);
+                new GraphicMetaInfos(ServiceWrapper.ProductService, Business.SelectionTool.Model.ImageTypes.ThumbnailLarge);
 
             _imagePresenter = GraphicPresenterFactory.GetGraphicPresenter(asset, graphicMetaInfos);
 

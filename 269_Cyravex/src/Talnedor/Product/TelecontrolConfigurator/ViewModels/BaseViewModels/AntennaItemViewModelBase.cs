@@ -114,7 +114,7 @@ public abstract class AntennaItemViewModelBase: TelecontrolListElementViewModelB
             Antennas.CreateNewElement();
             return;
         }
-        var catalogInfosService = _deviceFactoryService.GetCatalogInfos(Core.Model as IComputableTransactionParentGraph);
+        var catalogInfosService = _catalogInfosService;
         var catalogResult = AntennaCatalog.ChooseAntenna(_serviceWrapper,
             _dialogService, _appSettings, Core.Model, _textProvider, _commercialService, _technicalCompareService,
             _messenger, _solutionGraph, _stateMachineClientBusiness, _groupService, catalogInfosService,

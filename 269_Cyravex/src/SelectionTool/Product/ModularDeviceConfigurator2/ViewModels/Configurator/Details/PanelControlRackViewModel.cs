@@ -52,7 +52,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
         {
             // Front view is used for both lookups so the panel picture and the fallback article
             // picture match.
-            GraphicMetaInfos metaInfo = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.FrontView);
+            GraphicMetaInfos metaInfo = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Mdc);
             IGraphicPresenterArea image = GraphicPresenterFactory.GetGraphicPresenter(_panelControl, metaInfo);
             if (!image.IsEmptyGraphic)
             {

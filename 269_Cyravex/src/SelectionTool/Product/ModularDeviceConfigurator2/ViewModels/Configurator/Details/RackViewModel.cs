@@ -351,7 +351,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
                 GraphicMetaInfos metaInfo = new GraphicMetaInfos(
                     ServiceHelper.SolutionGraph,
                     ServiceHelper.ProductService,
-                    ImageTypes.FrontView);
+                    ImageTypes.Mdc);
 
                 ArticleImage = GraphicPresenterFactory.GetGraphicPresenter(Rack, metaInfo);
                 RaisePropertyChanged("ArticleImage");

@@ -540,7 +540,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
         
       var graphicMetaInfo = new ActionFieldMetaInfo
       {
-        ActionFieldsType = ActionFieldsTypes.ReducedTechnicalData,
+        ActionFieldsType = ActionFieldsTypes.BackplaneBusPort,
         ProductService = ServiceHelper.ProductService,
         SolutionGraph = ServiceHelper.SolutionGraph,
         Device = Core.CurrentDevice,
@@ -1107,7 +1107,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
           // would be rejected.
           if (catalogItem.ArticleType == "Rack") return true;
 
-          article = catalogItem;
+          article = new Article(catalogItem.Mlfb);
         }
         else if (iArticle is Article)
         {

@@ -245,7 +245,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
 
             // A rack is marked as a rack and needs no incoming slot; any other article must sit in
             // a slot or nothing is raised.
-            if (_slotSummary.WrappedArticle is Business.SelectionTool.Model.Rack)
+            if (_slotSummary.WrappedArticle is Cyravex.Business.SelectionTool.Model.Rack)
             {
                 contextMenuAction = ContextMenuAction.MarkRack;
             }

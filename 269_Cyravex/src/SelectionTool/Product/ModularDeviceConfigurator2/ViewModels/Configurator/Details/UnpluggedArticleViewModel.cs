@@ -145,7 +145,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
             // The presenter is made once and reused, so later calls only refresh it.
             if (null == GraphicPresenter)
             {
-                var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Png);
+                var graphicMetaInfos = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Normal);
 
                 GraphicPresenter = GraphicPresenterFactory.GetGraphicPresenter(Article, graphicMetaInfos);
             }

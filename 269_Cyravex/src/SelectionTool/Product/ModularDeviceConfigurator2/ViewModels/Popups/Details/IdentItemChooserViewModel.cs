@@ -15,6 +15,9 @@ using Cyravex.Windows.Prism.Popup;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
 {
+    // Shown through the program's popup service (IPopupService.Show/ShowModal, Closed): the program's popup base, not this configurator's own.
+    using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
+
     /// <summary>
     /// Popup that lists the RFID and code reading devices of the solution that can be attached to
     /// one communication module.
@@ -94,7 +97,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             // their Mlfbs use up address space.
             IEnumerable<Module> modules = ServiceHelper.SolutionGraph.GetConnections(this._communicationModule, false, conn => conn.ConnectionType == "IoLinkDevice")
                                                        .Select(conn => conn.Target).OfType<Device>()
-                                                       .SelectMany(ioLinkDevice => ioLinkDevice.GetModulesInSlots(ServiceHelper.SolutionGraph));
+                                                       .SelectMany(ioLinkDevice => IoLinkBusinessHelper.GetModulesInSlots(ioLinkDevice, ServiceHelper.SolutionGraph));
 
             // When the popup replaces an existing connection, that reader's module is left out so
             // its own space counts as free again.
@@ -107,8 +110,8 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
                 }
             }
 
-            var addressSpace = ServiceHelper.ProductService.GetAvailableAddressSpace(this._communicationModule, modules.Select(article => article.Mlfb));
-            var readerAddressSpace = ServiceHelper.ProductService.GetAddressSpace(reader.Mlfb);
+            var addressSpace = IoLinkBusinessHelper.GetAvailableAddressSpace(ServiceHelper.ProductService, this._communicationModule, modules.Select(article => article.Mlfb));
+            var readerAddressSpace = IoLinkBusinessHelper.GetAddressSpace(ServiceHelper.ProductService, reader.Mlfb);
 
             // Equal space is enough, for example 32 left against a reader needing 32 passes.
             return addressSpace >= readerAddressSpace;

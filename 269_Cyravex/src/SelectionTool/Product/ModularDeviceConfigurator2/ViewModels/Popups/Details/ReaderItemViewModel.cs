@@ -63,7 +63,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
                 {
                     return this._imagePresenter;
                 }
-                var arguments = new GraphicMetaInfos(ServiceHelper.ProductService);
+                var arguments = new GraphicMetaInfos(ServiceHelper.ProductService, ImageTypes.Normal);
                 this._imagePresenter = GraphicPresenterFactory.GetGraphicPresenter(this.ReaderMlfb, arguments);
                 return this._imagePresenter;
             }

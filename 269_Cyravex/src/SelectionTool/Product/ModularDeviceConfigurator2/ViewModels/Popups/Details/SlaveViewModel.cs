@@ -91,7 +91,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
                 {
                     return null;
                 }
-                var arguments = new GraphicMetaInfos(ServiceHelper.ProductService, ImageTypes.Small);
+                var arguments = new GraphicMetaInfos(ServiceHelper.ProductService, ImageTypes.Icon);
                 return GraphicPresenterFactory.GetGraphicPresenter(this.ArticleNumber, arguments);
             }
         }

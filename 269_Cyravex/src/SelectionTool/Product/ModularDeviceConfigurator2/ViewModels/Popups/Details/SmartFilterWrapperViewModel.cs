@@ -12,6 +12,9 @@ using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
 {
+    // The program's popup base (closes with a PopupCloseStates, as ISmartFilterArea reports), not this configurator's own.
+    using BasePopupViewModel = Cyravex.Windows.Prism.Popup.BasePopupViewModel;
+
     /// <summary>
     /// Hosts a smart filter content view as a popup that closes as soon as the user finishes a
     /// selection.
@@ -28,7 +31,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             // set, so that command is the one the finished selection runs.
             this._smartFilterContentArea.RegisterCommands();
             this._smartFilterContentArea.Refresh();
-            this._smartFilterContentArea.SelectionFinishedCommand = new DelegateCommand(this.OnSelectionFinishedCommandExecute);
+            this._smartFilterContentArea.SelectionFinishedCommand = new DelegateCommand<object>(_ => this.OnSelectionFinishedCommandExecute());
         }
 
         public SmartFilterContentViewModel SmartFilterContentArea
@@ -57,11 +60,11 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             this.ClosePopupCommand?.Execute(null);
         }
 
-        internal override void RegistEvents()
+        protected override void RegistEvents()
         {
         }
 
-        internal override void UnregistEvents()
+        protected override void UnregistEvents()
         {
         }
 

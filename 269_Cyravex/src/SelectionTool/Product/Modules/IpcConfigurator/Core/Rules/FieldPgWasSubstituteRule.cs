@@ -36,13 +36,13 @@ internal class FieldPgWasSubstituteRule : BaseDeviceRuleIpc, IAcknowledgeableRul
         {
             case "FieldPgM4Substitution":
             {
-                substituteReasonTextId.Id = FieldPgM4SubstituteReason;
+                substituteReasonTextId = substituteReasonTextId with { Id = FieldPgM4SubstituteReason };
 
                 break;
             }
             case "FieldPgM5Substitution":
             {
-                substituteReasonTextId.Id = FieldPgM5SubstituteReason;
+                substituteReasonTextId = substituteReasonTextId with { Id = FieldPgM5SubstituteReason };
 
                 break;
             }

@@ -41,8 +41,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // Copies the choices of the first side onto the second side, one option at a time.
             // Each value is copied when the first side has one; otherwise the second side's value
             // is cleared, so a stale choice never survives on side 2.
-            var deviceMlfb1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1);
-            var deviceMlfb2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2);
+            var deviceMlfb1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+            var deviceMlfb2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
 
             // The device is copied only when the first side's device is an access point. Any other
             // device, or no device at all, leaves the second side's device empty.
@@ -60,8 +60,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             }
             
             // Transmit power attenuation is read from the device pages, not the antenna pages.
-            var transmitPowerAttenuation1 = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1);
-            var transmitPowerAttenuation2 = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2);
+            var transmitPowerAttenuation1 = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+            var transmitPowerAttenuation2 = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
 
             if (transmitPowerAttenuation1.HasValue)
             {
@@ -76,8 +76,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // attenuation choices even when side 1 has none selected.
             transmitPowerAttenuation2.AvailableValues = transmitPowerAttenuation1.AvailableValues;
 
-            var antennaMlfb1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1);
-            var antennaMlfb2 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2);
+            var antennaMlfb1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+            var antennaMlfb2 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
 
             // For the antenna, panel feedthrough and lightning protection, only the value is
             // copied. Side 2 keeps its own lists of available values.
@@ -90,8 +90,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
                 antennaMlfb2.ClearValue();
             }
 
-            var antennaAmount1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1);
-            var antennaAmount2 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2);
+            var antennaAmount1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+            var antennaAmount2 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
 
             if (antennaAmount1.HasValue)
             {
@@ -106,8 +106,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // a value.
             antennaAmount2.AvailableValues = antennaAmount1.AvailableValues;
 
-            var panelFeedThrough01 = WlanDistanceStructureHelper.GetPanelFeedthroughOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1);
-            var panelFeedThrough2 = WlanDistanceStructureHelper.GetPanelFeedthroughOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2);
+            var panelFeedThrough01 = WlanDistanceStructureHelper.GetPanelFeedthroughOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+            var panelFeedThrough2 = WlanDistanceStructureHelper.GetPanelFeedthroughOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
 
             if (panelFeedThrough01.HasValue)
             {
@@ -118,8 +118,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
                 panelFeedThrough2.ClearValue();
             }
 
-            var lightningProtection1 = WlanDistanceStructureHelper.GetLightningProtectionOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1);
-            var lightningProtection2 = WlanDistanceStructureHelper.GetLightningProtectionOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2);
+            var lightningProtection1 = WlanDistanceStructureHelper.GetLightningProtectionOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+            var lightningProtection2 = WlanDistanceStructureHelper.GetLightningProtectionOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
 
             if (lightningProtection1.HasValue)
             {
@@ -133,8 +133,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // Every cable option is looked up by its page and a cable key. Each cable copies its
             // value, its available values and its visibility, so the cable rows on side 2 are
             // shown and hidden the same way as on side 1.
-            var cableAccessPointToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToAntenna);
-            var cableAccessPointToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToAntenna);
+            var cableAccessPointToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToAntenna);
+            var cableAccessPointToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToAntenna);
             if (cableAccessPointToAntenna1.HasValue)
             {
                 cableAccessPointToAntenna2.Value = cableAccessPointToAntenna1.Value;
@@ -148,8 +148,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // The visibility is copied as it is, even when the value was cleared above.
             cableAccessPointToAntenna2.Visible = cableAccessPointToAntenna1.Visible;
 
-            var cableAccessPointToLightningProtection1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToLightningProtection);
-            var cableAccessPointToLightningProtection2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToLightningProtection);
+            var cableAccessPointToLightningProtection1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToLightningProtection);
+            var cableAccessPointToLightningProtection2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToLightningProtection);
             if (cableAccessPointToLightningProtection1.HasValue)
             {
                 cableAccessPointToLightningProtection2.Value = cableAccessPointToLightningProtection1.Value;
@@ -162,8 +162,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             cableAccessPointToLightningProtection2.AvailableValues = cableAccessPointToLightningProtection1.AvailableValues;
             cableAccessPointToLightningProtection2.Visible = cableAccessPointToLightningProtection1.Visible;
 
-            var cableAccessPointToPanelFeedthrough1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToPanelFeedthrough);
-            var cableAccessPointToPanelFeedthrough2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CableAccessPointToPanelFeedthrough);
+            var cableAccessPointToPanelFeedthrough1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToPanelFeedthrough);
+            var cableAccessPointToPanelFeedthrough2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableAccessPointToPanelFeedthrough);
             if (cableAccessPointToPanelFeedthrough1.HasValue)
             {
                 cableAccessPointToPanelFeedthrough2.Value = cableAccessPointToPanelFeedthrough1.Value;
@@ -176,8 +176,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             cableAccessPointToPanelFeedthrough2.AvailableValues = cableAccessPointToPanelFeedthrough1.AvailableValues;
             cableAccessPointToPanelFeedthrough2.Visible = cableAccessPointToPanelFeedthrough1.Visible;
 
-            var cableLightningProtectionToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CableLightningProtectionToAntenna);
-            var cableLightningProtectionToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CableLightningProtectionToAntenna);
+            var cableLightningProtectionToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableLightningProtectionToAntenna);
+            var cableLightningProtectionToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CableLightningProtectionToAntenna);
             if (cableLightningProtectionToAntenna1.HasValue)
             {
                 cableLightningProtectionToAntenna2.Value = cableLightningProtectionToAntenna1.Value;
@@ -190,8 +190,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             cableLightningProtectionToAntenna2.AvailableValues = cableLightningProtectionToAntenna1.AvailableValues;
             cableLightningProtectionToAntenna2.Visible = cableLightningProtectionToAntenna1.Visible;
 
-            var cablePanelFeedthroughToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CablePanelFeedthroughToAntenna);
-            var cablePanelFeedthroughToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CablePanelFeedthroughToAntenna);
+            var cablePanelFeedthroughToAntenna1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CablePanelFeedthroughToAntenna);
+            var cablePanelFeedthroughToAntenna2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CablePanelFeedthroughToAntenna);
             if (cablePanelFeedthroughToAntenna1.HasValue)
             {
                 cablePanelFeedthroughToAntenna2.Value = cablePanelFeedthroughToAntenna1.Value;
@@ -204,8 +204,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             cablePanelFeedthroughToAntenna2.AvailableValues = cablePanelFeedthroughToAntenna1.AvailableValues;
             cablePanelFeedthroughToAntenna2.Visible = cablePanelFeedthroughToAntenna1.Visible;
 
-            var cablePanelFeedthroughToLightningProtection1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage1, WlanDistanceConfiguratorConstants.WpAntenna.CablePanelFeedthroughToLightningProtection);
-            var cablePanelFeedthroughToLightningProtection2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfiguratorConstants.PageNames.AntennaPage2, WlanDistanceConfiguratorConstants.WpAntenna.CablePanelFeedthroughToLightningProtection);
+            var cablePanelFeedthroughToLightningProtection1 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CablePanelFeedthroughToLightningProtection);
+            var cablePanelFeedthroughToLightningProtection2 = WlanDistanceStructureHelper.GetCableOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.CablePanelFeedthroughToLightningProtection);
             if (cablePanelFeedthroughToLightningProtection1.HasValue)
             {
                 cablePanelFeedthroughToLightningProtection2.Value = cablePanelFeedthroughToLightningProtection1.Value;

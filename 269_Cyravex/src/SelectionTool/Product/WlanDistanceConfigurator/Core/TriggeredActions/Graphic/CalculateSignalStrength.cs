@@ -35,13 +35,13 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
                 // The country trigger is a literal string, while the other triggers come from the
                 // RF settings constants. The WLAN channel is listed twice.
                 yield return "Country";
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.WlanChannel;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.ChannelWidth;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.WlanChannel;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.IeeeStandard;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.GuardIntervall;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.TransmitPowerAttenuation;
-                yield return WlanDistanceConfiguratorConstants.WpRfSettings.DataRate;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.WlanChannel;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.ChannelWidth;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.WlanChannel;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.IeeeStandard;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.GuardIntervall;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.TransmitPowerAttenuation;
+                yield return WlanDistanceConfigurator.WlanDistanceStructureNames.WlanStretchPage.DataRate;
             }
         }
 
@@ -67,9 +67,9 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // signal strength of side 1 is set to 0.
             if (dataRateOption.HasValue && !databaseComboBoxConditionForCalculation)
             {
-                var transmitPowerAttenuationOption = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1);
-                var signalStrength1Option = WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1);
-                var deviceMlfb1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1);
+                var transmitPowerAttenuationOption = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+                var signalStrength1Option = WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+                var deviceMlfb1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
 
                 // With no device on side 1, the method returns here. The signal strength of side 1
                 // keeps its old value, and side 2 is not evaluated at all.
@@ -105,7 +105,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             {
                 // When the inputs are incomplete, the signal strength is reset to 0 rather than
                 // left at an earlier value.
-                WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage1).Value = 0;
+                WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1).Value = 0;
             }
 
             // Same condition as for side 1, evaluated separately. Both sides share the country,
@@ -113,10 +113,10 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
             // attenuation are specific to each side.
             if (dataRateOption.HasValue && !databaseComboBoxConditionForCalculation)
             {
-                var signalStrength2Option = WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2);
-                var transmitPowerAttenuationOption = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2);
+                var signalStrength2Option = WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
+                var transmitPowerAttenuationOption = WlanDistanceStructureHelper.GetTransmitPowerAttenuationOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
 
-                var deviceMlfb2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2);
+                var deviceMlfb2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
                 // With no device on side 2, the method returns here. The signal strength of side 2
                 // keeps its previous value.
                 if (!deviceMlfb2.HasValue)
@@ -146,7 +146,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
 
             else
             {
-                WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfiguratorConstants.PageNames.DevicePage2).Value = 0;
+                WlanDistanceStructureHelper.GetSignalStrengthOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2).Value = 0;
             }
         }
 

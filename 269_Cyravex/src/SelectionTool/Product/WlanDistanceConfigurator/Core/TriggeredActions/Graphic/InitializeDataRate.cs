@@ -26,14 +26,14 @@ internal class InitializeDataRate : WlanDistanceConfiguratorTriggeredAction
     {
         get
         {
-            yield return CsvResourceConstants.UserSelectionNames.Options.ProfiNet;
-            yield return CsvResourceConstants.UserSelectionNames.Options.ChannelWidth;
-            yield return CsvResourceConstants.UserSelectionNames.Options.WlanChannel;
-            yield return CsvResourceConstants.UserSelectionNames.Options.IeeeStandard;
-            yield return CsvResourceConstants.UserSelectionNames.Options.GuardIntervall;
-            yield return CsvResourceConstants.UserSelectionNames.Options.AntennaAmount;
-            yield return CsvResourceConstants.UserSelectionNames.Options.AntennaMlfb;
-            yield return CsvResourceConstants.UserSelectionNames.Options.DeviceMlfb;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.ProfiNet;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.ChannelWidth;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.WlanChannel;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.IeeeStandard;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.GuardIntervall;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.AntennaAmount;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.Mlfb;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.Mlfb;
         }
     }
 
@@ -43,9 +43,9 @@ internal class InitializeDataRate : WlanDistanceConfiguratorTriggeredAction
         var channelWidthOption = WlanDistanceStructureHelper.GetChannelWidthOption(model);
         var guardIntervallOption = WlanDistanceStructureHelper.GetGuardIntervallOption(model);
         
-        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, CsvResourceConstants.ParticipantNames.AntennaPage1);
-        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage1);
-        var deviceMlfbOption2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage2);
+        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+        var deviceMlfbOption2 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
         var device1Internal = deviceMlfbOption1.HasValue && WlanDistanceConfigurationHelper.IsAntennaInternal(_wlanDistanceConfiguratorMetaInfos.ProductService, deviceMlfbOption1.Value);
         var device2Internal = deviceMlfbOption2.HasValue && WlanDistanceConfigurationHelper.IsAntennaInternal(_wlanDistanceConfiguratorMetaInfos.ProductService, deviceMlfbOption2.Value);
         // An internal antenna on device 1 counts the same as a chosen antenna amount. Likewise an
@@ -54,8 +54,8 @@ internal class InitializeDataRate : WlanDistanceConfiguratorTriggeredAction
         var hasDevices = ieeeOption.HasValue || device2Internal;
         var disableDataRate = !hasAntennas || !hasDevices;
 
-        var streamsOption1 = WlanDistanceStructureHelper.GetStreamsOption(model, CsvResourceConstants.ParticipantNames.DevicePage1);
-        var streamsOption2 = WlanDistanceStructureHelper.GetStreamsOption(model, CsvResourceConstants.ParticipantNames.DevicePage2);
+        var streamsOption1 = WlanDistanceStructureHelper.GetStreamsOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+        var streamsOption2 = WlanDistanceStructureHelper.GetStreamsOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
         
         // The list stays empty when the rate is disabled, or when an 802.11n or 802.11ac standard
         // lacks a guard interval or channel width. The short-circuit on disableDataRate keeps
@@ -77,7 +77,7 @@ internal class InitializeDataRate : WlanDistanceConfiguratorTriggeredAction
         var dataOption = WlanDistanceStructureHelper.GetDataRateOption(model);
         if (!nValueSelected)
         {
-            var deviceMlfbOption = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage1);
+            var deviceMlfbOption = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
             // The rate list is looked up with device 1's article only, and with an empty channel
             // width or a null guard interval when those are unset.
             dataRates = _wlanDistanceConfiguratorMetaInfos.ProductService.GetDataRateList(ieeeOption.Value, channelWidthOption.HasValue ? channelWidthOption.Value : String.Empty, guardIntervallOption.HasValue ? GuardIntervalPair.GetGuardIntervalValue(guardIntervallOption.Value) : null, InvariantCultureConverter.IntToString(streamsAmount!), deviceMlfbOption.Value).ToList();

@@ -22,18 +22,18 @@ internal class InitializeDeviceProperties : WlanDistanceConfiguratorTriggeredAct
     {
         get
         {
-            yield return CsvResourceConstants.UserSelectionNames.Options.WlanDistanceConfigurator;
-            yield return CsvResourceConstants.UserSelectionNames.Options.DeviceMlfb;
-            yield return CsvResourceConstants.UserSelectionNames.Options.Country;
-            yield return CsvResourceConstants.UserSelectionNames.Options.IeeeStandard;
-            yield return CsvResourceConstants.UserSelectionNames.Options.ProfiNet;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.RootName;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.Mlfb;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.Country;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.IeeeStandard;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.ProfiNet;
         }
     }
 
     public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)
     {
-        SetParticipantTransmitPowerAttenuation(model, CsvResourceConstants.ParticipantNames.DevicePage1);
-        SetParticipantTransmitPowerAttenuation(model, CsvResourceConstants.ParticipantNames.DevicePage2);
+        SetParticipantTransmitPowerAttenuation(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
+        SetParticipantTransmitPowerAttenuation(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
     }
 
     private void SetParticipantTransmitPowerAttenuation(IGraph model, string participant)

@@ -23,11 +23,11 @@ internal class InitializeWlanStretch : WlanDistanceConfiguratorTriggeredAction
     {
         get
         {
-            yield return CsvResourceConstants.UserSelectionNames.Options.WlanDistanceConfigurator;
-            yield return CsvResourceConstants.UserSelectionNames.Options.AntennaDistance;
-            yield return CsvResourceConstants.UserSelectionNames.Options.Country;
-            yield return CsvResourceConstants.UserSelectionNames.Options.IeeeStandard;
-            yield return CsvResourceConstants.UserSelectionNames.Options.WlanChannel;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.RootName;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.WlanStretchPage.AntennaDistance;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.Country;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.IeeeStandard;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.WlanChannel;
         }
     }
 

@@ -26,24 +26,24 @@ internal class ResetAntennaAndDeviceByIeee : WlanDistanceConfiguratorTriggeredAc
     {
         get
         {
-            yield return CsvResourceConstants.UserSelectionNames.Options.IeeeStandard;
+            yield return WlanDistanceConfigurator.WlanDistanceStructureNames.SettingsPage.IeeeStandard;
         }
     }
 
     public override void Execute(IGraph model, IEnumerable<UserSelectionConfiguratorBusinessObject> changedOptions)
     {
-        var antennaMlfbOption = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, CsvResourceConstants.ParticipantNames.AntennaPage1);
-        var antennaAmountOption = WlanDistanceStructureHelper.GetAntennaAmountOption(model, CsvResourceConstants.ParticipantNames.AntennaPage1);
+        var antennaMlfbOption = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
+        var antennaAmountOption = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna1);
         ResetAntennaAndAmountOption(antennaMlfbOption,  antennaAmountOption);
         
-        var deviceMlfbOption = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage1);
+        var deviceMlfbOption = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
         ResetDeviceOption(deviceMlfbOption);
         
-        var antennaMlfbOption1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, CsvResourceConstants.ParticipantNames.AntennaPage2);
-        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, CsvResourceConstants.ParticipantNames.AntennaPage2);
+        var antennaMlfbOption1 = WlanDistanceStructureHelper.GetAntennaMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
+        var antennaAmountOption1 = WlanDistanceStructureHelper.GetAntennaAmountOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.AntennaPage.NameAntenna2);
         ResetAntennaAndAmountOption(antennaMlfbOption1,  antennaAmountOption1);
         
-        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, CsvResourceConstants.ParticipantNames.DevicePage2);
+        var deviceMlfbOption1 = WlanDistanceStructureHelper.GetDeviceMlfbOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
         ResetDeviceOption(deviceMlfbOption1);
     }
     

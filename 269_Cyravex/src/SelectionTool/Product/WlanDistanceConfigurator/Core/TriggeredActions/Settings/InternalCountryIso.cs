@@ -36,7 +36,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
 
             // The product service is resolved through the service locator here instead of from the
             // meta infos.
-            var productService = ServiceLocation.ServiceLocator.Current.GetInstance<Business.SelectionTool.Services.IProductService>();
+            var productService = ServiceLocation.ServiceLocator.Current.GetInstance<Cyravex.Business.SelectionTool.Services.IProductService>();
             countryIsoOffOption.Value = productService.GetCountryIsoCode(countryOffOption.Value);
         }
     }

@@ -190,7 +190,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
         {
             if (AccessorySelector == null)
             {
-                CloseByException(new CpuAssistantException("AccessorySelector is null"));
+                ClosePopup(PopupCloseStates.Exception, new CpuAssistantException("AccessorySelector is null"));
                 return;
             }
 

@@ -52,7 +52,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
             set
             {
                 _showDescription = value;
-                OnPropertyChanged(() => ShowDescription);
+                RaisePropertyChanged(() => ShowDescription);
             }
         }
 
@@ -62,7 +62,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
             private set
             {
                 _timeSlices = value;
-                OnPropertyChanged(() => TimeSlices);
+                RaisePropertyChanged(() => TimeSlices);
             }
         }
         public bool IsBusy
@@ -71,10 +71,10 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
             set
             {
                 _isBusy = value;
-                OnPropertyChanged(() => IsBusy);
+                RaisePropertyChanged(() => IsBusy);
                 // IsNotBusy is derived from IsBusy, so it must be raised too or bindings to it go
                 // stale.
-                OnPropertyChanged(() => IsNotBusy);
+                RaisePropertyChanged(() => IsNotBusy);
             }
         }
         public bool IsNotBusy => !IsBusy;
@@ -140,7 +140,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
             var printOptions = new Cyravex.Base.SelectionTool.Printing.PrintOptions(false, true)
             {
                 TargetPath = fileDialog.FileName,
-                TargetFormat = Cyravex.Base.SelectionTool.Printing.PrintFormats.PDF,
+                TargetFormat = Cyravex.Base.SelectionTool.Printing.PrintFormats.Pdf,
                 AutoOpenTargetPath = true,
                 CurrentCulture = _core.ProgramTextProvider.CurrentCulture,
                 //Details

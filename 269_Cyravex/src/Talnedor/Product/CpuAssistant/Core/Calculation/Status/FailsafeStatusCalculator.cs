@@ -37,7 +37,7 @@ internal class FailsafeStatusCalculator : IStatusCalculator
 	public CpuLoadStatus StatusOverall()
 	{
 		var staticLoadStatus = StatusByRequirements();
-		if (staticLoadStatus != CpuLoadStatus.NoError)
+		if (staticLoadStatus != CpuLoadStatus.Okay)
 			return staticLoadStatus;
 
 		return StatusByLoad();
@@ -46,12 +46,12 @@ internal class FailsafeStatusCalculator : IStatusCalculator
 	public CpuLoadStatus StatusByLoad()
 	{
 		if (_loadCalculator.FailsafeLoadPercentage() <= LoadLimitCritical)
-			return CpuLoadStatus.LoadNoWarning;
+			return CpuLoadStatus.Okay;
 
 		if (_loadCalculator.FailsafeLoadPercentage() <= LoadLimitExceeded)
-			return CpuLoadStatus.LoadWarning;
+			return CpuLoadStatus.Warning;
 
-		return CpuLoadStatus.LoadError;
+		return CpuLoadStatus.CriticalLoadExceeded;
 	}
 
 	public CpuLoadStatus StatusByRequirements()
@@ -62,31 +62,31 @@ internal class FailsafeStatusCalculator : IStatusCalculator
 		    (_motionControlDeviceAnalyzer.IsMotionEnabled(_device)
 		     && !_motionControlDeviceAnalyzer.IsMotionControlCpu(_productService, _loadCalculator.CpuMlfb)))
 		{
-			return CpuLoadStatus.FailsafeInvalidCpu;
+			return CpuLoadStatus.CriticalUnsupportedCpu;
 		}
 
 		// The checks run in a fixed order, and only the first failing one is reported.
 		if (!CpuIsFailsafeCpu())
 		{
-			return CpuLoadStatus.NoFailsafeCpu;
+			return CpuLoadStatus.CriticalUnsupportedCpu;
 		}
 
 		if (IsSafeKinematicsEnabledButUnsupported())
 		{
-			return CpuLoadStatus.SafeKinematicsUnsupported;
+			return CpuLoadStatus.CriticalSafeKinematicsUnsupported;
 		}
 
 		if (IsSuperTrakSelectedButUnsupportedOrExceeded())
 		{
-			return CpuLoadStatus.SuperTrakUnsupportedOrExceeded;
+			return CpuLoadStatus.CriticalSuperTrakUnsupported;
 		}
 
 		if (IsMultiCarrierSystemsSelectedButUnsupportedOrExceeded())
 		{
-			return CpuLoadStatus.MultiCarrierSystemsUnsupportedOrExceeded;
+			return CpuLoadStatus.CriticalMultiCarrierSystemsUnsupported;
 		}
 
-		return CpuLoadStatus.NoError;
+		return CpuLoadStatus.Okay;
 	}
 
 	private bool IsMultiCarrierSystemsSelectedButUnsupportedOrExceeded()

@@ -15,16 +15,16 @@ internal class IrrelevantStatusCalculator : IStatusCalculator
 
 	public CpuLoadStatus StatusOverall()
 	{
-		return CpuLoadStatus.FailsafeInvalidCpu;
+		return CpuLoadStatus.Irrelevant;
 	}
 
 	public CpuLoadStatus StatusByLoad()
 	{
-		return CpuLoadStatus.FailsafeInvalidCpu;
+		return CpuLoadStatus.Irrelevant;
 	}
 
 	public CpuLoadStatus StatusByRequirements()
 	{
-		return CpuLoadStatus.FailsafeInvalidCpu;
+		return CpuLoadStatus.Irrelevant;
 	}
 }

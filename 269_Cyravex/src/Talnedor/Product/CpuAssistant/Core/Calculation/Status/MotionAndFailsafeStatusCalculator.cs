@@ -23,14 +23,14 @@ class MotionAndFailsafeStatusCalculator : IStatusCalculator
     _failsafeStatusCalculator = failsafeStatusCalculator;
   }
 
-  public ValueWithUnit LoadLimitCritical => 45.Percent();
-  public ValueWithUnit LoadLimitExceeded => 80.Percent();
+  public ValueWithUnit LoadLimitCritical => 45.As(Unit.Percent);
+  public ValueWithUnit LoadLimitExceeded => 80.As(Unit.Percent);
 
   public CpuLoadStatus StatusOverall()
   {
     CpuLoadStatus statusBasedOnReq = StatusByRequirements();
     // Any non-Green requirement result wins; load is rated only when requirements pass.
-    return statusBasedOnReq != CpuLoadStatus.Green ? statusBasedOnReq : StatusByLoad();
+    return statusBasedOnReq != CpuLoadStatus.Okay ? statusBasedOnReq : StatusByLoad();
   }
 
 
@@ -43,9 +43,9 @@ class MotionAndFailsafeStatusCalculator : IStatusCalculator
     // 80% is Red.
     return load switch
     {
-      _ when load <= LoadLimitCritical => CpuLoadStatus.GreenWithFlag,
-      _ when load <= LoadLimitExceeded => CpuLoadStatus.Yellow,
-      _ => CpuLoadStatus.Red
+      _ when load <= LoadLimitCritical => CpuLoadStatus.Okay,
+      _ when load <= LoadLimitExceeded => CpuLoadStatus.Warning,
+      _ => CpuLoadStatus.CriticalLoadExceeded
     };
   }
 
@@ -53,14 +53,14 @@ class MotionAndFailsafeStatusCalculator : IStatusCalculator
   {
     CpuLoadStatus motionStatusBasedOnReq = _motionStatusCalculator.StatusByRequirements();
     CpuLoadStatus failsafeStatusBasedOnReq = _failsafeStatusCalculator.StatusByRequirements();
-    // Codes at or above Blue outrank the rest, so the higher of the two codes is returned.
-    if ((int)motionStatusBasedOnReq >= (int)CpuLoadStatus.Blue || (int)failsafeStatusBasedOnReq >= (int)CpuLoadStatus.Blue)
+    // Codes at or above Critical (the requirement failures) outrank the rest, so the higher of the two codes is returned.
+    if ((int)motionStatusBasedOnReq >= (int)CpuLoadStatus.Critical || (int)failsafeStatusBasedOnReq >= (int)CpuLoadStatus.Critical)
       return (int)motionStatusBasedOnReq < (int)failsafeStatusBasedOnReq ? failsafeStatusBasedOnReq : motionStatusBasedOnReq;
     // One Green side is enough for Green, even if the other side is None or lower.
-    if (motionStatusBasedOnReq == CpuLoadStatus.Green || failsafeStatusBasedOnReq == CpuLoadStatus.Green)
-      return CpuLoadStatus.Green;
-    if (motionStatusBasedOnReq == CpuLoadStatus.None && failsafeStatusBasedOnReq == CpuLoadStatus.None)
-      return CpuLoadStatus.None;
+    if (motionStatusBasedOnReq == CpuLoadStatus.Okay || failsafeStatusBasedOnReq == CpuLoadStatus.Okay)
+      return CpuLoadStatus.Okay;
+    if (motionStatusBasedOnReq == CpuLoadStatus.Inconclusive && failsafeStatusBasedOnReq == CpuLoadStatus.Inconclusive)
+      return CpuLoadStatus.Inconclusive;
     return (int)motionStatusBasedOnReq < (int)failsafeStatusBasedOnReq ? failsafeStatusBasedOnReq : motionStatusBasedOnReq;
   }
 }

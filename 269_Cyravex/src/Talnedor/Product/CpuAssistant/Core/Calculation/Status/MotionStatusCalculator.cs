@@ -28,28 +28,28 @@ class MotionStatusCalculator : IStatusCalculator
     _helper = helper;
   }
 
-  public ValueWithUnit LoadLimitCritical => 45.Percent();
+  public ValueWithUnit LoadLimitCritical => 45.As(Unit.Percent);
   /// <summary>
   /// Motion alone turns Red above 65%, lower than the 80% used once failsafe load is added.
   /// </summary>
-  public ValueWithUnit LoadLimitExceeded => 65.Percent();
+  public ValueWithUnit LoadLimitExceeded => 65.As(Unit.Percent);
 
   public CpuLoadStatus StatusOverall()
   {
     CpuLoadStatus statusBasedOnReq = StatusByRequirements();
-    return statusBasedOnReq != CpuLoadStatus.Green ? statusBasedOnReq : StatusByLoad();
+    return statusBasedOnReq != CpuLoadStatus.Okay ? statusBasedOnReq : StatusByLoad();
   }
 
   public CpuLoadStatus StatusByLoad()
   {
     var load = _loadCalculator.MotionControlLoadPercentage();
     // A missing load value yields None rather than a colour.
-    if (load.IsNull) return CpuLoadStatus.None;
+    if (load.IsNull) return CpuLoadStatus.Inconclusive;
     return load switch
     {
-      _ when load <= LoadLimitCritical => CpuLoadStatus.GreenWithFlag,
-      _ when load <= LoadLimitExceeded => CpuLoadStatus.Yellow,
-      _ => CpuLoadStatus.Red
+      _ when load <= LoadLimitCritical => CpuLoadStatus.Okay,
+      _ when load <= LoadLimitExceeded => CpuLoadStatus.Warning,
+      _ => CpuLoadStatus.CriticalLoadExceeded
     };
   }
 
@@ -60,11 +60,11 @@ class MotionStatusCalculator : IStatusCalculator
   public CpuLoadStatus StatusByRequirements()
   {
     CpuLoadStatus statusBasedOnClock = StatusByMotionClockCycle();
-    if(statusBasedOnClock != CpuLoadStatus.Green)
+    if(statusBasedOnClock != CpuLoadStatus.Okay)
       return statusBasedOnClock;
     
     var statusBasedOnMotionSupport = StatusByMotionSupport();
-    if (statusBasedOnMotionSupport != CpuLoadStatus.Green)
+    if (statusBasedOnMotionSupport != CpuLoadStatus.Okay)
       return statusBasedOnMotionSupport;
 
     var statusBasedOnCredits = StatusByCreditSystem();
@@ -74,9 +74,9 @@ class MotionStatusCalculator : IStatusCalculator
   private CpuLoadStatus StatusByMotionClockCycle()
   {
     if (IsMotionCycleBelowMinimum())
-      return CpuLoadStatus.MotionCycleTooShort;
+      return CpuLoadStatus.CriticalMotionClockTooLow;
 
-    return CpuLoadStatus.Green;
+    return CpuLoadStatus.Okay;
   }
 
   private bool IsMotionCycleBelowMinimum()
@@ -96,10 +96,10 @@ class MotionStatusCalculator : IStatusCalculator
   {
     // Standard credits are checked before extended; both overruns give the same status.
     if (CreditsStandardExceeded())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalCreditSystemExceeded;
     if (CreditsExtendedExceeded())
-      return CpuLoadStatus.UnsupportedByCpu;
-    return CpuLoadStatus.Green;
+      return CpuLoadStatus.CriticalCreditSystemExceeded;
+    return CpuLoadStatus.Okay;
   }
 
   private bool CreditsExtendedExceeded()
@@ -117,24 +117,24 @@ class MotionStatusCalculator : IStatusCalculator
     // A CPU that is not a motion-capable CPU returns None, which ends the requirement chain before
     // any feature check.
     if (!IsMotionCapableCpu())
-      return CpuLoadStatus.None;
+      return CpuLoadStatus.Inconclusive;
     if(!HasSufficientMotionControlLevel())
-      return CpuLoadStatus.InsufficientMotionControlLevel;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (HasUnsupportedCamDiscs())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (HasUnsupportedUserDefinedKinematics())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (HasUnsupportedAxesUpTo4D())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (HasUnsupportedAxesMoreThan4D())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (HasUnsupportedMotionInterpreter())
-      return CpuLoadStatus.UnsupportedByCpu;
+      return CpuLoadStatus.CriticalUnsupportedCpu;
     if (IsMultiCarrierSystemsSelectedButUnsupportedOrExceeded())
-      return CpuLoadStatus.MultiCarrierSystemsUnsupportedOrExceeded;
+      return CpuLoadStatus.CriticalMultiCarrierSystemsUnsupported;
     if (IsSuperTrakSelectedButUnsupportedOrExceeded())
-      return CpuLoadStatus.SuperTrakUnsupportedOrExceeded;
-    return CpuLoadStatus.Green;
+      return CpuLoadStatus.CriticalSuperTrakUnsupported;
+    return CpuLoadStatus.Okay;
   }
   private bool IsMultiCarrierSystemsSelectedButUnsupportedOrExceeded()
   {

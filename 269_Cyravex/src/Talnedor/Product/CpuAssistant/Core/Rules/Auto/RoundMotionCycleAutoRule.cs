@@ -72,7 +72,7 @@ public class RoundMotionCycleAutoRule : BaseDeviceRule
 			var device = item.Device;
 			// The device sub-graph is replaced after the property is set so that the graph holds
 			// the rounded value.
-			device.SetProperty(item.Key, item.Value, updateChangedDate: true);
+			device.SetProperty(item.Key, item.Value);
 			RuleHelper.ReplaceDeviceSubGraph(item.DeviceGraph, device, this, SolutionGraph, FactLocator);
 		}
 

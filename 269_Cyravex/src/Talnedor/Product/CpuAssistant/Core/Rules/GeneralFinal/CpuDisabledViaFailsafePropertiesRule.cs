@@ -33,7 +33,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal
 
                 // Failsafe is not checked here. Any overload with motion off is reported against
                 // the failsafe load.
-                if (CpuLoadStatus.CpuOverload == calculator.LoadStatus() && motionEnabled.IsFalsy())
+                if (CpuLoadStatus.CriticalLoadExceeded == calculator.LoadStatus() && motionEnabled.IsFalsy())
                 {
                     var failSafePercentage = calculator.FailsafeLoadPercentage().Round(0).AsDisplayValue();
                     var loadLimitExceeded = calculator.LoadLimitExceeded.Round(0).AsDisplayValue();

@@ -32,7 +32,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal
                 var motionEnabled = device.GetProperty("MotionEnabled");
                 var failsafeActive = device.GetProperty("Failsafe");
 
-                if (CpuLoadStatus.CpuOverload == calculator.LoadStatus() && motionEnabled.IsTruthy() && failsafeActive.IsTruthy())
+                if (CpuLoadStatus.CriticalLoadExceeded == calculator.LoadStatus() && motionEnabled.IsTruthy() && failsafeActive.IsTruthy())
                 {
                     var motionControlLoadPercentage = calculator.MotionControlLoadPercentage();
                     var failsafeLoadPercentage = calculator.FailsafeLoadPercentage();

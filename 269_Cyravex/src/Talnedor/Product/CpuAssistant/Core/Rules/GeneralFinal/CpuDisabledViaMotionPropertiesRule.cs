@@ -37,7 +37,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal
 
                 // Failsafe must be falsy so that this warning does not overlap with the combined
                 // motion and failsafe rule.
-                if (CpuLoadStatus.CpuOverload == calculator.LoadStatus() && motionEnabled.IsTruthy() && failsafeActive.IsFalsy())
+                if (CpuLoadStatus.CriticalLoadExceeded == calculator.LoadStatus() && motionEnabled.IsTruthy() && failsafeActive.IsFalsy())
                 {
 
                     // Only the motion control share is reported, rounded to a whole number.

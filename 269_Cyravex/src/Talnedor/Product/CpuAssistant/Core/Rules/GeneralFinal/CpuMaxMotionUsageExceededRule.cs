@@ -34,7 +34,7 @@ internal class CpuMaxMotionUsageExceededRule : BaseRule
 
       // Only the MaxMotionUsageExceeded status counts as a violation; any other status, including
       // other overload states, is recorded as conforming.
-      if (calculator.LoadStatus() == CpuLoadStatus.MaxMotionUsageExceeded)
+      if (calculator.LoadStatus() == CpuLoadStatus.CriticalCreditSystemExceeded)
         ConstraintViolations.Add(new RuleConstraintViolation
         {
           Object = device,

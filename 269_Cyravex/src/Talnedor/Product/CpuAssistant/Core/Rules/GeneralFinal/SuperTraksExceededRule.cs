@@ -4,6 +4,7 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
+using Cyravex.Business.ValueObjects;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal;
 

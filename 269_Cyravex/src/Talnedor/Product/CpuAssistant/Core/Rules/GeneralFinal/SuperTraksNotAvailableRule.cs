@@ -3,6 +3,7 @@ using Cyravex.Business.SelectionTool.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Rule;
+using Cyravex.Business.ValueObjects;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal;
 

@@ -4,6 +4,7 @@ using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
 using System.Collections.Generic;
+using static Cyravex.Talnedor.Product.UserSelection.TextIds.ElectricalSettings;
 
 namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core.TriggeredActions
 {
@@ -333,14 +334,14 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core.TriggeredActions
         }
 
         /// <summary>
-        /// Notification maps to "1"; every other value falls back to the enum member name, so
+        /// CoordType1 (another version's Notification) maps to "1"; every other value falls back to the enum member name, so
         /// adding a member that needs another text means adding a case here.
         /// </summary>
-        private static string MapCoordinationTypeUl(Cyravex.Plugin.Product.ElectricalSettings.CoordinationType coordinationType)
+        private static string MapCoordinationTypeUl(Cyravex.Plugin.Product.LoadFeeder.CoordinationType coordinationType)
         {
             return coordinationType switch
             {
-                Cyravex.Plugin.Product.ElectricalSettings.CoordinationType.Notification => "1",
+                Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1 => "1",
                 _ => coordinationType.ToString()
             };
         }
@@ -354,7 +355,7 @@ namespace Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core.TriggeredActions
         {
             return tripClass switch
             {
-                Cyravex.Plugin.Product.ElectricalSettings.OverloadClass.Class05 => "5",
+                Cyravex.Plugin.Product.ElectricalSettings.OverloadClass.Class5 => "5",
                 Cyravex.Plugin.Product.ElectricalSettings.OverloadClass.Class10 => "10",
                 Cyravex.Plugin.Product.ElectricalSettings.OverloadClass.Class20 => "20",
                 Cyravex.Plugin.Product.ElectricalSettings.OverloadClass.Class30 => "30",

@@ -39,7 +39,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
             // The catalog is read and filtered once per run, and the result is shared by every
             // list built from it below.
             var allArticles = ServiceWrapper.ProductService
-                .GetArticlesForDeviceType("IWLAN", false, EditionsFilterMode.LatestOnly, false)
+                .GetArticlesForDeviceType("IWLAN", false, EditionsFilterMode.Use, false)
                 .Where(article => ServiceWrapper.ProductService.GetArticleType(article) == "A")
                 .ToList();
 

@@ -6,6 +6,7 @@ using Cyravex.Graph;
 using Cyravex.Talnedor.Product.IpcConfigurator.Services.ChangeSetStructure.Exceptions;
 using Cyravex.Talnedor.Product.IpcConfigurator.Services.ChangeSetStructure.Structure;
 using Cyravex.XGraph;
+using ChangeSetTexts = Cyravex.Talnedor.Product.IpcConfigurator.Services.ChangeSetStructure.Structure.Texts;
 
 namespace Cyravex.Talnedor.Product.IpcConfigurator.Services.ChangeSetStructure.Factories;
 
@@ -24,7 +25,7 @@ public class ChangeSetGraphFactory : XGraphFactory
     /// <summary>
     /// Returns null instead of throwing when the stored type builds a node rather than an edge.
     /// </summary>
-    public override IXEdge CreateEdge(IReadOnlyDictionary<string, object> properties) =>
+    public override IXEdge CreateEdge(IDictionary<string, object> properties) =>
         CreateGraphElement(properties) as IXEdge;
 
     public override IXEdge CreateEdge(IXNode source, IXNode target)
@@ -42,7 +43,7 @@ public class ChangeSetGraphFactory : XGraphFactory
 
     public override IXGraph CreateGraph() => new ChangeSetGraph();
 
-    private static IGraphElement CreateGraphElement(IReadOnlyDictionary<string, object> properties)
+    private static IGraphElement CreateGraphElement(IDictionary<string, object> properties)
     {
         ArgumentNullException.ThrowIfNull(properties, nameof(properties));
         // Only the "Type" entry picks the concrete class; an absent key leaves the default pair,
@@ -60,7 +61,7 @@ public class ChangeSetGraphFactory : XGraphFactory
     /// <summary>
     /// Returns null when the stored type builds an edge rather than a node.
     /// </summary>
-    public override IXNode CreateNode(IReadOnlyDictionary<string, object> properties) =>
+    public override IXNode CreateNode(IDictionary<string, object> properties) =>
         CreateGraphElement(properties) as IXNode;
 }
 
@@ -75,7 +76,7 @@ public class GraphElementFactory : GraphElementFactoryBase
     /// Each type gets a parameterless placeholder instance; the stored properties are not used
     /// here, so string members start empty and prices at zero.
     /// </summary>
-    protected override Func<IReadOnlyDictionary<string, object>, IGraphElement> ResolveConstructorFunc(Type type)
+    protected override Func<IDictionary<string, object>, IGraphElement> ResolveConstructorFunc(Type type)
     {
         if (typeof(ChangeSet) == type) return _ => new ChangeSet(string.Empty);
         if (typeof(GlobaleSettings) == type) return _ => new GlobaleSettings();
@@ -88,7 +89,7 @@ public class GraphElementFactory : GraphElementFactoryBase
         // Listed after RegionalPriceGroup but matched by exact type, so the subclass never falls
         // into this branch.
         if (typeof(PriceGroup) == type) return _ => new PriceGroup(string.Empty, string.Empty, false, string.Empty);
-        if (typeof(Texts) == type) return _ => new Texts(string.Empty);
+        if (typeof(ChangeSetTexts) == type) return _ => new ChangeSetTexts(string.Empty);
         if (typeof(TranslatedTextElement) == type) return _ => new TranslatedTextElement();
         if (typeof(IdentifiableAssociation) == type) return _ => new IdentifiableAssociation("IdentifiableAssociation", false);
         if (typeof(AssemblyCenter) == type) return _ => new AssemblyCenter();

@@ -20,12 +20,12 @@ internal class ChangeSetGraph : XGraph.XGraph, IChangeSetGraph
                 new ArgumentNullException(nameof(identifiableAssociation)));
         }
 
-        AddNode(identifiableAssociation);
+        AddEdge(identifiableAssociation);
     }
 
     /// <summary>
-    /// A change set always becomes a root node, unlike associations, which are added as plain
-    /// nodes.
+    /// A change set always becomes a root node, unlike associations, which are added as
+    /// edges.
     /// </summary>
     public void Add(ChangeSet changeSet)
     {

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;

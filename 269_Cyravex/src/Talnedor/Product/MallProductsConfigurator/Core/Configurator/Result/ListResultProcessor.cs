@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Collections;
@@ -196,7 +197,7 @@ namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Re
                 ExtractedSaveData = resultData.ExtractedSaveData,
                 IsCompleted = true
             }
-            .Execute();
+            .Execute(null);
         }
 
         /// <summary>

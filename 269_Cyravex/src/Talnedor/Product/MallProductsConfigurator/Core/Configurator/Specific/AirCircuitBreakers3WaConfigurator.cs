@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.HtmlModification;

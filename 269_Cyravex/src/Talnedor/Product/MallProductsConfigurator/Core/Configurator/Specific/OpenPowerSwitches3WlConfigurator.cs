@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Collections;

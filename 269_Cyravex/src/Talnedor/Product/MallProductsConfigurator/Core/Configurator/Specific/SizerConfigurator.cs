@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.Views;
 using System;
 using System.Globalization;
 using Cyravex.Business.SelectionTool.Model;

@@ -41,7 +41,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
             }
         }
 
-        public string Mlfb => ConfiguratorCore.SolutionGraph.GetArticleForNetworkInterface(_networkInterface).Mlfb;
+        public string Mlfb => NetworkHelper.GetArticleForNetworkInterface(ConfiguratorCore.SolutionGraph, _networkInterface).Mlfb;
 
         public string Dc24VoltType => _networkInterface.GetProperty("Dc24VoltInterfaceType") as string;
 

@@ -33,7 +33,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
 
         private static IReadOnlyDevice GetAccessor(Device device)
         {
-            return ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>().CreateAccessor(device);
+            return ServiceLocator.Current.GetInstance<IPluginGraphAccessorFactory>().CreateAccessor<IReadOnlyDevice>(device);
         }
 
         public void Refresh(GraphChangeSet changeSet)

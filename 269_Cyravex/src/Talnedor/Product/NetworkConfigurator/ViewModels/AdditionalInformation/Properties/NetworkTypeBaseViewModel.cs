@@ -84,7 +84,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                     // another goes through the connect command.
                     if (null != value.Network && (null == CurrentNetwork || null == CurrentNetwork.Network))
                     {
-                        ConfiguratorCore.ConnectNetworkInterfaceWithNetwork(value.Network, CurrentNetworkInterface);
+                        ConfiguratorCore.ConnectNetworkInterfaceWithNetwork(value.Network, CurrentNetworkInterface, null);
                         return;
                     }
                     

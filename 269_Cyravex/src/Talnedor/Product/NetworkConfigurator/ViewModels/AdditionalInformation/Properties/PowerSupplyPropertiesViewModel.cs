@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;

@@ -326,7 +326,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                 // selection.
                 IoControllers = new List<IoControllerViewModel>
                 {
-                    new IoControllerViewModel(ConfiguratorCore.LocaleText)
+                    new IoControllerViewModel(ConfiguratorCore.LocaleText, null)
                 };
 
                 CurrentIoController = IoControllers.First();
@@ -340,7 +340,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                 var ioControllerViewModels = new List<IoControllerViewModel>
                 {
                     //add empty io controller
-                    new IoControllerViewModel(ConfiguratorCore.LocaleText)
+                    new IoControllerViewModel(ConfiguratorCore.LocaleText, null)
                 };
 
                 var devices = IoControllerHelper.GetPossibleIoControllers(ConfiguratorCore.SolutionGraph, ConfiguratorCore.ProductService, Device);

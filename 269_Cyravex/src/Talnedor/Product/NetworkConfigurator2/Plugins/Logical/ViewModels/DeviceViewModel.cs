@@ -18,7 +18,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Plugins.Logical.ViewMode
         /// </summary>
         public DeviceViewModel(Services services, INetworkConfiguratorPlugin plugin, Device component) : base(plugin, component)
         {
-            var graphicParams = new GraphicMetaInfos(services.Graph, services.ProductService, ImageTypes.DeviceType)
+            var graphicParams = new GraphicMetaInfos(services.Graph, services.ProductService, ImageTypes.NetworkLogical)
             {
                 FallbackIdentifier = component.DeviceTypeId
             };

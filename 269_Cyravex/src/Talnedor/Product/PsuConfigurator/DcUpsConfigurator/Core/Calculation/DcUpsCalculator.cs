@@ -130,7 +130,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Core.Calcul
         {
             // The article group membership is queried once and then cached for the lifetime of the
             // calculator.
-            return _allMainModules ?? (_allMainModules = _productService.GetArticleGroupMembers("SitopSystem", propertyFilter: "DcUpsCalculation").ToList());
+            return _allMainModules ?? (_allMainModules = _productService.GetArticleGroupMembers("SitopSystem", Cyravex.Business.EditionsFilterMode.Use, "DcUpsCalculation").ToList());
         }
 
         private bool HasMatchingConnector(string mlfb, DataConnector connectionType)

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using Cyravex.Text;
 using Cyravex.PropertyGrid;
 using System.Collections.Generic;

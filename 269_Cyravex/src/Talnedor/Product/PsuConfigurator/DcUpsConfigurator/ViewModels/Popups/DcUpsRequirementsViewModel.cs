@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using System;
 using System.Collections.Generic;
 using Cyravex.Collections;

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -76,7 +77,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.
 
             // The comparison grid always holds this single item, so CompareItems[0] is always
             // present for the PDF export.
-            var articleInstanceComparer = comparisonFactory.ProduceMetaInfos(new List<DcUpsConfigurationItem>() { item }.ToList());
+            var articleInstanceComparer = comparisonFactory.ProduceMetaInfos(new List<DcUpsConfigurationItem>() { item }.ToList(), true);
             ArticlePropertyCompareGrid = new ArticlesInstanceCompareGridViewModel(articleInstanceComparer,
                 _serviceWrapper.DialogService, _serviceWrapper.PopupService, dcUpsTechnicalCompareService);
         }
@@ -129,14 +130,14 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.
 
             // A view is created off-screen only to turn the comparison grid into a printable
             // table.
-            var comparePresenter = new Base.Prism.SelectionTool.BaseModules.Compare.Modern.Views.Controls.CompareGridView { DataContext = ArticlePropertyCompareGrid, CompareProperties = ArticlePropertyCompareGrid.CompareProperties, CompareItems = ArticlePropertyCompareGrid.CompareItems };
+            var comparePresenter = new Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Views.Controls.CompareGridView { DataContext = ArticlePropertyCompareGrid, CompareProperties = ArticlePropertyCompareGrid.CompareProperties, CompareItems = ArticlePropertyCompareGrid.CompareItems };
             var articleNumber = ArticlePropertyCompareGrid.CompareItems[0].Text;
 
             var configuration = _serviceWrapper.Configuration;
             var textProvider = _serviceWrapper.TextProvider;
             var infoWaitingPopUpService = _serviceWrapper.InfoWaitingPopUpService;
 
-            var comparePrintProvider = new Base.Prism.SelectionTool.BaseModules.Compare.Modern.Printing.ComparePrintProvider(comparePresenter.ToTable(), configuration, textProvider);
+            var comparePrintProvider = new Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Printing.ComparePrintProvider(comparePresenter.ToTable(), configuration, textProvider);
             var printProvider = new PerformanceCharacteristicsDetailsPopupPrintProvider(this, configuration, textProvider);
 
             var printProviders = new List<IPrintProvider>();

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.Views.Converter;
 using Cyravex.Shared.Units;
 using Cyravex.Windows.Prism;
 

@@ -179,6 +179,7 @@ internal class ResultsMainViewModel :
     private void LoadPrices()
     {
         var allArticles = Results
+            .Cast<ConfigurationItemViewModel>()
             .BreadthFlatten(item => item.Children)
             .OfType<ArticleViewModel>();
 

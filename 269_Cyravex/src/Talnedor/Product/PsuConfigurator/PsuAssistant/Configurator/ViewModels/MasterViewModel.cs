@@ -254,7 +254,7 @@ internal class MasterViewModel : UserSelectionConfiguratorMainViewModel, IPsuAss
             }
 
             // Add pages for battery options
-            var batteriessAll = core.GetPage(Psu8600PowerFailureBridgingSelectorMode.All.GetPageName());
+            var batteriessAll = core.GetPage(Psu8600PowerFailureBridgingSelectorMode.Buf.GetPageName());
             if (batteriessAll != null)
             {
                 yield return new Ups8600BatterySelectorPageViewModel(
@@ -265,7 +265,7 @@ internal class MasterViewModel : UserSelectionConfiguratorMainViewModel, IPsuAss
                     true);
             }
 
-            var batteriesStandard = core.GetPage(Psu8600PowerFailureBridgingSelectorMode.Standard.GetPageName());
+            var batteriesStandard = core.GetPage(Psu8600PowerFailureBridgingSelectorMode.Ups.GetPageName());
             if (batteriesStandard != null)
             {
                 yield return new Ups8600BatterySelectorPageViewModel(
@@ -340,7 +340,7 @@ internal class MasterViewModel : UserSelectionConfiguratorMainViewModel, IPsuAss
         PersistenceManager = persistenceManager ?? new EverythingIsFinePersistenceManager(psuDevice, UserSelectionService);
 
 
-        Core = new UserSelectionConfiguratorCore(PersistenceManager, _changeTrackingService, factory, factory, _textAppComponent, _commercialService, _waitingPopUpService,_localeAppComponent, _dialogService, UserSelectionService, optimizePersistence: true);
+        Core = new UserSelectionConfiguratorCore(PersistenceManager, _changeTrackingService, factory, factory, _textAppComponent, _commercialService, _waitingPopUpService,_localeAppComponent, _dialogService, UserSelectionService);
 
         // Reset runs before Loaded is set and before the pages are rebuilt, so state left over
         // from an earlier Refresh is cleared first.
@@ -386,7 +386,7 @@ internal class MasterViewModel : UserSelectionConfiguratorMainViewModel, IPsuAss
         // belonging to the new core before the pages are rebuilt.
         Reset();
 
-        Core = new UserSelectionConfiguratorCore(PersistenceManager, _changeTrackingService, factory, factory, _textAppComponent, _commercialService, _waitingPopUpService, _localeAppComponent, _dialogService, UserSelectionService, true);
+        Core = new UserSelectionConfiguratorCore(PersistenceManager, _changeTrackingService, factory, factory, _textAppComponent, _commercialService, _waitingPopUpService, _localeAppComponent, _dialogService, UserSelectionService);
         Reset();
         base.Refresh(Core);
     }

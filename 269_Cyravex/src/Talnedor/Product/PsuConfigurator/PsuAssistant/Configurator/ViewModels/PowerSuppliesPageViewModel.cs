@@ -84,7 +84,7 @@ internal class PowerSuppliesPageViewModel : PsuPageViewModel
         IChangeTrackingService changeTrackingService,
         IInfoWaitingPopUpService waitingPopUpService,
         IDeviceFactoryService deviceFactoryService)
-        : base(core, compositionModel, "PsuAssistant")
+        : base(core, compositionModel, "PsuAssistant", null)
     {
         _serviceWrapper = serviceWrapper;
         CreatePsuCommand = new DelegateCommand(CreatePsu);

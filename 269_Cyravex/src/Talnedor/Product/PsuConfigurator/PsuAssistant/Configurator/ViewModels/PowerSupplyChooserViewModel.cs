@@ -186,7 +186,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
             // catalogResult.Accessories, e.g. three accessories with one empty number give two
             // ids. The multiplier is read with .Value, so it must be set whenever a final item
             // exists.
-            Result = new(id: mlfb, accessories: catalogResult.Accessories.Select(static accessory => accessory.Mlfb).Where(static accessoryMlfb => !string.IsNullOrEmpty(accessoryMlfb)).ToList(), amount: catalogResult.Multiplier.Value.AsInt());
+            Result = new(mainArticleMlfb: mlfb, accessoryMlfbs: catalogResult.Accessories.Select(static accessory => accessory.Mlfb).Where(static accessoryMlfb => !string.IsNullOrEmpty(accessoryMlfb)).ToList(), multiplier: catalogResult.Multiplier.Value.AsInt());
         }
     }
 }

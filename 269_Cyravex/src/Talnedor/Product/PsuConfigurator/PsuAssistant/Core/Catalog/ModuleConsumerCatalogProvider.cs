@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using System.Collections.Generic;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern;
@@ -30,20 +31,20 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Catalog
 
         public CatalogMetaInfos CreateCatalogMetaInfos()
         {
-            var catalogHelper = new CatalogHelper(_productService, _selectiveHedgingType);
-            var PsuAssistantCatalog = catalogHelper.GetCatalog("PsuAssistantCatalog");
+            // The same catalog PowerSupplyCatalogProvider opens; FilterModuleCatalog narrows it to the hedging type.
+            var PsuAssistantCatalog = _productService.GetCatalog("PsuAssistantCatalog");
             // With a preselected module the user can only navigate; with none, a catalog selection
             // is allowed.
-            var editMode = CatalogConstants.EditModes.NavigationOnly;
+            var editMode = CatalogConstants.EditModes.CatalogItem;
 
             if (string.IsNullOrEmpty(_moduleOption))
             {
-                editMode = CatalogConstants.EditModes.CatalogSelection;
+                editMode = CatalogConstants.EditModes.None;
             }
 
             return new CatalogMetaInfos
             {
-                NavigationBar = CatalogConstants.NavigationBars.CatalogTreeRootNavigation,
+                NavigationBar = CatalogConstants.NavigationBars.BreadCrumb,
                 Catalog = PsuAssistantCatalog,
                 PreSelectItem = _moduleOption,
                 BusinessFilter = FilterModuleCatalog,

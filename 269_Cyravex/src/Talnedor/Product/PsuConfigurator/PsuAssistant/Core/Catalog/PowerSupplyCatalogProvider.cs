@@ -1,3 +1,4 @@
+using Cyravex.Business.SelectionTool.Constants;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,7 +34,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.Catalog
             return new CatalogMetaInfos
             {
                 Catalog = psuAssistantCatalog,
-                NavigationBar = CatalogConstants.NavigationBars.None,
+                NavigationBar = CatalogConstants.NavigationBars.Non,
                 BusinessFilter = FilterArticles,
                 PreSelectItem = _preSelectedArticleNumber
             };

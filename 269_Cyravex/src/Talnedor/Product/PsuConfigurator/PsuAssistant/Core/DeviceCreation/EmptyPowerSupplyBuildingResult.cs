@@ -47,7 +47,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.DeviceCreat
             factory.AddDefaultAccessories(article);
             
             // Only the device and its children are kept; the temporary solution is left out.
-            return emptyDeviceGraph.CreateSubGraph(device);
+            return emptyDeviceGraph.CreateSubGraphFromOutgoingEdges(device);
         }
 
         public override IEnumerable<Article> PowerSupplyArticles => Enumerable.Empty<Article>();

@@ -128,12 +128,12 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.DeviceCreat
         /// </summary>
         private static ISolutionGraph ReduceGraphToDeviceAndChildren(ISolutionGraph createdPsuDeviceGraph, Device createdPowerSupply)
         {
-            return createdPsuDeviceGraph.CreateSubGraph(createdPowerSupply);
+            return createdPsuDeviceGraph.CreateSubGraphFromOutgoingEdges(createdPowerSupply);
         }
 
         private static void SetProperties(PowerSupplyDescriptor descriptor, Device createdPowerSupply)
         {
-            createdPowerSupply.SetHasAutoRedundancyProperty(descriptor.ShouldCreateRedundant);
+            Dc24VoltNetworkHelper.SetHasAutoRedundancyProperty(createdPowerSupply, descriptor.ShouldCreateRedundant);
             // Invariant culture keeps the decimal point stable: 2.5 is stored as "2.5" in any
             // culture.
             createdPowerSupply.SetProperty("LoadCurrentReserve", descriptor.Reserve.ToString(CultureInfo.InvariantCulture));

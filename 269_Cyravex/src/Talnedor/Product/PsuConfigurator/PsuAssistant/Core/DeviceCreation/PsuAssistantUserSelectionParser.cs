@@ -300,11 +300,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.DeviceCreat
             // article runs only in the WPF application and only when redundancy was requested.
             if (!string.IsNullOrEmpty(redundancyArticleOption.Mlfb))
             {
-                redModuleInfo = new Dc24VoltRedundancyInfo
-                {
-                    Count = redundancyArticleOption.Count,
-                    Mlfb = redundancyArticleOption.Mlfb
-                };
+                redModuleInfo = new Dc24VoltRedundancyInfo(redundancyArticleOption.Mlfb, redundancyArticleOption.Count);
             }
             else if (_applicationMode.IsWpfApplication && redundancyRequestedOption.Value)
             {

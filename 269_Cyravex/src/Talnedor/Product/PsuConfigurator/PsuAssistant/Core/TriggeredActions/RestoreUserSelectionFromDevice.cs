@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using Cyravex.Business.App;
 using Cyravex.Business.SelectionTool.Model;
+using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Helper;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;
@@ -51,7 +52,7 @@ internal class RestoreUserSelectionFromDevice : TriggeredAction
 
     private void RestoreRedundancy(IGraph model)
     {
-        var pluggedArticles = Dc24VoltNetworkHelper.GetPluggedRedundancyArticles(ServiceWrapper.CurrentDevice, ServiceWrapper.GlobalSolutionGraph).ToList();
+        var pluggedArticles = ServiceWrapper.CurrentDevice.GetArticlesAllWithOrderOnly<Accessory>(ServiceWrapper.GlobalSolutionGraph).Where(Dc24VoltNetworkHelper.IsRedundancyModule).ToList();
         var option = StructureHelper.GetRedundancyArticleOption(model);
         // Redundancy is not restored in the WPF application or when nothing is plugged in.
         if (option == null || pluggedArticles.Count == 0 || _applicationMode.IsWpfApplication)

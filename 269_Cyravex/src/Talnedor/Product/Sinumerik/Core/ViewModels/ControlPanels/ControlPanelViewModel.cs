@@ -70,7 +70,7 @@ internal class ControlPanelViewModel : OverviewItemViewModel
         var definition = new CatalogPopupDefinition
         {
             HeaderId = "Sinumerik.ControlPanels.AddMaschineControlPanel",
-            HeaderButtons = PopupHeaderButtons.Ok,
+            HeaderButtons = PopupHeaderButtons.Close,
             Root = _controlPanelConfiguratorFactory.ControlPanelConfiguratorFor(device),
             Size = PopupSize.Standard,
             ValueSetter = new ControlPanelValueSetter(model, _itemId),

@@ -155,7 +155,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.ControlPanels
                 .SelectMany(cpf => cpf.ControlPanelItem.MachineControlPanelFilter.AccessoryFilters))
             {
                 var accessoryItem = new AccessoryItem(accessoryFilter);
-                var controlPanelAccessoryViewModel = new ControlPanelAccessoryViewModel(_localization, accessoryItem);
+                var controlPanelAccessoryViewModel = new SinumerikOne.ControlPanels.ViewModels.ControlPanelAccessoryViewModel(_localization, accessoryItem);
                 controlPanelAccessories.Add(controlPanelAccessoryViewModel);
             }
 
@@ -246,7 +246,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.ControlPanels
             foreach (var accessoryFilter in machineControlPanelAccessoryFilters)
             {
                 var accessoryItem = new AccessoryItem(accessoryFilter);
-                var controlPanelAccessoryViewModel = new ControlPanelAccessoryViewModel(_localization, accessoryItem);
+                var controlPanelAccessoryViewModel = new SinumerikOne.ControlPanels.ViewModels.ControlPanelAccessoryViewModel(_localization, accessoryItem);
                 // Saved accessories are matched to the offered accessory filters by Mlfb. Saved
                 // accessories with no matching filter are not offered in the popup, so they are
                 // dropped when the edit is saved.
@@ -277,7 +277,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels.ControlPanels
         {
             // Switches between single selection and framed multi-selection, which is the mode used
             // for comparing panels.
-            ArticleListMode = ArticleListMode == ArticleListMode.SingleSelection ? ArticleListMode.MultiSelectionWithFrame : ArticleListMode.SingleSelection;
+            ArticleListMode = ArticleListMode == ArticleListMode.SingleSelection ? ArticleListMode.TechnicalComparison : ArticleListMode.SingleSelection;
         }
 
         private void CompareSelectedPeriphery()

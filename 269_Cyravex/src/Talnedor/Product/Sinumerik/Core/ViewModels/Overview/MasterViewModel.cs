@@ -103,8 +103,9 @@ internal class MasterViewModel : MasterViewModelBase
             foreach (var it in priceItemList.Where(it => it.Mlfb == mlfb))
             {
                 // A count that does not parse as an integer is priced as zero items rather than
-                // throwing.
-                it.Price = price.ToString(int.TryParse(it.Count, out var count) ? count : 0);
+                // throwing; without a received price the row shows none.
+                var count = int.TryParse(it.Count, out var parsedCount) ? parsedCount : 0;
+                it.Price = price.PriceDateReceived ? $"{price.Price * count:F2} {price.Currency}".Trim() : string.Empty;
             }
         }
     }

@@ -196,6 +196,6 @@ internal class ResultItemViewModel : ViewModelBase
         var price = await _priceService.GetPriceInformation(_mlfb);
         // The price is set on the UI thread because the await may resume elsewhere; a missing
         // dispatcher skips the update.
-        Application.Current.Dispatcher?.Invoke((() => Price = price.PriceDateReceived ? price.Price?.ToString() : price.ToString()));
+        Application.Current.Dispatcher?.Invoke((() => Price = price.PriceDateReceived ? price.Price.ToString() : string.Empty));
     }
 }

@@ -197,12 +197,12 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl
 
         public IEnumerable<string> Ppus()
         {
-            return _productService.GetArticleGroupMembers("Sinumerik808DAdvanced", EditionsFilterMode.UseCurrentArticleProperties, "PhysicsProcessingUnit");
+            return _productService.GetArticleGroupMembers("Sinumerik808DAdvanced", EditionsFilterMode.Use, "PhysicsProcessingUnit");
         }
 
         public IEnumerable<string> Software()
         {
-            return _productService.GetArticleGroupMembers("Sinumerik808DAdvanced", EditionsFilterMode.UseCurrentArticleProperties, "Software");
+            return _productService.GetArticleGroupMembers("Sinumerik808DAdvanced", EditionsFilterMode.Use, "Software");
         }
 
         public int BaseModeGroups()

@@ -20,7 +20,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik808DAdvanced.MotionControl
         {
             var sinumerik808DataProvider = new Sinumerik808DataProvider(ProductService, null);
             var accessorProvider = FactLocator.ResolveGlobal<IMotionControlAccessorProvider>();
-            var connectedMainAxesCount = sinumerik808DataProvider.ConnectedAxesCount(device, new AxisType[] { AxisType.Main}, accessorProvider);
+            var connectedMainAxesCount = sinumerik808DataProvider.ConnectedAxesCount(device, new AxisType[] { AxisType.MainAxisAxis}, accessorProvider);
 
             // Exactly one main axis is allowed: 1 conforms and 2 violates.
             if (connectedMainAxesCount  > 1)

@@ -88,7 +88,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.CncSoftware.ViewModel
             var listToAdd = new CncSoftwareList(model, _provider, filters)
                 .Values.Select(m =>
                 {
-                    var cncSoftwareItemViewModel = new CncSoftwareItemViewModel(_localizationService, _updateHandler, m, ArticleListMode, _dialogService, _popupService);
+                    var cncSoftwareItemViewModel = new CncSoftwareItemViewModel(_localizationService, _updateHandler, m, _provider.MaxSoftware(model.SelectedPpu, m.Mlfb), _dialogService, _popupService);
                     return cncSoftwareItemViewModel;
                 }).ToList();
 

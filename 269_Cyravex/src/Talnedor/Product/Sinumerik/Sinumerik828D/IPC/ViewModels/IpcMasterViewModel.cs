@@ -291,7 +291,7 @@ internal class IpcMasterViewModel : Core.ViewModels.MasterViewModelBase
         // Switches between the two modes; any mode other than OpenCatalog switches back to
         // OpenCatalog.
         ArticleListMode = ArticleListMode == Core.Model.ArticleListMode.OpenCatalog
-            ? Core.Model.ArticleListMode.CompareArticles
+            ? Core.Model.ArticleListMode.TechnicalComparison
             : Core.Model.ArticleListMode.OpenCatalog;
     }
 

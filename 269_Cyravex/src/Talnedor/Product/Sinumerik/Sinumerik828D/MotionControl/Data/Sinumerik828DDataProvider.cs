@@ -50,7 +50,7 @@ sealed class Sinumerik828DDataProvider
     }
 
     public IEnumerable<string> CncSoftware() =>
-        _productService.GetArticleGroupMembers("Sinumerik828D", EditionsFilterMode.ExtendedLicenseModel, "CncSoftware")!;
+        _productService.GetArticleGroupMembers("Sinumerik828D", EditionsFilterMode.Use, "CncSoftware")!;
 
     public int ConnectedAxisCount(Device device, AxisType axisType)
     {
@@ -113,7 +113,7 @@ sealed class Sinumerik828DDataProvider
     public decimal SoftwarePrice(string? selectedPpu, string mlfb) => 0m;
 
     public IEnumerable<string> Software() =>
-        _productService.GetArticleGroupMembers("Sinumerik828D", EditionsFilterMode.ExtendedLicenseModel, "Software")!;
+        _productService.GetArticleGroupMembers("Sinumerik828D", EditionsFilterMode.Use, "Software")!;
 
     /// <summary>
     /// Base limits use the injected CNC software loader, while the maximum channel and mode-group

@@ -64,16 +64,16 @@ internal class AxisLimits
     public int UsedConfigurationLimits(AxesModelMc model, Device device)
     {
         // Feed, position, spindle and auxiliary spindle axes each use one configuration slot.
-        var feedAxesCount = GetConnectedAxisCount(MotionControlAxisType.ConfigurableFeed, device);
+        var feedAxesCount = GetConnectedAxisCount(MotionControlAxisType.FeedAxis, device);
         var usedConfigurationLimits = feedAxesCount + model.NcFeedAxes;
 
-        var positionAxesCount = GetConnectedAxisCount(MotionControlAxisType.ConfigurablePosition, device);
+        var positionAxesCount = GetConnectedAxisCount(MotionControlAxisType.NcPositionAxisAxis, device);
         usedConfigurationLimits += positionAxesCount + model.NcPositionAxes;
 
-        var spindleAxesCount = GetConnectedAxisCount(MotionControlAxisType.ConfigurableSpindle, device);
+        var spindleAxesCount = GetConnectedAxisCount(MotionControlAxisType.NcSpindleAxis, device);
         usedConfigurationLimits += spindleAxesCount + model.NcSpindles;
 
-        var auxiliarySpindleAxesCount = GetConnectedAxisCount(MotionControlAxisType.ConfigurableAuxiliarySpindle, device);
+        var auxiliarySpindleAxesCount = GetConnectedAxisCount(MotionControlAxisType.NcAuxiliarySpindleAxis, device);
         usedConfigurationLimits += auxiliarySpindleAxesCount + model.NcAuxiliarySpindles;
 
         return usedConfigurationLimits;
@@ -86,25 +86,25 @@ internal class AxisLimits
     /// </summary>
     private int UsedMotionControlCredits(AxesModelMc model, Device device)
     {
-        var rotationAxesCount = GetConnectedAxisCount(MotionControlAxisType.Rotation, device) * 40;
+        var rotationAxesCount = GetConnectedAxisCount(MotionControlAxisType.RotationAxis, device) * 40;
         var usedMotionControlCredits = rotationAxesCount + model.RotationAxes * 40;
 
-        var positionAxesCount = GetConnectedAxisCount(MotionControlAxisType.Position, device) * 80;
+        var positionAxesCount = GetConnectedAxisCount(MotionControlAxisType.PositionAxis, device) * 80;
         usedMotionControlCredits += positionAxesCount + model.PositionAxes * 80;
 
-        var synchronizationAxesCount = GetConnectedAxisCount(MotionControlAxisType.Synchronization, device) * 160;
+        var synchronizationAxesCount = GetConnectedAxisCount(MotionControlAxisType.SynchronizingAxisAxis, device) * 160;
         usedMotionControlCredits += synchronizationAxesCount + model.SynchronizationAxes * 160;
 
-        var externalEncodersCount = GetConnectedAxisCount(MotionControlAxisType.ExternalEncoder, device) * 80;
+        var externalEncodersCount = GetConnectedAxisCount(MotionControlAxisType.ExternalEncoderAxis, device) * 80;
         usedMotionControlCredits += externalEncodersCount + model.ExternalEncoders * 80;
 
-        var measuringInputsCount = GetConnectedAxisCount(MotionControlAxisType.MeasuringInput, device) * 40;
+        var measuringInputsCount = GetConnectedAxisCount(MotionControlAxisType.MeasuringInputAxis, device) * 40;
         usedMotionControlCredits += measuringInputsCount + model.MeasuringInputs * 40;
 
-        var outputCamsCount = GetConnectedAxisCount(MotionControlAxisType.OutputCam, device) * 20;
+        var outputCamsCount = GetConnectedAxisCount(MotionControlAxisType.OutputCamAxisAxis, device) * 20;
         usedMotionControlCredits += outputCamsCount + model.OutputCams * 20;
 
-        var camTracksCount = GetConnectedAxisCount(MotionControlAxisType.CamTrack, device) * 160;
+        var camTracksCount = GetConnectedAxisCount(MotionControlAxisType.CamTrackAxis, device) * 160;
         usedMotionControlCredits += camTracksCount + model.CamTracks * 160;
 
         return usedMotionControlCredits;

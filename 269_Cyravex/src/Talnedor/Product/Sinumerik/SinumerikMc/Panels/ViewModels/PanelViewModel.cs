@@ -80,7 +80,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.ViewModels
             var popup = new CatalogPopupDefinition
             {
                 HeaderId = "Sinumerik.Panels.AddPanel",
-                HeaderButtons = PopupHeaderButtons.CancelOkAndReset,
+                HeaderButtons = PopupHeaderButtons.Close,
                 Root = new PanelConfigurator(LocalizationService, _dataProvider, _productService),
                 Size = PopupSize.Large,
                 ValueSetter = new PanelValueSetter(model, _dataProvider),

@@ -123,7 +123,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.Documentation.ViewMode
 
         private void ShowDocumentationInfo(DocumentationItemViewModel documentationItemViewModel)
         {
-            Base.Prism.SelectionTool.BaseModules.Information.Helper.InformationHelper.ShowArticlePopup(documentationItemViewModel.Mlfb, false, _dialogService, _popupService);
+            Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Helper.InformationHelper.ShowArticlePopup(documentationItemViewModel.Mlfb, false, _dialogService, _popupService);
         }
 
         /// <summary>

@@ -319,7 +319,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.IPC.ViewModels
 		private void ToggleComparisonMode()
 		{
 			// Switches between the two modes only; any other mode value goes to Comparison.
-			ArticleListMode = ArticleListMode == ArticleListMode.OpenCatalog ? ArticleListMode.Comparison : ArticleListMode.OpenCatalog;
+			ArticleListMode = ArticleListMode == ArticleListMode.OpenCatalog ? ArticleListMode.TechnicalComparison : ArticleListMode.OpenCatalog;
 		}
 
 		private void UpdateAvailableIpcs()

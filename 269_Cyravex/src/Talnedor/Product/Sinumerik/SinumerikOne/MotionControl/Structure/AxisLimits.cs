@@ -52,13 +52,13 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Structur
 			var claimedAxis = GetConnectedAxisCount(AxisType.FeedAxis, device);
 			var usedConfigurationLimits = claimedAxis + model.NcFeedAxes;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.NcPositionAxis, device);
+			claimedAxis = GetConnectedAxisCount(AxisType.NcPositionAxisAxis, device);
 			usedConfigurationLimits += claimedAxis + model.NcPositionAxes;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.Spindle, device);
+			claimedAxis = GetConnectedAxisCount(AxisType.NcSpindleAxis, device);
 			usedConfigurationLimits += claimedAxis + model.NcSpindles;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.AuxiliarySpindle, device);
+			claimedAxis = GetConnectedAxisCount(AxisType.NcAuxiliarySpindleAxis, device);
 			usedConfigurationLimits += claimedAxis + model.NcAuxiliarySpindles;
 
 			return usedConfigurationLimits;
@@ -77,19 +77,19 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.MotionControl.Structur
 			claimedAxis = GetConnectedAxisCount(AxisType.PositionAxis, device) * AxisCreditsLimits.PositioningAxesCredits;
 			usedMotionControlCredits += claimedAxis + model.PositionAxes * AxisCreditsLimits.PositioningAxesCredits;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.Synchronized, device) * AxisCreditsLimits.SynchronousAxesCredits;
+			claimedAxis = GetConnectedAxisCount(AxisType.SynchronizingAxisAxis, device) * AxisCreditsLimits.SynchronousAxesCredits;
 			usedMotionControlCredits += claimedAxis + model.SynchronizationAxes * AxisCreditsLimits.SynchronousAxesCredits;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.ExternalEncoder, device) * AxisCreditsLimits.PositioningAxesCredits;
+			claimedAxis = GetConnectedAxisCount(AxisType.ExternalEncoderAxis, device) * AxisCreditsLimits.PositioningAxesCredits;
 			usedMotionControlCredits += claimedAxis + model.ExternalEncoders * AxisCreditsLimits.PositioningAxesCredits;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.MeasuringInput, device) * AxisCreditsLimits.RotationAxesCredits;
+			claimedAxis = GetConnectedAxisCount(AxisType.MeasuringInputAxis, device) * AxisCreditsLimits.RotationAxesCredits;
 			usedMotionControlCredits += claimedAxis + model.MeasuringInputs * AxisCreditsLimits.RotationAxesCredits;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.OutputCam, device) * 20;
+			claimedAxis = GetConnectedAxisCount(AxisType.OutputCamAxisAxis, device) * 20;
 			usedMotionControlCredits += claimedAxis + model.OutputCams * 20;
 
-			claimedAxis = GetConnectedAxisCount(AxisType.CamTracks, device) * AxisCreditsLimits.SynchronousAxesCredits;
+			claimedAxis = GetConnectedAxisCount(AxisType.CamTrackAxis, device) * AxisCreditsLimits.SynchronousAxesCredits;
 			usedMotionControlCredits += claimedAxis + model.CamTracks * AxisCreditsLimits.SynchronousAxesCredits;
 
 			return usedMotionControlCredits;

@@ -14,6 +14,7 @@ using Cyravex.SelectionTool.Business.Calculation.MotionControl;
 using Cyravex.Shared.Units;
 
 using Module = Cyravex.Business.SelectionTool.Model.Module;
+using ArticleGroup = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation.Runtime.Failsafe;
 
@@ -102,8 +103,10 @@ internal class FailsafeDeviceAnalyzer : IFailsafeDeviceAnalyzer
     public ValueWithUnit SafeKinematicsDefaultAdditionalRuntime(Device device)
     {
 
+        // The device's "Safety" property set, as 031 DevicePropertiesHelper reads a context's set.
+        var deviceFamily = _productService.GetDeviceFamily(device.DeviceTypeId);
         var deviceProperties =
-            DevicePropertiesHelper.GetDeviceProperties(device, "Safety", _productService);
+            _productService.GetXmlProperties(deviceFamily, new DeviceType(device.DeviceTypeId, deviceFamily), "Safety");
         var prop = deviceProperties.FirstOrDefault(p => p.SettingName.Equals("AdditionalRuntimeSafeKinematics"));
         // A missing setting or an unparsable default yields 0 ms, not null.
         var result = double.TryParse(prop?.DefaultValue, out var r) ? r : 0;

@@ -45,7 +45,7 @@ internal class MemoryCardBaseRectifier
 
         // Picks the first article in the target group whose Memory value equals the capacity
         // exactly; a capacity no article offers finds nothing.
-        var memoryCardToAdd = _productService.GetArticlesByProperties(device.DeviceTypeId, articleGroup)
+        var memoryCardToAdd = _productService.GetArticlesByProperties(device.DeviceTypeId, articleGroup, Cyravex.Business.EditionsFilterMode.None)
             .FirstOrDefault(mlfb => _productService.GetArticlePropertyValue(mlfb, "Memory").AsDouble() == capacity);
 
         // With no matching article the card stays in place, yet true is still returned.

@@ -40,7 +40,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
             // changedOptions is not read.
             var changedAntennaBushing = allAntennaOptions.FirstOrDefault(option =>
                                                                          {
-                                                                             var composition = model.GetParent(option) as UserSelectionConfiguratorComposition;
+                                                                             var composition = UserSelectionConfiguratorHelper.GetParent(model, option) as UserSelectionConfiguratorComposition;
                                                                              return model.GetClientCabinetBushingOption(composition).HasValue;
                                                                          });
 
@@ -51,7 +51,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
                 return;
             }
 
-            var selectableOption = model.GetParent(changedAntennaBushing) as UserSelectionConfiguratorComposition;
+            var selectableOption = UserSelectionConfiguratorHelper.GetParent(model, changedAntennaBushing) as UserSelectionConfiguratorComposition;
 
             model.Nodes.OfType<UserSelectionConfiguratorOptionalString>()
                     .Where(option => option.Name == "Device")

@@ -116,7 +116,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
                 // product line.
                 if (montageSets.Contains(optionMlfb.Value) && !IwlanFilterHelper.GetMontageSetByProductLine(scalanceProductLine).Contains(optionMlfb.Value))
                 {
-                    UserSelectionConfiguratorOptionalInteger optionCount = IwlanStructureHelper.GetArticleCountOption(model, element);
+                    UserSelectionConfiguratorOptionalInt optionCount = IwlanStructureHelper.GetArticleCountOption(model, element);
                     optionCount.Value = 0;
                 }
             }

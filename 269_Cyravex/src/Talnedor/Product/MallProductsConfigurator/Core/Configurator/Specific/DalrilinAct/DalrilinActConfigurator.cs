@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;

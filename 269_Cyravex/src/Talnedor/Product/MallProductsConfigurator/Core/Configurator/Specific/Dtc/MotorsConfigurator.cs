@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.MallProductsConfigurator.Resources;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.HtmlModification;
 using Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Result;
 using Cyravex.Business.SelectionTool.Model;

@@ -24,7 +24,7 @@ namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Sp
         // The replacement is chosen before the scenario placeholder is replaced, so this order
         // must stay; with the placeholder present the number is prefixed with "1:", otherwise its
         // ':' and '-' are dropped.
-        html = html.Replace(DirectInputCollection, html.Contains(CiScenario) ? "1:" + _mlfb + "#" : _mlfb.RemoveChars(':', '-') + "#");
+        html = html.Replace(DirectInputCollection, html.Contains(CiScenario) ? "1:" + _mlfb + "#" : _mlfb.Replace(":", string.Empty).Replace("-", string.Empty) + "#");
         html = html.Replace(CiScenario, "preallocation");
         return html;
       }

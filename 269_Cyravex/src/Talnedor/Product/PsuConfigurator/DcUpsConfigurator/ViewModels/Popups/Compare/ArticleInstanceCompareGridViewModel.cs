@@ -174,7 +174,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.
             // Prices are reset to null first, so a changed shop connection never leaves old prices
             // shown while new ones load.
             CompareItems.Cast<ArticleInstanceCompareItemViewModel>().ForEach(item => item.UpdateSinglePrice(null));
-            _commercialService.GetCommercialDataAsync(CompareItems.Select(x => x.CompareItem), OnCommercialCallBack);
+            _commercialService.GetCommercialDataAsync(CompareItems.Select(x => x.CompareItem.Mlfb), OnCommercialCallBack);
         }
         #endregion
 

@@ -31,7 +31,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
             UserSelectionConfiguratorComposition compositionModel,
             ServiceWrapper serviceWrapper,
             PsuSwitchWarning psuSwitchWarning)
-            : base(core, compositionModel, "PsuAssistant")
+            : base(core, compositionModel, "PsuAssistant", null)
         {
             _serviceWrapper = serviceWrapper;
             _psuSwitchWarning = psuSwitchWarning;

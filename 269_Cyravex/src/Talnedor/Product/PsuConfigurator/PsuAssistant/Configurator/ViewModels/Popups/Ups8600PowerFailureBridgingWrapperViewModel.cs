@@ -1,4 +1,6 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser;
+// The accessory chooser's master view model (016), not the PSU assistant's of the enclosing namespace.
+using AccessoryChooser = Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.ViewModels;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChooser.ViewModels;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
@@ -107,9 +109,9 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
             var persistenceManager = CreatePersistenceManager();
             // A new chooser is built on every Refresh. It is subscribed here, but only the current
             // one is unsubscribed in Dispose.
-            Content = new MasterViewModel(_userSelectorAccessoryChooser, persistenceManager, _dialogService);
-            ((MasterViewModel)Content).SelectionChanged += OnSelectionChanged;
-            ((MasterViewModel)Content).Refresh();
+            Content = new AccessoryChooser.MasterViewModel(_userSelectorAccessoryChooser, persistenceManager, _dialogService);
+            ((AccessoryChooser.MasterViewModel)Content).SelectionChanged += OnSelectionChanged;
+            ((AccessoryChooser.MasterViewModel)Content).Refresh();
         }
 
         private void OnSelectionChanged()
@@ -122,7 +124,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
             base.Dispose();
             if (Content != null)
             {
-                ((MasterViewModel)Content).SelectionChanged -= OnSelectionChanged;
+                ((AccessoryChooser.MasterViewModel)Content).SelectionChanged -= OnSelectionChanged;
             }
         }
 
@@ -150,7 +152,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
         {
             // The cast assumes Refresh has run and set Content. Accepting requires at least one
             // chosen article number.
-            return ((MasterViewModel)Content).PersistenceManager.Mlfbs.Any();
+            return ((AccessoryChooser.MasterViewModel)Content).PersistenceManager.Mlfbs.Any();
         }
 
         protected override void OnAcceptCommandExecute()
@@ -194,7 +196,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
         private IEnumerable<IUpsArticle>? GetAccessories()
         {
             // Yields an empty sequence, not null, when no chooser content exists.
-            if (Content is not MasterViewModel masterViewModel)
+            if (Content is not AccessoryChooser.MasterViewModel masterViewModel)
                 yield break;
 
             foreach (var mlfbTuple in masterViewModel.PersistenceManager.Mlfbs)
@@ -208,7 +210,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
 
         public string? GetFormattedUserSelectionString()
         {
-            if (Content is not MasterViewModel masterViewModel)
+            if (Content is not AccessoryChooser.MasterViewModel masterViewModel)
                 return null;
             return UserSelectionHelper.GetFormattedUserSelections(masterViewModel.PersistenceManager.Model);
         }

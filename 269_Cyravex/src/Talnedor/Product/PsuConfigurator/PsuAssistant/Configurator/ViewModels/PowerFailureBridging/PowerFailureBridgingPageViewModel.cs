@@ -1,3 +1,5 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
+using Cyravex.Business;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -83,8 +85,8 @@ internal class PowerFailureBridgingPageViewModel : PsuPageViewModel
         CreateUpsCommand = new DelegateCommand(OnCreateUpsCommandExecute, OnCreateUpsCommandCanExecute);
         // Edit and remove are available only for entries marked as editable, so a locked second
         // buffer module cannot be changed on its own.
-        EditCommand = new DelegateCommand<ArticleViewModel>(OnEditCommandExecute, CanArticleBeModified);
-        RemoveCommand = new DelegateCommand<ArticleViewModel>(OnRemoveCommandExecute, CanArticleBeModified);
+        EditCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ArticleViewModel>(OnEditCommandExecute, CanArticleBeModified);
+        RemoveCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand<ArticleViewModel>(OnRemoveCommandExecute, CanArticleBeModified);
         CreateBufferModulesCommand = new DelegateCommand(OnCreateBufCommandExecute, CanCreateBufferModules);
 
         _psuItemViewModelFactory = CreateConfigurationItemViewModelFactory(
@@ -325,7 +327,7 @@ internal class PowerFailureBridgingPageViewModel : PsuPageViewModel
         var selectedPowerSupplyMlfb = StructureHelper.GetSelectedPowerSupply(Core.Model);
         var isDc24VPowerSupply = _serviceWrapper.Dc24VoltCalculationService.IsDc24VPowerSupply(selectedPowerSupplyMlfb);
         var deviceTypeIdsForArticle = _serviceWrapper.ProductService
-            .GetDeviceTypeIdsForArticle(selectedPowerSupplyMlfb, EditionsFilterMode.OnlyReferenced).ToList();
+            .GetDeviceTypeIdsForArticle(selectedPowerSupplyMlfb, EditionsFilterMode.Use).ToList();
             
         // Buffer modules are offered only for 24 V DC power supplies that are not also referenced
         // as a SitopDcConverter device type.

@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,7 @@ internal class PowerFailureBridgingPsu8600PageViewModel : PsuPageViewModel
 
     public PowerFailureBridgingPsu8600PageViewModel(IUserSelectionConfiguratorCore core,
         UserSelectionConfiguratorComposition compositionModel,
-        ServiceWrapper serviceWrapper) : base(core, compositionModel, "PsuAssistant")
+        ServiceWrapper serviceWrapper) : base(core, compositionModel, "PsuAssistant", null)
     {
         _serviceWrapper = serviceWrapper;
 

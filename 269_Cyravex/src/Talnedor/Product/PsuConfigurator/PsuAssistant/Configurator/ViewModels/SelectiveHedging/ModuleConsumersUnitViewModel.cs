@@ -1,3 +1,4 @@
+using Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Views.Popups;
 using System;
 using Microsoft.Practices.Prism.Commands;
 using System.Collections.ObjectModel;

@@ -1,3 +1,4 @@
+using Cyravex.Base.Prism.SelectionTool.Commands.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -380,8 +381,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.DeviceCreat
 
         private void CopyPropertiesFromNewToOldDevice()
         {
-            var deviceProperties = new Dictionary<string, object>();
-            NewPowerSupply.CopyPropertiesTo(deviceProperties);
+            var deviceProperties = NewPowerSupply.GetProperties();
 
             // Only the listed keys are copied, so all other settings of the old device are kept.
             var deviceDescribingProperties = deviceProperties.Where(prop => DeviceDescribingProperties.Contains(prop.Key));

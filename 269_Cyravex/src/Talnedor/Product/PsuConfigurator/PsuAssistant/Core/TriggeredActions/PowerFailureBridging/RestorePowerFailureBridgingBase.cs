@@ -81,7 +81,7 @@ internal abstract class RestorePowerFailureBridgingBase : TriggeredAction
     {
         foreach (Article article in articles)
         {
-            IUpsArticle upsArticle = new UpsArticle
+            var upsArticle = new UpsArticle
                                      {
                                          ArticleNumber = article.Mlfb,
                                          Count = 1,
@@ -121,7 +121,7 @@ internal abstract class RestorePowerFailureBridgingBase : TriggeredAction
 
     private void SetArticleCount(IGraph model, UserSelectionConfiguratorListElement unit, IUpsArticle upsArticle)
     {
-        UserSelectionConfiguratorOptionalInt32 articleCountOption = StructureHelper.GetUpsArticleCountOption(model, unit);
+        UserSelectionConfiguratorOptionalInt articleCountOption = StructureHelper.GetUpsArticleCountOption(model, unit);
         articleCountOption.Value = upsArticle.Count;
     }
 

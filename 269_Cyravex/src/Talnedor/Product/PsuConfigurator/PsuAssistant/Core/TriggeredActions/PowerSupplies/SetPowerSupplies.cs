@@ -80,12 +80,12 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 
         private bool PsuHasAtLeast10A(string mlfb)
         {
-            return ServiceWrapper.ProductService.GetArticlePropertyValue<ValueWithUnit>(mlfb, "OutputCurrent") >= 10.As(Unit.Ampere);
+            return ServiceWrapper.ProductService.GetArticlePropertyValue(mlfb, "OutputCurrent") >= 10.As(Unit.Ampere);
         }
 
         private bool FilterBy24Volt(string psuMlfb)
         {
-            return _serviceWrapper.AssistantMode != AssistantMode.Standard || IsDc24V(psuMlfb);
+            return _serviceWrapper.AssistantMode != AssistantMode.Default || IsDc24V(psuMlfb);
         }
 
         private bool IsDc24V(string psuMlfb)
@@ -127,7 +127,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 
         private bool HasSufficientCurrentSupply(string articleNumber, ValueWithUnit minCurrent)
         {
-            return _productService.GetArticlePropertyValue<ValueWithUnit>(articleNumber, "OutputCurrent") >= minCurrent;
+            return _productService.GetArticlePropertyValue(articleNumber, "OutputCurrent") >= minCurrent;
         }
 
         private bool OneConsumerExceedsCurrentConsumption(IGraph model, IEnumerable<UserSelectionConfiguratorListElement> consumers, ValueWithUnit maxCurrent)

@@ -42,12 +42,12 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
         /// </summary>
         private bool HasSupportedPsuOutputVoltage(string psuArticleNumber, ValueWithUnit minSupportedPsuOutputVoltage, ValueWithUnit maxSupportedPsuOutputVoltage)
         {
-            if (ServiceWrapper.ProductService.GetArticlePropertyValue<ValueWithUnit>(psuArticleNumber, "OutputVoltageMin") < minSupportedPsuOutputVoltage)
+            if (ServiceWrapper.ProductService.GetArticlePropertyValue(psuArticleNumber, "OutputVoltageMin") < minSupportedPsuOutputVoltage)
             {
                 return false;
             }
 
-            if (ServiceWrapper.ProductService.GetArticlePropertyValue<ValueWithUnit>(psuArticleNumber, "OutputVoltageMax") > maxSupportedPsuOutputVoltage)
+            if (ServiceWrapper.ProductService.GetArticlePropertyValue(psuArticleNumber, "OutputVoltageMax") > maxSupportedPsuOutputVoltage)
             {
                 return false;
             }

@@ -84,7 +84,9 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
         {
             // Add-on candidates are members of the 8600 article group, leaving out the extension
             // module category.
-            return ServiceWrapper.ProductService.GetArticleGroupMembers("SitopPsu8600", excludedCategories: "SitopPsu8600ExtensionModule").Select(ToCnxModule);
+            return ServiceWrapper.ProductService.GetArticleGroupMembers("SitopPsu8600", Cyravex.Business.EditionsFilterMode.Use)
+                .Where(mlfb => !ServiceWrapper.ProductService.IsMemberOfArticleGroup(mlfb, "SitopPsu8600ExtensionModule"))
+                .Select(ToCnxModule);
         }
 
         private CnxModule ToCnxModule(string cnxMlfb)

@@ -28,7 +28,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
         {
             // Runs only for SitopPsu8600 devices. RestoreSelectivityModules skips exactly this
             // product type, so at most one of the two acts for a given device.
-            if (ProductTypeConstants.Product.SitopPsu8600 != ServiceWrapper.CurrentDevice.ProductType)
+            if (DeviceTypes.PowerSupplies.SitopPsu8600 != ServiceWrapper.CurrentDevice.ProductType)
             {
                 return;
             }

@@ -21,7 +21,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
         {
             // Counterpart to RestoreCnxExtensionModules, which handles SitopPsu8600 devices, so
             // this restore skips them.
-            if (ProductTypeConstants.Product.SitopPsu8600 == ServiceWrapper.CurrentDevice.ProductType)
+            if (DeviceTypes.PowerSupplies.SitopPsu8600 == ServiceWrapper.CurrentDevice.ProductType)
             {
                 return;
             }

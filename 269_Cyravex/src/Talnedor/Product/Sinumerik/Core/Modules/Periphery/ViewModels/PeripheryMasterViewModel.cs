@@ -192,7 +192,7 @@ internal class PeripheryMasterViewModel : MasterViewModelBase, IUpdatingViewMode
 
 	private void ToggleComparisonMode()
 	{
-		ArticleListMode = ArticleListMode == ArticleListMode.SingleSelection ? ArticleListMode.MultipleSelectionForComparison : ArticleListMode.SingleSelection;
+		ArticleListMode = ArticleListMode == ArticleListMode.SingleSelection ? ArticleListMode.TechnicalComparison : ArticleListMode.SingleSelection;
 	}
 
 	private void CompareSelectedPeriphery()

@@ -29,7 +29,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Structu
             HeaderTextArgs = new object[] { GetMaxPositioningAxisCount(), GetAvailableAxisCount() };
         }
 
-        protected override AxisType AxisType => AxisType.NCAuxiliarySpindle;
+        protected override AxisType AxisType => AxisType.NcAuxiliarySpindleAxis;
         protected override string DescriptionId => "NcAuxiliarySpindle.Description";
         protected override string HeaderId => "Sinumerik.MotionControl.Sinumerik828D.NcAuxiliarySpindle.Header";
         protected override object[] HeaderTextArgs { get; }

@@ -30,7 +30,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Structu
             HeaderTextArgs = new object[] { GetMaxInterpolationAxisCount(), GetAvailableAxisCount() };
         }
 
-        protected override AxisType AxisType => AxisType.NCInterpolationAxis;
+        protected override AxisType AxisType => AxisType.FeedAxis;
         protected override string DescriptionId => "NcInterpolationAxis.Description";
         protected override string HeaderId => "Sinumerik.MotionControl.Sinumerik828D.NcInterpolationAxis.Header";
         protected override object[] HeaderTextArgs { get; }

@@ -29,7 +29,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Structu
             HeaderTextArgs = new object[] { GetMaxPositioningAxisCount(), GetAvailableAxisCount() };
         }
 
-        protected override AxisType AxisType => AxisType.NCPositionAxis;
+        protected override AxisType AxisType => AxisType.NcPositionAxisAxis;
         protected override string DescriptionId => "NcPositionAxis.Description";
 
         public override bool Enabled { get; }

@@ -30,7 +30,7 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.MotionControl.Structu
             HeaderTextArgs = new object[] { GetMaxInterpolationAxisCount(), GetAvailableAxisCount() };
         }
 
-        protected override AxisType AxisType => AxisType.NCInterpolationSpindle;
+        protected override AxisType AxisType => AxisType.NcSpindleAxis;
         protected override string DescriptionId => "NcInterpolationSpindle.Description";
 
         public override bool Enabled { get; }

@@ -21,7 +21,7 @@ internal class CamTrackOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.CamTrack;
+    protected override AxisType AxisType => AxisType.CamTrackAxis;
     protected override string DescriptionId => "CamTrackNumber.Description";
     protected override string HeaderId => "Sinumerik.MotionControl.CamTrack.Header";
     /// <summary>

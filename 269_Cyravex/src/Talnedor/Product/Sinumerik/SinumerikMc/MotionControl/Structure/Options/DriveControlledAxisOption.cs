@@ -18,7 +18,7 @@ internal class DriveControlledAxisOption : AxisOption
     {
     }
 
-    protected override MotionControlAxisType AxisType => MotionControlAxisType.DriveControlled;
+    protected override MotionControlAxisType AxisType => MotionControlAxisType.DriveControlledAxisAxis;
     protected override string HeaderId => "Sinumerik.MotionControl.DriveControlledAxis.Header";
     /// <summary>
     /// A fixed upper bound. This axis type does not draw on the credit or configuration budgets.

@@ -21,7 +21,7 @@ internal class ExternalEncoderOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.ExternalEncoder;
+    protected override AxisType AxisType => AxisType.ExternalEncoderAxis;
     protected override string DescriptionId => "ExternalEncoderNumber.Description";
     protected override string HeaderId => "Sinumerik.MotionControl.ExternalEncoder.Header";
     /// <summary>

@@ -17,7 +17,7 @@ internal class ExternalPlcAuxiliaryAxisOption : AxisOption
     /// This option is display-only: it is disabled with Max 0, so the user cannot set a value above
     /// 0.
     /// </summary>
-    protected override MotionControlAxisType AxisType => MotionControlAxisType.ExternalPlcAuxiliary;
+    protected override MotionControlAxisType AxisType => MotionControlAxisType.ExternalPlcAuxiliaryAxis;
 
     public override bool Enabled => false;
 

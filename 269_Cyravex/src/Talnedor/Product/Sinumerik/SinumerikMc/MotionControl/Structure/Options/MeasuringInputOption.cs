@@ -23,7 +23,7 @@ internal class MeasuringInputOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.MeasuringInput;
+    protected override AxisType AxisType => AxisType.MeasuringInputAxis;
 
     protected override string DescriptionId => "MeasuringInputNumber.Description";
 

@@ -25,7 +25,7 @@ internal class NcFeedAxisOption : NcAxisOption
     /// <summary>
     /// Stored under the NcPath axis type, which the text keys below call an interpolation axis.
     /// </summary>
-    protected override AxisType AxisType => AxisType.NcPath;
+    protected override AxisType AxisType => AxisType.FeedAxis;
 
     protected override string DescriptionId => "NcInterpolationAxis.Description";
 

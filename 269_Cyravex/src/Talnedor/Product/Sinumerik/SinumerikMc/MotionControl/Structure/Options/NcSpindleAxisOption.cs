@@ -25,7 +25,7 @@ internal class NcSpindleAxisOption : NcAxisOption
     /// <summary>
     /// The text keys for this NcSpindle type use the interpolation-spindle wording.
     /// </summary>
-    protected override AxisType AxisType => AxisType.NcSpindle;
+    protected override AxisType AxisType => AxisType.NcSpindleAxis;
 
     protected override string DescriptionId => "NcInterpolationSpindle.Description";
 

@@ -22,7 +22,7 @@ internal class OutputCamOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.OutputCam;
+    protected override AxisType AxisType => AxisType.OutputCamAxisAxis;
 
     protected override string DescriptionId => "OutputCam.Description";
 

@@ -22,7 +22,7 @@ internal class PositionAxisOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.Position;
+    protected override AxisType AxisType => AxisType.PositionAxis;
 
     protected override string DescriptionId => "PositionAxisNumber.Description";
 

@@ -22,7 +22,7 @@ internal class RotationAxisOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.Rotation;
+    protected override AxisType AxisType => AxisType.RotationAxis;
 
     protected override string DescriptionId => "RotationAxisNumber.Description";
 

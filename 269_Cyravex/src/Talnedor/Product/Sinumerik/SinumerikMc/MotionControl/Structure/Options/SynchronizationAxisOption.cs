@@ -22,7 +22,7 @@ internal class SynchronizationAxisOption : MotionControlAxisOption
     {
     }
 
-    protected override AxisType AxisType => AxisType.Synchronization;
+    protected override AxisType AxisType => AxisType.SynchronizingAxisAxis;
 
     protected override string DescriptionId => "SynchronizationAxisNumber.Description";
 

@@ -48,7 +48,7 @@ internal class ExternalPlcAuxiliaryAxisOption : AxisOption
 	/// </summary>
 	public override int ConnectedAxisCount => _dataProvider.ConnectedAxisCount(_device, AxisType);
 
-	protected override AxisType AxisType => AxisType.PlcAuxiliaryAxis;
+	protected override AxisType AxisType => AxisType.ExternalPlcAuxiliaryAxis;
 
 	public override bool Enabled => true;
 	protected override string HeaderId => "Sinumerik.MotionControl.SinumerikOne.ExternalPlcAuxiliaryAxis.Header";

@@ -38,7 +38,7 @@ internal class NcAuxiliarySpindleAxisOption : NcAxisOption
     private static object[] GetHeaderTextArgs(IPersistence persistence)
         => [persistence.WrappedDevice.GetMaxPositioningAxisCount(), Math.Max(0, persistence.WrappedDevice.CalculateAvailableNcAxesAndSpindlesCount())];
 
-    protected override AxisType AxisType => AxisType.NcAuxiliarySpindle;
+    protected override AxisType AxisType => AxisType.NcAuxiliarySpindleAxis;
 
     protected override string DescriptionId => "NcAuxiliarySpindle.Description";
 

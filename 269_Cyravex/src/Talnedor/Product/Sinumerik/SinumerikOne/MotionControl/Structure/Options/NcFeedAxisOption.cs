@@ -35,7 +35,7 @@ internal class NcFeedAxisOption : NcAxisOption
     private static object[] GetHeaderTextArgs(IPersistence persistence)
         => [persistence.WrappedDevice.GetMaxInterpolationAxisCount(), Math.Max(0, persistence.WrappedDevice.CalculateAvailableNcAxesAndSpindlesCount())];
 
-    protected override AxisType AxisType => AxisType.NcFeedAxis; 
+    protected override AxisType AxisType => AxisType.FeedAxis; 
 
     protected override string DescriptionId => "NcInterpolationAxis.Description";
 

@@ -35,7 +35,7 @@ internal class NcPositionAxisOption : NcAxisOption
     private static object[] GetHeaderTextArgs(IPersistence persistence)
         => [persistence.WrappedDevice.GetMaxPositioningAxisCount(), Math.Max(0, persistence.WrappedDevice.CalculateAvailableNcAxesAndSpindlesCount())];
 
-    protected override AxisType AxisType => AxisType.NcPositionAxis; 
+    protected override AxisType AxisType => AxisType.NcPositionAxisAxis; 
 
     protected override string DescriptionId => "NcPositionAxis.Description";
 

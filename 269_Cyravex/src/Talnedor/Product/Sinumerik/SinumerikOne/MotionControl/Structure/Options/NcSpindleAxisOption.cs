@@ -33,7 +33,7 @@ internal class NcSpindleAxisOption : NcAxisOption
     private static object[] GetHeaderTextArgs(IPersistence persistence)
         => [persistence.WrappedDevice.GetMaxInterpolationAxisCount(), Math.Max(0, persistence.WrappedDevice.CalculateAvailableNcAxesAndSpindlesCount())];
 
-    protected override AxisType AxisType => AxisType.NcSpindle; 
+    protected override AxisType AxisType => AxisType.NcSpindleAxis; 
 
     protected override string DescriptionId => "NcInterpolationSpindle.Description";
 

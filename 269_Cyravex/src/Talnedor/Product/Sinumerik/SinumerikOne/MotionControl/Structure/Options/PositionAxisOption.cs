@@ -29,7 +29,7 @@ internal class PositionAxisOption : MotionControlAxisOption
         HeaderTextArgs = GetHeaderTextArgs(persistence);
     }
 
-    protected override AxisType AxisType => AxisType.Position;
+    protected override AxisType AxisType => AxisType.PositionAxis;
 
     protected override string DescriptionId => "PositionAxisNumber.Description";
 

@@ -28,7 +28,7 @@ internal class RotationAxisOption : MotionControlAxisOption
         HeaderTextArgs = GetHeaderTextArgs(persistence);
     }
 
-    protected override AxisType AxisType => AxisType.Rotation; 
+    protected override AxisType AxisType => AxisType.RotationAxis; 
 
     protected override string DescriptionId => "RotationAxisNumber.Description";
     

@@ -28,7 +28,7 @@ internal class SynchronizationAxisOption : MotionControlAxisOption
         HeaderTextArgs = GetHeaderTextArgs(persistence);
     }
 
-    protected override AxisType AxisType => AxisType.Synchronization; 
+    protected override AxisType AxisType => AxisType.SynchronizingAxisAxis; 
 
     protected override string DescriptionId => "SynchronizationAxisNumber.Description";
     

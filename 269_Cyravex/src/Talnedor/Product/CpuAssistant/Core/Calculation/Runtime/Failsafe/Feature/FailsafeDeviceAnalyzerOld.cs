@@ -6,6 +6,7 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Collections;
 using Cyravex.SelectionTool.Business.Calculation.Failsafe;
 using Cyravex.Shared.Units;
+using ArticleGroup = Cyravex.Business.SelectionTool.Model.ArticleProperties.Values.ArticleGroup;
 
 namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation.Runtime.Failsafe.Feature
 {

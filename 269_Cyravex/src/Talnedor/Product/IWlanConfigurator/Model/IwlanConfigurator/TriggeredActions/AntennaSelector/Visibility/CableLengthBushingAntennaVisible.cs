@@ -47,7 +47,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
                     // Bushing, placement and length are read from the antenna's parent list
                     // element, so each antenna is judged on its own options.
                     var antennaComposition =
-                            model.GetParent(element) as UserSelectionConfiguratorListElement;
+                            UserSelectionConfiguratorHelper.GetParent(model, element) as UserSelectionConfiguratorListElement;
                     SetBushingAntennaCableLengthVisible(model, antennaComposition);
                 }
             }

@@ -49,7 +49,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
             {
                 if (null != element)
                 {
-                    var antennaComposition = model.GetParent(element) as UserSelectionConfiguratorListElement;
+                    var antennaComposition = UserSelectionConfiguratorHelper.GetParent(model, element) as UserSelectionConfiguratorListElement;
                     SetClientAntennaCableLengthVisible(model, antennaComposition, deviceOption);
                 }
             }

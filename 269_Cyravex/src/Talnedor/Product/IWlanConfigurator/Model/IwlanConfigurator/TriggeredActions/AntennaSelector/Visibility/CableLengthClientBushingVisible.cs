@@ -50,7 +50,7 @@ namespace Cyravex.Talnedor.Product.IWlanConfigurator.Model.IwlanConfigurator.Tri
             {
                 if (element != null)
                 {
-                    var antennaComposition = model.GetParent(element) as UserSelectionConfiguratorListElement;
+                    var antennaComposition = UserSelectionConfiguratorHelper.GetParent(model, element) as UserSelectionConfiguratorListElement;
                     SetClientBushingCableLengthVisible(model, antennaComposition, deviceOption);
                 }
             }
