@@ -8,6 +8,7 @@ using Cyravex.Base.Prism.SelectionTool.Helper;
 using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
 using Cyravex.Base.Services.Resources;
+using Cyravex.Base.Settings;
 using Cyravex.Base.Windows.Prism.Dialogs;
 using Cyravex.Business.Configuration;
 using Cyravex.Business.SelectionTool.Model;
@@ -22,7 +23,7 @@ using FileInfo = Cyravex.IO.FileInfo;
 namespace Cyravex.SelectionTool.MainUIModule;
 
 /// <summary>Implements application settings.</summary>
-public class AppSettings : IAppSettings
+public class AppSettings : IAppSettings, IAppSettingsExtension
 {
     private const int MaxRecentFiles = 10;
 
@@ -705,6 +706,37 @@ public class AppSettings : IAppSettings
     public void Save()
     {
         _settings.Save();
+    }
+
+    /// <summary>Every stored setting, by name, in the form the settings store writes it.</summary>
+    public XDocument ExportSettings()
+    {
+        var names = _settings.Properties.Cast<SettingsProperty>().Select(property => property.Name).ToList();
+        // Reading a setting once makes the store load it, so every value is present.
+        names.ForEach(name => _ = _settings[name]);
+        return new XDocument(new XElement("Settings", names.Select(name =>
+            new XElement("Setting", new XAttribute("Name", name), _settings.PropertyValues[name].SerializedValue?.ToString()))));
+    }
+
+    /// <summary>Takes over the settings that an exported document holds and stores them; unknown names are skipped.</summary>
+    public void ImportSettings(XDocument settingsContent)
+    {
+        foreach (var element in settingsContent.Root?.Elements("Setting") ?? [])
+        {
+            var name = (string)element.Attribute("Name");
+            if (name is null || _settings.Properties[name] is null)
+            {
+                continue;
+            }
+
+            _ = _settings[name];
+            var value = _settings.PropertyValues[name];
+            value.SerializedValue = element.Value;
+            value.Deserialized = false;
+            _settings[name] = value.PropertyValue;
+        }
+
+        Save();
     }
 
     public string Get(string configKey)

@@ -41,6 +41,7 @@ using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping.Desktop;
 using Cyravex.Base.Prism.SelectionTool.Plugin.IoC;
 using Cyravex.Base.Prism.SelectionTool.Plugin.OtherDeviceConfigurator;
+using Cyravex.Base.Prism.SelectionTool.Plugin.PluginWrappers;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder;
 using Cyravex.Base.Prism.SelectionTool.Plugin.ProjectView;
 using Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph;
@@ -188,6 +189,13 @@ using Microsoft.Practices.Prism.UnityExtensions;
 using Microsoft.Practices.ServiceLocation;
 using Microsoft.Practices.Unity;
 using Siemens.PriceApi.Client.Services;
+// Names that two imported namespaces declare: the registrations below mean the plug-in contract's price and name
+// services and device factory, and the graph that SolutionGraph derives from.
+using IPriceService = Cyravex.Plugin.IPriceService;
+using INameService = Cyravex.Plugin.INameService;
+using IDeviceFactory = Cyravex.Plugin.IDeviceFactory;
+using DeviceFactory = Cyravex.Base.Prism.SelectionTool.Plugin.DeviceFactory;
+using IGraph = Cyravex.Graph.IGraph;
 
 namespace Cyravex.SelectionTool.MainUIModule
 {
@@ -388,9 +396,9 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<IChangeTrackingService, ChangeTrackingService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<ILocaleAppComponent, LocaleAppComponent>(new ContainerControlledLifetimeManager());
 
-            // The application mode is fixed to SelectionTool for this bootstrapper.
+            // The application mode is fixed to the WPF desktop host for this bootstrapper.
             Container.RegisterType<IApplicationMode, ApplicationMode>(new ContainerControlledLifetimeManager(),
-                new InjectionConstructor(AppMode.SelectionTool));
+                new InjectionConstructor(AppMode.Wpf));
 
             Container.RegisterType<ITextAppComponent, TextAppComponent>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IUrlService, UrlService>(new ContainerControlledLifetimeManager());
@@ -442,7 +450,8 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<IStaticFeatureService, FeatureService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IFeatureCache, FeatureService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<FeaturesModesFromJson>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IFeatureConditionsStorage, FeatureModesFromTstCloudApi>(new ContainerControlledLifetimeManager());
+            // The feature conditions come from features.json (the cloud variant is not in the tree).
+            Container.RegisterType<IFeatureConditionsStorage, FeaturesModesFromJson>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IInsertStrategy, SolutionGraphInsertStrategy>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IClipboardWrapper, ClipboardWrapper>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IClipboard, ClipboardService>(new ContainerControlledLifetimeManager());
@@ -522,30 +531,24 @@ namespace Cyravex.SelectionTool.MainUIModule
 
             // AppComponent backs four interfaces. Every registration passes the cached dialog and
             // popup services, and the start-project branch adds the project path as a third
-            // argument. A new interface mapped to AppComponent needs the same two variants.
+            // argument. The instance is registered once and the interfaces map to it: Unity 5 would
+            // give each interface registered with its own lifetime manager its own instance.
             if (!_appLaunch.HasStartProject)
             {
-                Container.RegisterType<IAppComponent, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService));
-                Container.RegisterType<ICommandContext, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService));
-                Container.RegisterType<IStructuredContextService, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService));
-                Container.RegisterType<ISubscriberSerializer<string, XElement>, AppComponent>(new ContainerControlledLifetimeManager(),
+                Container.RegisterType<AppComponent>(new ContainerControlledLifetimeManager(),
                     new InjectionConstructor(dialogService, popupService));
             }
             else
             {
                 // Used when the launcher has a project to open at start.
-                Container.RegisterType<IAppComponent, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService, _appLaunch.StartProjectPath));
-                Container.RegisterType<ICommandContext, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService, _appLaunch.StartProjectPath));
-                Container.RegisterType<IStructuredContextService, AppComponent>(new ContainerControlledLifetimeManager(),
-                    new InjectionConstructor(dialogService, popupService, _appLaunch.StartProjectPath));
-                Container.RegisterType<ISubscriberSerializer<string, XElement>, AppComponent>(new ContainerControlledLifetimeManager(),
+                Container.RegisterType<AppComponent>(new ContainerControlledLifetimeManager(),
                     new InjectionConstructor(dialogService, popupService, _appLaunch.StartProjectPath));
             }
+
+            Container.RegisterType<IAppComponent, AppComponent>();
+            Container.RegisterType<ICommandContext, AppComponent>();
+            Container.RegisterType<IStructuredContextService, AppComponent>();
+            Container.RegisterType<ISubscriberSerializer<string, XElement>, AppComponent>();
 
             // No lifetime manager, so every resolve produces a new tracking service.
             Container.RegisterType<IRuleViolationTrackingService, RuleViolationTrackingService>();
@@ -610,7 +613,8 @@ namespace Cyravex.SelectionTool.MainUIModule
             // registration is the one that applies.
             Container.RegisterType<IConnectionService, ConnectionService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IBreakingNewsService, BreakingNewsService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<ICryptographyService, CryptographyService>(new ContainerControlledLifetimeManager());
+            // 047 leaves CryptographyService out of its build (it lacks the key derivation's salt, which may not be made up):
+            // Container.RegisterType<ICryptographyService, CryptographyService>(new ContainerControlledLifetimeManager());
 
             // Device factory plugins are told apart only by their registration names.
             Container.RegisterType<IDeviceFactoryPlugin, Cyravex.Talnedor.Product.IdentConfigurator.IdentFactory.RfidSystemsDeviceFactoryPlugin>("RfidSystemsDeviceFactoryPlugin", new ContainerControlledLifetimeManager());
@@ -1032,7 +1036,7 @@ namespace Cyravex.SelectionTool.MainUIModule
                 var popupResult = _popupService.ShowModal<StartupLicensePopup>(startupLicenseModule.StartupLicenseViewModel);
                 if (popupResult.ResultState == PopupCloseStates.Agreed || popupResult.ResultState == PopupCloseStates.OkClicked || popupResult.ResultState == PopupCloseStates.ApplyClicked)
                 {
-                    appSettings.LicenseConsidered = false;
+                    appSettings.LicenseConsidered = true;
                 }
                 // The view model is reset whatever the user chose.
                 startupLicenseModule.StartupLicenseViewModel.Reset();

@@ -20,8 +20,6 @@ using Cyravex.Business.SelectionTool.Services;
 using Cyravex.DesignPatterns;
 using Cyravex.Logging;
 using Cyravex.Rule;
-using Cyravex.SelectionTool.MainUIModule.Exceptions;
-using Cyravex.SelectionTool.MainUIModule.MessageBoxes;
 using Cyravex.SelectionTool.MainUIModule.ViewModel;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.ApplicationTermination;
@@ -164,7 +162,7 @@ namespace Cyravex.SelectionTool.MainUIModule
             startParameters.AddRange(closeParameters.AdditionalStartParameters);
             var startParametersString = string.Join(" ", startParameters);
 
-            Base.ProcessHelper.StartProcess(ServiceLocator.Current.GetInstance<IFileLocator>().FindTstExecutable(), startParametersString);
+            ProcessHelper.StartProcess(ServiceLocator.Current.GetInstance<IFileLocator>().FindTstExecutable(), startParametersString);
         }
 
         private void OnCloseRequested()

@@ -1,6 +1,4 @@
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Update;
 using Cyravex.Base.Prism.SelectionTool.Popups.Presenter;
-using Cyravex.Base.Prism.SelectionTool.UserRepository;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Services;
 using Cyravex.Base.Tracking.Services;

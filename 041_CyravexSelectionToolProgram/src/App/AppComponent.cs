@@ -1,5 +1,4 @@
-// AppComponent: the program's session and its project file (missing from the first commit; the shell 267 registers it
-// for IAppComponent, ICommandContext, IStructuredContextService and ISubscriberSerializer<string, XElement>).
+// AppComponent: the program's session and project file, which the shell registers for four interfaces (missing from the first commit).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +10,7 @@ using Cyravex.Base.Prism.SelectionTool.Commands;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
 using Cyravex.Base.Prism.SelectionTool.Services;
+using Cyravex.Base.SelectionTool;
 using Cyravex.Base.SelectionTool.Converters;
 using Cyravex.Base.SelectionTool.Message;
 using Cyravex.Base.SelectionTool.Services;
@@ -20,7 +20,9 @@ using Cyravex.Base.Services;
 using Cyravex.Base.Text;
 using Cyravex.Base.ValueObjects;
 using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Business.Messages;
 using Cyravex.Business.SelectionTool.Helper;
+using Cyravex.Business.SelectionTool.Messages;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Serialization;
 using Cyravex.Business.SelectionTool.Services;
@@ -37,6 +39,7 @@ using Cyravex.SelectionTool.Platform.Services.Mail;
 using Cyravex.ServiceLocation;
 using Cyravex.State;
 using Cyravex.Structures;
+using Cyravex.Transaction;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Windows.Prism.Popup.Controls;
 using Forms = System.Windows.Forms;
@@ -49,29 +52,31 @@ namespace Cyravex.SelectionTool.Program.App;
 /// <summary>
 /// The running program's session and its project file: opens, saves and closes .tia files (the solution graph with the
 /// plug-ins' structured contexts, <see cref="TiaFileSerializer" />), keeps the current file and the recent-project list,
-/// runs the MLFB converter over loaded graphs and hands mails to the mail viewer or the mail program. The solution graph
-/// itself changes on the file messages it publishes (the solution graph component takes the opened graph, creates the new
-/// solution and clears the closed one). A ".tiacloud" file is a cloud project: it is saved to its temporary file and
-/// uploaded, and released on close.
+/// runs the MLFB converter over loaded graphs and hands mails to the mail viewer or the mail program. The program's
+/// solution graph takes the opened graph (also one that another sender publishes as opened), gets the new solution and is
+/// emptied on close. A ".tiacloud" file is a cloud project: it is saved to its temporary file and uploaded, and released
+/// on close.
 /// </summary>
 public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponent, ICommandContext, IStructuredContextService
 {
     private const string TiaExtension = "tia";
     private const string CloudExtension = ".tiacloud";
     private const string SubscriptionsElement = "Subscriptions";
+    private const string SubscriptionElement = "Subscription";
+    private const string SubscriberAttribute = "Subscriber";
 
-    private readonly IDialogService _dialogService;
-    private readonly IPopupService _popupService;
+    private readonly User _user;
     private readonly string _startProjectPath;
 
     private FileProperties _fileProperties;
+    private bool _opening;
     private Guid _sessionId;
     private StructuredContextContainer _structuredContextContainer;
 
     public AppComponent(IDialogService dialogService, IPopupService popupService)
     {
-        _dialogService = dialogService;
-        _popupService = popupService;
+        _user = new User(dialogService, popupService);
+        Messenger.Subscribe<FileOpenTechMessage>(OnFileOpen);
     }
 
     /// <summary>
@@ -121,8 +126,19 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     /// </summary>
     public LoadTiaSolutionResult ReadTiaFile(string file, bool loadAsSolution, bool withoutMlfbConverter)
     {
+        var result = Read(file, withoutMlfbConverter, out var contexts, out var root);
+        if (result != null && loadAsSolution)
+        {
+            TakeStructuredContexts(contexts, root);
+        }
+
+        return result;
+    }
+
+    private LoadTiaSolutionResult Read(string file, bool withoutMlfbConverter, out StructuredContextContainer contexts, out XElement root)
+    {
         ITiaFileSerializer serializer;
-        XElement root;
+        contexts = null;
         var programVersion = TiaFileSerializerFactory.Construct().Version;
         try
         {
@@ -132,12 +148,14 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
         }
         catch (IOException e)
         {
+            root = null;
             GLog.Error(this, e);
             ShowMessage(TextIds.File.NoAccess, PopupIcon.Error);
             return null;
         }
         catch (Exception e)
         {
+            root = null;
             GLog.Error(this, new AppComponentException($"Could not read the project file '{file}'.", e));
             ShowMessage(TextIds.FileOpenIds.UnknownFormatTitle, TextIds.FileOpenIds.UnknownFormatContent, PopupIcon.Error);
             return null;
@@ -160,44 +178,37 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
             return null;
         }
 
-        if (loadAsSolution)
-        {
-            SetStructuredContextContainer(serializer.StructuredContextContainer);
-            DeserializeSubscriptions(root);
-        }
-
+        contexts = serializer.StructuredContextContainer;
         return new LoadTiaSolutionResult(graph, popupToShow);
     }
 
     /// <summary>
-    /// Opening is always offered: it closes the open project first.
+    /// Offered unless an open runs (the converter dialog of one may be up); it closes the open project first.
     /// </summary>
     public bool OnFileOpenCanExecute() => !_opening;
 
     /// <summary>
-    /// Closes the open project (the user may keep it), reads the file and publishes it as the program's solution.
+    /// Reads the file, closes the open project (the user may keep it) and publishes the file as the program's solution.
+    /// A file that cannot be read leaves the open project as it is.
     /// </summary>
     public LoadTiaSolutionResult OnFileOpenExecute(string filePath, bool withoutMlfbConverter, bool addInRecentFiles, bool applyAsCurrentFile)
     {
-        if (IsFileOpened() && !CloseFile())
-        {
-            return LoadTiaSolutionResult.Empty;
-        }
-
         _opening = true;
         try
         {
-            var result = ReadTiaFile(filePath, true, withoutMlfbConverter);
-            if (result == null)
+            var result = Read(filePath, withoutMlfbConverter, out var contexts, out var root);
+            if (result == null || (IsFileOpened() && !CloseFile()))
             {
                 return LoadTiaSolutionResult.Empty;
             }
 
+            TakeStructuredContexts(contexts, root);
             FileProperties.ActivTiaFilePath = applyAsCurrentFile ? filePath : string.Empty;
+            TakeOpenedGraph(result.SolutionGraph);
             Messenger.Publish(new FileOpenTechMessage(this)
             {
                 File = filePath,
-                SolutionGraph = result.SolutionGraph
+                SolutionGraph = SolutionGraph
             });
             // A project that was not taken as the current file is new to the user and must be saved under a name.
             ChangeTracking.Manager.HasSubjectChanged = !applyAsCurrentFile;
@@ -230,6 +241,7 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
 
         FileProperties.ActivTiaFilePath = string.Empty;
         SetStructuredContextContainer(new StructuredContextContainer());
+        CreateSolution(string.IsNullOrEmpty(fileName) ? TextProvider.GetText(ApplicationTextIds.Solution.DefaultName) : fileName, inclusiveNewProject, inTransaction);
         Messenger.Publish(new FileNewTechMessage(this)
         {
             FileName = fileName,
@@ -324,6 +336,8 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
             return;
         }
 
+        // Subject and body come as text ids or as text (a text without id reads as itself).
+        var subject = TextProvider.GetText(sendMailInfo.MailSubject);
         var body = TextProvider.GetText(sendMailInfo.MailBody);
         var files = WriteAttachments(mailContext ?? MailContexts.Unknown, additionalInformations, sendMailInfo);
         if (files.Count > 0)
@@ -331,7 +345,7 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
             body = string.Join(Environment.NewLine, new[] { body, string.Empty }.Concat(files));
         }
 
-        if (!ServiceLocator.Current.GetInstance<IMailService>().OpenInMailClient(string.Empty, sendMailInfo.MailSubject, body))
+        if (!ServiceLocator.Current.GetInstance<IMailService>().OpenInMailClient(string.Empty, subject, body))
         {
             ShowMessage(TextIds.Error.NoMailClientTitle, TextIds.Error.NoMailClientMessage, PopupIcon.Error);
         }
@@ -351,8 +365,6 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     #endregion
 
     #region File
-
-    private bool _opening;
 
     private void AddRecentProject(string filePath)
     {
@@ -405,10 +417,81 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
         }
 
         FileProperties.ActivTiaFilePath = string.Empty;
-        Messenger.Publish(new FileCloseTechMessage(this) { File = filePath });
+        SolutionGraph.Clear();
+        SolutionGraphAppComponent.Init();
         SetStructuredContextContainer(new StructuredContextContainer());
-        ChangeTracking.Manager.HasSubjectChanged = false;
+        Messenger.Publish(new FileCloseTechMessage(this) { File = filePath });
+        // The business states end in the closed state; the application waits for input.
+        var closed = new SolutionClosedMessage(this);
+        ServiceLocator.Current.GetInstance<IStateMachineClientBusiness>().Process(closed);
+        Messenger.Publish(closed);
         return !IsFileOpened();
+    }
+
+    /// <summary>
+    /// The new solution, with a project of its name when <paramref name="inclusiveNewProject" /> is set; as one undo
+    /// step when <paramref name="inTransaction" /> is set, else as the project's unchanged start.
+    /// </summary>
+    private void CreateSolution(string name, bool inclusiveNewProject, bool inTransaction)
+    {
+        if (inTransaction)
+        {
+            SolutionGraphAppComponent.OpenTransaction("SGA.SolutionCreate");
+        }
+
+        var solution = SolutionGraph.CreateSolution(name);
+        if (inclusiveNewProject)
+        {
+            SolutionGraph.CreateProject(solution, name);
+        }
+
+        var created = new SolutionCreatedMessage(this, solution);
+        if (inTransaction)
+        {
+            // The context names the undo step.
+            SolutionGraphAppComponent.CloseTransaction(new TransactionContext("SGA.SolutionCreate", created, null));
+        }
+        else
+        {
+            SolutionGraphAppComponent.Init();
+        }
+
+        // The navigation listens to the created identifiables as such.
+        Messenger.Publish<IdentifiableMessage>(created);
+        EnterSolution(created);
+    }
+
+    /// <summary>
+    /// The rules run over the solution; then the business states pass the created solution on to waiting for input,
+    /// where the file commands select its project.
+    /// </summary>
+    private void EnterSolution(SolutionCreatedMessage created)
+    {
+        SolutionGraphAppComponent.ResetToClearedBusinessState();
+        var business = ServiceLocator.Current.GetInstance<IStateMachineClientBusiness>();
+        business.Process(created);
+        business.Process();
+    }
+
+    /// <summary>
+    /// A graph that another sender opened (an import) becomes the program's solution too.
+    /// </summary>
+    private void OnFileOpen(FileOpenTechMessage message)
+    {
+        if (message.SolutionGraph != null && !ReferenceEquals(message.SolutionGraph, SolutionGraph))
+        {
+            TakeOpenedGraph(message.SolutionGraph);
+        }
+    }
+
+    /// <summary>
+    /// The program's solution graph takes the opened graph's content; undo starts afresh.
+    /// </summary>
+    private void TakeOpenedGraph(ISolutionGraph graph)
+    {
+        SolutionGraph.Update(graph);
+        SolutionGraphAppComponent.Init();
+        EnterSolution(new SolutionCreatedMessage(this, SolutionGraph.GetSolution()));
     }
 
     private static bool IsCloudFile(string filePath) =>
@@ -465,22 +548,27 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
         var root = TiaFileSerializerFactory.Construct(graph, isSolution ? StructuredContextContainer : null).Serialize();
         if (isSolution && Subscribers.Any())
         {
+            // Each subscriber's element is kept under its type's name, so that only it reads the element back.
             var key = graph.GetSolution()?.Id;
-            root.Add(new XElement(SubscriptionsElement, Subscribers.Select(subscriber => subscriber.Serialize(key)).Where(element => element != null)));
+            root.Add(new XElement(SubscriptionsElement, Subscribers
+                .Select(subscriber => new XElement(SubscriptionElement, new XAttribute(SubscriberAttribute, subscriber.GetType().FullName!), subscriber.Serialize(key)))
+                .Where(element => element.HasElements)));
         }
 
         return root;
     }
 
     /// <summary>
-    /// Each subscriber reads back the elements it wrote.
+    /// The file's structured contexts become the program's; each subscriber reads back the elements it wrote.
     /// </summary>
-    private void DeserializeSubscriptions(XElement root)
+    private void TakeStructuredContexts(StructuredContextContainer contexts, XElement root)
     {
-        var elements = root.Element(SubscriptionsElement)?.Elements().ToList() ?? [];
+        SetStructuredContextContainer(contexts);
+        var subscriptions = root.Element(SubscriptionsElement)?.Elements(SubscriptionElement).ToList() ?? [];
         foreach (var subscriber in Subscribers.ToList())
         {
-            foreach (var element in elements)
+            var own = subscriptions.Where(element => (string)element.Attribute(SubscriberAttribute) == subscriber.GetType().FullName);
+            foreach (var element in own.SelectMany(subscription => subscription.Elements()))
             {
                 subscriber.Deserialize(out _, element);
             }
@@ -566,43 +654,45 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     }
 
     /// <summary>
-    /// Writes the mail's attachments (a stream or a file given as additional information, and those of the mail info) to
-    /// a new folder under the temporary path; returns their paths.
+    /// Writes the mail's attachments (those of the mail info and a stream or a file given as additional information) to a
+    /// new folder under the temporary path; returns their paths.
     /// </summary>
     private static IList<string> WriteAttachments(MailContexts mailContext, object additionalInformations, SendMailInfo sendMailInfo)
     {
         var attachments = new Dictionary<string, Stream>(sendMailInfo.Attachments);
-        var extension = sendMailInfo.AttachmentType.ToString().ToLowerInvariant();
-        switch (additionalInformations)
+        if (additionalInformations is Stream stream)
         {
-            case Stream stream:
-                attachments[$"{mailContext}.{extension}"] = stream;
-                break;
-            case string file when File.Exists(file):
-                attachments[Path.GetFileName(file)] = File.OpenRead(file);
-                break;
+            attachments[$"{mailContext}.{sendMailInfo.AttachmentType.ToString().ToLowerInvariant()}"] = stream;
         }
 
+        var file = additionalInformations as string;
         var files = new List<string>();
-        if (attachments.Count == 0)
+        if (attachments.Count == 0 && !File.Exists(file))
         {
             return files;
         }
 
         var folder = Directory.CreateTempSubdirectory("mail").FullName;
-        foreach (var (name, stream) in attachments)
+        foreach (var (name, content) in attachments)
         {
             var path = Path.Combine(folder, Path.GetFileName(name));
-            if (stream.CanSeek)
+            if (content.CanSeek)
             {
-                stream.Position = 0;
+                content.Position = 0;
             }
 
             using (var target = File.Create(path))
             {
-                stream.CopyTo(target);
+                content.CopyTo(target);
             }
 
+            files.Add(path);
+        }
+
+        if (File.Exists(file))
+        {
+            var path = Path.Combine(folder, Path.GetFileName(file));
+            File.Copy(file, path, true);
             files.Add(path);
         }
 
@@ -614,7 +704,7 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
         StateMachineClientApplication.Unsubscribe<ApplicationLoadedState>(OnApplicationLoaded);
         if (File.Exists(_startProjectPath))
         {
-            new FileOpenCommand(_popupService) { FilePath = _startProjectPath }.Execute(null);
+            new FileOpenCommand(_user.PopupService) { FilePath = _startProjectPath }.Execute(null);
         }
     }
 
@@ -629,19 +719,14 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     {
         var lastFile = AppSettings.GetRecentProjects(TiaExtension).FirstOrDefault()?.Path;
         var directory = string.IsNullOrEmpty(lastFile) ? string.Empty : Path.GetDirectoryName(lastFile);
-        var dialog = _dialogService?.CreateSaveFileDialog(TiaExtension, TextProvider.GetText(TextIds.TiaFile), directory, SolutionGraph.GetSolution()?.Name);
-        return dialog?.ShowDialog() == Forms.DialogResult.OK ? dialog.FileName : null;
+        return _user?.AskForSaveFilePath(TextProvider.GetText(TextIds.TiaFile), directory, SolutionGraph.GetSolution()?.Name);
     }
 
     /// <summary>
-    /// Yes, No or Cancel; without a popup service the changes are kept unsaved (No).
+    /// Yes, No or Cancel; with no one to ask the changes are left unsaved (No).
     /// </summary>
-    private PopupCloseStates AskToSave()
-    {
-        var result = _popupService?.ShowMessage(TextProvider.GetText(TextIds.Application.Name), TextProvider.GetText(TextIds.File.ShouldSave),
-            PopupButtons.YesNoCancel, PopupIcon.Question);
-        return result?.ResultState ?? PopupCloseStates.No;
-    }
+    private PopupCloseStates AskToSave() =>
+        _user?.Ask(TextProvider.GetText(TextIds.Application.Name), TextProvider.GetText(TextIds.File.ShouldSave)) ?? PopupCloseStates.No;
 
     private void ShowMessage(string textId, PopupIcon icon)
     {
@@ -650,7 +735,30 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
 
     private void ShowMessage(string titleId, string textId, PopupIcon icon)
     {
-        _popupService?.ShowMessage(TextProvider.GetText(titleId), TextProvider.GetText(textId), PopupButtons.Ok, icon);
+        _user?.Tell(TextProvider.GetText(titleId), TextProvider.GetText(textId), icon);
+    }
+
+    /// <summary>
+    /// The shell's dialog and popup services, through which the component asks and tells the user. Kept apart so that
+    /// the file jobs themselves need none of their view types.
+    /// </summary>
+    private sealed class User(IDialogService dialogService, IPopupService popupService)
+    {
+        public IPopupService PopupService => popupService;
+
+        public string AskForSaveFilePath(string format, string directory, string fileName)
+        {
+            var dialog = dialogService?.CreateSaveFileDialog(TiaExtension, format, directory, fileName);
+            return dialog?.ShowDialog() == Forms.DialogResult.OK ? dialog.FileName : null;
+        }
+
+        public PopupCloseStates Ask(string title, string text) =>
+            popupService?.ShowMessage(title, text, PopupButtons.YesNoCancel, PopupIcon.Question)?.ResultState ?? PopupCloseStates.No;
+
+        public void Tell(string title, string text, PopupIcon icon)
+        {
+            popupService?.ShowMessage(title, text, PopupButtons.Ok, icon);
+        }
     }
 
     #endregion
@@ -668,6 +776,8 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     private ISolutionGraph SolutionGraph => ServiceLocator.Current.GetInstance<ISolutionGraph>();
 
     private IStateMachineClientApplication StateMachineClientApplication => ServiceLocator.Current.GetInstance<IStateMachineClientApplication>();
+
+    private ISolutionGraphAppComponent SolutionGraphAppComponent => ServiceLocator.Current.GetInstance<ISolutionGraphAppComponent>();
 
     private ITextAppComponent TextProvider => ServiceLocator.Current.GetInstance<ITextAppComponent>();
 

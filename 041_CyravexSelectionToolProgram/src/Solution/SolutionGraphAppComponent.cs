@@ -31,8 +31,7 @@ namespace Cyravex.SelectionTool.Program.Solution;
 
 /// <summary>
 /// Runs the business commands' transactions on the solution graph, fires the rules of the shared engine for their facts
-/// and passes the results to the violation receiver. The hardware-configuration jobs go to <see cref="IHwConfig"/>,
-/// which is initialized on first use (its services include the app component, which is resolved only then).
+/// and passes the results to the violation receiver. The hardware-configuration jobs go to <see cref="IHwConfig"/>.
 /// </summary>
 public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigService
 {
@@ -44,7 +43,7 @@ public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigSe
     private readonly IViolationReceiver _violationReceiver;
     private readonly IStateMachineClientBusiness _stateMachineClientBusiness;
     private readonly TransactionHandler _transactionHandler;
-    private readonly Lazy<IHwConfig> _hwConfig;
+    private readonly IHwConfig _hwConfig;
     private bool _globalsAdded;
 
     public SolutionGraphAppComponent(ISolutionGraph graph, IRulesEngine rulesEngine, IViolationReceiver violationReceiver,
@@ -54,7 +53,7 @@ public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigSe
         IStatisticsService statisticsService, IMessenger messenger, IRulesEngineFactory rulesEngineFactory,
         IHwConfigImportService hwConfigImportService, IAppAssemblyService appAssemblyService, IHwConfigExportService hwConfigExportService,
         IRuleViolationsInformationService ruleViolationsInformationService, IHwConfigParseService hwConfigParseService,
-        Func<IAppComponent> appComponent)
+        IAppComponent appComponent)
     {
         _graph = graph;
         _rulesEngine = rulesEngine;
@@ -63,25 +62,16 @@ public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigSe
         _localeAppComponent = localeAppComponent;
         _violationReceiver = violationReceiver;
         _stateMachineClientBusiness = stateMachineClientBusiness;
+        _hwConfig = hwConfig;
         // The violation state before each transaction travels with its undo step.
         _transactionHandler = new TransactionHandler(undoRedoService, changeTracking.Manager, graph, violationReceiver as IStateSerializable);
-        _hwConfig = new Lazy<IHwConfig>(() =>
-        {
-            hwConfig.Initialize(graph, productService, rulesEngine, stateMachineClientBusiness, textAppComponent, dialogService,
-                stateMachineClientApplication, localeAppComponent, statisticsService, messenger, changeTracking, this, rulesEngineFactory,
-                hwConfigImportService, appAssemblyService, hwConfigExportService, ruleViolationsInformationService, hwConfigParseService,
-                appComponent());
-            return hwConfig;
-        });
+        hwConfig.Initialize(graph, productService, rulesEngine, stateMachineClientBusiness, textAppComponent, dialogService,
+            stateMachineClientApplication, localeAppComponent, statisticsService, messenger, changeTracking, this, rulesEngineFactory,
+            hwConfigImportService, appAssemblyService, hwConfigExportService, ruleViolationsInformationService, hwConfigParseService,
+            appComponent);
 
         // A change of the business state (selection, new solution) forgets the device picked for an export.
-        stateMachineClientBusiness.Subscribe<IState>(_ =>
-        {
-            if (_hwConfig.IsValueCreated)
-            {
-                _hwConfig.Value.OnBusinessStateChanged();
-            }
-        });
+        stateMachineClientBusiness.Subscribe<IState>(_ => hwConfig.OnBusinessStateChanged());
 
         Init();
     }
@@ -93,7 +83,7 @@ public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigSe
         if (!_globalsAdded)
         {
             var configured = _rulesEngineFactory.Construct(_graph, _productService, _localeAppComponent, rulesManager: new RulesManager());
-            foreach (var global in configured.Globals.Where(global => global != null && !_rulesEngine.Globals.Contains(global)))
+            foreach (var global in configured.Globals.Where(global => global != null))
             {
                 _rulesEngine.AddGlobal(global);
             }
@@ -173,22 +163,22 @@ public class SolutionGraphAppComponent : ISolutionGraphAppComponent, IHwConfigSe
 
     public bool OnHwConfigImportCanExecute()
     {
-        return _hwConfig.Value.OnHwConfigImportCanExecute();
+        return _hwConfig.OnHwConfigImportCanExecute();
     }
 
     public HwConfigImportResult OnHwConfigImportExecute(IFormFile file, Dictionary<string, string> invalidMlfbsWithSubstitues)
     {
-        return _hwConfig.Value.Import(file, invalidMlfbsWithSubstitues);
+        return _hwConfig.Import(file, invalidMlfbsWithSubstitues);
     }
 
     public bool OnHwConfigExportCanExecute(Identifiable identifiable)
     {
-        return _hwConfig.Value.OnHwConfigExportCanExecute(identifiable);
+        return _hwConfig.OnHwConfigExportCanExecute(identifiable);
     }
 
     public HwConfigExportResult Export(Identifiable identifiable)
     {
-        return _hwConfig.Value.Export(identifiable);
+        return _hwConfig.Export(identifiable);
     }
 
     public void Dispose()

@@ -1,6 +1,4 @@
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback.IosHelper;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback.WindowsHelper;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback.ValueObjects;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Messages;
@@ -10,7 +8,6 @@ using Cyravex.Logging;
 using Cyravex.Messaging;
 using Cyravex.ServiceLocation;
 using Cyravex.Windows.Prism;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback.MacOsHelper;
 
 namespace Cyravex.SelectionTool.MainUIModule.ViewModel
 {

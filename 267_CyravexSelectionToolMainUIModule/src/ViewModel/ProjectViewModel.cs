@@ -1,6 +1,7 @@
 using Cyravex.Base.Prism.SelectionTool.Messages;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.Windows.Prism.Dialogs;
+using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Messaging;
 using Cyravex.Rule;

@@ -100,6 +100,8 @@ namespace Cyravex.SelectionTool.Program.State.Business
 
         private void SetTransitions()
         {
+            // After a close, the next (new or opened) solution starts the machine again.
+            SetTransitions<SolutionCreatedMessage>(GetStateInternal<SolutionCreatedState>(), GetStateInternal<SolutionClosedState>());
             SetNullTransition(GetStateInternal<SolutionCreatedState>(), GetStateInternal<BusinessWaitingForInputState>());
 
             SetTransitions<AccessorySelectedMessage>(GetStateInternal<AccessorySelectedState>(),
