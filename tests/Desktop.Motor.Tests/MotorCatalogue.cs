@@ -24,7 +24,8 @@ internal sealed class MotorCatalogue : IDisposable
     private readonly string _path = Path.Combine(Path.GetTempPath(), $"motors-{Guid.NewGuid():N}.db");
     private readonly SqliteConnectionPool _pool = new();
 
-    public MotorCatalogue()
+    /// <param name="technology">The motor's technology as the catalogue row states it (A, S or R).</param>
+    public MotorCatalogue(MotorTechnologyDb technology = MotorTechnologyDb.Asynchronous)
     {
         using var context = new SizerContext(_path, false, null, null, _pool);
         context.Database.EnsureCreated();
@@ -66,7 +67,7 @@ internal sealed class MotorCatalogue : IDisposable
             Id = 1, OrderNumber = OrderNumber,
             Basic = new McMotorBasicDb
             {
-                SeriesId = MotorSeriesId, SeriesName = "1FW3", Technology = MotorTechnologyDb.Asynchronous, Type = MotorTypeDb.TorqueComplete,
+                SeriesId = MotorSeriesId, SeriesName = "1FW3", Technology = technology, Type = MotorTypeDb.TorqueComplete,
                 CurrentCalculationMethod = CurrentCalculationMethodDb.Algorithm,
                 CoolingMethod = MotorCoolingMethodDb.NaturalCooling, ShaftHeight = 20, ShaftHeightString = "20", NumberOfPoles = 6,
                 MotorInertia = 0.000028, ThermalTimeConstant = 900, MaxAltitude = 1000, MaxAmbientTemperature = 40,
@@ -87,6 +88,48 @@ internal sealed class MotorCatalogue : IDisposable
     /// <summary>The read-only context provider the program registers for the product database.</summary>
     public SizerContextProvider Provider() => new(_path, _pool);
 
+    public const int GearboxSeriesId = 20;
+    public const string GearboxId = "G1";
+
+    /// <summary>
+    /// Adds one standard helical gearbox (ratio 5, 20 Nm continuous output torque) that the catalogue motor drives directly,
+    /// and returns the provider of the thermal-parameter store beside it (its own file; the gearbox has no thermal rows).
+    /// </summary>
+    public SizerDtbeContextProvider WriteGearbox()
+    {
+        using (var context = new SizerContext(_path, false, null, null, _pool))
+        {
+            var gearbox = new GearboxDb
+            {
+                Id = 1,
+                General = new GearboxGeneralDb
+                {
+                    OrderNumber = "2KJ8001-1EA00", ShortOptions = "", GearboxId = GearboxId, SeriesId = GearboxSeriesId, SeriesDescription = "E86",
+                    TypeShort = "E", Type = "Helical", TypeId = GearboxTypeDb.Helical, SizeIndex = 1, ShaftLength = 40, ShaftDiameter = 20,
+                    ExplosionProtectionGas = ExplosionProtectionGasDb.None, ExplosionProtectionDust = ExplosionProtectionDustDb.None
+                },
+                Mechanical = new GearboxMechanicalDb
+                {
+                    RatioNumerator = 5, RatioDenominator = 1, Ratio = 5, Inertia = 0.00001, Efficiency = 0.95, OutputTorqueEmergencyStop = 60,
+                    OutputTorqueContinuous = 20, OutputTorqueMax = 40, InputSpeedMax = 8000, Stages = 1
+                }
+            };
+            context.Gearboxes.Add(gearbox);
+            context.DistinctGearboxSeriesInfo.Add(new DistinctGearboxSeriesInfoDb { Id = 1, SeriesId = GearboxSeriesId, SeriesName = "E86" });
+            context.MotorGearboxAdapterCombinations.Add(new MotorGearboxAdapterCombinationDb
+            {
+                Id = 1, OrderNumber = OrderNumber, ShortOptions = "", GearboxId = GearboxId, GearboxFKey = 1, ConnectionType = GearboxConnectionTypeDb.DirectOneProduct
+            });
+            context.SaveChanges();
+        }
+        using (var thermal = new SizerDtbeContext(_dtbePath, false, "", null, null, _dtbePool)) thermal.Database.EnsureCreated();
+        return new SizerDtbeContextProvider(_dtbePath, "", _dtbePool);
+    }
+
+    // A pool serves one database file, so the thermal store has its own (190 registers a second pool for it too).
+    private readonly string _dtbePath = Path.Combine(Path.GetTempPath(), $"motors-dtbe-{Guid.NewGuid():N}.db");
+    private readonly SqliteConnectionPool _dtbePool = new();
+
     private static CurveDataDb<CurvePoint2DDb> Curve(params (double X, double Y)[] points)
     {
         var list = new List<CurvePoint2DDb>();
@@ -97,7 +140,9 @@ internal sealed class MotorCatalogue : IDisposable
     public void Dispose()
     {
         _pool.Dispose();
+        _dtbePool.Dispose();
         Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
         File.Delete(_path);
+        File.Delete(_dtbePath);
     }
 }

@@ -20,10 +20,16 @@ using Shared.Axis.Infrastructure.Factories;
 using Desktop.Common.UI.Backend.Controller;
 using Desktop.Motor.UI.Backend;
 using Shared.Motor.ApplicationServices.SS_FindSuitableMotors;
+using Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors;
+using Shared.Motor.ApplicationServices.Common;
+using Shared.Motor.DomainServices.GearBoxCalculations;
+using Shared.Motor.DomainServices.Hydra;
+using Desktop.Motor.UI.Backend.GearedMotor;
 using Shared.Common.DomainServices.Commons.ConfigurationEngine;
 using Shared.Database.Infrastructure.Adapters.Motor;
 using Shared.Database.Infrastructure.Adapters.PortfolioSelection;
 using Shared.Database.Infrastructure.Adapters.System;
+using Shared.Database.Infrastructure.Enums;
 using Shared.Motor.DomainServices.Checks;
 using Shared.Motor.DomainServices.Curves;
 using Shared.Common.Infrastructure.Commons;
@@ -220,10 +226,13 @@ public class MotorJobTests
         Assert.Equal(0.000028, (double?)results[1]);
     }
 
-    [Fact]
-    public void SuitableMotorsSearch_ListsTheCatalogueMotorThatFitsTheAxis()
+    [Theory]
+    [InlineData(MotorTechnologyDb.Asynchronous)]
+    // A synchronous motor's voltage-limit curve is built by the curve builders, which an asynchronous torque motor skips.
+    [InlineData(MotorTechnologyDb.Synchron)]
+    public void SuitableMotorsSearch_ListsTheCatalogueMotorThatFitsTheAxis(MotorTechnologyDb technology)
     {
-        using var catalogue = new MotorCatalogue();
+        using var catalogue = new MotorCatalogue(technology);
         // The axis has no load type (simple selection): its stored factors (80 % of the rated torque, 150 % peaks) apply to
         // the motor once it is chosen, so the search lists the portfolio's motors that fit the axis's site and supply.
         var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1), new SZDouble(1.5));
@@ -290,6 +299,77 @@ public class MotorJobTests
         Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Mains.Ok_Voltage_Min);
         Assert.Equal(ValidationResult.Ok, found.DimensioningStatus.Mains.Ok_Voltage_Max);
         var load = found.DimensioningStatus.LoadMotor;
+    }
+
+    [Fact]
+    public void SuitableGearedMotorsSearch_PairsTheCatalogueMotorWithItsDirectGearbox()
+    {
+        using var catalogue = new MotorCatalogue();
+        var thermal = catalogue.WriteGearbox();
+        var factors = new LoadFactorsForSimpleSelection(new SZDouble(1), new SZDouble(0.8), new SZDouble(1), new SZDouble(1.5));
+        var motor = Fake<IMotor>.Of((name, _) => name switch
+        {
+            "get_Id" => "m1",
+            "GetGearedDimensioningSpecifications" => new GearedDimensioningSpecifications(ServoSpec(),
+                new GearedSpecificDimSpecs(GearboxType.Helical, MountingPositions.M1, OutputSide.A, false, null, null)),
+            "GetLoadFactorsForSimpleSelection" => factors,
+            "GetOptimalGearRatioOnly" => true,
+            "GetProductFilterSettings" => new ProductFilterSettings(new(), new(), new()),
+            _ => null
+        });
+        // A standard gearbox coupled directly: the axis the plug-in shows the geared-motor view for.
+        var settings = new MotorPortfolioSelectionSettings(MotorSolution.TorqueComplete,
+            new GearboxPortfolio(true, false, GearboxCoupling.Direct, GearboxCategory.Standard, default, default), default,
+            new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default, false,
+            new[] { MotorCatalogue.MotorSeriesId }, new[] { MotorCatalogue.GearboxSeriesId }, new SelectedSafetyPortfolioSettings(default, default, default));
+        var noLoad = Fake<ILoadAdapter>.Of((name, _) => name == "HasNoneLoadType" ? true : null);
+        var distribution = Fake<ILoadDistributionSettings>.Of((name, _) => name == "GetNumberOfMotors" ? 1 : null);
+        var axis = Fake<IAxis>.Of((name, _) => name switch
+        {
+            "get_Id" => "ax1",
+            "GetMotor" => motor,
+            "GetPortfolioSettings" => Fake<IPortfolioSettings>.Of((n, _) => n switch
+            {
+                "GetMotorPortfolioSelectionSettings" => settings,
+                "GetSelectedMotorSeriesFromPortfolioSelection" => settings.MotorSeries,
+                "GetStandardSupplySystem" => StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz,
+                "GetPermanentlyDivergentSupplyVoltage" => new SZDouble(380),
+                _ => null
+            }),
+            "GetLoadAdapter" => noLoad,
+            "GetLoadDistributionSettings" => distribution,
+            _ => null
+        });
+        var project = Fake<IProject>.Of((name, args) => name == "GetAxis" && (string)args[0] == "ax1" ? axis : null);
+        var provider = catalogue.Provider();
+        var motorDb = new MotorDbAdapter(provider, thermal);
+        var sysConstr = new SystemDbAdapter(provider);
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var hydra = new HydraCalculator(new GearboxDescriptorFactory(), new HydraResultFactory());
+        var checks = new DimSpecChecker4FindSuitables(new MotorDimSpecCheckFunctions());
+        var service = new SS_FindSuitableGearedMotors(new FindSuitableGearedMotorsServiceJob(infrastructure, new MotorSeriesDbAdapter(provider), motorDb, sysConstr,
+            hydra, new GearboxChecksFactory(hydra),
+            new MotorCurveDataProvider(new ThermalMotorCurveData(), new StandardMotorCurveData(), new LinearMotorCurveData()),
+            new DeraterFactoryProvider(new ThermalModelDeraterFactory(), new StandardDeraterFactory(), new LinearDeraterFactory()),
+            checks, checks, new MotorVoltageDeterminator(motorDb, sysConstr), new SystemicDataAtGearboxProvider(motorDb), new SpeedUtilizationCalculatorFactory()), infrastructure);
+        var loads = new LoadDataProviderForRotaryMotorsFactory(project, null, new SimpleSelectionLoadDataProviderForRotaryMotorsFactory(project));
+        var axisData = new AxisDataFactory(project, new PortfolioSelectionDbAdapter(provider, Fake<IProductSeriesFeatureFilter>.Of((_, _) => true)), null, null);
+        var strategy = new SuitableGearedMotorsControllerStrategy(axis, Fake<IChangeObserver>.Of(), loads, Auxiliaries(Converter(), axisData));
+        var states = new List<SearchServiceState>();
+        strategy.StateChanged += (_, _) => { lock (states) states.Add(strategy.State); };
+
+        var context = new PumpContext();
+        SynchronizationContext.SetSynchronizationContext(context);
+        var machine = new ControllerStateMachine<IServiceBase<FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>, FindSuitableGearedMotorsInput, FindSuitableGearedMotorsResult>(
+            service, strategy, Logging.GetLogger("Controller"));
+        machine.Initialize();
+
+        context.PumpUntil(() => { lock (states) return states.Contains(SearchServiceState.ServiceSucceeded) || states.Contains(SearchServiceState.ServiceFailed); });
+        Assert.True(SearchServiceState.ServiceSucceeded == strategy.State, string.Join("\n", Log));
+        var found = Assert.Single(strategy.Result.GearedMotorDatas);
+        Assert.Equal(MotorCatalogue.OrderNumber, found.MotorCompleteDimensioningData.ProductData.DataId.GetBaseTypeOrderNumber());
+        Assert.Equal(MotorCatalogue.GearboxId, found.GearBoxData.Id);
+        Assert.Equal(5, found.GearBoxData.Ratio);
     }
 
     /// <summary>The axis's converter: one selected series whose motor terminal voltage is 380 V at a 540 V DC link.</summary>

@@ -25,15 +25,7 @@ public enum MotorTechnology
 	/// </summary>
 	Reluctance,
 
-	// winding connection technologies the curve builders and speed factor provider (255) switch on
-	STARONLY,
-
-	DELTAONLY,
-
-	STARDELTA,
-
-	OnlyDC,
-
+	// names that 231's configurator code reads; the catalogue sets neither (it gives Asynchronous/Synchron/Reluctance)
 	RepairLoop,
 
 	HighPoleNumber,

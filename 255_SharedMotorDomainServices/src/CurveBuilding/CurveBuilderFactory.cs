@@ -135,7 +135,7 @@ namespace Shared.Motor.DomainServices.CurveBuilding
                                                               bool isDriveSystem)
         {
            // The interpolation direction for the voltage limit curve depends on the motor
-           // technology and, for STARDELTA, on whether a drive system is used.
+           // technology and, for reluctance motors, on whether a drive system is used.
            return CreateMotorCurveBuilder(
                     CurveBuilderInputData.Create4VoltageLimit(motorCurveDataContent, GetInterpolationDirection4VoltageLimit(motorTechnology, isDriveSystem)),
                                            motorTechnology,
@@ -193,14 +193,14 @@ namespace Shared.Motor.DomainServices.CurveBuilding
             ICurveBuilder? motorCurveBuilder = null;
             switch (motorTechnology)
             {
-                case MotorTechnology.STARONLY:
+                case MotorTechnology.Asynchronous:
                     motorCurveBuilder = new ScalingCurveBuilder(curveBuilderInput, terminalVoltage);
                     break;
-                // DELTAONLY and STARDELTA both shift from the edge point; only STARONLY scales.
-                case MotorTechnology.DELTAONLY:
+                // Synchronous and reluctance motors shift from the edge point; only asynchronous motors scale.
+                case MotorTechnology.Synchron:
                     motorCurveBuilder = new ShiftingCurveBuilder(curveBuilderInput, terminalVoltage, ShiftPoint.EdgePoint);
                     break;
-                case MotorTechnology.STARDELTA:
+                case MotorTechnology.Reluctance:
                     motorCurveBuilder = new ShiftingCurveBuilder(curveBuilderInput, terminalVoltage, ShiftPoint.EdgePoint);
                     break;
             }
@@ -216,13 +216,13 @@ namespace Shared.Motor.DomainServices.CurveBuilding
         {
             switch (motorTechnology)
             {
-                case MotorTechnology.STARONLY:
+                case MotorTechnology.Asynchronous:
                     return InterpolationDirection.Y;
-                case MotorTechnology.DELTAONLY:
+                case MotorTechnology.Synchron:
                     return InterpolationDirection.X;
-                case MotorTechnology.STARDELTA:
-                    // STARDELTA follows DELTAONLY (Rotor) in a drive system and STARONLY (Stator)
-                    // otherwise.
+                case MotorTechnology.Reluctance:
+                    // Reluctance motors follow synchronous ones (X) in a drive system and asynchronous
+                    // ones (Y) otherwise.
                     return isDriveSystem ? InterpolationDirection.X : InterpolationDirection.Y;
             }
             // Any MotorTechnology value not handled in the switch ends here with an exception.

@@ -24,20 +24,20 @@ namespace Shared.Motor.DomainServices.LoadFactorCalculations
       }
 
       /// <summary>
-      /// Only OnlyDC technology uses rated speed times the derating factor. Every other technology
+      /// Only synchronous motors (the only ones derated in speed) use rated speed times the derating factor. Every other technology
       /// uses the adjusted rated speed and ignores the factor.
       /// </summary>
       public double GetDefaultSpeedFactor()
       {
          var velocityAtFrated = _ratedSpeed * _deratingFactor;
-         if (MotorTechnology.OnlyDC != _motorTechnology)
+         if (MotorTechnology.Synchron != _motorTechnology)
          {
             velocityAtFrated = _ratedSpeedAdjusted;
          }
 
          velocityAtFrated = LimitSpeed(velocityAtFrated);
 
-         // e.g. OnlyDC with rated 3000 and factor 0.9 gives 2700, which under a 2500 motor limit
+         // e.g. a synchronous motor with rated 3000 and factor 0.9 gives 2700, which under a 2500 motor limit
          // becomes 2500, so the factor is 2500/3000.
          return velocityAtFrated / _ratedSpeed;
       }

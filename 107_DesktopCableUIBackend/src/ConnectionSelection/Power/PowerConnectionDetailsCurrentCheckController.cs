@@ -77,10 +77,10 @@ namespace Desktop.Cable.UI.Backend.ConnectionSelection.Power
         public CurrentCheckDetails GetCurrentCheckDetailsData()
         {
             string motorCurrentText = ParameterLiterals.ID_MotorRatedCurrent;
-            // D-notation motors are checked against stall current, and all others against rated
-            // current. The label follows the same rule so the text matches the value the service
-            // compared.
-            if (GetCurrentCheckDetailsResult.MotorTechnology == MotorTechnology.DELTAONLY)
+            // Synchronous motors are checked against stall current, and all others against rated
+            // current (255's MotorData.GetRelevantMotorCurrent). The label follows the same rule so the
+            // text matches the value the service compared.
+            if (GetCurrentCheckDetailsResult.MotorTechnology == MotorTechnology.Synchron)
             {
                 motorCurrentText = ParameterLiterals.ID_MotorStallCurrent;
             }

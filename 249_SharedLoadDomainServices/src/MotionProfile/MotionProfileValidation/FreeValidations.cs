@@ -138,11 +138,11 @@ internal static class FreeValidations
     private static bool ValidateAccelerationDecelerationAgainstDurationAndDistance(double s, double tTot,
         double aMaxDMax, out CalculationValidationProperty? dynamicValidationRange)
     {
-        // Both jerk values are fixed at 0.00001 for this check.
+        // Both ramp times are fixed at 0.00001 s (the steepest ramps) for this check.
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Acceleration, aMaxDMax,
             PhysicalParameter.Time, tTot,
-            PhysicalParameter.Jerk, 0.00001, 0.00001,
+            PhysicalParameter.AccelerationTime, 0.00001, 0.00001,
             PhysicalParameter.Distance, s,
             out dynamicValidationRange);
     }
@@ -192,7 +192,7 @@ internal static class FreeValidations
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Acceleration, aMaxDMax,
             PhysicalParameter.Speed, vMax,
-            PhysicalParameter.Jerk, 0.00001, 0.00001,
+            PhysicalParameter.AccelerationTime, 0.00001, 0.00001,
             PhysicalParameter.Distance, s,
             out dynamicValidationRange);
     }
@@ -264,7 +264,7 @@ internal static class FreeValidations
         return ValidatorHelpers.AsymmetricTrapezoidValidation(
             PhysicalParameter.Acceleration, aMaxDMax,
             PhysicalParameter.Speed, vMax,
-            PhysicalParameter.Jerk, 0.00001, 0.00001,
+            PhysicalParameter.AccelerationTime, 0.00001, 0.00001,
             PhysicalParameter.Time, tTot,
             out dynamicValidationRange);
     }
