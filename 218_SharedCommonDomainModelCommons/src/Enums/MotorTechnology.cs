@@ -25,11 +25,6 @@ public enum MotorTechnology
 	/// </summary>
 	Reluctance,
 
-	// names that 231's configurator code reads; the catalogue sets neither (it gives Asynchronous/Synchron/Reluctance)
-	RepairLoop,
-
-	HighPoleNumber,
-
 	// linear motor technology that 183's adapter-geared detail rows compare against
 	LinearMotor,
 }

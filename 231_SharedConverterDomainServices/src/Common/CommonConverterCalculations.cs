@@ -714,11 +714,11 @@ namespace Shared.Converter.DomainServices.Common
             // Technologies not listed here map to null.
             switch (motorTechnology)
             {
-                case MotorTechnology.RepairLoop:
+                case MotorTechnology.Synchron:
                     return 0;
                 case MotorTechnology.Asynchronous:
                     return 1;
-                case MotorTechnology.HighPoleNumber:
+                case MotorTechnology.Reluctance:
                     return 2;
                 default:
                     return null;
