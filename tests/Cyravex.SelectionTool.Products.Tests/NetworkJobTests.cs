@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Commands.Business;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
@@ -20,13 +22,11 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// <summary>
 /// Network configuration: in the logical view the ConfiguratorCore lists the devices of a project that are not yet
 /// placed, places one at the position handed in, and shows the PROFINET network its interface is connected to.
-/// ConfiguratorCore keeps 283's IPopupService, whose ShowModal is constrained to the WPF PopupControl, so the core
-/// can only be created where the WPF runtime (PresentationFramework) is present; elsewhere the test is skipped.
 /// </summary>
 [Collection("ServiceLocator")]
 public class NetworkJobTests
 {
-    [WpfRuntimeFact]
+    [Fact]
     public void TheCorePlacesADeviceAndShowsItsProfinetNetwork()
     {
         var graph = new SolutionGraph();
@@ -47,15 +47,15 @@ public class NetworkJobTests
         locator.Setup(l => l.GetInstance<IProductService>()).Returns(Mock.Of<IProductService>());
         ServiceLocator.SetLocatorProvider(() => locator.Object);
 
-        var core = new ConfiguratorCore(Mock.Of<IChangeTrackingService>(), Mock.Of<ICalculationServiceLocator>(),
-            null, Mock.Of<IAccessoryTypeService>(), Mock.Of<IStateMachineClientApplication>(), Mock.Of<ICommercialService>(),
-            Mock.Of<IConfigurationWizardService>(), Mock.Of<IDeviceFactoryService>(), Mock.Of<IGroupService>(),
-            Mock.Of<ILocaleAppComponent>(), Mock.Of<ITextAppComponent>(), Mock.Of<IMlfbSearchService>(),
-            Mock.Of<IPluginRepository>(), Mock.Of<IProductService>(), Mock.Of<IRuleViolationsInformationService>(),
-            graph)
-        {
-            CurrentConfiguratorType = ConfiguratorTypes.Logical
-        };
+        // The constructor names 283's IPopupService (whose signatures need PresentationFramework, missing on this host):
+        // the core is set up as its constructor sets it, without running it.
+        var core = (ConfiguratorCore)RuntimeHelpers.GetUninitializedObject(typeof(ConfiguratorCore));
+        Set(core, "_logicalConfiguratorState", new LogicalConfiguratorState());
+        Set(core, "_physicalConfiguratorState", new PhysicalConfiguratorState());
+        Set(core, "_selectedObjects", new List<object>());
+        Set(core, "<ProductService>k__BackingField", Mock.Of<IProductService>());
+        Set(core, "<SolutionGraph>k__BackingField", graph);
+        core.CurrentConfiguratorType = ConfiguratorTypes.Logical;
 
         Assert.Equal(new[] { ioDevice, controller }, core.GetOrderedNotPlacedDevices(project).ToArray());
         Assert.Contains("Profinet", core.GetCompatibleNetworkTypes());
@@ -74,6 +74,9 @@ public class NetworkJobTests
         Assert.Single(core.GetLogicalConnections());
     }
 
+    private static void Set(object target, string field, object value) =>
+        typeof(ConfiguratorCore).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
+
     private static NetworkInterface AddProfinetInterface(SolutionGraph graph, Device device, string module)
     {
         var rack = graph.CreateRack(device, "RAIL");
@@ -81,17 +84,5 @@ public class NetworkJobTests
         var networkInterface = SolutionFactory.CreateNetworkInterface("PROFINET interface_1", "Profinet", 0);
         article.Add(networkInterface, graph);
         return networkInterface;
-    }
-}
-
-/// <summary>A fact that is skipped where the WPF runtime (PresentationFramework) can't be loaded.</summary>
-internal sealed class WpfRuntimeFactAttribute : FactAttribute
-{
-    public WpfRuntimeFactAttribute()
-    {
-        if (System.Type.GetType("System.Windows.Controls.ContentControl, PresentationFramework") == null)
-        {
-            Skip = "needs the WPF runtime (PresentationFramework)";
-        }
     }
 }

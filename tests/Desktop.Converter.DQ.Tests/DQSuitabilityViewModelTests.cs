@@ -77,9 +77,9 @@ public class DQSuitabilityViewModelTests
 
         var viewModel = new SuitabilityViewModel(controller, globalization);
         viewModel.Initialize();
-        Assert.Equal("complete", viewModel.UnusedEndpoints);
 
-        // The device's topology changes: the controller's state machine asks the service again.
+        // The device's topology changes: the controller's state machine asks the service again. (The first answer may
+        // already have arrived on the background task, so the text before it is not checked.)
         inputChanged(this, EventArgs.Empty);
         context.PumpUntil(() => viewModel.UnusedEndpoints != "complete");
 

@@ -883,9 +883,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.Services
             OptionList optionAsOptionList = optionGroup as OptionList;
             ArgumentNullException.ThrowIfNull(optionAsOptionList, nameof(optionGroup));
             // A Z option acts as a toggle: a selected one is deselected. Plain values are always
-            // selected, replacing the previous choice in their list.
+            // selected, replacing the previous choice in their list. It is set as the user's choice, as the order
+            // number search sets it, so the rules' reset to user values below keeps it.
             bool select = !IpcZOptionsHelper.IsZOption(ipcOptionAsListValue) || !ipcOptionAsListValue.Selected;
-            ProcessorValueHelper.SetOptionValue(graph, optionAsOptionList, select, ipcOptionAsListValue);
+            ProcessorValueHelper.SetOptionValue(graph, optionAsOptionList, select, ipcOptionAsListValue, 0, true);
             // Conditioned actions must run after setting the value so dependent options are
             // updated before the order number is read back.
             ProcessorValueHelper.ProcessConditionedActions(graph, ProductService);
