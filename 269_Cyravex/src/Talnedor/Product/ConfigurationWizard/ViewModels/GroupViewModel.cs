@@ -27,7 +27,6 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
             Group = group;
             ParentGroupViewModel = parentGroupViewModel;
             GoNextGroupAreaCommand = new DelegateCommand(() => MoveSelection(NextSelectableGroup), () => NextSelectableGroup != null);
-            GoBackGroupAreaCommand = new DelegateCommand(() => MoveSelection(BackSelectableGroup), () => BackSelectableGroup != null);
             FindChildren();
         }
 
@@ -83,8 +82,6 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
 
         public DelegateCommand GoNextGroupAreaCommand { get; private set; }
 
-        public DelegateCommand GoBackGroupAreaCommand { get; private set; }
-
         private void MoveSelection(GroupViewModel target)
         {
             IsSelected = false;
@@ -98,7 +95,6 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
             NextSelectableGroup = nextSelectableGroup;
             BackSelectableGroup = backSelectableGroup;
             GoNextGroupAreaCommand?.RaiseCanExecuteChanged();
-            GoBackGroupAreaCommand?.RaiseCanExecuteChanged();
             RefreshOnlyGroup();
         }
 
@@ -162,7 +158,6 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
             base.Dispose();
             DisposeChildren();
             GoNextGroupAreaCommand = null;
-            GoBackGroupAreaCommand = null;
             NextSelectableGroup = null;
             OriginalNextSelectableGroup = null;
             BackSelectableGroup = null;

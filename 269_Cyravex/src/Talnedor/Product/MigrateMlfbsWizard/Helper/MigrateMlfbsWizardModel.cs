@@ -46,12 +46,6 @@ namespace Cyravex.Talnedor.Product.MigrateMlfbsWizard.Helper
 
         public IList<KeyValuePair<string, MigrationTargetInfo>> Results { get; private set; } = new List<KeyValuePair<string, MigrationTargetInfo>>();
 
-        public event Action<int, int> ItemsMigratedChanged
-        {
-            add => _migrationService.ItemsMigratedChanged += value;
-            remove => _migrationService.ItemsMigratedChanged -= value;
-        }
-
         private static FileType GetFileType(string path) =>
             string.Equals(Path.GetExtension(path), ".csv", StringComparison.OrdinalIgnoreCase) ? FileType.Csv : FileType.Excel;
 

@@ -19,12 +19,9 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
         public ArticleSummaryViewModel(ConfiguratorCore core, IDialogService dialogService) : base("MDC.ArticleSummary")
         {
             _core = core;
-            DialogService = dialogService;
             RegistEvents();
             Refresh();
         }
-
-        public IDialogService DialogService { get; }
 
         public ObservableCollection<SummaryItemViewModel> SummaryItems { get; } = new ObservableCollection<SummaryItemViewModel>();
 
