@@ -86,7 +86,7 @@ internal sealed class LocalCloud : IDisposable
 
             using var body = new MemoryStream();
             await context.Request.InputStream.CopyToAsync(body);
-            var request = new Request(context.Request.HttpMethod, context.Request.Url!.AbsolutePath, body.ToArray());
+            var request = new Request(context.Request.HttpMethod, context.Request.Url!.AbsolutePath, body.ToArray(), context.Request.Url.Query);
             lock (_requests)
             {
                 _requests.Add(request);
@@ -113,7 +113,7 @@ internal sealed class LocalCloud : IDisposable
         return port;
     }
 
-    internal sealed record Request(string Method, string Path, byte[] Body)
+    internal sealed record Request(string Method, string Path, byte[] Body, string Query = "")
     {
         public string Text => Encoding.UTF8.GetString(Body);
     }

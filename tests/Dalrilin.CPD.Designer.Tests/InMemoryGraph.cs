@@ -1,4 +1,4 @@
-// The host's project graph for tests: groups, devices and their properties in memory (the host program, 016, holds the real one).
+// The host's project graph for tests: groups, devices, their articles and properties in memory (the host program, 016, holds the real one).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,6 +14,7 @@ public class GraphNode : DispatchProxy
     private readonly Dictionary<string, string> m_Properties = new();
     private readonly List<object> m_Groups = new();
     private readonly List<object> m_Devices = new();
+    private readonly List<object> m_Articles = new();
     private object m_Self;
     private object m_Parent;
     private string m_Id;
@@ -52,6 +53,9 @@ public class GraphNode : DispatchProxy
             case "GetGroup" when args.Length == 0: return m_Parent;
             case "GetGroups": return InMemoryGraph.Typed(method, m_Groups);
             case "GetDevices": return InMemoryGraph.Typed(method, m_Devices);
+            case "GetArticles": return InMemoryGraph.Typed(method, m_Articles);
+            case "get_Mlfb": return m_Name;
+            case "GetDevice" when args.Length == 0: return m_Parent;
             case "GetOrderedGroups": return InMemoryGraph.Typed(method, m_Groups);
             case "CreateGroup":
             {
@@ -66,6 +70,12 @@ public class GraphNode : DispatchProxy
                 ((GraphNode)(object)device).m_DeviceType = args[0] as PluginDeviceType;
                 m_Devices.Add(device);
                 return device;
+            }
+            case "CreateArticle":
+            {
+                var article = Create<IArticle>(m_Graph, m_Self, (string)args[0]);
+                m_Articles.Add(article);
+                return article;
             }
             case "Remove":
                 foreach (var item in ((IEnumerable)args[0]).Cast<object>())

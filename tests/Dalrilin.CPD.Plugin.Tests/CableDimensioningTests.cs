@@ -1,40 +1,119 @@
 using System;
-using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 using Cyravex.Plugin;
+using Cyravex.Plugin.Product.LoadFeeder;
+using Cyravex.Shared.Units;
 using Moq;
 using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CPD.DeviceSelection;
+using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
+using Siemens.Dalrilin.CableDimensioning.Calculation;
+using Siemens.Dalrilin.CableDimensioning.Common;
+using Siemens.Dalrilin.CurveDataLib.Common;
+using Siemens.Dalrilin.CurveDataLib.Database;
+using Siemens.Dalrilin.CurveDataLib.Model;
 using Xunit;
+using ConnectionType = Cyravex.Plugin.Product.LoadFeeder.ConnectionType;
 
 namespace Dalrilin.CPD.Plugin.Tests;
 
 /// <summary>
 /// Automatic cable dimensioning of a load feeder on a change of the project, through the calculator, cable dimensioning
 /// helper, data provider and disclaimer service that the configured plug-in joined. A new feeder has no switching and
-/// protection devices selected yet (selection needs the catalogue's device data, the calculation the signed curve files),
-/// so it is not dimensioned: the result says why and the project tree marks the feeder.
+/// protection devices yet, so it is not dimensioned. Its devices come from the plug-in's device creator, which reads the
+/// devices' data from the host's catalogue and PmdData.db (written, and begun behind its hash check, as in
+/// <see cref="DeviceSelectionTests" />). With its devices, the calculation reads the protector's curves from
+/// CurveData.db, which the test writes with 093's own tables, and the breaker's trip current from the host's catalogue
+/// (<see cref="DeviceSelectionTests.Catalogue" />). The curves carry no signature, so the signature check (public key in
+/// the code, kept in force) leaves the feeder without curve data; the result says why and the project tree marks it.
 /// </summary>
 public class CableDimensioningTests
 {
-    [Fact]
-    public void A_new_motor_feeder_is_dimensioned_on_change_with_the_disclaimer_shown_once()
+    private const string CurveFile = DeviceSelectionTests.Breaker + "_400V_DE.txt";
+
+    private static bool curvesWritten;
+
+    /// <summary>CurveData.db with the breaker's let-through energy curve at 400 V, unsigned (no CurveFileHash).</summary>
+    private static void WriteCurveDatabase()
     {
-        var host = new DesignerHost();
+        if (curvesWritten) return;
+        curvesWritten = true;
+        var path = Siemens.Dalrilin.CurveDataLib.Database.DatabaseHelper.GetDBPath();
+        Directory.CreateDirectory(Path.GetDirectoryName(path)!);
+        File.Delete(path);
+        using var db = new CurveDatabaseRelational();
+        db.Initialize(path, isReadonly: false);
+        db.CreateTables();
+        db.Insert([new CurveSqlEntryModel
+        {
+            TypeVoltage = "DE", Protector = DeviceSelectionTests.Breaker, FileName = CurveFile, OriginalFileName = CurveFile,
+            HeaderJson = JsonSerializer.Serialize(new CurveFileHeader { Mlfb_CircuitBreaker = DeviceSelectionTests.Breaker, FileName = CurveFile }),
+            DataJson = JsonSerializer.Serialize(new CurveFileData { Points = new DataPoints { Ex = [100, 1000, 10000, 50000], Ey = [50, 1500, 6000, 9000] } }),
+        }]);
+    }
+
+    /// <summary>A new motor feeder (the host's defaults) of 1.5 kW, 3.4 A, on a new infeed.</summary>
+    private static IFeederIec NewMotorFeeder(DesignerHost host)
+    {
         var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
         host.Plugin.LoadFeederIecGroupCreator.CreateNewLoadFeeder(
             new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorDirectlySwitched }, host.Graph);
         var feeder = Assert.Single(host.Plugin.Environments.Iec.GetFeeders(host.Graph));
+        var load = (ElectricalLoadIecModel)host.Plugin.Environments.Iec.GetElectricalLoads(feeder.LoadFeederGroup).Single();
+        load.Power = ValueWithUnit.Create(1.5, Unit.KiloWatt);
+        load.Current = ValueWithUnit.Create(3.4, Unit.Ampere);
+        host.Plugin.LoadDataProviderIec.SaveElectricalLoad((IDevice)host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice), load);
+        return feeder;
+    }
+
+    /// <summary>
+    /// The feeder made fuseless and equipped as the feeder page equips it with a selection: breaker, contactor and thermal
+    /// overload relay complemented from the catalogue as the selector complements them, put into the controls group by the
+    /// plug-in's device creator (the host's device factory makes the devices). The creator reads PmdData.db too.
+    /// </summary>
+    private static IFeederIec WithDevices(DesignerHost host, IFeederIec feeder)
+    {
+        DeviceSelectionTests.WritePmdDatabase();
+        feeder.ProtectionType = ProtectionType.Fuseless;
+        host.Plugin.Environments.Iec.SaveFeeder(feeder, host.Graph);
+        var load = new IecDeviceSelectorInputArgs
+        {
+            MainCircuitVoltage = 400, Current = 3.4, ConnectionType = ConnectionType.ScrewTerminal, TemperatureInsidePanel = 35,
+            ControlCircuitVoltageType = ControlSupplyVoltageType.DC, ControlCircuitVoltage = 24, Frequency = 50,
+        };
+        ComplementedMlfb Selected(string mlfb) => DeviceProviderFactory.CreateDeviceProvider("^" + mlfb + "$", host.Plugin.Services.Backend).ComplementMlfb(load).Single();
+        var selection = new IecDeviceSelectorResult();
+        selection.SetAllShortCircuitProtectionMlfbs([Selected(DeviceSelectionTests.Breaker)]);
+        selection.SetAllSwitchingMlfbs([Selected(DeviceSelectionTests.Contactor)]);
+        selection.SetAllOverloadProtectionMlfbs([Selected(DeviceSelectionTests.OverloadRelay)]);
+        host.Plugin.FeederDevicesCreatorIec.CreateDevices(feeder, host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single(), selection, host.Graph);
+        return host.Plugin.Environments.Iec.GetFeeders(host.Graph).Single();
+    }
+
+    [Fact]
+    public void A_motor_feeder_is_dimensioned_on_change_once_it_has_its_devices_with_the_disclaimer_shown_once()
+    {
+        WriteCurveDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var feeder = NewMotorFeeder(host);
         var loadDevice = host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice);
 
         host.Plugin.AutoCableDimensioningIec.OnChange(ChangeSetCreating(loadDevice));
+        var withoutDevices = host.Plugin.DataProvider.GetCalculationResult(feeder);
+        feeder = WithDevices(host, feeder);
         host.Plugin.AutoCableDimensioningIec.OnChange(ChangeSetCreating(loadDevice));
 
+        Assert.Equal(CalculationStatus.NotSupported, withoutDevices.InsideCalculationStatus);
+        Assert.Equal(CalculationStatus.NotSupported, withoutDevices.OutsideCalculationStatus);
         var result = host.Plugin.DataProvider.GetCalculationResult(feeder);
-        Assert.Equal(CalculationStatus.NotSupported, result.InsideCalculationStatus);
-        Assert.Equal(CalculationStatus.NotSupported, result.OutsideCalculationStatus);
+        Assert.Equal(CalculationStatus.MissingCurveData, result.InsideCalculationStatus);
+        Assert.Equal(CalculationStatus.MissingCurveData, result.OutsideCalculationStatus);
         var controlsGroupId = feeder.ControlDevicesGroup.Id;
         Mock.Get(host.Backend.Object.StatusCalculationService).Verify(s => s.UpdateResult(
             It.Is<IReadOnlyAccessor>(group => group.Id == controlsGroupId), CableDimensioningProjectTreeStatus.CalculationGuid,
@@ -43,6 +122,37 @@ public class CableDimensioningTests
         host.Popups.Verify(p => p.AskUserForDisclaimerAcceptance(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>(),
             It.IsAny<AcceptanceLifetime>()), Times.Once);
         Assert.True(host.Plugin.UserSettings.WasDisclaimerShownForProject);
+    }
+
+    [Fact]
+    public void Behind_the_curve_signature_check_the_feeder_gets_its_cable_cross_sections()
+    {
+        WriteCurveDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var feeder = WithDevices(host, NewMotorFeeder(host));
+        var infeed = host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single();
+        // The argument factory as the helper creates it for the feeder (GetArgFactory); its validator reads the
+        // breaker's curve, which the signature check rejects.
+        var factory = Activator.CreateInstance(typeof(CableDimensioningHelperIec).Assembly.GetType("Siemens.Dalrilin.CPD.Product.ArgFactoryDefault")!,
+            host.Plugin.DataProvider, feeder, infeed)!;
+        var validator = (CurveDataValidator)factory.GetType().GetProperty("CurveDataValidator")!.GetValue(factory)!;
+        Assert.False(validator.IsCurveDataMissing);
+        Assert.False(validator.CurveDataIsValid);
+
+        // Behind the check: the validator holds the curve as a passed check leaves it (the check stores nothing; no
+        // signature is made), and the helper's controller dimensions the feeder from the factory's arguments.
+        var controller = (CableDimensioningController)typeof(CableDimensioningHelperIec)
+            .GetField("m_Controller", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin.CableDimensioningHelperIec)!;
+        var args = (CableDimensioningArgsIec)factory.GetType().GetMethod("GetArgs")!.Invoke(factory, null)!;
+        var result = controller.Calculate(args);
+
+        // A 3.4 A motor on 20 m of PVC copper cable: the smallest copper cross-section inside and outside the panel,
+        // checked against the breaker's let-through energy at the infeed's 50 kA and its trip current from the catalogue.
+        Assert.True(result.Success);
+        Assert.Equal(1.5, result.CrossSectionInside);
+        Assert.Equal(1.5, result.CrossSectionOutside);
+        Assert.Equal(9000, args.I2t_Factor);
+        Assert.Equal(52 * 1.2, args.ShortCircuitTripCurrent, 6);
     }
 
     /// <summary>The host's change set of a transaction that created <paramref name="device" /> (its constructor is the host's).</summary>

@@ -1,8 +1,10 @@
 // The desktop host as the tests play it (016's DesktopPluginDataLoader: Configure into the shell's Unity container, then
 // OnConfigured with the host's backend and platform services); the shell program itself is not built here.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Shared.Units;
@@ -45,6 +47,8 @@ public sealed class DesignerPlugin : CpdDesktopPlugin
     public ICpdService CpdService => m_CpdService;
     public ILoadDataProviderIec LoadDataProviderIec => m_LoadDataProviderIec;
     public IHybridStarterHelper HybridStarterHelper => m_HybridStarterHelper;
+    public ICableDimensioningHelperIec CableDimensioningHelperIec => m_CableDimensioningHelperIec;
+    public IFeederDevicesCreatorIec FeederDevicesCreatorIec => m_FeederDevicesCreatorIec;
 
     /// <summary>The report's object creators, joined as RegisterReportingListners joins them.</summary>
     internal ReportObjectCreator CreateReportObjectCreator() => new(m_Services, m_CpdService, m_AccessoriesCreators,
@@ -68,7 +72,8 @@ public sealed class DesignerHost
     /// </summary>
     public Exception ModulesWithoutWpf { get; }
 
-    public DesignerHost()
+    /// <param name="catalogue">The host's product catalogue (its technical data provider), given before the plug-in is configured.</param>
+    public DesignerHost(ITechnicalDataProvider catalogue = null)
     {
         (Graph, Store) = InMemoryGraph.Create();
         var names = 0;
@@ -79,7 +84,7 @@ public sealed class DesignerHost
         Backend.Setup(b => b.NameService.CreateName(It.IsAny<IGroup>(), It.IsAny<string>()))
             .Returns((IGroup _, string prefix) => prefix + ++names);
         // The host's global IEC defaults: an AC net of 400 V, 50 Hz, 50 kA; feeders fused, direct start, thermal
-        // overload relay class 10, coordination type 2, 24 V DC control voltage.
+        // overload relay class 10, coordination type 2, 24 V DC control voltage, PVC-insulated copper cable laid as method C.
         Backend.Setup(b => b.MainCircuitEnvironment3.InfeedDefaultsIec).Returns(Fake<IInfeedDefaultsIec>.Of((name, _) => name switch
         {
             "get_SystemConfiguration" => IecSystemConfiguration.Ac,
@@ -99,8 +104,40 @@ public sealed class DesignerHost
             "get_ControlCircuitVoltage" => Siemens.Dalrilin.CPD.ValueWithUnitExtensions.AsVoltage(ValueWithUnit.Create(24, Unit.Volt), Cyravex.Plugin.Product.LoadFeeder.VoltageType.Dc),
             "get_TemperatureInside" => ValueWithUnit.Create(35, Unit.DegreeCentiGrade),
             "get_NoOfLoadsInDuct" => ValueWithUnit.Create(1, Unit.Number),
+            "get_InstallationMethod" => InstallationMethodIec.C,
+            "get_ConductorMaterial" => Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Copper,
+            "get_Isolation" => Isolation.PVC,
             _ => null
         }));
+        // Loads: 20 m of PVC-insulated copper cable laid as method C, 30 °C outside the panel.
+        Backend.Setup(b => b.MainCircuitEnvironment3.LoadDefaultsIec).Returns(Fake<ILoadDefaultsIec>.Of((name, _) => name switch
+        {
+            "get_CableLength" => ValueWithUnit.Create(20, Unit.Meter),
+            "get_TemperatureOutside" => ValueWithUnit.Create(30, Unit.DegreeCentiGrade),
+            "get_NoOfLoadsInDuct" => ValueWithUnit.Create(1, Unit.Number),
+            "get_InstallationMethod" => InstallationMethodIec.C,
+            "get_ConductorMaterial" => Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Copper,
+            "get_Isolation" => Isolation.PVC,
+            _ => null
+        }));
+        // The host's device factory: a device of the type in the group, with an article per MLFB, the first the main module.
+        Backend.Setup(b => b.DeviceFactory.CreateDevice(It.IsAny<DeviceType>(), It.IsAny<string>(), It.IsAny<IGroup>(), It.IsAny<IEnumerable<string>>()))
+            .Returns((DeviceType type, string name, IGroup group, IEnumerable<string> mlfbs) =>
+            {
+                var device = group.CreateDevice(type.DeviceTypeId, name);
+                foreach (var mlfb in mlfbs)
+                {
+                    device.CreateArticle(mlfb);
+                }
+
+                device.GetArticles().First().SetProperty(Constants.ArticleMainModuleKey, "True");
+                return device;
+            });
+        if (catalogue != null)
+        {
+            Backend.SetupGet(b => b.TechnicalDataProvider).Returns(catalogue);
+        }
+
         var platform = new Mock<IPlatformServiceContainer> { DefaultValue = DefaultValue.Mock };
         platform.SetupGet(p => p.PopupService).Returns(Popups.Object);
         var host = new UnityHost(Container);

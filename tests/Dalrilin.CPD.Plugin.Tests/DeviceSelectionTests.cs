@@ -32,8 +32,9 @@ namespace Dalrilin.CPD.Plugin.Tests;
 /// </summary>
 public class DeviceSelectionTests
 {
-    private const string Breaker = "3RV2021-4EA10";      // 2.8-4 A, screw terminals, up to 60 °C
-    private const string Contactor = "3RT2015-1BB41";    // S00, 24 V DC coil, 1 NO
+    internal const string Breaker = "3RV2021-4EA10";      // 2.8-4 A, screw terminals, up to 60 °C
+    internal const string Contactor = "3RT2015-1BB41";    // S00, 24 V DC coil, 1 NO
+    internal const string OverloadRelay = "3RU2116-1EB0"; // thermal, 2.8-4 A, class 10, S00
     private const string Fuse = "3NA3820";                // 50 A gG, NH00, up to 55 °C
 
     private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> Rows = new()
@@ -42,6 +43,8 @@ public class DeviceSelectionTests
         {
             [Breaker3RV.RatedCurrent.Key] = "4", [Breaker3RV.OverloadCurrentMin.Key] = "2.8", [Breaker3RV.OverloadCurrentMax.Key] = "4",
             [Breaker3RV.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [Breaker3RV.Size.Key] = "S0", [Breaker3RV.AmbientTemperatureMax.Key] = "60",
+            [Breaker3RV.TripCurrentIi.Key] = "52", [Breaker3RV.Application.Key] = "für Motorschutz",
+            [Breaker3RV.NumberOfNOContacts.Key] = "1", [Breaker3RV.NumberOfNCContacts.Key] = "1",
         }),
         ["3RV2021-4FA10"] = ("3RV", new()
         {
@@ -52,7 +55,13 @@ public class DeviceSelectionTests
         {
             [Contactor3RT.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [Contactor3RT.ConnectionTypeControlCircuit.Key] = "Schraubanschluss",
             [Contactor3RT.ControlSupplyVoltageType.Key] = "DC", [Contactor3RT.ControlSupplyVoltageAtDC.Key] = "24", [Contactor3RT.Size.Key] = "S00",
-            [Contactor3RT.AmbientTemperatureMax.Key] = "60",
+            [Contactor3RT.AmbientTemperatureMax.Key] = "60", [Contactor3RT.NumberOfNOContacts.Key] = "1", [Contactor3RT.NumberOfNCContacts.Key] = "0",
+        }),
+        [OverloadRelay] = ("3RU", new()
+        {
+            [OverloadRelay3RU.OverloadCurrentMin.Key] = "2.8", [OverloadRelay3RU.OverloadCurrentMax.Key] = "4", [OverloadRelay3RU.TripClass.Key] = "CLASS 10",
+            [OverloadRelay3RU.ConnectionTypeMainCircuit.Key] = "Schraubanschluss", [OverloadRelay3RU.ConnectionTypeControlCircuit.Key] = "Schraubanschluss",
+            [OverloadRelay3RU.Size.Key] = "S00", [OverloadRelay3RU.AmbientTemperatureMax.Key] = "60",
         }),
         [Fuse] = ("3NA", new()
         {
@@ -79,7 +88,7 @@ public class DeviceSelectionTests
     private static readonly object DbLock = new();
     private static bool written;
 
-    private static void WritePmdDatabase()
+    internal static void WritePmdDatabase()
     {
         lock (DbLock)
         {
@@ -107,7 +116,7 @@ public class DeviceSelectionTests
     }
 
     /// <summary>The host's product catalogue (its technical data provider), holding the articles of <see cref="Rows" />.</summary>
-    private sealed class Catalogue : ITechnicalDataProvider
+    internal sealed class Catalogue : ITechnicalDataProvider
     {
         public IEnumerable<ArticleNumber> FindArticles(Regex searchPattern)
             => Rows.Where(row => row.Value.Table != "Export_UL" && searchPattern.IsMatch(row.Key)).Select(row => NewArticleNumber(row.Key));
@@ -120,9 +129,13 @@ public class DeviceSelectionTests
         {
             var row = Rows.FirstOrDefault(r => r.Key.Replace("-", "") == mlfb.Replace("-", "")).Value;
             return row.Values?.TryGetValue(pmdKey, out var value) == true && value != ""
-                ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? ValueWithUnit.Create(number) : ValueWithUnit.Create(value)
+                ? double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) ? ValueWithUnit.Create(number, UnitOf(mlfb, pmdKey)) : ValueWithUnit.Create(value)
                 : ValueWithUnit.CreateNull(Unit.String);
         }
+
+        /// <summary>A number's unit as the catalogue gives it: the unit of the PMD of the article's product group.</summary>
+        private static Unit UnitOf(string mlfb, string pmdKey)
+            => PmdProducts.GetPmdDescrByKey(PmdHelper.GetPmdProductGroup(mlfb), pmdKey)?.Unit is { Length: > 0 } symbol ? Unit.ParseSymbol(symbol) : Unit.Number;
 
         public ValueWithUnit GetValue(ArticleNumber mlfb, string pmdKey) => GetValue(mlfb.Full, pmdKey);
 

@@ -1,6 +1,5 @@
 // INavigationManager: the shell's register of application modules (their view models by name), implemented by 080's
 // NavigationManager (missing from the first commit).
-using System.Collections.Generic;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.Services;

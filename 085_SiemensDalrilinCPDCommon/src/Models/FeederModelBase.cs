@@ -51,7 +51,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// <summary>
         /// Feeder overload protection device. CPD Drop Down Value Maybe 3RU.
         /// </summary>
-        public ICpdFeederDeviceProperties OverloadProtectionDevice => CreateDeviceProperties(ControlDevicesGroup, FeederRole.Overload)?.FirstOrDefault();
+        public ICpdFeederDeviceProperties OverloadProtectionDevice => CreateDeviceProperties(ControlDevicesGroup, FeederRole.OverloadRelay)?.FirstOrDefault();
 
         #region initial configurator input
         public IInitialFeederConfiguration InitialFeederConfiguration { get; set; }
@@ -127,7 +127,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         }
 
         /// <summary>
-        /// Order is load, feeder, operating, motor contactor or soft starter, then a hybrid
+        /// Order is load, feeder, operating, main contactor, then a hybrid
         /// starter; a caller taking the first item gets the earliest role present.
         /// </summary>
         protected static IEnumerable<ICpdFeederDeviceProperties> CreateSwitchingDeviceProperties(IReadOnlyGroup group)
@@ -136,7 +136,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
                 CreateDeviceProperties(group, FeederRole.LoadSwitching)
                 .Concat(CreateDeviceProperties(group, FeederRole.FeederSwitching))
                 .Concat(CreateDeviceProperties(group, FeederRole.OperatingSwitching))
-                .Concat(CreateDeviceProperties(group, FeederRole.MotorContactOrSoftStarter))
+                .Concat(CreateDeviceProperties(group, FeederRole.MainContactor))
                 .Concat(CreateMotorStarterDeviceProperties(group))
                 ;
         }
@@ -363,12 +363,12 @@ namespace Siemens.Dalrilin.CPD.Common.Models
                 case FeederRole.LoadSwitching:
                 case FeederRole.FeederSwitching:
                 case FeederRole.OperatingSwitching:
-                case FeederRole.MotorContactOrSoftStarter:
+                case FeederRole.MainContactor:
                     return FeederDeviceType.Switching;
                 case FeederRole.ShortCircuitLimiter:
                 case FeederRole.ShortCircuitProtection:
                     return FeederDeviceType.ShortCircuitProtection;
-                case FeederRole.Overload:
+                case FeederRole.OverloadRelay:
                     return FeederDeviceType.OverloadProtection;
             }
 

@@ -1,9 +1,6 @@
 // IQuadatoExportViewModelFactory: the interface that QuadatoExportViewModelFactory implements and its callers use (missing from the first commit).
-using Cyravex.Plugin;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport.ViewModel;
-using Cyravex.Text;
-using Cyravex.Windows.Prism.Popup;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads;
 

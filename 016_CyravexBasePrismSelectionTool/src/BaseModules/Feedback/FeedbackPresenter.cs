@@ -1,8 +1,6 @@
 // IFeedbackPresenter, FeedbackPresenterFactory, FeedbackPresenter: the content of the feedback dialog and options tab
 // (missing from the first commit): the edition's feedback text and feedback pages in the current language, opened
 // through OpenUrlCommand.
-using System.Collections.Generic;
-using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Feedback.ValueObjects;
 using Cyravex.Base.Prism.SelectionTool.Commands.Applications;
 using Cyravex.Windows.Prism;

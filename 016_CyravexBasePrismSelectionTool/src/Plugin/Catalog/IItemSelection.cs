@@ -1,8 +1,5 @@
 // IItemSelection: the interface that PluginCatalogItemSelection implements and its callers use (missing from the first commit).
-using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ValueObjects;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Plugin;
 
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Catalog;
 

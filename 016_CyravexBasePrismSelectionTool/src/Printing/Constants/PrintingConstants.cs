@@ -76,11 +76,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Constants
 
         public const string SummarizedOrderListPriceData = "SummarizedOrderListPriceData";
 
-        /// <summary>
-        /// This shares its value with SummarizedOrderListPriceData, so both names refer to the same
-        /// data source.
-        /// </summary>
-        public const string SummarizedOrderListData = "SummarizedOrderListPriceData";
+        public const string SummarizedOrderListData = "SummarizedOrderListData";
 
         public const string OrderListPriceData = "OrderListPriceData";
 

@@ -22,5 +22,4 @@ public enum FeederRole
     MotorContactOrSoftStarter,
     ShortCircuitLimiter,
     ShortCircuitProtection,
-    Overload,
 }

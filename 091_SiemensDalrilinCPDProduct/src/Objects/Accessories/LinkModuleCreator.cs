@@ -53,7 +53,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             ArgumentValidator.AssertNotNull(() => graph);
 
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
 
             if (circuitBreaker != null)
             {
@@ -119,7 +119,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
             var loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup);
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
 
             var contactors = deviceWithRole.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
             var nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors);
@@ -144,8 +144,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var mainCircuitGroup = loadFeederGroup.GetGroups().First();
             // IEC devices come before UL devices, and only the first breaker found is used.
             var protectionSwitchingDevice =
-                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector)
-                    .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector))
+                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.ShortCircuitProtection)
+                    .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup, FeederRole.ShortCircuitProtection))
                     .FirstOrDefault();
 
             if (protectionSwitchingDevice != null)
@@ -176,9 +176,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var loadFeederGroup = graph.GetWriter(feeder.LoadFeederGroup);
             var mainCircuitGroup = loadFeederGroup.GetGroups().First();
             var protectionSwitchingDevice =
-                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.MotorstarterProtector)
+                m_MainCircuitEnvironmentIec.GetFeederDevices(mainCircuitGroup, FeederRole.ShortCircuitProtection)
                            .Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(mainCircuitGroup,
-                               FeederRole.MotorstarterProtector)).FirstOrDefault();
+                               FeederRole.ShortCircuitProtection)).FirstOrDefault();
 
             if (protectionSwitchingDevice != null)
             {
@@ -227,7 +227,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             }
 
             var deviceWithRole = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl);
-            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+            var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
             var contactors = deviceWithRole.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
             // Comparison is by Id, so a device counts as connected even when it is a different
             // object for the same element.

@@ -40,7 +40,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? circuitBreaker = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
+        IDevice? circuitBreaker = devicesWithRoles.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device)
             .FirstOrDefault();
 
         if (circuitBreaker != null)
@@ -135,7 +135,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
+        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device)
             .FirstOrDefault();
         IEnumerable<IDevice> contactors = devicesWithRoles.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
 
@@ -229,7 +229,7 @@ public class MountingKitCreator : IAccessoryCreator
         IReadOnlyList<DeviceWithRole> devicesWithRoles =
             DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec!, m_MainCircuitEnvironmentUl!);
 
-        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device)
+        IDevice? cb = devicesWithRoles.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device)
             .FirstOrDefault();
         var contactors = devicesWithRoles.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
 

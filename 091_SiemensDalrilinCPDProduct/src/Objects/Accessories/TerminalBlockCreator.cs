@@ -57,7 +57,7 @@ public class TerminalBlockCreator : IAccessoryCreator
         ArgumentValidator.AssertNotNull(() => feeder);
         ArgumentValidator.AssertNotNull(() => graph);
 
-        var circuitBreaker = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+        var circuitBreaker = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
         if (circuitBreaker != null)
         {
             // The old container is removed before any check, so a feeder that no longer qualifies
@@ -115,7 +115,7 @@ public class TerminalBlockCreator : IAccessoryCreator
         ArgumentValidator.AssertNotNull(() => graph);
 
         var circuitBreakerGroup = graph.GetWriter(feeder.LoadFeederGroup);
-        var circuitBreaker = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+        var circuitBreaker = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
         var nonCpdAccessoryMlfbOnCircuitBreaker = GetNonCpdAccessories(feeder, circuitBreaker);
         // A conflict needs both a terminal block on the breaker and some other accessory on it.
         if (GetArticles(circuitBreakerGroup).Any() && nonCpdAccessoryMlfbOnCircuitBreaker.Any())
@@ -134,7 +134,7 @@ public class TerminalBlockCreator : IAccessoryCreator
         // devices are taken before UL ones.
         var subGroup = loadFeederGroup.GetGroups().First();
 
-        var device = m_MainCircuitEnvironmentIec.GetFeederDevices(subGroup, FeederRole.MotorstarterProtector).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(subGroup, FeederRole.MotorstarterProtector)).FirstOrDefault();
+        var device = m_MainCircuitEnvironmentIec.GetFeederDevices(subGroup, FeederRole.ShortCircuitProtection).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(subGroup, FeederRole.ShortCircuitProtection)).FirstOrDefault();
         if (device != null)
         {
             var articlesContainer = device?.GetArticleContainer(Constants.TerminalBlockAccessoryContainerKey);
@@ -155,7 +155,7 @@ public class TerminalBlockCreator : IAccessoryCreator
         ArgumentValidator.AssertNotNull(() => feeder);
         ArgumentValidator.AssertNotNull(() => graph);
         var subGroup = graph.GetWriter(feeder.LoadFeederGroup).GetGroups().First();
-        var device   = m_MainCircuitEnvironmentIec.GetFeederDevices(subGroup, FeederRole.MotorstarterProtector).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(subGroup, FeederRole.MotorstarterProtector)).FirstOrDefault();
+        var device   = m_MainCircuitEnvironmentIec.GetFeederDevices(subGroup, FeederRole.ShortCircuitProtection).Concat(m_MainCircuitEnvironmentUl.GetFeederDevices(subGroup, FeederRole.ShortCircuitProtection)).FirstOrDefault();
         if (device != null)
         {
             graph.GetWriter(device).RemoveArticleContainer(Constants.TerminalBlockAccessoryContainerKey);
@@ -174,7 +174,7 @@ public class TerminalBlockCreator : IAccessoryCreator
             return false;
         }
 
-        var terminalBlock = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.MotorstarterProtector).Select(d => d.Device).FirstOrDefault();
+        var terminalBlock = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
         // The device is linked only when it is the feeder's circuit breaker and a terminal block
         // is present.
         return terminalBlock?.Id == device.Id;

@@ -1,7 +1,4 @@
 // IStartupLicensePresenter: the interface that StartupLicenseViewModel implements and its callers use (missing from the first commit).
-using System;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels.Details;
 using static Cyravex.Business.GlobalConstants;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.ViewModels;

@@ -1,8 +1,6 @@
 // IArticlesChooserPresenter: the interface that ArticleChooserViewModel implements and its callers use (missing from the first commit).
 using System.Collections.ObjectModel;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ValueObjects;
-using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Collections;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels;

@@ -1,7 +1,4 @@
 // IAsiConfiguratorHost: the interface that AsiConfiguratorHost implements and its callers use (missing from the first commit).
-using System.Collections.Generic;
-using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.AsiSystemConfigurator.Helper;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Graph;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Model;

@@ -1,5 +1,4 @@
 // IConfigurationOptionArea: the configuration-option area of an article (edit or module view), as its hosts use it (missing from the first commit).
-using System;
 using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ConfigurationOptions.ViewModels

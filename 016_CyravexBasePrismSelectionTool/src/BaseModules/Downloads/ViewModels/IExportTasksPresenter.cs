@@ -1,8 +1,4 @@
 // IExportTasksPresenter: the interface that ExportTasksButtonViewModel implements and its callers use (missing from the first commit).
-using System;
-using System.Linq;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.TstEcadExport;
-using Cyravex.Windows.Prism;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Downloads.ViewModels;
 

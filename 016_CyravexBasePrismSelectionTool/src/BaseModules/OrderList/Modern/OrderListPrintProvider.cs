@@ -144,7 +144,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern
                     var printObject = OrderListProviderHelper.CreateSummarizedPrintData(optimizationManager.OptimizePackagesInOrderItems(orderItems).ToList(),
                         _commercialService, _appSettings, _textAppComponent, _productService, _driveTrainService, _localAppComponent, orderListModernModel);
 
-                    var type = _commercialService.IsMember() ? "SummarizedOrderListPriceData" : "SummarizedOrderListPriceData";
+                    var type = _commercialService.IsMember() ? "SummarizedOrderListPriceData" : "SummarizedOrderListData";
                     var templatePath = PrintingHelper.GetTemplatePath(_configuration, type);
                     return new PrintData(printObject, type, templatePath);
             }

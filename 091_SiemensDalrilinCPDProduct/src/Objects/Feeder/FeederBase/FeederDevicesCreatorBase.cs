@@ -313,7 +313,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
             }
 
             var device = CreateDevice(deviceType, houseNumberDifferentiaition, mlfbsToAdd, controlDevicesGroup);
-            SetDeviceProperties(device, complementedMlfb, FeederRole.FeederSwitching, feederDeviceType, fuseDetails);
+            SetDeviceProperties(device, complementedMlfb, FeederRole.ShortCircuitProtection, feederDeviceType, fuseDetails);
             SetPropertyLocks(configuratorProperties);
         }
 
@@ -403,8 +403,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
                 mlfbsToAdd,
                 controlDevicesGroup
             );
-            var feederRole = Cyravex.Plugin.Product.LoadFeeder.FeederRole.FeederSwitching.ToString();
-            // HV HRC fuses keep their description as feeder role instead of the plain Feeder role.
+            var feederRole = Cyravex.Plugin.Product.LoadFeeder.FeederRole.ShortCircuitProtection.ToString();
+            // HV HRC fuses keep their description as feeder role instead of the plain protection role.
             if (deviceDetails.Description.Equals(TypeOfFuse.AllRangeFuse.ToString(), StringComparison.InvariantCulture))
             {
                 feederRole = deviceDetails.Description;

@@ -394,7 +394,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
         private void CreateLimiter(ComplementedMlfb complementedMlfb, IFeederIec feeder, IInfeedIec infeed, IGroup controlDevicesGroup)
         {
             SetDeviceProperties(CreateDevice(complementedMlfb.DeviceType, "ProjectDeviceName_CircuitBreakerLimiter", complementedMlfb.ArticleMlfb, controlDevicesGroup),
-                complementedMlfb, FeederRole.Limiter, FeederDeviceType.ShortCircuitProtection);
+                complementedMlfb, FeederRole.ShortCircuitLimiter, FeederDeviceType.ShortCircuitProtection);
 
             IEnumerable<ConfiguratorProperty> propertyLocks = m_CircuitBreakerProperties.GetProperties(feeder, infeed, complementedMlfb.ArticleMlfb);
             SetPropertyLocks(propertyLocks);

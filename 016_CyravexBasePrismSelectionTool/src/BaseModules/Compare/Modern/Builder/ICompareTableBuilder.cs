@@ -1,8 +1,6 @@
 // ICompareTableBuilder: the interface that CompareTableBuilder implements and its callers use (missing from the first commit).
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.DataProvider;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;
-using Cyravex.Collections.Generic;
-using System.Collections.Generic;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Builder;
 

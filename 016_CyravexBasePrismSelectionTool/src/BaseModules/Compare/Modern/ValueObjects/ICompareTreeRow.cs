@@ -1,5 +1,4 @@
 // ICompareTreeRow: the interface that CompareTreeRow implements and its callers use (missing from the first commit).
-using System.Collections.Generic;
 using Cyravex.Shared.Units;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.ValueObjects;

@@ -1,5 +1,4 @@
 // IMedapsArticleListProvider: the article-list provider that the Medaps providers implement (missing from the first commit).
-using System.Collections.Generic;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.ValueObjects;
 using Cyravex.Business.SelectionTool.Model;
 

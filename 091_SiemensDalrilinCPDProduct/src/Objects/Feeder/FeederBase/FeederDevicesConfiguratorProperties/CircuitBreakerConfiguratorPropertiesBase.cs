@@ -104,12 +104,12 @@ public abstract class CircuitBreakerConfiguratorPropertiesBase
 
 	protected void AddNumberOfContactsProperties(string mlfb, ICollection<(PropertyInfo PropertyInfo, bool Locked)>? properties)
 	{
-		var numberNoContacts = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAD424_001_000");
+		var numberNoContacts = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAE081_001_000");
 		// Contact counts are added unlocked so the user may change them within 0 to 10; the
 		// product value is only the starting point.
 		properties?.Add((new NumberNoContactsPropertyInfo(numberNoContacts, 0.As(Unit.Number), 10.As(Unit.Number)), false));
 
-		var numberNcContacts = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAE081_001_000");
+		var numberNcContacts = m_TechnicalDataProvider.GetValue(mlfb, "PMD_AAD424_001_000");
 		properties?.Add((new NumberNcContactsPropertyInfo(numberNcContacts, 0.As(Unit.Number), 10.As(Unit.Number)), false));
 	}
 

@@ -1,5 +1,4 @@
 // IBatchedObservableCollection: a collection that can hold back its change notifications while it is refilled (missing from the first commit).
-using System.Collections.Generic;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels.Details;
 

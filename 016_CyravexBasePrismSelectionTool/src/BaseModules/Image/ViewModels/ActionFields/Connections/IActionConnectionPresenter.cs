@@ -1,7 +1,5 @@
 // IActionConnectionPresenter: the interface that ActionConnectionViewModel implements and its callers use (missing from the first commit).
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
-using Cyravex.Windows.Prism;
-using System;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Connections;
 

@@ -1,15 +1,5 @@
 // IActionFieldPresenter: the interface that ActionFieldViewModel implements and its callers use (missing from the first commit).
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ValueObjects;
-using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
-using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.Graph;
 using Cyravex.Windows.DragAndDrop;
-using Cyravex.Windows.Prism;
-using System;
-using System.Collections.Generic;
-using System.Diagnostics;
-using System.Linq;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.ActionFields.Fields;
 
