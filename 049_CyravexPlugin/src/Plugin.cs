@@ -51,8 +51,7 @@ public enum ConversionType {
     Unknown,
 
     // Members that 016 uses (another version of this enum); added after the existing ones.
-    Active,
-    NotFound
+    Active
 }
 
 [Flags, PublicAPI]
@@ -93,7 +92,6 @@ public enum EquipmentIdentifierDisplayMode {
 
     // Members that 016 uses (another version of this enum); added after the existing ones.
     All,
-    AutomaticGeneration,
     ManualInsertion,
     OnlyReadable
 }
@@ -106,8 +104,6 @@ public enum GraphChangeReason {
     FileNew,
 
     // Members that 016 uses (another version of this enum); added after the existing ones.
-    LoadSolution,
-    NewSolution,
     UserAction,
 
     // Members that the single-line diagram (092) uses; added after the existing ones.
@@ -160,11 +156,7 @@ public enum Format {
 [PublicAPI]
 public enum BuiltInReportProvider {
     DeviceProperties,
-    GroupProperties,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    PropertiesForDevice,
-    PropertiesForProject
+    GroupProperties
 }
 
 [PublicAPI]

@@ -28,16 +28,11 @@ namespace Siemens.Dalrilin.CPD.Common
 
         // Kinds of load by application that the single-line diagram (092) draws; added after the existing ones.
         Lighting,
-        Heating,
         Pumping,
         Conveying,
         MixingOrStirring,
         AgitatingOrAeration,
         CompensationDevice,
-        VariableFrequencyDrive,
-        PassbandFanVfd,
-        ConstantTorqueVfd,
-        ConstantPowerVfd,
         AutoTransformerUservariable,
         StarDeltaStarterUservariable
     }

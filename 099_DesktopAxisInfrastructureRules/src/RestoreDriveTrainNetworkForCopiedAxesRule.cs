@@ -24,7 +24,7 @@ namespace Desktop.Axis.Infrastructure.Rules
                 return false;
 
             // Only handle copy operations, not manual creation
-            if (changeSet.ChangeReason == GraphChangeReason.NewSolution)
+            if (changeSet.ChangeReason == GraphChangeReason.FileNew)
                 return false;
 
             // Check if any axis groups were created

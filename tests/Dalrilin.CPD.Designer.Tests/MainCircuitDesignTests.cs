@@ -48,10 +48,10 @@ public class MainCircuitDesignTests
         var (graph, store) = InMemoryGraph.Create();
         var names = 0;
         var nameService = Fake<INameService>.Of((name, args) => name == "CreateName" ? $"{args[1]}{++names}" : null);
-        // The host's global defaults: an AC net of 400 V, 50 Hz, 50 kA.
+        // The host's global defaults as the program's settings write them: a TN-S net of 400 V, 50 Hz, 50 kA.
         var infeedDefaults = Fake<IInfeedDefaultsIec>.Of((name, _) => name switch
         {
-            "get_SystemConfiguration" => IecSystemConfiguration.Ac,
+            "get_SystemConfiguration" => IecSystemConfiguration.TN_S,
             "get_NominalVoltage" => ValueWithUnit.Create(400, Unit.Volt),
             "get_Frequency" => ValueWithUnit.Create(50, Unit.Hertz),
             "get_MaximumShortCircuitCurrentRating" => ValueWithUnit.Create(50000, Unit.Ampere),

@@ -155,6 +155,39 @@ public class CableDimensioningTests
         Assert.Equal(52 * 1.2, args.ShortCircuitTripCurrent, 6);
     }
 
+    [Fact]
+    public void Behind_the_curve_signature_check_a_load_group_breaker_gets_its_cable_cross_section()
+    {
+        WriteCurveDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        // The load group's breaker with its selection and rated current, its cable inside the panel as the repository
+        // fills it from the host's feeder defaults.
+        var breaker = new LoadGroupCbModel
+        {
+            SelectedLoadGroupCbDeviceProperties = new LoadGroupCbDeviceProperties { OrderNumber = DeviceSelectionTests.Breaker },
+            LoadGroupCbRatedCurrent = ValueWithUnit.Create(3.4, Unit.Ampere),
+            TemperatureInsideCabinet = ValueWithUnit.Create(35, Unit.DegreeCentiGrade),
+            CableCharactersticsInsideCabinet = new IecCablePropertiesModel
+            {
+                NoOfLoadsInDuct = 1, ConductorMaterial = Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Copper,
+                Isolation = Isolation.PVC, IecInstallationMethod = IecInstallationMethod.C,
+            },
+        };
+        // The argument factory as AutoLoadGroupCableDimensioningCalculatorIec creates it, and the plug-in's controller.
+        var factory = Activator.CreateInstance(typeof(CableDimensioningHelperIec).Assembly.GetType(
+            "Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation.CableDimArgsFactory.LoadgroupArgFactory")!,
+            host.Plugin.DataProvider, breaker, infeed.InfeedSettings, host.Plugin.Environments.Iec.LoadDefaultsIec)!;
+        var controller = (CableDimensioningController)typeof(CableDimensioningHelperIec)
+            .GetField("m_Controller", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin.CableDimensioningHelperIec)!;
+
+        // Its one section is the one inside the panel that the IEC calculation sizes.
+        var result = controller.Calculate((CableDimensioningArgsIec)factory.GetType().GetMethod("GetArgs")!.Invoke(factory, null)!);
+
+        Assert.True(result.Success);
+        Assert.Equal(1.5, result.CrossSectionInside);
+    }
+
     /// <summary>The host's change set of a transaction that created <paramref name="device" /> (its constructor is the host's).</summary>
     private static GraphChangeSet ChangeSetCreating(IReadOnlyDevice device)
     {

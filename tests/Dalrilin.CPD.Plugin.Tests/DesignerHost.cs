@@ -83,11 +83,11 @@ public sealed class DesignerHost
         Backend.Setup(b => b.StorageContainer.GetStorage(It.IsAny<Guid>())).Returns(ProjectStorage);
         Backend.Setup(b => b.NameService.CreateName(It.IsAny<IGroup>(), It.IsAny<string>()))
             .Returns((IGroup _, string prefix) => prefix + ++names);
-        // The host's global IEC defaults: an AC net of 400 V, 50 Hz, 50 kA; feeders fused, direct start, thermal
+        // The host's global IEC defaults: a TN-S net of 400 V, 50 Hz, 50 kA; feeders fused, direct start, thermal
         // overload relay class 10, coordination type 2, 24 V DC control voltage, PVC-insulated copper cable laid as method C.
         Backend.Setup(b => b.MainCircuitEnvironment3.InfeedDefaultsIec).Returns(Fake<IInfeedDefaultsIec>.Of((name, _) => name switch
         {
-            "get_SystemConfiguration" => IecSystemConfiguration.Ac,
+            "get_SystemConfiguration" => IecSystemConfiguration.TN_S,
             "get_NominalVoltage" => ValueWithUnit.Create(400, Unit.Volt),
             "get_Frequency" => ValueWithUnit.Create(50, Unit.Hertz),
             "get_MaximumShortCircuitCurrentRating" => ValueWithUnit.Create(50000, Unit.Ampere),

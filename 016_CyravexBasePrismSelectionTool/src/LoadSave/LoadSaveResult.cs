@@ -6,9 +6,6 @@ namespace Cyravex.Base.Prism.SelectionTool.LoadSave
     public enum LoadSaveResult
     {
         Canceled,
-        Success,
-
-        // Members that 016 uses (another version of this enum); added after the existing ones.
-        Cancel
+        Success
     }
 }

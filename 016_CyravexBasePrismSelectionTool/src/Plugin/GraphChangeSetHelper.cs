@@ -622,9 +622,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
                 case "Redo":
                     return GraphChangeReason.Redo;
                 case "FileNew.CreateDefaultSolutionValues":
-                    return GraphChangeReason.NewSolution;
+                    return GraphChangeReason.FileNew;
                 case "FileOpen":
-                    return GraphChangeReason.LoadSolution;
+                    return GraphChangeReason.FileOpen;
                 default:
                     return GraphChangeReason.UserAction;
             }

@@ -29,10 +29,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing
             // ProviderId null.
             switch (_provider.Provider)
             {
-                case BuiltInReportProvider.PropertiesForDevice:
+                case BuiltInReportProvider.DeviceProperties:
                     ProviderId = "DeviceProperties";
                     break;
-                case BuiltInReportProvider.PropertiesForProject:
+                case BuiltInReportProvider.GroupProperties:
                     ProviderId = "ProjectProperties";
                     break;
             }

@@ -217,7 +217,7 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
         var printOptions = new PrintOptions(configuration.IncludeTableOfContents, configuration.UseDefaultDisclaimer)
         {
             TargetStream = new MemoryStream(),
-            TargetFormat = PrintFormats.Pdf,
+            TargetFormat = PrintFormats.Stream,
             PrintTitle = configuration.UseDefaultTitlePage,
             PostProcessBookmarks = configuration.PostProcessBookmarks,
             RootBookmarkOverrideText = configuration.RootBookmarkOverrideText,

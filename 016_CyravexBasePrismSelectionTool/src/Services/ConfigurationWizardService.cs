@@ -361,7 +361,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       var orderedArticles = productDefinitionGraph.GetOrderedArticles().ToList();
       // Only articles of type Module are created as modules. If there are none, nothing is
       // created, even when accessories are present.
-      var articlesToCreate = orderedArticles.Where(article => article.ArticleType == ArticleTypes.Module).ToList();
+      var articlesToCreate = orderedArticles.Where(article => article.ArticleType == ArticleTypes.M).ToList();
       if (!articlesToCreate.Any())
       {
         return;
@@ -1061,13 +1061,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
 
       // The start group itself counts as incomplete regardless of visibility. Descendant groups
       // count only when active, visible and under a visible parent.
-      if (startGroup.Status == CompletionState.Incomplete)
+      if (startGroup.Status == CompletionState.incomplete)
       {
         return true;
       }
 
       return graph.GetGroupsRecursive(startGroup)
-        .Where(group => (group.Status == CompletionState.Incomplete) && group.Active && group.Visible)
+        .Where(group => (group.Status == CompletionState.incomplete) && group.Active && group.Visible)
         .Any(incompleteGroup => ProductDefinitionGraphHelper.IsParentVisible(graph, incompleteGroup));
     }
 

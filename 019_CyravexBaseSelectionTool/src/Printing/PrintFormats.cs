@@ -14,7 +14,6 @@ namespace Cyravex.Base.SelectionTool.Printing
     // Members that 016 uses (another version of this enum); added after the existing ones.
     Csv,
     Html,
-    Print,
     Stream,
     Xlsx
 }

@@ -10,7 +10,6 @@ namespace Cyravex.Business.ProductDefinition.Model
         R,
 
         // Members that 016 uses (another version of this enum); added after the existing ones.
-        ArticleAdapter,
-        Module
+        ArticleAdapter
     }
 }

@@ -7,9 +7,6 @@ namespace Cyravex.Business.ProductDefinition.Model
     {
         undefined,
         complete,
-        incomplete,
-
-        // Members that 016 uses (another version of this enum); added after the existing ones.
-        Incomplete
+        incomplete
     }
 }

@@ -83,9 +83,9 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
             var modifiedDevices = new List<Device>();
             // The three diagrams are placed one after another on the same device list. A device
             // changed in more than one diagram appears several times until Distinct below.
-            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.LogicalPhysicalTypes, d => d.LogicalNetworkProperties, ImageTypes.NetworkLogical));
-            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.LogicalPhysicalTypes, d => d.PhysicalNetworkProperties, ImageTypes.NetworkTopological));
-            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.Dc24VoltTypes, d => d.Dc24VoltProperties, ImageTypes.NetworkDc24));
+            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.LogicalPhysicalTypes, d => d.LogicalNetworkProperties, ImageTypes.Logical));
+            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.LogicalPhysicalTypes, d => d.PhysicalNetworkProperties, ImageTypes.Physical));
+            modifiedDevices.AddRange(SetPlacement(devices, Cyravex.Business.SelectionTool.Model.Network.NetworkTypes.Dc24VoltTypes, d => d.Dc24VoltProperties, ImageTypes.Dc24Volt));
 
             // NetworkingGroupId is removed from every queued device only after all three
             // placements ran, even from devices whose position did not change.

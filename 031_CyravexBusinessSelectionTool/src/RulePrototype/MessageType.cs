@@ -8,9 +8,6 @@ namespace Cyravex.Business.SelectionTool.RulePrototype
         Info,
         Warning,
         Error,
-        Hint, Information, SupportInformation, SpecialHint, Failure, Restriction,
-
-        // Members that 016 uses (another version of this enum); added after the existing ones.
-        ConstraintViolation
+        Hint, Information, SupportInformation, SpecialHint, Failure, Restriction
     }
 }

@@ -12,9 +12,6 @@ namespace Cyravex.ComponentModel
         CollectionChanged,
         ObjectChanged,
         PropertyChanged,
-        CollectionItemChanged,
-
-        // Members that 016 uses (another version of this enum); added after the existing ones.
-        Altered
+        CollectionItemChanged
     }
 }

@@ -64,7 +64,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
 			{
 				throw new CommandException($"Invalid type of project action (VALUE: '{parameter}')");
 			}
-			if (_loadSave.Process(result, PreferTargetPlatform) == LoadSaveResult.Cancel)
+			if (_loadSave.Process(result, PreferTargetPlatform) == LoadSaveResult.Canceled)
 			{
 				IsCancel = true;
 			}

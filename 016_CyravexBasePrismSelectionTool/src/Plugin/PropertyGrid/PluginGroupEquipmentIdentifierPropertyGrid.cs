@@ -34,7 +34,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.PropertyGrid
                 case EquipmentIdentifierDisplayMode.None:
                     yield break;
 
-                case EquipmentIdentifierDisplayMode.AutomaticGeneration:
+                case EquipmentIdentifierDisplayMode.LocationUnit:
                 case EquipmentIdentifierDisplayMode.ManualInsertion:
 
                     if (item.SettingName == "EquipmentUnit")

@@ -151,7 +151,7 @@ internal class FrequencyConverterModuleService : IFrequencyConverterModuleServic
         var messages = _ruleEngineService.Update(graph).Messages;
         foreach (var message in messages)
         {
-            if (message.Type != MessageType.ConstraintViolation)
+            if (message.Type != MessageType.Error)
             {
                 continue;
             }

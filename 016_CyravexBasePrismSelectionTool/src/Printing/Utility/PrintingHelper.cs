@@ -344,7 +344,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Utility
                     stream.Position = 0;
                     printOptions.TargetStream = stream;
                     break;
-                case PrintFormats.Print:
+                case PrintFormats.Printer:
                     PrintReport(mainReport);
                     break;
                 case PrintFormats.Xps:
@@ -375,7 +375,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Utility
                     stream.Position = 0;
                     printOptions.TargetStream = stream;
                     break;
-                case PrintFormats.Print:
+                case PrintFormats.Printer:
                     // Printing stays synchronous even on the async path.
                     PrintReport(mainReport);
                     break;

@@ -58,14 +58,7 @@ namespace Cyravex.Windows.Controls.Icons
         Custom = -1,
 
         // Members that 016 uses (another version of this enum); added after the existing ones.
-        Normal,
-        _16px,
-        _24px,
-        _256px,
-        _32px,
-        _48px,
-        _64px,
-        _8px
+        Normal
     }
 
 }

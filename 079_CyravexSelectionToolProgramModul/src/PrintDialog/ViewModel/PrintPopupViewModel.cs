@@ -409,8 +409,8 @@ namespace Cyravex.SelectionTool.Program.Modules.PrintDialog.ViewModel
 
             PrintMode printMode;
 
-            // Pdf maps to Print mode and every other supported format to the XPS viewer; any
-            // unlisted format throws before anything is published or the popup closes.
+            // Pdf is saved to a file (SaveFile) and every other supported format goes to the XPS
+            // viewer (Print); any unlisted format throws before anything is published or the popup closes.
             switch (printOptions.TargetFormat)
             {
                 case PrintFormats.Xps:
@@ -419,7 +419,7 @@ namespace Cyravex.SelectionTool.Program.Modules.PrintDialog.ViewModel
                     printMode = PrintMode.Print;
                     break;
                 case PrintFormats.Pdf:
-                    printMode = PrintMode.Print;
+                    printMode = PrintMode.SaveFile;
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(

@@ -108,7 +108,7 @@ internal class LoadgroupArgFactory : ArgFactoryBase
             arrangemnet.NoOfLoadsInDuct,
             temperature, 
             temperature,
-            CableDataIec.StandardCurrentI2FactorIec60947, 1, current, Section.ToPower);
+            CableDataIec.StandardCurrentI2FactorIec60947, 1, current, Section.InsideAfterContactor);
 
         return cableSectionSpecificArgs;
     }

@@ -35,7 +35,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             {
                 case KindOfLoad.Resistive:
                 case KindOfLoad.Lighting:
-                case KindOfLoad.Heating:
+                case KindOfLoad.AC21_Heater:
                 case KindOfLoad.Pumping:
                     return GetResistiveLoadIecIcon(poles);
                 case KindOfLoad.Inductive:
@@ -64,7 +64,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             {
                 case KindOfLoad.Resistive:
                 case KindOfLoad.Lighting:
-                case KindOfLoad.Heating:
+                case KindOfLoad.AC21_Heater:
                 case KindOfLoad.Pumping:
                     // Only the resistive symbol differs between IEC and UL; the inductive and
                     // capacitive symbols are the same in both.

@@ -114,13 +114,12 @@ namespace Siemens.Dalrilin.CPD.SLD.UserDefinedLoad.ViewModels
         protected override bool CanUpdateSld(GraphChangeSet changes) => CanUpdateSld(changes, m_FeederIec?.ControlDevicesGroup);
 
         /// <summary>
-        /// True only for the three drive kinds of load, and only when short-circuit protection is
+        /// True only for the drive kind of load (AC3_VFD), and only when short-circuit protection is
         /// not an external fuse; a missing config gives a null type and so counts as a drive.
         /// </summary>
         private bool IsUserDefinedLoadVfd()
         {
-            if (m_UserDefinedLoadIec!.KindOfLoad == KindOfLoad.PassbandFanVfd || m_UserDefinedLoadIec.KindOfLoad == KindOfLoad.ConstantTorqueVfd ||
-                m_UserDefinedLoadIec.KindOfLoad == KindOfLoad.ConstantPowerVfd)
+            if (m_UserDefinedLoadIec!.KindOfLoad == KindOfLoad.AC3_VFD)
             {
                 ShortCircuitProtectionDeviceType? deviceType = m_FeederIec?.UserDefinedConfig?.ShortCircuitProtectionDeviceType;
                 return deviceType != ShortCircuitProtectionDeviceType.ExternalFuse;

@@ -98,7 +98,7 @@ public class UserDefinedLoadIecViewModel : UserDefinedLoadBaseViewModel
     /// </summary>
     private static bool IsUserDefinedLoadVfd(UserDefinedLoadModel userDefinedLoad)
     {
-        return userDefinedLoad.KindOfLoad == KindOfLoad.VariableFrequencyDrive ||
+        return userDefinedLoad.KindOfLoad == KindOfLoad.AC3_VFD ||
                userDefinedLoad.KindOfLoad == KindOfLoad.AutoTransformerUservariable ||
                userDefinedLoad.KindOfLoad == KindOfLoad.StarDeltaStarterUservariable;
     }

@@ -47,7 +47,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Model
             var senderObj = (ISelectionOption)sender;
             // An option that becomes selected clears its siblings; the change is then forwarded as
             // this list's own event.
-            if(e.Action == ComponentModel.ObjectChangedAction.Altered &&
+            if(e.Action == ComponentModel.ObjectChangedAction.ObjectChanged &&
                 nameof(ISelectionOption.IsSelected) == e.PropertyChangedEventArgs.PropertyName)
             {
                 SetSelection(senderObj, false);

@@ -17,19 +17,19 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Converter
 
             switch (iconSize)
             {
-                case IconSizes._8px:
+                case IconSizes.Micro8:
                     return 8;
-                case IconSizes._16px:
+                case IconSizes.Mini16:
                     return 16;
-                case IconSizes._24px:
+                case IconSizes.ToolBar24:
                     return 24;
-                case IconSizes._32px:
+                case IconSizes.Small32:
                     return 32;
-                case IconSizes._48px:
+                case IconSizes.Middle48:
                     return 48;
-                case IconSizes._64px:
+                case IconSizes.Large64:
                     return 64;
-                case IconSizes._256px:
+                case IconSizes.ExtraLarge256:
                     return 256;
 
                 // An enum value without a mapping gives 0 pixels, so the icon takes no visible

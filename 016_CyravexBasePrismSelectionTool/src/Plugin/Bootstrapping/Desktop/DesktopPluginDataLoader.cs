@@ -552,7 +552,7 @@ public class DesktopPluginDataLoader : IPluginDataLoader
 
     /// <summary>
     /// Probes the module with a fresh random GUID string, which no module should recognize. GetText
-    /// must return null for an unknown text id, and ConvertMlfbs must report NotFound for every
+    /// must return null for an unknown text id, and ConvertMlfbs must report Unknown for every
     /// result. Either violation makes the check fail, and both are logged separately.
     /// </summary>
     private bool SanityCheck(TstPlugin plugin)
@@ -569,7 +569,7 @@ public class DesktopPluginDataLoader : IPluginDataLoader
         var random2 = System.Guid.NewGuid().ToString();
         var conversions = plugin.ConvertMlfbs(random2.Yield());
         // A null result counts as a failure, just like returning data for the unknown value.
-        if (conversions == null || conversions.Any(x => x.Conversion != ConversionType.NotFound))
+        if (conversions == null || conversions.Any(x => x.Conversion != ConversionType.Unknown))
         {
             Log(null, "ConvertMlfbs() returns data for unknown mlfbs in " + name);
             ok = false;

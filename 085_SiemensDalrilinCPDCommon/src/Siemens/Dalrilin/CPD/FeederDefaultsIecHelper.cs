@@ -43,6 +43,7 @@ namespace Siemens.Dalrilin.CPD
                         break;
 
                     case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.MCB:
+                    case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fuseless:
                         type = ProtectionType.MCB;
                         break;
 

@@ -32,8 +32,12 @@ namespace Siemens.Dalrilin.CPD
                 case IecSystemConfiguration.EdgeConductor:
                     return SystemConfiguration.EdgeConductor;
                 case IecSystemConfiguration.NeutralEarthedStar:
+                case IecSystemConfiguration.TN_S:
+                case IecSystemConfiguration.TN_C:
+                case IecSystemConfiguration.TT:
                     return SystemConfiguration.NeutralEarthedStar;
                 case IecSystemConfiguration.NonEarthedStar:
+                case IecSystemConfiguration.IT:
                     return SystemConfiguration.NonEarthedStar;
                 case IecSystemConfiguration.Ac:
                     return SystemConfiguration.Ac;

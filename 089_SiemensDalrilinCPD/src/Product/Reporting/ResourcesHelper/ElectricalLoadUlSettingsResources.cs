@@ -331,7 +331,7 @@ internal class ElectricalLoadUlSettingsResources : ReportResourceHelper
         // Phase is shown in the table only for single-phase loads.
         ShowPhaseInTable = m_Load.IsSinglePhaseLoad();
         // Power factor is shown only when the user-defined kind is Frequency or EnergyMeter.
-        ShowPowerFactorInTable = m_Load.UserDefinedLoad.KindOfLoad is KindOfLoad.VariableFrequencyDrive or KindOfLoad.AC1;
+        ShowPowerFactorInTable = m_Load.UserDefinedLoad.KindOfLoad is KindOfLoad.AC3_VFD or KindOfLoad.AC1;
     }
 
 }

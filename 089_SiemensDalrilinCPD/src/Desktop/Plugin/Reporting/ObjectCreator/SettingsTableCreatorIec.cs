@@ -31,7 +31,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Reporting.ObjectCreator
             {
                 return this.CreateFeederPowerSupply_And_Sinamics_SettingsTable(feeder);
             }
-            else if (feeder.AssociatedLoad.IsUserDefinedLoad && (feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC1 || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.VariableFrequencyDrive || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC21_Heater))
+            else if (feeder.AssociatedLoad.IsUserDefinedLoad && (feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC1 || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC3_VFD || feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad == KindOfLoad.AC21_Heater))
             {
                 return this.CreateFeederUserDefinedSettingsTable(feeder);
             }
