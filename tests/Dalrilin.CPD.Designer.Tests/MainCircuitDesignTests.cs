@@ -2,6 +2,7 @@ using System.Linq;
 using Cyravex.Plugin;
 using Cyravex.Plugin.Product.ElectricalSettings;
 using Cyravex.Shared.Units;
+using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.DataProvider;
@@ -123,11 +124,12 @@ public class MainCircuitDesignTests
         var (graph, store) = InMemoryGraph.Create();
         var names = 0;
         var nameService = Fake<INameService>.Of((name, args) => name == "CreateName" ? $"{args[1]}{++names}" : null);
-        // The host's UL defaults: 480 V, 60 Hz, grounded wye, 65 kA; feeders direct started with a thermal relay.
+        // The host's UL defaults as the program's settings write them: 480Y/277 V, 60 Hz, grounded wye, 65 kA; feeders direct
+        // started with a thermal relay.
         var infeedDefaults = Fake<IInfeedDefaultsUl>.Of((name, _) => name switch
         {
-            "get_SystemConfiguration" => SystemConfigurationUl.StarLVGrdStarGrd,
-            "get_NominalVoltage" => MainCircuitVoltageUl.AC480,
+            "get_SystemConfiguration" => SystemConfigurationUl.GroundedWye,
+            "get_NominalVoltage" => MainCircuitVoltageUl.AC480Y_277,
             "get_Frequency" => ValueWithUnit.Create(60, Unit.Hertz),
             "get_MaximumShortCircuitCurrentRating" => ValueWithUnit.Create(65000, Unit.Ampere),
             _ => null
@@ -175,7 +177,8 @@ public class MainCircuitDesignTests
         }
 
         Assert.True(UL.IsInfeedUlGroup(infeedGroup));
-        Assert.NotNull(infeedHelper.GetInfeedSettings(infeedGroup));
+        var net = infeedHelper.GetInfeedSettings(infeedGroup).ElectricalNet;
+        Assert.Equal((UlSystemConfiguration.SolidlyGroundedWye, UlMainCircuitVoltage.AC480Y_277), (net.SystemConfiguration, net.NominalVoltage));
         var loadFeederGroups = infeedGroup.GetGroups().Where(UL.IsLoadFeederUlGroup).ToList();
         Assert.Equal(2, loadFeederGroups.Count);
         foreach (var loadFeederGroup in loadFeederGroups)

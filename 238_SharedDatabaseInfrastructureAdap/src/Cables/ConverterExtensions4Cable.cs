@@ -326,11 +326,12 @@ namespace Shared.Database.Infrastructure.Adapters.Cables
 
         public static PreAssemblingTypeEnumeration ToSizerEnum(this PreAssemblingTypeDb typeDb)
         {
-            // Only None and ConnectorsBothSides are known. Every other stored value gives Unknown.
+            // Every other stored value gives PAT_PREASSEMBLED.
             return typeDb switch
             {
                 PreAssemblingTypeDb.Preassembled => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED,
                 PreAssemblingTypeDb.PreassembledSeparateConnectors => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED_SEPARATE_CONNECTORS,
+                PreAssemblingTypeDb.No => PreAssemblingTypeEnumeration.PAT_NO,
                 _ => PreAssemblingTypeEnumeration.PAT_PREASSEMBLED
             };
         }

@@ -24,9 +24,11 @@ public static class ConverterExtensionsSystem
     {
         switch (value)
         {
+            case ProductMigrationStrategyDb.SimpleMLFBExchange:
+                return ProductMigrationStrategy.Simple;
             case ProductMigrationStrategyDb.SimpleWithSeriesSelection:
                 return ProductMigrationStrategy.SimpleWithSeriesSelection;
-            // Any stored value not listed, including values added later, maps to NotAllowed.
+            // Any stored value not listed, including values added later, maps to UNKNOWN.
             default:
                 return ProductMigrationStrategy.UNKNOWN;
         }

@@ -8,8 +8,5 @@ public enum InstallationAltitudeIec
     Equals1000,
 
     // Values that the control-panel parts (085-092) use.
-    GreaterThan1000M,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    _0_2000
+    GreaterThan1000M
 }

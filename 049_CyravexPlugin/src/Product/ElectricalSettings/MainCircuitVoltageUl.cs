@@ -15,8 +15,5 @@ public enum MainCircuitVoltageUl
     // Values that the control-panel parts (085-092) use.
     AC690,
     AC1000,
-    DC24,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    Up240Vac
+    DC24
 }

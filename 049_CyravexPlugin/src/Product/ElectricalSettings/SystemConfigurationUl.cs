@@ -16,8 +16,5 @@ public enum SystemConfigurationUl
     StarLVDelta,
     StarLVGrdStarGrd,
     StarLVStarGrd,
-    DC,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    Wye
+    DC
 }

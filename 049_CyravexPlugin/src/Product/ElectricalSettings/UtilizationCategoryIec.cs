@@ -10,8 +10,5 @@ public enum UtilizationCategoryIec
     AC3,
     AC4,
     AC5,
-    AC6,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    Ac3
+    AC6
 }

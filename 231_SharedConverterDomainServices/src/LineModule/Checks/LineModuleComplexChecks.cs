@@ -369,11 +369,11 @@ public class LineModuleComplexChecks
             return ValidationResult.Unknown;
         }
 
-        // A monitoring module in either expansion slot triggers the checks below.
-        var oneDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.DriveModuleMonitoring || motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.DriveModuleMonitoring;
+        // A double motor module in either expansion slot triggers the checks below.
+        var oneDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.Double || motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.Double;
         var twoNonDmmConnected = motorModuleDataInput.Expansion1MotorModuleType == null || motorModuleDataInput.Expansion2MotorModuleType == null;
 
-        // A monitoring module together with an empty expansion slot is rejected.
+        // A double motor module together with an empty expansion slot is rejected.
         if (oneDmmConnected && twoNonDmmConnected)
         {
             return ValidationResult.Error;
@@ -387,7 +387,7 @@ public class LineModuleComplexChecks
         if (string.IsNullOrWhiteSpace(motorModuleDataInput.Expansion1DmmConnectedAxisId) == false &&
             string.IsNullOrWhiteSpace(motorModuleDataInput.Expansion2DmmConnectedAxisId) == false)
         {
-            // Both monitoring links must cross over: the axis in the Expansion1 slot must be the
+            // Both double motor module links must cross over: the axis in the Expansion1 slot must be the
             // one named by Expansion2DmmConnectedAxisId, and the axis in the Expansion2 slot the
             // one named by Expansion1DmmConnectedAxisId. If no slot of that type is assigned,
             // FirstOrDefault yields a null key, which never matches a non-blank id, so the result
@@ -401,12 +401,12 @@ public class LineModuleComplexChecks
             return ValidationResult.Ok;
         }
 
-        // Two monitoring modules with no connected axis ids are rejected; a single id given falls
+        // Two double motor modules with no connected axis ids are rejected; a single id given falls
         // through to Available.
         if (string.IsNullOrWhiteSpace(motorModuleDataInput.Expansion1DmmConnectedAxisId) &&
             string.IsNullOrWhiteSpace(motorModuleDataInput.Expansion2DmmConnectedAxisId) &&
-            motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.DriveModuleMonitoring &&
-            motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.DriveModuleMonitoring)
+            motorModuleDataInput.Expansion1MotorModuleType == MotorModuleType.Double &&
+            motorModuleDataInput.Expansion2MotorModuleType == MotorModuleType.Double)
         {
             return ValidationResult.Error;
         }

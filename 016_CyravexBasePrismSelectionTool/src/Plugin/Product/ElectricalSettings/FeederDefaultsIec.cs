@@ -31,7 +31,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings
             ConnectionType = ConnectionType.ThreePole;
             // The altitude is stored by enum member name, so renaming that member breaks stored
             // data in the same way as for the other enums.
-            InstallationAltitude = InstallationAltitudeIec._0_2000;
+            InstallationAltitude = InstallationAltitudeIec.Equals1000;
             TemperatureInside = ValueWithUnit.Create(40.0, Unit.DegreeCentiGrade);
             NoOfLoadsInDuct = ValueWithUnit.Create(1, Unit.Number);
             InstallationMethod = InstallationMethodIec.FreeAir;

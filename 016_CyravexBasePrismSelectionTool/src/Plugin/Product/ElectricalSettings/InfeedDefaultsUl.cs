@@ -15,8 +15,8 @@ public class InfeedDefaultsUl : IInfeedDefaultsUl
 {
     public InfeedDefaultsUl()
     {
-        SystemConfiguration = SystemConfigurationUl.Wye;
-        NominalVoltage = MainCircuitVoltageUl.Up240Vac;
+        SystemConfiguration = SystemConfigurationUl.GroundedWye;
+        NominalVoltage = MainCircuitVoltageUl.AC240;
         Frequency = ValueWithUnit.Create(60, Unit.Hertz);
         MaximumShortCircuitCurrentRating = ValueWithUnit.Create(30, Unit.KiloAmpere);
     }

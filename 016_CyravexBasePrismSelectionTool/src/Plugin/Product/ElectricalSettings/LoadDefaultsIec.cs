@@ -24,7 +24,7 @@ public class LoadDefaultsIec : ILoadDefaultsIec
 
     public LoadDefaultsIec()
     {
-        UtilizationCategory = UtilizationCategoryIec.Ac3;
+        UtilizationCategory = UtilizationCategoryIec.AC3;
         CableLength = ValueWithUnit.Create(25, Unit.Meter);
         MinimumCableCrossSectionOutside = ValueWithUnit.Create(1.5, Unit.SquareMilliMeter);
         TemperatureOutside = ValueWithUnit.Create(25, Unit.DegreeCentiGrade);

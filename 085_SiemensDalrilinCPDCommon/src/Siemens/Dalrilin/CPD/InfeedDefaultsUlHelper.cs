@@ -49,8 +49,12 @@ namespace Siemens.Dalrilin.CPD
                         return UlMainCircuitVoltage.AC240;
                     case MainCircuitVoltageUl.AC480:
                         return UlMainCircuitVoltage.AC480;
+                    case MainCircuitVoltageUl.AC480Y_277:
+                        return UlMainCircuitVoltage.AC480Y_277;
                     case MainCircuitVoltageUl.AC600:
                         return UlMainCircuitVoltage.AC600;
+                    case MainCircuitVoltageUl.AC600Y_347:
+                        return UlMainCircuitVoltage.AC600Y_347;
                     case MainCircuitVoltageUl.AC690:
                         return UlMainCircuitVoltage.AC690;
                     case MainCircuitVoltageUl.AC1000:
@@ -69,6 +73,14 @@ namespace Siemens.Dalrilin.CPD
                 // Any unlisted configuration maps to DC, the same result as an explicit DC.
                 switch (m_InfeedDefaultsUl.SystemConfiguration)
                 {
+                    case SystemConfigurationUl.GroundedWye:
+                        return UlSystemConfiguration.SolidlyGroundedWye;
+                    case SystemConfigurationUl.CornerGroundedDelta:
+                        return UlSystemConfiguration.CornerGroundedDelta;
+                    case SystemConfigurationUl.UngroundedWye:
+                        return UlSystemConfiguration.UngroundedWye;
+                    case SystemConfigurationUl.UngroundedDelta:
+                        return UlSystemConfiguration.UngroundedDelta;
                     case SystemConfigurationUl.DeltaLVDelta:
                         return UlSystemConfiguration.DeltaDelta;
                     case SystemConfigurationUl.StarLVDelta:
