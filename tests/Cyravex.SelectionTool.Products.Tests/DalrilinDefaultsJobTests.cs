@@ -29,6 +29,8 @@ public class DalrilinDefaultsJobTests
         var altitude = StructureHelper.GetFeederDefaultsIecInstallationAltitudeOption(model);
         Assert.Equal("ElectricalSettings.InstallationAltitudesIec.1000", altitude.Value);
         Assert.Contains(altitude.Value, altitude.AvailableValues);
+        var ulAltitude = StructureHelper.GetFeederDefaultsUlInstallationAltitudeOption(model);
+        Assert.Contains(ulAltitude.Value, ulAltitude.AvailableValues);
     }
 
     [Fact]
@@ -37,5 +39,6 @@ public class DalrilinDefaultsJobTests
         var environment = new MainCircuitEnvironment(Mock.Of<ISolutionGraph>());
 
         Assert.Equal(IecUtilizationCategory.AC3, new LoadDefaultsIecHelper(environment.LoadDefaultsIec).UtilizationCategory);
+        Assert.Equal(Cyravex.Plugin.Product.LoadFeeder.SystemConfiguration.NeutralEarthedStar, new Siemens.Dalrilin.CPD.InfeedDefaultsIecHelper(environment.InfeedDefaultsIec).SystemConfiguration);
     }
 }

@@ -134,6 +134,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
 				case TextTypes.ProductDefinition:
 				    return ProductService.GetIdText(textId.Id, LocaleAppComponent.CurrentCulture);
 				case TextTypes.Text:
+				case TextTypes.Message:
 				    return ServiceLocator.Current.GetInstance<ITextAppComponent>().GetText(textId.Id);
 				default:
 				    throw new ArgumentOutOfRangeException(nameof(textId), "Unknown text type");

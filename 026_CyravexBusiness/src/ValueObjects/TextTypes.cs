@@ -9,8 +9,8 @@ namespace Cyravex.Business.ValueObjects
     ApplicationText = 1,
     Article, Mlfb, Url, HintText, Message, Feedback, Short, ProductDescription,
 
-    // The text kind 016 asks for (another version of this enum).
-    ProductTypeElement,
+    // 016's rules viewer names the product-definition text (ProductText) so (another version of this enum).
+    ProductTypeElement = ProductText,
 
     // The names the rule-violation texts use for the first two kinds (a text of the product definition, a program text).
     ProductDefinition = ProductText,

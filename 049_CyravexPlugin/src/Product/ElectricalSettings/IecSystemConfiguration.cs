@@ -17,7 +17,4 @@ public enum IecSystemConfiguration
     EdgeConductor,
     NeutralEarthedStar,
     NonEarthedStar,
-
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    Iec332
 }

@@ -502,6 +502,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
             {
                 switch (textId.TextType)
                 {
+                    case TextTypes.Article:
+                    case TextTypes.Mlfb:
                     case TextTypes.ProductTypeElement:
                         return ProductService.GetIdText(textId.Id, LocaleAppComponent.CurrentCulture);
 
@@ -509,8 +511,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
                         return TextComponent.GetText(textId.Id);
 
                     default:
-                        // Text types other than ProductTypeElement and Message throw, which
-                        // FormatRuleText then turns into the unformatted text.
+                        // Other text types (hint, URL, feedback, short, description) have no
+                        // resolver here and throw.
                         throw new ArgumentOutOfRangeException(nameof(textId), "Unknown Text Type");
                 }
             }

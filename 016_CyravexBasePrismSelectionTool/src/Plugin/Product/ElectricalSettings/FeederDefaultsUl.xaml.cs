@@ -24,7 +24,7 @@ public class FeederDefaultsUl : IFeederDefaultsUl
         CoordinationType = CoordinationType.CoordType1;
         ControlCircuitVoltage = new Voltage(VoltageType.Ac, ValueWithUnit.Create(24, Unit.Volt), ValueWithUnit.Create(24, Unit.Volt));
         ConnectionType = ConnectionType.RibbonCable;
-        InstallationAltitude = InstallationAltitudeUl.LowerOrEqual2000m;
+        InstallationAltitude = InstallationAltitudeUl.LessThan1000;
         TemperatureInside = ValueWithUnit.Create(40, Unit.DegreeCentiGrade);
         NoOfLoadsInDuct = ValueWithUnit.Create(3, Unit.Number);
         MaximumTerminalTemperature = ValueWithUnit.Create(75, Unit.DegreeCentiGrade);

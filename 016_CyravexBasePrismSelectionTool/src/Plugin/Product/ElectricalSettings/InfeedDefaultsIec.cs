@@ -15,7 +15,7 @@ public class InfeedDefaultsIec : IInfeedDefaultsIec
 {
     public InfeedDefaultsIec()
     {
-        SystemConfiguration = IecSystemConfiguration.Iec332;
+        SystemConfiguration = IecSystemConfiguration.TN_S;
         NominalVoltage = ValueWithUnit.Create(400, Unit.Volt);
         Frequency = ValueWithUnit.Create(50, Unit.Hertz);
         MaximumShortCircuitCurrentRating = ValueWithUnit.Create(30, Unit.KiloAmpere);

@@ -81,7 +81,6 @@ public class InfeedUlSettingsViewModel : InfeedViewModelBase
 
     public IEnumerable<UlSystemConfiguration> SystemConfigurationOptions { get; } = new[]
     {
-        UlSystemConfiguration.SolidlyGroundedWye,
         UlSystemConfiguration.SolidlyGroundedWye
     };
 

@@ -18,23 +18,19 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_One_Pole = new List<ShortCircuitProtectionDeviceType>
         {
             ShortCircuitProtectionDeviceType.None,
-            ShortCircuitProtectionDeviceType.TransformerProtection_3RV,
-            ShortCircuitProtectionDeviceType.None
+            ShortCircuitProtectionDeviceType.TransformerProtection_3RV
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_Three_Pole = new List<ShortCircuitProtectionDeviceType>
         {
             ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
-            ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
             ShortCircuitProtectionDeviceType.SystemProtector_3VA,
             ShortCircuitProtectionDeviceType.None,
-            ShortCircuitProtectionDeviceType.TransformerProtection_3RV,
-            ShortCircuitProtectionDeviceType.None
+            ShortCircuitProtectionDeviceType.TransformerProtection_3RV
         };
 
         private static readonly List<ShortCircuitProtectionDeviceType> m_Allowed_Types_For_AC1_AND_ThreePlusN_Pole = new List<ShortCircuitProtectionDeviceType>
         {
-            ShortCircuitProtectionDeviceType.None,
             ShortCircuitProtectionDeviceType.None
         };
 
