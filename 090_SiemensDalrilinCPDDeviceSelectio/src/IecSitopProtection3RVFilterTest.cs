@@ -102,7 +102,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                 foreach (ConnectionType connectionType in connectionTypes)
                                 {
                                     IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.None
-                                        ? [Poles.One, Poles.Two, Poles.Two, Poles.Three, Poles.Four]
+                                        ? [Poles.One, Poles.Two, Poles.TWO_OF_THREE, Poles.Three, Poles.Four]
                                         : [sitopProtectionInputs.Poles];
                                     foreach (Poles poles in sitopPoles)
                                     {

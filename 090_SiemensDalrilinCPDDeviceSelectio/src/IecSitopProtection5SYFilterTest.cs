@@ -80,7 +80,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             foreach (int breakingCapacityIkmax in breakingCapacityIkmaxs)
                             {
                                 IList<Poles> sitopPoles = sitopProtectionInputs.Poles == Poles.None
-                                    ? [Poles.One, Poles.Two, Poles.Two, Poles.Three, Poles.Four]
+                                    ? [Poles.One, Poles.Two, Poles.TWO_OF_THREE, Poles.Three, Poles.Four]
                                     : [sitopProtectionInputs.Poles];
                                 foreach (Poles poles in sitopPoles)
                                 {
@@ -145,7 +145,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else if (args.Poles != Poles.One && args.Poles != Poles.Two)
             {
-                if (!deviceDataSitop.IsTwoPhaseCapable(args.SitopMlfb) || args.Poles != Poles.Two)
+                if (!deviceDataSitop.IsTwoPhaseCapable(args.SitopMlfb) || args.Poles != Poles.TWO_OF_THREE)
                 {
                     expectInResult = false;
                 }

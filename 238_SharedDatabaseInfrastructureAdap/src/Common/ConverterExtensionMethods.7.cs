@@ -251,7 +251,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
 
 
                 default:
-                    return GearboxBearingType.Sliding;
+                    return GearboxBearingType.Rolling;
             }
         }
 

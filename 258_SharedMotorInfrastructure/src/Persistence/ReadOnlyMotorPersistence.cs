@@ -128,15 +128,15 @@ public class ReadOnlyMotorPersistence : IReadOnlyMotorPersistence
     }
 
     /// <summary>
-    /// Unstored sorting defaults to ascending geared order number, the same value the linear
-    /// default settings write.
+    /// Unstored sorting defaults to rated force, the same value the linear default settings
+    /// write.
     /// </summary>
     public PersistedSortingCriteria GetBaseTypeListSortingCriteria(SizerMotor sizerMotor)
     {
-        // Both the read fallback here and the linear default writer use
-        // GearedOrderNumberAscending; changing one without the other makes a fresh motor sort
-        // differently before and after defaults are written.
-        return ReadOnlyPropertyPersistence.ReadEnum<PersistedSortingCriteria>(sizerMotor, "BaseTypeListSortingCriteria") ?? PersistedSortingCriteria.UNKNOWN;
+        // Both the read fallback here and the linear default writer use RatedForce; changing one
+        // without the other makes a fresh motor sort differently before and after defaults are
+        // written.
+        return ReadOnlyPropertyPersistence.ReadEnum<PersistedSortingCriteria>(sizerMotor, "BaseTypeListSortingCriteria") ?? PersistedSortingCriteria.RatedForce;
     }
     
     public PersistedEfficiencyClass? GetRequiredEnergyEfficiency(SizerMotor sizerMotor)
