@@ -85,17 +85,17 @@ public static class DriveCliqCableHelper
 
             switch (driveCliqConnectionArticle.Type)
             {
-                case ArticleAtConnectionType.BasicCable:
+                case ArticleAtConnectionType.BasicDriveCliQCable:
                     straightSectionTrailable = cableData.IsTrailable;
                     // Throws when neither a fixed length nor a length parsed from the order number
                     // is available.
                     straightSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;
-                case ArticleAtConnectionType.FirstExtensionCable:
+                case ArticleAtConnectionType.FirstExtensionDriveCliQCable:
                     flexSectionTrailable = cableData.IsTrailable;
                     flexSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;
-                case ArticleAtConnectionType.SecondExtensionCable:
+                case ArticleAtConnectionType.SecondExtensionDriveCliQCable:
                     retractSectionTrailable = cableData.IsTrailable;
                     retractSectionLength = GetLengthFromCableData(driveCliqConnectionArticle.OrderNumber, cableData)!.Value.Value;
                     break;

@@ -141,7 +141,7 @@ public abstract class CableProviderBase : ICableProvider, ICloneable<ICableProvi
          return connection;
       }
 
-      var article = new DriveCliqConnectionArticle(string.Empty, cableResult.Cable.OrderNumber, ArticleAtConnectionType.BasicCable, cableResult.Cable.IsBundled,
+      var article = new DriveCliqConnectionArticle(string.Empty, cableResult.Cable.OrderNumber, ArticleAtConnectionType.BasicDriveCliQCable, cableResult.Cable.IsBundled,
          cableResult.Cable.ProviderEndpointId, new SZDouble(cableResult.Length), Speed.Megabit);
 
       // The recommended cable replaces every article on the connection.

@@ -158,7 +158,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             }
 
             var configuratorLength = Connection?.Articles
-                ?.FirstOrDefault(x => x.Type.Equals(ArticleAtConnectionType.BasicCable))?.ConfiguratorLength;
+                ?.FirstOrDefault(x => x.Type.Equals(ArticleAtConnectionType.BasicDriveCliQCable))?.ConfiguratorLength;
 
             if (configuratorLength.HasValue)
             {
@@ -175,13 +175,13 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
         private void UpdateExtensionCablesInputLength()
         {
             var configuratorLength = Connection?.Articles?.FirstOrDefault(x =>
-                x.Type.Equals(ArticleAtConnectionType.FirstExtensionCable))?.ConfiguratorLength;
+                x.Type.Equals(ArticleAtConnectionType.FirstExtensionDriveCliQCable))?.ConfiguratorLength;
             // Extension cables default to 5 m when the connection has no stored length, matching
             // DefaultCableLength.
             FirstExtensionCableInputLength = configuratorLength.HasValue ? configuratorLength.GetValueOrDefault().Value : 5;
 
             configuratorLength = Connection?.Articles?.FirstOrDefault(x =>
-                x.Type.Equals(ArticleAtConnectionType.SecondExtensionCable))?.ConfiguratorLength;
+                x.Type.Equals(ArticleAtConnectionType.SecondExtensionDriveCliQCable))?.ConfiguratorLength;
             SecondExtensionCableInputLength = configuratorLength.HasValue ? configuratorLength.GetValueOrDefault().Value : 5;
         }
 
@@ -734,7 +734,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
         private void LoadDefaultOrderNumbers()
         {
             _basicCableDefaultOrderNumber = Connection?.Articles?.FirstOrDefault(x =>
-                x.Type.Equals(ArticleAtConnectionType.BasicCable))?.OrderNumber;
+                x.Type.Equals(ArticleAtConnectionType.BasicDriveCliQCable))?.OrderNumber;
             // With no stored article, there is no default to wait for, so the flag is set at once
             // and the first cable of the list is used.
             if (_basicCableDefaultOrderNumber == null)
@@ -743,14 +743,14 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
             }
 
             _firstExtensionCableDefaultOrderNumber = Connection?.Articles?.FirstOrDefault(x =>
-                x.Type.Equals(ArticleAtConnectionType.FirstExtensionCable))?.OrderNumber;
+                x.Type.Equals(ArticleAtConnectionType.FirstExtensionDriveCliQCable))?.OrderNumber;
             if (_firstExtensionCableDefaultOrderNumber == null)
             {
                 _isFirstExtensionCableInitialized = true;
             }
 
             _secondExtensionCableDefaultOrderNumber = Connection?.Articles?.FirstOrDefault(x =>
-                x.Type.Equals(ArticleAtConnectionType.SecondExtensionCable))?.OrderNumber;
+                x.Type.Equals(ArticleAtConnectionType.SecondExtensionDriveCliQCable))?.OrderNumber;
             if (_secondExtensionCableDefaultOrderNumber == null)
             {
                 _isSecondExtensionCableInitialized = true;

@@ -393,7 +393,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
             // A missing input length becomes 0 through GetValueOrDefault instead of failing.
             var cble = new DriveCliqConnectionArticle(string.Empty,
                                                         basicCableOrderNo,
-                                                        ArticleAtConnectionType.BasicCable,
+                                                        ArticleAtConnectionType.BasicDriveCliQCable,
                                                         viewModel.CablesSelector.SelectedBasicCable.IsBundled,
                                                         viewModel.CablesSelector.SelectedBasicCable.ProviderEndpointId,
                                                         new SZDouble(basicCableInputLen.GetValueOrDefault()),
@@ -408,7 +408,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
 
                 var firstExtensionCable = new DriveCliqConnectionArticle(string.Empty,
                                                 firstExtensionCableOrderNo,
-                                                ArticleAtConnectionType.FirstExtensionCable,
+                                                ArticleAtConnectionType.FirstExtensionDriveCliQCable,
                                                 viewModel.CablesSelector.SelectedFirstExtensionCable.IsBundled,
                                                 viewModel.CablesSelector.SelectedFirstExtensionCable.ProviderEndpointId,
                                                 new SZDouble(firstExtensionCableInputLen.GetValueOrDefault()),
@@ -424,7 +424,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.SubViewModels
 
                 var secondExtensionCable = new DriveCliqConnectionArticle(string.Empty,
                                                 secondExtensionCableOrderNo,
-                                                ArticleAtConnectionType.SecondExtensionCable,
+                                                ArticleAtConnectionType.SecondExtensionDriveCliQCable,
                                                 viewModel.CablesSelector.SelectedSecondExtensionCable.IsBundled,
                                                 viewModel.CablesSelector.SelectedSecondExtensionCable.ProviderEndpointId,
                                                 new SZDouble(secondExtensionCableInputLen.GetValueOrDefault()),

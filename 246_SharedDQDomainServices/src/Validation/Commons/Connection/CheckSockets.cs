@@ -74,7 +74,7 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
             connection.CableConnectorsConfiguration.CableConfigurationOption,
             connection.CableConnectorsConfiguration.CabinetWallCrossingConnector,
             connection.CableConnectorsConfiguration.FirstExtensionConnector);
-        var actual = GetCableConnectors(connection, ArticleAtConnectionType.BasicCable);
+        var actual = GetCableConnectors(connection, ArticleAtConnectionType.BasicDriveCliQCable);
         return CheckConnectors(new ConnectorValidationInput(pair, actual));
     }
 
@@ -86,7 +86,7 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
             connection.CableConnectorsConfiguration.CabinetWallCrossingConnector,
             connection.CableConnectorsConfiguration.FirstExtensionConnector,
             connection.CableConnectorsConfiguration.SecondExtensionConnector);
-        var actual = GetCableConnectors(connection, ArticleAtConnectionType.FirstExtensionCable);
+        var actual = GetCableConnectors(connection, ArticleAtConnectionType.FirstExtensionDriveCliQCable);
         return CheckConnectors(new ConnectorValidationInput(pair, actual));
     }
 
@@ -97,7 +97,7 @@ public sealed class CheckSockets : PipeBase<ConnectionValidationPipeInput, Conne
             connection.CableConnectorsConfiguration.CableConfigurationOption,
             connection.CableConnectorsConfiguration.SecondExtensionConnector);
 
-        var actual = GetCableConnectors(connection, ArticleAtConnectionType.SecondExtensionCable);
+        var actual = GetCableConnectors(connection, ArticleAtConnectionType.SecondExtensionDriveCliQCable);
         return CheckConnectors(new ConnectorValidationInput(pair, actual));
     }
 

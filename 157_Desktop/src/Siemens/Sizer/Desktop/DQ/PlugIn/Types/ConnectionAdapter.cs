@@ -312,7 +312,7 @@ public sealed class ConnectionAdapter
 		// with the central container ID as its article ID.
 		if (!string.IsNullOrEmpty(connectionProperties.BasicBundledCableOrderNumber))
 		{
-			var bundledArticle = new DriveCliqConnectionArticle(centralContainer.Id, connectionProperties.BasicBundledCableOrderNumber!, ArticleAtConnectionType.BasicCable, true, connectionProperties.BasicBundledCableProviderEndpointId, connectionProperties.BasicBundledCableLength, Speed.None);
+			var bundledArticle = new DriveCliqConnectionArticle(centralContainer.Id, connectionProperties.BasicBundledCableOrderNumber!, ArticleAtConnectionType.BasicDriveCliQCable, true, connectionProperties.BasicBundledCableProviderEndpointId, connectionProperties.BasicBundledCableLength, Speed.None);
 			yield return bundledArticle;
 		}
 
