@@ -9,7 +9,7 @@ namespace Cyravex.Business.ValueObjects
     ApplicationText = 1,
     Article, Mlfb, Url, HintText, Message, Feedback, Short, ProductDescription,
 
-    // 016's rules viewer names the product-definition text (ProductText) so (another version of this enum).
+    // The name 016's rules viewer gives the product-definition text (another version of this enum).
     ProductTypeElement = ProductText,
 
     // The names the rule-violation texts use for the first two kinds (a text of the product definition, a program text).
