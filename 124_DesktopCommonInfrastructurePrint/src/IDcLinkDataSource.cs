@@ -19,5 +19,10 @@ namespace Desktop.Common.Infrastructure.PrintingModule.Interfaces
         /// Returns the power calculation method as a raw byte code.
         /// </summary>
         byte GetPowerCalculationMethod();
+
+        /// <summary>
+        /// Gathers the status messages of the DC link and its devices, and their notes.
+        /// </summary>
+        DeviceStatusMessagesData GetAllDeviceStatusMessages(IReadOnlyAccessor accessor);
     }
 }

@@ -3,6 +3,7 @@ using Common.Infrastructure.Commons;
 using Common.Infrastructure.Commons.Printing;
 using Common.Infrastructure.Commons.Printing.DcLinkProxyClasses;
 using Common.Infrastructure.Commons.Printing.Helpers;
+using Common.Infrastructure.PrintingModule.Helpers;
 using Common.Infrastructure.PrintingModule.Interfaces;
 using Siemens.Sizer.ConfigurationEngineInterface;
 using Cyravex.Plugin;
@@ -102,6 +103,24 @@ public class DcLinkDataSource : BaseDataSource, IDcLinkDataSource
         {
             ArrangementClusterHeader = arrangementTableData.ClusterTitle
         };
+    }
+
+    /// <summary>
+    /// The messages of the DC link's devices and of the DC link itself, grouped and with the notes of its items, as the
+    /// axis data source gathers them for an axis. With no message the label is cleared, so no heading prints.
+    /// </summary>
+    public DeviceStatusMessagesData GetAllDeviceStatusMessages(IReadOnlyAccessor accessor)
+    {
+        var data = new DeviceStatusMessagesData { DetailsLabel = this.FormatHelper.GetTranslatedText("ID_Printing_ProjectPlanningNotes") };
+        var messages = ((accessor as IReadOnlyGroup)?.GetDevices() ?? Array.Empty<IReadOnlyDevice>())
+            .SelectMany(device => DataSourceHelper.GetStatusMessages(device.Id, this.StatusCalculationService))
+            .Concat(DataSourceHelper.GetStatusMessages(accessor?.Id, this.StatusCalculationService)).ToList();
+        data.MessageList = DataSourceHelper.GenerateDeviceMessages(DataSourceHelper.GroupMessages(messages), 96.0, this.FormatHelper).GenerateItemNotes(accessor, 96.0, this.FormatHelper).ToList();
+        if (data.MessageList.Count == 0)
+        {
+            data.DetailsLabel = null;
+        }
+        return data;
     }
 
     /// <inheritdoc />

@@ -82,6 +82,7 @@ public class DcLinkReportProvider : GroupReportProviderBase
             GeneralLabels = item?.GetGeneralLabels(device),
             TableData = item?.GetTableData(),
             PowerCalculationMethod = (item?.GetPowerCalculationMethod() ?? default),
+            AllDeviceStatusMessages = item?.GetAllDeviceStatusMessages(device),
             LineModuleReportObject = lineModuleDevicePropertiesReportObject
         };
     }

@@ -375,9 +375,11 @@ namespace Cyravex.SelectionTool.MainUIModule
 
             Container.RegisterType<IExtensibleGroupRepository, ExtensibleGroupRepository>(new ContainerControlledLifetimeManager());
 
-            Container.RegisterType<IPluginStructuredContextContainer, PluginPersistentStorageContainer>(new ContainerControlledLifetimeManager());
-            // Both interfaces map to one concrete type, each with its own lifetime registration.
-            Container.RegisterType<IPersistentStorageContainer, PluginPersistentStorageContainer>(new ContainerControlledLifetimeManager());
+            // A type that backs several interfaces is registered once and the interfaces map to it (as AppComponent
+            // below): Unity 5 gives each interface registered with its own lifetime manager its own instance.
+            Container.RegisterType<PluginPersistentStorageContainer>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IPluginStructuredContextContainer, PluginPersistentStorageContainer>();
+            Container.RegisterType<IPersistentStorageContainer, PluginPersistentStorageContainer>();
 
             Container.RegisterType<IStatusProcessor, TimedStatusProcessor>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IStatusExtractor, StatusExtractor>(new ContainerControlledLifetimeManager());
@@ -387,9 +389,10 @@ namespace Cyravex.SelectionTool.MainUIModule
 
             Container.RegisterType<IPendingOperationsService, PendingOperationsService>(new ContainerControlledLifetimeManager());
 
-            Container.RegisterType<IPrintManager, PrintManager>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<PrintManager>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IPrintManager, PrintManager>();
             // PrintManager also serves as the reporting interface for plugins.
-            Container.RegisterType<IPluginReporting, PrintManager>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IPluginReporting, PrintManager>();
             
             Container.RegisterType<IMessenger, MessengerService>(new ContainerControlledLifetimeManager(),
                 new InjectionConstructor(eventAggregator));
@@ -444,11 +447,12 @@ namespace Cyravex.SelectionTool.MainUIModule
             // The updater implementation type comes from the launcher.
             Container.RegisterType(typeof(IUpdateService), _appLaunch.UpdateServiceType, new ContainerControlledLifetimeManager());
             Container.RegisterType<ITstServiceWrapper, TstServiceWrapper>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IFeatureService, FeatureService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<FeatureService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IFeatureService, FeatureService>();
             // FeatureService backs three interfaces. ConfigureServiceLocator also publishes the
             // IFeatureService instance through FeatureFlags.Service.
-            Container.RegisterType<IStaticFeatureService, FeatureService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IFeatureCache, FeatureService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IStaticFeatureService, FeatureService>();
+            Container.RegisterType<IFeatureCache, FeatureService>();
             Container.RegisterType<FeaturesModesFromJson>(new ContainerControlledLifetimeManager());
             // The feature conditions come from features.json (the cloud variant is not in the tree).
             Container.RegisterType<IFeatureConditionsStorage, FeaturesModesFromJson>(new ContainerControlledLifetimeManager());
@@ -463,19 +467,22 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<INavigationManager, NavigationManager>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IProjectNavigationStructuredContextContainer, ProjectNavigationPersistence>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IProjectNavigationPersistence, ProjectNavigationPersistence>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IProductDatabaseService, XmlDatabaseService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<XmlDatabaseService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IProductDatabaseService, XmlDatabaseService>();
             Container.RegisterType<ICatalogService, CatalogService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IApplicationDatabaseService, XmlDatabaseService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IApplicationDatabaseService, XmlDatabaseService>();
             Container.RegisterType<IGroupService, XmlGroupService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IXmlService, XmlService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<XmlService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IXmlService, XmlService>();
             Container.RegisterType<IIpcSoftwarePackageService, IpcSoftwarePackageService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IPropertyGridItemSerializer, XmlService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IPropertyGridItemSerializer, XmlService>();
             Container.RegisterType<IDeviceMigrationService, MigrationXmlService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IStandardTo25MmMigrationService, StandardTo25MmMigrationXmlService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IProductService, XmlProductService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<XmlProductService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IProductService, XmlProductService>();
             Container.RegisterType<IProductProviderFactory, ProductProviderFactory>();
             RegisterContainerLifetime<IFailsafeService, FailsafeService>();
-            Container.RegisterType<IBaseProductService, XmlProductService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IBaseProductService, XmlProductService>();
             Container.RegisterType<IProductApplicationService, DesktopProductApplicationService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IProductSpecificService, ProductSpecificService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<INonPersistentProductService, NonPersistentProductService>(new ContainerControlledLifetimeManager());
@@ -486,11 +493,11 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<IMlfbFormatterService, ProductMlfbFormatterService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IMlfbSearchService, MlfbSearchService>(new ContainerControlledLifetimeManager());
             // Registers ISolutionGraph as a singleton, together with a Func and an IFactory for
-            // it. Consumers that take the Func obtain the graph only when they call it.
+            // it. Consumers that take the Func obtain the graph only when they call it. The one
+            // SolutionGraph also serves IGraph.
+            Container.RegisterType<SolutionGraph>(new ContainerControlledLifetimeManager());
             RegisterFactoryWithServiceContainerLifetime<ISolutionGraph, SolutionGraph>();
-            // IGraph has its own mapping to SolutionGraph, separate from the ISolutionGraph
-            // factory registration above.
-            Container.RegisterType<IGraph, SolutionGraph>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IGraph, SolutionGraph>();
             Container.RegisterType<IRulesPopupPresenter, RulesPopupViewModel>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IXmlSmartFilterService, XmlSmartFilterService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<ITextProvider<string>, TextAppComponent>(new ContainerControlledLifetimeManager());
@@ -499,8 +506,9 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<ICsvService, CsvService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IHwConfig, HwConfigDesktop>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IHwConfigParseService, HwConfigParseService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<ISolutionGraphAppComponent, SolutionGraphAppComponent>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IHwConfigService, SolutionGraphAppComponent>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<SolutionGraphAppComponent>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<ISolutionGraphAppComponent, SolutionGraphAppComponent>();
+            Container.RegisterType<IHwConfigService, SolutionGraphAppComponent>();
             Container.RegisterType<IIndustryConfigurationService, IndustryConfigurationService>(new ContainerControlledLifetimeManager());
 
             // cache the IDialogService & IPopupService instances to prevent side effects caused by the UnityBootstrapper
@@ -569,8 +577,9 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<ICpuLoadCalculatorFactory, CpuLoadCalculatorFactory>(new ContainerControlledLifetimeManager());
             Container.RegisterType<ICpuLoadStatusCatalogFilter, CpuLoadStatusCatalogFilter>(new ContainerControlledLifetimeManager());
             Container.RegisterType<ICalculationServiceLocator, CalculationServiceLocator>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IConfigurationWizardService, ConfigurationWizardService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IGraphPathValueConfigurationWizardService, ConfigurationWizardService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<ConfigurationWizardService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IConfigurationWizardService, ConfigurationWizardService>();
+            Container.RegisterType<IGraphPathValueConfigurationWizardService, ConfigurationWizardService>();
             Container.RegisterType<IDecisionGraphEvaluationService, DecisionGraphEvaluationService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IDecisionGraphService, DecisionGraphService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IGraphicService, GraphicService>(new ContainerControlledLifetimeManager());
@@ -645,26 +654,28 @@ namespace Cyravex.SelectionTool.MainUIModule
             Container.RegisterType<IProjectTreeItemConverter, ProjectTreeItemConverter>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IProjectNavigationServices, ProjectNavigationServices>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IPluginServices, PluginServices>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IProjectTreeNotifier, ProjectTree>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IProjectTree, ProjectTree>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<ProjectTree>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IProjectTreeNotifier, ProjectTree>();
+            Container.RegisterType<IProjectTree, ProjectTree>();
             Container.RegisterType<Cyravex.Business.SelectionTool.Services.IProfinetService, ProfinetService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IEquipmentIdentifierService, EquipmentIdentifierService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IUniqueEquipmentIdentifierService, UniqueEquipmentIdentifierService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IDeviceEventHandler, DeviceEventHandler>(new ContainerControlledLifetimeManager());
             Container.RegisterType<IArticleEventHandler, ArticleEventHandler>(new ContainerControlledLifetimeManager());
 
-            Container.RegisterType<IMainCircuitEnvironment2, MainCircuitEnvironment>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IMainCircuitEnvironment3, MainCircuitEnvironment>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IInternalMainCircuitEnvironment, MainCircuitEnvironment>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<MainCircuitEnvironment>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IMainCircuitEnvironment2, MainCircuitEnvironment>();
+            Container.RegisterType<IMainCircuitEnvironment3, MainCircuitEnvironment>();
+            Container.RegisterType<IInternalMainCircuitEnvironment, MainCircuitEnvironment>();
 
             Container.RegisterType<IDevicePropertiesStrategyRepository, DevicePropertiesStrategyRepository>(new ContainerControlledLifetimeManager());
 
             Container.RegisterType<IRuleEngineService, RuleEngineService>(new ContainerControlledLifetimeManager());
             Container.RegisterType<ICatalogFilterRepository, CatalogFilterRepository>(new ContainerControlledLifetimeManager());
-            // The mutable and read-only result list interfaces are registered separately, each to
-            // ResultList.
-            RegisterContainerLifetime<IResultList, ResultList>();
-            RegisterContainerLifetime<IReadOnlyResultList, ResultList>();
+            // The mutable and read-only result list interfaces map to the one ResultList.
+            Container.RegisterType<ResultList>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IResultList, ResultList>();
+            Container.RegisterType<IReadOnlyResultList, ResultList>();
             RegisterContainerLifetime<IStaticResultFactory, GlobalResultFactory>();
             RegisterContainerLifetime<IDeviceFactory, DeviceFactory>();
             
@@ -706,8 +717,9 @@ namespace Cyravex.SelectionTool.MainUIModule
             RegisterContainerLifetime<IDeviceGlobalWarmingPotentialValuesProvider, NullGlobalWarmingPotentialValuesProvider>();
             RegisterContainerLifetime<IProjectGlobalWarmingPotentialValuesProvider, NullGlobalWarmingPotentialValuesProvider>();
 
-            Container.RegisterType<IPluginModuleIconService, PluginModuleIconService>(new ContainerControlledLifetimeManager());
-            Container.RegisterType<IPluginModuleIconProvider, PluginModuleIconService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<PluginModuleIconService>(new ContainerControlledLifetimeManager());
+            Container.RegisterType<IPluginModuleIconService, PluginModuleIconService>();
+            Container.RegisterType<IPluginModuleIconProvider, PluginModuleIconService>();
             RegisterContainerLifetime<IDeviceBuilderFactory, DeviceBuilderFactory>();
             RegisterContainerLifetime<Cyravex.Plugin.IProfinetService, Cyravex.Base.Prism.SelectionTool.Plugin.Profinet.ProfinetService>();
             // Reported only after every registration above has been made.

@@ -184,6 +184,16 @@ namespace Stimulsoft.Report.Components
         public double MaxWidth { get; set; }
     }
 
+    /// <summary>A data band whose rows form a tree: a row's MasterKeyDataColumn holds the KeyDataColumn of its parent
+    /// row (ParentValue at the roots), and each level is indented by Indent.</summary>
+    public class StiHierarchicalBand : StiDataBand
+    {
+        public string KeyDataColumn { get; set; }
+        public string MasterKeyDataColumn { get; set; }
+        public string ParentValue { get; set; }
+        public double Indent { get; set; }
+    }
+
     /// <summary>The text expression of a text component.</summary>
     public class StiExpression
     {
@@ -238,6 +248,9 @@ namespace Stimulsoft.Report.Components
         public bool AutoWidth { get; set; }
         public object Indicator { get; set; }
     }
+
+    /// <summary>A text component whose value is RTF.</summary>
+    public class StiRichText : StiSimpleText { }
 
     public class StiView : StiComponent
     {

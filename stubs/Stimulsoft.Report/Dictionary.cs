@@ -105,8 +105,12 @@ namespace Stimulsoft.Report.Dictionary
             if (source == null) return null;
             if (source is IDictionary dictionary) return dictionary.Contains(name) ? dictionary[name] : null;
             var type = source.GetType();
-            var property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-            if (property != null && property.GetIndexParameters().Length == 0) return property.GetValue(source);
+            // A property that hides a base one of the same name ('new') is read, as the engine reads it.
+            for (var declaring = type; declaring != null; declaring = declaring.BaseType)
+            {
+                var property = declaring.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null && property.GetIndexParameters().Length == 0) return property.GetValue(source);
+            }
             return type.GetField(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(source);
         }
     }

@@ -1,6 +1,12 @@
 using System.ComponentModel;
+using System.Configuration;
+using System.Diagnostics;
 using System.Globalization;
 using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Cyravex.Base.Locale;
+using Cyravex.Base.Prism.SelectionTool.BaseModules.AboutLicense.Core;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Bootstrapping;
 using Cyravex.Business.App;
 using Cyravex.Plugin;
@@ -11,8 +17,10 @@ using Cyravex.Base.SelectionTool.Settings;
 using Cyravex.Base.Services;
 using Cyravex.Base.Settings;
 using Cyravex.Business.Configuration;
+using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Messaging;
 using Cyravex.Rule;
+using Cyravex.SelectionTool.Program.Modules.AboutLicense;
 using Cyravex.SelectionTool.MainUIModule;
 using Cyravex.SelectionTool.Platform.Siemens.Update;
 using Cyravex.Windows.Prism.Popup;
@@ -27,10 +35,14 @@ namespace Cyravex.SelectionTool.Shell.Tests;
 
 /// <summary>
 /// The shell's bootstrapper derives from Prism's WPF bootstrapper (its shell is a DependencyObject), so it can't be
-/// loaded without the WPF runtime: these jobs run where PresentationFramework loads and are skipped here.
+/// loaded without the WPF runtime: its jobs run where PresentationFramework loads and are skipped here. The licence
+/// popup's bindings, the settings and what the build lays out beside the shell are checked here.
 /// </summary>
 public class ShellStartJobTests
 {
+    /// <summary>The shell's build output: the test's own output folder mirrors it (bin/configuration/framework).</summary>
+    private static readonly string ShellOutput = AppContext.BaseDirectory.Replace(Path.Combine("tests", "Cyravex.SelectionTool.Shell.Tests"), "267_CyravexSelectionToolMainUIModule");
+
     [WpfRuntimeFact]
     public void ContainerConfigurationResolvesTheServicesTheJobsUse()
     {
@@ -42,6 +54,8 @@ public class ShellStartJobTests
         Assert.NotNull(container.Resolve<ICustomAppSettings>());
         Assert.IsType<AppSettings>(container.Resolve<IAppSettingsExtension>());
         Assert.Same(container.Resolve<IAppSettings>(), container.Resolve<IAppSettings>());
+        // A service behind several interfaces is one instance.
+        Assert.Same(container.Resolve<ISolutionGraph>(), container.Resolve<Cyravex.Graph.IGraph>());
 
         // The messenger is built over the container's own event aggregator: a published message reaches a subscriber.
         string received = null;
@@ -103,6 +117,82 @@ public class ShellStartJobTests
             Assert.Equal(agreed, appSettings.Object.LicenseConsidered);
             launch.Verify(appLaunch => appLaunch.Shutdown(), agreed ? Times.Never() : Times.Once());
         }
+    }
+
+    [Fact]
+    public void TheLicencePopupBindsToItsViewModelAndOkWaitsForTheAgreement()
+    {
+        var appSettings = new Mock<IAppSettings>();
+        appSettings.SetupProperty(settings => settings.LicenseConsidered, false);
+        var services = new AboutLicenseServiceWrapper(appSettings.Object, null, null, Mock.Of<ILocaleAppComponent>(), null, null, Mock.Of<IStatisticsService>(),
+                                                      null, Mock.Of<IPluginRepository>(), null, null, null);
+        var viewModel = new StartupLicenseModule(services, null).StartupLicenseViewModel;
+        viewModel.Refresh();
+        PopupCloseStates? closed = null;
+        viewModel.PopupClosed += (state, _) => closed = state;
+        var popup = XDocument.Load(Path.Combine(ShellOutput, "../../../../079_CyravexSelectionToolProgramModul/src/AboutLicense/Views/StartupLicensePopup.xaml"));
+        var paths = popup.Descendants().Attributes().Select(attribute => Regex.Match(attribute.Value, @"^\{Binding (\S+)\}$").Groups[1].Value).Where(path => path != "").ToList();
+
+        // Every binding of the view names a property of the view model as the start fills it.
+        var properties = paths.ToDictionary(path => path, path => Property(viewModel, path));
+        Assert.False(viewModel.OkCommand.CanExecute(null));
+        var (owner, agreement) = properties[Assert.Single(paths, path => path.EndsWith(".LicenseConsidered"))];
+        agreement.SetValue(owner, true);
+        Assert.True(viewModel.OkCommand.CanExecute(null));
+        viewModel.OkCommand.Execute(null);
+
+        Assert.Equal(PopupCloseStates.Ok, closed);
+        Assert.True(appSettings.Object.LicenseConsidered);
+        Assert.Contains("OkCommand", paths);
+        Assert.Contains("CancelCommand", paths);
+    }
+
+    [Fact]
+    public void AppConfigSetsTheCloudSaveLimitAsTheConfigurationReadsIt()
+    {
+        var settings = ConfigurationManager.OpenExeConfiguration(Path.Combine(ShellOutput, "Cyravex.SelectionTool.MainUIModule.dll")).AppSettings.Settings;
+        var configuration = new Mock<IConfiguration> { CallBase = true };
+        configuration.Setup(c => c[It.IsAny<string>()]).Returns((string name) => settings[name]?.Value);
+
+        Assert.True(configuration.Object.MalwareScanApiMaxFileSizeInMB > 0);
+    }
+
+    [Fact]
+    public void TheConverterThatOldIndustryConfigurationsNeedStartsFromTheShellsDataFolder()
+    {
+        // 077 starts data/Other/BinaryToXml/SolutionGraphBinaryToXml(.exe); here its program is run through dotnet.
+        using var converter = Process.Start(new ProcessStartInfo("dotnet", [Path.Combine(ShellOutput, "data", "Other", "BinaryToXml", "SolutionGraphBinaryToXml.dll"), "none", "1"])
+        {
+            RedirectStandardError = true,
+        })!;
+        var error = converter.StandardError.ReadToEnd();
+        converter.WaitForExit();
+
+        Assert.True(converter.ExitCode == 0, error);
+    }
+
+    [Fact]
+    public void EachPluginFolderHoldsItsPluginAndNothingThatTheShellCarries()
+    {
+        var isPluginAssembly = typeof(PluginAssembliesLoader).GetMethod("IsPluginAssembly", BindingFlags.NonPublic | BindingFlags.Static)!;
+        var folders = Directory.GetDirectories(Path.Combine(ShellOutput, "data", "Components"));
+
+        Assert.Equal(5, folders.Length);
+        foreach (var files in folders.Select(Directory.GetFiles))
+        {
+            Assert.Contains(files, file => file.EndsWith(".dll") && (bool)isPluginAssembly.Invoke(null, [file])!);
+            Assert.DoesNotContain(files, file => File.Exists(Path.Combine(ShellOutput, Path.GetFileName(file))));
+        }
+    }
+
+    /// <summary>The property that a binding path names, and the object that holds it, from the view model on.</summary>
+    private static (object Owner, PropertyInfo Property) Property(object viewModel, string path)
+    {
+        var names = path.Split('.');
+        var owner = names[..^1].Aggregate(viewModel, (current, name) => current.GetType().GetProperty(name)!.GetValue(current)!);
+        var property = owner.GetType().GetProperty(names[^1]);
+        Assert.True(property != null, path);
+        return (owner, property);
     }
 
     private static UiBootstrapper ConfiguredBootstrapper(Mock<IAppLaunch> launch, out IUnityContainer container) =>

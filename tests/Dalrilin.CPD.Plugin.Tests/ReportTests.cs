@@ -74,15 +74,11 @@ public class ReportTests
         motor.Current = ValueWithUnit.Create(15.2, Unit.Ampere);
         host.Plugin.LoadDataProviderIec.SaveElectricalLoad((IDevice)loadDevice, motor);
 
-        // As CpdReportProvider.AddLoadGroupProtector builds it; 033 holds the page's business objects without the
-        // template's root, which nests them under the content name.
+        // As CpdReportProvider.AddLoadGroupProtector builds it.
         var creator = host.Plugin.CreateReportObjectCreator();
         var protector = new LoadgroupProtectorReportObject(creator.LoadgroupProtector, (IReadOnlyExtensibleGroup)loadGroup, [], CultureInfo.InvariantCulture);
-        var root = new StiBusinessObject("", "LoadFeederProperties", "LoadFeederProperties", "");
-        root.BusinessObjects.Add(new LoadgroupProtectorPage::Reports.Report.LoadFeederPropertiesBusinessObject.LoadgroupProtectorBusinessObject());
-        var page = Assert.IsType<LoadgroupProtectorPage::Reports.Report.LoadFeederPropertiesBusinessObject.LoadgroupProtectorBusinessObject>(
-            Register(root, new LoadFeederPropertiesObject { LoadgroupProtector = protector, Name = protector.LoadgroupProtectorSectionName })
-                .BusinessObjects["LoadgroupProtector"]);
+        var page = Register(new LoadgroupProtectorPage::Reports.Report.LoadFeederPropertiesBusinessObject(),
+            new LoadFeederPropertiesObject { LoadgroupProtector = protector, Name = protector.LoadgroupProtectorSectionName }).LoadgroupProtector;
 
         Assert.Equal(loadGroup.GetName(), page.LoadgroupHeader.SettingsName);
         // The infeed's settings (400 V AC, 50 Hz, 50 kA) and the load group's sum current from its motor feeder.

@@ -45,7 +45,13 @@ public class ReportProviderTests
     [Fact]
     public void DcLinkReport_PrintsEachDcLinkGroup_WithItsLineModule_UnlessTheLineModuleIsACombi()
     {
-        var dcLinkData = Fake<IDcLinkDataSource>.Of((name, _) => name == "GetPowerCalculationMethod" ? (byte)1 : null);
+        var messages = new DeviceStatusMessagesData();
+        var dcLinkData = Fake<IDcLinkDataSource>.Of((name, _) => name switch
+        {
+            "GetPowerCalculationMethod" => (byte)1,
+            "GetAllDeviceStatusMessages" => messages,
+            _ => null
+        });
         var lineModuleData = Fake<ILineModuleDataSource>.Of((name, _) => name == "GetProductImage" ? new byte[] { 7 } : null);
         var factory = Fake<ILineModuleDataSourceFactory>.Of((name, args) => name switch
         {
@@ -64,6 +70,8 @@ public class ReportProviderTests
         Assert.Equal(new[] { "dc-link-1", "dc-link-2" }, results.Select(r => r.Sources.Single().Id));
         var report = Assert.IsType<DcLinkReportObject>(results[0].Content);
         Assert.Equal(1, report.PowerCalculationMethod);
+        // The messages that 002's layout prints under AllDeviceStatusMessages.
+        Assert.Same(messages, report.AllDeviceStatusMessages);
         Assert.Equal(new byte[] { 7 }, report.LineModuleReportObject.ProductImage);
         Assert.Null(((DcLinkReportObject)results[1].Content).LineModuleReportObject);
     }

@@ -38,7 +38,6 @@ public class ReportTemplateTests
     [InlineData("MotionProfileDeviceProperties_NewGen", "MotionProfileDevicePropertiesData", true)]
     [InlineData("OverviewProperties_NewGen", "OverviewPropertiesData", true)]
     [InlineData("MotorDeviceProperties", "RotaryMotorDevicePropertiesData", true)]
-    [InlineData("CPDReportTemplate_LoadgroupProtector", "LoadFeederProperties", false)]
     [InlineData("CPDReportTemplate_LoadSettings", "LoadFeederProperties", true)]
     [InlineData("CPDReportTemplate_LoadSettings_SoftStarter", "LoadFeederProperties", true)]
     [InlineData("CPDReportTemplate_MainSwitch", "LoadFeederProperties", true)]
@@ -65,7 +64,7 @@ public class ReportTemplateTests
         report.Dictionary.SynchronizeBusinessObjects(5);
 
         var businessObject = report.Dictionary.BusinessObjects[contentName];
-        // 006 and 033 hold the business object classes without their constructors: the dictionary gets a plain one.
+        // 006 holds the business object classes without their constructors: the dictionary gets a plain one.
         if (typed) Assert.Equal("Reports.Report+" + contentName + "BusinessObject", businessObject.GetType().FullName);
         Assert.Same(content, businessObject.BusinessObjectValue);
         Assert.Equal("Axis 1", businessObject["Name"]);

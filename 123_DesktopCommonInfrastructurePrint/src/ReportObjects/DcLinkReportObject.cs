@@ -1,3 +1,4 @@
+using Desktop.Common.Infrastructure.Commons.Printing;
 using Desktop.Common.Infrastructure.Commons.Printing.DcLinkProxyClasses;
 namespace Desktop.Common.Infrastructure.PrintingModule.ReportObjects
 {
@@ -11,5 +12,6 @@ namespace Desktop.Common.Infrastructure.PrintingModule.ReportObjects
         /// </summary>
         public override bool IsFilled => base.IsFilled && TableData != null;
         public LineModuleDevicePropertiesReportObject LineModuleReportObject { get; init; }
+        public DeviceStatusMessagesData AllDeviceStatusMessages { get; init; }
     }
 }
