@@ -63,6 +63,10 @@ namespace HydraForSizerApi
                 result.StatusMechanicalUtilization = Status(GearboxStatusAnalysis.getStatusForMechanicalUtilization(mechUtil));
                 result.MechanicalUtilizationOutputShaft = radialUtil;
                 result.StatusMechanicalUtilizationOutputShaft = Status(GearboxStatusAnalysis.getStatusForMechanicalUtilization(radialUtil));
+                // The quick estimate rates the bearing life within the mechanical utilization (054 QuickMechUtilization),
+                // so the life statuses that the sizer's result factory reads follow it.
+                result.StatusBearingLifetime = result.StatusMechanicalUtilization;
+                result.StatusBearingLifetimeOutputShaft = result.StatusMechanicalUtilizationOutputShaft;
                 results.Add(result);
             }
             return results;
@@ -100,6 +104,8 @@ namespace HydraForSizerApi
                 Logger?.Debug($"Hydra nominal torque {nominalTorque}");
                 result.MechanicalUtilization = mechUtil;
                 result.StatusMechanicalUtilization = Status(GearboxStatusAnalysis.getStatusForMechanicalUtilization(mechUtil));
+                // No bearing-life or output-shaft rating on this path: those statuses follow the mechanical one.
+                result.StatusBearingLifetime = result.StatusBearingLifetimeOutputShaft = result.StatusMechanicalUtilizationOutputShaft = result.StatusMechanicalUtilization;
                 results.Add(result);
             }
             return results;

@@ -181,7 +181,7 @@ namespace Desktop.Load.Infrastructure.Factories
 
             // A validator is created only for linear drive (linear motor) models; other models pass a null
             // validator.
-            if (mechanicalSystemDefinition.ModelType == ModelType.LinearModel)
+            if (mechanicalSystemDefinition.ModelType == ModelType.LinearDrivenModel)
             {
                 mechanicalSystemValidator = _mechanicalSystemValidatorFactory.Create(axisId, loadDistribution);
             }

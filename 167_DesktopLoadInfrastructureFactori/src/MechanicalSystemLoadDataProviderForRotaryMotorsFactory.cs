@@ -58,8 +58,8 @@ namespace Desktop.Load.Infrastructure.Factories
 
             IAllLoads4MotorDimensioningCalculator allLoads4MotorDimensioningCalculator = null;
 
-            // Linear drives get no dimensioning calculator; the provider receives null for them.
-            if (modelType != ModelType.LinearModel)
+            // Linear-motor feeders get no dimensioning calculator; the provider receives null for them.
+            if (modelType != ModelType.LinearDrivenModel)
             {
                 allLoads4MotorDimensioningCalculator = AllLoads4MotorDimensioningCalculatorFactory.Create(axis.Id, loadDistribution);
             }

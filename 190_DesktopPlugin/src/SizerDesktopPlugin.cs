@@ -9,6 +9,7 @@ using Desktop.CE.Infrastructure.Rules.ControlElectronicsGroup;
 using Desktop.Common.Infrastructure.Commons.AdapterRulesEngine;
 using Desktop.Common.Infrastructure.Commons.Observer;
 using Desktop.Common.Infrastructure.Globalization;
+using Desktop.Common.Infrastructure.ProjectMigration;
 using Desktop.Common.Infrastructure.Statistics;
 using Desktop.Common.PlugIn.Types;
 using Desktop.Common.UI.Backend;
@@ -27,7 +28,10 @@ using Shared.Axis.Infrastructure.Factories;
 using Shared.CE.DomainServices.Interfaces.Providers;
 using Shared.CE.Infrastructure.Interfaces;
 using Shared.Common.DomainModel.Commons;
+using Shared.Common.Infrastructure.Commons.SizerVersionHelper;
 using Shared.Common.Infrastructure.Globalization;
+using Shared.Common.PlugIn.ProjectVersionControl;
+using Shared.Common.PlugIn.SizerVersionControl;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Shared.Load.DomainModel.MechanicalSystems;
@@ -35,6 +39,7 @@ using Shared.Plugin.SizerCore;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Siemens.CPD.LineSideDevices;
 using Siemens.Sizer.ConfigurationEngineInterface;
+using Siemens.Sizer.Logging.Interfaces;
 
 namespace Desktop.Plugin;
 
@@ -49,6 +54,7 @@ public sealed class SizerDesktopPlugin : TstPlugin
     private readonly PrintProvider _printProvider = new();
     private readonly SizerModuleNameResolver _moduleNameResolver = new();
     private readonly SizerNavigator _navigator = new();
+    private readonly PropertiesItemProvider _propertiesItemProvider = new();
 
     private readonly AxisModuleProvider _axis = new();
     private readonly DCLinkModuleProvider _dcLink = new();
@@ -61,6 +67,7 @@ public sealed class SizerDesktopPlugin : TstPlugin
     private readonly IModuleProvider[] _moduleProviders;
 
     private InstanceProvider _instances;
+    private MigrationManager _migrationManager;
 
     public SizerDesktopPlugin()
     {
@@ -87,13 +94,16 @@ public sealed class SizerDesktopPlugin : TstPlugin
                      .BuildConfigurationEngineDependencies()
                      .RegisterInstance<ISizerNavigator>(_navigator)
                      .RegisterInstance<ISizerModuleNameResolver>(_moduleNameResolver)
-                     .RegisterInstance<ISizerModuleResolver>(_moduleNameResolver);
+                     .RegisterInstance<ISizerModuleResolver>(_moduleNameResolver)
+                     .RegisterInstance<IPropertiesItemProvider>(_propertiesItemProvider);
         container?.RegisterInstance<ILineSideDeviceProvider>(_lineSideDeviceProvider);
     }
 
     public override void OnConfigured(IResolver resolver, IBackendServiceContainer backendServices, IPlatformServiceContainer platformServices)
     {
+        _dependencies.RegisterInstance(backendServices.Graph);
         _instances = new InstanceProvider(_dependencies.ServiceProvider);
+        _migrationManager = new MigrationManager(backendServices);
 
         // The plug-in's wrappers of the host services get the host's objects.
         _instances.Resolve<INameService>().NameService = backendServices.NameService;
@@ -139,6 +149,7 @@ public sealed class SizerDesktopPlugin : TstPlugin
             _instances.Resolve<IConfigurator>(), globalization, _instances.Resolve<IConfigInputBuilderFactory>(), _instances.Resolve<IChangeObserver>(),
             _instances.Resolve<ILineModuleDataFactory>(), _instances.Resolve<IDCLinkForLineModuleFactory>());
         _lineSideDeviceProvider.SetTSTServices(backendServices);
+        _propertiesItemProvider.SetDependencies(backendServices.Graph, GetDeviceTypes());
     }
 
     public override IEnumerable<PluginModule> GetProgramModules() => _moduleProviders.SelectMany(x => x.GetProgramModules());
@@ -150,6 +161,33 @@ public sealed class SizerDesktopPlugin : TstPlugin
         _axis.GetGroupType(), _dcLink.GetGroupType(), _loadContainer.GetGroupType(), _controlElectronics.GetGroupType(),
         _csmGroup.GetGroupType(), _gantry.GetGroupType(), _mainSub.GetGroupType(), _multiAxis.GetGroupType()
     };
+
+    /// <summary>
+    /// A project without drive objects, or whose drive objects carry one version, this one or a released one still supported,
+    /// can be opened.
+    /// </summary>
+    public override bool CanGraphBeLoaded(IReadOnlyGraph graph, Version sourceVersion, Version appVersion)
+        => TstProjectVersionControl.CanProjectBeLoaded(graph, _instances.Resolve<ISizerLogger>());
+
+    /// <summary>
+    /// Runs the migration steps from the release that the project's drive objects carry up to this version, every step's
+    /// migration before every step's finalization, and marks the objects with this version.
+    /// </summary>
+    public override void RepairSolutionGraph(IGraph graph, Version sourceVersion, Version appVersion)
+    {
+        var currentVersion = TstReadVersionInfo.GetCurrentSizerVersion();
+        if (!TstProjectVersionControl.TryGetConsistentSizerVersion(graph, TstVersionInfoProvider.GetReadOnlyVersionInfo(graph), out var projectVersion)
+            || projectVersion == currentVersion)
+        {
+            return;
+        }
+
+        var steps = _migrationManager.GetNeededMigrationSteps(PublishedSizerVersions.GetList(), projectVersion, currentVersion)
+            .Select(_migrationManager.GetMigratorForVersion).Where(step => step != null).ToList();
+        steps.ForEach(step => step.DoMigration(graph));
+        steps.ForEach(step => step.DoFinalizeMigration(graph));
+        TstProjectVersionControl.UpdateSizerVersionInProject(graph);
+    }
 
     /// <summary>
     /// With a project open the rules run on its graph and the line-side devices are read from it.

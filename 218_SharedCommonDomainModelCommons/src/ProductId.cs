@@ -27,5 +27,7 @@ namespace Shared.Common.DomainModel.Commons
 
         public override int GetHashCode() => HashCode.Combine(OrderNumber, ShortOptions, ExtensionTexts);
 
+        public override string ToString() => OrderNumberOperations.GetCompleteOrderNumberWithExtensionTexts(this);
+
     }
 }

@@ -97,6 +97,16 @@ namespace Shared.Motor.DomainModel
             return Equals((MotorPortfolioSelectionSettings)obj);
         }
 
+        public bool Equals(MotorPortfolioSelectionSettings other)
+        {
+            return other != null && MotorSolution == other.MotorSolution && object.Equals(GearboxPortfolio, other.GearboxPortfolio)
+                && SpeedControlMode == other.SpeedControlMode && object.Equals(AmbientConditions, other.AmbientConditions)
+                && ExplosionProtectionDust == other.ExplosionProtectionDust && ExplosionProtectionGas == other.ExplosionProtectionGas
+                && ProductCertificates == other.ProductCertificates && IsConverterIntegrated == other.IsConverterIntegrated
+                && MotorSeries.SequenceEqualSafe(other.MotorSeries) && GearboxSeries.SequenceEqualSafe(other.GearboxSeries)
+                && object.Equals(SafetySettings, other.SafetySettings);
+        }
+
         /// <summary>
         /// The values hashed here must match those the typed Equals compares, or equal settings
         /// could hash differently.

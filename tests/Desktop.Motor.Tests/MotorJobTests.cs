@@ -372,6 +372,89 @@ public class MotorJobTests
         Assert.Equal(5, found.GearBoxData.Ratio);
     }
 
+    [Fact]
+    public void DeveloperProductSearch_ListsTheCatalogueMotorMatchingAnOrderNumberPattern_ByItsOrderNumber()
+    {
+        using var catalogue = new MotorCatalogue();
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var service = new Shared.Common.ApplicationServices.General.SS_DEV_FindProductsByOrdernumber.SS_DEV_FindProductsByOrdernumber(infrastructure,
+            new MotorDbAdapter(catalogue.Provider(), null), Fake<Shared.Converter.DomainServices.Interfaces.Database.IDBAdapterForFreqConv>.Of(),
+            Fake<Shared.Cable.DomainServices.Interfaces.Database.IDBAdapterForCables>.Of());
+
+        var result = service.RequestSync(new Shared.Common.ApplicationServices.General.SS_FindProductsByOrdernumber.DEV_FindProductsByOrdernumberInput("1FW3150-1BC0?"));
+
+        Assert.Equal(new[] { MotorCatalogue.OrderNumber }, result.ProductDataIds);
+    }
+
+    [Fact]
+    public void SecondMotorModuleSearch_ComparesTheMotorOfItsInputWithTheCachedOne_AndGetsTheCachedAnswer()
+    {
+        // The motor of the axis as 176's factory hands it to the converter side (its portfolio settings included).
+        var motor = Fake<IMotor>.Of((name, _) => name switch
+        {
+            "GetSelectedBaseTypeDataId" => BaseType,
+            "GetGearedDimensioningSpecifications" => new GearedDimensioningSpecifications(ServoSpec(), null),
+            _ => null
+        });
+        var settings = new MotorPortfolioSelectionSettings(MotorSolution.TorqueComplete, new GearboxPortfolio(), default,
+            new AmbientConditionsMotor(new AmbientConditions(1000, 40, 25), default), default, default, default, false,
+            new[] { MotorCatalogue.MotorSeriesId }, new int[0], new SelectedSafetyPortfolioSettings(default, default, default));
+        var filter = new ProductFilterSettings(new(), new(), new());
+        var axis = Fake<IAxis>.Of((name, _) => name switch
+        {
+            "get_Id" => "ax1",
+            "GetMotor" => motor,
+            "GetConverter" => Fake<Shared.Converter.Infrastructure.Adapter.Interfaces.MotorModule.IMotorModule>.Of((n, _) => n == "GetProductFilterSettings" ? filter : null),
+            "GetPortfolioSettings" => Fake<IPortfolioSettings>.Of((n, _) => n switch
+            {
+                "GetMotorPortfolioSelectionSettings" => settings,
+                "GetGearBoxForPortfolio" => settings.GearboxPortfolio,
+                _ => null
+            }),
+            "GetLoadDistributionSettings" => Fake<ILoadDistributionSettings>.Of(),
+            _ => null
+        });
+        var project = Fake<IProject>.Of((name, args) => name switch
+        {
+            "GetAxis" => axis,
+            "GetDoubleMotorModulesFromProject" => new List<(string, string)>(),
+            _ => null
+        });
+        // The providers the motor data carries; each hands itself on as its clone, as the cached input keeps them.
+        ILoadDataProviderForRotaryMotors load = null;
+        load = Fake<ILoadDataProviderForRotaryMotors>.Of((name, _) => name == "Clone" ? load : null);
+        IAxisDataForMotors axisData = null;
+        axisData = Fake<IAxisDataForMotors>.Of((name, _) => name == "Clone" ? axisData : null);
+        var motorData = new MotorDataFactory(project, Fake<IDBAdapterForMotors>.Of(), null, Fake<IDBAdapterForMotorSeries>.Of(), null, null, null, null, null, null,
+            Fake<ILoadDataProviderForRotaryMotorsFactory>.Of((name, _) => name == "Create" ? load : null), null, null,
+            Fake<IAxisDataForMotorFactory>.Of((name, _) => name == "GetAxisDataForMotor" ? axisData : null),
+            Fake<IConfigurationResultsProviderFactory>.Of(), null, null);
+        var lookups = 0;
+        Shared.Converter.DomainServices.Interfaces.Internal.IMotorModuleData modules = null;
+        modules = Fake<Shared.Converter.DomainServices.Interfaces.Internal.IMotorModuleData>.Of((name, _) => name == "GetMotorModules" && ++lookups > 0
+            ? new List<Shared.Converter.DomainModel.MotorModule.ProductData.MotorModuleProductData>()
+            : name == "Clone" ? modules : null);
+        var strategy = new Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies.MotorModuleSuitableSolutionsControllerStrategy(
+            Fake<IChangeObserver>.Of(), axis,
+            Fake<IAxisDataForMMFactory>.Of((name, _) => name == "GetAxisDataForMotorModules"
+                ? Fake<Shared.Axis.DomainServices.Interfaces.IAxisDataForMM>.Of((n, _) => n == "GetPortfolioSelectionSettings"
+                    ? new Shared.Converter.DomainModel.MotorModule.MotorModulePortfolioSelectionSettingsBuilder().Build() : null)
+                : null),
+            Fake<Shared.Converter.Infrastructure.Factories.Interfaces.IMotorModuleDataFactory>.Of((name, _) => name == "GetMotorModuleData" ? modules : null),
+            Fake<Shared.Converter.Infrastructure.Factories.Interfaces.IDimensioningSpecificationsFactory>.Of(), motorData, project);
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var service = new Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorModules.SS_FindSuitableMotorModules(
+            new Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorModules.FindSuitableMotorModulesServiceJob(infrastructure,
+                new Shared.Converter.ApplicationServices.MotorModule.CommonCalculations.MotorModuleCalculationHelper(null, null, null)), infrastructure);
+
+        var first = service.RequestSync(strategy.GetInputData());
+        var second = service.RequestSync(strategy.GetInputData());
+
+        // The second input holds a new motor data of equal values: the cache answers it, the job ran once.
+        Assert.Equal(1, lookups);
+        Assert.Equal(first, second);
+    }
+
     /// <summary>The axis's converter: one selected series whose motor terminal voltage is 380 V at a 540 V DC link.</summary>
     private static IConverterDataProvider Converter()
     {

@@ -93,14 +93,14 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 			mainElement.SetAttribute("version", "4.8.0.0");
 			this.Document.AppendChild(mainElement);
 
-			// Only the first topology that holds a Sinamics endpoint becomes the NCU bus. If none
-			// does, the default tuple has null members and AddNcuBus writes nothing.
-			var ncuTopologie = dqTopologies.FirstOrDefault(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Sinamics));
-			// NX topologies that also hold a Sinamics endpoint are excluded, because the NCU bus
-			// already walks them.
-			var nxTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.NX) && x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Sinamics) == false).ToList();
+			// Only the first topology that holds the NCU's integrated control unit becomes the NCU bus.
+			// If none does, the default tuple has null members and AddNcuBus writes nothing.
+			var ncuTopologie = dqTopologies.FirstOrDefault(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Integrated));
+			// NX topologies that also hold the integrated control unit are excluded, because the NCU
+			// bus already walks them.
+			var nxTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.NX) && x.Item2.Any(ep => ep.EndpointDevice == EndpointDevice.Integrated) == false).ToList();
 			// A topology holding a Cua endpoint goes on the stand-alone bus and can also be
-			// exported on the NCU bus if it holds a Sinamics endpoint too.
+			// exported on the NCU bus if it holds the integrated control unit too.
 			var standaloneCuTopologies = dqTopologies.Where(x => x.Item2.Any(ep => ep.EndpointDevice is EndpointDevice.CUA31 or EndpointDevice.CUA32 or EndpointDevice.UnspecifiedCua)).ToList();
 
 			this.AddNcuBus(ncuTopologie, nxTopologies, mainElement);
@@ -586,6 +586,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 					}
 
 					break;
+				case EndpointDevice.SMM:
 				case EndpointDevice.DMM:
 				case EndpointDevice.DMMDcLink:
 				case EndpointDevice.DMMGlobal:
@@ -886,6 +887,7 @@ namespace Desktop.DQ.UI.Backend.CreateMyConfig
 				EndpointDevice.TM15 or EndpointDevice.TM15_DIDO or EndpointDevice.TM31 or EndpointDevice.TM41 or EndpointDevice.TM41_3 or EndpointDevice.TM54F or EndpointDevice.TM120 or EndpointDevice.TM150 => "terminal_module",
 
 				// Motor modules
+				EndpointDevice.SMM => "motor_module",
 				EndpointDevice.DMMDcLink => "motor_module",
 				EndpointDevice.DmmMaster => "motor_module",
 				EndpointDevice.DMM => "motor_module",

@@ -327,6 +327,8 @@ namespace Desktop.Plugin.SizerCore
 			// running. Moving this line below them would hand those constructors whatever
 			// GetService returns for a missing service.
 			RegisterSingletonType<ISizerLogging, SizerLogging>();
+			// The one logger handed out as such goes mostly to controllers' state machines, under the name the parts give them.
+			RegisterInstance(ServiceProvider.GetService<ISizerLogging>().GetLogger("Controller"));
 
 			// Two pools are registered under the same interface. The context providers below
 			// select one by name, using strings that equal these implementation class names, so
@@ -529,6 +531,7 @@ namespace Desktop.Plugin.SizerCore
 			var statusCalculationService = new SizerStatusCalculationService();
 			RegisterInstance<IStatusCalculationService>(statusCalculationService);
 			RegisterInstance<ISizerStatusCalculationService>(statusCalculationService);
+			RegisterInstance<Cyravex.Plugin.IStatusCalculationService>(statusCalculationService);
 			var plcConfiguration = new SizerPlcConfiguration();
 			RegisterInstance<IPlcConfiguration>(plcConfiguration);
 			RegisterInstance<ISizerPlcConfiguration>(plcConfiguration);
@@ -772,6 +775,7 @@ namespace Desktop.Plugin.SizerCore
 			RegisterSingletonType<IServiceJobEx<Shared.Motor.ApplicationServices.LinearMotor.VS_ValidateLinearMotor.ValidateLinearMotorInput, Shared.Motor.ApplicationServices.LinearMotor.VS_ValidateLinearMotor.ValidateLinearMotorResult>, Shared.Motor.ApplicationServices.LinearMotor.VS_ValidateLinearMotor.ValidateLinearMotorServiceJob>();
 			RegisterSingletonType<IServiceJobEx<ValidateDriveSystemInput, ValidateDriveSystemResult>, ValidateDriveSystemServiceJob>();
 			RegisterSingletonType<IServiceJobEx<DEV_GetDetails4DeveloperInput, DEV_GetDetails4DeveloperResult>, DEV_GetDetails4DeveloperServiceJob>();
+			RegisterSingletonType<IServiceBase<DEV_GetDetails4DeveloperInput, DEV_GetDetails4DeveloperResult>, SS_DEV_GetDetails4Developer>();
 			// Two alien-motor jobs share the same input type. They differ only by result type,
 			// which selects the registration.
 			RegisterSingletonType<IServiceJobEx<Shared.Motor.ApplicationServices.Alien.AlienMotorDetailsAndValidateInput, Shared.Motor.ApplicationServices.Alien.SS_GetAlienMotorDetails.GetAlienMotorDetailsResult>, Shared.Motor.ApplicationServices.Alien.SS_GetAlienMotorDetails.GetAlienMotorDetailsServiceJob>();
@@ -1237,8 +1241,9 @@ namespace Desktop.Plugin.SizerCore
 			// One Mediator instance serves as the graph change dispatcher for the whole container.
 			RegisterInstance<Shared.Plugin.Mediator.IGraphChangeDispatcher>(new Shared.Plugin.Mediator.Mediator());
             // This read-only group repeats some registrations made near the top of the method and
-            // adds property, portfolio and axis read-only access.
+            // adds property, motor, portfolio and axis read-only access.
             RegisterSingletonType<IReadOnlyPropertyPersistence, Shared.Common.PlugIn.Persistence.TstReadOnlyPropertyPersistence>();
+            RegisterSingletonType<Shared.Motor.Infrastructure.Interfaces.Persistence.IReadOnlyMotorPersistence, Shared.Motor.Infrastructure.Persistence.ReadOnlyMotorPersistence>();
             RegisterSingletonType<IReadOnlyPortfolioPersistence, ReadOnlyPortfolioPersistence>();
             RegisterSingletonType<IReadOnlyArticlePersistence, ReadOnlyArticlePersistence>();
             RegisterSingletonType<IReadOnlyObjectManager, ReadOnlyObjectManager>();

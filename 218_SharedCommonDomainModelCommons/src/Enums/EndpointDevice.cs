@@ -222,7 +222,6 @@ namespace Shared.Common.DomainModel.Commons.Enums
         TM41_3 = 41,
 
         // Names of the Create-My-Config export (158's CmcExport); the database holds none.
-        Sinamics = 42,
         SinamicsWithLineModule = 43,
         LineModuleWithDevicePowerports = 44,
         SmartLineModule = 45,

@@ -112,13 +112,13 @@ namespace Shared.Load.DomainServices.MotionProfile
                 // Imported CSV cycles are discretized differently, which is signalled by this
                 // flag.
                 var cycleImportFromCsv = mechSysDefinition.DeviceTypeId.Equals(Guids4Plugin.LoadCycleImportDeviceTypeId);
-                // Discretization runs before the linear-axis conversion, so the discretized load
+                // Discretization runs before the linear-feeder conversion, so the discretized load
                 // keeps revolutions/s. Only the extracted load points see rpm.
                 discRes.DiscretizedLoad = Discretizer.DiscretizeLoad(lCycle, 1.0, cycleImportFromCsv, progress, deltaT);
 
-                // For a linear axis the speeds and accelerations are scaled by 60 before the load
-                // points are extracted.
-                if (mechSysDefinition.ModelType.Equals(ModelType.LinearModel))
+                // For a linear-motor feeder the speeds and accelerations are scaled by 60 (m/min, as
+                // the linear motor's loads read them) before the load points are extracted.
+                if (mechSysDefinition.ModelType.Equals(ModelType.LinearDrivenModel))
                     lCycle = ConvertUnitsForLinearMechanics(lCycle);
 
                 var isSinusoidal = MechanicalSystemCalculationHelper.IsTorqueSinusoidal(mechSysDefinition.ModelType, parameterValues);

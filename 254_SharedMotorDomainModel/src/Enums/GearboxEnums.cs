@@ -141,13 +141,6 @@ public enum GearboxType
 
     PrecisionRightAnglePlanetary = 11,
 
-    // Hydra gearbox type codes (255 GearboxDescriptorFactory) and the VDI gear box (255 DimensioningSpecificationChecks)
-    WAK = 12,
-    SIH = 13,
-    T = 14,
-    WABC = 15,
-    WBAC = 16,
-    WABA = 17,
-    TFLService = 18,
+    // The VDI gear box (255 DimensioningSpecificationChecks)
     VdiBoxQr = 19
 }

@@ -246,30 +246,30 @@ namespace Shared.Motor.DomainServices.Hydra
         }
 
         /// <summary>
-        /// None and UnAvailable are listed only to make clear that they are rejected along with any
-        /// unlisted value.
+        /// The engine's codes are the catalogue's gearbox type numbers (237 GearboxTypeDb); UNKNOWN and the
+        /// planetary kinds are rejected along with any unlisted value.
         /// </summary>
         internal int GetGearBoxType(GearboxType gearboxType)
         {
             switch (gearboxType)
             {
-                case GearboxType.WAK:
+                case GearboxType.Helical:
                     return 1;
-                case GearboxType.SIH:
+                case GearboxType.ParallelShaft:
                     return 2;
-                case GearboxType.T:
+                case GearboxType.BevelHelical:
                     return 3;
-                case GearboxType.WABC:
+                case GearboxType.HelicalWorm:
                     return 4;
-                case GearboxType.WBAC:
+                case GearboxType.Worm:
                     return 5;
-                case GearboxType.WABA:
+                case GearboxType.ElectrifiedMonorail:
                     return 6;
-                case GearboxType.TFLService:
+                case GearboxType.CoolingTower:
                     return 7;
                 case GearboxType.UNKNOWN:
                 default:
-                    throw new ArgumentException("invalid mounting position: " + gearboxType);
+                    throw new ArgumentException("invalid gearbox type: " + gearboxType);
             }
         }
     }

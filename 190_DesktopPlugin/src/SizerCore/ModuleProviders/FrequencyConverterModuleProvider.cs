@@ -46,10 +46,8 @@ namespace Desktop.Plugin.SizerCore.ModuleProviders
             Precondition.IsNotNull(resolver, nameof(resolver));
             Precondition.IsNotNull(backendServiceContainer, nameof(backendServiceContainer));
             Precondition.IsNotNull(platformServiceContainer, nameof(platformServiceContainer));
-            // Configuration resolves the concrete SizerNavigationService while the dimensioning
-            // module resolves ISizerNavigationService; they may be different registrations.
             _configurationModule.PopupService = resolver.Resolve<ISizerPluginPopUpService>();
-            _configurationModule.NavigationService = resolver.Resolve<SizerNavigationService>();
+            _configurationModule.NavigationService = resolver.Resolve<ISizerNavigationService>();
             _configurationModule.Resolver = resolver;
 
             _deviceType.NameService = backendServiceContainer.NameService;

@@ -18,8 +18,14 @@ public sealed class SetTerminalAdapters: PipeBase<ImmutableArray<DcLink24VConsum
 
         foreach (var consumerGroup in prevResult)
         {
-            // Every group is assumed to hold its terminal adapter as the first item. An empty
-            // Items throws.
+            // A generated group holds its terminal adapter as the first item; VSMs and combis pass
+            // through CreateConsumerGroups unchanged, without items, and keep no adapter.
+            if (consumerGroup.Items.IsEmpty)
+            {
+                updatedConsumerGroups.Add(consumerGroup);
+                continue;
+            }
+
             var terminalAdapter = consumerGroup.Items[0];
             var updatedAdapter = terminalAdapter with { TerminalAdapterPosition = TerminalAdapterPosition.Right };
 
