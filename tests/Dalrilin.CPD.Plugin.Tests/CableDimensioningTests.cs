@@ -11,8 +11,11 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
+using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
+using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
+using Siemens.Dalrilin.CPD.Product.Objects.Load;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CurveDataLib.Common;
@@ -59,7 +62,7 @@ public class CableDimensioningTests
     }
 
     /// <summary>A new motor feeder (the host's defaults) of 1.5 kW, 3.4 A, on a new infeed.</summary>
-    private static IFeederIec NewMotorFeeder(DesignerHost host)
+    internal static IFeederIec NewMotorFeeder(DesignerHost host)
     {
         var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
         host.Plugin.LoadFeederIecGroupCreator.CreateNewLoadFeeder(
@@ -186,6 +189,45 @@ public class CableDimensioningTests
 
         Assert.True(result.Success);
         Assert.Equal(1.5, result.CrossSectionInside);
+    }
+
+    [Fact]
+    public void A_ul_motor_feeder_with_its_breaker_and_contactor_gets_its_cable_cross_sections()
+    {
+        DeviceSelectionTests.WritePmdDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var infeed = host.Plugin.InfeedHelperUl.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        host.Plugin.LoadFeederUlGroupCreator.CreateNewLoadFeeder(
+            new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorDirectlySwitched }, host.Graph);
+        var feeder = Assert.Single(host.Plugin.Environments.Ul.GetFeeders(host.Graph));
+        // A 2 hp motor of 3.4 A at 480 V with the efficiency that the load page proposes for its power.
+        var load = (ElectricalLoadUlModel)host.Plugin.Environments.Ul.GetElectricalLoads(feeder.LoadFeederGroup).Single();
+        load.Power = ValueWithUnit.Create(2, Unit.HorsePower);
+        load.CurrentFlc = load.CurrentFla = ValueWithUnit.Create(3.4, Unit.Ampere);
+        load.EfficiencyFactor = UlConstants.GetDefaultEfficiency(2, UlMainCircuitVoltage.AC480);
+        host.Plugin.LoadDataProviderUl.SaveElectricalLoad((IDevice)host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice), load);
+        // Equipped as the UL feeder page equips it: the breaker (with the overload protection) and the contactor of the
+        // master table's combination, put into the controls group by the plug-in's device creator.
+        var selection = new UlBaseDOlFilter(host.Plugin.Services.Backend).SelectBestFeeder(new UlDeviceSelectorInputArgs
+        {
+            UlMainCircuitVoltage = UlMainCircuitVoltage.AC480, Power = 2, CurrentFlc = 3.4, CurrentFla = 3.4, ServiceFactor = 1.15,
+            UlConstructionType = UlConstructionType.F, StartType = StartType.Direct, OverloadProtection = feeder.OverloadProtection,
+            CoordinationType = CpdCoordinationType.CoordType1, ShortCircuitCurrentRating = 65, ConnectionType = ConnectionType.ScrewTerminal,
+            ControlCircuitVoltageType = ControlSupplyVoltageType.DC, ControlCircuitVoltage = 24, Frequency = 60, TemperatureInsidePanel = 40,
+        }, out _, out _).Single();
+        host.Plugin.FeederDevicesCreatorUl.CreateDevices(feeder, host.Plugin.Environments.Ul.GetInfeeds(feeder.LoadFeederGroup).Single(), selection, host.Graph);
+        feeder = host.Plugin.Environments.Ul.GetFeeders(host.Graph).Single();
+
+        host.Plugin.AutoCableDimensioningUl.CalculateFeeders([feeder]);
+
+        // The feeder's overload protection is in its breaker (the host's default): no overload relay is missing. The UL
+        // calculation reads no curves; a 3.4 A motor gets the loads' minimum cross-section (AWG 10) inside and outside.
+        Assert.Equal(CpdOverloadProtection.InMCB, feeder.OverloadProtection);
+        var result = host.Plugin.DataProvider.GetCalculationResult(feeder);
+        Assert.Equal(CalculationStatus.Ok, result.InsideCalculationStatus);
+        Assert.Equal(CalculationStatus.Ok, result.OutsideCalculationStatus);
+        Assert.Equal(UlCrossSection.AWG_10, result.CrossSectionInside);
+        Assert.Equal(UlCrossSection.AWG_10, result.CrossSectionOutside);
     }
 
     /// <summary>The host's change set of a transaction that created <paramref name="device" /> (its constructor is the host's).</summary>

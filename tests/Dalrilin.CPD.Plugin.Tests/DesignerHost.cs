@@ -17,6 +17,7 @@ using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Reporting.ObjectCreator;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederIEC;
+using Siemens.Dalrilin.CPD.Product.Objects.LoadFeederUl;
 using Unity;
 using Unity.Lifetime;
 
@@ -49,6 +50,11 @@ public sealed class DesignerPlugin : CpdDesktopPlugin
     public IHybridStarterHelper HybridStarterHelper => m_HybridStarterHelper;
     public ICableDimensioningHelperIec CableDimensioningHelperIec => m_CableDimensioningHelperIec;
     public IFeederDevicesCreatorIec FeederDevicesCreatorIec => m_FeederDevicesCreatorIec;
+    public IInfeedUlHelper InfeedHelperUl => m_InfeedHelperUl;
+    public LoadFeederUlGroupCreator LoadFeederUlGroupCreator => m_LoadFeederUlGroupCreator;
+    public ILoadDataProviderUl LoadDataProviderUl => m_LoadDataProviderUl;
+    public Siemens.Dalrilin.CPD.Product.Objects.FeederUl.FeederDevicesCreatorUl FeederDevicesCreatorUl => m_FeederDevicesCreatorUl;
+    public Siemens.Dalrilin.CPD.Product.CableDimensioningCalculation.AutoCableDimensioningCalculatorUl AutoCableDimensioningUl => m_AutoCableDimensioningCalculatorUl;
 
     /// <summary>The report's object creators, joined as RegisterReportingListners joins them.</summary>
     internal ReportObjectCreator CreateReportObjectCreator() => new(m_Services, m_CpdService, m_AccessoriesCreators,
@@ -118,6 +124,39 @@ public sealed class DesignerHost
             "get_InstallationMethod" => InstallationMethodIec.C,
             "get_ConductorMaterial" => Cyravex.Plugin.Product.LoadFeeder.ConductorMaterial.Copper,
             "get_Isolation" => Isolation.PVC,
+            _ => null
+        }));
+        // The host's global UL defaults: a grounded-wye net of 480 V, 60 Hz, 65 kA; feeders of construction type F (breaker
+        // and contactor) with the overload protection in the breaker, direct start, coordination type 1, 24 V DC control
+        // voltage, 40 °C inside the panel, 75 °C terminals; loads with 20 m of cable at 30 °C.
+        Backend.Setup(b => b.MainCircuitEnvironment3.InfeedDefaultsUl).Returns(Fake<IInfeedDefaultsUl>.Of((name, _) => name switch
+        {
+            "get_SystemConfiguration" => SystemConfigurationUl.GroundedWye,
+            "get_NominalVoltage" => MainCircuitVoltageUl.AC480,
+            "get_Frequency" => ValueWithUnit.Create(60, Unit.Hertz),
+            "get_MaximumShortCircuitCurrentRating" => ValueWithUnit.Create(65, Unit.KiloAmpere),
+            _ => null
+        }));
+        Backend.Setup(b => b.MainCircuitEnvironment3.FeederDefaultsUl).Returns(Fake<IFeederDefaultsUl>.Of((name, _) => name switch
+        {
+            "get_StartType" => StartType.Direct,
+            "get_ConstructionType" => ConstructionTypeUl.Type1SD,
+            "get_OverloadProtection" => OverloadProtection.InMCB,
+            "get_CoordinationType" => Cyravex.Plugin.Product.LoadFeeder.CoordinationType.CoordType1,
+            "get_ControlCircuitVoltage" => Siemens.Dalrilin.CPD.ValueWithUnitExtensions.AsVoltage(ValueWithUnit.Create(24, Unit.Volt), Cyravex.Plugin.Product.LoadFeeder.VoltageType.Dc),
+            "get_ConnectionType" => Cyravex.Plugin.Product.LoadFeeder.ConnectionType.ScrewCopperConductor,
+            "get_TemperatureInside" => ValueWithUnit.Create(40, Unit.DegreeCentiGrade),
+            "get_NoOfLoadsInDuct" => ValueWithUnit.Create(1, Unit.Number),
+            "get_MaximumTerminalTemperature" => ValueWithUnit.Create(75, Unit.DegreeCentiGrade),
+            _ => null
+        }));
+        Backend.Setup(b => b.MainCircuitEnvironment3.LoadDefaultsUl).Returns(Fake<ILoadDefaultsUl>.Of((name, _) => name switch
+        {
+            "get_CableLength" => ValueWithUnit.Create(20, Unit.Meter),
+            "get_MinimumCableCrossSectionOutside" => CrossSectionUl._10,
+            "get_TemperatureOutside" => ValueWithUnit.Create(30, Unit.DegreeCentiGrade),
+            "get_NoOfLoadsInDuct" => ValueWithUnit.Create(1, Unit.Number),
+            "get_MaximumTerminalTemperature" => ValueWithUnit.Create(75, Unit.DegreeCentiGrade),
             _ => null
         }));
         // The host's device factory: a device of the type in the group, with an article per MLFB, the first the main module.

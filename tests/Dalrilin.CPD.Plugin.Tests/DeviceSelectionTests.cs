@@ -14,6 +14,12 @@ using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
+using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
+using Siemens.Dalrilin.CPD.Product.SoftStarterSimulation;
+using Siemens.Dalrilin.Sts.AppContainer;
+using Siemens.Dalrilin.Sts.AppContainer.CpdInterface.NotificationService;
+using Dalrilin.CPD.Designer.Tests;
 using Siemens.Dalrilin.PmdDataLib.Common;
 using Siemens.Dalrilin.PmdDataLib.Database;
 using Xunit;
@@ -83,6 +89,18 @@ public class DeviceSelectionTests
             [MasterTableUl.MasterTableUl_CircuitBreakerRegex.Key] = "^3RV2021-4EA10$", [MasterTableUl.MasterTableUl_ContactorRegex.Key] = "^3RT2015-1BB4.$",
             [MasterTableUl.MasterTableUl_OverloadRelayRegex.Key] = "",
         }),
+        // One IEC combination: a 1.5 kW motor at 400 V, direct on line, coordination type 2 at 50 kA, behind the 3RV
+        // breaker, switched by the 3RT contactor, the 3RU thermal overload relay (class 10) set to 2.8-4 A.
+        ["IEC0001"] = ("Export_IEC", new()
+        {
+            [MasterTable.MasterTableMainCircuitVoltage.Key] = "400", [MasterTable.MasterTableStandardPower.Key] = "1500",
+            [MasterTable.MasterTableMaxMotorCurrentIE2.Key] = "4", [MasterTable.MasterTableMaxMotorCurrentIE3.Key] = "4",
+            [MasterTable.MasterTableResponseValueCurrentOverloadRelayStartValue.Key] = "2.8",
+            [MasterTable.MasterTableResponseValueCurrentOverloadRelayEndValue.Key] = "4", [MasterTable.MasterTableStart.Key] = "DOL",
+            [MasterTable.MasterTableShortCircuitBreakingCapacity.Key] = "50000", [MasterTable.MasterTableAllocationType.Key] = "2",
+            [MasterTable.MasterTableClass.Key] = "10", [MasterTable.MasterTableCircuitBreakerMLFB.Key] = "^3RV2021-4EA10$",
+            [MasterTable.MasterTableSwitchingDevice.Key] = "^3RT2015-1BB4.$", [MasterTable.MasterTableOverloadRelay.Key] = "^3RU2116-1EB0$",
+        }),
     };
 
     private static readonly object DbLock = new();
@@ -119,7 +137,7 @@ public class DeviceSelectionTests
     internal sealed class Catalogue : ITechnicalDataProvider
     {
         public IEnumerable<ArticleNumber> FindArticles(Regex searchPattern)
-            => Rows.Where(row => row.Value.Table != "Export_UL" && searchPattern.IsMatch(row.Key)).Select(row => NewArticleNumber(row.Key));
+            => Rows.Where(row => !row.Value.Table.StartsWith("Export_") && searchPattern.IsMatch(row.Key)).Select(row => NewArticleNumber(row.Key));
 
         /// <summary>The host's article number of an MLFB (its constructor is the host's).</summary>
         private static ArticleNumber NewArticleNumber(string mlfb)
@@ -208,5 +226,46 @@ public class DeviceSelectionTests
         var reason = Assert.Single(log.FailureReasons.Reasons);
         Assert.Equal(PmdName.MasterTableUl_OverloadUpperCurrentMCB, reason.MessageInfo1);
         Assert.Equal(4.5, Assert.IsType<PmdValue>(reason.MessageInfo2).DoubleValue);
+    }
+
+    [Fact]
+    public void A_new_motor_feeder_gets_its_direct_on_line_devices_from_the_coordination_table()
+    {
+        WritePmdDatabase();
+        var host = new DesignerHost(new Catalogue());
+        var feeder = CableDimensioningTests.NewMotorFeeder(host);
+        // As the feeder page selects classic controls (FeederIecMotorDirectOnlineConfigureViewModel, FeederIecContainerViewModel).
+        var helper = new IecDirectOnlineClassicControlsDeviceSelectionHelper(host.Plugin.Services.Backend, new IecBaseDOlFilter(host.Plugin.Services.Backend));
+
+        var result = Assert.Single(helper.SelectDevices(feeder, feeder.AssociatedLoad, host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single(), out _));
+
+        // A new motor runs continuously (the load's default).
+        Assert.Equal(MotorOperatingMode.Continuous, feeder.AssociatedLoad.OperatingMode);
+        Assert.Equal(Breaker, result.ShortCircuitProtectionMlfb.ArticleMlfb);
+        Assert.Equal(Contactor, result.SwitchingMlfb.ArticleMlfb);
+        Assert.Equal(OverloadRelay, result.OverloadProtectionMlfb.ArticleMlfb);
+    }
+
+    [Fact]
+    public void A_soft_started_motor_feeder_with_the_default_protection_gets_the_starter_and_its_fuses()
+    {
+        var host = new DesignerHost();
+        var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        host.Plugin.LoadFeederIecGroupCreator.CreateNewLoadFeeder(
+            new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorSoftStarted }, host.Graph);
+        var feeder = Assert.Single(host.Plugin.Environments.Iec.GetFeeders(host.Graph));
+        feeder.SoftStarterConfig.IsLineContactorRequired = false;
+        // The soft-starter engine (stand-in) sizes the starter of a 55 kW motor at 400 V.
+        var cpd = new StsAppContainer("en", "SI").GetCpdInterface(Fake<INotificationControl>.Of(), null);
+        cpd.EnvironmentAndSupplySimulation.Voltage.Value = "400";
+        cpd.MotorSimulation.RatedPower.Value = 55;
+
+        var result = Assert.Single(new SoftStarterDeviceSelector(host.Plugin.Services).SelectDevices(feeder,
+            host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single(), cpd.SoftStarterSelection, cpd.SoftStarterSelection.SoftStarters.Collection.First()));
+
+        // The host's default protection is fused: the starter comes with fuses.
+        Assert.Equal(ProtectionType.Fused, feeder.ProtectionType);
+        Assert.Equal(ReasonNoResult.None, result.NoResultFailureReason);
+        Assert.StartsWith("FUSE-", Assert.Single(result.ShortCircuitProtectors).ArticleNumber);
     }
 }

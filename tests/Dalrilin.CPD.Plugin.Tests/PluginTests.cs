@@ -1,6 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Cyravex;
+using Cyravex.Base.Prism.SelectionTool.Services;
+using Cyravex.Base.Prism.Tests;
+using Cyravex.Business.SelectionTool.Model.ValueObjects;
+using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
+using Cyravex.PropertyGrid;
+using Dalrilin.CPD.Designer.Tests;
+using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.Modules;
 using Siemens.Dalrilin.CPD.Common;
 using Unity;
 using Xunit;
@@ -36,5 +45,27 @@ public class PluginTests
             // Here (no WPF runtime) OnConfigured stops where the module collection builds its first module's icon.
             Assert.Contains("CpdModuleCollection", host.ModulesWithoutWpf.StackTrace);
         }
+    }
+
+    [Fact]
+    public void The_group_pages_show_the_equipment_identifiers_in_the_shells_group_grid()
+    {
+        var host = new DesignerHost();
+        // The shell's services that its group grid asks for: the items of its identifier file and the project's tags.
+        Locator.Install(new()
+        {
+            [typeof(IPropertyGridItemSerializer)] = Fake<IPropertyGridItemSerializer>.Of((_, _) =>
+                new[] { "EquipmentUnit", "EquipmentLocation", "EquipmentLabel" }.Select(name => new PropertyGridItem(new KeyValueContainer<string, object> { [PropertyGridItem.ValueSettingName] = name })).ToList()),
+            [typeof(IEquipmentIdentifierService)] = Fake<IEquipmentIdentifierService>.Of((_, _) => new List<EquipmentTag>()),
+        });
+        // The grid as the shell's group properties page builds it on refresh (PluginGroupPropertiesViewModel).
+        var grid = typeof(IPropertyGridItemSerializer).Assembly.GetType("Cyravex.Base.Prism.SelectionTool.Plugin.PropertyGrid.PluginGroupPropertyGridItemDecorator")!;
+        IEnumerable<string> Items(CustomGroupPropertiesModule page) => ((Func<IList<PropertyGridItem>>)grid.GetMethod("GetFilteredItems")!
+            .Invoke(Activator.CreateInstance(grid, page.GetGroupDetails(null)), null)!)().Select(item => item.SettingName);
+
+        var pages = host.Plugin.GetExtensibleGroupTypes().SelectMany(type => type.ProgramModules).OfType<CustomGroupPropertiesModule>().ToList();
+
+        Assert.Equal(["EquipmentUnit", "EquipmentLocation", "EquipmentLabel"], Items(pages.OfType<MainSwitchGroupPropertiesModule>().Single()));
+        Assert.Equal(["EquipmentUnit", "EquipmentLocation", "EquipmentLabel"], Items(pages.OfType<LoadGroupCbGroupPropertiesModule>().Single()));
     }
 }

@@ -399,8 +399,8 @@ public partial class CpdDataProvider(
 
     private static bool IsOverloadDeviceMissing(ICpdFeeder feeder)
     {
-        // Undefined, None and Electronic overload protection need no separate overload device.
-        return !feeder.OverloadProtection.IsOneOf(CpdOverloadProtection.Unknown, CpdOverloadProtection.None, CpdOverloadProtection.ElectronicalOverloadRelay) && feeder.OverloadProtectionDevice == null;
+        // None, protection in the breaker (InMCB) and electronic overload protection need no separate overload device.
+        return !feeder.OverloadProtection.IsOneOf(CpdOverloadProtection.InMCB, CpdOverloadProtection.None, CpdOverloadProtection.ElectronicalOverloadRelay) && feeder.OverloadProtectionDevice == null;
     }
 
     private static bool IsSoftStarterDeviceMissing(ICpdFeeder feeder)

@@ -7,9 +7,5 @@ public enum ProtectionType
     /// </summary>
     None,
     Fuseless,
-    Fused,
-
-    // Values that the control-panel parts (085-092) use.
-    MCCB,
-    MCB,
+    Fused
 }

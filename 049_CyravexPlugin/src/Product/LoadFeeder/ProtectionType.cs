@@ -10,9 +10,6 @@ public enum ProtectionType
     Fused,
 
     // Values that the control-panel parts (085-092) use.
-    FuseOnly,
-    MCCBOnly,
-    MCB,
     TypeTwo,
     LivingHazardous,
     OnlyOverCurrentProtection,

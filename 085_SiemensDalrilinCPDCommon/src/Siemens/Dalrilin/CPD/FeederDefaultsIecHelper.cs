@@ -35,16 +35,11 @@ namespace Siemens.Dalrilin.CPD
                 switch (m_FeederDefaultsIec.ProtectionType)
                 {
                     case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fused:
-                        type = ProtectionType.FuseOnly;
+                        type = ProtectionType.Fused;
                         break;
 
-                    case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.MCCB:
-                        type = ProtectionType.MCCBOnly;
-                        break;
-
-                    case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.MCB:
                     case Cyravex.Plugin.Product.ElectricalSettings.ProtectionType.Fuseless:
-                        type = ProtectionType.MCB;
+                        type = ProtectionType.Fuseless;
                         break;
 
                     default:
@@ -192,9 +187,9 @@ namespace Siemens.Dalrilin.CPD
 
         /// <summary>
         /// The checks run in order and the first match wins. Hybrid switching gives InMotorStarter,
-        /// even with fuses or a VFD. Otherwise fuse-only protection or a VFD start gives a thermal
-        /// relay. Everything else gives InMCB. For example, (Hybrid, FuseOnly, VFD) gives
-        /// InMotorStarter, and (other, MCCBOnly, StarterDOL) gives InMCB.
+        /// even with fuses or a VFD. Otherwise fused protection or a VFD start gives a thermal
+        /// relay. Everything else gives InMCB. For example, (Hybrid, Fused, VFD) gives
+        /// InMotorStarter, and (other, Fuseless, Direct) gives InMCB.
         /// </summary>
         public static CpdOverloadProtection GetDefaultOverloadProtection(
             FeederSwitchingTechnology switchingTechnology, ProtectionType protectionType,
@@ -205,7 +200,7 @@ namespace Siemens.Dalrilin.CPD
                 return CpdOverloadProtection.InMotorStarter;
             }
 
-            if (protectionType == ProtectionType.FuseOnly || startType == StartType.VFD)
+            if (protectionType == ProtectionType.Fused || startType == StartType.VFD)
             {
                 return CpdOverloadProtection.ThermalOverloadRelay;
             }

@@ -20,13 +20,13 @@ public class FeederIecGroupPropertiesModuleBase : FeederGroupPropertiesModule
 	}
 
 	/// <summary>
-	/// Equipment identifiers are shown in international mode.
+	/// Equipment identifiers are shown with unit, location and label.
 	/// </summary>
 	public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup group)
 	{
 		return new GroupDetails()
 		{
-			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All
+			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion
 		};
 	}
 }

@@ -21,10 +21,10 @@ public class FeederUlGroupPropertiesModuleBase : FeederGroupPropertiesModule
 
 	public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup group)
 	{
-		// UL feeders also show equipment identifiers in international mode.
+		// UL feeders show the unit, location and label of their equipment identifiers.
 		return new GroupDetails()
 		{
-			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All
+			EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion
 		};
 	}
 }

@@ -41,6 +41,6 @@ public class LoadGroupCbGroupPropertiesModule : LoadGroupCbGroupPropertiesModule
     public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup? group)
     {
         // Equipment is identified by its description in this page.
-        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All };
+        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion };
     }
 }

@@ -39,6 +39,6 @@ public class MainSwitchGroupPropertiesModule : MainSwitchGroupPropertiesModuleBa
 
     public override IGroupDetails GetGroupDetails(IReadOnlyExtensibleGroup? group)
     {
-        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.All };
+        return new GroupDetails() { EquipmentIdentifierDisplayMode = EquipmentIdentifierDisplayMode.ManualInsertion };
     }
 }

@@ -58,7 +58,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             }
 
             // For Mechanical Motor OperatingMode is n/a and do not have any thing to dimension.
-            if (load.OperatingMode == MotorOperatingMode.Continuous)
+            if (load.OperatingMode == MotorOperatingMode.None)
             {
                 // A mechanical operating mode returns an empty list without adding a failure
                 // reason, so the log from the check above stays free of reasons.

@@ -213,7 +213,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
             SelectedSwitchingTechnology == FeederSwitchingTechnology.Hybrid
                 ? new[] { CpdOverloadProtection.InMotorStarter }
                 : SupportedValuesIecFeeder.GetOverloadProtections(SelectedStartType)
-                    .Where(p => SelectedProtectionType != ProtectionType.FuseOnly || p != CpdOverloadProtection.InMCB).ToList();
+                    .Where(p => SelectedProtectionType != ProtectionType.Fused || p != CpdOverloadProtection.InMCB).ToList();
 
         void SetOverloadProtection()
         {
