@@ -43,6 +43,11 @@ public class SoftwarePersistence
    }
 
    /// <summary>
+   /// The same for a writer that is already inside a transaction (the graph that a command hands over).
+   /// </summary>
+   public void Save(IGraph graph, SoftwareDeviceModel model) => Save(graph, (object)model);
+
+   /// <summary>
    /// Replaces every article on the device: all existing ones are removed before one article per
    /// list entry is created.
    /// </summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.ProjectDeviceProperties.Model.Strategies;
 using Cyravex.Business.SelectionTool.Model;
@@ -5,7 +7,9 @@ using Cyravex.Plugin;
 using Cyravex.Talnedor.Product.Braumat.Adapter;
 using Cyravex.Talnedor.Product.Braumat.Business;
 using Cyravex.Talnedor.Product.Braumat.Business.Model.Configurator;
+using Cyravex.Talnedor.Product.Braumat.Business.Modules;
 using Cyravex.Talnedor.Product.Braumat.Business.Rules;
+using Cyravex.Talnedor.Product.Braumat.Business.Structure.Components;
 using Newtonsoft.Json;
 using Unity;
 using Xunit;
@@ -58,5 +62,51 @@ public class BraumatPluginTests
         var json = device.GetProperty(Persistence.DataKey);
         host.CompleteTransaction();
         Assert.Same(json, device.GetProperty(Persistence.DataKey));
+    }
+
+    [Fact]
+    public void Process_control_device_is_created_from_the_catalog_configured_in_its_module_and_corrected()
+    {
+        var host = new BraumatHost();
+        Assert.Single(host.Plugin.GetCatalogEntries()).OnSelected(host.Store.Project);
+        var device = Assert.Single(host.Graph.GetDevices());
+        var module = (PluginDeviceModule)Assert.Single(((PluginDeviceType)device.DeviceType).ProgramModules);
+        Assert.Contains(module, host.Plugin.GetProgramModules());
+        var configurator = (ConfiguratorViewModel)module.OnShow(device);
+
+        // Software on DVD; a lean area with more single-area clients than the budget and no controller unit planned.
+        var areaPage = configurator.Pages.OfType<AreaPage>().Single();
+        areaPage.DeliveryMode.Value = areaPage.DeliveryMode.Values.Single(v => v.Id == BraumatProgramTexts.Configure.AreaPage.Area.AreaSoftware.Dvd);
+        var infrastructure = configurator.CreateArea().Area.Infrastructure;
+        infrastructure.ServerKindList.Value = infrastructure.ServerKindList.Values
+            .Single(v => v.Id == BraumatProgramTexts.Configure.AreaPage.AreaPopup.Infrastructure.ServerKind.Lean);
+        infrastructure.NumberClientsSingleArea.Value = 40;
+        configurator.Save();
+        host.CompleteTransaction();
+        module.OnChange(configurator, null);
+
+        var area = Assert.Single(configurator.Areas);
+        Assert.Equal(32, area.Area.Infrastructure.NumberClientsSingleArea.Value);
+        Assert.Equal(1, area.Area.Infrastructure.NumberPcus.Value);
+
+        // The controller-unit catalog of a lean area offers the all-in-one IPC bundles, one at most; the first is taken.
+        List<CatalogConfiguratorItem> offered = null;
+        host.Choose(root =>
+        {
+            offered = root.GetItems().SelectMany(group => group.GetItems()).Cast<CatalogConfiguratorItem>().ToList();
+            Assert.All(offered, bundle => Assert.Equal(1, bundle.Max));
+            return [(offered[0], 1)];
+        });
+        area.SelectPcu();
+        configurator.Save();
+        host.CompleteTransaction();
+        module.OnChange(configurator, null);
+
+        Assert.Equal(Talnedor.Product.Braumat.Business.Mlfbs.GetAllInOneBundles.Where(id => id.StartsWith("AllInOneIPC")), offered.Select(b => b.GetSubTitle(CultureInfo.InvariantCulture)));
+        area = Assert.Single(configurator.Areas);
+        // An all-in-one bundle is the area's server and its controller unit.
+        Assert.Equal("AllInOneIPC1507S", Assert.Single(area.Hardware.Pcus).Mlfb);
+        Assert.Equal("AllInOneIPC1507S", Assert.Single(area.Hardware.Servers).Mlfb);
+        Assert.Equal(CalculationResultType.Ok, host.Results[new TooManyPcusRule(configurator.Model).Guid].ResultType);
     }
 }

@@ -6,6 +6,7 @@ using Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator;
 using Cyravex.Base.Text;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.ComponentModel;
 using Cyravex.Graph;
 using Cyravex.Shared.Units;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
@@ -103,11 +104,32 @@ public class PsuAssistantJobTests
         Assert.Equal(4.0, StructureHelper.GetTotalConsumptionPlusReserveOption(_model).Value);
     }
 
-    private void AddConsumer(double current, bool assignedToSupply = true)
+    [Fact]
+    public void AnEditInTheAssistantRunsItsRulesUpToAProposal()
+    {
+        var consumer = AddConsumer(4.0, assignedToSupply: false);
+        ITriggeredAction[] rules = [new UpdateSumCurrentValues(_serviceWrapper), new SetTotalConsumptionPlusReserve(_serviceWrapper), new SetPowerSupplies(_serviceWrapper)];
+        // 268's engine core, whose constructor names 024's IDialogService, set up as its constructor and LoadModel leave
+        // it: its rule processor over the rules, the model, and its handler on the model's changes.
+        var core = (UserSelectionConfiguratorCore)RuntimeHelpers.GetUninitializedObject(typeof(UserSelectionConfiguratorCore));
+        var processorType = typeof(UserSelectionConfiguratorCore).Assembly.GetType("Cyravex.Talnedor.Base.UserSelection.Engine.Core.UserSelectionConfiguratorProcessor")!;
+        SetField(core, "_processor", Activator.CreateInstance(processorType, rules, Enumerable.Empty<IArticleAction>())!);
+        SetField(core, "_persistenceManager", Mock.Of<IUserSelectionPersistenceManager>());
+        SetField(core, "<Model>k__BackingField", _model);
+        _model.ObjectChanged += (ObjectChangedEventHandler)Delegate.CreateDelegate(typeof(ObjectChangedEventHandler), core, "OnModelChanged");
+
+        StructureHelper.GetAssignToPsuOption(_model, consumer).Value = true;
+
+        Assert.Equal(4.0, StructureHelper.GetTotalConsumptionPlusReserveOption(_model).Value);
+        Assert.Equal("6EP3334-8SB00-0AY0", StructureHelper.GetAvailablePowerSupplyOption(_model).Value);
+    }
+
+    private UserSelectionConfiguratorListElement AddConsumer(double current, bool assignedToSupply = true)
     {
         var consumer = UserSelectionConfiguratorListHelper.AddNewListElement(_model, StructureHelper.GetConsumerList(_model), _factory);
         StructureHelper.GetAssignToPsuOption(_model, consumer).Value = assignedToSupply;
         StructureHelper.GetCurrentConsumptionOption(_model, consumer).Value = current;
+        return consumer;
     }
 
     /// <summary>The assistant's rules for the budget and the proposal, in the order its factory registers them.</summary>
@@ -120,8 +142,10 @@ public class PsuAssistantJobTests
         }
     }
 
-    private static void SetReadOnly(object target, string property, object value)
+    private static void SetReadOnly(object target, string property, object value) => SetField(target, $"<{property}>k__BackingField", value);
+
+    private static void SetField(object target, string field, object value)
     {
-        target.GetType().GetField($"<{property}>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, value);
     }
 }

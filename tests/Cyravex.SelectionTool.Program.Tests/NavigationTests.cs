@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Cyravex.Base.AppComponents.Rules;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Prism.SelectionTool.Plugin;
@@ -9,8 +11,11 @@ using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.ProjectTree;
 using Cyravex.Business.SelectionTool.Services;
+using Cyravex.DragAndDrop;
 using Cyravex.SelectionTool.Program.Navigation.Persistence;
 using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model;
+using Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel;
+using Cyravex.Windows.DragAndDrop;
 using Cyravex.Plugin;
 using Moq;
 using Xunit;
@@ -46,13 +51,37 @@ public class NavigationTests
         Assert.DoesNotContain(solutionChildren, c => c is ProjectNavigationDevice);
     }
 
-    private static ProjectNavigationServices Services(ISolutionGraph graph)
+    [Fact]
+    public void ADeviceDroppedBeforeAnotherMovesToThatDevicesProject()
+    {
+        var graph = SolutionFactory.CreateGraphWithSolutionAndProject("Solution", "Plant");
+        var plant = graph.GetProjects(graph.GetSolution()).First();
+        var store = graph.CreateProject(graph.GetSolution(), "Store");
+        var drive = graph.CreateDevice(plant, "Drive-A", "S7_1500");
+        var pump = graph.CreateDevice(store, "Pump-B", "ET200_SP");
+        var notifier = new Mock<IProjectTreeNotifier>();
+        var services = Services(graph, notifier.Object);
+        // The tree node of Drive-A: DeviceViewModel's constructor names 283's IPopupService (WPF), so the node is set up
+        // as that constructor sets it, without running it.
+        var target = (ItemViewModelBase)RuntimeHelpers.GetUninitializedObject(typeof(ItemViewModel).Assembly.GetType(typeof(ItemViewModel).Namespace + ".DeviceViewModel")!);
+        typeof(ItemViewModel).GetField("<NavigationObject>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, services.NavigationObjectFactory.Create(drive));
+        typeof(ItemViewModelBase).GetField("<SolutionGraph>k__BackingField", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(target, graph);
+        // What the tree's drop handler hands on when Pump-B is let go at the top edge of Drive-A.
+        var drop = new ReceiverData(target, InsertPositions.Top, (0d, 0d), new[] { Tuple.Create(services.NavigationObjectFactory.Create(pump), "Navigation") });
+
+        Assert.True(target.CanReceiveData(drop));
+        target.ReceiveData(drop);
+
+        notifier.Verify(n => n.NotifyMove(It.IsAny<IEnumerable<IProjectTreeItem>>(), store, plant));
+    }
+
+    private static ProjectNavigationServices Services(ISolutionGraph graph, IProjectTreeNotifier? notifier = null)
     {
         var pluginRepository = new Mock<IPluginRepository> { DefaultValue = DefaultValue.Empty }.Object;
         var extensibleGroupRepository = Mock.Of<IExtensibleGroupRepository>();
         var accessorFactory = Mock.Of<IPluginGraphAccessorFactory>();
         var itemConverter = Mock.Of<IProjectTreeItemConverter>();
-        var notifier = Mock.Of<IProjectTreeNotifier>();
+        notifier ??= Mock.Of<IProjectTreeNotifier>();
         return new ProjectNavigationServices(pluginRepository, extensibleGroupRepository, accessorFactory, itemConverter,
             new NavigationViewModelFactory(), Mock.Of<ILocaleAppComponent>(), Mock.Of<ITextAppComponent>(), Mock.Of<IProductService>(),
             Mock.Of<IViolationReceiver>(),

@@ -31,8 +31,8 @@ public abstract class BaseRule : Rule.Rule
 
     protected bool IsDone<T>() where T : IRule
     {
-        // Passed-facts are scoped to this rule, so the marker of one rule does not satisfy
-        // another.
+        // Any rule's marker counts; while there is none, the engine fires this rule again once
+        // one is inserted.
         return FactLocator.Resolve<IRulePassedFact<T>>(this).Any();
     }
 

@@ -96,6 +96,21 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
         }
 
         /// <summary>
+        /// Queues the devices whose layout is reset and releases <see cref="PlacementAutoRule"/>, which waits for this rule.
+        /// </summary>
+        public override bool When()
+        {
+            if (!base.When())
+            {
+                return false;
+            }
+
+            IterateDevices(d => true);
+            MarkAsDone<ResetDeviceLocationAutoRule>();
+            return true;
+        }
+
+        /// <summary>
         /// A collection Replace recorded with three elements counts as a harmless change; other
         /// entries must have exactly two elements and be a plain property change of something other
         /// than Mlfb.

@@ -40,10 +40,10 @@ namespace Cyravex.Business.SelectionTool.Model
 		/// <summary>
 		/// Priority listeners hear of a change before the ObjectChanged listeners.
 		/// </summary>
-		protected override void InvokeObjectChanged(Cyravex.ComponentModel.ObjectChangedEventArgs args)
+		protected override void InvokeObjectChanged(object sender, Cyravex.ComponentModel.ObjectChangedEventArgs args)
 		{
-			PriorityObjectChanged?.Invoke(this, args);
-			base.InvokeObjectChanged(args);
+			PriorityObjectChanged?.Invoke(sender, args);
+			base.InvokeObjectChanged(sender, args);
 		}
 
 		#endregion

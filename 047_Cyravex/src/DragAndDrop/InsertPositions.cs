@@ -11,12 +11,7 @@ namespace Cyravex.DragAndDrop
         Bottom,
         Right,
 
-        // positions in a sequence (navigation tree, lists) and the not-yet-known position
-        Before,
-        After,
-        First,
-        Last,
-        None,
+        // the not-yet-known position
         Undefined,
     }
 }

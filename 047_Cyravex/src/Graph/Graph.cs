@@ -9,7 +9,8 @@ namespace Cyravex.Graph
     /// <summary>
     /// Graph of <see cref="INode" />s and <see cref="IEdge" />s kept in a <see cref="GraphContainer" />.
     /// Adding or removing elements is reported as a collection change of the graph; with
-    /// <see cref="RaiseAggregatesObjectChanged" /> set, changes of the elements are passed on too.
+    /// <see cref="RaiseAggregatesObjectChanged" /> set, changes of the elements are passed on too,
+    /// with the changed element as sender.
     /// </summary>
     [Serializable]
     [DebuggerDisplay("Nodes={Nodes.Count()}, Edges={Edges.Count()}")]
@@ -344,21 +345,21 @@ namespace Cyravex.Graph
             _container.Serialize(info);
         }
 
-        protected virtual void InvokeObjectChanged(ObjectChangedEventArgs args)
+        protected virtual void InvokeObjectChanged(object sender, ObjectChangedEventArgs args)
         {
-            _objectChanged?.Invoke(this, args);
+            _objectChanged?.Invoke(sender, args);
         }
 
         private void OnNodesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             Subscribe(e);
-            InvokeObjectChanged(new ObjectChangedEventArgs(this, Nodes, e));
+            InvokeObjectChanged(this, new ObjectChangedEventArgs(this, Nodes, e));
         }
 
         private void OnEdgesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             Subscribe(e);
-            InvokeObjectChanged(new ObjectChangedEventArgs(this, Edges, e));
+            InvokeObjectChanged(this, new ObjectChangedEventArgs(this, Edges, e));
         }
 
         private void Subscribe(NotifyCollectionChangedEventArgs e)
@@ -378,7 +379,7 @@ namespace Cyravex.Graph
         {
             if (RaiseAggregatesObjectChanged)
             {
-                InvokeObjectChanged(new ObjectChangedEventArgs(e));
+                InvokeObjectChanged(sender, e);
             }
         }
     }

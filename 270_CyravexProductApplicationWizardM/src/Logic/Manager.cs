@@ -408,7 +408,7 @@ namespace Cyravex.Product.ApplicationWizard.Modules.Configurator.Logic
 
 		public void SetControllerType(Guid controllerId, ControllerType controllerType)
 		{
-			_userLibrary.Remove<SelectedControllerTypeFact>();
+			_userLibrary.Remove<SelectedControllerTypeFact>(f => f.ControllerId == controllerId);
 			var fact = FactPool.Get<SelectedControllerTypeFact>();
 			fact.ControllerId = controllerId;
 			fact.ControllerType = controllerType;

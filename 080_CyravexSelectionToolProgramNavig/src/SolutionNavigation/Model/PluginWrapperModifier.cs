@@ -41,13 +41,12 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
                 return false;
             }
 
-            // First and Before use the same handler check, as do Last and After.
-            if (position == InsertPositions.First || position == InsertPositions.Before)
+            if (position == InsertPositions.Top)
             {
                 return _handler.CanMoveBefore(items);
             }
 
-            if (position == InsertPositions.Last || position == InsertPositions.After)
+            if (position == InsertPositions.Bottom)
             {
                 return _handler.CanMoveAfter(items);
             }

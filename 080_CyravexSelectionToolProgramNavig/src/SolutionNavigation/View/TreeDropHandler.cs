@@ -192,7 +192,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.View
             // enabled one decides the position.
             var dropIndicator = this.GetDropIndicators(indicator => indicator.IsEnabled).FirstOrDefault();
 
-            var insertPosition = InsertPositions.None;
+            var insertPosition = InsertPositions.Undefined;
 
             //Check if the drop indicator is activated,
             //this indicates that the mouse position relative to the dropped target is known.

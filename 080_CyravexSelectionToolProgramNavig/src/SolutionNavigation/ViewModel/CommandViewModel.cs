@@ -83,14 +83,14 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
         public override bool CanReceiveData(ReceiverData data)
         {
             // Only drops before or after this entry are accepted; dropping onto it is refused.
-            if (data.InsertPosition != InsertPositions.Before && data.InsertPosition != InsertPositions.After)
+            if (data.InsertPosition != InsertPositions.Top && data.InsertPosition != InsertPositions.Bottom)
             {
                 return false;
             }
 
-            // The move is checked with InsertPositions.None instead of the actual before or after
+            // The move is checked with InsertPositions.Undefined instead of the actual before or after
             // position.
-            return this.NavigationObject.Modifier.CanMove(data.Datas, InsertPositions.None);
+            return this.NavigationObject.Modifier.CanMove(data.Datas, InsertPositions.Undefined);
         }
 
         #region Methods

@@ -127,7 +127,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
         public override bool CanReceiveData(ReceiverData data)
         {
             // Devices accept only drops before or after them, never onto them.
-            if (data.InsertPosition != InsertPositions.Before && data.InsertPosition != InsertPositions.After)
+            if (data.InsertPosition != InsertPositions.Top && data.InsertPosition != InsertPositions.Bottom)
             {
                 return false;
             }

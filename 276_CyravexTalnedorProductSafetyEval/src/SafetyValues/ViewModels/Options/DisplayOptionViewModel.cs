@@ -80,12 +80,14 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
         {
             switch (_field)
             {
-                case CalculationField.Pfhd:
-                    return DisplayMode.Exponential;
+                case CalculationField.None:
                 case CalculationField.ArchitectureIso:
                 case CalculationField.Dc:
                 case CalculationField.Dc1:
                 case CalculationField.Dc2:
+                case CalculationField.Mttfd:
+                case CalculationField.WearRelatedServiceLife:
+                case CalculationField.Pfhd:
                 case CalculationField.Pl:
                 case CalculationField.Sil:
                 case CalculationField.SilCl:
