@@ -42,7 +42,6 @@ public enum CpdOverloadProtection
     Prewired,
     NoOverLoadProtection,
 
-    // UL construction types E/A (present) and F (optioned) of the feeder view model (089).
+    // UL construction types E/A (present) of the feeder view model (089).
     Present,
-    Optioned,
 }

@@ -1,13 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Cyravex;
 using Cyravex.Base.Prism.SelectionTool.Services;
+using Cyravex.Base.Services.Resources;
 using Cyravex.Base.Prism.Tests;
 using Cyravex.Business.SelectionTool.Model.ValueObjects;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.Plugin;
 using Cyravex.PropertyGrid;
+using Cyravex.SelectionTool.Platform.Data.XmlService;
 using Dalrilin.CPD.Designer.Tests;
 using Siemens.Dalrilin.CPD.Product.Objects.MainSwitch.Modules;
 using Siemens.Dalrilin.CPD.Common;
@@ -51,11 +54,12 @@ public class PluginTests
     public void The_group_pages_show_the_equipment_identifiers_in_the_shells_group_grid()
     {
         var host = new DesignerHost();
-        // The shell's services that its group grid asks for: the items of its identifier file and the project's tags.
+        // The shell's services that its group grid asks for: the shell's XML service on the data folder it ships (267 data/)
+        // and the project's tags.
+        var data = Path.Combine(AppContext.BaseDirectory, "../../../../../267_CyravexSelectionToolMainUIModule/data");
         Locator.Install(new()
         {
-            [typeof(IPropertyGridItemSerializer)] = Fake<IPropertyGridItemSerializer>.Of((_, _) =>
-                new[] { "EquipmentUnit", "EquipmentLocation", "EquipmentLabel" }.Select(name => new PropertyGridItem(new KeyValueContainer<string, object> { [PropertyGridItem.ValueSettingName] = name })).ToList()),
+            [typeof(IPropertyGridItemSerializer)] = new XmlService(Fake<IXmlResourceService>.Of((_, _) => data), null, null),
             [typeof(IEquipmentIdentifierService)] = Fake<IEquipmentIdentifierService>.Of((_, _) => new List<EquipmentTag>()),
         });
         // The grid as the shell's group properties page builds it on refresh (PluginGroupPropertiesViewModel).

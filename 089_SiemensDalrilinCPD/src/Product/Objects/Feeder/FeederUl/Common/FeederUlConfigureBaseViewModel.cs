@@ -436,12 +436,13 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
     public IEnumerable<CpdOverloadProtection> AvailableOverloadProtections => FeederUl.ConstructionType switch
     {
         UlConstructionType.E or UlConstructionType.A => new[] { CpdOverloadProtection.Present },
-        UlConstructionType.F => new[] { CpdOverloadProtection.Optioned },
+        UlConstructionType.F => new[] { CpdOverloadProtection.InMCB },
         _ => new[] { CpdOverloadProtection.None },
     };
 
     /// <summary>
-    /// TypeE and TypeA give Present, TypeF gives Optioned, and any other type gives None.
+    /// TypeE and TypeA give Present, TypeF (breaker with the overload protection, and contactor) gives InMCB, as the UL defaults
+    /// write it, and any other type gives None.
     /// </summary>
     private void SelectOverloadProtectionFromConstructionType()
     {
@@ -451,7 +452,7 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
                 SelectedOverloadProtection = CpdOverloadProtection.Present;
                 break;
             case UlConstructionType.F:
-                SelectedOverloadProtection = CpdOverloadProtection.Optioned;
+                SelectedOverloadProtection = CpdOverloadProtection.InMCB;
                 break;
             case UlConstructionType.A:
                 SelectedOverloadProtection = CpdOverloadProtection.Present;
