@@ -53,6 +53,9 @@ namespace Cyravex.Business.SelectionTool.Model
 		public SolutionGraph()
 			: base()
 		{
+			// The elements' changes (a device's properties) reach the graph's listeners: the shell's change tracking
+			// and the plug-in commands. Opened files come through this constructor (SolutionGraphFactory) too.
+			this.RaiseAggregatesObjectChanged = true;
 			this.Plugged += this.OnPlugged;
 		}
 

@@ -122,7 +122,7 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
     /// Reads a project file: the graph is repaired for the program's version and, unless
     /// <paramref name="withoutMlfbConverter" /> is set, goes through the MLFB converter. With
     /// <paramref name="loadAsSolution" /> the file's structured contexts become the program's. Null when the file cannot
-    /// be read, is newer than the program or the conversion was cancelled (the user has been told).
+    /// be read, is newer than the program, a plug-in refuses it or the conversion was cancelled.
     /// </summary>
     public LoadTiaSolutionResult ReadTiaFile(string file, bool loadAsSolution, bool withoutMlfbConverter)
     {
@@ -170,6 +170,14 @@ public class AppComponent : SubscriberSerializer<string, XElement>, IAppComponen
         }
 
         var graph = serializer.SolutionGraph;
+        // The plug-ins may refuse the file's version (or the user refuses a plug-in's migration), as on a library import.
+        if (!string.IsNullOrEmpty(serializer.Version)
+            && ServiceLocator.Current.GetInstance<IPluginRepository>().PluginDeniesLoading(graph, serializer.Version, programVersion))
+        {
+            Messenger.Publish(new FileOpenCancelledTechMessage(this));
+            return null;
+        }
+
         var popupToShow = Repair(graph, serializer.Version, programVersion);
 
         if (!withoutMlfbConverter && !ConvertMlfbsOf(graph))
