@@ -343,7 +343,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             // drop the overload row entirely rather than printing "not available".
             ValidationResult statusOverloadUtilization = MotorDimStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Error;
 
-            if (statusOverloadUtilization != ValidationResult.Error && statusOverloadUtilization != ValidationResult.Unknown)
+            if (statusOverloadUtilization != ValidationResult.Error && statusOverloadUtilization != ValidationResult.Irrelevant)
             {
                 // The actual value is shown capped at 120 percent, while the limit is the error
                 // limit from the overload results, so a value above 120 prints as the cap and not

@@ -92,25 +92,25 @@ namespace Shared.Motor.DomainServices.Checks
 			// Abort checks if no results are available
 			if (calculationResult == null)
 			{
-				// A null result yields the short status form with Undefined, distinct from the
-				// NotChecked status used when checks are deliberately skipped.
-				return new MechanicalBrakeCheckStatus(ValidationResult.Unknown, brakeSuitabilityPerformed, isTorqueSinusoidal);
+				// A null result yields the short status form with Irrelevant, as do the checks
+				// deliberately skipped below.
+				return new MechanicalBrakeCheckStatus(ValidationResult.Irrelevant, brakeSuitabilityPerformed, isTorqueSinusoidal);
 			}
 
 			// Abort checks, if mechanical system is not available yet - TORQUMECHANIKA is needed
 			// Abort checks, if drive signal is sinusoidal, no emergency stop supported
 			if (!mechanicalSystemAvailable || isTorqueSinusoidal)
 			{
-				// Every sub-status is NotChecked here, including the gravitational torque check,
+				// Every sub-status is Irrelevant here, including the gravitational torque check,
 				// because emergency-stop evaluation is not supported for sinusoidal torque or
 				// without a mechanical system.
 				return new MechanicalBrakeCheckStatus(
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
 					brakeSuitabilityPerformed,
 					isTorqueSinusoidal);
 			}
@@ -121,16 +121,16 @@ namespace Shared.Motor.DomainServices.Checks
 				: ValidationResult.Error;
 
 			// Without emergency results only the gravitational torque status is known; all
-			// emergency-related sub-statuses stay Undefined.
+			// emergency-related sub-statuses stay Irrelevant.
 			if (calculationResult.EmergencyCheckResults == null)
 			{
 				return new MechanicalBrakeCheckStatus(
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
-					ValidationResult.Unknown,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
+					ValidationResult.Irrelevant,
 					torqueStatusRes,
-					ValidationResult.Unknown,
+					ValidationResult.Irrelevant,
 					brakeSuitabilityPerformed,
 					isTorqueSinusoidal);
 			}

@@ -64,31 +64,31 @@ namespace Shared.Motor.DomainServices.Checks
 		/// <inheritdoc />
 		public ValidationResult CheckMotorEncoder4Safety()
 		{
-			// Undefined rather than Failed whenever the input is incomplete or safety sensing is
+			// Irrelevant rather than Error whenever the input is incomplete or safety sensing is
 			// not requested, so missing data never reports a fault.
 			if (string.IsNullOrEmpty(this.MotorOrderNumber))
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			if (this.SafetyActualValueSensing == SafetyActualValueSensing.None)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			if (this.SafetyActualValueSensing == SafetyActualValueSensing.WithoutEncoder)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			(string orderNumber, string shortOptions, _) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(this.MotorOrderNumber);
 			// The order number is split into base number and short options before the lookup; a
-			// null adapter gives null data and therefore Undefined.
+			// null adapter gives null data and therefore Irrelevant.
 			MotorEncoderData motorEncoderData = this.DbAdapterForMotor?.GetMotorEncoderData(orderNumber, shortOptions);
 
 			if (motorEncoderData == null)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			// Sensing-type and SIL mismatches fail before the encoder type is looked at, so an

@@ -39,16 +39,16 @@ namespace Shared.Motor.DomainServices.Checks
 			SZDouble? maxAltitude,
 			SZDouble? maxAmbientTemperature)
 		{
-			// A missing condition object makes the whole environment status Undefined, not just
+			// A missing condition object makes the whole environment status Irrelevant, not just
 			// individual entries.
 			if (ambientConditions is null ||
 				ambientConditions.CommonConditions is null)
 			{
-				return new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown);
+				return new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant);
 			}
 
-			ValidationResult altitudeStatus = ValidationResult.Unknown;
-			// A missing catalog limit leaves that entry Undefined; the other limit is still
+			ValidationResult altitudeStatus = ValidationResult.Irrelevant;
+			// A missing catalog limit leaves that entry Irrelevant; the other limit is still
 			// checked.
 			if (maxAltitude is not null)
 			{
@@ -58,7 +58,7 @@ namespace Shared.Motor.DomainServices.Checks
 				altitudeStatus = Compare.Double.IsLower(maxAltitude.Value, ambientConditions.CommonConditions.InstallationAltitude) ? ValidationResult.Error : ValidationResult.Ok;
 			}
 
-			ValidationResult temperatureStatus = ValidationResult.Unknown;
+			ValidationResult temperatureStatus = ValidationResult.Irrelevant;
 			if (maxAmbientTemperature is not null)
 			{
 				temperatureStatus = Compare.Double.IsLower(maxAmbientTemperature.Value, ambientConditions.CommonConditions.AmbientTemperature) ? ValidationResult.Error : ValidationResult.Ok;
@@ -115,7 +115,7 @@ namespace Shared.Motor.DomainServices.Checks
 			// check runs.
 			if (!fcSeriesId.HasValue)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			bool motorFcSeriesSuitable = checkMotorConverterCombination.CheckCombination(
@@ -225,9 +225,9 @@ namespace Shared.Motor.DomainServices.Checks
 			(ValidationResult minVoltageStatus, ValidationResult maxVoltageStatus) =
 				CheckVoltageForOperationalDataAndCurves(motorOrDriveSystemVoltageData.VoltageForOperationalDataAndCurves, minVoltage, maxVoltage);
 
-			// The DC-link status remains Undefined for drive-system voltage data, where only the
+			// The DC-link status remains Irrelevant for drive-system voltage data, where only the
 			// mains voltage range is checked.
-			ValidationResult dcLinkVoltageStatus = ValidationResult.Unknown;
+			ValidationResult dcLinkVoltageStatus = ValidationResult.Irrelevant;
 
 			// See #362351
 			if (!motorOrDriveSystemVoltageData.VoltageDataIsForDriveSystem)
@@ -291,9 +291,9 @@ namespace Shared.Motor.DomainServices.Checks
 			SZDouble maxSpeed,
 			SZDouble? maxTorque)
 		{
-			// The same Undefined status is returned for missing and NaN inputs, so callers cannot
+			// The same Irrelevant status is returned for missing and NaN inputs, so callers cannot
 			// distinguish the two.
-			var emptyStatus = new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown);
+			var emptyStatus = new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant);
 
 			// only perform check, if mechanical system data are available (only in "After-Check")
 			if (!rawLoadSpeedMax.HasValue || !rawLoadTorqueMax.HasValue)
@@ -313,18 +313,18 @@ namespace Shared.Motor.DomainServices.Checks
 			// Speed is compared unscaled; only the torque is reduced by the altitude factor.
 			ValidationResult speedStatus = Compare.Double.IsGreater(rawLoadSpeedMax.Value, maxSpeed) ? ValidationResult.Error : ValidationResult.Ok;
 
-			ValidationResult torqueStatus = ValidationResult.Unknown;
+			ValidationResult torqueStatus = ValidationResult.Irrelevant;
 			if (maxTorque.HasValue)
 			{
 				// The load torque compared here is already scaled, e.g. a raw 120 Nm becomes 120 ×
 				// 0.8333 = 100 Nm against the limit; without a torque limit the status stays
-				// Undefined.
+				// Irrelevant.
 				torqueStatus = Compare.Double.IsGreater(loadTorqueMax, maxTorque.Value) ? ValidationResult.Error : ValidationResult.Ok;
 			}
 
 			// Only the torque and speed positions are filled; all other load sub-statuses are
-			// Undefined.
-			return new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown, torqueStatus, ValidationResult.Unknown, speedStatus, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
+			// Irrelevant.
+			return new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant, torqueStatus, ValidationResult.Irrelevant, speedStatus, ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant);
 		}
 	}
 }

@@ -181,7 +181,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 motorDataAndCurves.MotorProductData.OperationalData.RatedTorque);
 
             // Without a required service factor, or when the factor cannot be computed, the check
-            // stays ToBeCalculated and does not fail.
+            // stays Irrelevant and does not fail.
             ValidationResult statusServiceFactorCheck = StatusCheckServiceFactor(dimensioningContext.GearedSpecificDimSpecs.ServiceFactor, serviceFactor);
             ValidationResult statusServiceFactorForGearedMotorATEX = StatusCheckServiceFactorSimogearAtex1And21(dimensioningContext.PortfolioSelection.GearboxPortfolio.GearboxCategory,
                 dimensioningContext.PortfolioSelection.GearboxPortfolio.Coupling, dimensioningContext.PortfolioSelection.ExplosionProtectionGas,
@@ -578,7 +578,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         
         private static ValidationResult StatusCheckServiceFactor(SZDouble? requiredServiceFactor, double? serviceFactor)
         {
-            var checkResult = ValidationResult.Unknown;
+            var checkResult = ValidationResult.Irrelevant;
             if (requiredServiceFactor != null && serviceFactor != null)
             {
                 // Failure only occurs when the factor falls below the requirement; a factor equal
@@ -594,12 +594,12 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         /// <summary>
         /// Applies only to Simogear gearboxes with direct motor installation under ATEX gas zone 1
         /// or dust zone 21. There the service factor must be strictly greater than 1, so a value of
-        /// exactly 1 fails. Any other combination stays ToBeCalculated.
+        /// exactly 1 fails. Any other combination stays Irrelevant.
         /// </summary>
         public static ValidationResult StatusCheckServiceFactorSimogearAtex1And21(GearboxCategory gearboxCategory, GearboxCoupling gearboxCoupling,
             ExplosionProtectionGasPortfolio explosionProtectionGas, ExplosionProtectionDustPortfolio explosionProtectionDust, double? serviceFactor)
         {
-            var checkResult = ValidationResult.Unknown;
+            var checkResult = ValidationResult.Irrelevant;
 
             // if simogear geared motor with direct motor installation and atex1 or atex21 then serviceFactor must be greater than 1
             if (gearboxCategory == GearboxCategory.Standard && gearboxCoupling == GearboxCoupling.Direct)

@@ -153,14 +153,17 @@ namespace Shared.Motor.DomainServices.Hydra
         }
 
         /// <summary>
-        /// OwnMotor and the invalid marker both map to 0. Other solutions map to 1 only if they are
-        /// treated as servo; anything else throws.
+        /// The own standard motors (mains motor at converter, converter-duty motor), Alien and the
+        /// invalid marker map to 0. Other solutions map to 1 only if they are treated as servo;
+        /// anything else throws.
         /// </summary>
         internal int GetMotorType(Shared.Common.DomainModel.Commons.Enums.MotorSolution motorSolution)
         {
             switch (motorSolution)
             {
                 case Shared.Common.DomainModel.Commons.Enums.MotorSolution.MotorSolutionInvalid:
+                case Shared.Common.DomainModel.Commons.Enums.MotorSolution.MainsMotorAtConverter:
+                case Shared.Common.DomainModel.Commons.Enums.MotorSolution.ConverterDutyMotor:
                 case Shared.Common.DomainModel.Commons.Enums.MotorSolution.Alien:
                     return 0;
                 default:

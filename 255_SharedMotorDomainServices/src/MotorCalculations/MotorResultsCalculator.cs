@@ -264,7 +264,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                               input.MotorProductData,
                                               input.MotorPortfolioSettings,
                                               safetyChecks) ??
-                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown);
+                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant);
             }
             else
             {
@@ -273,7 +273,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                               input.GearboxProductData,
                                               input.MotorPortfolioSettings,
                                               safetyChecks) ??
-                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown);
+                                          new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant);
             }
 
             if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusPortfolioSettings.SumState, SuitabilityFilterApplicationMode.Normal))
@@ -300,7 +300,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
         public static ValidationResult CheckSelectedFcInPortfolio(int selectedFcSeriesId, IReadOnlyList<ConverterSeriesInfo> portfolioFcSeries)
         {
-            var result = ValidationResult.Unknown;
+            var result = ValidationResult.Irrelevant;
 
             if (selectedFcSeriesId != -1 && selectedFcSeriesId > 0 && portfolioFcSeries != null)
             {
@@ -317,7 +317,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                     input.BrakeProductData,
                     input.MotorDimSpecs,
                     input.AxisDataForMotors) ??
-                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant);
 
             if (!input.FilterApplication.IsFilterFulfilled_Suitability(statusDimSpecs.SumState, SuitabilityFilterApplicationMode.Normal))
             {
@@ -394,9 +394,9 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             loadsOnMotor = null;
             motorInertia = new SZDouble(0d);
             loadCheckResults = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-              new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
+              new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Irrelevant),
               new MotorCheckResults.MotorCheckAgainstLoadcycleResult(null,
-                     new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown)));
+                     new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant)));
             dropProduct = false;
             currents = null;
             motorData4Print = null;
@@ -526,7 +526,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                                                     adjustedData,
                                                                                     CurrentMap);
                 double? utilizationCurrentMax = SpeedUtilizationCalculator.GetSpeedUtilization(calculator, loadsOnMotor);
-                var ok_Mot_I_Max_Dynamic = ValidationResult.Unknown;
+                var ok_Mot_I_Max_Dynamic = ValidationResult.Irrelevant;
                 if (utilizationCurrentMax.HasValue)
                 {
                     if (Compare.Double.IsGreater(utilizationCurrentMax.Value, 0.0))
@@ -721,7 +721,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             if (rawLoad == null)
             {
-                return new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown);
+                return new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant);
             }
 
             double? maxSpeed = null;
@@ -752,7 +752,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             var loadResultsAndStatus = new MotorResultsAndStatusLoad(
                 new RotaryMotorDimensioningResults(),
-               new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown));
+               new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant));
 
             List<CurvePoint2D> envelopeCurve = null;
             MotorTimeCurves timeCurves = null;
@@ -760,7 +760,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             if (loadsOnMotor == null)
             {
                 loadChecksResultsAndStatus = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
+                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Irrelevant),
                     new MotorCheckResults.MotorCheckAgainstLoadcycleResult(loadResultsAndStatus.DimensioningResults, loadResultsAndStatus.DimensioningStatusLoad));
                 return true;
             }
@@ -787,7 +787,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             if (!loadSuccessfullyCalculated)
             {
                 loadChecksResultsAndStatus = new MotorCheckResults.MotorCheckAgainstLoadsResult(
-                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Unknown),
+                    new MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult(ValidationResult.Irrelevant),
                     checkResults);
                 return false;
             }
@@ -857,7 +857,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         {
             double? sumExternalInertia = null;
             double? inertiaRatio = null;
-            var okMassInertiaRatio = ValidationResult.Unknown;
+            var okMassInertiaRatio = ValidationResult.Irrelevant;
 
             if (Compare.Double.IsGreater(loadsOnMotor.ExternalInertia, 0.0))
             {
@@ -893,8 +893,8 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                               simpleChecksStatus.Ok_Mot_Speed_Max,
                                                               massInertiaRatioCheckResults.OkMassInertiaRatio,
                                                               statusStaticTorqueThermal,
-                                                              ValidationResult.Unknown,
-                                                              ValidationResult.Unknown);
+                                                              ValidationResult.Irrelevant,
+                                                              ValidationResult.Irrelevant);
 
             return new MotorResultsAndStatusLoad(dimensioningResults, testsStatus);
         }
@@ -1045,7 +1045,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                 loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkLoadPoint.WorkLoad,
                 loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.AbsoluteMaxWorkSpeedPoint.WorkSpeed);
 
-            var thermalStaticTorqueResult = ValidationResult.Unknown;
+            var thermalStaticTorqueResult = ValidationResult.Irrelevant;
             double? maxStaticLoadTorqueAtLowSpeed = null;
 
             // Check if some tests can be performed
@@ -1143,9 +1143,9 @@ namespace Shared.Motor.DomainServices.MotorCalculations
                                                         IFilterApplication suitabilityApp,
                                                         out MotorCheckResults.MotorCheckAgainstElectricalBrakingRampResult brakingRampCheckStatus)
         {
-            ValidationResult okBrakingRampTorqueMechanic = ValidationResult.Unknown;
-            ValidationResult okBrakingRampSpeedMax = ValidationResult.Unknown;
-            ValidationResult okBrakingRampUtilization = ValidationResult.Unknown;
+            ValidationResult okBrakingRampTorqueMechanic = ValidationResult.Irrelevant;
+            ValidationResult okBrakingRampSpeedMax = ValidationResult.Irrelevant;
+            ValidationResult okBrakingRampUtilization = ValidationResult.Irrelevant;
 
             double? utilizationBrakingRampUtilization = null;
 
@@ -1153,7 +1153,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
             if (loadsOnMotor.ElectricalBrakingRamp == null)
             {
-                // Is OK to have no braking ramp values. It then behaves that all tests are Undefined
+                // Is OK to have no braking ramp values. It then behaves that all tests are Irrelevant
                 return true;
             }
 

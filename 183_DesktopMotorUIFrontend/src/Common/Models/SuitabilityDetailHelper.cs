@@ -154,7 +154,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
             ImageSource resultImage = (validationResult == ValidationResult.Unknown) ? null : new ImageProvider(_sizerGlobalization).GetDimensioningIcon4Result(validationResult);
             // Without an explicit flag, details are shown for any status other than Ok or
             // Undefined.
-            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Unknown;
+            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Irrelevant;
             bool isValidationPending = false;
             if (isPending.HasValue)
             {
@@ -169,7 +169,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
         {
             // This overload requests an icon even for None.
             ImageSource resultImage = new ImageProvider(_sizerGlobalization).GetDimensioningIcon4Result(validationResult);
-            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Unknown;
+            bool hideDetails = showDetails.HasValue ? showDetails.Value : validationResult != ValidationResult.Ok && validationResult != ValidationResult.Irrelevant;
             bool isValidationPending = false;
             if (isPending.HasValue)
             {

@@ -232,10 +232,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                 StatusIcon = null
             });
 
-            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
+            var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Irrelevant;
             // The overload row is printed only when a real verdict exists; Undefined and
             // Degression statuses suppress the row entirely.
-            if (statusOverloadUtilization != ValidationResult.Unknown && statusOverloadUtilization != ValidationResult.Warning)
+            if (statusOverloadUtilization != ValidationResult.Irrelevant && statusOverloadUtilization != ValidationResult.Warning)
             {
                 // The actual overload utilization is formatted against a cap of 120 in the
                 // dimensionless unit group.

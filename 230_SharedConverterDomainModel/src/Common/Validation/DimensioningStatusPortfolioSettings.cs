@@ -35,9 +35,9 @@ public class DimensioningStatusPortfolioSettings : EqualityComparerBase<Dimensio
 
     public DimensioningStatusPortfolioSettings()
     {
-        OkTechnology = ValidationResult.Unknown;
-        OkSelectedSolutions = ValidationResult.Unknown;
-        OkProductCertificates = ValidationResult.Unknown;
+        OkTechnology = ValidationResult.Irrelevant;
+        OkSelectedSolutions = ValidationResult.Irrelevant;
+        OkProductCertificates = ValidationResult.Irrelevant;
     }
 
     public DimensioningStatusPortfolioSettings(ValidationResult okTechnology, ValidationResult okSelectedSolutions, ValidationResult okProductCertificates)

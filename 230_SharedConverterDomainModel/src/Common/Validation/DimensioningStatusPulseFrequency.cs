@@ -33,10 +33,10 @@ public class DimensioningStatusPulseFrequency : EqualityComparerBase<Dimensionin
 
     public DimensioningStatusPulseFrequency()
     {
-        Ok_Converter_PulseFrequencyCatalogData = ValidationResult.Unknown;
-        Ok_Converter_MinPulseFrequency = ValidationResult.Unknown;
-        Ok_Converter_MaxPulseFrequency = ValidationResult.Unknown;
-        Ok_Converter_PulseFrequencyLimitExists = ValidationResult.Unknown;
+        Ok_Converter_PulseFrequencyCatalogData = ValidationResult.Irrelevant;
+        Ok_Converter_MinPulseFrequency = ValidationResult.Irrelevant;
+        Ok_Converter_MaxPulseFrequency = ValidationResult.Irrelevant;
+        Ok_Converter_PulseFrequencyLimitExists = ValidationResult.Irrelevant;
     }
 
     /// <summary>

@@ -28,8 +28,8 @@ public class DimensioningStatusVpm : EqualityComparerBase<DimensioningStatusVpm>
 
     public DimensioningStatusVpm()
     {
-        Ok_MotorAllowsVpm = ValidationResult.Unknown;
-        Ok_MaxMotorSpeed = ValidationResult.Unknown;
+        Ok_MotorAllowsVpm = ValidationResult.Irrelevant;
+        Ok_MaxMotorSpeed = ValidationResult.Irrelevant;
     }
 
     public DimensioningStatusVpm(ValidationResult okMotorAllowsVpm, ValidationResult okMaxMotorSpeed)

@@ -38,19 +38,19 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
             // so a missing one must end the calculation here.
             if (_powerStackData == null || _currentCourse?.DeltaT == null)
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             if (_currentCourse.CurrentValues == null || _currentCourse.OutputFrequency == null)
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             // Both lists are read with the same index, so a length mismatch would read past the
             // shorter one.
             if (_currentCourse.CurrentValues.Count != _currentCourse.OutputFrequency.Count)
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             // The limits are stored as percentages and the utilisation is a ratio, so 80 becomes

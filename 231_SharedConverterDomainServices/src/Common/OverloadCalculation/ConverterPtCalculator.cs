@@ -32,18 +32,18 @@ namespace Shared.Converter.DomainServices.Common.OverloadCalculation
         {
             if (_powerStackData == null)
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             // PowerCourse is not null-checked here and IsValid is called on it directly.
             if (!_powerStackData.HasValidData4PtCalculation())
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             if (!_powerCourse.IsValid())
             {
-                return (ValidationResult.Error, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             double errorLimit = _powerStackData.ErrorLimit.Value / 100;

@@ -16,7 +16,7 @@ public class CheckAmbientConditions
         // failing.
         if (ambientConditions == null || productEnvironmentalConstraints == null)
         {
-            return new DimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
+            return new DimensioningStatusEnvironment(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant);
         }
         ValidationResult altitudeCheck = CheckAltitude(productEnvironmentalConstraints.MaxAltitude, ambientConditions.InstallationAltitude);
         ValidationResult temperatureCheck = CheckTemperature(productEnvironmentalConstraints.MaxAmbientTemperature, ambientConditions.AmbientTemperature);
@@ -67,6 +67,6 @@ public class CheckAmbientConditions
             return ValidationResult.Ok;
         }
         // Other cooling methods are not checked, so the result is NOT_DEFINED.
-        return ValidationResult.Unknown;
+        return ValidationResult.Irrelevant;
     }
 }

@@ -68,12 +68,12 @@ public static class CommonValidationChecks
         // regenerative status.
         if (!CurrentsAvailable(motorCurrents, simpleLoadCurrents))
         {
-            continuousCurrentStatus = ValidationResult.Unknown;
-            maxCurrentStatus = ValidationResult.Unknown;
-            continuousCurrentUtilizationStatus = ValidationResult.Unknown;
-            maxCurrentUtilizationStatus = ValidationResult.Unknown;
-            maxRegenerativeStatus = ValidationResult.Unknown;
-            overloadStatus = ValidationResult.Unknown;
+            continuousCurrentStatus = ValidationResult.Irrelevant;
+            maxCurrentStatus = ValidationResult.Irrelevant;
+            continuousCurrentUtilizationStatus = ValidationResult.Irrelevant;
+            maxCurrentUtilizationStatus = ValidationResult.Irrelevant;
+            maxRegenerativeStatus = ValidationResult.Irrelevant;
+            overloadStatus = ValidationResult.Irrelevant;
         }
         else if (motorCurrents?.CurrentCalculationErrorOccurred == true)
         {
@@ -192,7 +192,7 @@ public static class CommonValidationChecks
     {
         if (!converterValue.HasValue || !adjustedValue.HasValue)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
         // A converter regenerative current of zero is always OK, whatever the adjusted limit is.
         if (Compare.Double.IsEqual(converterValue, 0))
@@ -209,16 +209,16 @@ public static class CommonValidationChecks
         // Output frequencies are not rated for extra-low-voltage supply systems.
         if (isExtraLowVoltageSupplySystem)
         {
-            return (ValidationResult.Unknown, ValidationResult.Unknown);
+            return (ValidationResult.Irrelevant, ValidationResult.Irrelevant);
         }
 
         // Missing requirement gives NOT_DEFINED. Missing product maximum gives INFO. Otherwise the
         // requirement must not exceed the adjusted maximum.
-        ValidationResult statusMaxOutputFrequency = !reqMax.HasValue ? ValidationResult.Unknown : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqMax.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
+        ValidationResult statusMaxOutputFrequency = !reqMax.HasValue ? ValidationResult.Irrelevant : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqMax.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
 
         // The continuous requirement is also checked against the adjusted maximum output
         // frequency, because no separate continuous limit exists.
-        ValidationResult statusContinusOutputFrequency = !reqContinuous.HasValue ? ValidationResult.Unknown : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqContinuous.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
+        ValidationResult statusContinusOutputFrequency = !reqContinuous.HasValue ? ValidationResult.Irrelevant : !adjustedMax.HasValue ? ValidationResult.Warning : Compare.Double.IsLowerOrEqual(reqContinuous.Value, adjustedMax.Value) ? ValidationResult.Ok : ValidationResult.Error;
 
 
         return (statusMaxOutputFrequency, statusContinusOutputFrequency);
@@ -240,7 +240,7 @@ public static class CommonValidationChecks
         // all statuses NOT_DEFINED.
         if (!isLowVoltageSupplySystem)
         {
-            return new DimensioningStatusPulseFrequency(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
+            return new DimensioningStatusPulseFrequency(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant);
         }
 
         if (pulseFreqCatalogData == null)
@@ -256,13 +256,13 @@ public static class CommonValidationChecks
             if ((pulseFrequencyRequirements != null && pulseFrequencyRequirements.MinPulseFrequencyWithoutConfig.HasValue) ||
                 (pulseFrequencyRequirements != null && pulseFrequencyRequirements.MaxPulseFrequencyWithoutConfig.HasValue))
             {
-                return new DimensioningStatusPulseFrequency(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Ok, ValidationResult.Error);
+                return new DimensioningStatusPulseFrequency(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Ok, ValidationResult.Error);
             }
             return new DimensioningStatusPulseFrequency();
         }
 
-        ValidationResult statusMinPulseFrequency = ValidationResult.Unknown;
-        ValidationResult statusMaxPulseFrequency = ValidationResult.Unknown;
+        ValidationResult statusMinPulseFrequency = ValidationResult.Irrelevant;
+        ValidationResult statusMaxPulseFrequency = ValidationResult.Irrelevant;
 
         // Note: minimum pulse frequency can be defined via the main parameters and/or via the requirements
         if (pulseFrequencyRequirements.MinPulseFrequency.HasValue)
@@ -331,7 +331,7 @@ public static class CommonValidationChecks
     /// </summary>
     /// <param name="portfolioSelectionSettings">defines what installation was selected</param>
     /// <returns><see cref="ValidationResult.Error"/> if installation check was not ok <br/>
-    /// <see cref="ValidationResult.Unknown"/> otherwise
+    /// <see cref="ValidationResult.Irrelevant"/> otherwise
     /// </returns>
     public static ValidationResult CheckInstallation(FreqConvProductData freqConvProductData, FreqConvPortfolioSelectionSettings portfolioSelectionSettings)
     {
@@ -362,7 +362,7 @@ public static class CommonValidationChecks
         }
 
         // This check never returns OK. A passing case is reported as NOT_DEFINED.
-        return ValidationResult.Unknown;
+        return ValidationResult.Irrelevant;
     }
 
     private static ValidationResult GetContinuousCurrentUtilization(ConverterCurrentsData? converterCurrents, double adjustedRatedCurrent)
@@ -375,7 +375,7 @@ public static class CommonValidationChecks
 
         if (converterCurrents == null || !converterCurrents.ContinuousCurrent.HasValue)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
         // The thresholds are the adjusted rated current and 120 % of it, e.g. with 10 A rated the
         // limits are 10 A and 12 A.
@@ -390,7 +390,7 @@ public static class CommonValidationChecks
         }
         if (converterCurrents == null || !converterCurrents.MaxCurrent.HasValue)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
         // The max current is checked against the adjusted max current only, with no upper
         // tolerance band.

@@ -27,7 +27,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 			// notChecked rather than a failure.
 			if (portfolioSelectionSettings == null)
 			{
-				return new DimensioningStatusPortfolioSettings(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown);
+				return new DimensioningStatusPortfolioSettings(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant);
 			}
 
 			// Missing product data is passed on as null and becomes notOK inside CheckTechnology.

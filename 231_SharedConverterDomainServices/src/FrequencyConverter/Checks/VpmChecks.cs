@@ -20,7 +20,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 	        bool considerOptions)
         {
 	        var okVpm = ValidationResult.Ok;
-	        var maxSpeedError = ValidationResult.Unknown;
+	        var maxSpeedError = ValidationResult.Irrelevant;
 	        // Without motor data, or for a motor that is not synchronous, neither check applies.
 	        // VPM stays ok and the speed result is methodNotExecuted.
 	        if (motorMaxSpeedData == null)
@@ -44,7 +44,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 	        // rather than failed.
 	        if (!calculatedMotorSpeed.HasValue || !maxSpeedLimit.HasValue)
 	        {
-		        maxSpeedError = ValidationResult.Unknown;
+		        maxSpeedError = ValidationResult.Irrelevant;
 		        return new DimensioningStatusVpm(okVpm, maxSpeedError);
 	        }
 

@@ -18,8 +18,8 @@ public class CheckVoltageRequirements
     {
         if (voltageData == null || productEnvironmentalConstraints == null)
         {
-            return new FreqConvDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown,
-                ValidationResult.Unknown, ValidationResult.Unknown);
+            return new FreqConvDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant,
+                ValidationResult.Irrelevant, ValidationResult.Irrelevant);
         }
 
         // Fails when the permanently divergent supply voltage falls below the product's minimum
@@ -40,7 +40,7 @@ public class CheckVoltageRequirements
 
         // Phases, and below frequency, are checked only for low-voltage supply systems; otherwise
         // they stay Unavailable.
-        ValidationResult mainPhasesCheckResult = ValidationResult.Unknown;
+        ValidationResult mainPhasesCheckResult = ValidationResult.Irrelevant;
         if (isLowVoltageSupplySystem)
         {
             mainPhasesCheckResult = Significance.Compare.Long.IsEqual((long) productEnvironmentalConstraints.MainsPhases,
@@ -49,7 +49,7 @@ public class CheckVoltageRequirements
                 : ValidationResult.Error;
         }
 
-        ValidationResult mainFrequencyCheckResult = ValidationResult.Unknown;
+        ValidationResult mainFrequencyCheckResult = ValidationResult.Irrelevant;
         // Without a mains frequency, the frequency result stays Unavailable while the other three
         // checks are still reported.
         if (!mainsFrequency.HasValue)
@@ -58,7 +58,7 @@ public class CheckVoltageRequirements
                 maxInstLineVsCheckResult, mainFrequencyCheckResult);
         }
 
-        mainFrequencyCheckResult = ValidationResult.Unknown;
+        mainFrequencyCheckResult = ValidationResult.Irrelevant;
         if (isLowVoltageSupplySystem)
         {
             mainFrequencyCheckResult = Significance.Compare.Long.IsEqual((long) mainsFrequency,

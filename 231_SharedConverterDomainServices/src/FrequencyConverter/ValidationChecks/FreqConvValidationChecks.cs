@@ -132,7 +132,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
          public FreqConvDimensioningStatusEnergyDissipation CheckEnergyDissipationRequirements(RegenerativeEnergyData results, bool isFeedBackMainSupply, bool isBrakeResistorConfigured)
          {
             if (results == null)
-                return new FreqConvDimensioningStatusEnergyDissipation(ValidationResult.Unknown);
+                return new FreqConvDimensioningStatusEnergyDissipation(ValidationResult.Irrelevant);
 
             // Regenerated energy must go somewhere: it is NotPossible only when there is neither a
             // mains feedback nor a braking resistor.

@@ -155,7 +155,7 @@ public class MotorModuleComplexChecks : CommonComplexChecks
 
         // Without motor currents only a simple load type is present, so that check is marked as
         // checked; with motor currents it stays unchecked.
-        var loadForSimpleLoadTypes = MotorCurrents == null ? ValidationResult.Unknown : ValidationResult.Ok;
+        var loadForSimpleLoadTypes = MotorCurrents == null ? ValidationResult.Irrelevant : ValidationResult.Ok;
         var dimensioningStatus = new DimensioningStatus(
             loadRequirements.DimensioningStatusLoad,
             ValidationResult.Ok,
@@ -164,7 +164,7 @@ public class MotorModuleComplexChecks : CommonComplexChecks
             dimensioningStatusEnvironment,
             dimensioningStatusMaxMotorSpeed,
             loadForSimpleLoadTypes,
-            ValidationResult.Unknown);
+            ValidationResult.Irrelevant);
 
         var pulseFrequencyForResult = new PulseFrequencyData(PulseFrequencyData?.PulseFrequencyCatalogData?.PulseFrequency.Value,
             PulseFrequencyData?.AvailablePulseFrequencies);

@@ -24,9 +24,9 @@ public static class PortfolioSelectionSettingsChecks
         // Only the series is checked here; cabinet and cooling method are always reported as
         // unchecked.
         return new DimensioningStatusPortfolioSettings(
-            okTechnology: ValidationResult.Unknown,
+            okTechnology: ValidationResult.Irrelevant,
             okSelectedSolutions: seriesValidationResult,
-            okProductCertificates: ValidationResult.Unknown
+            okProductCertificates: ValidationResult.Irrelevant
         );
     }
 

@@ -196,7 +196,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
             var statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
             // Default and Undefined both mean the overload check produced nothing to show, so the
             // overload row is left out.
-            if (statusOverloadUtilization != ValidationResult.Unknown && statusOverloadUtilization != ValidationResult.Unknown)
+            if (statusOverloadUtilization != ValidationResult.Unknown && statusOverloadUtilization != ValidationResult.Irrelevant)
             {
                 // The actual value is formatted with a cap of 120 in percent, so very large
                 // overload utilizations print as the capped value.
