@@ -249,6 +249,15 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         {
             FilterHandler.AddString(PmdName.IEC_FEEDER_Dalrilin_HeatSink, PmdCompareCondition.NotEqual, string.Empty);
         }
+        else if (inputArgs.ProtectionType == ProtectionType.Fused)
+        {
+            // A fused row has no circuit-breaker entry, a fuseless row has one (IecMasterTableElement.GetProtectionType).
+            FilterHandler.AddString(PmdName.MasterTableCircuitBreakerMLFB, PmdCompareCondition.EmptyOrNoDataOrEqual, string.Empty);
+        }
+        else if (inputArgs.ProtectionType == ProtectionType.Fuseless)
+        {
+            FilterHandler.AddString(PmdName.MasterTableCircuitBreakerMLFB, PmdCompareCondition.NotEqual, string.Empty);
+        }
     }
     private void AddShortCircuitBreakingCapacity(IecDeviceSelectorInputArgs inputArgs)
     {

@@ -14,6 +14,7 @@ using Siemens.Dalrilin.CPD.DeviceSelection.Iec;
 using Siemens.Dalrilin.CPD.DeviceSelection.Ul;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Product;
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 using Siemens.Dalrilin.CPD.Product.Objects.Load;
 using Siemens.Dalrilin.CableDimensioning.Calculation;
@@ -42,7 +43,10 @@ public class CableDimensioningTests
 
     private static bool curvesWritten;
 
-    /// <summary>CurveData.db with the breaker's let-through energy curve at 400 V, unsigned (no CurveFileHash).</summary>
+    /// <summary>
+    /// CurveData.db with the breaker's let-through energy curve at 400 V and the motor fuse's let-through energy and upper
+    /// tripping curves at 400 V, unsigned (no CurveFileHash).
+    /// </summary>
     private static void WriteCurveDatabase()
     {
         if (curvesWritten) return;
@@ -58,8 +62,17 @@ public class CableDimensioningTests
             TypeVoltage = "DE", Protector = DeviceSelectionTests.Breaker, FileName = CurveFile, OriginalFileName = CurveFile,
             HeaderJson = JsonSerializer.Serialize(new CurveFileHeader { Mlfb_CircuitBreaker = DeviceSelectionTests.Breaker, FileName = CurveFile }),
             DataJson = JsonSerializer.Serialize(new CurveFileData { Points = new DataPoints { Ex = [100, 1000, 10000, 50000], Ey = [50, 1500, 6000, 9000] } }),
-        }]);
+        }, FuseCurve("3NA3005_400V_DE.txt", [100, 1000, 10000, 50000], [300, 400, 500, 600]),
+            // Tripping: currents (A) against times (s); 100 A trips the fuse within 0.4 s.
+            FuseCurve("3NA3005_400V_AK_oT.txt", [30, 60, 100, 200], [100, 5, 0.4, 0.01])]);
     }
+
+    private static CurveSqlEntryModel FuseCurve(string file, double[] ex, double[] ey) => new()
+    {
+        TypeVoltage = file.Contains("_DE") ? "DE" : "AK_oT", Protector = DeviceSelectionTests.MotorFuse, FileName = file, OriginalFileName = file,
+        HeaderJson = JsonSerializer.Serialize(new CurveFileHeader { Mlfb_CircuitBreaker = DeviceSelectionTests.MotorFuse, FileName = file }),
+        DataJson = JsonSerializer.Serialize(new CurveFileData { Points = new DataPoints { Ex = [.. ex], Ey = [.. ey] } }),
+    };
 
     /// <summary>A new motor feeder (the host's defaults) of 1.5 kW, 3.4 A, on a new infeed.</summary>
     internal static IFeederIec NewMotorFeeder(DesignerHost host)
@@ -192,6 +205,35 @@ public class CableDimensioningTests
     }
 
     [Fact]
+    public void A_fused_direct_on_line_motor_feeder_gets_the_fused_row_and_its_cable_cross_sections()
+    {
+        WriteCurveDatabase();
+        DeviceSelectionTests.WritePmdDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var feeder = NewMotorFeeder(host);
+        var infeed = host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single();
+        // Selected and equipped as the feeder page does it (IecDirectOnlineClassicControlsDeviceSelectionHelper, device creator).
+        var selection = Assert.Single(new IecDirectOnlineClassicControlsDeviceSelectionHelper(host.Plugin.Services.Backend,
+            new IecBaseDOlFilter(host.Plugin.Services.Backend)).SelectDevices(feeder, feeder.AssociatedLoad, infeed, out _));
+        host.Plugin.FeederDevicesCreatorIec.CreateDevices(feeder, infeed, selection, host.Graph);
+        feeder = host.Plugin.Environments.Iec.GetFeeders(host.Graph).Single();
+        // Behind the curve signature check, as in the test above: the helper's controller on the factory's arguments.
+        var factory = Activator.CreateInstance(typeof(CableDimensioningHelperIec).Assembly.GetType("Siemens.Dalrilin.CPD.Product.ArgFactoryDefault")!,
+            host.Plugin.DataProvider, feeder, infeed)!;
+        var controller = (CableDimensioningController)typeof(CableDimensioningHelperIec)
+            .GetField("m_Controller", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin.CableDimensioningHelperIec)!;
+        var args = (CableDimensioningArgsIec)factory.GetType().GetMethod("GetArgs")!.Invoke(factory, null)!;
+        var result = controller.Calculate(args);
+
+        // The host's default protection is fused: the fuse row (no breaker), the fuse's trip current at 0.4 s.
+        Assert.Equal(ProtectionType.Fused, feeder.ProtectionType);
+        Assert.Equal(DeviceSelectionTests.MotorFuse, selection.ShortCircuitProtectionMlfb.ArticleMlfb);
+        Assert.Equal(DeviceSelectionTests.MotorFuse, feeder.ShortCircuitProtectionDevice.OrderNumber);
+        Assert.Equal(100, args.ShortCircuitTripCurrent, 6);
+        Assert.True(result.Success);
+    }
+
+    [Fact]
     public void A_ul_motor_feeder_with_its_breaker_and_contactor_gets_its_cable_cross_sections()
     {
         DeviceSelectionTests.WritePmdDatabase();
@@ -231,7 +273,7 @@ public class CableDimensioningTests
     }
 
     /// <summary>The host's change set of a transaction that created <paramref name="device" /> (its constructor is the host's).</summary>
-    private static GraphChangeSet ChangeSetCreating(IReadOnlyDevice device)
+    internal static GraphChangeSet ChangeSetCreating(IReadOnlyDevice device)
     {
         var constructor = typeof(GraphChangeSet).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance).Single();
         var arguments = constructor.GetParameters().Select(parameter => parameter.Name == "createdDevices"

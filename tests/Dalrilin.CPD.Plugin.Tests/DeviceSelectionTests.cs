@@ -42,6 +42,7 @@ public class DeviceSelectionTests
     internal const string Contactor = "3RT2015-1BB41";    // S00, 24 V DC coil, 1 NO
     internal const string OverloadRelay = "3RU2116-1EB0"; // thermal, 2.8-4 A, class 10, S00
     private const string Fuse = "3NA3820";                // 50 A gG, NH00, up to 55 °C
+    internal const string MotorFuse = "3NA3005";          // 16 A gG, NH0, up to 55 °C
 
     private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> Rows = new()
     {
@@ -77,6 +78,16 @@ public class DeviceSelectionTests
             [Fuse3NA.LetThroughCurrentCurveFileName.Key] = "3NA3820_Ic.txt", [Fuse3NA.TrippingCurveLowerToleranceCurveFileName.Key] = "3NA3820_ut.txt",
             [Fuse3NA.TrippingCurveUpperToleranceCurveFileName.Key] = "3NA3820_ot.txt",
         }),
+        [MotorFuse] = ("3NA", new()
+        {
+            [Fuse3NA.RatedCurrent.Key] = "16", [Fuse3NA.OperatingClass.Key] = "gG", [Fuse3NA.VoltageAC.Key] = "500", [Fuse3NA.AmbientTemperatureMin.Key] = "-5",
+            [Fuse3NA.AmbientTemperatureMax.Key] = "55", [Fuse3NA.Size.Key] = "NH0", [Fuse3NA.IndicatorDesign.Key] = "Kombikennmelder",
+            [Fuse3NA.MountingType.Key] = "isolierte Grifflaschen", [Fuse3NA.LetThroughEnergyCurveFileName.Key] = "3NA3005_400V_DE.txt",
+            [Fuse3NA.LetThroughCurrentCurveFileName.Key] = "3NA3005_400V_DS.txt", [Fuse3NA.TrippingCurveLowerToleranceCurveFileName.Key] = "3NA3005_400V_AK_uT.txt",
+            [Fuse3NA.TrippingCurveUpperToleranceCurveFileName.Key] = "3NA3005_400V_AK_oT.txt",
+            // No auxiliary contacts (the device creator reads the breaker properties of any protector first).
+            [Breaker3RV.NumberOfNOContacts.Key] = "0", [Breaker3RV.NumberOfNCContacts.Key] = "0",
+        }),
         // One UL combination: a 2 hp motor at 480 V (FLC 3.4 A) behind the 3RV breaker (construction type F, setting
         // range 2.8-4 A, no separate overload relay), switched by the 3RT contactor; coordination type 1, 65 kA.
         ["UL0001"] = ("Export_UL", new()
@@ -99,6 +110,17 @@ public class DeviceSelectionTests
             [MasterTable.MasterTableResponseValueCurrentOverloadRelayEndValue.Key] = "4", [MasterTable.MasterTableStart.Key] = "DOL",
             [MasterTable.MasterTableShortCircuitBreakingCapacity.Key] = "50000", [MasterTable.MasterTableAllocationType.Key] = "2",
             [MasterTable.MasterTableClass.Key] = "10", [MasterTable.MasterTableCircuitBreakerMLFB.Key] = "^3RV2021-4EA10$",
+            [MasterTable.MasterTableSwitchingDevice.Key] = "^3RT2015-1BB4.$", [MasterTable.MasterTableOverloadRelay.Key] = "^3RU2116-1EB0$",
+        }),
+        // Its fused twin: no circuit-breaker entry, 16 A gG fuses instead.
+        ["IEC0002"] = ("Export_IEC", new()
+        {
+            [MasterTable.MasterTableMainCircuitVoltage.Key] = "400", [MasterTable.MasterTableStandardPower.Key] = "1500",
+            [MasterTable.MasterTableMaxMotorCurrentIE2.Key] = "4", [MasterTable.MasterTableMaxMotorCurrentIE3.Key] = "4",
+            [MasterTable.MasterTableResponseValueCurrentOverloadRelayStartValue.Key] = "2.8",
+            [MasterTable.MasterTableResponseValueCurrentOverloadRelayEndValue.Key] = "4", [MasterTable.MasterTableStart.Key] = "DOL",
+            [MasterTable.MasterTableShortCircuitBreakingCapacity.Key] = "50000", [MasterTable.MasterTableAllocationType.Key] = "2",
+            [MasterTable.MasterTableClass.Key] = "10", [MasterTable.MasterTableRatedCurrentFuseIEC.Key] = "16", [MasterTable.MasterTableOperatingClassFuse.Key] = "gG",
             [MasterTable.MasterTableSwitchingDevice.Key] = "^3RT2015-1BB4.$", [MasterTable.MasterTableOverloadRelay.Key] = "^3RU2116-1EB0$",
         }),
     };
@@ -234,12 +256,13 @@ public class DeviceSelectionTests
         WritePmdDatabase();
         var host = new DesignerHost(new Catalogue());
         var feeder = CableDimensioningTests.NewMotorFeeder(host);
+        feeder.ProtectionType = ProtectionType.Fuseless;
         // As the feeder page selects classic controls (FeederIecMotorDirectOnlineConfigureViewModel, FeederIecContainerViewModel).
         var helper = new IecDirectOnlineClassicControlsDeviceSelectionHelper(host.Plugin.Services.Backend, new IecBaseDOlFilter(host.Plugin.Services.Backend));
 
         var result = Assert.Single(helper.SelectDevices(feeder, feeder.AssociatedLoad, host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single(), out _));
 
-        // A new motor runs continuously (the load's default).
+        // A new motor runs continuously (the load's default); a fuseless feeder gets the breaker row.
         Assert.Equal(MotorOperatingMode.Continuous, feeder.AssociatedLoad.OperatingMode);
         Assert.Equal(Breaker, result.ShortCircuitProtectionMlfb.ArticleMlfb);
         Assert.Equal(Contactor, result.SwitchingMlfb.ArticleMlfb);

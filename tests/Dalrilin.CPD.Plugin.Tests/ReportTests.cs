@@ -38,8 +38,7 @@ public class ReportTests
         var infeedGroup = (IReadOnlyExtensibleGroup)infeed.Group;
         var creator = host.Plugin.CreateReportObjectCreator();
         var loadDevice = host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice);
-        // The main switch page before any load current is entered: with the designer's texts absent (085 Strings.resx is
-        // empty) its currents table can't format the note that a load current below the calculated one adds.
+        // The main switch page before any load current is entered.
         var mainSwitch = new MainSwitchObject(creator.MainSwitch, infeedGroup, [], CultureInfo.InvariantCulture);
         var mainSwitchPage = Register(new MainSwitchPage::Reports.Report.LoadFeederPropertiesBusinessObject(),
             new LoadFeederPropertiesObject { MainSwitch = mainSwitch, Name = mainSwitch.MainSwitchSectionName });

@@ -264,9 +264,9 @@ public partial class FeederIecValidator : FeederValidatorBase<IEC>
 
     private void AdjustProtectionTypeBaseOnLoadType(IFeederIec feeder, ref bool feederModified)
     {
-        // If the load type does not support fuseless protection, the feeder falls back to a
-        // circuit breaker.
-        if (feeder.ProtectionType == ProtectionType.Fuseless
+        // If the load type does not support fuses, a fused feeder falls back to a
+        // circuit breaker (fuseless).
+        if (feeder.ProtectionType == ProtectionType.Fused
             && !FeederIecHelpers.GetFuseSupportedLoadTypes().Contains(feeder.AssociatedLoad.LoadType))
         {
             feeder.ProtectionType = ProtectionType.Fuseless;

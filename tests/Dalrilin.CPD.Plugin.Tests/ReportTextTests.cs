@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Reflection;
+using Siemens.Dalrilin.CPD.Common;
+using Siemens.Dalrilin.CPD.Common.CalculationReport;
+using Siemens.Dalrilin.CPD.Product;
+using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
+using Siemens.Dalrilin.CPD.Product.Reporting;
+using Siemens.Dalrilin.CPD.Product.Statistics;
+using Xunit;
+
+namespace Dalrilin.CPD.Plugin.Tests;
+
+/// <summary>
+/// The designer's print data for a project with a group. CpdReportProvider.GetPrintData opens with the disclaimer page, a
+/// LegalCalculationIecReport whose constructor builds a WPF FlowDocument (not on this machine); the test starts at the
+/// member below it that reads the texts, its base constructor CalculationReportBase, with the text provider the provider
+/// makes from the host's backend.
+/// </summary>
+public class ReportTextTests
+{
+    [Fact]
+    public void The_print_data_of_a_project_with_a_group_reads_its_report_texts()
+    {
+        var host = new DesignerHost();
+        var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        host.Plugin.LoadFeederIecGroupCreator.CreateNewLoadFeeder(
+            new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorDirectlySwitched }, host.Graph);
+        // The provider as RegisterReportingListners joins it (OnConfigured stops before it here, at the modules' WPF icons).
+        var statistics = (CpdStatistics)typeof(CpdDesktopPlugin).GetField("m_Statistics", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin);
+        var provider = new CpdReportProvider(host.Plugin.CreateReportObjectCreator(), statistics, host.Plugin.DisclaimerService);
+        Assert.True(provider.CanPrint([infeed.Group]));
+
+        // As CreateResult_Disclaimer builds its page: LegalCalculationIecReport(null, null, new TextProvider(backend), ...).
+        var texts = new TextProvider(host.Plugin.Services.Backend.CultureProvider, host.Plugin.Services.Backend.TranslatorFactory);
+        var disclaimer = new CalculationReportBase(null, null, texts);
+
+        Assert.Equal("Disclaimer", texts.GetText("Disclaimer_Headline"));
+        Assert.Equal("Note", disclaimer.Hint);
+        Assert.Equal("Cable length [m]:", disclaimer.CableLength);
+        Assert.Equal("Infeed impedance [mOhm]:", disclaimer.InfeedImpedance);
+        Assert.Equal(2, disclaimer.InfoAssumptionPoints.Count);
+        Assert.All(disclaimer.CalculationAssumptionPoints.Concat(disclaimer.InfoAssumptionPoints), point => Assert.EndsWith(".", point));
+    }
+}
