@@ -179,18 +179,4 @@ public sealed class AppComponentJobTests : IDisposable
         Assert.True(_changes.HasSubjectChanged);
         _messenger.Verify(messenger => messenger.Publish(It.Is<FileSaveTechMessage>(message => message.IsAutoSave)));
     }
-
-    /// <summary>The host's service locator, holding the services that the component asks it for.</summary>
-    private sealed class Locator(Dictionary<Type, object> services) : IServiceLocator
-    {
-        public object GetService(Type serviceType) => services.GetValueOrDefault(serviceType);
-        public object GetInstance(Type serviceType) => GetService(serviceType);
-        public object GetInstance(Type serviceType, string key) => GetService(serviceType);
-        public TService GetInstance<TService>() => (TService)GetService(typeof(TService));
-        public TService GetInstance<TService>(string key) => GetInstance<TService>();
-        public TService TryGetInstance<TService>() => GetInstance<TService>();
-        public TService TryGetInstance<TService>(string key) => GetInstance<TService>();
-        public IEnumerable<object> GetAllInstances(Type serviceType) => [GetService(serviceType)];
-        public IEnumerable<TService> GetAllInstances<TService>() => [GetInstance<TService>()];
-    }
 }

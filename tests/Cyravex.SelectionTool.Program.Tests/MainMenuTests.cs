@@ -53,18 +53,4 @@ public class MainMenuTests
         public override void OnChange(INotifyPropertyChanged viewModel, GraphChangeSet changes) { }
         public override void OnHide(INotifyPropertyChanged viewModel) { }
     }
-
-    /// <summary>The shell's service locator, holding the services that the commands ask it for.</summary>
-    private sealed class Locator(Dictionary<Type, object> services) : IServiceLocator
-    {
-        public object GetService(Type serviceType) => services.GetValueOrDefault(serviceType);
-        public object GetInstance(Type serviceType) => GetService(serviceType);
-        public object GetInstance(Type serviceType, string key) => GetService(serviceType);
-        public TService GetInstance<TService>() => (TService)GetService(typeof(TService));
-        public TService GetInstance<TService>(string key) => GetInstance<TService>();
-        public TService TryGetInstance<TService>() => GetInstance<TService>();
-        public TService TryGetInstance<TService>(string key) => GetInstance<TService>();
-        public IEnumerable<object> GetAllInstances(Type serviceType) => [GetService(serviceType)];
-        public IEnumerable<TService> GetAllInstances<TService>() => [GetInstance<TService>()];
-    }
 }

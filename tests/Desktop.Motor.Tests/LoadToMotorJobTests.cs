@@ -63,15 +63,15 @@ namespace Desktop.Motor.Tests;
 /// </summary>
 public class LoadToMotorJobTests
 {
-    private static readonly List<string> Log = new();
-    private static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger"
+    internal static readonly List<string> Log = new();
+    internal static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger"
         ? Fake<ISizerLogger>.Of((n, a) => { lock (Log) Log.Add(n + ": " + string.Join(" | ", a)); return null; })
         : null);
 
     private static PinableDouble Value(double value, bool pinned = false) => new(value, pinned, pinned);
 
     /// <summary>A movement as the profile editor adds it: maximum speed, acceleration and distance pinned, then a pause.</summary>
-    private static MotionProfileMovement Movement(int index, double speed, double acceleration, double distance, double pause) => new(index)
+    internal static MotionProfileMovement Movement(int index, double speed, double acceleration, double distance, double pause) => new(index)
     {
         Key = Guid.NewGuid(), Name = new EditableString(string.Empty, true), SumOfPins = 3, RoundingType = RoundingType.None,
         MaxVelocity = Value(speed, true), Acceleration = Value(acceleration, true), Distance = Value(distance, true),
@@ -180,7 +180,7 @@ public class LoadToMotorJobTests
     /// The Hydra plug-in on a plain database made from 054's schema, holding the catalogue gearbox (helical, one stage,
     /// size 1, ratio 5/1, mounting position M1, oil 0, naturally cooled motor).
     /// </summary>
-    private sealed class HydraOnPlainDatabase : HydraApiForSizerImplementation
+    internal sealed class HydraOnPlainDatabase : HydraApiForSizerImplementation
     {
         public HydraOnPlainDatabase() : base(PlainDatabase()) { }
 
@@ -318,7 +318,7 @@ public class LoadToMotorJobTests
         });
     }
 
-    private sealed class PumpContext : SynchronizationContext
+    internal sealed class PumpContext : SynchronizationContext
     {
         private readonly System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object)> _queue = new();
 
@@ -326,7 +326,7 @@ public class LoadToMotorJobTests
 
         public void PumpUntil(Func<bool> done)
         {
-            for (var deadline = DateTime.UtcNow.AddSeconds(10); !done() && DateTime.UtcNow < deadline;)
+            for (var deadline = DateTime.UtcNow.AddSeconds(20); !done() && DateTime.UtcNow < deadline;)
                 if (_queue.TryTake(out var item, 25))
                     item.Item1(item.Item2);
         }

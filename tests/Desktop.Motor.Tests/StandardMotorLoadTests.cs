@@ -58,6 +58,7 @@ using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
 using Xunit;
+using static Desktop.Motor.Tests.LoadToMotorJobTests;
 
 namespace Desktop.Motor.Tests;
 
@@ -68,11 +69,6 @@ namespace Desktop.Motor.Tests;
 /// </summary>
 public class StandardMotorLoadTests
 {
-    private static readonly List<string> Log = new();
-    private static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger"
-        ? Fake<ISizerLogger>.Of((n, a) => { lock (Log) Log.Add(n + ": " + string.Join(" | ", a)); return null; })
-        : null);
-
     [Fact]
     public void DriveSystemsUnderALoad_AreCheckedAgainstIt_TheTooSmallOneFailsAndTheLargeOneFits()
     {
@@ -157,44 +153,6 @@ public class StandardMotorLoadTests
     /// </summary>
     private static void UseHydraOnPlainDatabase() =>
         typeof(HydraApiForSizer).GetField("_ImplementationType", BindingFlags.NonPublic | BindingFlags.Static)!.SetValue(null, typeof(HydraOnPlainDatabase));
-
-    /// <summary>The Hydra plug-in on a plain database holding the catalogue gearbox (helical, one stage, size 1, ratio 5/1, M1, oil 0).</summary>
-    private sealed class HydraOnPlainDatabase : HydraApiForSizerImplementation
-    {
-        public HydraOnPlainDatabase() : base(PlainDatabase()) { }
-
-        private static HydraCalc.HydraCalc.AbstractDBConnection PlainDatabase()
-        {
-            var connection = new SQLiteConnection("Data Source=:memory:");
-            connection.Open();
-            using var command = connection.CreateCommand();
-            command.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Hydra.schema.sql"))
-                + "INSERT INTO Hydra VALUES ('1','1',1,NULL,5,1,1,'0',1,0, 30,0.05,0.01,0,0,0), ('1','1',1,NULL,5,1,1,'0',1,1, 30,0.05,0.01,0,0,0);"
-                + "INSERT INTO HydraTau VALUES ('1','1',1,20);"
-                + "INSERT INTO Mech_Util VALUES ('1','1','1','5','1', 40,45,50,55, 5000,3,20000,25);"
-                + "INSERT INTO Frad_Util VALUES ('1','1','1', 10000, 2000);";
-            command.ExecuteNonQuery();
-            var database = new HydraCalc.HydraCalc.AbstractDBConnection();
-            typeof(HydraCalc.HydraCalc.AbstractDBConnection).GetProperty("conn", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(database, connection);
-            return database;
-        }
-    }
-
-    private static PinableDouble Value(double value, bool pinned = false) => new(value, pinned, pinned);
-
-    private static MotionProfileMovement Movement(int index, double speed, double acceleration, double distance, double pause) => new(index)
-    {
-        Key = Guid.NewGuid(), Name = new EditableString(string.Empty, true), SumOfPins = 3, RoundingType = RoundingType.None,
-        MaxVelocity = Value(speed, true), Acceleration = Value(acceleration, true), Distance = Value(distance, true),
-        Deceleration = new PinableDouble(double.NaN, true, false), Duration = new PinableDouble(double.NaN, false, true),
-        PauseTime = new PinableDouble(pause, true, false), PauseType = PauseType.Holding,
-        Jerk = Value(double.NaN), RoundingTime = Value(double.NaN), Position = Value(double.NaN), ConstantTime = Value(double.NaN),
-        CumulatedTime = Value(double.NaN), AccelerationTime = Value(double.NaN), DecelerationTime = Value(double.NaN),
-        AdditionalMass = Value(double.NaN), PolarDistance = Value(double.NaN), PolarAngle = Value(double.NaN),
-        AdditionalForce = Value(double.NaN), AdditionalTorque = Value(double.NaN), AdditionalInertia = Value(double.NaN), AdditionalAngle = Value(double.NaN),
-        Trapezoid = new PinableBool(false, true), Triangle = new PinableBool(false, true), Stepwise = new PinableBool(false, true),
-        IsBackWard = new PinableBool(index % 2 == 1, true), RecalculationNeedsInCaseOfJerk = true, IsProfileSelectorValid = true, IsMotionDirectionValid = true
-    };
 
     /// <summary>
     /// An axis whose load group holds a rotary table (0.002 kg m², 0.2 Nm friction) turned to and fro by 50 rad at
@@ -301,20 +259,6 @@ public class StandardMotorLoadTests
             "GetMaxDCLinkVoltage" => 720.0,
             _ => null
         });
-    }
-
-    private sealed class PumpContext : SynchronizationContext
-    {
-        private readonly System.Collections.Concurrent.BlockingCollection<(SendOrPostCallback, object)> _queue = new();
-
-        public override void Post(SendOrPostCallback d, object state) => _queue.Add((d, state));
-
-        public void PumpUntil(Func<bool> done)
-        {
-            for (var deadline = DateTime.UtcNow.AddSeconds(20); !done() && DateTime.UtcNow < deadline;)
-                if (_queue.TryTake(out var item, 25))
-                    item.Item1(item.Item2);
-        }
     }
 
     /// <summary>
