@@ -50,7 +50,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralInitial
                 if (key == "CamTrackNumber" || key == "CamOcNumber")
                 {
                     int oldInt;
-                    int.TryParse(value as string, out oldInt);
+                    int.TryParse(Convert.ToString(value), out oldInt);
                     if (oldInt > 0) { return true; }
                 }
             }

@@ -15,6 +15,7 @@ public sealed class NewRuleEngineCatalogFilterFeature : Feature
     /// Each mode needs its own distinct fixed Guid.
     /// </summary>
     public static FeatureMode DisabledMode { get; } = Create(new("F03FA45F-9F09-4390-8ACD-9308F306B5A2"));
+    public static FeatureMode DefaultMode { get; } = DisabledMode;
     public static FeatureMode EnabledMode { get; } = Create(new("745C0A2D-73D9-413D-9DD5-8DB63324A384"));
 
     public static NewRuleEngineCatalogFilterFeature Instance { get; } = new();

@@ -12,6 +12,7 @@ public sealed class RulePrototypeFeature : Feature
     /// These mode Guids must never change or be reused, because stored settings refer to them.
     /// </summary>
     public static FeatureMode DisabledMode { get; } = Create(new("41970E99-0850-4407-A829-80FA02548576"));
+    public static FeatureMode DefaultMode { get; } = DisabledMode;
     public static FeatureMode EnabledMode { get; } = Create(new("8E00BD9F-3D64-4C4B-90B9-2D93F0FDC9E9"));
     public static FeatureMode UseNewRulesMode { get; } = Create(new("9450C0EE-4A15-436C-BD89-B43A76E9191D"));
     public static FeatureMode SimulateDifferenceMode { get; } = Create(new("36235064-CD04-4CF5-990C-3E6ED87FD34B"));

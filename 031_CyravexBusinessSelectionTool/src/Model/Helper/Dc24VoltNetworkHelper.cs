@@ -273,13 +273,13 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
         private static IEnumerable<string> GetDc24VoltNetworkErrorTextIds(Identifiable identifiable)
         {
             // A missing property, or one of another type, yields an empty list rather than null.
-            var texts = identifiable.GetProperty("Dc24VoltNetworkErrorText") as ScalarTypeList<string>;
+            var texts = identifiable.GetProperty("Dc24VoltNetworkErrorText") as ScalarTypeList<object>;
             if (texts == null)
             {
                 return new List<string>();
             }
 
-            return new List<string>(texts);
+            return texts.Select(x => x.ToString()).ToList();
         }
 
         /// <summary>
@@ -767,7 +767,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
             if (messageList.Count == 0)
             {
                 element.SetProperty("Dc24VoltNetworkErrorStatus", "Ok");
-                element.SetProperty("Dc24VoltNetworkErrorText", new ScalarTypeList<string>());
+                element.SetProperty("Dc24VoltNetworkErrorText", new ScalarTypeList<object>());
             }
             else
             {
@@ -792,7 +792,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
                 // The status is "Error" if any entry has severity "Error". Otherwise a non-empty
                 // list always yields "Warning", whatever the other severities are.
                 element.SetProperty("Dc24VoltNetworkErrorStatus", hasError ? "Error" : "Warning");
-                element.SetProperty("Dc24VoltNetworkErrorText", new ScalarTypeList<string>(texts));
+                element.SetProperty("Dc24VoltNetworkErrorText", new ScalarTypeList<object>(texts));
             }
         }
 

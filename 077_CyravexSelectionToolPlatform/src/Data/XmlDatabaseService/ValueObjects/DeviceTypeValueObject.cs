@@ -1,4 +1,4 @@
-// Missing from the first commit: a device type as the product database reads it (DeviceTypes.xml, or only its id from a data source extension).
+// Missing from the first commit: a device type as the product database reads it (DeviceTypes.xml, or only its id from a data source extension, which is published).
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 
 namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.ValueObjects;
@@ -8,6 +8,7 @@ public class DeviceTypeValueObject
     public DeviceTypeValueObject(string id)
     {
         Id = id;
+        Published = true;
     }
 
     public DeviceTypeValueObject(DeviceTypesDeviceType deviceType)
