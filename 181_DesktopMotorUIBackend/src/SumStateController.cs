@@ -218,13 +218,13 @@ namespace Desktop.Motor.UI.Backend
 
                         // When the motor reports constraints, they are replaced by constraints
                         // built from the axis combination result. A null value stays null, and its
-                        // entry counts as NotValidated.
+                        // entry counts as Irrelevant.
                         if (dimensioningStatusConstraints != null)
                         {
                             dimensioningStatusConstraints = new Shared.Motor.DomainModel.MotorDimensioningStatusConstraints(freqConvMotorCombisValidationResult);
                         }
 
-                        // Any missing partial result enters the list as NotValidated. Adding a new
+                        // Any missing partial result enters the list as Irrelevant. Adding a new
                         // partial status needs an entry here and a matching argument in the
                         // constructor call below.
                         List<Shared.Common.DomainModel.Commons.Enums.ValidationResult> stateList =
@@ -232,23 +232,23 @@ namespace Desktop.Motor.UI.Backend
                                 {
                                             configInputvalidationResult, 
                                             freqConvMotorCombisValidationResult,
-                                            dimensioningStatusConstraints?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
-                                            dimensioningStatusEnvironment?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusLoadMotor?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
-                                            dimensioningStatusMains?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusProductAvailableInDataBase ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
-                                            dimensioningStatusOperatingConditions ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusPortfolioSettings?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown, 
-                                            inputcurrent_Ok_CurrentCalculable ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusSelectedFreqConv ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            brakingResistorCheckStatus?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusGearBox?.DimSpecsAndPortfolio?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusGearBox?.Mechanical?.SumState is null or Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant ? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown : (Shared.Common.DomainModel.Commons.Enums.ValidationResult)dimensioningStatusGearBox?.Mechanical?.SumState,
-                                            dimensioningStatusServiceFactor ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            dimensioningStatusDimensioningSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            linearMotorStatusDimSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            electricalBrakingChecksResult?.Ok_Applicability ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
-                                            linearMotorElectricalBrakingChecksResult?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown,
+                                            dimensioningStatusConstraints?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant, 
+                                            dimensioningStatusEnvironment?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusLoadMotor?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant, 
+                                            dimensioningStatusMains?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusProductAvailableInDataBase ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant, 
+                                            dimensioningStatusOperatingConditions ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusPortfolioSettings?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant, 
+                                            inputcurrent_Ok_CurrentCalculable ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusSelectedFreqConv ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            brakingResistorCheckStatus?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusGearBox?.DimSpecsAndPortfolio?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusGearBox?.Mechanical?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusServiceFactor ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            dimensioningStatusDimensioningSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            linearMotorStatusDimSpecs?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            electricalBrakingChecksResult?.Ok_Applicability ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
+                                            linearMotorElectricalBrakingChecksResult?.SumState ?? Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant,
                                         };
                         // The details link is shown only when a motor exists and the calculated
                         // path is taken.

@@ -205,7 +205,7 @@ public class LoadToMotorJobTests
     /// An axis whose load group holds the named mechanical system and a to-and-fro motion profile, with the load side's
     /// factories (167) that 190 registers on the project.
     /// </summary>
-    private static (IAxis Axis, IProject Project, LoadDiscretizerFactory Discretizer, MechanicalSystemLoadDataProviderForRotaryMotorsFactory MechanicalLoads)
+    internal static (IAxis Axis, IProject Project, LoadDiscretizerFactory Discretizer, MechanicalSystemLoadDataProviderForRotaryMotorsFactory MechanicalLoads)
         LoadedAxis(string system, string values, double speed, double acceleration, double distance, GearedSpecificDimSpecs geared = null)
     {
         var definition = new MechanicalSystemsLoader().GetMechanicalSystemDefinitions().Single(d => d.Name == system);
@@ -296,7 +296,7 @@ public class LoadToMotorJobTests
     }
 
     /// <summary>The converter and axis data of the axis; the axis data for motors (control modes, manufacturers) come from the portfolio tables.</summary>
-    private static AuxiliaryInterfacesFactory Auxiliaries(IProject project, Shared.Database.Infrastructure.DbContext.SizerContextProvider provider) => new(
+    internal static AuxiliaryInterfacesFactory Auxiliaries(IProject project, Shared.Database.Infrastructure.DbContext.SizerContextProvider provider) => new(
         Fake<IConverterDataProviderFactory>.Of((name, args) => name == "GetConverterDataProvider" && (string)args[0] == "ax1" ? Converter() : null),
         Fake<IConverterDataProviderForDriveSystemFactory>.Of(),
         new AxisDataFactory(project, new PortfolioSelectionDbAdapter(provider, Fake<IProductSeriesFeatureFilter>.Of((_, _) => true)), null, null),

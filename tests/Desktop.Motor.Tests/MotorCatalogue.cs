@@ -85,6 +85,14 @@ internal sealed class MotorCatalogue : IDisposable
         context.SaveChanges();
     }
 
+    /// <summary>Writes further rows, or changes to the rows above, that a test needs on the same file.</summary>
+    public void Write(Action<SizerContext> rows)
+    {
+        using var context = new SizerContext(_path, false, null, null, _pool);
+        rows(context);
+        context.SaveChanges();
+    }
+
     /// <summary>The read-only context provider the program registers for the product database.</summary>
     public SizerContextProvider Provider() => new(_path, _pool);
 
@@ -122,6 +130,12 @@ internal sealed class MotorCatalogue : IDisposable
             });
             context.SaveChanges();
         }
+        return ThermalStore();
+    }
+
+    /// <summary>The provider of the thermal-parameter store beside the catalogue (no rows).</summary>
+    public SizerDtbeContextProvider ThermalStore()
+    {
         using (var thermal = new SizerDtbeContext(_dtbePath, false, "", null, null, _dtbePool)) thermal.Database.EnsureCreated();
         return new SizerDtbeContextProvider(_dtbePath, "", _dtbePool);
     }
@@ -130,7 +144,7 @@ internal sealed class MotorCatalogue : IDisposable
     private readonly string _dtbePath = Path.Combine(Path.GetTempPath(), $"motors-dtbe-{Guid.NewGuid():N}.db");
     private readonly SqliteConnectionPool _dtbePool = new();
 
-    private static CurveDataDb<CurvePoint2DDb> Curve(params (double X, double Y)[] points)
+    internal static CurveDataDb<CurvePoint2DDb> Curve(params (double X, double Y)[] points)
     {
         var list = new List<CurvePoint2DDb>();
         foreach (var (x, y) in points) list.Add(new CurvePoint2DDb(x, y));

@@ -326,9 +326,9 @@ public class StandardMotorLoadTests
             var curve = new MotorCurveDb
             {
                 Id = id, CharacteristicId = "K" + id, MaxCurveShiftFactor = 1, ReferenceVoltage = 400,
-                ContinuousMotorCurve = Curve((0, continuousTorque), (6000, continuousTorque), (8000, continuousTorque * 0.7)),
-                MaxMotorCurve = Curve((0, 3.8), (6000, 3.8), (8000, 2.4)),
-                VoltageLimitCurve = Curve((0, 3.8), (6000, 3.8), (8000, 2.4))
+                ContinuousMotorCurve = MotorCatalogue.Curve((0, continuousTorque), (6000, continuousTorque), (8000, continuousTorque * 0.7)),
+                MaxMotorCurve = MotorCatalogue.Curve((0, 3.8), (6000, 3.8), (8000, 2.4)),
+                VoltageLimitCurve = MotorCatalogue.Curve((0, 3.8), (6000, 3.8), (8000, 2.4))
             };
             var operational = new StdMotorOperationalDb
             {
@@ -361,9 +361,6 @@ public class StandardMotorLoadTests
         public SizerContextProvider Provider() => new(_path, _pool);
 
         public SizerDtbeContextProvider ThermalStore() => new(_dtbePath, "", _dtbePool);
-
-        private static CurveDataDb<CurvePoint2DDb> Curve(params (double X, double Y)[] points) =>
-            new() { CurvePoints = points.Select(p => new CurvePoint2DDb(p.X, p.Y)).ToList() };
 
         public void Dispose()
         {

@@ -45,9 +45,9 @@ public class ConverterSelectionStatusTests
 {
     private const int Series = 7;
 
-    private static readonly CurveData3D AmbientCurve = new([new(40, 1000, 1), new(40, 2000, 0.9), new(50, 1000, 0.9), new(50, 2000, 0.8)]);
+    internal static readonly CurveData3D AmbientCurve = new([new(40, 1000, 1), new(40, 2000, 0.9), new(50, 1000, 0.9), new(50, 2000, 0.8)]);
 
-    private static IServiceInfrastructure Infrastructure()
+    internal static IServiceInfrastructure Infrastructure()
     {
         var logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger" ? Fake<ISizerLogger>.Of() : null);
         return Fake<IServiceInfrastructure>.Of((name, _) => name == "get_SizerLogging" ? logging : null);
@@ -59,7 +59,7 @@ public class ConverterSelectionStatusTests
             default, false, [], null, new SelectedSafetyPortfolioSettings(default, default, default)),
         StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, Fake<ILoadDataProviderForRotaryMotors>.Of(), null, null, null, null, null, null, null);
 
-    private static AmbientConditions Ambient() => new(1000, 40, 25);
+    internal static AmbientConditions Ambient() => new(1000, 40, 25);
 
     private static ConverterVoltageData Voltage() => new(StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, new SZDouble(400));
 

@@ -746,8 +746,8 @@ namespace Shared.Converter.DomainServices.Common
 
         /// <summary>
         /// The minimum pulse frequency needed for the maximum output frequency depends on the
-        /// control mode. A null output frequency or a null control mode gives null, and any control
-        /// mode not listed here throws.
+        /// control mode. A null output frequency, a null control mode or a control mode not listed
+        /// here (no V/f requirement) gives null.
         /// </summary>
         private static double? GetNecessaryPulseFrequency(
             double? outputFrequency,
@@ -782,8 +782,6 @@ namespace Shared.Converter.DomainServices.Common
                         necessaryPulseFrequency = outputFrequency * 12;
                         break;
                     }
-                default:
-                    throw new System.InvalidOperationException();
             }
 
             return necessaryPulseFrequency;

@@ -513,7 +513,11 @@ public static partial class ConverterExtensionMethods
         return coolingMethodDb switch
         {
             FreqConvCoolingMethodDb.WaterCooling => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.WaterCooling,
+            FreqConvCoolingMethodDb.WaterCooledColdPlate => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.WaterCooledColdPlate,
+            FreqConvCoolingMethodDb.AirCooled => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.AirCooled,
+            FreqConvCoolingMethodDb.AirCooledPushThrough => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.AirCooledPushThrough,
             FreqConvCoolingMethodDb.SelfVentilated => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.SelfVentilated,
+            FreqConvCoolingMethodDb.Liquid => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.Liquid,
             _ => Shared.Converter.DomainModel.Common.Enums.CoolingMethod.UNKNOWN
         };
     }

@@ -292,14 +292,13 @@ namespace Shared.Motor.ApplicationServices.Common
                 var detailedRangeLimitResult7 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
                 var detailedRangeLimitResult8 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
                 var detailedRangeLimitResult9 = DetailedRangeLimitResult.CreateWithValidationOnly(ValidationResult.Irrelevant);
-                // The lifetime check starts as not validated rather than hidden, unlike the range
-                // limits, which all start as do not display.
-                var lifeTimeStatus = ValidationResult.Unknown;
+                // The lifetime check, like the range limits, starts as not validated (Irrelevant).
+                var lifeTimeStatus = ValidationResult.Irrelevant;
                 var lifeTimeMinimumRating = default(SZDouble?);
                 var lifeTimeL10LifeTime = default(SZDouble?);
                 var lifeTimeRequiredLifeTimeCheck = default(ValidationResult?);
                 var lifeTimeMinimumRatingCheck = default(double?);
-                var lifeTimeL10LifeTimeCheck = new ValidationResult?(ValidationResult.Unknown);
+                var lifeTimeL10LifeTimeCheck = new ValidationResult?(ValidationResult.Irrelevant);
                 var lifeTimeSBminCheck = default(double?);
                 var lifeTimeLh10CheckResult = default(ValidationResult?);
                 var detailedResults = new PlanetaryGearboxDetailsResults(

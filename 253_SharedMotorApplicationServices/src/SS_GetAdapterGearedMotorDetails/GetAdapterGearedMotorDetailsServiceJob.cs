@@ -599,17 +599,17 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             // Everything is left at DoCheck except the basic and operational data flags, because
             // without operational data no check could be run.
             var motorDimensioningStatus = new MotorDimensioningStatus(
-                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown,
-                    ValidationResult.Unknown),
-                new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown,
-                    ValidationResult.Unknown),
-                new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
-                new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
-                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
-                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown),
+                new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant),
+                new MotorDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant),
+                new MotorDimensioningStatusConstraints(ValidationResult.Irrelevant),
+                new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant),
+                new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant),
+                new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant),
                 (newMotorProductData.BasicData == null) ? ValidationResult.Error : ValidationResult.Ok,
                 newMotorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Error,
-                ValidationResult.Unknown
+                ValidationResult.Irrelevant
             );
 
             var motorInertia = newMotorProductData.BasicData?.MotorInertia.Value ?? 0;
@@ -679,17 +679,17 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                 adapterOrderNoOp.GetOrderNumberWithShortOptionsAsString(),
                 matchingAdapterMotorValid,
                 matchingGearboxAdapterValid,
-                ValidationResult.Unknown,
+                ValidationResult.Irrelevant,
                 motorCompleteDimensioningData,
                 gearboxGeneralData,
-                new GearBoxDimensioningStatus(ValidationResult.Unknown),
+                new GearBoxDimensioningStatus(ValidationResult.Irrelevant),
                 new GearBoxDimensioningResults(),
                 new GearBoxAdapterProductData(gearBoxAdapterProductData.GeneralData, gearBoxAdapterProductData.MechanicalData, gearBoxAdapterProductData.MatchingData),
-                new GearBoxAdapterDimensioningStatus(ValidationResult.Unknown,
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown),
+                new GearBoxAdapterDimensioningStatus(ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant),
                 new GearBoxAndAdapterCombinedDetailsResults(
                     new SZDouble(double.NaN),
                     null,

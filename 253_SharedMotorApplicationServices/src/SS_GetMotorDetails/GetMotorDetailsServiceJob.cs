@@ -486,15 +486,15 @@ public class GetMotorDetailsServiceJob : ServiceJobExBase<GetMotorDetailsInput, 
         // Only the basic-data and operational-data slots are evaluated here; every other status
         // stays NotYetTested, because no checks have been run.
         var dimensioningStatus = new MotorDimensioningStatus(
-        new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
-        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
-        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
-        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
-        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
-        new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown),
+        new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+        new MotorDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+        new MotorDimensioningStatusConstraints(ValidationResult.Irrelevant),
+        new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant),
+        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant),
+        new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant),
         motorProductData.BasicData == null ? ValidationResult.Error : ValidationResult.Ok,
         motorProductData.IsOperationalDataAvailable ? ValidationResult.Ok : ValidationResult.Error,
-        ValidationResult.Unknown);
+        ValidationResult.Irrelevant);
 
         // A missing BasicData gives an inertia of 0; the same value is used both as the motor
         // inertia and as the sum of internal inertia.

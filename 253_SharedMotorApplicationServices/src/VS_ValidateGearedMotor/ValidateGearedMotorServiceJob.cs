@@ -612,7 +612,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                                 new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Error),
                                 ValidationResult.Irrelevant,
                                 ValidationResult.Error,
-                                ValidationResult.Unknown));
+                                ValidationResult.Irrelevant));
         }
 
         /// <summary>
@@ -624,7 +624,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
             return new ValidateGearedMotorResult(
                             dimensioningStatus: new MotorDimensioningStatus(
                                 new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Error, ValidationResult.Error),
-                                new MotorDimensioningStatusMains(ValidationResult.Error, ValidationResult.Error, ValidationResult.Unknown),
+                                new MotorDimensioningStatusMains(ValidationResult.Error, ValidationResult.Error, ValidationResult.Irrelevant),
                                 new MotorDimensioningStatusConstraints(ValidationResult.Error),
                                 new MotorDimensioningStatusLoadMotor(ValidationResult.Error),
                                 new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error),
@@ -651,8 +651,8 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                                 new MotorDimensioningStatusLoadMotor(),
                                 new MotorDimensioningStatusPortfolioSettings(),
                                 new MotorDimensioningStatusDimensioningSpecs(),
-                                ValidationResult.Unknown,
-                                ValidationResult.Unknown,
+                                ValidationResult.Irrelevant,
+                                ValidationResult.Irrelevant,
                                 ValidationResult.Error));
         }
 
@@ -670,7 +670,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateGearedMotor
                 new MotorDimensioningStatusPortfolioSettings(ValidationResult.Error),
                 new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Error),
                 ValidationResult.Irrelevant,
-                ValidationResult.Unknown,
+                ValidationResult.Irrelevant,
                 ValidationResult.Error);
 
             // The default VPM is passed as null explicitly, so this error result carries no

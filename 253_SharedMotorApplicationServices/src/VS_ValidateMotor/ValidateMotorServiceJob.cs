@@ -375,28 +375,28 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             return new ValidateMotorResult(
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusConstraints(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusLoadMotor(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusPortfolioSettings(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusDimensioningSpecs(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                         ValidationResult.Unknown,
-                        ValidationResult.Unknown,
+                        ValidationResult.Irrelevant,
                         ValidationResult.Error
                     ),
                 default,
@@ -418,8 +418,8 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
                     ValidationResult.Error
                 ),
                 new MotorDimensioningStatusConstraints(),
@@ -427,7 +427,7 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
                 new MotorDimensioningStatusPortfolioSettings(),
                 new MotorDimensioningStatusDimensioningSpecs(),
                         ValidationResult.Unknown,
-                        ValidationResult.Unknown,
+                        ValidationResult.Irrelevant,
                         ValidationResult.Unknown
                     ),
                 default,
@@ -475,25 +475,25 @@ namespace Shared.Motor.ApplicationServices.VS_ValidateMotor
             return new ValidateMotorResult(
             new MotorDimensioningStatus(
                 new MotorOrGearboxDimensioningStatusEnvironment(
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusMains(
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusConstraints(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusLoadMotor(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusPortfolioSettings(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                 new MotorDimensioningStatusDimensioningSpecs(
-                    ValidationResult.Unknown
+                    ValidationResult.Irrelevant
                 ),
                         ValidationResult.Unknown,
                         ValidationResult.Error,

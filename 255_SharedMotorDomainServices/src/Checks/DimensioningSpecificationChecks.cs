@@ -44,7 +44,7 @@ namespace Shared.Motor.DomainServices.Checks
             if (motorProductData is null || motorDimSpecs is null)
             {
                 // -> if there is no motor available -> show DimSpec tab pages without check symbols
-                return new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
+                return new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant);
             }
 
             // check product data against dim specs
@@ -69,13 +69,13 @@ namespace Shared.Motor.DomainServices.Checks
         {
             if (gearBoxProductData is null)
             {
-                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Unknown, ValidationResult.Unknown);
+                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Irrelevant, ValidationResult.Irrelevant);
             }
 
             if (gearedSpecificDimSpecs is null)
             {
                 // -> if there is no geared specific dimspec available -> show DimSpec tab pages without check symbols
-                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Unknown, ValidationResult.Unknown);
+                return new GearboxDimensioningStatusDimSpecs(ValidationResult.Irrelevant, ValidationResult.Irrelevant);
             }
 
             // Stays IsNotRelevant when no gearbox type is specified; otherwise the product type id

@@ -118,7 +118,7 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
         }
 
         // No user air gap accepts the motor. A user gap at least the motor's gap passes; a smaller
-        // one gives Unchecked rather than NotOk.
+        // one gives Irrelevant (not checked) rather than Error.
         if (userAirGap is null)
         {
             return ValidationResult.Ok;
@@ -128,6 +128,6 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
         {
             return ValidationResult.Ok;
         }
-        return ValidationResult.Unknown;
+        return ValidationResult.Irrelevant;
     }
 }

@@ -56,21 +56,21 @@ namespace Shared.Motor.DomainServices.Checks
 		{
 			if (!selectedControlMode.HasValue)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			// not possible to check, if no axisDataForMotors avail
 			if (axisDataForMotors == null)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			// shouldn't happen normally, but anyway... 
 			if (!axisDataForMotors.IsOneMotorSeriesLimitedForVectorControl())
 			{
-				// Undefined is returned when no motor series is limited for vector control, so the
+				// Irrelevant is returned when no motor series is limited for vector control, so the
 				// mode check only applies to limited series.
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			// Failed only when the selected mode is absent from the modes supported for this motor

@@ -180,7 +180,7 @@ namespace Shared.Motor.DomainServices.Checks
 		{
 			if (!fcSeriesId.HasValue)
 			{
-				return ValidationResult.Unknown;
+				return ValidationResult.Irrelevant;
 			}
 
 			// Linear motors pass no shaft height, and their rated power is cast to SZDouble for

@@ -49,7 +49,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                     return PlanetaryGearboxResults.SumState;
                 }
 
-                return ValidationResult.Unknown;
+                return ValidationResult.Irrelevant;
             }
         }
     }

@@ -15,7 +15,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
         /// Calculates the currents given the <paramref name="loadsOnMotor"/>.
         /// </summary>
         /// <param name="currentCalcAllowed">Is current calculation allowed or is the maximum motor force exceeded.
-        /// In this case the <see cref="MotorCurrentsForLoad"/> type will get the <see cref="ValidationResult.NotChecked"/> status.</param>
+        /// In this case the <see cref="MotorCurrentsForLoad"/> type will get the <see cref="ValidationResult.Irrelevant"/> status (not checked).</param>
         /// <param name="terminalVoltage">Voltage at the terminals of the motor (e.g. from the inverter)</param>
         /// <param name="dcLinkVoltage">The maximum measured DC voltage of the frequency converter (necessary for feedback calculation)</param>
         /// <param name="loadsOnMotor">The loads used for motor dimensioning</param>
@@ -69,10 +69,10 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             }
 
             // When current calculation is not allowed, only the stall current is kept and the
-            // result is marked NotChecked; the braking value and the course are dropped.
+            // result is marked Irrelevant (not checked); the braking value and the course are dropped.
             if (!currentCalcAllowed)
             {
-                return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(null, null, null, currentsForLoads?.CurrentsForLoad.MotorStallCurrent, ValidationResult.Unknown), null, null);
+                return new MotorCurrentsForLoadsWithCourse(new MotorCurrentsForLoad(null, null, null, currentsForLoads?.CurrentsForLoad.MotorStallCurrent, ValidationResult.Irrelevant), null, null);
             }
 
             return new MotorCurrentsForLoadsWithCourse(currentsForLoads?.CurrentsForLoad, braking, currentsForLoads?.CurrentCourse);

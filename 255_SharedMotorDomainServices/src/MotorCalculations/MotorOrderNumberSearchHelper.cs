@@ -48,12 +48,12 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             for (int i = 0; i < motorProductsSortedByMatchingShortOptions.Count; i++)
             {
                 var currentMotor = motorsAfterVoltageCheck[motorProductsSortedByMatchingShortOptions[i]];
-                // A null check result is treated as NotChecked, which accepts the motor.
-                var dimStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(currentMotor, null, motorDimensioningSpecifications, axisDataForMotors) ?? new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Unknown);
+                // A null check result is treated as not checked (Irrelevant), which accepts the motor.
+                var dimStatus = motorDimSpecChecks.CheckMotorAgainstDimSpecs(currentMotor, null, motorDimensioningSpecifications, axisDataForMotors) ?? new MotorDimensioningStatusDimensioningSpecs(ValidationResult.Irrelevant);
                 // The first motor in option-match order that passes or is not checked wins;
                 // otherwise the first one with a warning, otherwise the best option match despite
                 // errors.
-                if (dimStatus.SumState == ValidationResult.Ok || (dimStatus.SumState == ValidationResult.Unknown))
+                if (dimStatus.SumState == ValidationResult.Ok || (dimStatus.SumState == ValidationResult.Irrelevant))
                 {
                     return currentMotor;
                 }
@@ -96,8 +96,8 @@ namespace Shared.Motor.DomainServices.MotorCalculations
 
                 var errors = MotorValidationChecks.CheckMotorOrDriveSystemVoltageRequirements(mVD, motor.OperationalData.MinVoltage, motor.OperationalData.MaxVoltage, motor.OperationalData.MaxDcLinkVoltage);
 
-                // Only motors whose voltage check is Ok or NotChecked are kept.
-                if (ValidationResult.Ok == errors.SumState || ValidationResult.Unknown == errors.SumState)
+                // Only motors whose voltage check is Ok or not checked (Irrelevant) are kept.
+                if (ValidationResult.Ok == errors.SumState || ValidationResult.Irrelevant == errors.SumState)
                 {
                     result.Add(motor);
                 }

@@ -7,9 +7,9 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
     {
         public (ValidationResult, DimensioningResultsOverload) CalculateOverload()
         {
-            // Cancelled with an empty result, so a method lacking its inputs produces no verdict
-            // rather than a false Ok.
-            return (ValidationResult.Unknown, new DimensioningResultsOverload());
+            // No overload check applies: Irrelevant with an empty result, no verdict of its own,
+            // which the sum state ranks below Ok.
+            return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Shared.Motor.DomainServices.OverloadCalculations
         {
             if (_deltaT == null || _currents == null )
             {
-                return (ValidationResult.Unknown, new DimensioningResultsOverload());
+                return (ValidationResult.Irrelevant, new DimensioningResultsOverload());
             }
 
             // The first cycle starts cold: zero sum, zero peak, no time and no overload yet.

@@ -50,7 +50,7 @@ public class ProductFilterController : IController
 
     public FilterEnumSelect SuitabilityFilter { get; private set; }
 
-    public FilterRange PowerFilter { get; } = new(FilterCriteria.FilterID_Power, UnitGroupId.Power);
+    public FilterRange PowerFilter { get; } = new(FilterCriteria.FilterID_RatedPower, UnitGroupId.Power);
 
     public FilterEnumSelect ProductSeriesFilter { get; private set; }
 

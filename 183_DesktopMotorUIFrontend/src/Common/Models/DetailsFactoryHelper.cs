@@ -188,9 +188,9 @@ namespace Desktop.Motor.UI.Frontend.Common.Models
                 return models;
             }
 
-            // Undefined and Info mean no overload check applies, so no utilization row is shown at
-            // all.
-            if (overloadStatus == ValidationResult.Unknown || overloadStatus == ValidationResult.Warning)
+            // Irrelevant (not checked) and Info (Warning) mean no overload check applies, so no
+            // utilization row is shown at all.
+            if (overloadStatus == ValidationResult.Irrelevant || overloadStatus == ValidationResult.Warning)
             {
                 return models;
             }

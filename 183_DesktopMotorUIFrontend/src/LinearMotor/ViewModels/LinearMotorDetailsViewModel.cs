@@ -376,8 +376,8 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
     /// </summary>
     private void HandleTerminalVoltage(GetLinearMotorDetailsResult getMotorDetailsResult, ObservableCollection<SuitabilityDetailModel> detailModels, bool showDetails)
     {
-        var sumResult = SumStateCalculator.GetSumState(new List<ValidationResult> { getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Min ?? ValidationResult.Unknown,
-                getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Max ?? ValidationResult.Unknown });
+        var sumResult = SumStateCalculator.GetSumState(new List<ValidationResult> { getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Min ?? ValidationResult.Irrelevant,
+                getMotorDetailsResult.DimensioningStatus?.Mains.Ok_Voltage_Max ?? ValidationResult.Irrelevant });
         var result = UnitGlobalization.ConvertValuesToOptimalUnit(
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMin),
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMax),

@@ -81,10 +81,10 @@ public class LineModuleComplexChecks
         if (dcLinkDataInput.PowerRequirements != null)
         {
             dimResultsLineModuleSum = new LineModulePowerData(
-                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.MaxPower, UnitId.kW, UnitId.Kilowatt),
-                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.ContinuousPower, UnitId.kW, UnitId.Kilowatt),
-                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.RegenerativeMaxPower, UnitId.kW, UnitId.Kilowatt),
-                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.RegenerativeContinuousPower, UnitId.kW, UnitId.Kilowatt));
+                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.MaxPower, UnitId.W, UnitId.Kilowatt),
+                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.ContinuousPower, UnitId.W, UnitId.Kilowatt),
+                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.RegenerativeMaxPower, UnitId.W, UnitId.Kilowatt),
+                                            this._unitConverter.Convert(dcLinkDataInput.PowerRequirements.RegenerativeContinuousPower, UnitId.W, UnitId.Kilowatt));
         }
 
         // Cancellation is checked before the motor-current calculations, which take the token too.
@@ -180,7 +180,7 @@ public class LineModuleComplexChecks
         // check cannot be made.
         if (!this._considerOptions || Siemens.Sizer.Significance.Compare.Double.IsEqual(effectivePowerCableLength, 0))
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
         // The shielded limit is required; the Cat2 and Cat3 limits are read only after this guard.
         if (this._configConsequencies?.ShieldedCableLimit == null)
@@ -219,7 +219,7 @@ public class LineModuleComplexChecks
         // Without a supply voltage on the DC link nothing can be compared.
         if (!dcLinkSupplyVoltage.HasValue)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // Equal voltages are accepted.
@@ -265,14 +265,14 @@ public class LineModuleComplexChecks
             return ValidationResult.Ok;
         }
 
-        return ValidationResult.Unknown;
+        return ValidationResult.Irrelevant;
     }
 
     internal ValidationResult CheckLineModuleType(Shared.Common.DomainModel.Commons.Enums.LineModule dcLinkLineModuleType, bool ignoreCheck)
     {
         if (ignoreCheck)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // None is not a valid DC-link type here and throws, unless ignoreCheck returned earlier.
@@ -298,7 +298,7 @@ public class LineModuleComplexChecks
     {
         if (isCombiProduct)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // A DC link without a cooling method never matches a product.
@@ -319,7 +319,7 @@ public class LineModuleComplexChecks
     {
         if (isCombiProduct)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // A product without construction data is checked as None.
@@ -337,7 +337,7 @@ public class LineModuleComplexChecks
     {
         if (this._lineModuleProductData is not CombiProductData combiProductData)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // FirstOrDefault on a dictionary returns a default pair with a null key when no Axis4 slot
@@ -366,7 +366,7 @@ public class LineModuleComplexChecks
     {
         if (this._lineModuleProductData is not CombiProductData)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // A double motor module in either expansion slot triggers the checks below.
@@ -418,7 +418,7 @@ public class LineModuleComplexChecks
     {
         if (ignoreChecks || !isCombiProduct)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // Frame sizes starting with "A" need no expansion-axes cable; others with expansion
@@ -438,7 +438,7 @@ public class LineModuleComplexChecks
     {
         if (!isCombiProduct)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // There is only one module that has the brake chopper integrated in the common DC-Link.
@@ -454,7 +454,7 @@ public class LineModuleComplexChecks
     {
         if (!isCombiProduct)
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // A null sum compares false and passes. The product's DC-link current must have a value

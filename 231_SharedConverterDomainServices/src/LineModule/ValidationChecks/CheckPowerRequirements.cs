@@ -27,11 +27,9 @@ public static class CheckPowerRequirements
 
         if(powerRequirementsOnDcLink is not null && lineModuleAdjustedData is not null)
         {
-            const UnitId requiredUnitId = UnitId.PowerKw;
-            const UnitId convertedUnitId = UnitId.PowerW;
+            const UnitId requiredUnitId = UnitId.PowerW;
+            const UnitId convertedUnitId = UnitId.PowerKw;
 
-            // The arguments are passed as PowerKw then PowerW, although the variables are named
-            // for kilowatts.
             var maxPowerKiloWatt = unitConverter.Convert(
                 powerRequirementsOnDcLink.MaxPower,
                 requiredUnitId,

@@ -8,11 +8,11 @@ public static class CheckTotalDcLinkCapacitance
     public static ValidationResult Check(LineModuleAdjustedData lineModuleProductData,
         double totalCapacitanceOnDcLink)
     {
-        // A null module or an absent MaxDriveLineUp becomes NaN and ends as Undefined.
+        // A null module or an absent MaxDriveLineUp becomes NaN and ends as Irrelevant.
         var maxDriveList = lineModuleProductData?.MaxDriveLineUp ?? double.NaN;
         if(double.IsNaN(maxDriveList))
         {
-            return ValidationResult.Unknown;
+            return ValidationResult.Irrelevant;
         }
 
         // Capacitance exactly at the limit still passes.

@@ -213,15 +213,15 @@ public class GetLinearMotorDetailsServiceJob : ServiceJobExBase<GetLinearMotorDe
         // derived from the record itself.
         var dimStatus = new LinearMotorDimensioningStatus
         (
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
-            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
+            new(global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant),
             motorProductData.BasicData == null ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok,
             motorProductData.IsOpDataAvailable ? global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok : global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error,
-            global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Unknown
+            global::Shared.Common.DomainModel.Commons.Enums.ValidationResult.Irrelevant
         );
         var result = new LinearMotorCompleteDimensioningData(motorProductData, null, null, dimStatus, null, null, null, null, null, null, null, null, null, null, null);
         return result;

@@ -188,13 +188,13 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     private static ValidateLinearMotorResult ReturnWithDcLinkVoltageDataNotAvailableValidationError() 
     { 
         return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Unknown),
                                                                                                         new MotorDimensioningStatusConstraints(),
                                                                                                         new MotorDimensioningStatusLoadMotor(),
                                                                                                         new MotorDimensioningStatusPortfolioSettings(),
                                                                                                         new LinearMotorStatusDimSpecs(),
                                                                                                         ValidationResult.Unknown,
-                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Irrelevant,
                                                                                                         ValidationResult.Unknown),
                                                                                                         null,
                                                                                                         null,
@@ -229,14 +229,14 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     /// </summary>
     private ValidateLinearMotorResult ReturnWithAssumedFreConvSeriousIdNotAvailableValidationError()
     {
-        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
-                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unknown),
+        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant),
+                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Irrelevant),
                                                                                                         ValidationResult.Unknown,
-                                                                                                        ValidationResult.Unknown,
+                                                                                                        ValidationResult.Irrelevant,
                                                                                                         ValidationResult.Unknown),
                                                                                                         null,
                                                                                                         null,
@@ -249,12 +249,12 @@ public class ValidateLinearMotorServiceJob : ServiceJobExBase<ValidateLinearMoto
     /// </summary>
     private static ValidateLinearMotorResult ReturnWithOperationalDataNotAvailable()
     {
-        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Unknown, ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Unknown, ValidationResult.Unknown, ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Unknown),
-                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Unknown),
-                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Unknown),
+        return new ValidateLinearMotorResult(dimensioningStatus: new LinearMotorDimensioningStatus(new MotorOrGearboxDimensioningStatusEnvironment(ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusMains(ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusConstraints(ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusLoadMotor(ValidationResult.Irrelevant),
+                                                                                                        new MotorDimensioningStatusPortfolioSettings(ValidationResult.Irrelevant),
+                                                                                                        new LinearMotorStatusDimSpecs(ValidationResult.Irrelevant),
                                                                                                         ValidationResult.Unknown,
                                                                                                         ValidationResult.Unknown,
                                                                                                         ValidationResult.Unknown),

@@ -29,7 +29,7 @@ public class CombiProductFilterController : IController
 
     public FilterEnumSelect SuitabilityFilter { get; private set; }
 
-    public FilterRange PowerFilter { get; } = new(FilterCriteria.FilterID_Power, UnitGroupId.Power);
+    public FilterRange PowerFilter { get; } = new(FilterCriteria.FilterID_RatedPower, UnitGroupId.Power);
 
     public FilterEnumSelect ProductSeriesFilter { get; private set; }
 

@@ -368,20 +368,20 @@ public class GearedModelFactory : UIModelFactory
         }
         else
         {
-            // Missing planetary results become NotYetChecked for torque, emergency-off torque and
-            // input speed, but NotChecked for the special state. The fifth mechanical check is
-            // always NotChecked.
+            // Missing planetary results are not checked (Irrelevant) for torque, emergency-off
+            // torque, input speed and the special state. The fifth mechanical check (Hydra) is
+            // always Irrelevant.
             gearBoxDimensioningStatus = new GearBoxDimensioningStatus(
                 new GearBoxMechDimensioningStatus(
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorque?.Status ??
-                    ValidationResult.Unknown,
+                    ValidationResult.Irrelevant,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.OutputTorqueEmergencyOff
-                        ?.Status ?? ValidationResult.Unknown,
+                        ?.Status ?? ValidationResult.Irrelevant,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.InputSpeed?.Status ??
-                    ValidationResult.Unknown,
+                    ValidationResult.Irrelevant,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DetailsResults?.PlanetarySpecialState ??
-                    ValidationResult.Unknown,
-                    ValidationResult.Unknown),
+                    ValidationResult.Irrelevant,
+                    ValidationResult.Irrelevant),
                 new GearboxDimSpecsAndPortfolioStatus(
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DimensioningStatusDimSpecs,
                     _gearedMotorOrDriveSystemData?.PlanetaryGearboxResults?.DimensioningStatusPortfolioSettings,

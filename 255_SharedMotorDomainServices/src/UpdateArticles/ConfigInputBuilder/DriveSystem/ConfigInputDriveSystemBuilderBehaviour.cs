@@ -109,7 +109,7 @@ public class ConfigInputDriveSystemBuilderBehaviour :
         // be null, which IsProductAvailable reports as false.
         MotorProductData = DbAdapterForMotors
             .GetDriveSystemMotorByConditions(MotorProductDataId!.MotorBaseTypeId,
-            driveSystemVoltageInformation, DimensioningSpecifications, MotorSolution.DriveSystem);
+            driveSystemVoltageInformation, DimensioningSpecifications, MotorSolution.MainsMotorAtConverter);
     }
 
     public bool IsProductAvailable()

@@ -226,8 +226,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          /* Create result list for motor utilization.*/
          ValidationResult statusOverloadUtilization = DimensioningStatus.LoadMotor?.Ok_Mot_Overload_Utilization ?? ValidationResult.Unknown;
          // The firmware overload row appears only when the overload check actually ran; both
-         // Unchecked and NotChecked (and a missing LoadMotor) leave the row out.
-         if (statusOverloadUtilization is not ValidationResult.Unknown and not ValidationResult.Unknown)
+         // Irrelevant (not checked) and a missing LoadMotor (Unknown) leave the row out.
+         if (statusOverloadUtilization is not ValidationResult.Unknown and not ValidationResult.Irrelevant)
          {
             // The shown overload utilization is capped at 120 % so that very large values are not
             // printed in full.

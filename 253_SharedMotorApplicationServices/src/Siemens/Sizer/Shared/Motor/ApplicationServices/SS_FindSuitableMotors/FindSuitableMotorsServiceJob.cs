@@ -537,8 +537,8 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
           results.DimensioningStatus,
           results.DimensioningResults!,
           new ElectricalBrakingChecksResult(
-            ValidationResult.Error,
-            ValidationResult.Error,
+            ValidationResult.Irrelevant,
+            ValidationResult.Irrelevant,
             default,
             null,
             results.BrakingRampCheckResult.OkMotorMaxMechanicalTorqueElectricalBraking,
