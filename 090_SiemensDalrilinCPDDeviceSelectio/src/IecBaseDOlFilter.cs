@@ -251,10 +251,11 @@ public class IecBaseDOlFilter : BaseDOlFilter, IIecDeviceSelector
         }
         else if (inputArgs.ProtectionType == ProtectionType.Fused)
         {
-            // A fused row has no circuit-breaker entry, a fuseless row has one (IecMasterTableElement.GetProtectionType).
+            // A fused row has no circuit-breaker entry, a fuseless row has one (IecMasterTableElement.GetProtectionType), as do
+            // the rows of the feeder page's two breaker protections.
             FilterHandler.AddString(PmdName.MasterTableCircuitBreakerMLFB, PmdCompareCondition.EmptyOrNoDataOrEqual, string.Empty);
         }
-        else if (inputArgs.ProtectionType == ProtectionType.Fuseless)
+        else if (inputArgs.ProtectionType is ProtectionType.Fuseless or ProtectionType.MotorProtectiveCircuitBreaker or ProtectionType.CircuitBreakerAndOverloadRelay)
         {
             FilterHandler.AddString(PmdName.MasterTableCircuitBreakerMLFB, PmdCompareCondition.NotEqual, string.Empty);
         }

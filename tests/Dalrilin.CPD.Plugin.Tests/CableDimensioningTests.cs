@@ -204,32 +204,64 @@ public class CableDimensioningTests
         Assert.Equal(1.5, result.CrossSectionInside);
     }
 
+    /// <summary>
+    /// The feeder selected and equipped as the feeder page does it (IecDirectOnlineClassicControlsDeviceSelectionHelper,
+    /// device creator), then dimensioned behind the curve signature check as in the test above: the helper's controller on
+    /// the factory's arguments.
+    /// </summary>
+    private static (IecDeviceSelectorResult Selection, IFeederIec Feeder, CableDimensioningArgsIec Args, CableDimensioningResults Result)
+        SelectedAndDimensioned(DesignerHost host, IFeederIec feeder)
+    {
+        var infeed = host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single();
+        var selection = Assert.Single(new IecDirectOnlineClassicControlsDeviceSelectionHelper(host.Plugin.Services.Backend,
+            new IecBaseDOlFilter(host.Plugin.Services.Backend)).SelectDevices(feeder, feeder.AssociatedLoad, infeed, out _));
+        host.Plugin.FeederDevicesCreatorIec.CreateDevices(feeder, infeed, selection, host.Graph);
+        feeder = host.Plugin.Environments.Iec.GetFeeders(host.Graph).Single();
+        var factory = Activator.CreateInstance(typeof(CableDimensioningHelperIec).Assembly.GetType("Siemens.Dalrilin.CPD.Product.ArgFactoryDefault")!,
+            host.Plugin.DataProvider, feeder, infeed)!;
+        var controller = (CableDimensioningController)typeof(CableDimensioningHelperIec)
+            .GetField("m_Controller", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin.CableDimensioningHelperIec)!;
+        var args = (CableDimensioningArgsIec)factory.GetType().GetMethod("GetArgs")!.Invoke(factory, null)!;
+        return (selection, feeder, args, controller.Calculate(args));
+    }
+
     [Fact]
     public void A_fused_direct_on_line_motor_feeder_gets_the_fused_row_and_its_cable_cross_sections()
     {
         WriteCurveDatabase();
         DeviceSelectionTests.WritePmdDatabase();
         var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
-        var feeder = NewMotorFeeder(host);
-        var infeed = host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single();
-        // Selected and equipped as the feeder page does it (IecDirectOnlineClassicControlsDeviceSelectionHelper, device creator).
-        var selection = Assert.Single(new IecDirectOnlineClassicControlsDeviceSelectionHelper(host.Plugin.Services.Backend,
-            new IecBaseDOlFilter(host.Plugin.Services.Backend)).SelectDevices(feeder, feeder.AssociatedLoad, infeed, out _));
-        host.Plugin.FeederDevicesCreatorIec.CreateDevices(feeder, infeed, selection, host.Graph);
-        feeder = host.Plugin.Environments.Iec.GetFeeders(host.Graph).Single();
-        // Behind the curve signature check, as in the test above: the helper's controller on the factory's arguments.
-        var factory = Activator.CreateInstance(typeof(CableDimensioningHelperIec).Assembly.GetType("Siemens.Dalrilin.CPD.Product.ArgFactoryDefault")!,
-            host.Plugin.DataProvider, feeder, infeed)!;
-        var controller = (CableDimensioningController)typeof(CableDimensioningHelperIec)
-            .GetField("m_Controller", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(host.Plugin.CableDimensioningHelperIec)!;
-        var args = (CableDimensioningArgsIec)factory.GetType().GetMethod("GetArgs")!.Invoke(factory, null)!;
-        var result = controller.Calculate(args);
+
+        var (selection, feeder, args, result) = SelectedAndDimensioned(host, NewMotorFeeder(host));
 
         // The host's default protection is fused: the fuse row (no breaker), the fuse's trip current at 0.4 s.
         Assert.Equal(ProtectionType.Fused, feeder.ProtectionType);
         Assert.Equal(DeviceSelectionTests.MotorFuse, selection.ShortCircuitProtectionMlfb.ArticleMlfb);
         Assert.Equal(DeviceSelectionTests.MotorFuse, feeder.ShortCircuitProtectionDevice.OrderNumber);
         Assert.Equal(100, args.ShortCircuitTripCurrent, 6);
+        Assert.True(result.Success);
+    }
+
+    [Theory]
+    [InlineData(ProtectionType.MotorProtectiveCircuitBreaker)]
+    [InlineData(ProtectionType.CircuitBreakerAndOverloadRelay)]
+    public void A_direct_on_line_motor_feeder_under_either_protection_of_the_feeder_page_gets_the_breaker_row_and_its_cable_cross_sections(ProtectionType protection)
+    {
+        WriteCurveDatabase();
+        DeviceSelectionTests.WritePmdDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var feeder = NewMotorFeeder(host);
+        // As the feeder page's protection choice stores it (FeederIecMotorDirectOnlineConfigureViewModel.AvailableProtectionTypes).
+        feeder.ProtectionType = protection;
+        host.Plugin.Environments.Iec.SaveFeeder(feeder, host.Graph);
+
+        var (selection, equipped, args, result) = SelectedAndDimensioned(host, feeder);
+
+        // Of the breaker row and its fused twin, the breaker row; the breaker's trip current from the catalogue.
+        Assert.Equal(protection, equipped.ProtectionType);
+        Assert.Equal(DeviceSelectionTests.Breaker, selection.ShortCircuitProtectionMlfb.ArticleMlfb);
+        Assert.Equal(DeviceSelectionTests.Breaker, equipped.ShortCircuitProtectionDevice.OrderNumber);
+        Assert.Equal(52 * 1.2, args.ShortCircuitTripCurrent, 6);
         Assert.True(result.Success);
     }
 

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CalculationReport;
 using Siemens.Dalrilin.CPD.Product;
@@ -14,7 +15,8 @@ namespace Dalrilin.CPD.Plugin.Tests;
 /// The designer's print data for a project with a group. CpdReportProvider.GetPrintData opens with the disclaimer page, a
 /// LegalCalculationIecReport whose constructor builds a WPF FlowDocument (not on this machine); the test starts at the
 /// member below it that reads the texts, its base constructor CalculationReportBase, with the text provider the provider
-/// makes from the host's backend.
+/// makes from the host's backend. A feeder's settings table reads its labels and prefixed enum values through the same
+/// provider.
 /// </summary>
 public class ReportTextTests
 {
@@ -40,5 +42,27 @@ public class ReportTextTests
         Assert.Equal("Infeed impedance [mOhm]:", disclaimer.InfeedImpedance);
         Assert.Equal(2, disclaimer.InfoAssumptionPoints.Count);
         Assert.All(disclaimer.CalculationAssumptionPoints.Concat(disclaimer.InfoAssumptionPoints), point => Assert.EndsWith(".", point));
+    }
+
+    [Fact]
+    public void The_feeder_settings_table_of_a_motor_feeder_reads_its_labels()
+    {
+        var host = new DesignerHost();
+        var infeed = host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        host.Plugin.LoadFeederIecGroupCreator.CreateNewLoadFeeder(
+            new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorDirectlySwitched }, host.Graph);
+        var loadDevice = host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice);
+
+        // As CpdReportProvider.CreateDeviceReportingObject builds a load's feeder page: the feeder group under the load's
+        // group, handed to the report object creator's feeder part, whose SettingsTableCreatorIec labels its rows
+        // through FeederSettingsResources and 085's TextProvider.
+        var table = host.Plugin.CreateReportObjectCreator().Feeder.CreateSettingsTable(loadDevice.GetGroup().GetGroups().First());
+
+        Assert.Equal("Load feeder settings", table.SettingsName);
+        Assert.Equal(["Switching technology", "Start type", "Type of protection", "Overload protection", "Type of coordination",
+            "Type of control supply voltage", "Control supply voltage"], table.Rows.Select(row => row.Value1).Take(7));
+        Assert.All(table.Rows, row => Assert.DoesNotContain(row.Value1, new[] { null, "-" }));
+        // Values the table builds from a prefix and the feeder's start type ("Cpd_Direct") and control supply voltage ("Cpd_Dc").
+        Assert.Equal(["Direct-on-line", "DC"], new[] { table.Rows[1].Value2, table.Rows[5].Value2 });
     }
 }

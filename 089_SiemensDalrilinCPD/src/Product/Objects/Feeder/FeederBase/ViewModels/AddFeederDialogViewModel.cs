@@ -359,7 +359,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
                 if (loadGroup is not null)
                 {
                     string? slot = textProvider?.GetText(Strings.Slot);
-                    string? loadGroupText = textProvider?.GetText(Strings.ET200Selection_LoadGroupName);
+                    string? loadGroupText = textProvider?.GetText(nameof(Strings.ET200Selection_LoadGroupName));
                     IReadOnlySlot firstSlot = loadGroup.Slots[0];
                     IReadOnlySlot lastSlot = loadGroup.Slots[^1];
                     this.DisplayName = $"{loadGroupText} {loadGroup.LoadGroupNumber} ({slot} {firstSlot.GetName()}-{lastSlot.GetName()})";
