@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,12 +16,16 @@ using Desktop.Motor.Infrastructure.Factories;
 using Desktop.Motor.UI.Backend.DriveSystem;
 using Desktop.Motor.UI.Backend.GearedMotor;
 using HydraForSizerApi;
+using Shared.Axis.DomainServices;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using Shared.Axis.Infrastructure.Factories;
 using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.DomainModel.Commons.UpdateArticle;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.DomainModel.Commons.ProductFilter;
+using Shared.Common.DomainServices.Commons.ConfigurationEngine;
+using Shared.Common.DomainServices.Commons.UpdateArticle;
 using Shared.Common.Infrastructure.Commons;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Database.Infrastructure.DbContext;
@@ -36,9 +41,13 @@ using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 using Shared.Load.DomainModel.MotionProfile;
 using Shared.Load.Infrastructure.Adapter.Interfaces;
+using Shared.Motor.ApplicationServices.Common.ApplicationServiceInputs;
+using Shared.Motor.ApplicationServices.Common.ConfigurationResultsProviders;
 using Shared.Motor.ApplicationServices.Common;
 using Shared.Motor.ApplicationServices.SS_FindSuitableDriveSystems;
 using Shared.Motor.ApplicationServices.SS_FindSuitableGearedMotors;
+using Shared.Motor.ApplicationServices.VS_ValidateDriveSystem;
+using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainModel;
 using Shared.Motor.DomainModel.Enums;
 using Shared.Motor.DomainServices.Checks;
@@ -47,13 +56,17 @@ using Shared.Motor.DomainServices.EnvironmentalAdjustments;
 using Shared.Motor.DomainServices.GearBoxCalculations;
 using Shared.Motor.DomainServices.Hydra;
 using Shared.Motor.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning;
 using Shared.Motor.DomainServices.MotorVoltage;
 using Shared.Motor.DomainServices.SpeedUtilizationCalculations;
+using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.DriveSystem;
 using Shared.Motor.Infrastructure.Adapter.Interfaces;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Shared.Services.Tests;
+using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
+using Siemens.Sizer.ConfigurationEngineInterface;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.Significance;
 using Siemens.Sizer.UnitHandling.Ids;
@@ -145,6 +158,54 @@ public class StandardMotorLoadTests
         // Hydra rated the gearbox under the load: its oil sump runs above the 40 °C ambient, well within the limit.
         Assert.InRange(found.GearBoxDimensioningResults.OilSumpTemperature!.Value, 40.1, found.GearBoxDimensioningResults.OilSumpTemperatureLimit!.Value);
         Assert.Equal(ValidationResult.Ok, found.GearBoxDimensioningStatus.Mechanical.Ok_Gear_ThermalUtilization);
+    }
+
+    [Fact]
+    public void DriveSystem_ValidatedWithItsConverterConfiguration_IsOk()
+    {
+        using var catalogue = new StandardMotorCatalogue(MotorTypeDb.ConverterDutyMotor, isDriveSystem: true);
+        UseHydraOnPlainDatabase();
+        var (axis, project, mechanicalLoads) = LoadedAxis(MotorSolution.ConverterDutyMotor, isDriveSystem: true);
+        // A drive system is specified with its speed range, inverter mounting and pulse frequency.
+        var geared = new GearedDimensioningSpecifications(new MotorDimensioningSpecifications(BrakeRequired.No, new[] { CoolingMethod.NaturalCooling },
+                null, null, null, null, null, null, null, SpeedRange.Any, InverterMounting.MotorMounted, null, PulseFrequency.Pulse_4kHz,
+                new[] { InertiaClass.Any }, new[] { RatedSpeed.Any }, null, null),
+            new GearedSpecificDimSpecs(GearboxType.Helical, MountingPositions.M1, OutputSide.A, false, null, null));
+
+        var provider = catalogue.Provider();
+        var motorDb = new MotorDbAdapter(provider, catalogue.ThermalStore());
+        var infrastructure = new ServiceInfrastructure(null, Logging);
+        var hydra = new HydraCalculator(new GearboxDescriptorFactory(), new HydraResultFactory());
+        var service = new VS_ValidateDriveSystem(new ValidateDriveSystemServiceJob(infrastructure, motorDb, new MotorSeriesDbAdapter(provider), new GearboxChecksFactory(hydra),
+            new MotorCurveDataProvider(new ThermalMotorCurveData(), new StandardMotorCurveData(), new LinearMotorCurveData()),
+            new DeraterFactoryProvider(new ThermalModelDeraterFactory(), new StandardDeraterFactory(), new LinearDeraterFactory()),
+            new DimensioningSpecificationChecks(new MotorDimSpecCheckFunctions())), infrastructure);
+        // The drive system's converter at 400 V, and the configurator, an outside engine, answering Ok with the converter that the motor takes.
+        var converter = Fake<IConverterDataProvider>.Of((name, _) => name == "GetVoltagesForConverterSeriesId"
+            ? new CalculatedVoltages(400, null, 540, new ConverterSeriesInfo(StandardMotorCatalogue.ConverterSeriesId, "G120")) : null);
+        var status = Fake<IConfigurationStatus>.Of((name, _) => name switch
+        {
+            "get_ResultStatus" => Fake<IResultStatus>.Of((n, _) => n == "get_State" ? ResultState.Ok : null),
+            "get_ConfigurationConsequence" => Fake<IConfigurationConsequence>.Of((n, _) => n == "get_PrimaryConsequenceDictionary"
+                ? new Dictionary<string, object> { [ConfigurationConsequenceList.FrequencyConverter] = "6SL3500-0TF01-0AA0", [ConfigurationConsequenceList.BrakeID] = "" }
+                : null),
+            _ => null
+        });
+        var configurator = Fake<IConfigurator>.Of((name, _) => name == "GetStatus" ? status : null);
+        var dataId = new MotorProductDataId(new MotorBaseTypeId(new ProductId(StandardMotorCatalogue.LargeMotor)), Connection.Star, StandardMotorCatalogue.GearboxOrderNumber, null);
+        // The converter's configuration input as 176's factory builds it for a drive system (255's builder behaviour).
+        var converterInput = new ConfigInputBuilder(new ConfigInputDriveSystemBuilderBehaviour(motorDb, converter, new OrderNumbers("6SL3500-0TF01-0AA0"), dataId,
+            geared.MotorDimSpecs, new Dictionary<string, object>(), new Dictionary<string, object>(), new List<IConfigInputFromController>(), CultureInfo.InvariantCulture));
+        var input = new ValidateDriveSystemInput(dataId,
+            new LoadRelatedData(new LoadDataProviderForRotaryMotorsFactory(project, mechanicalLoads, new SimpleSelectionLoadDataProviderForRotaryMotorsFactory(project)).Create("ax1")),
+            new PortfolioAndDimSpecSettings(axis.GetPortfolioSettings().GetMotorPortfolioSelectionSettings(), geared.MotorDimSpecs, geared.GearedSpecificDimSpecs,
+                new DataToDetermineMotorVoltages(StandardSupplySystem.StdSupplySystem__400V_3AC_50Hz, 400)),
+            new AuxiliaryInterfaces(converter, new AxisValidationChecks(null), AxisData(project, provider).GetAxisDataForMotor("ax1"), null),
+            new DriveSystemConfigResultsProvider(configurator, null, converterInput), null, _ => { });
+
+        var result = service.RequestSync(input);
+        Assert.Equal(ValidationResult.Ok, result.DimensioningStatus.Ok_Applicability);
+        Assert.Equal(ValidationResult.Ok, result.GearBoxDimensioningStatus.SumState);
     }
 
     /// <summary>
@@ -272,6 +333,7 @@ public class StandardMotorLoadTests
         public const int ConverterSeriesId = 2;
         public const int GearboxSeriesId = 20;
         public const string GearboxId = "G1";
+        public const string GearboxOrderNumber = "2KJ8001-1????";
         public const string LargeMotor = "2KJ8???-?DB20";
         public const string SmallMotor = "2KJ8???-?AB20";
 
@@ -301,7 +363,7 @@ public class StandardMotorLoadTests
                     Id = 1,
                     General = new GearboxGeneralDb
                     {
-                        OrderNumber = "2KJ8001-1????", ShortOptions = "", GearboxId = GearboxId, SeriesId = GearboxSeriesId, SeriesDescription = "E86",
+                        OrderNumber = GearboxOrderNumber, ShortOptions = "", GearboxId = GearboxId, SeriesId = GearboxSeriesId, SeriesDescription = "E86",
                         TypeShort = "E", Type = "Helical", TypeId = GearboxTypeDb.Helical, SizeIndex = 1, ShaftLength = 40, ShaftDiameter = 20,
                         ExplosionProtectionGas = ExplosionProtectionGasDb.None, ExplosionProtectionDust = ExplosionProtectionDustDb.None
                     },
@@ -335,7 +397,8 @@ public class StandardMotorLoadTests
                 Id = id, OrderNumberRef = orderNumber, ShortOptionsRef = "", FreqConvSeriesId = isDriveSystem ? null : ConverterSeriesId,
                 Connection = ConnectionTypeDb.Star, ReferenceVoltage = 400, Ident = orderNumber + " 400V", MinVoltage = 360, MaxVoltage = 440,
                 MaxDcLinkVoltage = 720, RatedPower = 900, RatedTorque = continuousTorque, MaxTorque = 3.8, RatedSpeed = 6000, MaxSpeed = 8000,
-                RatedCurrent = 1.8, MagnetizingCurrent = 0.8, MaxCurrent = 5.4, RatedFrequency = 50, Frequency = 50, Efficiency = 0.9, MaxCurveFactorY = 1
+                RatedCurrent = 1.8, MagnetizingCurrent = 0.8, MaxCurrent = 5.4, RatedFrequency = 50, Frequency = 50, Efficiency = 0.9, MaxCurveFactorY = 1,
+                InverterMounting = isDriveSystem ? InverterMountingDb.MotorMounted : default, PulseFrequency = isDriveSystem ? 4000 : default
             };
             var product = new StdMotorProductDb
             {
