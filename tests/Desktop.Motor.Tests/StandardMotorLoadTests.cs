@@ -160,8 +160,10 @@ public class StandardMotorLoadTests
         Assert.Equal(ValidationResult.Ok, found.GearBoxDimensioningStatus.Mechanical.Ok_Gear_ThermalUtilization);
     }
 
-    [Fact]
-    public void DriveSystem_ValidatedWithItsConverterConfiguration_IsOk()
+    [Theory]
+    [InlineData(StandardMotorCatalogue.LargeMotor, ValidationResult.Ok)]
+    [InlineData(StandardMotorCatalogue.SmallMotor, ValidationResult.Error)]
+    public void DriveSystem_ValidatedWithItsConverterConfiguration_IsRatedAgainstTheLoad(string motor, ValidationResult expected)
     {
         using var catalogue = new StandardMotorCatalogue(MotorTypeDb.ConverterDutyMotor, isDriveSystem: true);
         UseHydraOnPlainDatabase();
@@ -192,10 +194,10 @@ public class StandardMotorLoadTests
             _ => null
         });
         var configurator = Fake<IConfigurator>.Of((name, _) => name == "GetStatus" ? status : null);
-        var dataId = new MotorProductDataId(new MotorBaseTypeId(new ProductId(StandardMotorCatalogue.LargeMotor)), Connection.Star, StandardMotorCatalogue.GearboxOrderNumber, null);
-        // The converter's configuration input as 176's factory builds it for a drive system (255's builder behaviour).
+        var dataId = new MotorProductDataId(new MotorBaseTypeId(new ProductId(motor)), Connection.Star, StandardMotorCatalogue.GearboxOrderNumber, null);
+        // The converter's configuration input as 176's factory builds it for a drive system (255's builder behaviour), with no controller input as 175 and 176 give it.
         var converterInput = new ConfigInputBuilder(new ConfigInputDriveSystemBuilderBehaviour(motorDb, converter, new OrderNumbers("6SL3500-0TF01-0AA0"), dataId,
-            geared.MotorDimSpecs, new Dictionary<string, object>(), new Dictionary<string, object>(), new List<IConfigInputFromController>(), CultureInfo.InvariantCulture));
+            geared.MotorDimSpecs, new Dictionary<string, object>(), new Dictionary<string, object>(), null, CultureInfo.InvariantCulture));
         var input = new ValidateDriveSystemInput(dataId,
             new LoadRelatedData(new LoadDataProviderForRotaryMotorsFactory(project, mechanicalLoads, new SimpleSelectionLoadDataProviderForRotaryMotorsFactory(project)).Create("ax1")),
             new PortfolioAndDimSpecSettings(axis.GetPortfolioSettings().GetMotorPortfolioSelectionSettings(), geared.MotorDimSpecs, geared.GearedSpecificDimSpecs,
@@ -204,7 +206,7 @@ public class StandardMotorLoadTests
             new DriveSystemConfigResultsProvider(configurator, null, converterInput), null, _ => { });
 
         var result = service.RequestSync(input);
-        Assert.Equal(ValidationResult.Ok, result.DimensioningStatus.Ok_Applicability);
+        Assert.Equal(expected, result.DimensioningStatus.Ok_Applicability);
         Assert.Equal(ValidationResult.Ok, result.GearBoxDimensioningStatus.SumState);
     }
 

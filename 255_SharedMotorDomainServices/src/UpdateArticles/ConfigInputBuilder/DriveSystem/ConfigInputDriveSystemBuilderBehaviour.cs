@@ -156,7 +156,7 @@ public class ConfigInputDriveSystemBuilderBehaviour :
     public void UpdateContextWithControllerValues()
     {
         // Runs after the graph values so that user input from controllers can overwrite them.
-        ControllerInput.ForEach(input => input.UpdateContextWithUserInput(ContextDictionary));
+        ControllerInput?.ForEach(input => input.UpdateContextWithUserInput(ContextDictionary));
     }
 
     public void AppendContextWithDatabaseValues()

@@ -344,7 +344,7 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxA
             // Each controller input writes into the shared dictionary in sequence order. A later
             // input overrides an earlier one, and these values override whatever the dictionary
             // held before this call.
-            ConfigInputFromController.ForEach(input => { input.UpdateContextWithUserInput(ContextDictionary); });
+            ConfigInputFromController?.ForEach(input => { input.UpdateContextWithUserInput(ContextDictionary); });
         }
 
         /// <summary>
