@@ -49,7 +49,10 @@ public class FeatureModesJobTests
         Assert.Same(NewRuleEngineCatalogFilterFeature.DisabledMode, FeatureFlags.Service.GetMode(NewRuleEngineCatalogFilterFeature.Instance));
     }
 
-    /// <summary>The feature service over the shell's data folder (App.config: DataPath data, FeatureConditionsFile data\features.json).</summary>
+    /// <summary>
+    /// The feature service over the shell's data folder (App.config: DataPath data, FeatureConditionsFile data\features.json), the
+    /// setting relative as the shell gives it, in a working folder (the test's) that is not the program's.
+    /// </summary>
     private static FeatureService ShellFeatureService()
     {
         var shell = new DirectoryInfo(AppContext.BaseDirectory);
@@ -59,7 +62,7 @@ public class FeatureModesJobTests
         }
 
         var folder = Path.Combine(shell.FullName, "267_CyravexSelectionToolMainUIModule");
-        var configuration = Mock.Of<IConfiguration>(c => c.DataFolderPath == "data" && c.FeatureConditionsFile == Path.Combine(folder, "data", "features.json"));
+        var configuration = Mock.Of<IConfiguration>(c => c.DataFolderPath == "data" && c.FeatureConditionsFile == Path.Combine("data", "features.json"));
         return new FeatureService(new FeaturesModesFromJson(configuration, Mock.Of<IAppAssemblyService>(a => a.AssemblyDirectory == folder)));
     }
 }

@@ -67,6 +67,9 @@ namespace Cyravex.SelectionTool.Platform.Services
                 throw new FeatureServiceException($"No feature conditions file path set.");
             }
 
+            // A relative setting is read under the program's folder, where the plug-ins' files are found too.
+            featurefilePath = Path.Combine(_appAssemblyService.AssemblyDirectory, featurefilePath);
+
             if (!System.IO.File.Exists(featurefilePath))
             {
                 throw new FileNotFoundException("Feature conditions file features.json does not exist.", featurefilePath);

@@ -43,6 +43,9 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
             throw new FeatureServiceException("No feature conditions file path set.");
         }
 
+        // A relative setting is read under the program's folder, where the plug-ins' files are found too.
+        fileName = Path.Combine(_appAssemblyService.AssemblyDirectory, fileName);
+
         if (!System.IO.File.Exists(fileName))
         {
             throw new FileNotFoundException("Feature conditions file features.json does not exist.", fileName);
@@ -201,6 +204,9 @@ public class FeaturesModesFromJson : IFeatureConditionsStorage
         {
             throw new FeatureServiceException("No feature conditions file path set.");
         }
+
+        // A relative setting is read under the program's folder, where the plug-ins' files are found too.
+        fileName = Path.Combine(_appAssemblyService.AssemblyDirectory, fileName);
 
         if (!System.IO.File.Exists(fileName))
         {
