@@ -151,8 +151,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 else
                 {
                     // An empty list of breaking-capacity columns means the voltage is not covered.
-                    // The temperature is passed as the reason argument here.
-                    filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup, "3VA", inputArgs.TemperatureInsidePanel);
+                    filterLog.FailureReasons.AddReason(ReasonNoResult.VoltageNotSupportedByProductGroup, "3VA", inputArgs.Voltage);
                 }
 
                 FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);

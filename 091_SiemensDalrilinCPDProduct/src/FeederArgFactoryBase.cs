@@ -73,7 +73,7 @@ namespace Siemens.Dalrilin.CPD.Product
             var poleCountFault = insideBeforeContactorPoleCount;
             var deltaU = CableDataIec.DeltaU;
 
-            var isMotorprotective = m_Feeder.ProtectionType == Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuseless;
+            var isMotorprotective = m_Feeder.ProtectionType is Cyravex.Plugin.Product.LoadFeeder.ProtectionType.Fuseless or Cyravex.Plugin.Product.LoadFeeder.ProtectionType.MotorProtectiveCircuitBreaker or Cyravex.Plugin.Product.LoadFeeder.ProtectionType.CircuitBreakerAndOverloadRelay;
 
             return new CableDimensioningArgsIec(listArgs, minNominalCrossSectionArea, ekkShort3Pole,
                 freq, iUPosVoltageFault, poleCountFault, deltaU, GetShortCircuitTripCurrent(),

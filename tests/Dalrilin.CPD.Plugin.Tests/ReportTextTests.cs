@@ -64,5 +64,9 @@ public class ReportTextTests
         Assert.All(table.Rows, row => Assert.DoesNotContain(row.Value1, new[] { null, "-" }));
         // Values the table builds from a prefix and the feeder's start type ("Cpd_Direct") and control supply voltage ("Cpd_Dc").
         Assert.Equal(["Direct-on-line", "DC"], new[] { table.Rows[1].Value2, table.Rows[5].Value2 });
+        // Values the table reads by the enum member: protection type and overload class by name, overload protection and
+        // switching technology by [Description].
+        Assert.Equal(["Fused", "Thermal overload relay", "Class 10"], new[] { table.Rows[2].Value2, table.Rows[3].Value2, table.Rows[7].Value2 });
+        Assert.All(table.Rows, row => Assert.DoesNotContain(row.Value2, new[] { null, "-" }));
     }
 }

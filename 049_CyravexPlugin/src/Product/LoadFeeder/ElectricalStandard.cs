@@ -9,6 +9,6 @@ public enum ElectricalStandard
     IEC,
     UL,
 
-    // Members that 016 uses (another version of this enum); added after the existing ones.
-    Iec
+    // The other version's name for IEC (016 and its users write it); the same value.
+    Iec = IEC
 }

@@ -236,7 +236,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
 
         private static bool AreAccessoriesPossibleInternal(IFeederCommon feeder)
         {
-            if (feeder.ProtectionType != ProtectionType.Fuseless
+            if (feeder.ProtectionType is not (ProtectionType.Fuseless or ProtectionType.MotorProtectiveCircuitBreaker or ProtectionType.CircuitBreakerAndOverloadRelay)
                 || feeder.ShortCircuitProtectionDevice == null)
             {
                 return false;

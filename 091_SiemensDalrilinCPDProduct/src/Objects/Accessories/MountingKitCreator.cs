@@ -283,7 +283,7 @@ public class MountingKitCreator : IAccessoryCreator
             return false;
         }
 
-        if (feeder.ProtectionType != ProtectionType.Fuseless)
+        if (feeder.ProtectionType is not (ProtectionType.Fuseless or ProtectionType.MotorProtectiveCircuitBreaker or ProtectionType.CircuitBreakerAndOverloadRelay))
         {
             return false;
         }

@@ -369,7 +369,7 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
 
         return feeder.Standard == ElectricalStandard.Iec && isNotStarConvertedToDeltaStartingFeeder &&
                feeder.ShortCircuitLimiterDevice == null &&
-               feeder.ProtectionType == ProtectionType.Fuseless;
+               feeder.ProtectionType is ProtectionType.Fuseless or ProtectionType.MotorProtectiveCircuitBreaker or ProtectionType.CircuitBreakerAndOverloadRelay;
     }
 
     /// <summary>
