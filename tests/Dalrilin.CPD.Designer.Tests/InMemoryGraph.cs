@@ -1,4 +1,4 @@
-// The host's project graph for tests: groups, devices, their articles and properties in memory (the host program, 016, holds the real one).
+// The host's project graph for tests: groups, devices, their articles, article containers and properties in memory (the host program, 016, holds the real one).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +77,7 @@ public class GraphNode : DispatchProxy
                 m_Articles.Add(article);
                 return article;
             }
+            case "CreateContainer": return Create<IArticleContainer>(m_Graph, m_Self, (string)args[0]);
             case "Remove":
                 foreach (var item in ((IEnumerable)args[0]).Cast<object>())
                 {

@@ -45,7 +45,7 @@ public class LoadPageAndAccessoriesTests
     [Theory]
     [InlineData(ProtectionType.MotorProtectiveCircuitBreaker)]
     [InlineData(ProtectionType.CircuitBreakerAndOverloadRelay)]
-    public void A_feeder_under_a_breaker_choice_of_the_direct_on_line_page_is_offered_its_link_module_from_the_table_row(ProtectionType protection)
+    public void A_feeder_under_a_breaker_choice_of_the_direct_on_line_page_gets_its_link_module_from_the_table_row(ProtectionType protection)
     {
         DeviceSelectionTests.WritePmdDatabase();
         var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
@@ -69,12 +69,12 @@ public class LoadPageAndAccessoriesTests
                 SupportedStartTypes = [StartType.Direct], MaxCurrent = "",
             }]));
 
-        // As the accessories page offers it (AccessoriesConfigureViewModel.IsLinkModulePossible): the row of the feeder's
-        // devices is found. (Adding it puts the article into the breaker's accessories container, which the tests' graph,
-        // InMemoryGraph, does not hold.)
-        var offered = creator.AreAccessoriesPossible(new FeederCommonModel(feeder));
+        // As the accessories page offers it (AccessoriesConfigureViewModel.IsLinkModulePossible) and adds it: the row of the
+        // feeder's devices is found and its link module goes into the breaker's accessories container.
+        Assert.True(creator.AreAccessoriesPossible(new FeederCommonModel(feeder)));
+        var created = creator.CreateAccessories(new FeederCommonModel(feeder), host.Graph);
 
         Assert.Equal(protection, feeder.ProtectionType);
-        Assert.True(offered);
+        Assert.Equal("3RA2921-1AA00", Assert.Single(created.CreatedArticles).Mlfb);
     }
 }
