@@ -63,7 +63,7 @@ namespace Desktop.Motor.Tests;
 /// The jobs of the desktop motor parts, joined as 190's DependencyBuilder joins them: the validation broker (175) with
 /// its state machine, service and service job, the motor factories (176) and the project export (178).
 /// </summary>
-public class MotorJobTests
+public partial class MotorJobTests
 {
     private static readonly List<string> Log = new();
     private static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger"

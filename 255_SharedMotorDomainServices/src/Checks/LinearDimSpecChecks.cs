@@ -30,14 +30,14 @@ public class LinearDimSpecChecks : ILinearMotorDimSpecChecks
 
     private static ValidationResult CheckSecondaryConfig(LinearMotorPrimaryBasicData? motorBasicData, SecondarySectionConfiguration? secondaryConfig)
     {
-        // A missing configuration fails. Only the configuration without extension needs the motor
+        // A missing configuration fails. Only the configuration with extension needs the motor
         // to name a secondary section extension; any other configuration passes.
         if (secondaryConfig == null)
         {
             return ValidationResult.Error;
         }
 
-        if (secondaryConfig.Value == SecondarySectionConfiguration.Standard)
+        if (secondaryConfig.Value == SecondarySectionConfiguration.StandardWithExtension)
         {
             if (!String.IsNullOrEmpty(motorBasicData?.SecondarySectionExt))
             {
