@@ -43,11 +43,11 @@ namespace Siemens.Dalrilin.CPD.Common
         }
 
         /// <summary>
-        /// Loads the page's data; the pages call it when they are created.
+        /// Called when the page is created, before its data are read; the pages that load or validate their data
+        /// on creation override it.
         /// </summary>
         public virtual void Initialize()
         {
-            ValidateErrors();
         }
 
         /// <summary>

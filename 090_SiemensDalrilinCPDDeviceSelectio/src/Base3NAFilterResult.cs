@@ -23,8 +23,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public Base3NAFilterResult(string mlfb, int temperature)
             : base(PmdProductGroup.Pmd3NA, mlfb, 1)
         {
-            // Takes the maximum voltage from the product data as the device voltage.
-            Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageMax);
+            // Takes the rated AC voltage from the product data as the device voltage.
+            Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageAC);
             RatedCurrent = m_DeviceData3NA.GetRatedCurrent(ProductGroup, mlfb, temperature, false);
             RatedCurrentForTemperature = m_DeviceData3NA.GetRatedCurrent(ProductGroup, mlfb, temperature, true);
             // Fixed at one pole regardless of what the product data says.

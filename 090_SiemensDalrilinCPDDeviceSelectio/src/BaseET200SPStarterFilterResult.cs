@@ -33,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public string MlfbBaseUnitWithout500VInfeedWithFDIInfeed { get; set; }
         public BaseET200SPStarterFilterResult(string mlfb, int voltage, int temperature, bool failSafe) : base(mlfb: mlfb, productGroup: PmdProductGroup.PmdET200SPStarter, deviceCount: 1)
         {
-            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage);
+            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageMax);
             // The starter stores ratings under temperature dependent database keys, so the key is
             // chosen first and then read; false gives the plain rating, true the derated one.
             PmdName tmpPmdName = m_DeviceDataET200SPStarter.GetPmdNameForRatedCurrent(temperature, false);
@@ -43,13 +43,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Always three poles for this device type; nothing is read from the database.
             this.NumberOfPoles = 3;
 
-            // Stays 0 for a net voltage above 500 V, since only the 415 V and 480 V entries exist;
+            // Stays 0 for a net voltage above 500 V, since only the 400 V and 500 V entries exist;
             // for example 690 V gives 0.
             BreakingCapacity = 0;
             if (voltage <= 400)
-                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt415V);
+                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt400V);
             else if (voltage <= 500)
-                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt480V);
+                BreakingCapacity = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.ShortCircuitBreakingCapacityIcuAt500V);
 
             // This database value is overwritten right after by the value from StarterET200SP, so
             // only the latter is kept.

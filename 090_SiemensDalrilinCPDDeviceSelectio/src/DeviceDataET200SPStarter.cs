@@ -166,7 +166,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         /// <summary>
         /// Up to 40 degrees, or when temperature dependence is off, the starter always reads the
-        /// MotorAmpsMin value; only above 40 degrees is the base selection used.
+        /// RatedCurrentAt40C value; only above 40 degrees is the base selection used.
         /// </summary>
         public override PmdName GetPmdNameForRatedCurrent(int temperature, bool useTemperatureDependendCurrent)
         {
@@ -174,10 +174,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (useTemperatureDependendCurrent)
             {
                 if (temperature <= 40)
-                    pmdName = PmdName.OverloadCurrentMin;
+                    pmdName = PmdName.RatedCurrentAt40C;
                 else pmdName = base.GetPmdNameForRatedCurrent(temperature, useTemperatureDependendCurrent);
             }
-            else pmdName = PmdName.OverloadCurrentMin;
+            else pmdName = PmdName.RatedCurrentAt40C;
             return pmdName;
         }
 

@@ -206,10 +206,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // the ratio below from dividing by zero.
                 if (!(linesideCurrentMinimum <= 0d))
                 {
-                    // A one-phase or one-or-three-phase table entry is what a three-pole or
-                    // two-pole-with-neutral connection has to match. The two flags must be equal
+                    // A three-phase or one-or-three-phase table entry is what a three-pole or
+                    // three-pole-with-neutral connection has to match. The two flags must be equal
                     // for an entry to count.
-                    var isSinamivTableThreePoleConnection = table.PhaseCount == PhasesSinamicsProtDevices.One || table.PhaseCount == PhasesSinamicsProtDevices.OneOrThree;
+                    var isSinamivTableThreePoleConnection = table.PhaseCount == PhasesSinamicsProtDevices.Three || table.PhaseCount == PhasesSinamicsProtDevices.OneOrThree;
                     if (mlfbToSearch.IsMatch(table.ProtDevMlfbRegEx.DashedWithoutTerminals) && isThreePoleConnection == isSinamivTableThreePoleConnection && standard == table.Standard)
                     {
                         // The three-pole and two-pole-with-neutral connections are checked against
@@ -321,13 +321,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     var maxVoltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
                         PmdName.MaxVoltage);
                     var voltage = GetNamedIntFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
-                        PmdName.Voltage);
+                        PmdName.SinamicsRatedPower);
                     var linesideCurrentMin = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMin_ID2401);
+                        PmdName.SinamicsInputCurrentOnePhase);
                     var linesideCurrentMed = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMed_ID2402);
+                        PmdName.SinamicsInputCurrentThreePhase);
                     var linesideCurrentMax = GetNamedDoubleFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
-                        PmdName.Dalrilin_Infeed_SINAMICS_LineSideCurrentWithLineReactorMax_ID2403);
+                        PmdName.SinamicsProtDeviceRatedCurrent);
                     var mlfb = GetNamedStringFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,
                         PmdName.SinamicsVfdMlfb);
                     var protDevMlfb = GetNamedStringFromPmd(PmdProductGroup.PmdSinamicsProtDev, entry,

@@ -36,16 +36,16 @@ public class DeviceDataSitop : BaseDeviceData
             switch (netVoltage)
             {
                 case 400:
-                    // The PMD fields are tried in list order, and the first positive value wins.
-                    // The 500 V case uses the same fields in reverse order, so the other
-                    // conditions take precedence there.
+                    // A one-pole unit sees the phase voltage, 230 V here. The input currents are
+                    // tried in list order, and the first positive value wins. The 500 V case uses
+                    // the same fields in reverse order, so the 240 V value takes precedence there.
                     res = GetRatedCurrent(
                         mlfb,
                         new List<PmdName>
                         {
-                            PmdName.CondCurrentAn400VAC3PhAirS1,
-                            PmdName.CondCurrentAn400VAC3PhSBMS1,
-                            PmdName.CondCurrentAn400VAC3PhClimHotS1
+                            PmdName.RatedCurrent230V,
+                            PmdName.RatedCurrent220V,
+                            PmdName.RatedCurrent240V
                         }
                     );
                     break;
@@ -55,15 +55,15 @@ public class DeviceDataSitop : BaseDeviceData
                         mlfb,
                         new List<PmdName>
                         {
-                            PmdName.CondCurrentAn400VAC3PhClimHotS1,
-                            PmdName.CondCurrentAn400VAC3PhSBMS1,
-                            PmdName.CondCurrentAn400VAC3PhAirS1
+                            PmdName.RatedCurrent240V,
+                            PmdName.RatedCurrent220V,
+                            PmdName.RatedCurrent230V
                         }
                     );
                     break;
 
                 case 690:
-                    // The 690 V three-phase current is scaled by 420 over the phase voltage. For
+                    // The 400 V or 420 V input current is scaled by 420 over the phase voltage. For
                     // example, 690 / √3 ≈ 398.4, so the factor is about 1.054. A missing field
                     // gives -1, and the scaled value then stays negative.
                     res =
@@ -71,18 +71,18 @@ public class DeviceDataSitop : BaseDeviceData
                             mlfb,
                             new List<PmdName>
                             {
-                                PmdName.CondCurrentAn690VAC3PhAirS1,
-                                PmdName.CondCurrentAn690VAC3PhSBMS1
+                                PmdName.RatedCurrent400V,
+                                PmdName.RatedCurrent420V
                             }
                         ) * (420 / (690 / Math.Sqrt(3)));
-                    // A non-positive result means neither the air nor the SBM field held a value,
-                    // so the climate field is tried next, with 500 as the numerator.
+                    // A non-positive result means neither the 400 V nor the 420 V field held a
+                    // value, so the 500 V field is tried next, with 500 as the numerator.
                     if (res <= 0)
                     {
                         res =
                             GetRatedCurrent(
                                 mlfb,
-                                new List<PmdName> { PmdName.CondCurrentAn690VAC3PhClimHotS1 }
+                                new List<PmdName> { PmdName.RatedCurrent500V }
                             ) * (500 / (690 / Math.Sqrt(3)));
                     }
                     break;
@@ -95,24 +95,24 @@ public class DeviceDataSitop : BaseDeviceData
             switch (netVoltage)
             {
                 case 400:
-                    // With a three-phase connection at 400 V, the 690 V fields are read unscaled.
+                    // At 400 V line voltage, the 400 V and 420 V fields are read unscaled.
                     res = GetRatedCurrent(
                         mlfb,
                         new List<PmdName>
                         {
-                            PmdName.CondCurrentAn690VAC3PhAirS1,
-                            PmdName.CondCurrentAn690VAC3PhSBMS1,
+                            PmdName.RatedCurrent400V,
+                            PmdName.RatedCurrent420V,
                         }
                     );
 
-                    // The climate fallback is raised by a factor of 1.25. For example, 8 A becomes
+                    // The 500 V fallback is raised by 500 / 400 = 1.25. For example, 8 A becomes
                     // 10 A.
                     if (res <= 0)
                     {
                         res =
                             GetRatedCurrent(
                                 mlfb,
-                                new List<PmdName> { PmdName.CondCurrentAn690VAC3PhClimHotS1 }
+                                new List<PmdName> { PmdName.RatedCurrent500V }
                             ) * 1.25;
                     }
 
@@ -121,7 +121,7 @@ public class DeviceDataSitop : BaseDeviceData
                 case 500:
                     res = GetRatedCurrent(
                         mlfb,
-                        new List<PmdName> { PmdName.CondCurrentAn690VAC3PhClimHotS1, }
+                        new List<PmdName> { PmdName.RatedCurrent500V, }
                     );
                     break;
             }
@@ -408,14 +408,14 @@ public class DeviceDataSitop : BaseDeviceData
         int netVoltageItMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMin2);
         if (netVoltageTnMin <= 0)
         {
-            netVoltageTnMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNNominalMinAC);
+            netVoltageTnMin = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMin0);
         }
 
         int netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax1);
         int netVoltageItMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax2);
         if (netVoltageTnMax <= 0)
         {
-            netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageRangeTNNominalMaxAC);
+            netVoltageTnMax = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax0);
         }
 
         int maxVoltage = GetNamedIntFromPmd(sitopMlfb, PmdName.VoltageACMax0);
@@ -562,30 +562,30 @@ public class DeviceDataSitop : BaseDeviceData
             switch (phaseConnect)
             {
                 case Poles.TWO_OF_THREE:
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_CB_S0);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S0);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_CB_S2);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S3);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_S00);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_1);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_2);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec1Ph230V);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_1);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_2);
                     break;
 
                 case Poles.THREE_X_ONE_PHASE:
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S3);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_S00);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_NH_S00Universal);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_1);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_2);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec23Ph400V);
                     break;
 
                 case Poles.DELTA:
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_CB_S0);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S0);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S3);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_S00);
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_NH_S00Universal);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_1);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_2);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_1);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_2);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec23Ph400V);
                     break;
 
                 case Poles.STAR_DELTA:
                 case Poles.One:
-                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_ThreePhase_MCB_S3);
+                    AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec1N3N);
                     break;
             }
         }
@@ -603,15 +603,15 @@ public class DeviceDataSitop : BaseDeviceData
 
         sitopMlfb = (sitopMlfb != null) ? sitopMlfb.Replace("-", "", StringComparison.InvariantCulture) : "";
 
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_CB_S0);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S0);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_ThreePhase_MCB_S3);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_CB_S2);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S2);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_MCB_S3);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_S00);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_NH_S00Universal);
-        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.ProtDev_Fuse_NH);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_1);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec_2);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec1N3N);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec1Ph230V);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevUl1Ph);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_1);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec123Ph400V_2);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevIec23Ph400V);
+        AddMlfbFromPmd(ref searchSpace, sitopMlfb, PmdName.SitopProtDevUl23Ph480Y277V);
 
         return searchSpace;
     }

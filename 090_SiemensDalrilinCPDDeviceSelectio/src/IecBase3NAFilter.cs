@@ -109,8 +109,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			// the 40 A or next higher rating only.
 			FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
-			// Predicted short-circuit current
-			FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuAt415V, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+			// Predicted short-circuit current (A), compared in kA as the column holds it
+			FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60269, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
 
 			// operating voltage
 			FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);

@@ -127,7 +127,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				}
 				else
 				{
-					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+					// Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded to a whole number.
+					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
 				}
 
 				PmdName ratedCurrentPmd = m_DeviceData3RV.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);
@@ -154,9 +155,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					}
 				}
 
-				// Any pole setting other than SinglePole logs a failure, so only SinglePole inputs
-				// reach the search.
-				if (inputArgs.Poles != Poles.One)
+				// 3RV devices are three-pole: a single-pole input logs a failure and does not reach
+				// the search.
+				if (inputArgs.Poles == Poles.One)
 				{
 					filterLog.FailureReasons.AddReason(ReasonNoResult.PoleCountNotAvailableInProductGroup, "3RV", inputArgs.TemperatureInsidePanel);
 				}

@@ -105,17 +105,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 else if (inputArgs.Poles == Poles.Two || inputArgs.Poles == Poles.Three)
                 {
-                    // Two- and three-pole devices are checked against the 230 V rating and the
-                    // single-pole short-circuit current, whatever voltage was entered.
-                    this.FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, 230);
+                    // Two- and three-pole devices are checked against the single-phase 230 V rating
+                    // and the single-pole short-circuit current (kA), whatever voltage was entered.
+                    this.FilterHandler.AddInt(PmdName.VoltageOnePhaseAC, PmdCompareCondition.GreaterOrEqual, 230);
                     this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
-                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax1Pole));
+                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax1Pole / 1000));
                 }
                 else
                 {
-                    this.FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                    this.FilterHandler.AddInt(PmdName.VoltageMultiPhaseAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
                     this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
-                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax3Pole));
+                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax3Pole / 1000));
                 }
 
                 //Ambient temperature of electrical control cabinet

@@ -203,11 +203,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // with the breaking capacity values.
                     FilterHandler.AddInt(bcsPmdNames, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
                 }
-                FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.SmallerOrEqual, (int)inputArgs.Voltage);
-                FilterHandler.AddInt(PmdName.MaxDcOperationalVoltageIec, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-                // The assigned motor current must cover the rated current times the starting
+                FilterHandler.AddInt(PmdName.VoltageMin, PmdCompareCondition.SmallerOrEqual, (int)inputArgs.Voltage);
+                FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                // The maximum starting current must cover the rated current times the starting
                 // factor, for example 10 A x 2 = 20 A.
-                FilterHandler.AddDouble(PmdName.RatedCurrent, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent*inputArgs.MotorStartingFactor);
+                FilterHandler.AddDouble(PmdName.MaximumStartingAmpacity, PmdCompareCondition.GreaterOrEqual, inputArgs.RatedCurrent*inputArgs.MotorStartingFactor);
                 FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
                 if (!filterLog.FailureReasons.HasFailureReason)

@@ -64,9 +64,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // search space cannot be combined with it.
                     if (mlfbSearchSpace != null)
                         throw new InvalidOperationException("parameter mlfbSearchSpace not supported for sinamics protection devices");
-                    // Only MotorProtection builds a new search space; for other device types the
+                    // Only the 3VA type builds a new search space; for other device types the
                     // previously set MlfbHandler.SearchSpace is used as it stands.
-                    if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20)
+                    if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA)
                         MlfbHandler.SearchSpace = deviceDataSinamics.CreateProtectionDeviceSearchSpace((MlfbRegex)args.SinamicsMlfb, (MlfbRegex)"^3VA", args.Standard, args.Poles, args.Ikmax3Pole, args.Ikmax1Pole, args.Voltage, args.RatedCurrent, DoUnitTest, Services, out dictDashedMlfb2Entry);
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {
@@ -137,7 +137,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), false);
                 // Compares the rated voltage against the voltage effective for the pole count, not
                 // the nominal net voltage.
-                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles), false);
+                FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles), false);
                 // Each property named here must be at least 1, meaning the breaker has a
                 // breaking-capacity rating for this voltage and pole count; an empty list means
                 // the voltage is unsupported.

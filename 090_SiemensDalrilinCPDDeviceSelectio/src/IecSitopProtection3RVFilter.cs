@@ -56,7 +56,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 if (!failureReasons.HasFailureReason)
                 {
                     // An external search space takes priority; when none is given, one is built
-                    // only for the Sircom3RV device type, so other types keep whatever search
+                    // only for the 3RV circuit-breaker types, so other types keep whatever search
                     // space MlfbHandler already holds.
                     if (mlfbSearchSpace != null)
                     {
@@ -64,7 +64,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     }
                     else
                     {
-                        if (inputArgsSitopProtection.ProtectionDeviceType == ShortCircuitProtectionDeviceType.CircuitBreaker_3RV)
+                        if (inputArgsSitopProtection.ProtectionDeviceType is ShortCircuitProtectionDeviceType.CircuitBreaker_3RV or ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23)
                         {
                             MlfbHandler.SearchSpace = deviceDataSitop.CreateMlfbSearchSpace3RV(inputArgsSitopProtection.SitopMlfb, inputArgsSitopProtection.Poles, "^3RV2........$", Services);
                         }
@@ -149,9 +149,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 else
                 {
-                    // Ikmax3Pole is rounded to the nearest integer because the criterion is
-                    // integer based; for example 10000.6 becomes 10001.
-                    FilterHandler.AddInt(breakingCapacityNames3RV, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                    // Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded to the
+                    // nearest integer because the criterion is integer based; 10600 A becomes 11.
+                    FilterHandler.AddInt(breakingCapacityNames3RV, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
                 }
 
                 // Ieff Switch

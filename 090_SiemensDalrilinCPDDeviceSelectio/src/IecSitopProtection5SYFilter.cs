@@ -135,15 +135,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // to 230.
                     if (inputArgs.Poles == Poles.One || inputArgs.Poles == Poles.Two)
                     {
-                        FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)((int)inputArgs.Voltage / Math.Sqrt(3)));
-                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
+                        FilterHandler.AddInt(PmdName.VoltageOnePhaseAC, PmdCompareCondition.GreaterOrEqual, (int)((int)inputArgs.Voltage / Math.Sqrt(3)));
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole / 1000));
                     }
                     else
                     {
                         // Multi-phase supplies compare line voltage and the three-pole
-                        // short-circuit current.
-                        FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                        // short-circuit current, in kA as the column holds it.
+                        FilterHandler.AddInt(PmdName.VoltageMultiPhaseAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
                     }
                 }
 

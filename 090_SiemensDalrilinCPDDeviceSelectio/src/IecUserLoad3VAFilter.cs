@@ -128,7 +128,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddInt(PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles));
                 // The switching voltage is compared with the voltage seen by the chosen pole
                 // arrangement, not the raw net voltage.
-                FilterHandler.AddInt(PmdName.Voltage, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
+                FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, inputArgs.Voltage.GetEffectiveVoltage(inputArgs.Poles));
 
                 IList<PmdName> pmdNames = m_DeviceData3VA.GetPmdNamesForBreakingCapacityIec((int)inputArgs.Voltage, inputArgs.Poles);
 
@@ -139,13 +139,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // current.
                     if ((inputArgs.Poles == Poles.Two) || (inputArgs.Poles == Poles.Three))
                     {
-                        // The current is rounded to a whole number because the breaking capacity
-                        // columns are integers; for example, 25 432.6 A becomes 25 433.
-                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole));
+                        // The current (A) is compared in kA, as the breaking capacity columns
+                        // hold it, rounded to a whole number; for example, 25 432.6 A becomes 25.
+                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole / 1000));
                     }
                     else
                     {
-                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
                     }
                 }
                 else

@@ -198,7 +198,7 @@ public static class MainSwitchHelper
     /// <param name="feeder"></param>
     public static double GetDolFeederRatedCurrentUl32_3_1a(FeederUlModel feeder)
     {
-        // Stays -1 when the protection type or device is missing, which the caller treats as
+        // Stays -1 when the feeder has neither a fuse nor a breaker, which the caller treats as
         // missing settings.
         var result = -1.0; // no current was found
 
@@ -206,7 +206,7 @@ public static class MainSwitchHelper
         {
             // the current will be found in the FuseCurrent/ShortCircuitProtectionDevice.RatedCurrentProperty/Fuse.OrderNumber (mlfb) property
 
-            if (feeder.ProtectionType == ProtectionType.Fused)
+            if (feeder.FuseDevice is not null)
             {
                 var feederFuse = feeder.FuseDevice;
 
@@ -215,8 +215,7 @@ public static class MainSwitchHelper
                     result = feederFuse.FuseCurrent.AsDouble();
                 }
             }
-            else if (feeder.ProtectionType == ProtectionType.Fuseless &&
-                feeder.ShortCircuitProtectionDevice is not null)
+            else if (feeder.ShortCircuitProtectionDevice is not null)
             {
                 var mlfb = feeder.ShortCircuitProtectionDevice.OrderNumber;
 

@@ -154,8 +154,8 @@ public sealed class SinamicsProperties
     }
 
     /// <summary>
-    /// Only STAR_DELTA, DELTA, TWO_OF_THREE and SINGLE are handled; THREE_X_ONE_PHASE or any other
-    /// value throws. netVoltage does not affect the result, but it must not be null.
+    /// Only Three, STAR_DELTA, DELTA, TWO_OF_THREE and SINGLE are handled; THREE_X_ONE_PHASE or any
+    /// other value throws. netVoltage does not affect the result, but it must not be null.
     /// </summary>
     public double GetLineSideCurrent(BaseNetVoltage netVoltage, Poles poles)
     {
@@ -163,7 +163,7 @@ public sealed class SinamicsProperties
 
         return poles switch
         {
-            Poles.STAR_DELTA or Poles.DELTA => LinesideCurrentThreePhase,
+            Poles.Three or Poles.STAR_DELTA or Poles.DELTA => LinesideCurrentThreePhase,
             Poles.TWO_OF_THREE or Poles.One => LinesideCurrentOnePhase,
             _ => throw new ArgumentOutOfRangeException(nameof(poles)),
         };
@@ -210,6 +210,7 @@ public sealed class SinamicsProperties
 
         switch (poles)
         {
+            case Poles.Three:
             case Poles.STAR_DELTA:
             case Poles.DELTA:
                 if (MinVoltage <= netVoltage3Ph && netVoltage3Ph <= MaxVoltage)

@@ -344,14 +344,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (inputArgs.ShortCircuitCurrentRating > 0)
             {
                 // Basic contactor M starters are checked against a separate basic rating column,
-                // compared as a double.
+                // both in kA.
                 if (inputArgs.UlConstructionType != UlConstructionType.A)
                 {
                     FilterHandler.AddInt(PmdName.MasterTableUl_ShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
                 }
                 else
                 {
-                    FilterHandler.AddDouble(PmdName.MasterTableUl_StandardShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
+                    FilterHandler.AddInt(PmdName.MasterTableUl_StandardShortCircuitRating, PmdCompareCondition.GreaterOrEqual, inputArgs.ShortCircuitCurrentRating);
                 }
             }
         }

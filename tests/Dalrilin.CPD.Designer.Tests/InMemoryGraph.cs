@@ -20,7 +20,7 @@ public class GraphNode : DispatchProxy
     private string m_Id;
     private string m_Name;
     private ExtensibleGroupType m_Type;
-    private PluginDeviceType m_DeviceType;
+    private DeviceType m_DeviceType;
     private InMemoryGraph m_Graph;
 
     internal static T Create<T>(InMemoryGraph graph, object parent, string name) where T : class
@@ -67,7 +67,9 @@ public class GraphNode : DispatchProxy
             case "CreateDevice":
             {
                 var device = Create<IDevice>(m_Graph, m_Self, (string)args[1]);
-                ((GraphNode)(object)device).m_DeviceType = args[0] as PluginDeviceType;
+                // The host gives a device its type by id (IGroup.CreateDevice(string, ...)), as the backend types it.
+                ((GraphNode)(object)device).m_DeviceType = args[0] as DeviceType
+                    ?? (DeviceType)Activator.CreateInstance(typeof(DeviceType), BindingFlags.NonPublic | BindingFlags.Instance, null, [args[0]], null);
                 m_Devices.Add(device);
                 return device;
             }

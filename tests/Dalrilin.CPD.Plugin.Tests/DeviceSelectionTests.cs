@@ -44,7 +44,7 @@ public class DeviceSelectionTests
     private const string Fuse = "3NA3820";                // 50 A gG, NH00, up to 55 °C
     internal const string MotorFuse = "3NA3005";          // 16 A gG, NH0, up to 55 °C
 
-    private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> Rows = new()
+    private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> CatalogueRows = new()
     {
         [Breaker] = ("3RV", new()
         {
@@ -124,6 +124,11 @@ public class DeviceSelectionTests
             [MasterTable.MasterTableSwitchingDevice.Key] = "^3RT2015-1BB4.$", [MasterTable.MasterTableOverloadRelay.Key] = "^3RU2116-1EB0$",
         }),
     };
+
+    /// <summary>The rows above and every other test class's static CatalogueRows, written together as one catalogue.</summary>
+    private static readonly Dictionary<string, (string Table, Dictionary<string, string> Values)> Rows = typeof(DeviceSelectionTests).Assembly.GetTypes()
+        .Select(type => type.GetField("CatalogueRows", BindingFlags.Static | BindingFlags.NonPublic)?.GetValue(null))
+        .OfType<Dictionary<string, (string Table, Dictionary<string, string> Values)>>().SelectMany(rows => rows).ToDictionary();
 
     private static readonly object DbLock = new();
     private static bool written;

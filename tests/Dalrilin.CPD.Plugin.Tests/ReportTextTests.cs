@@ -3,6 +3,8 @@ using System.Reflection;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.CalculationReport;
+using Siemens.Dalrilin.CPD.Common.Models;
+using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD.Product;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 using Siemens.Dalrilin.CPD.Product.Reporting;
@@ -68,5 +70,20 @@ public class ReportTextTests
         // switching technology by [Description].
         Assert.Equal(["Fused", "Thermal overload relay", "Class 10"], new[] { table.Rows[2].Value2, table.Rows[3].Value2, table.Rows[7].Value2 });
         Assert.All(table.Rows, row => Assert.DoesNotContain(row.Value2, new[] { null, "-" }));
+    }
+
+    [Fact]
+    public void The_infeed_settings_table_of_a_ul_infeed_on_dc_reads_its_system_configuration()
+    {
+        var host = new DesignerHost();
+        var infeed = host.Plugin.InfeedHelperUl.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        // As the UL infeed page stores its system configuration (InfeedUlSettingsViewModel.Save), in the host's graph.
+        ((UlElectricalNetPropertiesModel)infeed.InfeedSettings.ElectricalNet).SystemConfiguration = UlSystemConfiguration.DC;
+        host.Plugin.InfeedHelperUl.GetSaveInfeedSettingsCommand(infeed).Execute(host.Graph);
+
+        // As the report's infeed page builds its settings table (InfeedObject), through InfeedUlSettingsResources.
+        var table = host.Plugin.CreateReportObjectCreator().Infeed.CreateInfeedSettingsTable((IReadOnlyExtensibleGroup)infeed.Group);
+
+        Assert.Equal("DC", table.Rows.Single(row => row.Value1 == "System configuration").Value2);
     }
 }

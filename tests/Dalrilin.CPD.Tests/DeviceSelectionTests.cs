@@ -53,7 +53,7 @@ public class DeviceSelectionTests
     }
 
     /// <summary>
-    /// Motor starter protectors 3RV20 for a single-phase load at 400 V: setting ranges 2.8-4 A and 3.5-5 A, and one
+    /// Motor starter protectors 3RV20 for a three-pole load at 400 V: setting ranges 2.8-4 A and 3.5-5 A, and one
     /// with the CLASS 20 trip class.
     /// </summary>
     internal static readonly string[] BreakerColumns =
@@ -132,7 +132,7 @@ public class DeviceSelectionTests
         FeederDeviceFilterInputArgs Load(double current) => new()
         {
             ProtectionDeviceType = ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
-            Voltage = new IecNetVoltage(400), Poles = Poles.One, RatedCurrent = current, Ikmax3Pole = 10,
+            Voltage = new IecNetVoltage(400), Poles = Poles.Three, RatedCurrent = current, Ikmax3Pole = 10000,
             TemperatureInsidePanel = 40, ConnectionType = ConnectionType.ScrewTerminal,
         };
 

@@ -20,6 +20,11 @@ public abstract class Unit
     public static readonly Unit MilliAmpere = new NumberUnit("mA", BaseNumberUnits.Ampere, 1e-3);
     public static readonly Unit KiloAmpere = new NumberUnit("kA", BaseNumberUnits.Ampere, 1e3);
     public static readonly Unit SquareAmpereSecond = BaseNumberUnits.SquareAmpereSecond;
+    /// <summary>
+    /// The PMD data's spellings of A²s; the kilo in kA2.s applies before squaring, so 1 kA2.s = 1e6 A²s.
+    /// </summary>
+    public static readonly Unit SquareAmpereSecondPmd = new NumberUnit("A2.s", BaseNumberUnits.SquareAmpereSecond, 1);
+    public static readonly Unit SquareKiloAmpereSecond = new NumberUnit("kA2.s", BaseNumberUnits.SquareAmpereSecond, 1e6);
     public static readonly Unit Coloumb = BaseNumberUnits.Coloumb;
     public static readonly Unit AmpereHour = new NumberUnit("Ah", BaseNumberUnits.Coloumb, 3600);
     public static readonly Unit MilliAmpereHour = new NumberUnit("mAh", BaseNumberUnits.Coloumb, 3.6);

@@ -33,7 +33,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     private string m_SiosLinkBreaker1;
     private string m_CertificateOverloadRelay;
     private string m_SiosLinkOverloadRelay;
-    public int MainCircuitVoltage => (int)(m_MainCircuitVoltage ??= GetNamedIntFromPmd(FeederNumber, PmdName.Application));
+    public int MainCircuitVoltage => (int)(m_MainCircuitVoltage ??= (int)GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_Voltage));
     public UlConstructionType UlConstructionType => m_UlConstructionType ??= GetUlConstructionType();
     public UlMainCircuitVoltage UlMainCircuitVoltage => m_UlMainCircuitVoltage ??= GetUlMainCircuitVoltage();
     /// <summary>
@@ -155,12 +155,11 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
 
     public override int GetShortCircuitCurrentRating()
     {
-        // Separate constructions use the test-circuit amperes, which Convert.ToInt32 rounds to the
-        // nearest integer, with ties to even (2.5 gives 2, 3.5 gives 4). Combinations use the
-        // stored integer rating.
+        // Separate constructions use the standard short circuit rating, combinations the SCCR,
+        // both in kA.
         if (UlConstructionType == UlConstructionType.E || UlConstructionType == UlConstructionType.A)
         {
-            return Convert.ToInt32(GetNamedDoubleFromPmd(FeederNumber, PmdName.MasterTableUl_StandardShortCircuitRating));
+            return GetNamedIntFromPmd(FeederNumber, PmdName.MasterTableUl_StandardShortCircuitRating);
         }
         else
         {
@@ -371,7 +370,7 @@ public sealed class UlMasterTableElement : BaseMasterTableElement, IUlMasterTabl
     private UlMainCircuitVoltage GetUlMainCircuitVoltage()
     {
         // The voltage class is parsed from the stored text by UlNetVoltage.
-        var ulNetVoltage = new UlNetVoltage(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_Voltage));
+        var ulNetVoltage = new UlNetVoltage(GetNamedStringFromPmd(FeederNumber, PmdName.MasterTableUl_UlMainCircuitVoltage));
         return ulNetVoltage.NetVoltage;
     }
 }

@@ -171,8 +171,8 @@ internal class IecSldComponentCreator : ISldComponentCreator
             return null;
         }
 
-        // Any protection type other than circuit breaker is drawn as a fuse.
-        if (m_FeederIec.ProtectionType != ProtectionType.Fuseless)
+        // Any protection type other than the circuit breaker choices is drawn as a fuse.
+        if (m_FeederIec.ProtectionType is not (ProtectionType.Fuseless or ProtectionType.MotorProtectiveCircuitBreaker or ProtectionType.CircuitBreakerAndOverloadRelay))
         {
             return new FuseIecViewModel(left, top, m_FeederIec, m_CpdService, showProperties);
         }

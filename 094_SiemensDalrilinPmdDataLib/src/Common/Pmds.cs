@@ -1059,6 +1059,8 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr ShortCircuitBreakingCapacityIcuIec60947 { get; } = new PmdDescr(PmdName.ShortCircuitBreakingCapacityIcuIec60947, "PMD_AAE917_001_000", "kA", PmdValueType.PmdInt, "switching capacity current / according to IEC 60947-2 / rated value");
 
+            public static PmdDescr ShortCircuitBreakingCapacityIcnEn60898 { get; } = new PmdDescr(PmdName.ShortCircuitBreakingCapacityIcnEn60898, "PMD_AAF310_001_000", "kA", PmdValueType.PmdInt, "switching capacity current / according to EN 60898 / rated value");
+
             /// <summary>
             /// Given in kA according to UL 1077 and CSA C22.2 No.235.
             /// </summary>

@@ -188,6 +188,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Pmds
             Breaker5SY.RatedCurrentAt55C,
             Breaker5SY.RatedCurrentAt60C,
             Breaker5SY.ShortCircuitBreakingCapacityIcuIec60947,
+            Breaker5SY.ShortCircuitBreakingCapacityIcnEn60898,
             Breaker5SY.ShortCircuitBreakingCapacityUl,
             Breaker5SY.AmbientTemperatureMax,
             Breaker5SY.AmbientTemperatureMin,

@@ -41,8 +41,11 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         public string Text_CPD_SystemConfiguration =>
             TextProvider.GetText("SystemConfiguration");
 
+        /// <summary>
+        /// DC reads the key "Dc" of the IEC value: resource keys that differ only in case are one key.
+        /// </summary>
         public string Value_CPD_SystemConfiguration =>
-            PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Infeed?.ElectricalNet.SystemConfiguration.ToString()));
+            PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Infeed?.ElectricalNet.SystemConfiguration is Siemens.Dalrilin.CableDimensioning.Common.Ul.UlSystemConfiguration.DC ? "Dc" : m_Infeed?.ElectricalNet.SystemConfiguration.ToString()));
 
         public string Text_CPD_MaxShortCircuitCurrentRating =>
             TextProvider.GetText("MaxShortCircuitCurrentUL");

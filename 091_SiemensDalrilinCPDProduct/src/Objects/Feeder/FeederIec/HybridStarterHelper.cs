@@ -563,7 +563,7 @@ public class HybridStarterHelper : IHybridStarterHelper
             MotorStartupTime = IecLoad.PeriodicOperationConfiguration.StartupTime,
             RatedCurrent = ratedCurrent,
             Poles = Poles.Three,
-            Ikmax3Pole = ((ICpdInfeed)infeed).IkMax.GetInt(Unit.Ampere),
+            Ikmax3Pole = ((ICpdInfeed)infeed).IkMax.GetDouble(Unit.KiloAmpere),
             Ikmax1Pole = ikMax1Pole,
             Standard = NetStandard.IEC,
             StartType = feeder.StartType,

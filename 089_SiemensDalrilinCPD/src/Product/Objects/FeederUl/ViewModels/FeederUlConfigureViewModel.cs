@@ -171,14 +171,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
                 FuseOperatingClass = FeederUl.MastertableElement.FuseOperatingClass.ToString(),
             };
 
-            FeederUl.LoadFeederShortCircuitCurrentRating = ValueWithUnit.Create(FeederUl.MastertableElement.ShortCircuitCurrentRating, Unit.Ampere);
+            FeederUl.LoadFeederShortCircuitCurrentRating = ValueWithUnit.Create(FeederUl.MastertableElement.ShortCircuitCurrentRating * 1000, Unit.Ampere);
 
             FeederUl.InitialFeederConfiguration = new InitialFeederConfiguration
             {
                 CoordinationType = FeederUl.MastertableElement.CoordinationType,
                 OverloadRangeUpper = ulResult.OverloadSettingUpperCurrent,
                 OverloadRangeLower = ulResult.OverloadSettingLowerCurrent,
-                LoadFeederShortCircuitCurrentRating = FeederUl.MastertableElement.ShortCircuitCurrentRating,
+                LoadFeederShortCircuitCurrentRating = FeederUl.MastertableElement.ShortCircuitCurrentRating * 1000,
             };
         }
 
@@ -214,7 +214,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
                 CurrentFla = ElectricalLoad.CurrentFla.AsDouble(),
                 ServiceFactor = ElectricalLoad.ServiceFactor,
                 CoordinationType = FeederUl.CoordinationType == CpdCoordinationType.CoordType1 ? CpdCoordinationType.CoordType1 : CpdCoordinationType.CoordType2,
-                ShortCircuitCurrentRating = Infeed.IkMax.GetInt(Unit.Ampere),
+                ShortCircuitCurrentRating = Infeed.IkMax.GetInt(Unit.KiloAmpere),
                 OverloadProtection = FeederUl.OverloadProtection,
                 ControlCircuitVoltage = SelectedControlSupplyVoltage,
                 ControlCircuitVoltageType = FeederUl.ControlSupplyVoltage.VoltageType == VoltageType.Ac ? ControlSupplyVoltageType.AC : ControlSupplyVoltageType.DC,

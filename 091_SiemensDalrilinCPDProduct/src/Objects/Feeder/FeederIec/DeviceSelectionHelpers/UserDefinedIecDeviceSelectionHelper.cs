@@ -61,7 +61,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             var args = new FeederDeviceFilterInputArgs
             {
                 Voltage = new IecNetVoltage(infeed.ElectricalNet.NominalVoltage.Minimum.AsInt()),
-                Ikmax3Pole = infeed.IkMax.AsDouble(),
+                Ikmax3Pole = infeed.IkMax.GetDouble(Unit.Ampere),
                 Ikmax1Pole = ik1FeedermaxUE,
                 Poles = feeder.AssociatedLoad.Pole,
                 KindOfLoad = feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad,
