@@ -109,9 +109,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddBool(PmdDataLib.Common.PmdName.SuitableAsMainswitch, PmdCompareCondition.Equal, true);
                 FilterHandler.AddDouble(PmdDataLib.Common.PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage, invert);
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel, invert);
-                // Requires a short-time withstand current (Icw, A) of at least 15 times the rated
-                // current, rounded. Example: 20 A rated needs at least 300 A.
-                FilterHandler.AddInt(PmdDataLib.Common.PmdName.ShortTimeWithstandCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(15 * inputArgs.RatedCurrent), invert);
+                // Requires a supply current of at least 15 times the rated current, rounded.
+                // Example: 20 A rated needs at least 300.
+                FilterHandler.AddInt(PmdDataLib.Common.PmdName.ControlSupplyCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(15 * inputArgs.RatedCurrent), invert);
                 // Chooses only the smallest catalogue rated current that is at least the rounded
                 // input current.
                 FilterHandler.AddDouble(PmdDataLib.Common.PmdName.RatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, Math.Round(inputArgs.RatedCurrent), invert);

@@ -29,7 +29,7 @@ public class MainSwitchSelectionTests
         [Iec3LD] = ("3LD", new()
         {
             [Switch3LD.NumberOfPoles.Key] = "3", [Switch3LD.TypeOfSwitch.Key] = "Bodenbefestigung mit Türkupplung", [Switch3LD.ColorOfOperator.Key] = "schwarz",
-            [Switch3LD.ShortTimeWithstandCurrent.Key] = "50000", [Switch3LD.MountingOfHandle.Key] = "4-Loch Befestigung der Handhabe",
+            [Switch3LD.ShortTimeWithstandCurrent.Key] = "50000", [Switch3LD.ControlSupplyCurrent.Key] = "2000", [Switch3LD.MountingOfHandle.Key] = "4-Loch Befestigung der Handhabe",
             [Switch3LD.Application.Key] = "Hauptschalter", [Switch3LD.MountingType.Key] = "Einbaugerät Festeinbautechnik", [Switch3LD.SuitableAsMainswitch.Key] = "true",
             [Switch3LD.VoltageAC.Key] = "690", [Switch3LD.AmbientTemperatureMax.Key] = "55", [Switch3LD.RatedCurrent.Key] = "63", [Switch3LD.RatedCurrentAC23At400V.Key] = "63",
         }),

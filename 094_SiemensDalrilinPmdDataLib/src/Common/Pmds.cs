@@ -114,6 +114,8 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr ConnectionTypeMainCircuit { get; } = new PmdDescr(PmdName.ConnectionTypeMainCircuit, "PMD_AAD322_001_000", "", PmdValueType.PmdEnum, ConnectionTypeMainCircuit3LD.None, PmdToEnum.GetConnectionTypeMainCircuit3LD, "type of electrical connection / for main current circuit");
 
+            public static PmdDescr ControlSupplyCurrent { get; } = new PmdDescr(PmdName.ControlSupplyCurrent, "PMD_CSC001_001_000", "A", PmdValueType.PmdInt, "control supply current / rated value");
+
             public static PmdDescr DesignOfHandle { get; } = new PmdDescr(PmdName.DesignOfHandle, "PMD_AAA226_001_000", "", PmdValueType.PmdEnum, DesignOfHandle3LD.Knob, PmdToEnum.GetDesignOfHandle3LD, "design of the actuating element");
 
             /// <summary>

@@ -23,6 +23,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Pmds
                 Switch3LD.BaseUnitType,
                 Switch3LD.ColorOfOperator,
                 Switch3LD.ConnectionTypeMainCircuit,
+                Switch3LD.ControlSupplyCurrent,
                 Switch3LD.DesignOfHandle,
                 Switch3LD.LetThroughCurrentWithFuseAt240V,
                 Switch3LD.LetThroughCurrentWithFuseAt440V,
