@@ -75,7 +75,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             var args = new SinamicsProtectionFilterInputArgs
             {
                 Voltage = new IecNetVoltage(infeed.ElectricalNet.NominalVoltage.Minimum.GetInt(Unit.Volt)),
-                Ikmax3Pole = infeed.IkMax.AsDouble(),
+                Ikmax3Pole = infeed.IkMax.GetDouble(Unit.Ampere),
                 Ikmax1Pole = ik1FeedermaxUE,
                 KindOfLoad = feeder.AssociatedLoad.UserDefinedLoad.KindOfLoad,
                 ProtectionDeviceType = feeder.UserDefinedConfig.ShortCircuitProtectionDeviceType,
