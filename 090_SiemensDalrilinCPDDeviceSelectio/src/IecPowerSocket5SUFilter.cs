@@ -14,10 +14,11 @@ public class IecPowerSocket5SUFilter : IecBase5SUFilter
 {
     public const double MaxCurrentPowerSocket5TE = 16.0;
     /// <summary>
-    /// Power sockets must use devices with a 30 mA residual current rating.
+    /// Power sockets must use devices with a 30 mA residual current rating (in mA, as the column
+    /// holds it); their Icn must be at least 6 kA (in kA, as the column holds it).
     /// </summary>
-    public const double FaultCurrentForPowerSockets = 0.03;
-    public const int MinIcnForIcn = 6000;
+    public const double FaultCurrentForPowerSockets = 30;
+    public const int MinIcnForIcn = 6;
 
     protected override IList<string> SelectProtectionDevice(PowerSocketFilterInputArgs inputArgs,
                                                             CultureInfo culture,

@@ -241,9 +241,9 @@ public static class MainSwitchHelper
 
         var result = 0.0; // not applicable
 
-        // Throws if MainSwitch or its selected device properties are null; a main switch must
-        // already be chosen.
-        var mlfb = new Mlfb(infeed.MainSwitch.SelectedMainSwitchDeviceProperties.OrderNumber);
+        // Throws if MainSwitch is null; no main switch device chosen yet gives type None and so
+        // a result of 0, as in GetInfeedMinimumCurrentUl.
+        var mlfb = new Mlfb(infeed.MainSwitch.SelectedMainSwitchDeviceProperties?.OrderNumber);
         var mainSwitchType = GetMainSwitchType(mlfb.MlfbStringWithoutDashes);
 
         if (mainSwitchType == MainSwitchType.Ul3VA_MCS)

@@ -73,17 +73,20 @@ public class ReportTextTests
     }
 
     [Fact]
-    public void The_infeed_settings_table_of_a_ul_infeed_on_dc_reads_its_system_configuration()
+    public void The_infeed_settings_table_of_a_ul_infeed_on_dc_reads_its_system_configuration_and_voltage()
     {
         var host = new DesignerHost();
         var infeed = host.Plugin.InfeedHelperUl.CreateNewInfeed(host.Graph, host.Store.Project, "test");
         // As the UL infeed page stores its system configuration (InfeedUlSettingsViewModel.Save), in the host's graph.
         ((UlElectricalNetPropertiesModel)infeed.InfeedSettings.ElectricalNet).SystemConfiguration = UlSystemConfiguration.DC;
+        ((UlElectricalNetPropertiesModel)infeed.InfeedSettings.ElectricalNet).NominalVoltage = UlMainCircuitVoltage.DC24;
         host.Plugin.InfeedHelperUl.GetSaveInfeedSettingsCommand(infeed).Execute(host.Graph);
 
         // As the report's infeed page builds its settings table (InfeedObject), through InfeedUlSettingsResources.
         var table = host.Plugin.CreateReportObjectCreator().Infeed.CreateInfeedSettingsTable((IReadOnlyExtensibleGroup)infeed.Group);
 
         Assert.Equal("DC", table.Rows.Single(row => row.Value1 == "System configuration").Value2);
+        // The voltage by its [Description], in the form of "AC 480".
+        Assert.Equal("DC 24", table.Rows.Single(row => row.Value1 == "Nominal voltage [V]").Value2);
     }
 }

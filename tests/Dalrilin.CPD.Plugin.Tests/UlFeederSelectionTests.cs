@@ -85,7 +85,7 @@ public class UlFeederSelectionTests
     }
 
     [Fact]
-    public void The_ul_feeder_page_finds_the_row_at_the_infeeds_65_kA_and_stores_its_rating()
+    public void The_ul_feeder_page_finds_the_row_at_the_infeeds_65_kA_stores_its_rating_and_selects_it_when_reopened()
     {
         DeviceSelectionTests.WritePmdDatabase();
         var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
@@ -96,19 +96,22 @@ public class UlFeederSelectionTests
         var load = (ElectricalLoadUlModel)host.Plugin.Environments.Ul.GetElectricalLoads(feeder.LoadFeederGroup).Single();
         load.Power = ValueWithUnit.Create(2, Unit.HorsePower);
         load.CurrentFlc = load.CurrentFla = ValueWithUnit.Create(3.4, Unit.Ampere);
+        // As the load page sets it (DirectOnlineLoadUlConfigViewModel); a reopened feeder page lists rows of a valid load only.
+        load.EfficiencyFactor = UlConstants.GetDefaultEfficiency(2, UlMainCircuitVoltage.AC480);
         host.Plugin.LoadDataProviderUl.SaveElectricalLoad((IDevice)host.Graph.GetDevices().Single(new AllStandards().IsElectricalLoadDevice), load);
         // The shell's commands (its PluginCommand needs its ServiceLocator) run on the graph.
         var commands = new Mock<IPluginCommandFactory>();
         commands.Setup(c => c.CreateDelegateCommand(It.IsAny<Action<IGraph, object>>(), It.IsAny<string>()))
             .Returns((Action<IGraph, object> action, string _) => new DelegateCommand(() => action(host.Graph, null)));
         // The page as FeederUlConfigureModule.OnShow builds it (its container); it reads its feeder.
-        var page = (FeederUlConfigureViewModel)new FeederUlContainerViewModel(new FeederViewModelArgs
+        FeederUlConfigureViewModel Open() => (FeederUlConfigureViewModel)new FeederUlContainerViewModel(new FeederViewModelArgs
         {
             Cyravex = { ControlDeviceGroup = feeder.ControlDevicesGroup, Services = host.Plugin.Services },
             Cpd = { Common = { Service = host.Plugin.CpdService, Assistant = host.Plugin.CpdService.Assistant,
                     Statistics = host.Plugin.CpdService.Statistics, PluginCommandFactory = commands.Object },
                 Ul = { FeederDevicesCreator = host.Plugin.FeederDevicesCreatorUl, MainCircuitEnvironment = host.Plugin.Environments.Ul } },
         }).ActiveConfigurator;
+        var page = Open();
         // Type E, then Calculate (the button's CalculateResult then draws SingleLineDiagramUlViewModel: WindowsBase's Point).
         page.SelectedConstructionType = UlConstructionType.E;
         typeof(FeederUlConfigureViewModel).GetMethod("Calculate", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(page, null);
@@ -116,6 +119,7 @@ public class UlFeederSelectionTests
         // The infeed's 65 kA (the host's default) against the row's SCCR in kA; the feeder then holds the row's 65 kA.
         Assert.Equal(DeviceSelectionTests.Breaker, Assert.Single(page.CalculationAndResultsViewModel.AvailableStarters).ShortCircuitProtectionMlfb.ArticleMlfb);
         Assert.Equal(65, page.FeederUl.LoadFeederShortCircuitCurrentRating.GetDouble(Unit.KiloAmpere));
-        Assert.Equal(65000, page.FeederUl.InitialFeederConfiguration.LoadFeederShortCircuitCurrentRating);
+        // Reopened, the page selects that row: its comparer matches the saved initial configuration's rating to the row's.
+        Assert.Equal(DeviceSelectionTests.Breaker, Open().CalculationAndResultsViewModel.SelectedStarter?.ShortCircuitProtectionMlfb.ArticleMlfb);
     }
 }

@@ -25,7 +25,10 @@ public enum UlMainCircuitVoltage // aka UlVoltage and UlMotorVoltage
   None, // new element missing in historic Frontend VDE table (was added to Frontend enum as wrong element)
 
   // Values that the control-panel part 085 uses.
+  [Description("AC 690")]
   AC690,
+  [Description("AC 1000")]
   AC1000,
+  [Description("DC 24")]
   DC24,
 }

@@ -412,7 +412,7 @@ public class HybridStarterHelper : IHybridStarterHelper
         else
         {
             // 4.1 Set Breaking Capacity
-            feeder.LoadFeederShortCircuitCurrentRating = result.BreakingCapacity.As(Unit.Ampere);
+            feeder.LoadFeederShortCircuitCurrentRating = (result.BreakingCapacity * 1000).As(Unit.Ampere);
             feeder.InitialFeederConfiguration.LoadFeederShortCircuitCurrentRating = result.BreakingCapacity;
 
             // 4.2 Save the hash calculated for this configuration

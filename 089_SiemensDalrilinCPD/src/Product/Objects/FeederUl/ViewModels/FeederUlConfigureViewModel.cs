@@ -178,7 +178,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
                 CoordinationType = FeederUl.MastertableElement.CoordinationType,
                 OverloadRangeUpper = ulResult.OverloadSettingUpperCurrent,
                 OverloadRangeLower = ulResult.OverloadSettingLowerCurrent,
-                LoadFeederShortCircuitCurrentRating = FeederUl.MastertableElement.ShortCircuitCurrentRating * 1000,
+                LoadFeederShortCircuitCurrentRating = FeederUl.MastertableElement.ShortCircuitCurrentRating,
             };
         }
 

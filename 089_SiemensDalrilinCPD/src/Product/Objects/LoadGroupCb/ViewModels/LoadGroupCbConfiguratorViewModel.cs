@@ -619,7 +619,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
                 Ikmax3Pole = Ikmax3PoleInAmpere,
                 Ikmax1Pole = ikMin1Pole,
                 KindOfLoad = KindOfLoad.AC22a,
-                ProtectionDeviceType = ShortCircuitProtectionDeviceType.SystemProtector_3VA,
+                ProtectionDeviceType = ShortCircuitProtectionDeviceType.MotorStarterProtector_3RV20,
                 RatedCurrent = RatedCurrentOfLoadGroupCb,
                 Poles = Siemens.Dalrilin.CPD.Common.Poles.Three,
                 ConnectionType = SelectedConnectionType,

@@ -60,7 +60,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionH
             PowerSocketFilterInputArgs args = new()
             {
                 Voltage = new IecNetVoltage(infeed.ElectricalNet.NominalVoltage.Minimum.AsInt()),
-                Ikmax3Pole = infeed.IkMax.AsDouble(),
+                Ikmax3Pole = infeed.IkMax.GetDouble(Unit.Ampere),
                 Ikmax1Pole = odrv1P,
                 KindOfLoad = KindOfLoad.AC22a,
                 Poles = Poles.ThreePlusNeutral,

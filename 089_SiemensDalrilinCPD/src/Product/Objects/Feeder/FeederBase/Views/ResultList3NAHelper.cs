@@ -44,7 +44,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views
             // show it between In and U.
             var mlfbDisplayString = listEntry is ISinamicsProtectionFilterResult ?
                 $"{mlfb} (In = {current}, U = {voltage} V, {operatingClass}, {fuseSize})" :
-                $"{mlfb} (In = {current}, Icu = {ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.BreakingCapacity)}, U = {voltage} V, {operatingClass}, {fuseSize})";
+                $"{mlfb} (In = {current}, Icu = {ResultListHelper.GetKiloAmpereStringWithUnit(culture, listEntry.BreakingCapacity)}, U = {voltage} V, {operatingClass}, {fuseSize})";
             return mlfbDisplayString;
         }
     }

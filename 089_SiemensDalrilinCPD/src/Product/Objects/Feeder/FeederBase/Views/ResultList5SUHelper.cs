@@ -33,8 +33,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views
             var ratedCurrent = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.RatedCurrent);
             // Icu comes from the IEC 60947 value and Icn from the EN 60898 value; each is
             // formatted with its unit.
-            var icu = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.BreakingCapacityIcuIec60947);
-            var icn = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.BreakingCapacityIcnEn60898);
+            var icu = ResultListHelper.GetKiloAmpereStringWithUnit(culture, listEntry.BreakingCapacityIcuIec60947);
+            var icn = ResultListHelper.GetKiloAmpereStringWithUnit(culture, listEntry.BreakingCapacityIcnEn60898);
             var poles = listEntry.Poles.GetDescription();
             var voltage = ResultListHelper.GetVoltageStringWithUnit(culture, listEntry.Voltage);
             var ratedCurrentForTemp = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.RatedCurrentForTemperature);

@@ -26,7 +26,7 @@ internal static class ResultList5SYHelper
         var polesText = TextProvider.GetText("NumberOfPoles", culture);
         var atText = TextProvider.GetText("At", culture);
         var in0 = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.RatedCurrent);
-        var icu = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.BreakingCapacityIcuIec60947);
+        var icu = ResultListHelper.GetKiloAmpereStringWithUnit(culture, listEntry.BreakingCapacityIcuIec60947);
         var numPoles = listEntry.NumberOfPoles.ToString(culture);
         var voltage = ResultListHelper.GetVoltageStringWithUnit(culture, listEntry.Voltage);
         var inTemp = ResultListHelper.GetCurrentStringWithUnit(culture, listEntry.RatedCurrentForTemperature);

@@ -32,7 +32,8 @@ internal static class ResultListDeviceSelectorHelper
         
         var coordinationType = listEntryFeeder.CoordinationType;
         var loadFeederConfigCpdOverloadClass = listEntryFeeder.OverloadClass;
-        var shortCircuitCurrentRating = listEntryFeeder.ShortCircuitCurrentRating;
+        // A UL row gives its SCCR in kA, an IEC row in A.
+        var shortCircuitCurrentRating = listEntry is UlDeviceSelectorResult ? listEntryFeeder.ShortCircuitCurrentRating * 1000 : listEntryFeeder.ShortCircuitCurrentRating;
         var fuseCurrentValue = listEntryFeeder.FuseRatedCurrent;
 
         var fuseTypeStr = default(string);

@@ -55,7 +55,7 @@ internal static class ResultListET200SPHelper
         string mlfb, double ratedCurrent, double breakingCapIcu, int voltage)
     {
         var inTxt = ResultListHelper.GetCurrentStringWithUnit(culture, ratedCurrent);
-        var icuTxt = ResultListHelper.GetCurrentStringWithUnit(culture, breakingCapIcu);
+        var icuTxt = ResultListHelper.GetKiloAmpereStringWithUnit(culture, breakingCapIcu);
         var voltageTxt = voltage.ToString(culture);
         var mlfbTxt = string.Format(culture, formatString,
             Siemens.Dalrilin.CPD.Common.Mlfb.Format(mlfb), inTxt, icuTxt, voltageTxt);

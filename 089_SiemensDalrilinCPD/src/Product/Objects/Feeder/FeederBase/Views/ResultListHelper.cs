@@ -49,7 +49,7 @@ internal static class ResultListHelper
     public static string CreateMlfbDisplayString(CultureInfo culture, string deviceSize, string mlfb, double ratedCurrent, double breakingCapIcu)
     {
         var inTxt = GetCurrentStringWithUnit(culture, ratedCurrent);
-        var icuTxt = GetCurrentStringWithUnit(culture, breakingCapIcu);
+        var icuTxt = GetKiloAmpereStringWithUnit(culture, breakingCapIcu);
         mlfb = Siemens.Dalrilin.CPD.Common.Mlfb.Format(mlfb);
         
         return string.Create(culture, $"{mlfb} (In = {inTxt}, Icu = {icuTxt}, {deviceSize})");
@@ -74,6 +74,8 @@ internal static class ResultListHelper
 
         return ValueWithUnit.Create(current, Unit.Ampere).ToString(culture) + " A";
     }
+
+    public static string GetKiloAmpereStringWithUnit(CultureInfo culture, double current) => ValueWithUnit.Create(current, Unit.KiloAmpere).ToString(culture) + " kA";
 
     public static string GetVoltageStringWithUnit(CultureInfo culture, int voltage)
     {

@@ -124,16 +124,16 @@ public class FeederIecPowerSocketConfigureViewModel : FeederIecConfigureBaseView
     }
 
     /// <summary>
-    /// MCB3rw is the only protection type that can be chosen.
+    /// The RCBO (5SU1/5SV1) is the only protection type that can be chosen.
     /// </summary>
     private static IEnumerable<ShortCircuitProtectionDeviceType> GetAvailableProtectionTypes()
     {
-        return [ShortCircuitProtectionDeviceType.CircuitBreaker_3RV23];
+        return [ShortCircuitProtectionDeviceType.RCBO_5SU1_5SV1];
     }
 
     private static IEnumerable<ResidualCurrentTypeRcbo> GetAvailableResidualCurrentTypeRcbo()
     {
-        return [ResidualCurrentTypeRcbo.AC, ResidualCurrentTypeRcbo.AC];
+        return [ResidualCurrentTypeRcbo.AC, ResidualCurrentTypeRcbo.B];
     }
 
     private static IEnumerable<TrippingCharacteristicClass> GetAvailableTrippingClass()

@@ -169,9 +169,9 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
             // A hybrid starter result carries no certificate or footnote data, so any info left
             // from an earlier IEC selection is cleared.
             feeder.AdditionalInfo = null;
-            // The breaking capacity is converted to amperes for the plain rating, and the
-            // unit-carrying value is kept in the initial configuration.
-            feeder.LoadFeederShortCircuitCurrentRating = filterResult.BreakingCapacity.As(Unit.Ampere);
+            // The breaking capacity is the catalogue's kA number: the rating is stored in amperes,
+            // and the initial configuration keeps the number as it is.
+            feeder.LoadFeederShortCircuitCurrentRating = (filterResult.BreakingCapacity * 1000).As(Unit.Ampere);
 
             feeder.InitialFeederConfiguration = new InitialFeederConfiguration()
             {

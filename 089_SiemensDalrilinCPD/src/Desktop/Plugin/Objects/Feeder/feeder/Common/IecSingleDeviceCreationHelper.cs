@@ -105,8 +105,8 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
 
             if (result == null) throw new ArgumentNullException(nameof(result));
 
-            // The Icu breaking capacity is taken as a value in amperes.
-            feeder.LoadFeederShortCircuitCurrentRating = Cyravex.Shared.Units.ValueWithUnit.Create(result.BreakingCapacityIcu, Cyravex.Shared.Units.Unit.Ampere);
+            // The Icu breaking capacity is the catalogue's kA number; it is stored in amperes.
+            feeder.LoadFeederShortCircuitCurrentRating = Cyravex.Shared.Units.ValueWithUnit.Create(result.BreakingCapacityIcu * 1000, Cyravex.Shared.Units.Unit.Ampere);
             feeder.UserDefinedConfig.ShortCircuitProtectionDeviceMlfb = result.Mlfb;
             // Only the SirisProtRe product group gives Reparametered3VA; every other group,
             // including an unknown one, gives Defined3VA.
