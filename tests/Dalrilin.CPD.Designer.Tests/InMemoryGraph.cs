@@ -15,7 +15,10 @@ public class GraphNode : DispatchProxy
     private readonly List<object> m_Groups = new();
     private readonly List<object> m_Devices = new();
     private readonly List<object> m_Articles = new();
+    private readonly List<object> m_Slots = new();
     private object m_Self;
+    private object m_Plugged;
+    private int m_Position;
     private object m_Parent;
     private string m_Id;
     private string m_Name;
@@ -33,6 +36,22 @@ public class GraphNode : DispatchProxy
         node.m_Name = name;
         node.m_Id = "id-" + ++s_NextId;
         return proxy;
+    }
+
+    /// <summary>A rack of empty slots, positions 0 to slots - 1, as the host gives a station (the ET 200SP) its first rack.</summary>
+    public static IDevice AddRack(IDevice device, int slots)
+    {
+        var node = (GraphNode)(object)device;
+        var rack = Create<IRack>(node.m_Graph, device, "Rack");
+        node.m_Articles.Add(rack);
+        for (var position = 0; position < slots; position++)
+        {
+            var slot = Create<ISlot>(node.m_Graph, rack, position.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            ((GraphNode)(object)slot).m_Position = position;
+            ((GraphNode)(object)rack).m_Slots.Add(slot);
+        }
+
+        return device;
     }
 
     internal IEnumerable<object> AllBelow() => m_Groups.Concat(m_Devices)
@@ -57,6 +76,20 @@ public class GraphNode : DispatchProxy
             case "get_Mlfb": return m_Name;
             case "GetDevice" when args.Length == 0: return m_Parent;
             case "GetOrderedGroups": return InMemoryGraph.Typed(method, m_Groups);
+            case "GetSlots": return InMemoryGraph.Typed(method, m_Slots);
+            case "get_Position": return m_Position;
+            case "GetPluggedArticle": return m_Plugged;
+            // A module plugged into a rack's slot belongs to the rack's device; its accessories are kept as its articles.
+            case "Plug" when args[0] is string: return m_Plugged = Create<IArticle>(m_Graph, ((GraphNode)m_Parent).m_Parent, (string)args[0]);
+            case "Unplug": m_Plugged = null; return null;
+            case "GetAccessories": return InMemoryGraph.Typed(method, m_Articles);
+            case "CreateAccessory":
+            {
+                var accessory = Create<IAccessory>(m_Graph, m_Self, (string)args[0]);
+                m_Articles.Add(accessory);
+                return accessory;
+            }
+            case "GetPropertyInfo": return m_Graph.PropertyInfos.GetValueOrDefault((string)args[0]);
             case "CreateGroup":
             {
                 var group = Create<IExtensibleGroup>(m_Graph, m_Self, (string)args[0]);
@@ -102,6 +135,9 @@ public class GraphNode : DispatchProxy
 public class InMemoryGraph : DispatchProxy
 {
     public IExtensibleGroup Project { get; private set; }
+
+    /// <summary>The devices' selection-tool properties (IReadOnlyDevice.GetPropertyInfo) by id, alike for all devices.</summary>
+    public Dictionary<string, object> PropertyInfos { get; } = new();
 
     public static (IGraph Graph, InMemoryGraph Store) Create()
     {

@@ -1,7 +1,11 @@
 using System.Globalization;
 using System.Linq;
+using Cyravex.Plugin;
+using Cyravex.Plugin.DeviceCreation.Dalrilin.Contactor;
 using Cyravex.Plugin.Product.LoadFeeder;
 using Cyravex.Shared.Units;
+using Dalrilin.CPD.Designer.Tests;
+using Moq;
 using Siemens.Dalrilin.CableDimensioning.Common;
 using Siemens.Dalrilin.CableDimensioning.Common.Ul;
 using Siemens.Dalrilin.CPD;
@@ -48,13 +52,23 @@ public class ShortCircuitRatingTests
     }
 
     [Fact]
-    public void The_result_lists_show_a_hybrid_starters_and_a_ul_rows_ratings_in_kA()
+    public void A_chosen_hybrid_starter_is_kept_as_55_kA_and_the_result_lists_show_its_and_a_ul_rows_ratings_in_kA()
     {
         DeviceSelectionTests.WritePmdDatabase();
         var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
         var feeder = CableDimensioningTests.NewMotorFeeder(host);
+        var infeed = host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single();
         feeder.SwitchingTechnology = FeederSwitchingTechnology.Hybrid;
-        var starter = Assert.Single(host.Plugin.HybridStarterHelper.SelectDevices(feeder, host.Plugin.Environments.Iec.GetInfeeds(feeder.LoadFeederGroup).Single(), out _));
+        var starter = Assert.Single(host.Plugin.HybridStarterHelper.SelectDevices(feeder, infeed, out _));
+        // The direct-on-line page creates it for a new feeder (no station, a new load group: no slot); the host's factory
+        // makes the ET 200SP station with a rack of slots and its panel temperature (its property class is the host's own).
+        host.Store.PropertyInfos["TemperatureMax"] = new SizePropertyInfo(ValueWithUnit.Create(60, Unit.DegreeCentiGrade));
+        host.Backend.Setup(b => b.DeviceFactory.CreateDevice(DeviceType.Et200Sp, It.IsAny<string>(), It.IsAny<IGroup>()))
+            .Returns((DeviceType type, string name, IGroup group) => GraphNode.AddRack(group.CreateDevice(type.DeviceTypeId, name), 4));
+        new IecDirectOnlineDeviceCreationHelper(host.Plugin.Services, host.Plugin.FeederDevicesCreatorIec)
+            .CreateDevices(starter, null, feeder, feeder.AssociatedLoad, infeed, host.Graph);
+        // The graph the feeders read their starter from, as the plug-in's InitWorkarounds sets it after the modules (no WPF here).
+        FeederModelBase.Graph = host.Graph;
         // The type E row of the 2 hp motor at 480 V, 65 kA (its SCCR in kA), as the UL feeder page selects it.
         var row = Assert.Single(new UlBaseDOlFilter(host.Plugin.Services.Backend).SelectBestFeeder(new UlDeviceSelectorInputArgs
         {
@@ -64,6 +78,9 @@ public class ShortCircuitRatingTests
             ControlCircuitVoltageType = ControlSupplyVoltageType.DC, ControlCircuitVoltage = 24, Frequency = 60, TemperatureInsidePanel = 40,
         }, out _, out _));
 
+        Assert.Equal(55000, feeder.LoadFeederShortCircuitCurrentRating.GetDouble(Unit.Ampere));
+        Assert.Equal(55, feeder.InitialFeederConfiguration.LoadFeederShortCircuitCurrentRating);
+        Assert.Contains("Icu = 55 kA", ResultListFeederHelper.Convert(feeder, CultureInfo.InvariantCulture));
         Assert.Contains("Icu = 55 kA", ResultListET200SPHelper.Convert(starter, CultureInfo.InvariantCulture));
         Assert.Contains("Icu = 65 kA", ResultListDeviceSelectorHelper.Convert(row, CultureInfo.InvariantCulture));
     }
