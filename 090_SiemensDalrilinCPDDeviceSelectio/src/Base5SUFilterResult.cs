@@ -33,7 +33,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public Poles Poles { get; set; }
         public Base5SUFilterResult(string mlfb, int temperature) : base(mlfb: mlfb, productGroup: PmdProductGroup.Pmd5SU, deviceCount: 1)
         {
-            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.Voltage);
+            this.Voltage = BaseDeviceData.GetNamedIntFromPmd(ProductGroup, mlfb, PmdName.VoltageAC);
             // The last argument selects the plain rating (false) or the rating derated for the
             // cabinet temperature (true); both are kept so results can show each.
             this.RatedCurrent = m_DeviceData5SU.GetRatedCurrent(ProductGroup, mlfb, temperature, false);

@@ -1,10 +1,12 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Cyravex.Shared.Units;
 using Siemens.Dalrilin.CPD.Common;
 using Siemens.Dalrilin.CPD.Common.Models;
 using Siemens.Dalrilin.CPD.DeviceSelection;
 using Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModels;
+using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views;
 using Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.DeviceSelectionHelpers;
 using Siemens.Dalrilin.CPD.Product.Objects.LoadFeeder;
 using Siemens.Dalrilin.PmdDataLib.Common;
@@ -57,6 +59,10 @@ public class PowerSocketSelectionTests
         var none = Select(15, out var log);
 
         Assert.Equal(Rcbo.Replace("-", ""), Assert.Single(found).Mlfb);
+        // The page's result list (StarterListEntryTextConverter's 5SU helper) reads the row's voltage and fault current.
+        var entry = ResultList5SUHelper.Convert((Base5SUFilterResult)found[0], CultureInfo.InvariantCulture);
+        Assert.Contains("U = 400 V", entry);
+        Assert.Contains(" = 30 mA", entry);
         // 15 kA are beyond the RCBO's Icn of 10 kA: no RCBO, and the log says why, in kA.
         Assert.Empty(none);
         var reason = Assert.Single(log.FailureReasons.Reasons);

@@ -45,9 +45,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.Views
             // design text.
             var design = TextProvider.GetText("Cpd_Design", culture) + " = "
                 + TextProvider.GetText(listEntry.SwitchOffCharactersticRcbo.ToString(), culture);
-            // The fault current is stored in amperes but displayed in milliamperes, for example
-            // 0.03 A becomes 30 mA.
-            var faultCurrent = ValueWithUnit.Create(listEntry.FaultCurrent, Unit.Ampere)
+            // The fault current is stored in milliamperes, as the product database holds it, and
+            // displayed in milliamperes, for example 30 mA.
+            var faultCurrent = ValueWithUnit.Create(listEntry.FaultCurrent, Unit.MilliAmpere)
                 .AsUnit(Unit.MilliAmpere).AsDisplayValue(culture, true);
             var faultCurrentDisplay = TextProvider.GetText("FaultCurrent", culture) + " = "
                 + faultCurrent;
