@@ -15,6 +15,7 @@ namespace Reports
 			// Each component gets both Page and Parent. Page must be Page2 because it is the only
 			// page in Pages, and Parent must match the container whose Components list holds the
 			// component further down, or the tree and the back-references disagree.
+			this.Text26.Page = this.Page2;
 			this.Text26.Parent = this.DataBand7;
 			this.Text27.Page = this.Page2;
 			this.Text27.Parent = this.DataBand7;

@@ -16,6 +16,7 @@ namespace Reports
 			#endregion
 			// Each text component is given both a page and a parent. The parent decides which band
 			// it repeats with, and the page is the page whose component tree it belongs to.
+			this.MechanicalBrakeAttributeName_Text.Page = this.Page2;
 			this.MechanicalBrakeAttributeName_Text.Parent = this.CatalogDataMechanicalBrake_ValuesBand;
 			#region MechanicalBrakeAttributeValue_Text.drillDownReport
 			#endregion
