@@ -22,9 +22,9 @@ namespace Cyravex.Base.Extensions
 
             foreach (Cookie cookie in cookies)
             {
-                // Matching is by name prefix; the first header that starts with the cookie name
-                // wins.
-                var setCookie = setCookies.FirstOrDefault(c => c.StartsWith(cookie.Name));
+                // Matching is by exact name; the first header that starts with the cookie name
+                // followed by '=' wins.
+                var setCookie = setCookies.FirstOrDefault(c => c.StartsWith(cookie.Name + "="));
                 if (string.IsNullOrEmpty(setCookie))
                 {
                     updatedCookies.Add(cookie);
@@ -32,7 +32,7 @@ namespace Cyravex.Base.Extensions
                 }
 
                 // For example, "id=42; Path=/" gives "42".
-                var value = setCookie.Split('=')[1].Split(';')[0];
+                var value = setCookie.Substring(cookie.Name.Length + 1).Split(';')[0];
                 updatedCookies.Add(Web.CookieHelper.CreateCookie(cookie.Name, value, cookie.Domain, cookie.Path));
             }
 
