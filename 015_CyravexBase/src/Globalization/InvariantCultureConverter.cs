@@ -39,9 +39,9 @@ public static class InvariantCultureConverter
 
     public static double StringToDouble(string value)
     {
-        // Returns 0 when the text does not parse under the current culture; otherwise the result
+        // Returns 0 when the text does not parse under the invariant culture; otherwise the result
         // comes from an invariant-culture conversion.
-        return !double.TryParse(value, out var result) ? result : Convert.ToDouble(value, CultureInfo.InvariantCulture);
+        return !double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var result) ? result : Convert.ToDouble(value, CultureInfo.InvariantCulture);
     }
 
     public static int StringToInt(string value)
