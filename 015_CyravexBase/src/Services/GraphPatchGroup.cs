@@ -150,8 +150,8 @@ public class GraphPatchGroup : PatchGroup<IGraph>
 
         IGraphElement patchValue;
         INode? node = null;
-        // The key/value pair stays empty unless a 3-entry set carries one directly instead of
-        // collection event args.
+        // The key/value pair stays empty unless a 3-entry set carries one, directly or as the
+        // first changed item of collection event args.
         var keyValuePair = new KeyValuePair<string, dynamic>(null!, null!);
         var propertyName = string.Empty;
         if (changeSet.Count == 2)
@@ -184,14 +184,16 @@ public class GraphPatchGroup : PatchGroup<IGraph>
             notifyCollectionChangedEventArgs = changeSet[1] as NotifyCollectionChangedEventArgs;
             if (notifyCollectionChangedEventArgs != null)
             {
-                if (notifyCollectionChangedEventArgs.NewItems[0] is KeyValuePair<string, object>)
+                var changedItems = notifyCollectionChangedEventArgs.NewItems ?? notifyCollectionChangedEventArgs.OldItems;
+                if (changedItems?[0] is KeyValuePair<string, object>)
                 {
-                    var newItem = (KeyValuePair<string, object>)notifyCollectionChangedEventArgs.NewItems[0];
+                    var newItem = (KeyValuePair<string, object>)changedItems[0];
                     propertyName = newItem.Key;
+                    keyValuePair = newItem;
                 }
 
-                // When collection event args are present, the first new item must be a key/value
-                // pair with a non-empty key, which gives the property name.
+                // When collection event args are present, the first new (or, for a removal, old)
+                // item must be a key/value pair with a non-empty key, which gives the property name.
                 if (string.IsNullOrEmpty(propertyName))
                 {
                     throw new ArgumentException("invalid item in changeSet");
@@ -240,7 +242,7 @@ public class GraphPatchGroup : PatchGroup<IGraph>
             case PatchFactoryAction.Replace:
                 if (notifyCollectionChangedEventArgs != null)
                 {
-                    if (notifyCollectionChangedEventArgs.NewItems[0] is KeyValuePair<string, object>)
+                    if (notifyCollectionChangedEventArgs.NewItems[0] is KeyValuePair<string, object> && !(patchValue is IEdge && ("Source" == propertyName || "Target" == propertyName)))
                     {
                         var newItem = (KeyValuePair<string, object>)notifyCollectionChangedEventArgs.NewItems[0];
                         var oldItem = (KeyValuePair<string, object>)notifyCollectionChangedEventArgs.OldItems[0];
@@ -269,10 +271,10 @@ public class GraphPatchGroup : PatchGroup<IGraph>
                 else if (objectChangedEventArgs != null)
                 {
                     // Only PropertyChanged notifications can produce a patch. Other actions yield
-                    // null.
+                    // the current parent.
                     if (EC.ObjectChangedAction.PropertyChanged != objectChangedEventArgs.Action)
                     {
-                        return null!;
+                        return parent;
                     }
 
                     propertyName = objectChangedEventArgs.PropertyChangedEventArgs.PropertyName;
