@@ -38,7 +38,7 @@ public static class WebConnectionConstants
     /// </summary>
     public static string GetLoginUrl(string returnUrl)
     {
-        string baseUrl = GetTstCloudRootUrlPath();
+        string baseUrl = GetTstCloudRootUrlPath() ?? GetRootUrlPath();
         string url = GetLoginUrlRequestPath(returnUrl);
         const string UrlSeparator = "/";
         return string.Join(UrlSeparator, [baseUrl.Trim(UrlSeparator.ToCharArray()), url.Trim(UrlSeparator.ToCharArray())]);
@@ -46,7 +46,7 @@ public static class WebConnectionConstants
 
     public static string GetLogoutUrl()
     {
-        string baseUrl = GetTstCloudRootUrlPath();
+        string baseUrl = GetTstCloudRootUrlPath() ?? GetRootUrlPath();
         string url = "api/authentication/logout";
         const string UrlSeparator = "/";
         return string.Join(UrlSeparator, [baseUrl.Trim(UrlSeparator.ToCharArray()), url.Trim(UrlSeparator.ToCharArray())]);

@@ -72,7 +72,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 			_urlService = urlService;
 			_basicAuthProvider = basicAuthProvider;
 			_commercialService = commercialService;
-			_signalRServerUri = WebConnectionConstants.GetTstCloudRootUrlPath();
+			_signalRServerUri = WebConnectionConstants.GetTstCloudRootUrlPath() ?? WebConnectionConstants.GetRootUrlPath();
 		}
 
 		public void Dispose()

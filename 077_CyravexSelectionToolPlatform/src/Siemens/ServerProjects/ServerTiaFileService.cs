@@ -37,7 +37,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.ServerProjects
 	/// </summary>
 	public class ServerTiaFileService : IServerFileService
 	{
-		private static readonly string RootPath = WebConnectionConstants.GetTstCloudRootUrlPath() + "/";
+		private static readonly string RootPath = (WebConnectionConstants.GetTstCloudRootUrlPath() ?? WebConnectionConstants.GetRootUrlPath()) + "/";
 		private static readonly string ApiBaseRoot = RootPath + "Api/ExternalProjects/";
 		private static readonly string CloseSession = ApiBaseRoot + "CloseSession";
 		private static readonly string CloseSolutionUrl = ApiBaseRoot + "CloseSolution";
