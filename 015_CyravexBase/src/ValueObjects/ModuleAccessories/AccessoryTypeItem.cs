@@ -213,9 +213,9 @@ public class AccessoryTypeItem : IStateSerializable
             return;
         }
 
-        // First deselects every node carrying the option id, then selects the requested value, so
+        // First deselects every value of the option, then selects the requested value, so
         // only one stays selected.
-        nodes.Where(n => n.Id == accessoryOptionId).ForEach(bo => _accessoryTypeReader.EditOption(accessoryOption, bo, false, 1));
+        _configurationWizardService.GetListValues(_accessoryTypeReader.AccessoriesTypeGraph, accessoryOption).ToList().ForEach(bo => _accessoryTypeReader.EditOption(accessoryOption, bo, false, 1));
 
         _accessoryTypeReader.EditOption(accessoryOption, optionValue, true, 1);
     }
