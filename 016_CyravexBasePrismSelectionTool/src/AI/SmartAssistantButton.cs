@@ -20,8 +20,8 @@ namespace Cyravex.Base.Prism.SelectionTool.AI
     }
 
     /// <summary>
-    /// Subscribes to Loaded and Unloaded on every template application, so applying the template
-    /// again adds duplicate handlers.
+    /// Subscribes to Loaded and Unloaded on every template application, removing any earlier
+    /// subscription first so each handler is attached once.
     /// </summary>
     public override void OnApplyTemplate()
     {
@@ -30,7 +30,9 @@ namespace Cyravex.Base.Prism.SelectionTool.AI
       _button = (System.Windows.Controls.Primitives.ToggleButton)Template.FindName("PART_MainToggleButton", this);
       _button.Click += OnClick;
 
+      Loaded -= OnLoaded;
       Loaded += OnLoaded;
+      Unloaded -= OnUnloaded;
       Unloaded += OnUnloaded;
     }
 
