@@ -310,6 +310,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels
             var slots = _metaInfos.Slots.ToList();
 
             var graphPathValuesList = new List<IEnumerable<KeyValuePair<string, IScalarTypeDictionary<string, object>>>>();
+            var serializedGraphPaths = new List<string>();
             var slot = slots.FirstOrDefault();
 
             if (slot == null)
@@ -367,11 +368,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels
 
                 var deserializedGraphPathValues = new GraphPathSerializer().Deserialize(selectedAccGraphPath);
                 graphPathValuesList.Add(deserializedGraphPathValues);
+                serializedGraphPaths.Add(selectedAccGraphPath);
             }
 
-            // Compares by reference, so separately deserialized lists count as different; with two
-            // or more stored paths this throws even when the contents are the same.
-            if (graphPathValuesList.Any(graphPathValues => graphPathValuesList.First() != graphPathValues))
+            // Compares the stored serialized paths by content; differing paths abort with an
+            // exception.
+            if (serializedGraphPaths.Any(graphPath => serializedGraphPaths.First() != graphPath))
             {
                 throw new Exception("Warnung ausgeben");
             }
@@ -477,7 +479,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels
         }
 
         /// <summary>
-        /// Only unsubscribes; the group view models and the type item are kept as they are.
+        /// Unsubscribes and clears the group view models; the type item is kept as it is.
         /// </summary>
         public override void Reset()
         {
@@ -485,6 +487,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels
             {
                 AccessoryTypeItem.OptionChanged -= OnAccessoryOptionChanged;
             }
+
+            AccessoriesGroups.Clear();
         }
 
         /// <summary>
