@@ -206,6 +206,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.ViewModels
 		private void OnClearValueCommandExecute()
 		{
 			_accessoryTypeItem!.ClearSelection(_accessoryOption!);
+			_accessoryValue = null;
+			RaisePropertyChanged(nameof(AccessoryValue));
+			ClearValueCommand.RaiseCanExecuteChanged();
 		}
 
 		/// <summary>
