@@ -239,12 +239,19 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModel
         private void OnPriceReceived(IEnumerable<CommercialData> commercialData)
         {
             // Get received commercial data.
-            this._commercialData = commercialData.FirstOrDefault();
+            CommercialData received = commercialData.FirstOrDefault();
+
+            // A reply for an article that is no longer selected is ignored.
+            if (received == null || received.Mlfb != this._currentCatalogItem?.Mlfb)
+            {
+                return;
+            }
+
+            this._commercialData = received;
 
             // Update the view.
+            this.RaisePropertyChanged(nameof(this.ArticlePrice));
             this.RaisePropertyChanged(nameof(this.ArticlePriceDisplayText));
-            // ArticlePrice is not raised here. A view bound to it sees the shop price only when a
-            // later notification causes it to be read again.
             this.RaisePropertyChanged(nameof(this.PriceMode));
         }
 
@@ -264,8 +271,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModel
                     return null;
                 }
 
-                // The commercial data is not received yet.
-                if (this._commercialData == null)
+                // The commercial data is not received yet or belongs to another article.
+                if (this._commercialData == null || this._commercialData.Mlfb != this._currentCatalogItem.Mlfb)
                 {
                     return null;
                 }
@@ -952,6 +959,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModel
                 this.GraphicPresenter = null;
             }
 
+            // Remove the old graphic content.
+            this.GraphicContent = null;
+
             if (this._articleSelectorModel?.MetaInfos == null)
             {
                 return;
@@ -966,8 +976,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleSelector.ViewModel
                 if (graphic != null)
                 {
                     // A graphic from the delegate replaces the presenter entirely, and the
-                    // presenter stays null. GraphicContent is not cleared on the other paths, so
-                    // an earlier content string can remain.
+                    // presenter stays null.
                     this.GraphicContent = graphic.GraphicContent;
                     return;
                 }
