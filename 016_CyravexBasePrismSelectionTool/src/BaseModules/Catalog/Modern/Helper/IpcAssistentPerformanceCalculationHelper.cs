@@ -73,7 +73,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Helper
                 double factor;
                 string groupName;
                 factor = CalculatePerformanceFactorForOption(option, kvp.Key, out groupName);
-                var isPureCoefficient = GetIsPurePerformanceCoefficient(option);
+                var isPureCoefficient = option is not null && GetIsPurePerformanceCoefficient(option);
                 // Pure coefficients only scale a group that some other option has already opened,
                 // so the order of the dictionary entries can change the result.
                 StorePerformanceFactorForGroup(factorByGroup, groupName, factor, isPureCoefficient);
