@@ -223,7 +223,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
             ArgumentNullException.ThrowIfNull(option, nameof(option));
 
             // Refreshes only when the changed option belongs to the group currently shown.
-            if (SelectedAccessoryGroup.Options.Select(accessoriesOption => accessoriesOption.AccessoryItem).Contains(option))
+            if (SelectedAccessoryGroup?.Options.Select(accessoriesOption => accessoriesOption.AccessoryItem).Contains(option) == true)
                 SelectedAccessoryGroup?.Refresh();
         }
 
