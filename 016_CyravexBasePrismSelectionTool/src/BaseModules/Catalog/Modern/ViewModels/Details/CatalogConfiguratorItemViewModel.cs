@@ -90,6 +90,7 @@ internal class CatalogConfiguratorItemViewModel : CatalogItemViewModel
             if (_initializeMax)
             {
                 value = GetSelectedMax();
+                _max = value;
             }
             else
             {
@@ -117,6 +118,7 @@ internal class CatalogConfiguratorItemViewModel : CatalogItemViewModel
             if (_initializeMin)
             {
                 value = GetSelectedMin();
+                _min = value;
             }
             else
             {
