@@ -268,6 +268,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
 
         private void ApplyFilterPresenter(FilterPresenterViewModel filterPresenter)
         {
+            if (filterPresenter == null)
+            {
+                return;
+            }
             // Bar mode keeps the presenter as inline content; Popup mode shows it modally and
             // keeps no content afterwards.
             switch (FilterVisualizationMode)
