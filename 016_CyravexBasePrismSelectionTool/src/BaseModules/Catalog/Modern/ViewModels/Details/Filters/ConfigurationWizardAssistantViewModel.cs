@@ -131,10 +131,15 @@ internal class ConfigurationWizardAssistantViewModel : FilterPresenterViewModel
     }
 
     /// <summary>
-    /// GetVisibleGroups throws when no start group was loaded.
+    /// GetVisibleGroups throws when no start group was loaded, so that case returns false first.
     /// </summary>
     private bool OnCreateIdentifiablesCommandCanExecute()
     {
+        if (_startWizardGroup == null)
+        {
+            return false;
+        }
+
         List<WizardGroupViewModel> wizardGroups = GetVisibleGroups(_startWizardGroup).ToList();
 
         WizardGroupViewModel productTypeGroup = wizardGroups.FirstOrDefault(wizardGroup => wizardGroup.IsProductType);
@@ -203,6 +208,8 @@ internal class ConfigurationWizardAssistantViewModel : FilterPresenterViewModel
         ArgumentNullException.ThrowIfNull(sender as WizardOptionViewModel, nameof(sender));
         FilterOptions.ForEach(option => option.Dispose());
         _filterOptions.Clear();
+        _startWizardGroup?.Dispose();
+        _startWizardGroup = null;
         LoadAssistantStructure();
         RefreshCommands();
         RaisePropertyChanged(nameof(ArticleCounterText));
