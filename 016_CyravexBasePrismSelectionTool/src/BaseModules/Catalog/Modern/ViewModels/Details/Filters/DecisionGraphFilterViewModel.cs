@@ -113,14 +113,14 @@ internal class DecisionGraphFilterViewModel: FilterPresenterViewModel
     {
         base.Dispose();
 
-        // Dereferences the field directly, so it throws if FilterOptions was never read, for
-        // example when the constructor returned early.
-        _filterOptions.ForEach(option => {
+        // Goes through the property, so an empty collection is used if FilterOptions was never
+        // read, for example when the constructor returned early.
+        FilterOptions.ForEach(option => {
             option.OptionChanged -= OnOptionChanged;
             option.Dispose();
         });
 
-        _filterOptions.Clear();
+        FilterOptions.Clear();
     }
 
     private int GetPreviewResultCount(SelectionOption option)
