@@ -255,7 +255,7 @@ internal class FilterOptionViewModel : ViewModelBase
         {
             // Spinner input that is not a number or is NaN is rejected. A value equal to the
             // current one also returns false, so no change is raised.
-            if (!double.TryParse(newOptionValue.ToString(), out double value))
+            if (!double.TryParse(newOptionValue?.ToString(), out double value))
             {
                 return false;
             }
