@@ -69,9 +69,9 @@ internal class PluginFilterViewModel : FilterPresenterViewModel
             {
                 ICatalogFilter filter = _viewModelToFilter[filterOptionViewModel];
                 // Option ids are per-filter counters starting at "0". The shared dictionary is
-                // keyed by that id alone, so a later filter overwrites the values of an earlier
-                // one for the same id.
-                IFilterValue filterValue = _optionIdToFilterValue[((BooleanOption)filterOptionViewModel.Option).SelectionTypeId];
+                // keyed by the filter id together with the option id, so each filter keeps its
+                // own values.
+                IFilterValue filterValue = _optionIdToFilterValue[filter.Id + "|" + ((BooleanOption)filterOptionViewModel.Option).SelectionTypeId];
                 if (!filter.IsMatch(pluginItem, filterValue) && !filter.IsMatch((PluginCatalogEntry)pluginItem, filterValue))
                 {
                     flag = false;
@@ -99,7 +99,7 @@ internal class PluginFilterViewModel : FilterPresenterViewModel
         {
             string str = num.ToString();
             ++num;
-            _optionIdToFilterValue[str] = filterValue;
+            _optionIdToFilterValue[((ICatalogFilter)single).Id + "|" + str] = filterValue;
             // Every plugin value becomes a boolean option in its filter's category, and its text
             // is read again in the current culture on each access.
             var viewModel = new PluginFilterOptionViewModel(new BooleanOption(str), selectionCategory, () => filterValue.GetText(cultureProvider.GetCurrentCulture()));
