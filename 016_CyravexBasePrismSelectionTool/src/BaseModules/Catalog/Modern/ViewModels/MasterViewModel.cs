@@ -206,7 +206,7 @@ internal class MasterViewModel : ViewModelBase, ICatalogPresenter
         // ShowSmartAssistantButton fall back to true after disposal.
         _metaInfos = null;
         SelectedCatalogItem?.Dispose();
-        SelectedCatalogItem = null;
+        _selectedCatalogItem = null;
     }
 
     #endregion
@@ -291,13 +291,14 @@ internal class MasterViewModel : ViewModelBase, ICatalogPresenter
 
     private void OnSelectNavigationCommandExecute(ICatalogItem catalogItem)
     {
-        // The setter also disposes the previous item, so a view model may receive Dispose twice
-        // here.
-        SelectedCatalogItem?.Dispose();
+        // The setter also disposes the previous item when it is replaced, so a view model may
+        // receive Dispose twice here. An item that the setter keeps is not disposed.
+        var previous = SelectedCatalogItem;
         SelectedCatalogItem = ViewModelFactory.GetInstance(catalogItem, _metaInfos, _dialogService, _popupService, _productService, _textAppComponent, _localeAppComponent, _settings, _textProvider, _messenger,
             _solutionGraph,
             _stateMachineClientBusiness, _commercialService, _technicalCompareService, _groupService, _catalogInfosService, _accessoryTypeService, _statisticsService, _userSelectionService, _changeTrackingService,
             _waitingPopUpService, _deviceFactoryService);
+        if (!ReferenceEquals(previous, SelectedCatalogItem)) previous?.Dispose();
     }
 
     private bool CanExecuteSelectNavigationCommand(ICatalogItem catalogItem)
