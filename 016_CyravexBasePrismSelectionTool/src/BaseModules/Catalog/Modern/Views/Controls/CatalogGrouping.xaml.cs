@@ -92,6 +92,11 @@ public partial class CatalogGrouping : UserControl
 			return;
 		}
 
+		if (SelectedItem != null && Groupings == null)
+		{
+			return;
+		}
+
 		// An item that is not in Groupings gives -1.
 		SelectedIndex = SelectedItem == null ? NoneSelectedIndex : Groupings.Cast<object>().ToList().IndexOf(SelectedItem);
 	}
@@ -107,6 +112,11 @@ public partial class CatalogGrouping : UserControl
 		if (SelectedIndex == NoneSelectedIndex)
 		{
 			SelectedItem = null;
+			return;
+		}
+
+		if (Groupings == null)
+		{
 			return;
 		}
 
