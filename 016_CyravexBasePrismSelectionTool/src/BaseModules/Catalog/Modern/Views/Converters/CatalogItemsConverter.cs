@@ -85,9 +85,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.Views.Conv
 				else
 				{
 					var siplusViewModels = catalogItem.Children.Where((CatalogItemViewModel item) => item is SiplusViewModel).Cast<SiplusViewModel>().ToList();
-					// Without Siplus children the loop moves to the next entry, so Inox children
-					// of such an entry are never checked against the filter.
-					if (!siplusViewModels.Any())
+					// Without Siplus or Inox children the loop moves to the next entry.
+					if (!siplusViewModels.Any() && !catalogItem.Children.Any((CatalogItemViewModel item) => item is InoxViewModel))
 					{
 						continue;
 					}
