@@ -191,9 +191,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Views.Cont
             return;
          }
 
-         // The handler detaches itself, so a control loaded again later does not clear its grid a
-         // second time on unload.
-         compareGridView.Unloaded -= OnCompareGridViewUnloaded;
+         // Every unload clears the grid and attaches the Loaded handler again, so the next load
+         // rebuilds it.
+         compareGridView.Loaded -= OnCompareGridViewLoaded;
+         compareGridView.Loaded += OnCompareGridViewLoaded;
          ClearCompareGrid(CompareGrid);
       }
 
@@ -203,7 +204,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.Modern.Views.Cont
             return;
          }
 
-         // The handler runs once; later rebuilds come from property changes or explicit calls.
+         // The handler runs once per load, being attached again on unload; other rebuilds come from
+         // property changes or explicit calls.
          compareGridView.Loaded -= OnCompareGridViewLoaded;
          compareGridView.UpdateCompare();
       }
