@@ -973,10 +973,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Compare.ViewModels
 
             if (_groupSelectorEnabled)
             {
+                var previousProductGroup = _selectedProductGroup;
                 AddToAvailableProductGroups(addCompareItems);
                 RemoveFromAvailableProductGroups(removeCompareItems);
 
-                RefreshFromProductGroupSelector();
+                if (Equals(previousProductGroup, _selectedProductGroup))
+                {
+                    RefreshFromProductGroupSelector();
+                }
 
                 return;
             }
