@@ -90,13 +90,13 @@ internal class DeviceTypesCompareViewModel : ViewModelBase, ITechnicalCompareAre
     public DataTable CompareItems
     {
         // Reads go through the filtered cache, so callers see rows matching SearchText, not the
-        // raw table; the cache is cleared only when SearchText changes.
+        // raw table; the cache is cleared when SearchText or the table changes.
         get => GetFilteredDataTable(_compareItems);
         set
         {
-            // Setting the field does not clear _filteredDataTable, so a previously cached filtered
-            // table may still be returned after this assignment.
+            // Setting the field clears _filteredDataTable, so the next read filters the new table.
             _compareItems = value;
+            _filteredDataTable = null;
             RaisePropertyChanged(nameof(CompareItems));
             RaisePropertyChanged(nameof(CanShowCompareItemsDifference));
             RaisePropertyChanged(nameof(CompareItemsDifferenceValues));
@@ -160,7 +160,7 @@ internal class DeviceTypesCompareViewModel : ViewModelBase, ITechnicalCompareAre
             rowIndicesToRemove.Reverse();
             foreach (int index in rowIndicesToRemove)
             {
-                compareItemsDifferenceValues.Rows[index].Delete();
+                compareItemsDifferenceValues.Rows.RemoveAt(index);
             }
 
             // When every row matches, one blank row is added so the table stays non-empty for
@@ -304,7 +304,7 @@ internal class DeviceTypesCompareViewModel : ViewModelBase, ITechnicalCompareAre
             CreateCompareFrameTable();
         }
 
-        DataTable tempDataTable = CompareItems ?? new DataTable();
+        DataTable tempDataTable = _compareItems ?? new DataTable();
         // Clearing the field before reassigning keeps the assignment below a real change of
         // reference for bindings.
         _compareItems = null;
@@ -657,11 +657,11 @@ internal class DeviceTypesCompareViewModel : ViewModelBase, ITechnicalCompareAre
             return;
         }
 
-        DataTable tempDataTable = CompareItems;
+        DataTable tempDataTable = _compareItems;
         // Same clear-then-assign pattern as AddCompareItem to raise change notifications for a
         // mutated table.
         _compareItems = null;
-        tempDataTable.Columns.Remove(removedCompareItem);
+        tempDataTable.Columns.Remove(compareItem);
         CompareItems = tempDataTable;
     }
 
