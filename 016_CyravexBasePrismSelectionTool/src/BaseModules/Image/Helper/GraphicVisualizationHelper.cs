@@ -165,7 +165,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Helper
                 if (null != slot)
                 {
                     var slotArticles = GetArticlesToShowOnSlotEt200Isp(slot, new List<string> { article.Mlfb }, solutionGraph, productService).ToList();
-                    return slotArticles.Select(SolutionFactory.CreateAccessory);
+                    return slotArticles.Skip(1).Select(SolutionFactory.CreateAccessory);
                 }
             }
 
@@ -336,13 +336,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Helper
                 return inputArticles;
             }
 
-            // ExtractArticles removes matches from inputArticles, so the order of these three
-            // calls decides which group claims an article that fits more than one condition. The
-            // last call takes everything left, so inputArticles is empty afterwards.
+            // ExtractArticles removes matches from inputArticles, so the order of these two calls
+            // decides which group claims an article that fits both conditions. Everything left,
+            // with or without an Article, is taken as is, so inputArticles is empty afterwards.
             var powerSupplies = ExtractArticles(inputArticles, Dc24VoltNetworkHelper.IsPowerSupply).ToList();
             var redundancyModules = ExtractArticles(inputArticles, Dc24VoltNetworkHelper.IsRedundancyModule).ToList();
 
-            var others = ExtractArticles(inputArticles, article => true).ToList();
+            var others = inputArticles.ToList();
+            inputArticles.Clear();
 
             var result = new List<ArticleViewModel>();
 
@@ -376,8 +377,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Helper
                 result.AddRange(others);
             }
 
-            // More than two power supplies throws. This check runs only after all three
-            // extractions, so by then inputArticles has already been emptied.
+            // More than two power supplies throws. This check runs only after the extractions, so
+            // by then inputArticles has already been emptied.
             if (powerSupplies.Count > 2)
             {
                 throw new NotImplementedException("This behavior should not occur. The corresponding specification is missing here. " + $"Details: Redundancy has been chosen but there are {powerSupplies.Count} power supplies.");
