@@ -262,7 +262,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
           networkComponent.GraphicWidth = 16d * scale;
         }
 
-        if ((networkComponent.AreaSize.Item1 < _infos.MinimumNetworkComponentSize)
+        else if ((networkComponent.AreaSize.Item1 < _infos.MinimumNetworkComponentSize)
             || (networkComponent.AreaSize.Item2 < _infos.MinimumNetworkComponentSize))
         {
           // The smaller side decides the factor, so both sides end up at least the minimum while
@@ -271,8 +271,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
           var size = Math.Min(
              networkComponent.AreaSize.Item1,
              networkComponent.AreaSize.Item2);
-          // A component with a zero side also passes the check above, so its minimum side is 0 and
-          // the factor divides by zero. Its graphic sizes were set in the branch above.
+          // A component with a zero side is sized by the branch above and does not reach this one.
           var factorToMinSize = _infos.MinimumNetworkComponentSize / size;
           networkComponent.GraphicHeight *= factorToMinSize;
           networkComponent.GraphicWidth *= factorToMinSize;
@@ -356,11 +355,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
         {
           ArrangeNetworkInterfacesWithRedundancy(info.NetworkComponents, info);
           // Every component of a redundant picture is listed, but only the interfaces were
-          // positioned above. In the detail view, ScaleAndAlignComponents then positions them
-          // again and adds them a second time.
-          foreach (var networkComponent in info.NetworkComponents)
+          // positioned above. In the detail view, ScaleAndAlignComponents positions and lists
+          // them instead.
+          if (!this.RenderForDetailView())
           {
-            _networkComponents.Add(networkComponent);
+            foreach (var networkComponent in info.NetworkComponents)
+            {
+              _networkComponents.Add(networkComponent);
+            }
           }
 
           if (this.RenderForDetailView())
@@ -547,7 +549,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
       }
     }
 
-    public string ImageId => ((IImageWithId)_graphicPresenterArea).ImageId;
+    public string ImageId => _pluginPresenter?.ImageId ?? ((IImageWithId)_graphicPresenterArea).ImageId;
     
     public bool IsEmptyGraphic => _graphicPresenterArea.IsEmptyGraphic;
 
@@ -574,7 +576,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
           Scale = _infos.Scale,
         };
         // When components are excluded, they are taken out for the render and restored afterwards
-        // as a new collection instance, not the same one.
+        // into the same collection instance.
         var networkComponents = _infos.ExcludeNetworkComponents
                                    ? _networkComponents.ToList()
                                    : new List<GraphicBaseViewModel>();
@@ -582,8 +584,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
         {
           _networkComponents.Clear();
         }
-        var hasSubfields = _wrappedViewModel.SubImageAreas is { Count: > 0 };
-        var hasImageSource = _wrappedViewModel.GraphicSource is string;
+        var hasSubfields = _wrappedViewModel?.SubImageAreas is { Count: > 0 };
+        var hasImageSource = _wrappedViewModel?.GraphicSource is string;
         var isSufaceFormat = outputFormat == ImageExportFormats.Svg;
         // A string source exported as SVG without sub-areas is exported directly from the source.
         // Everything else is rendered through the control.
@@ -593,7 +595,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
 
         if (_infos.ExcludeNetworkComponents)
         {
-          _networkComponents = new ObservableCollection<GraphicBaseViewModel>(networkComponents);
+          foreach (var networkComponent in networkComponents)
+          {
+            _networkComponents.Add(networkComponent);
+          }
         }
 
         return exportImage;
@@ -617,6 +622,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
           Format = outputFormat,
           Resolution = resolution,
           RenderMode = RenderModes.Lazy,
+          Scale = _infos.Scale,
         };
 
         var oldNetworkComponents = _infos.ExcludeNetworkComponents
@@ -636,7 +642,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
              // stay removed and the callback is never called.
              if (_infos.ExcludeNetworkComponents)
              {
-               _networkComponents = new ObservableCollection<GraphicBaseViewModel>(oldNetworkComponents);
+               foreach (var networkComponent in oldNetworkComponents)
+               {
+                 _networkComponents.Add(networkComponent);
+               }
              }
 
              exportCompletedCallBack(obj);
