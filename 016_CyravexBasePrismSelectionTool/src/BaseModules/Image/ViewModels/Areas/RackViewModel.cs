@@ -484,8 +484,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas
             var width = Math.Max(GraphicWidth ?? 0, 16 * relevantPortAreaCount * resizeCoefficient * 1.35);
             // Every sub-area is scaled by the same factor as the rack, so the modules keep their
             // share of the widened image. Example: width 120 over a GraphicWidth of 80 gives 1.5.
-            // A null or zero GraphicWidth makes the divisor 0.
-            var widthCoefficient = width / (GraphicWidth ?? 0);
+            // A null or zero GraphicWidth leaves the sub-areas unscaled.
+            var widthCoefficient = GraphicWidth > 0 ? width / GraphicWidth.Value : 1;
 
             foreach (var area in SubImageAreas.OfType<GraphicBaseViewModel>())
             {
