@@ -25,6 +25,15 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Views
         public PreCalculatedGraphicsControl()
         {
             DataContextChanged += (s, e) => AttachToDataContext(e.NewValue);
+            Loaded += (sender, args) =>
+            {
+                if (_currentDataContext != null)
+                {
+                    _currentDataContext.PropertyChanged -= DataContext_PropertyChanged;
+                    _currentDataContext.PropertyChanged += DataContext_PropertyChanged;
+                    InvalidateMeasure();
+                }
+            };
             Unloaded += (sender, args) =>
             {
                 if (_currentDataContext != null)
@@ -62,8 +71,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Image.Views
                 return actualSize;
             }
 
-            // Without a usable size the control arranges nothing and claims no space.
-            return new Size(0, 0);
+            // Without a usable size the control falls back to the base arrangement.
+            return base.ArrangeOverride(arrangeBounds);
         }
 
         private void AttachToDataContext(object dataContext)
