@@ -150,7 +150,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.IPCP
         {
             var ipcVariants = new List<IpcVariant>();
             ipcVariants.AddRange(ipcData.SelectMany(ipc => ipc.PreferredVariants));
-            ipcVariants.Add(ipcData.Select(ipc => ipc.BasicVariant));
+            ipcVariants.AddRange(ipcData.Select(ipc => ipc.BasicVariant));
 
             var commercialData = await CommercialDataAsync(ipcVariants.Select(v => v.Mlfb)).ConfigureAwait(false);
 
