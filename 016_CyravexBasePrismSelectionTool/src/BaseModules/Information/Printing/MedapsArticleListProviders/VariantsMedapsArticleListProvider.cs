@@ -45,8 +45,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing.Meda
                 foreach (var variantFolder in childFoldersOfVariantsFolder)
                 {
                     var grandChildCatalog = ProductService.GetCatalog("Family", variantFolder.Item)?.ToList();
-                    // A child without a catalog gives null here and makes
-                    // CreateVariantCatalogItems fail on enumeration.
+                    // A child without a catalog gives null here and is skipped.
+                    if (grandChildCatalog == null)
+                    {
+                        continue;
+                    }
+
                     CreateVariantCatalogItems(grandChildCatalog, leaves);
                 }
             }
