@@ -492,16 +492,22 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.ViewModels
             // Topics are gathered again at export time rather than reusing _baseTopic. When the
             // list is empty no report is printed, but the waiting popup is still stopped and the
             // popup is still closed.
-            var topics = InformationHelper.GetAllTopics(_catalogItem, _solutionGraph, _productService, _featureService).ToList();
-            if (topics.Any())
+            try
             {
-                // ConfigureAwait(false) means the steps after this await may run off the UI
-                // thread. That covers stopping the waiting popup and closing the popup.
-                await InformationHelper.PrintReport(_catalogItem, topics, printOption, _commercialService,
-                    _productService, _textProvider, _graphicPresenterService, _infoWaitingService, _configuration, _appSettings, _mlfbFormatterProvider, _printManager, _xmlResourceService, _ipcService, _prodDefGraphService, _textAppComponent, _productApplicationService, _urlService, _catalogExportReporter).ConfigureAwait(false);
+                var topics = InformationHelper.GetAllTopics(_catalogItem, _solutionGraph, _productService, _featureService).ToList();
+                if (topics.Any())
+                {
+                    // ConfigureAwait(false) means the steps after this await may run off the UI
+                    // thread. That covers stopping the waiting popup and closing the popup.
+                    await InformationHelper.PrintReport(_catalogItem, topics, printOption, _commercialService,
+                        _productService, _textProvider, _graphicPresenterService, _infoWaitingService, _configuration, _appSettings, _mlfbFormatterProvider, _printManager, _xmlResourceService, _ipcService, _prodDefGraphService, _textAppComponent, _productApplicationService, _urlService, _catalogExportReporter).ConfigureAwait(false);
+                }
+            }
+            finally
+            {
+                _infoWaitingService.StopWaitingPopUp();
             }
 
-            _infoWaitingService.StopWaitingPopUp();
             ClosePopup(PopupCloseStates.Custom1);
         }
 
