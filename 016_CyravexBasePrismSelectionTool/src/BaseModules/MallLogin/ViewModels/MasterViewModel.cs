@@ -160,7 +160,7 @@ public sealed class MasterViewModel : ViewModelBase, IMallLoginPresenter
 		await Task.Factory.StartNew(() => online = _commercialService.CheckInternetConnection(), CancellationToken.None,
 			TaskCreationOptions.DenyChildAttach, TaskScheduler.Default);
 
-		IsLoginAllowed = online;
+		IsLoginAllowed = online && CheckLoginAllowed();
 	}
 
 	private bool CheckLoginAllowed()
