@@ -150,12 +150,13 @@ internal class LoginWebBrowser : WebBrowser
 		base.OnWebsiteLoaded();
 		base.Dispatcher.Invoke(ShowWebsite);
 		// The continuation is not awaited; any error in it only leaves the task faulted.
-		GetSourceAsync().ContinueWith(delegate(Task<string> r)
+		GetSourceAsync().ContinueWith(async delegate(Task<string> r)
 		{
-			// A page source that is exactly "succeeded" is treated as a failed login here.
+			// A page source that is exactly "succeeded" is treated as a successful login here.
 			if (r.IsCompletedSuccessfully && r.Result == "succeeded")
 			{
-				RaiseStatusChangedOnUiThread(LoginStatus.Failed, null, null);
+				CookieCollection cookies = await GetCookies(_data.LoginUri.AbsoluteUri);
+				RaiseStatusChangedOnUiThread(LoginStatus.Success, _userName, cookies);
 			}
 		}).ConfigureAwait(continueOnCapturedContext: false);
 	}
