@@ -202,7 +202,7 @@ public class MigrationProtocol
     public Stream WriteStream()
     {
         // The result is copied into a separate stream because disposing the writer also disposes
-        // the inner stream; the returned stream is positioned at its end.
+        // the inner stream; the returned stream is positioned at its start.
         var returnStream = new MemoryStream();
         using var stream = new MemoryStream();
         using var writer = new StreamWriter(stream, Encoding.Unicode);
@@ -210,6 +210,7 @@ public class MigrationProtocol
         writer.Flush();
         stream.WriteTo(returnStream);
         stream.Flush();
+        returnStream.Position = 0;
 
         return returnStream;
     }
