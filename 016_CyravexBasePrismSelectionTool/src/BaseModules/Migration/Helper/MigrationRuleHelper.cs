@@ -232,7 +232,7 @@ public static class MigrationRuleHelper
     {
         // Clears the collected violations so a later firing does not add to results from an
         // earlier run.
-        rulesEngine.Rules.Where(rule => rule is MigrationStatusToConstraintViolationsRule)
+        rulesEngine.Rules.OfType<MigrationStatusToConstraintViolationsRule>()
                    .ForEach(mr => mr.ConstraintViolations.Clear());
     }
 }
