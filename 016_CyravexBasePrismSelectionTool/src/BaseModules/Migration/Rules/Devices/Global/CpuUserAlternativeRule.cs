@@ -123,7 +123,9 @@ public class CpuUserAlternativeRule : BaseOptionsPhaseRule
 
     private string GetMigrationCpuSuggestion(Device sourceDevice, OptionGroup generalOptionGroup)
     {
-        var migrationTargetId = GetMigrationTarget(generalOptionGroup);
+        var migrationTargetId = sourceDevice.DeviceTypeId == "S7_400"
+                                    ? GetSelectedTarget(generalOptionGroup, Ids.S7400_MigrationTargetChoice)
+                                    : GetMigrationTarget(generalOptionGroup);
         // Keeps only mappings whose first target article is a CPU; the first such mapping supplies
         // the suggestion.
         var migrationMappings = MigrationMapper.GetMappings(ProductService, sourceDevice, migrationTargetId, SourceSolutionGraph)
@@ -146,6 +148,13 @@ public class CpuUserAlternativeRule : BaseOptionsPhaseRule
                                      ?? throw new MigrationException("No target choice found");
         // Throws if no value of the target choice is selected.
         return migrationTargetChoice.Values.First(choice => choice.IsSelected).Id;
+    }
+
+    private static Ids GetSelectedTarget(OptionGroup generalOptionGroup, Ids choiceId)
+    {
+        var targetChoice = ModelQueryHelper.GetIdentifiable(generalOptionGroup, choiceId) as ValuesOption<ISelectionOption>
+                           ?? throw new MigrationException("No target choice found");
+        return targetChoice.Values.First(choice => choice.IsSelected).Id;
     }
 
     private string GetSourceDeviceCpuName(Device sourceDevice)
