@@ -277,6 +277,7 @@ public class MigrationUpgradesOptionRule : BaseOptionsPhaseRule
 
                 if (selectionOption is not null)
                 {
+                    selectionOption.InvolvedObjects = joinedUpgrades.ToArray();
                     updatedOptions.Add(selectionOption);
                     continue;
                 }
@@ -285,8 +286,8 @@ public class MigrationUpgradesOptionRule : BaseOptionsPhaseRule
                 string descriptionTextId = $"{ListValuePrefix}.{moduleType}.{fromFeature}.{joinedUpgrades.Key}.Description";
 
                 ISelectionOption newSelectionOption = MigrationFactory.CreateSelectionOption(id, textId, descriptionTextId);
-                // Involved objects are set only when a value is created. A reused value keeps the
-                // ones it was built with.
+                // Involved objects are set when a value is created and refreshed when it is
+                // reused.
                 newSelectionOption.InvolvedObjects = joinedUpgrades.ToArray();
 
                 listOption.AddValues(newSelectionOption);
