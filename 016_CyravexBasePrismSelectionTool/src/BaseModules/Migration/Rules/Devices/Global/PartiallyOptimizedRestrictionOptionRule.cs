@@ -213,6 +213,8 @@ public class PartiallyOptimizedRestrictionOptionRule : BaseOptionsPhaseRule
 
         if (et200SP is not { IsSelected: true })
         {
+            TryToRemoveOption(restrictionOptions, Ids.MigrationOption_PartiallyOptimized_WithPartiallyOptimized);
+            TryToRemoveOption(generalGroup, Ids.MigrationOption_PartiallyOptimized_Group);
             return;
         }
 
