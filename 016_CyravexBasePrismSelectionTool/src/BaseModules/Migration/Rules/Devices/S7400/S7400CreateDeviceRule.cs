@@ -67,8 +67,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.Rules.Devices.S
                 return;
             }
 
-            // Every source device is passed on, not only those of type S7_400.
-            foreach (var device in migrationSource.Devices)
+            // Only source devices of type S7_400 are passed on.
+            foreach (var device in migrationSource.Devices.Where(d => d.DeviceTypeId == "S7_400"))
             {
                 // Read again on each pass; the selection does not change inside the loop, so every
                 // device gets the same target.
