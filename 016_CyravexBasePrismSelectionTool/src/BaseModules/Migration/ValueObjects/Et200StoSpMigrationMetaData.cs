@@ -108,13 +108,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Migration.ValueObjects
                 return;
             }
 
-            // The partially optimized flag itself is stored as false even though it was just found
-            // to be true.
+            // The partially optimized flag itself is stored with the value that was just found.
             UserInputs = new Dictionary<Ids, object>
             {
                 {
                     Ids.MigrationOption_PartiallyOptimized_WithPartiallyOptimized,
-                    false
+                    migrationOption.Value
                 },
                 {
                     Ids.MigrationOption_PartiallyOptimized_LoadGroup,
