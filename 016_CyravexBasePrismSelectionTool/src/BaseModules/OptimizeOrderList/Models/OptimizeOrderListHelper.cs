@@ -12,19 +12,19 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OptimizeOrderList.Models;
 public static class OptimizeOrderListHelper
 {
     /// <summary>
-    /// The delta is set inside the loop, so an item with no articles keeps its old delta article
-    /// number.
+    /// The delta is set after the loop, so an item with no articles still gets the new delta
+    /// article number.
     /// </summary>
     private static void ChangeArticlesMlfb(string mlfb, OrderItem orderItem)
     {
         foreach (var articleItem in orderItem.Articles)
         {
             articleItem.Mlfb = mlfb;
+        }
 
-            if (null != orderItem.OrderDelta)
-            {
-                orderItem.OrderDelta.Mlfb = mlfb;
-            }
+        if (null != orderItem.OrderDelta)
+        {
+            orderItem.OrderDelta.Mlfb = mlfb;
         }
     }
 
@@ -291,7 +291,7 @@ public static class OptimizeOrderListHelper
         if (itemList.Count > 1)
         {
             var singleOrderItem = CreateOptimizedOrderItem(onlyItem.ArticleMlfb,
-                optimizedArticleCount, "OptimizedArticles", new Tuple<int, int, int, int>(0, singleArticleCount, 1, singleArticleCount));
+                singleArticleCount, "OptimizedArticles", new Tuple<int, int, int, int>(0, singleArticleCount, 1, singleArticleCount));
 
             return Enumerable.Repeat(singleOrderItem, 1);
         }
@@ -315,7 +315,7 @@ public static class OptimizeOrderListHelper
             return Enumerable.Empty<OrderItem>();
         }
 
-        var optimizedArticle = new Article(singleItem.ArticleMlfb) { ProposedOrderQuantity = optimizedArticleCount };
+        var optimizedArticle = new Article(singleItem.ArticleMlfb) { ProposedOrderQuantity = singleCount };
 
         var optimizedOrderItem = new OrderItem
         {
@@ -524,7 +524,7 @@ public static class OptimizeOrderListHelper
             return item;
         });
 
-        resultItemList.AddRange(devices);
+        resultItemList.AddRange(devices.Where(item => !deviceOrderItemList.Contains(item)));
 
         return resultItemList;
     }
@@ -597,10 +597,10 @@ public static class OptimizeOrderListHelper
             unionOrderItem.ArticleContainer = tempContainer;
         }
 
-        // Items without articles come first, so their negative deltas find no articles to remove
-        // yet; deltas then add or remove against the articles collected so far.
+        // Items with articles come first, so negative deltas of items without articles find
+        // articles to remove; deltas add or remove against the articles collected so far.
         foreach (var orderItem in orderItems
-                     .OrderBy(o=> o.Articles.Any()).ToList())
+                     .OrderByDescending(o=> o.Articles.Any()).ToList())
         {
             var articles = orderItem.Articles;
 
