@@ -31,6 +31,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Controls
 		/// </summary>
 		protected override void OnLostFocus(RoutedEventArgs e)
 		{
+			base.OnLostFocus(e);
 			if (SelectedText.Length > 0)
 			{
 				UnSelectedText();
