@@ -45,16 +45,15 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
         
         private static void ChangeArticlesMlfb(string mlfb, OrderItem orderItem)
         {
-            // The delta's number is set once for each article, so an item with no articles keeps
-            // its old delta number.
+            // The delta's number is set once, also for an item with no articles.
             foreach (var article in orderItem.Articles)
             {
                 article.Mlfb = mlfb;
+            }
 
-                if (null != orderItem.OrderDelta)
-                {
-                    orderItem.OrderDelta.Mlfb = mlfb;
-                }
+            if (null != orderItem.OrderDelta)
+            {
+                orderItem.OrderDelta.Mlfb = mlfb;
             }
         }
 
@@ -274,9 +273,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
                 newOrderItem.ArticleContainer = container;
             }
            
-            // OrderBy on a bool puts items without articles first, so their deltas are applied
-            // before the articles of the other items are added.
-            foreach (var orderItem in orderItems.OrderBy(o => o.Articles.Any()).ToList())
+            // OrderByDescending on a bool puts items with articles first, so their articles are
+            // added before the deltas of items without articles are applied.
+            foreach (var orderItem in orderItems.OrderByDescending(o => o.Articles.Any()).ToList())
             {
                 var articles = orderItem.Articles;
                 newOrderItem.Articles.AddRange(articles);
@@ -371,7 +370,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
                     return item;
                 });
 
-            items.AddRange(deviceItems);
+            items.AddRange(deviceItems.Where(item => !notContainerItems.Contains(item)));
 
             return items;
         }
@@ -443,9 +442,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
                 return Enumerable.Empty<OrderItem>();
             }
 
-            // The article quantity here is the pack count, while the single count is kept in
+            // The article quantity here is the single count, which is also kept in
             // OptimizedDatas.
-            var article = new Article(firstItem.ArticleMlfb) { ProposedOrderQuantity = optimizedArticleCount };
+            var article = new Article(firstItem.ArticleMlfb) { ProposedOrderQuantity = singleCount };
             var singleItemOrder = new OrderItem()
             {
                 IsOptimized = true,
@@ -547,7 +546,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Helpers
             {
                 return Enumerable.Repeat(CreateOptimizedOrderItem(
                     tempItem.ArticleMlfb,
-                    optimizedArticleCount,
+                    singleArticleCount,
                     "OptimizedArticles",
                     new Tuple<int, int, int, int>(0, singleArticleCount, 1, singleArticleCount)), 1);
             }
