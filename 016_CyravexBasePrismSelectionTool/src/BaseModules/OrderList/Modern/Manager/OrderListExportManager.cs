@@ -411,8 +411,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
                 int articleNumberIndex = exportTable.Columns.IndexOf(_model.LocaleText.GetText("CA.EC.2"));
 
                 // Group rows hold text only in column 1, so their article-number cell is DBNull
-                // and is filtered out by the "as string" check. Max throws on an empty sequence,
-                // so a table with no article rows fails here.
+                // and is filtered out by the "as string" check. A table with no article rows
+                // gives a length of 0.
                 int maxMlfbLength = exportTable.Rows.Cast<DataRow>()
                     .Where(row =>
                     {
@@ -426,7 +426,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
 
                         return mlfb ?? string.Empty;
                     })
-                    .Max(mlfb => mlfb.Length);
+                    .Max(mlfb => (int?)mlfb.Length) ?? 0;
 
                 // Article numbers up to 18 characters get the 160-wide column style; longer ones
                 // get the 300-wide style.
@@ -544,9 +544,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
 
             var exportSuccess = CreateOrderAsCommercialMall(orderItems, out var cartId);
 
-            // The CA01 popup appears whenever the catalog mode is CA01, even when the export
-            // failed.
-            if (_model.CommercialService.GetCatalogMode() == "CA01")
+            // The CA01 popup appears only after a successful export in CA01 catalog mode.
+            if (exportSuccess && _model.CommercialService.GetCatalogMode() == "CA01")
             {
                 ShowCa01Popup();
             }
@@ -586,6 +585,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
                     BusyPopupWrapper busyPopup = new BusyPopupWrapper(_model.PopupService);
 
                     busyPopup.Show(_model.LocaleText.GetText("DriveTrainPriceNotReady.FetchingPrices"));
+                    try
+                    {
 
                     List<CommercialData> commercialData = (await _model.CommercialService.GetCommercialDataAsync(driveTrainItems.Select(item => item.FullMlfb!.OrderNumber))).ToList();
 
@@ -612,7 +613,11 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
                         await Task.Delay(TimeSpan.FromSeconds(1));
                     }
                     
-                    busyPopup.Hide();
+                    }
+                    finally
+                    {
+                        busyPopup.Hide();
+                    }
 
                     // Any price still at zero after the wait blocks registration. The user then
                     // either drops every drive train from the export list or cancels the export
@@ -923,7 +928,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Manager
                 // For drive trains under list pricing, both price cells show the on-request text
                 // and no currency is added. That leaves the row one value short of the three price
                 // columns.
-                if (orderItem.FullMlfb.IsDriveTrain && _model.PriceMode == PriceMode.List)
+                if ((orderItem.FullMlfb?.IsDriveTrain ?? false) && _model.PriceMode == PriceMode.List)
                 {
                     rowContent.Add(_model.LocaleText.GetText("Order.MasterView.PrizeOnRequest"));
                     rowContent.Add(_model.LocaleText.GetText("Order.MasterView.PrizeOnRequest"));
