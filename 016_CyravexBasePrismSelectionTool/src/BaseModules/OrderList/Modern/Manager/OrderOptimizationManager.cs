@@ -32,10 +32,10 @@ public class OrderOptimizationManager
     {
         var minOrderQuantity     = _model.ProductService.GetArticlePropertyValue(package.Mlfb, "MinProposedOrderQuantity");
         var isMinOrderQuantity   = !minOrderQuantity.IsNull;
-        var isPackageUnitPerPack = !priceQuantityUnit.IsNull || priceQuantityUnit.ToString() == PieceUnit;
+        var isPackageUnitPerPack = !priceQuantityUnit.IsNull && priceQuantityUnit.ToString() != PieceUnit;
 
-        // When the minimum is missing or a price quantity unit is set, the item is returned as is
-        // and no combined item is built.
+        // When the minimum is missing or a price quantity unit other than piece is set, the item is
+        // returned as is and no combined item is built.
         if (!isMinOrderQuantity || isPackageUnitPerPack)
         {
             return package;
@@ -142,12 +142,12 @@ public class OrderOptimizationManager
 
     /// <summary>
     /// Items whose Mlfb is not a package pass through unchanged and come first in the result.
-    /// Packages are appended after them, one merged entry per package item found.
+    /// Packages are appended after them, one merged entry per package Mlfb found.
     /// </summary>
     public IEnumerable<OrderListItem> OptimizePackagesInOrderItems(IEnumerable<OrderListItem> orderListItems)
     {
         var orderItems = orderListItems.ToList();
-        var packages   = GetPackages(orderItems).ToList();
+        var packages   = GetPackages(orderItems).GroupBy(item => item.Mlfb).Select(group => group.First()).ToList();
 
         var optimizedOrderItems = new List<OrderListItem>();
         var packageMlfbs        = packages.Select(package => package.Mlfb).Distinct().ToList();
