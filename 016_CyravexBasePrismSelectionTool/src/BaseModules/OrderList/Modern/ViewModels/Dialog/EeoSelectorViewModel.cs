@@ -100,13 +100,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
 
                 _selectedEeoDuration = value;
                 OnPropertyChanged(nameof(SelectedEeoDuration));
+                (AcceptCommand as DelegateCommand<object>)?.RaiseCanExecuteChanged();
             }
         }
 
         public List<SelectorItemViewModel> SelectorTreeViewModels { get; }
 
         /// <summary>
-        /// Only selection changes can change whether accepting is allowed.
+        /// Selection changes can change whether accepting is allowed.
         /// </summary>
         private void Item_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -117,11 +118,16 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
         }
 
         /// <summary>
-        /// Accepting needs at least one selected article; selected non-article nodes alone are not
-        /// enough, and an empty tree never allows it.
+        /// Accepting needs a selected duration and at least one selected article; selected
+        /// non-article nodes alone are not enough, and an empty tree never allows it.
         /// </summary>
         protected override bool OnAcceptCommandCanExecute()
         {
+            if (SelectedEeoDuration == null)
+            {
+                return false;
+            }
+
             foreach (var rootItem in SelectorTreeViewModels)
             {
                 foreach (var item in rootItem.GetAsFlatList())
@@ -148,8 +154,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
             _eeoStatisticService.TrackSelections(selection.Select(i => i.Item.Id).ToArray());
 
             var articles = selection.Where(i => i.Item.IsArticle).Select(i => i.Item.GetArticle()).ToList();
-            // Assumes a duration is selected; with no possible durations this throws a null
-            // reference.
+            // Accepting is only allowed while a duration is selected.
             Stream csvStream = _orderListExportManager.CreateEeoCsvStream(articles, SelectedEeoDuration!.Months);
 
             var mailSubject = string.Format(_textProvider.GetText(TextIdMailSubject), _content.SolutionName);
