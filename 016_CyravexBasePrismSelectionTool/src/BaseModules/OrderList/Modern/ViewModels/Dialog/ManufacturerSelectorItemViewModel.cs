@@ -138,14 +138,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.ViewMode
         private void OnChildChanged(object? sender, PropertyChangedEventArgs e)
         {
             // All descendants, not only direct children, decide the state; a descendant with a
-            // null state clears neither flag.
+            // null state clears only the all-selected flag.
             bool isAllSelected = true;
             bool isNoSelected = true;
             foreach (var parentViewModel in GetAsFlatList())
             {
                 if (parentViewModel != this)
                 {
-                    if (parentViewModel.IsSelected == false)
+                    if (parentViewModel.IsSelected != true)
                         isAllSelected = false;
                     if (parentViewModel.IsSelected == true)
                         isNoSelected = false;
