@@ -32,6 +32,7 @@ public class OrderListViewModel : ViewModelBase
     private string _totalSumPrize;
     private readonly IPopupService _popupService;
     private string _priceOnRequestNote = string.Empty;
+    private int _driveTrainFetchGeneration;
 
     #region properties
 
@@ -149,19 +150,21 @@ public class OrderListViewModel : ViewModelBase
             _model.GetPricesAsync(FilterOrderItems(OrderItems, false));
         });
             
+        var generation = System.Threading.Interlocked.Increment(ref _driveTrainFetchGeneration);
         Task.Run(async () =>
         {
             await _model.DriveTrainService.StartDriveTrainCreationAsync(_graph);
-            await StartFetchDriveTrainPrices();
+            if (generation == System.Threading.Volatile.Read(ref _driveTrainFetchGeneration))
+                await StartFetchDriveTrainPrices(generation);
         });
     }
 
     /// <summary>
     /// This polls once a second while any drive-train item still shows the fetching placeholder,
-    /// requesting its prices again each round. It has no upper limit: it stops only when every
-    /// drive-train price string has been replaced.
+    /// requesting its prices again each round. It stops when every drive-train price string has
+    /// been replaced, or when a newer fetch has started or the view model has been reset.
     /// </summary>
-    private async Task StartFetchDriveTrainPrices()
+    private async Task StartFetchDriveTrainPrices(int generation)
     {
         _model.GetPricesAsync(FilterOrderItems(OrderItems, true));
         var fetchingPriceText = _model.LocaleText.GetText("OrderList.FetchingPrice"); 
@@ -170,7 +173,8 @@ public class OrderListViewModel : ViewModelBase
         if (OrderItems.Where(o => o.IsDriveTrain).ToList().Any(dt => dt.PriceString == fetchingPriceText))
         {
             await Task.Delay(TimeSpan.FromSeconds(1));
-            await Task.Run(StartFetchDriveTrainPrices);
+            if (generation == System.Threading.Volatile.Read(ref _driveTrainFetchGeneration))
+                await Task.Run(() => StartFetchDriveTrainPrices(generation));
         }
     }
     
@@ -369,6 +373,7 @@ public class OrderListViewModel : ViewModelBase
         _model.OptionsChanged -= OnModelObjectChanged;
         _model.ChangesTracked -= OnChangesTracked;
 
+        System.Threading.Interlocked.Increment(ref _driveTrainFetchGeneration);
         UnregistCommands();
         base.Reset();
     }
