@@ -29,8 +29,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.OrderList.Modern.Views.Co
 
             var items = rowGroup.Rows.Select(row => row.DataItem).OfType<OrderItemViewModel>().ToList();
 
-            // First throws if the group holds no order items, before the null-price check can run.
-            string currency = items.First().Currency;
+            // The currency is empty if the group holds no order items; the null-price check then shows nothing.
+            string currency = items.FirstOrDefault()?.Currency;
             // Example: prices 2.5 and 4 with quantities 2 and 3 give 5 + 12 = 17.
             double sum = items.Sum(item => item.SingleUnitPrice * item.OrderQuantity);
 
