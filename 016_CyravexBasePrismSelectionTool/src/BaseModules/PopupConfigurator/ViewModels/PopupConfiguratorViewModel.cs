@@ -215,7 +215,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.PopupConfigurator.ViewMod
 
 		private bool DevicePopupOpenedBefore()
 		{
-			return _lastDeviceIds.Contains(_device!.Id);
+			return _device is null || _lastDeviceIds.Contains(_device.Id);
 		}
 
 		public void ObserverSubjectUpdated(object sender, object? arg)
