@@ -79,7 +79,7 @@ internal class DeviceDetailsViewModel : ViewModelBase
                 .GetArticlePropertyValue(ResourceKey, "AdditionalCatalogInfo")
                 .AsString();
             // A missing property value is passed as an empty key rather than null.
-            return _textAppComponent.GetText(url ?? string.Empty);
+            return _textAppComponent?.GetText(url ?? string.Empty);
         }
     }
 
@@ -211,7 +211,7 @@ internal class DeviceDetailsViewModel : ViewModelBase
     /// Gets a value indicating whether to show price details
     /// </summary>
     public bool ShowPrice => !string.IsNullOrEmpty(ArticleMlfb) && _projectDevicePropertiesModel.CommercialService != null
-                                                                && _projectDevicePropertiesModel.CommercialService.IsMember() && _deviceInformation.DisplayPrices;
+                                                                && _projectDevicePropertiesModel.CommercialService.IsMember() && _deviceInformation?.DisplayPrices == true;
 
     /// <summary>
     /// Gets a value indicating whether to show the technical values button. Not showing if there is no external id.
