@@ -40,10 +40,11 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
 
             GraphElement? graphElement = message.AssociatedObject.Identifiable;
 
-            // Without an associated graph element the constructor stops early, leaving
-            // SelectionStrategy null; the Can* properties then throw.
+            // Without an associated graph element the constructor stops early, setting only
+            // SelectionStrategy so that the Can* properties stay readable.
             if (null == graphElement)
             {
+                SelectionStrategy = new RuleEngineMessageSelectionStrategy(textProvider, this);
                 return;
             }
 
@@ -519,7 +520,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
 
             public bool IsAcknowledged(IMessage message)
             {
-                if (message == null)
+                if (message == null || null == message.AssociatedObject.Identifiable)
                 {
                     return false;
                 }
