@@ -303,6 +303,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Views
 			};
 
 			_presenter.Closed += OnViolationsPopupClosed;
+			_violationReceiver.RuleConstraintViolationsRaised -= OnViolationsChanged;
 			_violationReceiver.RuleConstraintViolationsRaised += OnViolationsChanged;
 
 			// Falls back to an empty list when there is no receiver or it returns null.
