@@ -13,12 +13,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Views
         /// <summary>
         /// Shows icon for non-critical information.
         /// </summary>
-        Ok = 0,
+        Ok = Unknown + 1,
 
         /// <summary>
         /// Shows icon for success.
         /// </summary>
-        Success,
+        Success = 1,
 
         /// <summary>
         /// Shows icon for information.
