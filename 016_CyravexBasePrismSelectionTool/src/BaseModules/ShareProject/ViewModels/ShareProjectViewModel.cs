@@ -572,6 +572,8 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ShareProject.ViewModels
                 return;
             }
 
+            Directory.CreateDirectory(targetFolder);
+
             // FileMode.Create overwrites an earlier download with the same name.
             using(FileStream filestream = new FileStream(targetPath, FileMode.Create, FileAccess.Write))
             {
