@@ -37,9 +37,9 @@ public class SlotListExporterXlsx : ISlotListExporter {
             // Reversed so column "Level 0" holds the outermost parent.
             slotSummaryItem.Parents = allParents.Reverse();
         }
-        // Max over only the top-level entries; Max throws on an empty list, so exporting needs at
+        // Max over all entries, nested ones included; Max throws on an empty list, so exporting needs at
         // least one summary.
-        int maxDepthlevel = _slotList.Summaries.Max(item => item.Parents.Count());
+        int maxDepthlevel = _slotList.Summaries.DepthFlatten(item => item.Children).Max(item => item.Parents.Count());
         DataTable slotListDataTable = CreateDataTableColumn(maxDepthlevel);
         // The list is used only for its capacity, which carries the number of level columns into
         // every row.
