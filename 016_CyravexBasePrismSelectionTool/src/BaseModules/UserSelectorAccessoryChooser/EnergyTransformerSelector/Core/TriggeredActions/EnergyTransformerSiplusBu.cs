@@ -54,7 +54,8 @@ internal sealed class EnergyTransformerSiplusBu : TriggeredActionBase
       {
         SetAvailableValues(baseUnit, notExtremeValues);
         // First() throws if no such base unit is available.
-        baseUnit.Value = notExtremeValues.First();
+        if (!notExtremeValues.Contains(baseUnit.Value))
+          baseUnit.Value = notExtremeValues.First();
       }
     }
     else
