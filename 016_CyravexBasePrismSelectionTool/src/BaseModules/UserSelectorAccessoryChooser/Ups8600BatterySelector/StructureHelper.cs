@@ -139,13 +139,14 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChoo
         }
 
         /// <summary>
-        /// Writes only the Mlfb and Count values of the selected configuration.
+        /// Writes the Mlfb, Count and BufferTime values of the selected configuration.
         /// </summary>
         public static void SetSelectedBatteryConfiguration(IGraph model, string selectedMlfb, int selectedCount, double selectedBufferTime, Psu8600PowerFailureBridgingSelectorMode mode)
         {
             var configuration = GetSelectedBatteryConfigurationComposition(model, mode);
             GetMlfbOption(model, configuration).Value = selectedMlfb;
             GetCountOption(model, configuration).Value = selectedCount;
+            GetBufferTimeOption(model, configuration).Value = selectedBufferTime;
         }
 
         /// <summary>
