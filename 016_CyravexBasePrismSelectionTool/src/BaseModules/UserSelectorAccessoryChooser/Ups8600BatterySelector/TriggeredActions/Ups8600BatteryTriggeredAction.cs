@@ -157,7 +157,7 @@ internal abstract class Ups8600BatteryTriggeredAction : TriggeredActionBase
         if (SelectorMode == Psu8600PowerFailureBridgingSelectorMode.Buf)
         {
             return !LoadOption(model).HasValue ||
-                   !BufferTimeOption(model).HasValue;
+                   !StructureHelper.GetDesiredBufferTimeInSecondsOption(model, SelectorMode).HasValue;
         }
 
         return !LoadOption(model).HasValue ||
