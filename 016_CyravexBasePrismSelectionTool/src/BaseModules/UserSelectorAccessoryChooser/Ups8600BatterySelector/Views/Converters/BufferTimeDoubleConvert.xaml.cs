@@ -13,7 +13,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.UserSelectorAccessoryChoo
         {
             if(value is double d && double.IsNaN(d))
             {
-                return 0;
+                return 0d;
             }
             return base.ConvertBack(value, targetType, parameter, culture);
         }
