@@ -67,7 +67,16 @@ public class TstEcadExportCommand : ApplicationCommand
         var waitingPopup = global::Cyravex.ServiceLocation.ServiceLocator.Current.GetInstance<IInfoWaitingPopUpService>();
         waitingPopup.StartWaitingPopUp("Dt.WebClient.Waiting", _textProvider, null);
 
-        var hasServiceAvailability = await _exportService.IsAvailableInCurrentLocation();
+        bool hasServiceAvailability;
+        try
+        {
+            hasServiceAvailability = await _exportService.IsAvailableInCurrentLocation();
+        }
+        catch
+        {
+            waitingPopup.StopWaitingPopUp();
+            throw;
+        }
         // The waiting popup is stopped on both branches before any other popup is shown, so it
         // never stays open behind a message.
         if(!hasServiceAvailability)
