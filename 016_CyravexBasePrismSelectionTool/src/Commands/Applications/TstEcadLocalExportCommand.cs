@@ -44,8 +44,10 @@ public class TstEcadLocalExportCommand : ApplicationCommand
         if(specifiesFilePath is false)
             return;
         
-        // This call is not awaited, so errors from the export are never seen by this method.
-        ExecuteAsync(parameter);
+        // This call is not awaited, so errors from the export are logged by the continuation.
+        ExecuteAsync(parameter).ContinueWith(
+            t => GLog.Error(t.Exception?.GetBaseException()),
+            TaskContinuationOptions.OnlyOnFaulted);
     }
 
     /// <summary>
