@@ -333,7 +333,16 @@ public abstract class BusinessCommand : BaseCommand
 
         OpenTransaction();
 
-        CommandResult commandResult = ExecuteInternal(parameter);
+        CommandResult commandResult;
+        try
+        {
+            commandResult = ExecuteInternal(parameter);
+        }
+        catch
+        {
+            RollbackTransaction();
+            throw;
+        }
         // A command that asks for rollback itself returns here without firing rules or publishing
         // anything, not even rule violations.
         if (commandResult.Rollback)
@@ -349,7 +358,16 @@ public abstract class BusinessCommand : BaseCommand
         // Undo and UndoWithRedoClear skip the rule engine entirely and always count as passed, so
         // restoring an earlier state cannot be blocked by a rule that the earlier state violates.
         // Redo is not exempted and fires the rules like a normal command.
-        bool ruleEngineResult = IsUndoCommand() || TryFireAllRules(commandResult, noContext);
+        bool ruleEngineResult;
+        try
+        {
+            ruleEngineResult = IsUndoCommand() || TryFireAllRules(commandResult, noContext);
+        }
+        catch
+        {
+            RollbackTransaction();
+            throw;
+        }
 
         // A rule failure rolls back the transaction but still publishes the violations, so the
         // user sees why the change was refused. The result message is not published in this case.
