@@ -168,6 +168,19 @@ public static class BusinessCommandHelper
                                                               productService,
                                                               targetDevice.DeviceTypeId);
             targetDevice.Add(article, solutionGraph);
+
+            foreach (var property in properties)
+            {
+                // "Id" is skipped so the new article keeps its own identity instead of taking the
+                // copied one.
+                if (property.Key == "Id")
+                {
+                    continue;
+                }
+
+                article.AddProperty(property.Key, property.Value);
+            }
+
             // The order flag is inherited from the device, so new parts follow the device's
             // ordering state.
             article.IsOrder = targetDevice.IsOrder;
