@@ -183,10 +183,12 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                 if (ProductService.IsMemberOfArticleGroup(CommunicationModule.Mlfb, "IoLinkMaster"))
                 {
                     // The helper returns the port number as text, and one is added to store it as
-                    // the user-facing port; a null result converts to 0 and is stored as port 1.
-                    var port = Convert.ToInt32(AddIoLinkConnection()) + 1;
+                    // the user-facing port; a null result means no port was connected, and the key
+                    // is stored with a null value as when a connection is removed.
+                    var portNumber = AddIoLinkConnection();
                     userSelections.RemoveAll(item => item.Key.EndsWith("IoLinkPort"));
-                    userSelections.Add(new KeyValuePair<string, string>("RfidConfigurator.CommunicationPage.IoLinkPort", port.ToString()));
+                    var port = string.IsNullOrEmpty(portNumber) ? null : (Convert.ToInt32(portNumber) + 1).ToString();
+                    userSelections.Add(new KeyValuePair<string, string>("RfidConfigurator.CommunicationPage.IoLinkPort", port));
                 }
                 var userSelectionsAsString = UserSelectionPersistenceHelper.GetFormattedUserSelections(userSelections);
                 UserSelectionPersistenceHelper.SetUserSelectionsProperty(Reader, userSelectionsAsString);
