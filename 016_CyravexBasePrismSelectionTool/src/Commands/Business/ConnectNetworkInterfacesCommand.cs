@@ -75,7 +75,12 @@ public class ConnectNetworkInterfacesCommand : BusinessCommand
     protected override bool CheckExecuteParameter(object parameter)
     {
         // Computed before the null check so mixed interface types throw even when no network is
-        // given. With an empty interface list, First() throws.
+        // given. With an empty interface list there is nothing to connect.
+        if (!NetworkInterfaces.Any())
+        {
+            return false;
+        }
+
         string networkType = GetNetworkType();
 
         if (null == Network)
