@@ -170,9 +170,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         {
             var selectionState = (SelectionState)StateMachineClientBusiness.GetCurrentState();
             // With no device in the selection, the parent of the first selected object is used;
-            // First() throws if the selection is empty.
+            // an empty selection leaves the device unset here.
             var device = selectionState.SelectedObjects.OfType<Cyravex.Business.SelectionTool.Model.Device>().FirstOrDefault()
-                         ?? SolutionGraph.GetParent<Cyravex.Business.SelectionTool.Model.Device>(selectionState.SelectedObjects.First());
+                         ?? (selectionState.SelectedObjects.Any() ? SolutionGraph.GetParent<Cyravex.Business.SelectionTool.Model.Device>(selectionState.SelectedObjects.First()) : null);
 
             if (device == null)
             {
