@@ -321,12 +321,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                     Accessory accessory = SolutionFactory.CreateAccessory(value.Mlfb);
                     accessory.IsOrder = true;
 
-                    // When the device has an open controller, the loop stops here and returns only
-                    // the modules created so far; this memory card and all later entries in
-                    // Modules are skipped.
+                    // When the device has an open controller, this memory card is skipped and the
+                    // loop goes on with the next entry in Modules.
                     if (openControllers.Any())
                     {
-                        return modules;
+                        continue;
                     }
 
                     // Without a CPU the card attaches to the device, replacing any memory cards
