@@ -179,7 +179,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         {
             //get parents of targetId as well
             var identifiable = graphClone.GetNode(targetId) as Identifiable;
-            var allParents = identifiable.Yield().Concat(SolutionGraph.GetParents<Project>(identifiable));
+            var allParents = identifiable.Yield().Concat(graphClone.GetParents<Project>(identifiable));
             foreach (var parent in allParents)
             {
                 if (!(parent is ExtensibleGroup extensibleGroup))
