@@ -126,9 +126,13 @@ public class CreateDevicesWithGraphPathValuesCommand : BusinessCommand
                 continue;
             }
 
-            // CreateArticle returns null when the article cannot be created, and this line then
-            // throws instead of skipping the entry.
-            CreateArticle(DeviceType, articleMlfbGroup.Key, createdDevice).ProposedOrderQuantity = articleMlfbGroup.Count();
+            // CreateArticle returns null when the article cannot be created, and the entry is then
+            // skipped.
+            var article = CreateArticle(DeviceType, articleMlfbGroup.Key, createdDevice);
+            if (null != article)
+            {
+                article.ProposedOrderQuantity = articleMlfbGroup.Count();
+            }
         }
 
         createdDevice.SetProperty("ConfigurationIncomplete", additionalInformation.ConfigurationIncomplete, true);
