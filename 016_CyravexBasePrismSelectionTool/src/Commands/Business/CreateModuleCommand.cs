@@ -56,11 +56,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 
 		private IEnumerable<Article> CreateModules(ArticleMetaInfo info, IDeviceModifier deviceModifier)
 		{
-			// Runs before every info, so with several infos each one replaces what the previous
-			// one plugged into the same slot.
-			EnsureSlotIsEmpty();
-
-			var createdArticles = deviceModifier.AddArticleWithAccessoriesMultiple(info.Mlfb, info.Accessories ?? Array.Empty<string>(), Slot, info.Multiplier)
+			// Once an earlier info has filled the slot, the device places the articles in a free slot.
+			var createdArticles = deviceModifier.AddArticleWithAccessoriesMultiple(info.Mlfb, info.Accessories ?? Array.Empty<string>(), Slot.IsEmpty() ? Slot : null, info.Multiplier)
 				.ToList();
 			AddProperties(info.Properties, createdArticles);
 			return createdArticles;
@@ -90,7 +87,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 			ArgumentNullException.ThrowIfNull(targetDevice, nameof(targetDevice));
 			var deviceModifier = DeviceFactoryService.GetDeviceModifier(SolutionGraph, targetDevice);
 
-			// The query is lazy: each CreateModules call (and its slot clearing) runs only when
+			// The slot is cleared once, before any info is created.
+			if (ArticleMetaInfos.Count > 0)
+			{
+				EnsureSlotIsEmpty();
+			}
+
+			// The query is lazy: each CreateModules call runs only when
 			// the OfType/ToArray below enumerates it, in list order.
 			var articles = ArticleMetaInfos.SelectMany(ai => CreateModules(ai, deviceModifier));
 
