@@ -179,6 +179,12 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
             // is then never copied.
             if (subGraphCopy == null)
             {
+                if (subGraphSizer != null)
+                {
+                    var libraryConnection = SizerGraphHelper.GetConnection(libraryGraph, subGraph, subGraphSizer);
+                    SizerGraphHelper.RemoveSizerIdentifier(libraryConnection.Target, libraryConnection.Source);
+                }
+
                 return new CommandResult {Rollback = true};
             }
 
@@ -190,6 +196,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 		    if (subGraphSizer != null)
 		    {
                 var subGraphSizerCopy = CopyGraph(parameter, subGraphSizer);
+                if (subGraphSizerCopy == null)
+                {
+                    var libraryConnection = SizerGraphHelper.GetConnection(libraryGraph, subGraph, subGraphSizer);
+                    SizerGraphHelper.RemoveSizerIdentifier(libraryConnection.Target, libraryConnection.Source);
+                    return new CommandResult {Rollback = true};
+                }
+
                 graphs.Add(subGraphSizerCopy);
             }
 
