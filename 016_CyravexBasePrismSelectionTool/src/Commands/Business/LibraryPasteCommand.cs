@@ -28,7 +28,8 @@ public class LibraryPasteCommand : ClipboardCommand
         // Only the first clipboard graph is pasted into the library; any others are ignored.
         var clipboardData = Clipboard.GetDataList<ClipboardGraphWrapper>().Select(c => c.DeserializeGraph()!)
             .FirstOrDefault();
-        ServiceLocator.GetInstance<ILibraryService>().AddSubGraph(clipboardData!);
+        if (clipboardData != null)
+            ServiceLocator.GetInstance<ILibraryService>().AddSubGraph(clipboardData);
         return new CommandResult()
         {
             TransactionContext = new TransactionContext(CommandActionContext)
