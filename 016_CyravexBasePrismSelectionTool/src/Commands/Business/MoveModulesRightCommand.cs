@@ -68,13 +68,13 @@ public class MoveModulesRightCommand : BusinessCommand {
         var allSlots = slots.ToList();
         // The list index is taken as the rack position, so the slots must be ordered by position
         // starting at zero. If the start slot is already empty, this returns the slot just before
-        // it.
+        // it, or null when there is none.
         for (var index = startSlot.SlotPositionInRack; index < allSlots.Count; index++) {
             var slot = allSlots[index];
 
             if (slot.GetArticlesAll(SolutionGraph).Any()) continue;
 
-            return allSlots[index - 1];
+            return index > 0 ? allSlots[index - 1] : null;
         }
 
         return null;
