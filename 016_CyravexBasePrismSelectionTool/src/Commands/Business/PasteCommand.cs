@@ -243,8 +243,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 
             var transactionContextAction = AccessoryPaste;
             var firstIdentifiable = identifiables.FirstOrDefault();
-            // Mixed project and device roots are anchored at the solution. Only devices get their
-            // network settings reset in this branch.
+            // Mixed project and device roots are anchored at the solution. Devices and projects
+            // get their network settings reset in this branch.
             if (insertedRoots.OfType<Project>().Any() && insertedRoots.OfType<Device>().Any())
             {
                 //checking which graph group includes at least one project and one device
@@ -263,6 +263,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                 {
                     project.LastWriteTime = DateTime.Now;
                     project.Name = CreateUniqueName<Project, Project>(project);
+                    BusinessCommandHelper.ResetAllNetworkProperties(SolutionGraph, project, out _);
                 }
 
                 insertedConverted = devices.Concat<Identifiable>(projects);
@@ -318,8 +319,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
             }
             else
             {
-                // Unrecognised roots insert nothing into insertedConverted. The First() calls
-                // below would then throw.
+                // Other roots, such as solutions and groups, are passed on as inserted.
+                insertedConverted = insertedRoots.OfType<Identifiable>().ToArray();
                 transactionContextAction = string.Empty;
             }
 
