@@ -145,9 +145,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                 // The out values are overwritten on each pass, so the transaction and group-state
                 // message come from the last item that was removed.
                 var obj = Remove(SolutionGraph, item, out groupChangedStateMessage, out defaultContextDo, out identifiableMessageDo, out identifiableMessageUndo);
-                // Only the first removed item and what Remove returned become facts, and only that
-                // item triggers a tree notification.
-                if (!facts.Any())
+                // Each removed item and what Remove returned become facts, and each removed item
+                // triggers a tree notification.
+                if (!facts.Contains(item))
                 {
                     facts.Add(obj);
                     facts.Add(item);
