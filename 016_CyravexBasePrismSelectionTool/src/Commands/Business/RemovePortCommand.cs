@@ -66,9 +66,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
             // Null entries are dropped here so the device lookup and the returned facts never see
             // a null port; an empty result still proceeds.
             var portsToRemove = Ports.Where(port => null != port).ToList();
-            // The device lookup is deferred and only runs at the ToList below, after the ports
+            // The device lookup runs here, before the ports
             // have been removed from the graph.
-            var devices = portsToRemove.Select(port => NetworkHelper.GetDeviceForPort(SolutionGraph, port));
+            var devices = portsToRemove.Select(port => NetworkHelper.GetDeviceForPort(SolutionGraph, port)).ToList();
             // The helper receives the unfiltered Ports, so any null entries reach it as well.
             RemovePortCommandHelper.RemovePorts(SolutionGraph, NetworkInterface, Ports);
             // Facts list the owning devices first, followed by the removed ports themselves.
