@@ -121,9 +121,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
                 return true;
             }
 
-            // Only accessories flagged as power supplies are compared; each must already have the
+            // Only articles flagged as power supplies are compared; each must already have the
             // target Mlfb and be marked as ordered.
-            foreach (var powerSupply in Device.GetArticlesAllWithOrderOnly<Accessory>(SolutionGraph, false).Where(Dc24VoltNetworkHelper.IsPowerSupply))
+            foreach (var powerSupply in Device.GetArticlesAllWithOrderOnly<Article>(SolutionGraph, false).Where(Dc24VoltNetworkHelper.IsPowerSupply))
             {
                 if (powerSupply.Mlfb != Mlfb)
                 {
