@@ -46,10 +46,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
         /// <returns>List of changed objects</returns>
         protected override CommandResult ExecuteInternal(object parameter)
         {
-            // The result is built after undoing, so it reflects the state after the revert.
+            // The result is built before undoing, so it reflects the patch group being reverted.
+            CommandResult result = GetCommandResult();
             UndoRedoService.Undo();
             return
-                GetCommandResult();
+                result;
         }
     }
 }

@@ -25,11 +25,6 @@ public abstract class UndoRedoCommandBase : BusinessCommand
     /// </summary>
     private IMessage _inverseActionMessage;
 
-    /// <summary>
-    /// determines if the selected identifiable still exists after the undo/redo
-    /// </summary>
-    private bool _selectedItemIsValidAfterUndo;
-
     #endregion
 
     #region Overrides
@@ -44,12 +39,14 @@ public abstract class UndoRedoCommandBase : BusinessCommand
     /// </summary>
     protected override void ActionAfterTransactionContextAction()
     {
+        // Checked after the undo or redo changed the graph, so a selection it removed is detected.
+        var selectedItemIsValidAfterUndo = CheckSelectedIdentifiableExists();
         CommandService.RaiseContextChanged();
         Messenger.Publish(_inverseActionMessage);
 
         // When the selected project or device no longer exists, the selection falls back to the
         // solution root, which is cast to Project and assumed not null.
-        if (!_selectedItemIsValidAfterUndo)
+        if (!selectedItemIsValidAfterUndo)
         {
             StateMachineClientBusiness.SelectProject((Project)SolutionGraph.GetSolution()!);
         }
@@ -99,10 +96,6 @@ public abstract class UndoRedoCommandBase : BusinessCommand
 
         // save the inverse message for after the undo
         _inverseActionMessage = UndoRedoService.CurrentPatchGroup.State.InverseActionMessage;
-
-        // This reads the selection state at the time GetCommandResult is called; if it runs before
-        // the graph changes, a selection the undo removes is not detected.
-        _selectedItemIsValidAfterUndo = CheckSelectedIdentifiableExists();
 
         return new CommandResult
         {
