@@ -49,12 +49,17 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Helpers
                 {
                     // The result is cached before the event fires, so handlers that requery
                     // CanExecute read the new value.
-                    _cachedCanExecuteResult = checkAction((T)parameter);
-                    RaiseCanExecuteChanged();
-
-                    lock (_lockObject)
+                    try
                     {
-                        _isCheckingCanExecute = false;
+                        _cachedCanExecuteResult = checkAction((T)parameter);
+                        RaiseCanExecuteChanged();
+                    }
+                    finally
+                    {
+                        lock (_lockObject)
+                        {
+                            _isCheckingCanExecute = false;
+                        }
                     }
                 },
                 CancellationToken.None,
