@@ -557,5 +557,17 @@ internal class InterfaceModuleConfiguration : AccessorySelectionConfiguration
         {
             BusAdapterDropDownSelection.AvailableValues.Remove(conflictingWrapper);
         }
+
+        if (SecondBusAdapterDropDownSelection != null)
+        {
+            var secondConflictingWrappers = SecondBusAdapterDropDownSelection.AvailableValues
+                .Where(busAdapter => !CalculationHelper.CheckArticleTemperature(busAdapter.Value.Mlfb, Device, TstServiceWrapper.ProductService))
+                .ToList();
+
+            foreach (var conflictingWrapper in secondConflictingWrappers)
+            {
+                SecondBusAdapterDropDownSelection.AvailableValues.Remove(conflictingWrapper);
+            }
+        }
     }
 }
