@@ -27,7 +27,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation
         {
         }
 
-        protected override string DeviceType { get; }
+        protected override string DeviceType { get; } = "SimaticNetSoftware";
 
         public override Article AddArticle(string mlfb)
         {
