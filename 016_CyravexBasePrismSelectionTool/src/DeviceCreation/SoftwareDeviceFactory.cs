@@ -60,9 +60,8 @@ internal class SoftwareDeviceFactory : BasicDeviceFactory
         }
 
         var configurationWizardService = ServiceLocator.Current.GetInstance<IConfigurationWizardService>();
-        // The graph is loaded for the "STEP7V20" definition, while the groups below are looked up
-        // by the name "STEP7V18".
-        var processableGraph = configurationWizardService.GetProductDefinitionGraph(productDefinitionFilePath, "STEP7V20");
+        // The graph is loaded for the "STEP7V18" definition, whose groups are looked up below.
+        var processableGraph = configurationWizardService.GetProductDefinitionGraph(productDefinitionFilePath, "STEP7V18");
 
         if (processableGraph == null)
         {
