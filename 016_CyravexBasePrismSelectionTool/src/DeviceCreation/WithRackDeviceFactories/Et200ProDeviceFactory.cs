@@ -53,7 +53,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactorie
                 // here. The catalog filter below is then not consulted.
                 if (null != previousSlot && !previousSlot.HasModule(SolutionGraph))
                 {
-                    return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu") || !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") || !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Powermodule");
+                    return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu") && !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") && !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Powermodule");
                 }
             }
 

@@ -79,10 +79,9 @@ internal class S71500DeviceFactory : SafeKinematicsWithRackDeviceFactory
             var previousSlot = SolutionGraph.GetParent<Rack>(slot).GetSlots(SolutionGraph).FirstOrDefault(s => s.SlotPositionInRack == slot.SlotPositionInRack - 1);
             if (previousSlot != null && !previousSlot.HasModule(SolutionGraph))
             {
-                // This returns false only for an article that is in both the Cpu and the
-                // Powermodule group; in every other case it returns true and skips the catalog
-                // filter.
-                return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu") || !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Powermodule");
+                // This returns false for an article in the Cpu or the Powermodule group; in every
+                // other case it returns true and skips the catalog filter.
+                return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu") && !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Powermodule");
             }
         }
 
