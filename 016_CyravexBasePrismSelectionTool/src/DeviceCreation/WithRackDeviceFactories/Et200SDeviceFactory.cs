@@ -76,7 +76,7 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactorie
                 var previousSlot = SolutionGraph.GetParent<Rack>(slot).GetSlots(SolutionGraph, false).FirstOrDefault(s => s.SlotPositionInRack == slot.SlotPositionInRack - 1);
                 if (null != previousSlot && !previousSlot.HasModule(SolutionGraph) && !ProductService.IsMemberOfArticleGroup(module.Mlfb, "MotorStarter"))
                 {
-                    return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") || !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu");
+                    return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") && !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu");
                 }
             }
 
