@@ -259,7 +259,10 @@ namespace Cyravex.Base.Prism.SelectionTool.DeviceCreation.WithRackDeviceFactorie
 
                 if (null != previousSlot && !previousSlot.HasModule(SolutionGraph))
                 {
-                    return !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") || !ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu");
+                    if (ProductService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") || ProductService.IsMemberOfArticleGroup(module.Mlfb, "Cpu"))
+                    {
+                        return false;
+                    }
                 }
             }
 
