@@ -318,9 +318,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Export
 			}
 			catch (Exception exception)
 			{
-				// Any failure, including directory validation, is only logged; the caller gets no
-				// signal.
+				// Any failure, including directory validation, is logged and passed on to the
+				// caller.
 				GLog.Error(this, exception);
+				throw;
 			}
 		}
 
