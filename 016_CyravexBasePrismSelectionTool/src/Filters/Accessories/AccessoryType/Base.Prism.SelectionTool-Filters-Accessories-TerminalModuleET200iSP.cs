@@ -58,12 +58,12 @@ public class TerminalModuleEt200Isp : IAccessoryTypeFilter
         Device device, Slot slot,
         ISolutionGraph solutionGraph)
     {
-        // module may be null when nothing is plugged. The next line then dereferences it, unlike
-        // HasAccessoriesType, which checks for null.
+        // module may be null when nothing is plugged. The check below then treats it as not being
+        // an interface module, like HasAccessoriesType, which checks for null.
         var module = GetModuleInPredecessorSlot(solutionGraph, slot);
         // An interface module in front means the list is left untouched and neither variant is
         // preset.
-        if (_productService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule"))
+        if (null != module && _productService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule"))
             return;
         if (IsNotRedundantIm(device))
         {
