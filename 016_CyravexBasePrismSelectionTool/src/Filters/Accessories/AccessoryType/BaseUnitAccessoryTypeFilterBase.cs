@@ -602,10 +602,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType
                 return accessoryMlfbWithInfeed;
             }
 
-            // A base unit that has no mapping can add null to this list. The list is still
-            // returned in that case, because Any counts the null entries.
+            // A base unit that has no mapping is left out of this list. If none is mapped, the
+            // original list is returned.
             var mappedInfeedMlfbs = accessoryMlfbsBu.Where(HasPropertyWithValue("Einspeisung", "Ohne")).Select(Mlfbs.GetMappedBaseUnitMlfbByInfeed)
-                .ToList();
+                .Where(m => m != null).ToList();
             return !mappedInfeedMlfbs.Any()
                 ? enumerable
                 : mappedInfeedMlfbs;
@@ -624,7 +624,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.AccessoryType
             // there are none, the failsafe motor starter table is used, and it applies to all
             // accessories, not only base units.
             var accessoryMlfbWithInfeed = accessoryMlfbsBu.Where(HasPropertyWithValue("Einspeisung", "Mit")).ToList()
-                .Select(Mlfbs.GetMappedBaseUnitMlfbByInfeed).ToList();
+                .Select(Mlfbs.GetMappedBaseUnitMlfbByInfeed).Where(m => m != null).ToList();
             if (accessoryMlfbWithInfeed.Any())
             {
                 return accessoryMlfbWithInfeed;
