@@ -185,11 +185,10 @@ public class TerminalModuleEt200S : IAccessoryTypeFilter
             return mlfbsInTerminalmoduleGroupAndInfeedTerminalmoduleGroup;
         }
 
-        // Entries without a mapping become null and stay in the returned list, since the nulls are
-        // not filtered out.
+        // Entries without a mapping become null and are dropped from the returned list.
         var mlfbsInTerminalmoduleGroupAndInNoInfeedTerminalmoduleGroup = mlfbInTerminalmoduleGroup
            .Where(IsMemberOfArticleGroup("NoInfeed"))
-           .Select(GetMappedTerminalmoduleMlfbByInfeed).ToList();
+           .Select(GetMappedTerminalmoduleMlfbByInfeed).OfType<string>().ToList();
         if (mlfbsInTerminalmoduleGroupAndInNoInfeedTerminalmoduleGroup.Any())
         {
             return mlfbsInTerminalmoduleGroupAndInNoInfeedTerminalmoduleGroup;
