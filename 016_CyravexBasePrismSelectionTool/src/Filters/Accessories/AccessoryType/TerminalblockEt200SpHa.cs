@@ -474,9 +474,9 @@ internal class TerminalblockEt200SpHa : IAccessoryTypeFilter
             .Select(mlfb => GetClosestTerminalblock(
                 mlfb,
                 t => Et200SpHaHelper.IsWithInfeed(_productService, t))
-            ).ToList();
-        // Entries can be null when no active with-infeed candidate exists, because MinBy returns
-        // null on an empty sequence of strings.
+            ).OfType<string>().ToList();
+        // Null entries are dropped when no active with-infeed candidate exists, because MinBy
+        // returns null on an empty sequence of strings.
         if (remappedTerminalblocks.Any())
             return remappedTerminalblocks;
 
