@@ -81,9 +81,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Filters.Accessories.Helper
         {
             // Picks the smallest card that still reaches the preferred size. Example: with cards
             // of 4, 12 and 24 MB and a preferred 8 MB, the 12 MB card is chosen. If no card is
-            // large enough, MinBy over the empty set yields a default pair, so key is null.
+            // large enough, the empty set falls back to a default pair, so key is null.
             var (key, _) = GetMemoryCardsMapping(accessoryTypeGraph, selector)
                 .Where(kvp => kvp.Value >= cpuPreferredMemoryCardSize)
+                .DefaultIfEmpty()
                 .MinBy(kvp => kvp.Value);
 
             ProcessorValueHelper.SetOptionValue(accessoryTypeGraph, selector, true, key);
