@@ -91,7 +91,8 @@ public static class OtherDeviceGraphicHelper
             return;
         }
 
-        var str = Convert.ToBase64String(Compress(ConvertToByteArray(System.Drawing.Image.FromFile(path))));
+        using var sourceImage = System.Drawing.Image.FromFile(path);
+        var str = Convert.ToBase64String(Compress(ConvertToByteArray(sourceImage)));
         device.SetProperty("OtherDeviceGraphic", str, true);
     }
         
