@@ -73,4 +73,19 @@ public class OrderListTests
         };
         Assert.Equal(2000, item.SingleUnitPrice * item.OrderQuantity);
     }
+
+    /// <summary>A shop answer that lists an order number twice still ends the price request (without a price).</summary>
+    [Fact]
+    public async Task PriceRequestEndsWhenTheShopListsAnOrderNumberTwice()
+    {
+        var shopPrice = new CommercialData(Cpu1511, "EUR", "CPU 1511-1 PN", 1000, 1);
+        var commercial = new Mock<ICommercialService>();
+        commercial.Setup(c => c.IsSignedInToMall()).Returns(true);
+        commercial.Setup(c => c.GetCommercialDataAsync(It.IsAny<IEnumerable<string>>())).ReturnsAsync(new[] { shopPrice, shopPrice });
+
+        var request = new PluginPriceService(commercial.Object, Mock.Of<IPriceRequestQueue>()).GetPriceInformation(Cpu1511);
+
+        Assert.Same(request, await Task.WhenAny(request, Task.Delay(TimeSpan.FromSeconds(10))));
+        Assert.False((await request).PriceDateReceived);
+    }
 }

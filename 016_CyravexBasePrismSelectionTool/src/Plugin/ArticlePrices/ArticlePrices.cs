@@ -58,11 +58,18 @@ internal class BatchingPriceRequestQueue : IPriceRequestQueue
             _downloadRunning = true;
         }
 
-        var commercialData = await _commercialService.GetCommercialDataAsync(Queue);
-        // Entries without Mlfb are dropped because they cannot be keyed; a duplicate Mlfb makes
-        // ToDictionary throw.
-        _data = commercialData.Where(d => d.Mlfb != null).ToDictionary(d => d.Mlfb, d => d);
-        _waitHandle.Set();
+        try
+        {
+            var commercialData = await _commercialService.GetCommercialDataAsync(Queue);
+            // Entries without Mlfb are dropped because they cannot be keyed; a duplicate Mlfb makes
+            // ToDictionary throw.
+            _data = commercialData.Where(d => d.Mlfb != null).ToDictionary(d => d.Mlfb, d => d);
+        }
+        finally
+        {
+            _data ??= new Dictionary<string, CommercialData>();
+            _waitHandle.Set();
+        }
     }
 
     public async Task<CommercialData> GetResultAsync(string id)
