@@ -148,9 +148,8 @@ public class DesktopPluginDataLoader : IPluginDataLoader
 
     /// <summary>
     /// This depends on Configure having already run. LoadPluginDeviceTypeDataSources looks up
-    /// _pluginServiceContainers by module and throws KeyNotFoundException for a module whose
-    /// Configure step failed. That exception propagates to the catch below and stops the whole
-    /// post-configure load.
+    /// _pluginServiceContainers by module and logs and skips the device types of a module whose
+    /// container creation failed in Configure.
     /// </summary>
     public IEnumerable<DataSource> LoadPluginDataPostConfigure(IIoCContainerWrapper container)
     {
@@ -385,7 +384,12 @@ public class DesktopPluginDataLoader : IPluginDataLoader
                 Log(new NullReferenceException(), "DeviceType " + id + " defined multiple times.");
                 continue;
             }
-            var serviceContainer = _pluginServiceContainers[pair.Plugin];
+            if (!_pluginServiceContainers.TryGetValue(pair.Plugin, out var serviceContainer))
+            {
+                Log(new KeyNotFoundException(), "No service container for plugin " +
+                                                pair.Plugin.GetType().AssemblyQualifiedName + ", DeviceType " + id + " skipped.");
+                continue;
+            }
             // One entry is added to each of the four collections per accepted device type, so
             // every accepted device type gets both kinds of calculator and its own data source.
             _deviceTypes.Add(id, pair.DeviceType);
@@ -512,12 +516,18 @@ public class DesktopPluginDataLoader : IPluginDataLoader
 
     private void LoadQuadatoExportDataProviders()
     {
-        // Unlike the other loaders, this one has no exception or null handling. A module that
-        // throws here aborts the rest of the pre-configure load, and the catch in
-        // LoadPluginDataPreConfigure then discards the article data sources already built.
+        // Unlike the other loaders, this one has no null handling. A module that throws here is
+        // logged and skipped, so the rest of the pre-configure load continues.
         foreach (var plugin in _pluginModulesLoader.PluginInstances)
         {
-            QuadatoExportDataProviders.Add(plugin.GetQuadatoExportDataProvider());
+            try
+            {
+                QuadatoExportDataProviders.Add(plugin.GetQuadatoExportDataProvider());
+            }
+            catch (Exception e)
+            {
+                Log(e, "Exception during GetQuadatoExportDataProvider() in plugin " + plugin.GetType().AssemblyQualifiedName);
+            }
         }
     }
 
