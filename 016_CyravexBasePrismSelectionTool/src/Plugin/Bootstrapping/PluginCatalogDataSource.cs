@@ -160,7 +160,7 @@ internal class PluginCatalogDataSource : DataSource
 
 	private static bool IsParentOf(ICatalogItem parent, PluginCatalogItem child)
 	{
-		if (child.Position.StartsWith(parent.Position) && child.Position.Count((char c) => c == '.') == parent.Position.Count((char c) => c == '.') + 1)
+		if (child.Position.StartsWith(parent.Position + ".") && child.Position.Count((char c) => c == '.') == parent.Position.Count((char c) => c == '.') + 1)
 		{
 			return true;
 		}
