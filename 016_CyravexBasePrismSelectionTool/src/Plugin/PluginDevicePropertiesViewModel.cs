@@ -178,9 +178,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
                 ShowGoToIpcConfigurator = false
             };
 
+            var previousProperties = DeviceProperties;
             DeviceProperties = ProjectDevicePropertiesPresenterFactory.GetProjectDevicePropertiesPresenter(metaInfos,
                 _dialogService, _popupService, _keyboardService, _devicePropertiesStrategyRepository,
                 _pluginDeviceAnalyzer, _pluginRepository, _textProvider, _commercialService, _technicalCompareService);
+            previousProperties?.Dispose();
             // The new presenter is refreshed right away, so it shows data as soon as it is bound.
             DeviceProperties?.Refresh();
         }
