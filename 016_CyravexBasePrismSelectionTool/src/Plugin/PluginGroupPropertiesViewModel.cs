@@ -126,6 +126,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
 
             // Each refresh builds a new presenter and assigns it through the property setter,
             // which raises the change notification so bound views switch to it.
+            var previousDeviceProperties = DeviceProperties;
             DeviceProperties = ProjectDevicePropertiesPresenterFactory.GetProjectDevicePropertiesPresenter(
                 metaInfos,
                 _dialogService,
@@ -137,6 +138,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
                 _textProvider,
                 _commercialService,
                 _technicalCompareService);
+            previousDeviceProperties?.Dispose();
 
             // The presenter returned by the factory is checked for null before it is refreshed,
             // and Dispose and Reset guard the property the same way.
