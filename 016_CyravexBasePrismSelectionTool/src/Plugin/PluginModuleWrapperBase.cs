@@ -431,12 +431,12 @@ public abstract class PluginModuleWrapperBase : IObserver, IModule, IHideableMod
         }
         if (currentDevice != null)
         {
-            // This assumes that a selected device implies a device module. For other module types
-            // the null-forgiving access throws.
-            return WrappedDeviceModule!.IsVisible(currentDevice);
+            // This assumes that a selected device implies a device module. Other module types
+            // return false.
+            return WrappedDeviceModule?.IsVisible(currentDevice) ?? false;
         }
 
-        return WrappedGroupModule!.IsVisible(currentGroup!);
+        return WrappedGroupModule?.IsVisible(currentGroup!) ?? false;
     }
 
     /// <summary>
