@@ -129,7 +129,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Popups
                 // Closing the box without choosing a button counts as Cancel.
                 case PopupCloseStates.Close:
                     return MessageBoxSelection.Cancel;
-                // Any other close state, including Cancel if returned, maps to Unknown.
+                case PopupCloseStates.Cancel:
+                    return MessageBoxSelection.Cancel;
+                // Any other close state maps to Unknown.
                 default:
                     return MessageBoxSelection.Unknown;
             }
