@@ -65,11 +65,17 @@ internal class PluginPopupService : IPluginPopupService
             {
                 _infoWaitingPopUpService.Pause();
             }
-            // If the action throws, Resume is never reached and a paused busy popup stays paused.
-            action();
-            if (wasRunning)
+            // Resume runs even if the action throws, so a paused busy popup never stays paused.
+            try
             {
-                _infoWaitingPopUpService.Resume();
+                action();
+            }
+            finally
+            {
+                if (wasRunning)
+                {
+                    _infoWaitingPopUpService.Resume();
+                }
             }
         }
         
