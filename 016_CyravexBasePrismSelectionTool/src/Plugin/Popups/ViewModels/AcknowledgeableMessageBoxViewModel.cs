@@ -39,7 +39,7 @@ public class AcknowledgeableMessageBoxViewModel : BasePopupViewModel
     {
         get
         {
-            return PopupButtons.YesNoCancel;
+            return PopupButtons.OkCancel;
         }
     }
 
