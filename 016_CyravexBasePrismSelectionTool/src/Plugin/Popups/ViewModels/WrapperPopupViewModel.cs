@@ -236,11 +236,15 @@ internal class WrapperPopupViewModel : BasePopupViewModel
 
     protected override bool OnYesCommandCanExecute()
     {
-        return _yesCommand?.CanExecute(null) ?? false;
+        if (!IsValidating)
+        {
+            return _yesCommand?.CanExecute(null) ?? false;
+        }
+        return false;
     }
 
     /// <summary>
-    /// Unlike OK and Close, Yes is not disabled during validation. It still waits for validation
+    /// Like OK and Close, Yes is disabled during validation. It waits for validation
     /// before acting.
     /// </summary>
     protected override async void OnYesCommandExecute()
