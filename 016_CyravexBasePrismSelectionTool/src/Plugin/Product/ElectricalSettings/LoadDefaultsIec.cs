@@ -47,10 +47,9 @@ public class LoadDefaultsIec : ILoadDefaultsIec
 
         if (data.ContainsKey("CableLength"))
         {
-            // Cable length is parsed without a culture, but ToDictionary writes it with the
-            // invariant culture; a decimal value may not round trip on a machine using a comma
-            // separator.
-            CableLength = ValueWithUnit.Create(data["CableLength"], Unit.Meter);
+            // Cable length is parsed with the invariant culture, matching how ToDictionary
+            // writes it.
+            CableLength = ValueWithUnit.Create(data["CableLength"], Unit.Meter, CultureInfo.InvariantCulture);
         }
 
         if (data.ContainsKey("MinimumCableCrossSectionOutside"))
