@@ -105,7 +105,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder
                        {"PreferredConnectionType", PreferredConnectionType.ToString()},
                        {"ProtectionType", ProtectionType.ToString()},
                        {"StartType", StartType.ToString()},
-                       {"TemperatureInCabinet", TemperatureInCabinet.AsUnit(Unit.DegreeCentiGrade).ToString()}
+                       {"TemperatureInCabinet", Convert.ToString(TemperatureInCabinet.AsUnit(Unit.DegreeCentiGrade), CultureInfo.InvariantCulture)}
                    };
         }
     }
