@@ -211,7 +211,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder
                 // not see the loaded values.
                 CableInside = new IecCableProperties
                 {
-                    Length = ValueWithUnit.Create(data["Length"], Unit.Meter, null),
+                    Length = ValueWithUnit.Create(data["Length"], Unit.Meter, CultureInfo.InvariantCulture),
                     Isolation = Parse<Isolation>(data["Isolation"]),
                     NoOfLoadsInDuct = int.Parse(data["NoOfLoadsInDuct"]),
                     ConductorMaterial = Parse<ConductorMaterial>(data["ConductorMaterial"]),
@@ -243,8 +243,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder
                 {"InstallationAltitude",InstallationAltitude.AsUnit(Unit.Meter).ToString(CultureInfo.InvariantCulture)},
                 {"MinimumCableCrossSectionInside",MinimumCableCrossSectionInside.AsUnit(Unit.SquareMilliMeter).ToString(CultureInfo.InvariantCulture)},
                 {"VoltageType", ControlCircuitVoltage.VoltageType.ToString()},
-                {"Maximum", ControlCircuitVoltage.Maximum.ToString()},
-                {"Minimum",ControlCircuitVoltage.Minimum.ToString()},
+                {"Maximum", ControlCircuitVoltage.Maximum.AsUnit(Unit.Volt).ToString(CultureInfo.InvariantCulture)},
+                {"Minimum",ControlCircuitVoltage.Minimum.AsUnit(Unit.Volt).ToString(CultureInfo.InvariantCulture)},
                 {"Length", CableInside.Length.AsUnit(Unit.Meter).ToString(CultureInfo.InvariantCulture)},
                 {"Isolation", CableInside.Isolation.ToString()},
                 {"ConductorMaterial",CableInside.ConductorMaterial.ToString()},
