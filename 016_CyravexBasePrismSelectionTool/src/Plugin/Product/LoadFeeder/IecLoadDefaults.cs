@@ -113,7 +113,14 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder
             {
                 // Compares by reference. Assigning the same instance raises no event.
                 if (_cableOutside == value) return;
-                _cableOutside = value as IecCableProperties;
+                _cableOutside = value as IecCableProperties ?? (value == null ? null : new IecCableProperties
+                {
+                    ConductorMaterial = value.ConductorMaterial,
+                    IecInstallationMethod = value.IecInstallationMethod,
+                    NoOfLoadsInDuct = value.NoOfLoadsInDuct,
+                    Isolation = value.Isolation,
+                    Length = value.Length,
+                });
                 OnPropertyChanged(nameof(CableOutside));
             }
         }
