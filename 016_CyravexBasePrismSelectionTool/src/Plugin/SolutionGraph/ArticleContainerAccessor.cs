@@ -131,7 +131,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 
                 // Only edges whose source is this container and whose target is the given device
                 // are removed. Edges between them running the other way stay in place.
-                var connectionsToDeviceArticleContainer = GraphServices.SolutionGraph.GetIncomingEdges(Container, AggregationType.All)
+                var connectionsToDeviceArticleContainer = GraphServices.SolutionGraph.GetIncomingEdges(dev, AggregationType.All)
                                                                                                             .OfType<Connection>()
                                                                                                             .Where(connection =>
                                                                                                                    connection.Source == Container
