@@ -212,7 +212,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
             var mlfb = new Mlfb(a, GraphServices.ProductService);
             // A matching record needs both the order number and the UId to agree. Two articles
             // with the same order number but different UIds keep separate records.
-            var orderDelta = GraphServices.SolutionGraph.GetOrderDeltas(Device).FirstOrDefault(od => od.Mlfb == a.Mlfb && od.EcString == mlfb.GetUId());
+            var orderDelta = GraphServices.SolutionGraph.GetOrderDeltas(Device).FirstOrDefault(od => od.Mlfb == mlfb.OrderNumber && od.EcString == mlfb.GetUId());
             if (orderDelta == null)
             {
                 orderDelta = SolutionFactory.CreateOrderDelta(mlfb.OrderNumber);
@@ -234,8 +234,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
         {
             var a = GraphServices.SolutionGraph.GetIdentifiable<Article>(article.Id);
             var mlfb = new Mlfb(a, GraphServices.ProductService);
-            // This lookup compares against mlfb.OrderNumber, whereas AddOrderDelta compares
-            // against the article's own Mlfb.
+            // This lookup compares against mlfb.OrderNumber, as AddOrderDelta does.
             var orderDelta = GraphServices.SolutionGraph.GetOrderDeltas(Device).FirstOrDefault(od => od.Mlfb == mlfb.OrderNumber && od.EcString == mlfb.GetUId());
             if (orderDelta != null)
             {
