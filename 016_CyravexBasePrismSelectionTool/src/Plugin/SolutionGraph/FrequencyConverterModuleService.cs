@@ -62,6 +62,7 @@ internal class FrequencyConverterModuleService : IFrequencyConverterModuleServic
 
         foreach (var device in devices.ToList())
         {
+            var candidateId = device.Id;
             try
             {
                 var sourceDevice = solutionGraph.GetIdentifiable<Device>(device.Id);
@@ -77,6 +78,7 @@ internal class FrequencyConverterModuleService : IFrequencyConverterModuleServic
                 // Maps the copied root node back to the caller's device so the result holds the
                 // original devices, not the scratch copies.
                 deviceCandidates.Add(rootNode.Id, device);
+                candidateId = rootNode.Id;
                 var identifiableAssociation = new IdentifiableAssociation
                 {
                     Source = graphPackRoot,
@@ -91,20 +93,19 @@ internal class FrequencyConverterModuleService : IFrequencyConverterModuleServic
                 // only to be filtered out later.
                 if (article == null)
                 {
-                    badDevices.Add(device.Id);
+                    badDevices.Add(candidateId);
                 }
             }
             catch
             {
-                badDevices.Add(device.Id);
+                badDevices.Add(candidateId);
             }
         }
 
         ExecuteRules(graphPack, badDevices);
 
-        // deviceCandidates is keyed by the copy's root node id, but badDevices holds original
-        // device ids from the loop and copy ids from the rules pass, so both kinds of id are
-        // checked against the same list.
+        // deviceCandidates is keyed by the copy's root node id, and badDevices holds copy ids
+        // from both the loop and the rules pass, so both are checked against the same list.
         var availableDevices = deviceCandidates.Where(kvp => !badDevices.Contains(kvp.Key)).Select(kvp => kvp.Value);
 
         return availableDevices;
