@@ -88,12 +88,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 
             if (null != article)
             {
-                // Unlike ConnectTo, this matches the network type exactly rather than by
-                // compatibility, so an interface joined through a merely compatible type is not
-                // found here and the code falls through to removing plain connection edges.
+                // As in ConnectTo, this matches the network type by compatibility, so the
+                // interface the article was joined through is found here again.
                 var existingNetworkInterface =
                     article.GetNetworkInterfacesDirect(graphServices.SolutionGraph)
-                        .FirstOrDefault(i => i.NetworkType == network.NetworkType);
+                        .FirstOrDefault(i => Business.SelectionTool.Model.Network.NetworkTypes.IsNetworkWithNetworkInterfaceCompatible(network.NetworkType, i.NetworkType));
 
                 if (null != existingNetworkInterface)
                 {
