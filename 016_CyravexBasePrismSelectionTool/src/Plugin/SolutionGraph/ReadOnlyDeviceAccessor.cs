@@ -75,14 +75,14 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
 
 		public IEnumerable<IReadOnlyArticle> GetArticles()
 		{
-			// Unlike GetAllArticles, this passes true and maps through the read-only article
+			// Unlike GetAllArticles, this passes true; both map through the read-only article
 			// accessor.
 			return Device.GetArticlesUnpluggedWithOrderOnly<Model.Article>(GraphServices.SolutionGraph, true).Select(_articleAccessorFactory.GetReadOnlyArticleAccessor);
 		}
 
 		public IEnumerable<IReadOnlyArticle> GetAllArticles()
 		{
-			return Device.GetArticlesAllWithOrderOnly<Model.Article>(GraphServices.SolutionGraph, false).Select(_articleAccessorFactory.GetArticleAccessor);
+			return Device.GetArticlesAllWithOrderOnly<Model.Article>(GraphServices.SolutionGraph, false).Select(_articleAccessorFactory.GetReadOnlyArticleAccessor);
 		}
 
 		public IEnumerable<IReadOnlyArticleContainer> GetConnectedArticleContainers()
