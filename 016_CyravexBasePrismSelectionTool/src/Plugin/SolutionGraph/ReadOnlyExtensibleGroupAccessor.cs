@@ -41,7 +41,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin.SolutionGraph
             {
                 return true;
             }
-            return Equals((ReadOnlyExtensibleGroupAccessor)obj);
+            return obj is ReadOnlyExtensibleGroupAccessor other && Equals(other);
         }
 
         public override int GetHashCode()
