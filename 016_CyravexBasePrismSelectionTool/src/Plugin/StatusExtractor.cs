@@ -53,6 +53,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
 		/// </summary>
 		private ConcurrentBag<StatusUpdate> _updates = new();
 
+		private readonly object _updatesLock = new();
+
 		/// <summary>
 		/// Replays updates in submission order. A conformity removes the matching violation; a
 		/// violation replaces a matching violation and removes a matching conformity unless that
@@ -285,13 +287,19 @@ namespace Cyravex.Base.Prism.SelectionTool.Plugin
 		private IEnumerable<StatusUpdate> SwapUpdates()
 		{
 			var newUpdates = new ConcurrentBag<StatusUpdate>();
-			return Interlocked.Exchange(ref _updates, newUpdates).ToArray();
+			lock (_updatesLock)
+			{
+				return Interlocked.Exchange(ref _updates, newUpdates).ToArray();
+			}
 		}
 
 		public void UpdateRuleConstraintViolations(IEnumerable<RuleConstraintViolation> violations, IEnumerable<RuleConformity> conformities)
 		{
 			var newUpdate = new StatusUpdate(violations, conformities);
-			_updates.Add(newUpdate);
+			lock (_updatesLock)
+			{
+				_updates.Add(newUpdate);
+			}
 		}
 
 		public UpdateResult Extract()
