@@ -37,6 +37,10 @@ internal class PendingOperationsPopupViewModel : BasePopupViewModel
             rootItem.PropertyChanged += RootItemOnPropertyChanged;
         }
 
+        // The first check is queued on the dispatcher, so it runs once the popup is shown and can
+        // close it even when no calculation ever reports a change.
+        Application.Current.Dispatcher.BeginInvoke(new Action(UpdateCalculationStatus));
+
         IgnorePendingCommand = new DelegateCommand(OnIgnorePendingExecute, OnIgnorePendingCanExecute);
         IgnoreErrorCommand   = new DelegateCommand(OnIgnoreErrorExecute, OnIgnoreErrorCanExecute);
     }
