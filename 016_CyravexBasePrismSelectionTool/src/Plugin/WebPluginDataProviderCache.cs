@@ -105,11 +105,11 @@ public class WebPluginDataProviderCache : IPluginDataProviderCache
       try
       {
         var types = provider.GetDeviceTypes().ToList();
-        deviceTypes.AddRange( types );
+        deviceTypes.AddRange( types.Where( x => x != null ) );
 
         if ( types.Any( x => x == null ) )
         {
-          // Null device types are also kept in the list before deduplication below.
+          // Null device types are logged but left out of the list before deduplication below.
           string providerName = provider.GetType().AssemblyQualifiedName;
           GLog.Error( this, new NullReferenceException(), "An item in GetDeviceTypes() was null in plugin " + providerName );
         }
@@ -121,8 +121,8 @@ public class WebPluginDataProviderCache : IPluginDataProviderCache
     }
 
     // The first type per DeviceTypeId wins, in provider order. For example two providers both
-    // supplying "X" keep only the first. A null element here makes the lambda throw, which the
-    // loop's handler does not cover.
+    // supplying "X" keep only the first. Null elements were left out above, so the lambda never
+    // meets one.
     return deviceTypes.GroupBy( x => x.DeviceTypeId ).Select( x => x.First() ).ToList();
   }
 
