@@ -256,7 +256,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Helpers
 
             RemoveParentsWithoutChildren(printObject);
 
-            SetPriceStrings(structuredOrderItems, printObject.GroupDataObjects);
+            if (isMember)
+            {
+                SetPriceStrings(structuredOrderItems, printObject.GroupDataObjects);
+            }
 
             printObject.HeaderText = model.LocaleText.GetText("Cart");
 
@@ -359,7 +362,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Helpers
 
             // Drive train articles take their text from the model; other articles use the catalog
             // text, with the device type passed when the item sits in a device.
-            if (orderItem.FullMlfb.IsDriveTrain || driveTrainService.IsDriveTrainMlfb(orderItem.Mlfb))
+            if (orderItem.FullMlfb?.IsDriveTrain == true || driveTrainService.IsDriveTrainMlfb(orderItem.Mlfb))
             {
                 return model.GetProductText(orderItem.Mlfb);
             }
@@ -394,7 +397,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Helpers
                 return textAppComponent.GetText(PriceNotFound);
             }
 
-            if (orderItem.FullMlfb.IsDriveTrain && priceMode == PriceMode.Default)
+            if (orderItem.FullMlfb?.IsDriveTrain == true && priceMode == PriceMode.Default)
             {
                 return textAppComponent.GetText("Order.MasterView.PrizeOnRequest");
             }
