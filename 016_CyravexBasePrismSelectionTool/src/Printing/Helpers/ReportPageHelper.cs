@@ -300,7 +300,13 @@ public class ReportPageHelper
       // method. Otherwise the parse fails, pageNumber stays 0, and the entry gets an empty page
       // string.
       _ = int.TryParse(GetPageNumber(orderedPageContainers2.SelectMany(c => c.Item2).FirstOrDefault()), out int pageNumber);
-      string chapter = ChapterViaHierarchy(hierarchyHelpers.First(helper => helper.Element.Id == identifiable.Id));
+      var hierarchyHelper = hierarchyHelpers.FirstOrDefault(helper => helper.Element.Id == identifiable.Id);
+      if (hierarchyHelper == null)
+      {
+        continue;
+      }
+
+      string chapter = ChapterViaHierarchy(hierarchyHelper);
       indexList.Add(pageNumber == 0
         ? new IndexDataObject(identifiable.Name ?? "", string.Empty, true, chapter.Substring(0, chapter.LastIndexOf(".")) ?? "")
         : new IndexDataObject(identifiable.Name ?? "", pageNumber.ToString(), true, chapter.Substring(0, chapter.LastIndexOf(".")) ?? ""));
@@ -325,7 +331,10 @@ public class ReportPageHelper
           // Removing the extracted prefix leaves the title text for the index entry.
           // String.Replace removes every occurrence, so a title that repeats its number prefix
           // loses that text as well.
-          chapterFromHeader = chapterFromHeader.Replace(chapterNumber, string.Empty);
+          if (!string.IsNullOrEmpty(chapterNumber))
+          {
+            chapterFromHeader = chapterFromHeader.Replace(chapterNumber, string.Empty);
+          }
           indexList.Add(new IndexDataObject(chapterFromHeader, pageNumber.ToString(), false, chapterNumber));
         }
       }
@@ -345,7 +354,10 @@ public class ReportPageHelper
     }
 
     string orderChapterNumber = ExtractChapterNumber(orderListHeader);
-    orderListHeader = orderListHeader.Replace(orderChapterNumber, string.Empty);
+    if (!string.IsNullOrEmpty(orderChapterNumber))
+    {
+      orderListHeader = orderListHeader.Replace(orderChapterNumber, string.Empty);
+    }
 
     indexList.Add(new IndexDataObject(orderListHeader, pageNumber2.ToString(), true, orderChapterNumber));
 
@@ -354,11 +366,11 @@ public class ReportPageHelper
 
   private static string ExtractChapterNumber(string chapter)
   {
-    // Matches up to ten "digit plus any character" pairs from the start of the string, and the
-    // match may be empty. Each pair takes one digit, so "2.3.1 Pumps" yields "2.3.1 ", while a
-    // multi-digit part such as "12." yields only "1". The separator is an unescaped dot, so any
+    // Matches up to ten "digits plus any character" pairs from the start of the string, and the
+    // match may be empty. Each pair takes a whole number, so "2.3.1 Pumps" yields "2.3.1 ", and a
+    // multi-digit part such as "12." yields "12.". The separator is an unescaped dot, so any
     // character after a digit counts.
-    var regex = new Regex(@"(\d.){0,10}");
+    var regex = new Regex(@"(\d+.){0,10}");
     var match = regex.Match(chapter);
     return match.Groups[0].Value;
   }
