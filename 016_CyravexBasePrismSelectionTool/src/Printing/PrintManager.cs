@@ -157,6 +157,7 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
         catch (Exception ex)
         {
             GLog.Error(this, ex);
+            throw;
         }
         finally
         {
@@ -183,10 +184,10 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
         var concreteProviders = ConcreteProviders(providers);
         var identifiables = IdentifiablesToPrint(sources);
 
-        // Success here only means a file name was chosen. It does not say whether the export ran
-        // or succeeded.
+        // Success here means a file name was chosen and the export was not cancelled. Export errors
+        // propagate to the caller.
         await CreateReport(identifiables, concreteProviders, printOptions, token);
-        return new ManagerPrintResult(true);
+        return new ManagerPrintResult(!token.IsCancellationRequested);
     }
 
     private async Task<IManagerPrintResult> CreateReport(IEnumerable<IReadOnlyAccessor> sources, IEnumerable<ReportProvider> providers,
@@ -206,7 +207,7 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
         var printOptions = PrintOptions(configuration, printFormat, fileName);
 
         await CreateReport(identifiables, concreteProviders, printOptions, token);
-        return new ManagerPrintResult(true);
+        return new ManagerPrintResult(!token.IsCancellationRequested);
     }
 
     private async Task<byte[]> CreateReportForCloud(IEnumerable<IReadOnlyAccessor> sources, IEnumerable<ReportProvider> providers,
@@ -230,6 +231,7 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
         var identifiables = IdentifiablesToPrint(sources);
 
         await CreateReport(identifiables, concreteProviders, printOptions, token);
+        token.ThrowIfCancellationRequested();
 
         // Returns whatever the export wrote. If the report was skipped because another one was
         // running, this is an empty array.
@@ -567,8 +569,8 @@ public sealed class PrintManager: IPrintManager, IDisposable, IPluginReporting, 
     }
 
     /// <summary>
-    /// Synchronous path: no cancellation and the document is not opened. Unlike the provider-based
-    /// path, exceptions propagate to the caller after the running flag is cleared.
+    /// Synchronous path: no cancellation and the document is not opened. Exceptions propagate to
+    /// the caller after the running flag is cleared.
     /// </summary>
     public void Print(PrintOptions printOptions, PrintData data)
     {
