@@ -252,10 +252,11 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Utility
             {
                 // Removes the default title plus one more character (taken to be a separator) from
                 // ReportName, so ReportName becomes only the remainder. Example: default "Report",
-                // name "Report Plant A" leaves "Plant A". Replace removes every occurrence of that
-                // prefix text, not only the leading one. A name equal to the default title with
-                // nothing after it makes Substring throw.
-                printOptions.ReportName = printOptions.ReportName.Replace(printOptions.ReportName.Substring(0, defaultReportTitle.Length + 1), "");
+                // name "Report Plant A" leaves "Plant A". Only the leading prefix is removed. A
+                // name equal to the default title with nothing after it becomes empty.
+                printOptions.ReportName = printOptions.ReportName.Length > defaultReportTitle.Length
+                    ? printOptions.ReportName.Substring(defaultReportTitle.Length + 1)
+                    : string.Empty;
                 return defaultReportTitle;
             }
             else
@@ -270,7 +271,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Utility
 
         private static Image CreateImage(byte[] data)
         {
-            using MemoryStream stream = new MemoryStream(data);
+            // The stream stays open for the image's lifetime, as Image.FromStream requires.
+            MemoryStream stream = new MemoryStream(data);
             return Image.FromStream(stream);
         }
 
