@@ -131,9 +131,10 @@ public class AccessoryTypeService : IAccessoryTypeService, IStateSerializable
 		IAccessoryCalculator calculator = _filterFactory.GetAccessoriesCalculator(device.DeviceTypeId, _productService,
 			_groupService);
 
-		// Choices for the same accessory type on several device types are reduced to the first one
-		// enumerated. Without DistinctBy, ToDictionary would throw on the repeated key.
+		// Only choices made for this device's type are passed on, so each accessory type appears
+		// once and ToDictionary sees no repeated key.
 		Dictionary<string, IEnumerable<string>> userSelections = _accessoriesSelection
+			.Where(item => item.Key.DeviceType == device.DeviceTypeId)
 			.DistinctBy(item => item.Key.AccessoryType)
 			.ToDictionary(item => item.Key.AccessoryType, item => item.Value.AccessoryMlfbs);
 
@@ -185,6 +186,21 @@ public class AccessoryTypeService : IAccessoryTypeService, IStateSerializable
 		}
 
 		return singleChoices.First().Mlfb;
+	}
+
+	private List<string> GetOwnAccessoryTypes(string? mlfb)
+	{
+		if (string.IsNullOrEmpty(mlfb))
+		{
+			return new List<string>();
+		}
+
+		return new[]
+			{
+				_productService.GetArticlePropertyValue(mlfb, "AccessoryType").AsString(),
+				_productService.GetArticlePropertyValue(mlfb, "AccessoryTypeSelectionEngine").AsString()
+			}.Where(accessoryType => !string.IsNullOrEmpty(accessoryType))
+			.ToList();
 	}
 
 	/// <summary>
@@ -322,14 +338,14 @@ public class AccessoryTypeService : IAccessoryTypeService, IStateSerializable
 			}).Where(accessoryType => !string.IsNullOrEmpty(accessoryType))
 			.ToList();
 
-		// Every MLFB that has no cache entry yet is stored with the combined list of this whole
-		// call, not with its own types. Duplicates and MLFBs that are already cached are skipped
+		// Every MLFB that has no cache entry yet is stored with its own types, not with the
+		// combined list of this whole call. Duplicates and MLFBs that are already cached are skipped
 		// by the ContainsKey check, so Add never sees an existing key.
 		foreach (string mlfb in mlfbs)
 		{
 			if (!_mlfbAccessoryTypeCache.ContainsKey(mlfb))
 			{
-				_mlfbAccessoryTypeCache.Add(mlfb, result);
+				_mlfbAccessoryTypeCache.Add(mlfb, GetOwnAccessoryTypes(mlfb));
 			}
 		}
 
