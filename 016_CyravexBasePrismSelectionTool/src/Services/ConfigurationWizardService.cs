@@ -2724,7 +2724,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
       string productTypeName = GetProductTypeNameFromBusinessObject(businessObject);
 
       return GetProductDefinitionGraphWithNewProcessor(productLevel, productFamilyName, productTypeName,
-                                                       graphPathValues.ToList(), out restoreError).Graph;
+                                                       graphPathValues.ToList(), out restoreError)?.Graph;
     }
 
     #endregion
