@@ -181,11 +181,23 @@ public class DesktopNewsPopUpService : IDesktopNewsPopUpService
 
         var trimmedString = ConvertBase64String(base64String);
 
+        byte[] imageBytes;
+        try
+        {
+            imageBytes = Convert.FromBase64String(trimmedString);
+        }
+        catch (FormatException e)
+        {
+            // Invalid picture data gives an empty image placeholder instead of failing.
+            GLog.Error(this, e);
+            return new ImageViewModel(null, new GraphicMetaInfos(_productService, ImageTypes.EmptyImage),
+                string.Empty, false);
+        }
+
         var image = new BitmapImage();
         image.BeginInit();
-        // Convert.FromBase64String throws on invalid input, and this call is not inside the try
-        // block in GetNews.
-        image.StreamSource = new MemoryStream(Convert.FromBase64String(trimmedString));
+        // The picture bytes were decoded above.
+        image.StreamSource = new MemoryStream(imageBytes);
         image.EndInit();
         // Freezing makes the bitmap usable from threads other than the one that created it.
         image.Freeze();
