@@ -26,8 +26,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Services.GraphRepairer
 
         public NetworkInterfacesAndPortsGraphRepairerResult Repair(ISolutionGraph solutionGraph, IProductService productService, IIpcService ipsService)
         {
-            // Devices of type "OtherDevice" are never repaired here, although NeedsRepairing still
-            // inspects them.
+            // Devices of type "OtherDevice" are never repaired here, and NeedsRepairing skips
+            // them as well.
             var relevantDevices = solutionGraph.GetDevices().Where(d => d.DeviceTypeId != "OtherDevice");
 
             // A hash set keeps the per-article lookup cheap; articles whose Mlfb is not in the
@@ -104,13 +104,13 @@ namespace Cyravex.Base.Prism.SelectionTool.Services.GraphRepairer
         }
 
         /// <summary>
-        /// Read-only counterpart of Repair that stops at the first differing article, but unlike
-        /// Repair it does not skip "OtherDevice" devices.
+        /// Read-only counterpart of Repair that stops at the first differing article and, like
+        /// Repair, skips "OtherDevice" devices.
         /// </summary>
         public bool NeedsRepairing(ISolutionGraph solutionGraph, IProductService productService, IIpcService ipcService)
         {
             var allMlfbs = productService.GetAllMlfb();
-            foreach (var device in solutionGraph.GetDevices())
+            foreach (var device in solutionGraph.GetDevices().Where(d => d.DeviceTypeId != "OtherDevice"))
             {
                 if (device.GetArticlesAll<Article>(solutionGraph)
                     .Where(a => allMlfbs.Contains(a.Mlfb))
