@@ -70,7 +70,7 @@ public class RulesEngineFactory : IRulesEngineFactory
         rulesEngine.AddGlobal(dc24VoltCalculators ?? ServiceLocator.Current.GetInstance<IDc24VoltCalculatorRepository>().GetCalculators().ToList());
         rulesEngine.AddGlobal(calculationServiceLocator ?? ServiceLocator.Current.GetInstance<ICalculationServiceLocator>());
         rulesEngine.AddGlobal(transactionNotificationService ?? ServiceLocator.Current.GetInstance<ITransactionNotificationService>());
-        rulesEngine.AddGlobal(configuration ?? ServiceLocator.Current.GetInstance<IConfiguration>());
+        rulesEngine.AddGlobal(configuration ??= ServiceLocator.Current.GetInstance<IConfiguration>());
         rulesEngine.AddGlobal(equipmentIdentifierService ?? ServiceLocator.Current.GetInstance<IEquipmentIdentifierService>());
         rulesEngine.AddGlobal(internalMainCircuitEnvironment ?? ServiceLocator.Current.GetInstance<IInternalMainCircuitEnvironment>());
         // Both main circuit environment slots resolve the same interface, so with no arguments
@@ -86,8 +86,8 @@ public class RulesEngineFactory : IRulesEngineFactory
         if (rulesManager is null)
         {
             rulesManager = new RulesManager();
-            // The loader receives the configuration argument as passed, possibly null, not the
-            // instance resolved for the globals above.
+            // The loader receives the same configuration instance resolved for the globals
+            // above.
             rulesManager.Add(new RulesLoader(configuration, productService));
         }
         // Rules are added after all globals are registered, so they are added to an engine that
