@@ -2434,20 +2434,28 @@ namespace Cyravex.Base.Prism.SelectionTool.Services
                 }
 
                 var allOptionsByGroup = allOptions[optionGroup].ToList();
+                bool indexChanged = false;
                 for (int i = 0; i < allOptionsByGroup.Count; i++)
                 {
                     IBusinessObject optionsOfOptionGroup = allOptionsByGroup.Skip(i).FirstOrDefault();
                     string newMlfb =
                         this._ipcService.UpdateIpcMlfbByOption(ipcTypeStructure, optionsOfOptionGroup, optionGroup);
                     int newInvalidOptionIndex = this._ipcService.GetFirstInvalidMlfbIndexForMlfb(ipcTypeStructure, newMlfb);
-                    // If no option changes the invalid index, invalidOptionIndex stays the same
-                    // and the outer loop repeats the same search.
+                    // If no option changes the invalid index, the article falls back to the
+                    // master MLFB below.
                     if (newInvalidOptionIndex != invalidOptionIndex)
                     {
                         article.Mlfb = newMlfb;
                         invalidOptionIndex = newInvalidOptionIndex;
+                        indexChanged = true;
                         break;
                     }
+                }
+
+                if (!indexChanged)
+                {
+                    article.Mlfb = this._ipcService.GetIpcMasterMlfb(ipcTypeStructure);
+                    return;
                 }
             }
         }
