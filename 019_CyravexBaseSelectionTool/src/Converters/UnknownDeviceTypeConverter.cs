@@ -35,9 +35,9 @@ namespace Cyravex.Base.SelectionTool.Converters
       {
         var knownDeviceTypes = new HashSet<string>(GetKnownDeviceTypes());
         var devices = GetDevices(graph);
-        // Devices that already carry the placeholder are not known types, so a second Convert
-        // would overwrite the stored original type with the placeholder.
-        foreach (var device in devices.Where(d => !knownDeviceTypes.Contains(d.DeviceTypeId)))
+        // Devices that already carry the placeholder are not known types, so they are skipped to
+        // keep the stored original type.
+        foreach (var device in devices.Where(d => d.DeviceTypeId != "UnknownDeviceType" && !knownDeviceTypes.Contains(d.DeviceTypeId)))
         {
           var notification = device.NotificationEnabled;
           device.NotificationEnabled = false;
