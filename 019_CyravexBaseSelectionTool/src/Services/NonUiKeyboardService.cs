@@ -8,10 +8,10 @@ namespace Cyravex.Base.SelectionTool.Services
     public class NonUiKeyboardService : IKeyboardService
     {
         /// <summary>
-        /// Reports true on any STA thread, whatever T is, since there is no real focus to inspect.
+        /// Always reports false, whatever T is, since there is no real focus to inspect.
         /// </summary>
         public bool IsFocusedElementOfType<T>()
-            where T : System.Windows.IInputElement => Thread.CurrentThread.GetApartmentState() == ApartmentState.STA;
+            where T : System.Windows.IInputElement => false;
 
         public void ResetFocus(System.Windows.IInputElement inputElement)
         {
