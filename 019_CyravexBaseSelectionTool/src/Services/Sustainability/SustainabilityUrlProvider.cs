@@ -67,9 +67,8 @@ public sealed class SustainabilityUrlProvider(
         }       
         
         // The order number is put into the localized link template.
-        return string.Format(_textAppComponent.GetText(
-            SustainabilityEpdUrlTextId),
-            _textAppComponent.CurrentCulture,
+        return string.Format(_textAppComponent.CurrentCulture,
+            _textAppComponent.GetText(SustainabilityEpdUrlTextId),
             mlfb);
     }
 
@@ -86,10 +85,9 @@ public sealed class SustainabilityUrlProvider(
             return string.Empty;
         }
 
-        // The result is formatted from the declaration link template with the order number.
-        return string.Format(_textAppComponent.GetText(
-            SustainabilityEpdUrlTextId),
-            _textAppComponent.CurrentCulture,
+        // The result is formatted from the eco-tech link template with the order number.
+        return string.Format(_textAppComponent.CurrentCulture,
+            _textAppComponent.GetText(SustainabilitySepUrlTextId),
             mlfb);
     }
 
@@ -106,9 +104,8 @@ public sealed class SustainabilityUrlProvider(
         var deviceTypeSepUrlPmdKey = _productService.GetPropertyValueById(deviceTypeId, SepKey, false)?.AsString();
         if (!string.IsNullOrEmpty(deviceTypeSepUrlPmdKey))
         {
-            return string.Format(_textAppComponent.GetText(
-                SustainabilitySepUrlTextId),
-                _textAppComponent.CurrentCulture,
+            return string.Format(_textAppComponent.CurrentCulture,
+                _textAppComponent.GetText(SustainabilitySepUrlTextId),
                 deviceTypeSepUrlPmdKey);
         }
 
