@@ -7,6 +7,7 @@ using Cyravex.Base.Prism.SelectionTool.AppComponent;
 using Cyravex.Base.SelectionTool.ChangeTracking;
 using Cyravex.Base.SelectionTool.Services;
 using Cyravex.Base.SelectionTool.Settings;
+using Cyravex.Base.Tracking.Models.PageReady;
 using Cyravex.Base.Tracking.Services;
 using Cyravex.Base.Web;
 using Cyravex.Business.App;
@@ -86,6 +87,16 @@ public class TrackingTests
         Assert.Equal("S7_1500", data.GetProperty("technicalDeviceName").GetString());
         Assert.Equal("de", data.GetProperty("page").GetProperty("language").GetString());
         Assert.Equal("logged_out", data.GetProperty("user").GetProperty("loginStatus").GetString());
+    }
+
+    [Fact]
+    public void APageWithAStateButNoModuleHasNoTemplate()
+    {
+        var locale = Mock.Of<ILocaleAppComponent>(l => l.CurrentCulture == new CultureInfo("en-US"));
+
+        var page = new PageData(Mock.Of<IStateMachineClientBusiness>(), locale, Mock.Of<IState>(), null, "S7_1500", null);
+
+        Assert.Null(page.Template);
     }
 
     /// <summary>The host's locator, holding the services that the tracking classes ask for.</summary>

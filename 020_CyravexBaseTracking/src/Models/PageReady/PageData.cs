@@ -50,13 +50,13 @@ public class PageData
         }
 
         // Defaults to the start page only when there is no state; with a state but no module, a
-        // null appModule reaches TryGetValue and throws.
+        // null appModule leaves the template empty.
         if (state == null && string.IsNullOrEmpty(appModule))
         {
             appModule = "PortalStartModule";
         }
 
-        if (PageTemplates.TryGetValue(appModule, out string pageTemplate))
+        if (appModule != null && PageTemplates.TryGetValue(appModule, out string pageTemplate))
         {
             Template = pageTemplate;
         }
