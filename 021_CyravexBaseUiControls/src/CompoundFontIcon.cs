@@ -11,8 +11,8 @@ public class CompoundFontIcon : Control
         DependencyProperty.Register(nameof(IconSize), typeof(double), typeof(CompoundFontIcon), new PropertyMetadata(32d));
 
     /// <summary>
-    /// The default list is one instance shared by every CompoundFontIcon; adding to Icons without
-    /// assigning a new list changes all icons that use the default.
+    /// Each CompoundFontIcon is given its own list in its constructor, so icons added to Icons
+    /// stay with that instance.
     /// </summary>
     public static readonly DependencyProperty IconsProperty =
         DependencyProperty.Register(nameof(Icons), typeof(List<FontIconResource>), typeof(CompoundFontIcon), new PropertyMetadata(new List<FontIconResource>()));
@@ -20,6 +20,11 @@ public class CompoundFontIcon : Control
     static CompoundFontIcon()
     {
         DefaultStyleKeyProperty.OverrideMetadata(typeof(CompoundFontIcon), new FrameworkPropertyMetadata(typeof(CompoundFontIcon)));
+    }
+
+    public CompoundFontIcon()
+    {
+        SetCurrentValue(IconsProperty, new List<FontIconResource>());
     }
 
     public double IconSize
