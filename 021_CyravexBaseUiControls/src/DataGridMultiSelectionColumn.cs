@@ -49,7 +49,9 @@ namespace Cyravex.Base.Ui.Controls
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
-            return CreateOrGetCheckBoxInternal();
+            var checkBox = CreateOrGetCheckBoxInternal();
+            checkBox.IsChecked = dataItem != null && _selectedItems.Contains(dataItem);
+            return checkBox;
         }
 
         /// <summary>
@@ -165,6 +167,7 @@ namespace Cyravex.Base.Ui.Controls
             if (!IsSelectionInRange(rows, selectedItemIndexes))
                 return;
 
+            _selectedItems.Clear();
             foreach (var item in rows)
             {
                 item.CheckBox.IsChecked = false;
@@ -173,6 +176,8 @@ namespace Cyravex.Base.Ui.Controls
             foreach (var index in selectedItemIndexes.Where(i => i >= 0))
             {
                 rows[index].CheckBox.IsChecked = true;
+                if (rows[index].Item != null)
+                    _selectedItems.Add(rows[index].Item);
             }
 
             ResetHeaderCheckBox();
@@ -207,6 +212,7 @@ namespace Cyravex.Base.Ui.Controls
 
         private readonly DataGrid _dataGrid;
         private readonly CheckBox _headerCheckBox;
+        private readonly HashSet<object> _selectedItems = new HashSet<object>();
         private bool _updateRunning;
     }
 }
