@@ -18,7 +18,7 @@ namespace Cyravex.Base.Ui.Controls
                 child.Measure(availableSize);
 
                 width += child.DesiredSize.Width;
-                height += child.DesiredSize.Height;
+                height = Math.Max(height, child.DesiredSize.Height);
             }
 
             // With a finite available width the panel claims all of it, so extra width is spread
