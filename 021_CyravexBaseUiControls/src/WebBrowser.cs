@@ -230,9 +230,9 @@ namespace Cyravex.Base.Ui.Controls
                 // Html is encoded as UTF-8. The handler must be registered before Load so that the
                 // request for _resourcename is answered from memory.
                 var html = new MemoryStream(Encoding.UTF8.GetBytes(Html));
-                _browser.RegisterResourceHandler(_resourcename, html, "text/html");
+                // The handler is registered for one use and removes itself once the request is served.
+                _browser.RegisterResourceHandler(_resourcename, html, "text/html", oneTimeUse: true);
                 _browser.Load(_resourcename);
-                _browser.UnRegisterResourceHandler(_resourcename);
             }
 
             OnBrowserLoaded();
@@ -403,7 +403,7 @@ namespace Cyravex.Base.Ui.Controls
 
             public bool CanDownload(IWebBrowser chromiumWebBrowser, IBrowser browser, string url, string requestMethod)
             {
-                return false;
+                return true;
             }
 
             public bool OnBeforeDownload(IWebBrowser chromiumWebBrowser, IBrowser browser, DownloadItem downloadItem, IBeforeDownloadCallback callback)

@@ -13,6 +13,7 @@ namespace CefSharp.Wpf
     public class ChromiumWebBrowser : ContentControl, IWebBrowser, IBrowser, IFrame
     {
         private readonly ConcurrentDictionary<string, byte[]> _resources = new ConcurrentDictionary<string, byte[]>();
+        private readonly ConcurrentDictionary<string, bool> _oneTimeUse = new ConcurrentDictionary<string, bool>();
         private readonly List<string> _pendingScripts = new List<string>();
         private string _source = string.Empty;
         private bool _isBrowserInitialized;
@@ -52,11 +53,12 @@ namespace CefSharp.Wpf
 
         public ICookieManager GetCookieManager() => Cef.GetGlobalCookieManager();
 
-        public void RegisterResourceHandler(string url, Stream stream, string mimeType = "text/html")
+        public void RegisterResourceHandler(string url, Stream stream, string mimeType = "text/html", bool oneTimeUse = false)
         {
             using var memory = new MemoryStream();
             stream.CopyTo(memory);
             _resources[url] = memory.ToArray();
+            _oneTimeUse[url] = oneTimeUse;
         }
 
         public void UnRegisterResourceHandler(string url)
@@ -100,6 +102,11 @@ namespace CefSharp.Wpf
         {
             if (_resources.TryGetValue(url, out var bytes))
             {
+                if (_oneTimeUse.TryGetValue(url, out var oneTime) && oneTime)
+                {
+                    UnRegisterResourceHandler(url);
+                }
+
                 return System.Text.Encoding.UTF8.GetString(bytes);
             }
 
