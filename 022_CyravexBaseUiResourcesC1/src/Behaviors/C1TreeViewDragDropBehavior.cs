@@ -92,6 +92,7 @@ public class C1TreeViewDragDropBehavior
     private void Initialize(C1TreeView treeView)
     {
         _treeView = treeView;
+        Instances[treeView] = this;
 
         _treeView.Unloaded += OnUnloaded;
         _treeView.DragOver += OnDragOver;
@@ -257,5 +258,12 @@ public class C1TreeViewDragDropBehavior
     {
         // Detaches handlers on unload so the static dictionary does not keep the tree view alive.
         CleanUp(_treeView!);
+        _treeView!.Loaded += OnLoaded;
+    }
+
+    private void OnLoaded(object? sender, RoutedEventArgs e)
+    {
+        _treeView!.Loaded -= OnLoaded;
+        OnCommandChanged(_treeView);
     }
 }
