@@ -36,7 +36,9 @@ namespace Cyravex.Base.Windows.Settings {
         element.RemoveAll();
         // SerializedValue is passed to string.Join as a single object, so it must hold exactly one
         // root element or Parse throws.
-        element.Add(XElement.Parse(string.Join(Environment.NewLine, settingsPropertyValue.SerializedValue)));
+        if (settingsPropertyValue.SerializedValue != null) {
+          element.Add(XElement.Parse(string.Join(Environment.NewLine, settingsPropertyValue.SerializedValue)));
+        }
       } else {
         // A non-string serialized value is written as an empty string.
         element.Value = settingsPropertyValue.SerializedValue as string ?? String.Empty;

@@ -47,6 +47,14 @@ public class SettingsTests : IDisposable
         Assert.Equal("<configuration><userSettings>", File.ReadAllText(backup));
     }
 
+    [Fact]
+    public void ANullXmlSettingDoesNotStopTheSave()
+    {
+        new ListSettings { Names = null, Language = "de-DE" }.Save();
+
+        Assert.Equal("de-DE", new ListSettings().Language);
+    }
+
     [SettingsProvider(typeof(CustomSettingsProvider))]
     private sealed class AppSettings : ApplicationSettingsBase
     {
@@ -59,6 +67,16 @@ public class SettingsTests : IDisposable
     {
         [UserScopedSetting, DefaultSettingValue("")]
         public string LastView { get => (string)this[nameof(LastView)]; set => this[nameof(LastView)] = value; }
+    }
+
+    [SettingsProvider(typeof(CustomSettingsProvider))]
+    private sealed class ListSettings : ApplicationSettingsBase
+    {
+        [UserScopedSetting, SettingsSerializeAs(SettingsSerializeAs.Xml), DefaultSettingValue("<ArrayOfString />")]
+        public List<string> Names { get => (List<string>)this[nameof(Names)]; set => this[nameof(Names)] = value; }
+
+        [UserScopedSetting, DefaultSettingValue("en-US")]
+        public string Language { get => (string)this[nameof(Language)]; set => this[nameof(Language)] = value; }
     }
 
     private sealed class AppDataFolder(string path) : IAppDataPathHelper
