@@ -405,8 +405,8 @@ namespace Cyravex.Base.Windows.Prism.Dialogs
             try
             {
                 // A view model without its own view falls back to an arbitrary registered view;
-                // SingleOrDefault throws if two views share the same DataContext.
-                var view = Views.SingleOrDefault(v => v.DataContext == viewModel) ?? Views.FirstOrDefault();
+                // if several views share the same DataContext, the first one found is used.
+                var view = Views.FirstOrDefault(v => v.DataContext == viewModel) ?? Views.FirstOrDefault();
                 if (view == null)
                 {
                     throw new ArgumentException("Viewmodel is not referenced by any registered View.");
