@@ -25,6 +25,9 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
     private Timer                     _timer;
     private string                    _title;
     private readonly bool             _startInSingleThread;
+    private DateTime                  _timerStartTime;
+    private bool                      _withoutGui;
+    private ProcessInformation        _processInformation;
 
     #region C'Tor/D'Tor
     /// <summary>
@@ -84,19 +87,21 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
 
     /// <summary>
     /// Outside single-thread mode this runs on the STA thread. The view model may already be
-    /// cleared by then, and only the state changes.
+    /// cleared by then, and then nothing changes.
     /// </summary>
     private void StartWaiting()
     {
-        UpdateState(WaitingPopupStates.Running);
+        InfoWaitingPopUpViewModel viewModel = _infoWaitingPopUpViewModel;
 
-        if (_infoWaitingPopUpViewModel == null)
+        if (viewModel == null)
         {
             return;
         }
 
-        _infoWaitingPopUpViewModel.CancelSignal += OnInfoWaitingPopupCancel;
-        _dialogService?.ShowDialogInOwenThread<InfoWaitingPopUpView>( null, _infoWaitingPopUpViewModel );
+        UpdateState(WaitingPopupStates.Running);
+
+        viewModel.CancelSignal += OnInfoWaitingPopupCancel;
+        _dialogService?.ShowDialogInOwenThread<InfoWaitingPopUpView>( null, viewModel );
     }
 
     private void OnInfoWaitingPopupCancel()
@@ -159,6 +164,9 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
 
         _timer.Elapsed += OnWaitingIsOver;
         _timer.Start();
+        _timerStartTime = DateTime.UtcNow;
+        _withoutGui = withoutGui;
+        _processInformation = processInformation;
 
         _infoWaitingPopUpViewModel = new InfoWaitingPopUpViewModel( _title, _actionText, withoutGui, processInformation);
 
@@ -194,11 +202,11 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
 
         UpdateState(WaitingPopupStates.Pause);
 
-        // Capture the texts and the interval before PauseWaitingPopUp disposes them. The interval
-        // is stored in milliseconds.
+        // Capture the texts and the remaining time before PauseWaitingPopUp disposes them. The
+        // remaining time is stored in milliseconds.
         _resumeActionText = _infoWaitingPopUpViewModel.ActionText;
         _resumeTitle = _infoWaitingPopUpViewModel.TitleText;
-        _resumeRestTimer = _timer.Interval;
+        _resumeRestTimer = Math.Max( 1d, _timer.Interval - (DateTime.UtcNow - _timerStartTime).TotalMilliseconds );
 
         PauseWaitingPopUp();
     }
@@ -225,7 +233,7 @@ public class InfoWaitingPopUpService : IInfoWaitingPopUpService, IDisposable
         UpdateState(WaitingPopupStates.Resume);
         // The stored value is already in milliseconds, so the private overload is called without
         // the ×1000. The texts were resolved at start, so no text provider is passed.
-        StartWaitingPopUp( _resumeRestTimer, _resumeTitle, _resumeActionText );
+        StartWaitingPopUp( _resumeRestTimer, _resumeTitle, _resumeActionText, withoutGui: _withoutGui, processInformation: _processInformation );
     }
 
     public void SetInfoText( string actionText, Cyravex.Text.ITextProvider<string> textProvider = null )
