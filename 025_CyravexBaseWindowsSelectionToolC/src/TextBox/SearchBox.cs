@@ -136,14 +136,16 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.TextBox
                 // The callback runs on a thread pool thread, so UpdateSource goes through the
                 // Dispatcher. The condition is checked again because the binding may have changed
                 // during the pause.
-                _delayTimer = new Timer(delayTimer =>
+                Timer timer = null;
+                timer = new Timer(delayTimer =>
                 {
                     if (TriggerTimeDelay(bindingExpression))
                     {
                         Dispatcher.Invoke(() => bindingExpression?.UpdateSource());
                     }
-                    _delayTimer.Dispose();
+                    timer?.Dispose();
                 }, null, DelayTime, Timeout.Infinite);
+                _delayTimer = timer;
             }
             base.OnTextChanged(e);
             if (!ShowClear)
