@@ -118,7 +118,7 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Xaml
 
         static XamlRenderer()
         {
-            ShowOriginalProperty = DependencyProperty.Register("ShowOriginal", typeof(bool), typeof(XamlRenderer), new PropertyMetadata(false));
+            ShowOriginalProperty = DependencyProperty.Register("ShowOriginal", typeof(bool), typeof(XamlRenderer), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.AffectsRender));
             XamlContentProperty = DependencyProperty.Register("XamlContent", typeof(XElement), typeof(XamlRenderer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
             XamlContentScaleFactorProperty=  DependencyProperty.Register("XamlContentScaleFactor", typeof(double), typeof(XamlRenderer), new FrameworkPropertyMetadata(1.0, FrameworkPropertyMetadataOptions.AffectsRender));
             XamlContentCustomizePropertiesProperty =  DependencyProperty.Register("XamlContentCustomizeProperties", typeof(IEnumerable<XamlRendererCustomizeProperty>), typeof(XamlRenderer), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsRender));
@@ -415,11 +415,11 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Xaml
             var geometry = XamlRendererConverters.ConvertStringToGeometry(drawingParameter.GetKeyValue(AttributeKeys.Data));
 
             //Panel Einstellungen übernehmen
-            var parentCanvasLeft = GetParentCanvasLeft(parentElement);
+            var parentCanvasLeft = drawingParameter.GetKeyValue(AttributeKeys.CanvasLeft) == null ? GetParentCanvasLeft(parentElement) : 0;
             var currentCanvasLeft = XamlRendererConverters.ConvertStringInDouble(drawingParameter.GetKeyValue(AttributeKeys.CanvasLeft));
             drawingParameter.SetKeyValue(AttributeKeys.CanvasLeft, (parentCanvasLeft + currentCanvasLeft).ToString(CultureInfo.InvariantCulture));
 
-            var parentCanvasTop = GetParentCanvasTop(parentElement);
+            var parentCanvasTop = drawingParameter.GetKeyValue(AttributeKeys.CanvasTop) == null ? GetParentCanvasTop(parentElement) : 0;
             var currentCanvasTop = XamlRendererConverters.ConvertStringInDouble(drawingParameter.GetKeyValue(AttributeKeys.CanvasTop));
             drawingParameter.SetKeyValue(AttributeKeys.CanvasTop, (parentCanvasTop + currentCanvasTop).ToString(CultureInfo.InvariantCulture));
 
@@ -987,7 +987,7 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Xaml
         /// </summary>
         protected override void OnPreviewMouseRightButtonDown(MouseButtonEventArgs e)
         {
-            var converter = Application.Current.FindResource("MenuItemConvert") as MenuItemConverter;
+            var converter = Application.Current.TryFindResource("MenuItemConvert") as MenuItemConverter;
 
             if (converter == null)
             {
@@ -1044,7 +1044,7 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Xaml
             // area list are not part of the key, so they are reattached to every cached
             // DrawActionRectangle before drawing; without this a cached rectangle would keep the
             // contexts and area list from the render that created it.
-            var drawSteps = XamlRendererCache.GetFromCache(XamlContent, XamlContentCustomizeProperties);
+            var drawSteps = ShowOriginal ? null : XamlRendererCache.GetFromCache(XamlContent, XamlContentCustomizeProperties);
             if (drawSteps != null)
             {
                 foreach (var drawStep in drawSteps)
@@ -1086,7 +1086,10 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Xaml
             SetScaleTransformation();
             // Caching happens after drawing, so a render that throws part way through never
             // reaches this line and leaves nothing cached for that content.
-            XamlRendererCache.AddToCache(DrawActions, XamlContent, XamlContentCustomizeProperties);
+            if (!ShowOriginal)
+            {
+                XamlRendererCache.AddToCache(DrawActions, XamlContent, XamlContentCustomizeProperties);
+            }
         }
 
         /// <summary>
