@@ -41,11 +41,6 @@ public class XamlVisitor
     public virtual void VisitForRender(XElement rootElement, XElement transformElement)
     {
         VisitUiElement(rootElement, transformElement);
-
-        foreach (var child in rootElement.Elements())
-        {
-            VisitUiElement(child, transformElement);
-        }
     }
 
     protected virtual void VisitImage(XElement element, XElement transformElement)
