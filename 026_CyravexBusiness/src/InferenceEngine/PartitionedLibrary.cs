@@ -39,6 +39,7 @@ namespace Cyravex.Business.InferenceEngine {
     }
 
     public void Clear() {
+      _onChange();
       _self.Clear();
     }
 
@@ -72,6 +73,7 @@ namespace Cyravex.Business.InferenceEngine {
     }
 
     public void Remove<T>(Func<T, bool> predicate) where T : Fact {
+      _onChange();
       _self.Remove(predicate);
     }
 
