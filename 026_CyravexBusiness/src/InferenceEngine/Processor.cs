@@ -278,6 +278,7 @@ namespace Cyravex.Business.InferenceEngine
         {
             private readonly ILibrary _library;
             private readonly Processor<TData> _processor;
+            private readonly HashSet<FactDescriptor> _inProgress = new HashSet<FactDescriptor>();
 
             /// <summary>
             /// Initializes a new instance of the <see cref="BackwardChainingLibraryProxy"/> class.
@@ -308,20 +309,38 @@ namespace Cyravex.Business.InferenceEngine
             {
                 // Each read first runs backward chaining for the requested type, so a rule's
                 // inputs are derived on demand; the predicate is not passed to the chain.
-                _processor.BackwardChain(this, new FactDescriptor(typeof(T)), null);
+                Chain(new FactDescriptor(typeof(T)));
                 return _library.Facts<T>();
             }
 
             public IEnumerable<Fact> Facts(FactDescriptor descriptor)
             {
-                _processor.BackwardChain(this, descriptor, null);
+                Chain(descriptor);
                 return _library.Facts(descriptor);
             }
 
             public IEnumerable<T> Facts<T>(Func<T, bool> predicate) where T : Fact
             {
-                _processor.BackwardChain(this, new FactDescriptor(typeof(T)), null);
+                Chain(new FactDescriptor(typeof(T)));
                 return _library.Facts(predicate);
+            }
+
+            private void Chain(FactDescriptor descriptor)
+            {
+                // A type already being chained is not chained again, so cyclic rules terminate.
+                if (!_inProgress.Add(descriptor))
+                {
+                    return;
+                }
+
+                try
+                {
+                    _processor.BackwardChain(this, descriptor, null);
+                }
+                finally
+                {
+                    _inProgress.Remove(descriptor);
+                }
             }
 
             public void Remove(FactDescriptor descriptor)
