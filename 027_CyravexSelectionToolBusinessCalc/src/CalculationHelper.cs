@@ -1352,6 +1352,7 @@ public static class CalculationHelper
         var lg = new List<LoadGroupModule>();
         var groupCount = 0;
         var loadGroupModules = new List<Module>();
+        var groupOpen = false;
 
         foreach (Rack rack in solutionGraph.GetRacks(currentDevice))
         {
@@ -1363,9 +1364,8 @@ public static class CalculationHelper
                 }
 
                 // An infeed module opens a new group and is itself added as a member below,
-                // because it is also a 500 V module. If a 500 V module without infeed comes before
-                // any infeed module, it is still collected, but it is only assigned when
-                // groupCount is above zero.
+                // because it is also a 500 V module. A 500 V module without infeed that comes
+                // before any infeed module is not collected.
                 if (productService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupConstants.Module500V) && ModuleHasBaseUnitWithInfeed500V(module, solutionGraph, productService))
                 {
                     // This closes the previous group before the new one opens. Without it, the
@@ -1378,12 +1378,13 @@ public static class CalculationHelper
 
                     loadGroupModules = new List<Module>();
                     groupCount++;
+                    groupOpen = true;
                     lg.Add(new LoadGroupModule(module, groupCount));
                 }
 
                 // Any module that is not 500 V ends the running group. Later 500 V modules without
-                // their own infeed are then collected into a fresh list, and that list is assigned
-                // back to the same last group at the next flush.
+                // their own infeed are then not collected until the next infeed opens a new
+                // group.
                 if (!productService.IsMemberOfArticleGroup(module.Mlfb, ArticleGroupConstants.Module500V))
                 {
                     if (loadGroupModules.Any() && groupCount > 0)
@@ -1392,8 +1393,9 @@ public static class CalculationHelper
                     }
 
                     loadGroupModules = new List<Module>();
+                    groupOpen = false;
                 }
-                else
+                else if (groupOpen)
                 {
                     loadGroupModules.Add(module);
                 }
