@@ -247,17 +247,17 @@ public abstract class CalculationServiceBase : ICalculationService, ICalculation
                         digitalInputCounter = digitalInput;
                     }
 
-                    if (digitalOutput.IsNull)
+                    if (!digitalOutput.IsNull)
                     {
                         digitalOutputCounter = digitalOutput;
                     }
 
-                    if (analogInput.IsNull)
+                    if (!analogInput.IsNull)
                     {
                         analogInputCounter = analogInput;
                     }
 
-                    if (analogOutput.IsNull)
+                    if (!analogOutput.IsNull)
                     {
                         analogOutputCounter = analogOutput;
                     }
