@@ -44,6 +44,10 @@ internal class CalculationServiceS71200 : CalculationServiceS71200Base
     protected override CalculationResult CalculateBackplaneBusWidth(Device currentDevice, ISolutionGraph solutionGraph)
     {
         var rack = solutionGraph.GetRacks(currentDevice).FirstOrDefault();
+        if (rack == null)
+        {
+            return new CalculationResult(ValueWithUnit.CreateNull(Unit.Meter));
+        }
         var slotCpu = rack.GetSlot(solutionGraph, s => s.Name == "103");
         if (slotCpu is null)
         {
