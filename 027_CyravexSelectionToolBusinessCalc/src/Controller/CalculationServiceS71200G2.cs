@@ -37,7 +37,8 @@ public class CalculationServiceS71200G2(IProductService productService, ICpuLoad
 
         var currents = GetAllFilteredArticlesInRack(device, solutionGraph, firstRack)
             .Select(module => (ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionBackplaneBus") ??
-                               ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionMaxBackplaneBus")))
+                               ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionMaxBackplaneBus") ??
+                               ValueWithUnit.CreateNull(Unit.Ampere)))
             .ToList();
 
         // Sums in the unit of the first module's value; an empty rack gives a null ampere value
