@@ -515,7 +515,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Number), CalculationStatus.Incomplete);
             }
             
-            var refCount = (int)racks.FirstOrDefault().GetArticlesPlugged<Module>(solutionGraph).Count(FilterModules);
+            var refCount = (int)(racks.FirstOrDefault()?.GetArticlesPlugged<Module>(solutionGraph).Count(FilterModules) ?? 0);
 
             // A count is only reported when every rack holds the same number of counted modules as
             // the first rack. For example, racks with 4 and 4 give 4, while 4 and 5 give a null
