@@ -666,10 +666,10 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
 
                     var maxCurrentSupply = maximalCurrentSupplyBackplaneBus;
 
-                    // The sum is requested in Unit.Watt, although the same property is summed
+                    // The sum is requested in Unit.Ampere, although the same property is summed
                     // without a unit in the central rack table.
                     var sumCurrentUsageBackplaneBus = CalculationHelper.CalculateTotalSumFromPropertiesInDouble(pluggedModules
-                        .Select(module => _productService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionBackplaneBus")), Unit.Watt);
+                        .Select(module => _productService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumptionBackplaneBus")), Unit.Ampere);
                     var currentCurrentSupply = sumCurrentUsageBackplaneBus.ValueWithUnit;
 
                     
