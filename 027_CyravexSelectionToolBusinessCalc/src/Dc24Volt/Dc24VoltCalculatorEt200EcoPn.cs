@@ -202,10 +202,10 @@ namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
       }
 
       Cyravex.Business.SelectionTool.Model.Article article = NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface);
-      // GetLoadCurrent already contains the 1L load, so adding GetLoadCurrent1L counts each
-      // module's 1L load twice in this maximum.
+      // GetLoadCurrent already contains the 1L load, so each module adds its full load plus its
+      // own maximum consumption.
       return GetSegmentOfPluggedModules(solutionGraph, article, m => !HasInfeed2L(m))
-        .Sum(m => GetLoadCurrent(solutionGraph, m) + GetLoadCurrent1L(solutionGraph, m) + GetCurrentConsumptionOwnMax(m));
+        .Sum(m => GetLoadCurrent(solutionGraph, m) + GetCurrentConsumptionOwnMax(m));
     }
 
     /// <summary>
