@@ -83,10 +83,10 @@ namespace Cyravex.SelectionTool.Business.Calculation.Dc24Volt
                 ? currentConsumptionL1ModuleWithoutReader
                 : currentConsumptionL1ModuleWithoutReader + readerConsumption.AsDouble();
 
-            // The test uses the value without readers, so a module with no 1L data gets the
-            // default even if readers draw current. Example: module 0.05 plus reader 0.02 gives
-            // 0.07; module 0 with reader 0.02 gives 0.003.
-            return currentConsumptionL1ModuleWithoutReader > 0 ? currentConsumptionL1Module : DefaultConsumptionL1AllModules;
+            // The test uses the value including readers, so the default applies only when neither
+            // the module nor its readers draw current. Example: module 0.05 plus reader 0.02 gives
+            // 0.07; module 0 with reader 0.02 gives 0.02.
+            return currentConsumptionL1Module > 0 ? currentConsumptionL1Module : DefaultConsumptionL1AllModules;
         }
 
         /// <summary>
