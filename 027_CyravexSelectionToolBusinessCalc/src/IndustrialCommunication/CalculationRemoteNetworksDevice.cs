@@ -23,7 +23,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IndustrialCommunication
             var values = GetScalanceMorS(device, solutionGraph).Select(module => ProductService.GetArticlePropertyValue(module.Mlfb, "Depth")).ToList();
             if (values.Any())
             {
-                return CalculationHelper.CalculateTotalSumFromPropertiesInDouble(values, Unit.Meter);
+                return CalculationHelper.CalculateDimensionInDouble(values);
             }
 
             // No matching module gives a null value in metres rather than zero, so an unknown
@@ -38,7 +38,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IndustrialCommunication
                 .Select(module => ProductService.GetArticlePropertyValue(module.Mlfb, "Height")).ToList();
             if (values.Any())
             {
-                // Height goes through a different helper than depth, width and weight, which are
+                // Height and depth go through a different helper than width and weight, which are
                 // summed across modules.
                 return CalculationHelper.CalculateDimensionInDouble(values);
             }
