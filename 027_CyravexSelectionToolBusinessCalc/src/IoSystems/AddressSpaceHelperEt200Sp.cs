@@ -50,9 +50,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     return ValueWithUnit.Create(2, Unit.Byte);
             }
 
-            // The fallback reads "AdressSpaceInput", not "AdressSpaceOutput", so an unmatched
-            // option returns the catalogue input size as the output.
-            return productService.GetArticlePropertyValue(module.Mlfb, "AdressSpaceInput");
+            // An unmatched option falls back to the catalogue output size.
+            return productService.GetArticlePropertyValue(module.Mlfb, "AdressSpaceOutput");
         }
 
         /// <summary>
