@@ -811,6 +811,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                         }
                         if (loadGroupModules.Contains(module))
                         {
+                            slotNumber--;
                             continue;
                         }
                         loadGroupModules.Add(module);
@@ -933,6 +934,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                         }
                         if (loadGroupModules.Contains(module))
                         {
+                            slotNumber--;
                             continue;
                         }
                         loadGroupModules.Add(module);
@@ -1026,7 +1028,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             IEnumerable<Article> sumCurrent2LModules = GetModulesWithL2MaxCapability(device, solutionGraph);
             modules.AddRange(powerModules);
             modules.Add(interfaceModule);
-            modules.Add(sumCurrent2LModules);
+            modules.AddRange(sumCurrent2LModules);
             // Starts from a null value, so a device with no terminal module and no L2 max module
             // gives a null maximum.
             var maximalCurrentSupply = ValueWithUnit.CreateNull(Unit.Ampere);
