@@ -1143,9 +1143,11 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                         loadGroupPowerModuleIsFull = false;
                     }
 
-                    // A module already collected skips the decrement through continue.
+                    // A module already collected is skipped, and the walk still moves on to the
+                    // next slot.
                     if (previousLoadGroupModules.Contains(previousModule))
                     {
+                        slotIndex--;
                         continue;
                     }
 
