@@ -114,7 +114,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             // The IO-Link master part is added on top of the per-module sums. It is passed false
             // here, matching the false used on the input side of the detail table, while the
-            // output method also passes false.
+            // output method passes true.
             inputModules = inputModules + technologyModuleAdressSpaceInputSum + adressSpaceInputSum + ioLinkMasterByteInput;
             return new CalculationResult(inputModules);
         }
@@ -134,7 +134,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     .Sum();
 
             var technologyModuleadressSpaceOutputSum = (modules.Select(module => CalculationHelper.CalculateAddressSpaceTechnologyModuleOutput(device.ProductType, module, ProductService)).DefaultIfEmpty(ValueWithUnit.CreateNull(Unit.Bit))).Sum();
-            var ioLinkMasterByteOutput = CalculationHelper.CalculateAddressSpaceIoLinkMaster(device, solutionGraph, ProductService, false);
+            var ioLinkMasterByteOutput = CalculationHelper.CalculateAddressSpaceIoLinkMaster(device, solutionGraph, ProductService, true);
 
             // The group list is the concatenation of input and output groups and may hold
             // duplicates. The rack query is expected to tolerate this.
