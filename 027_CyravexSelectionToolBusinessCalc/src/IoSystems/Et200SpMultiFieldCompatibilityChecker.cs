@@ -66,7 +66,7 @@ public class Et200SpMultiFieldCompatibilityChecker
         }
 
         // When the property is missing or names an unlisted protocol, the group name is empty and
-        // IsMemberOf returns true, so every article is reported as not usable.
+        // IsMemberOf returns false, so no article is reported as not usable.
         return articles.Where(a => IsMemberOf(ArticleGroupNotUsableWith(SelectedMultiFieldProtocolOf(multiFieldIm)), a));
     }
 
@@ -84,17 +84,17 @@ public class Et200SpMultiFieldCompatibilityChecker
             return Enumerable.Empty<IArticle>();
         }
 
-        // Same fallback as above: an unknown or missing protocol makes every article count as
+        // Same fallback as above: an unknown or missing protocol makes no article count as
         // limited usable.
         return articles.Where(a => IsMemberOf(ArticleGroupLimitedUsableWith(SelectedMultiFieldProtocolOf(multiFieldIm)), a));
     }
 
     private bool IsMemberOf(string articleGroup, IArticle article)
     {
-        // An empty group name means no restriction, so every article matches without asking the
+        // An empty group name means no group, so no article matches without asking the
         // product service.
-        return string.IsNullOrEmpty(articleGroup)
-               || _productService.IsMemberOfArticleGroup(article.Mlfb, articleGroup);
+        return !string.IsNullOrEmpty(articleGroup)
+               && _productService.IsMemberOfArticleGroup(article.Mlfb, articleGroup);
     }
 
     private static string SelectedMultiFieldProtocolOf(IArticle multiFieldIm)
