@@ -24,5 +24,5 @@ public class LoadCalculatorTaskWrapper<T>
     /// <summary>
     /// Set to false if the calculated <see cref="Result"/> is incorrect and shouldn't be used.
     /// </summary>
-    public bool IsResultValid { get; set; }
+    public bool IsResultValid { get; set; } = true;
 }
