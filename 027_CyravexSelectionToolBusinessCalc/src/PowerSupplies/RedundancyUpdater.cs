@@ -182,9 +182,14 @@ public class RedundancyUpdater
     /// </summary>
     private bool RemoveRedundancyModule(Device powerSupplyDevice, Article powerSupply, Article redundancyModule, int interfaceIndex, bool removeNetworkInterfaceFromPsu)
     {
-        var networks = redundancyModule.GetNetworks(_solutionGraph);
-        // The module's networks are removed before its interfaces are rewired, so that no network
-        // still refers to a module that is about to be removed.
+        var networkInterfaceOnRedundancyModule = redundancyModule.GetNetworkInterfaces(_solutionGraph)
+            .OrderBy(ni => ni.PositionInArticle)
+            .ToList()[interfaceIndex];
+        var networkToKeep = NetworkHelper.GetNetwork(_solutionGraph, networkInterfaceOnRedundancyModule);
+        var networks = redundancyModule.GetNetworks(_solutionGraph).Where(n => !Equals(n, networkToKeep));
+        // The module's other networks are removed before its interfaces are rewired, so that no
+        // network still refers to a module that is about to be removed. The network of the
+        // interface at interfaceIndex stays, so that the supply can take the module's place in it.
         _solutionGraph.Remove(networks);
 
         if (removeNetworkInterfaceFromPsu)
@@ -195,10 +200,6 @@ public class RedundancyUpdater
         var networkInterfaceOnPowerSupply = interfaceIndex == 1
             ? powerSupply.GetNetworkInterfaces(_solutionGraph).FirstOrDefault()
             : powerSupply.GetNetworkInterfaces(_solutionGraph).LastOrDefault();
-
-        var networkInterfaceOnRedundancyModule = redundancyModule.GetNetworkInterfaces(_solutionGraph)
-            .OrderBy(ni => ni.PositionInArticle)
-            .ToList()[interfaceIndex];
 
         ReplaceInterfaceInNetwork(networkInterfaceOnRedundancyModule, networkInterfaceOnPowerSupply);
 
@@ -405,7 +406,8 @@ public class RedundancyUpdater
             return hasChanges;
         }
 
-        return TryBlockLastRedundancyModulesInterfaceForRedundancy(powerSupplyDevice);
+        TryBlockLastRedundancyModulesInterfaceForRedundancy(powerSupplyDevice);
+        return hasChanges;
     }
 
     /// <summary>
