@@ -26,8 +26,8 @@ namespace Cyravex.SelectionTool.Business.Filters.AccessoryCatalogFilter
         }
 
         /// <summary>
-        /// Returns true only for the antenna cable folder, and only when the RTU's article number
-        /// matches. Every other id yields false.
+        /// Returns true for the antenna cable folder only when the RTU's article number
+        /// matches. Every other id yields true.
         /// </summary>
         private bool IsAntennasCableFolderAllowedByRtuType(string catalogItemId)
         {
@@ -38,13 +38,13 @@ namespace Cyravex.SelectionTool.Business.Filters.AccessoryCatalogFilter
                 return "6NH3112-5BB00-0XX0" == _compactRtuArticle?.Mlfb;
             }
 
-            return false;
+            return true;
         }
 
         public IEnumerable<CatalogItem> GetFilteredItems(CatalogItem parent, IEnumerable<CatalogItem> items)
         {
-            // Only items for which the predicate returns true are kept, so everything except the
-            // allowed antenna cable folder is removed before the Tap104 helper runs.
+            // Only items for which the predicate returns true are kept, so only a disallowed
+            // antenna cable folder is removed before the Tap104 helper runs.
             var filteredItemsWithoutTap104 = items.Where(item => IsAntennasCableFolderAllowedByRtuType(item.Id)).ToList();
 
             return FilterHelperScalanceTap104.FilterExcludedScalanceTap104(parent.Mlfb, filteredItemsWithoutTap104,
