@@ -21,10 +21,14 @@ internal class ScalanceXC_300CatalogFilter : IAccessoryCatalogFilter
 
     public IEnumerable<CatalogItem> GetFilteredItems(CatalogItem parent, IEnumerable<CatalogItem> items)
     {
-        // First throws if the device has no unplugged article.
-        var scalance = _device.GetArticlesUnplugged<Article>(_solutionGraph).First();
+        // FirstOrDefault yields null if the device has no unplugged article.
+        var scalance = _device.GetArticlesUnplugged<Article>(_solutionGraph).FirstOrDefault();
         // The only folder kept is the accessories folder, so its contents stay reachable.
         items = items.Where(c => c.Id == Accessories || !c.IsFolder);
+        if (scalance == null)
+        {
+            return items;
+        }
         items = FilterClpEec(scalance.Mlfb, items, _productService);
         return FilterHelperScalanceTap104.FilterExcludedScalanceTap104(scalance.Mlfb, items, _productService);
     }

@@ -11,10 +11,10 @@ internal class CatalogFilterScalanceXC_300 : CatalogFilterScalanceBase
 
   public override IEnumerable<CatalogItem> GetFilterItems(Slot slot, Device device, ISolutionGraph solutionGraph, CatalogItem parentCatalogItem, IEnumerable<CatalogItem> catalogList, IProductService productService)
   {
-    // Needs an unplugged rack on the device; First() throws otherwise.
-    Rack infrastructure = device.GetArticlesUnplugged<Rack>(solutionGraph).First();
-    catalogList = FilterFunctionExctender(infrastructure.Mlfb, catalogList, productService);
-    catalogList = FilterSfpModules(infrastructure.Mlfb, catalogList, productService);
+    // Null when the device has no unplugged rack; both filters then leave the list unchanged.
+    Rack infrastructure = device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault();
+    catalogList = FilterFunctionExctender(infrastructure?.Mlfb, catalogList, productService);
+    catalogList = FilterSfpModules(infrastructure?.Mlfb, catalogList, productService);
     return FilterAccessoryFolder(solutionGraph, productService, catalogList, device, parentCatalogItem);
   }
 

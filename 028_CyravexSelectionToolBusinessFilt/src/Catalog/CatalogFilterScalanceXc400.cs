@@ -10,10 +10,10 @@ internal sealed class CatalogFilterScalanceXc400 : CatalogFilterScalanceBase
 
   public override IEnumerable<CatalogItem> GetFilterItems(Slot slot, Device device, ISolutionGraph solutionGraph, CatalogItem parentCatalogItem, IEnumerable<CatalogItem> catalogList, IProductService productService)
   {
-    // First() throws when the device has no unplugged rack.
-    Rack xc400Super = device.GetArticlesUnplugged<Rack>(solutionGraph).First();
+    // Null when the device has no unplugged rack; the list is then left unchanged.
+    Rack xc400Super = device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault();
     // This one model offers nothing at all to plug or add.
-    if (xc400Super.Mlfb == "6GK5432-0GR00-2AC2")
+    if (xc400Super?.Mlfb == "6GK5432-0GR00-2AC2")
     {
       return Array.Empty<CatalogItem>();
     }
