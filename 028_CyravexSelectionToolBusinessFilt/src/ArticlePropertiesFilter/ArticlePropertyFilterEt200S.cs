@@ -145,9 +145,13 @@ namespace Cyravex.SelectionTool.Business.Filters.ArticlePropertiesFilter
                 return result;
             }
 
-            // Unlike the ET200SP filter, the device is not checked for null before its
-            // DeviceTypeId is used.
+            // Like the ET200SP filter, the base result is returned when the article maps to no
+            // device.
             var device = solutionGraph.GetDevice(article);
+            if (null == device)
+            {
+                return result;
+            }
 
             List<PropertyGridItem> filteredProperties = [];
 
