@@ -106,7 +106,7 @@ internal sealed class CatalogFilterEt200Mp : ICatalogFilter
             return;
         // An article is disabled when it is in the NotForBasicInterfaceModule group; all other
         // articles return here.
-        if (IsNotSupportedByBasicIm(productService, catalogItem))
+        if (!IsNotSupportedByBasicIm(productService, catalogItem))
             return;
 
         catalogItem.DisableCatalogItem(CatalogDisabledTextIdEt200MpNotForBasicIm);
