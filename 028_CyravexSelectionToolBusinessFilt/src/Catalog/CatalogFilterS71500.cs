@@ -214,10 +214,10 @@ internal class CatalogFilterS71500 : ICatalogFilter
                             item => CheckArticleFailsafe(device, item, productService)))
                         continue;
 
-                // Reads slot.SlotPositionInRack without a null check, so articles require a
-                // non-null slot at this point.
+                // Without a slot the position counts as slot 0, which the backplane check exempts
+                // like slots 0 and 1.
                 if (catalogItem.IsArticle && !CheckArticleActiveBackplane(isHighAvailabilityAndRedundancy,
-                        slot.SlotPositionInRack, device, catalogItem, productService, solutionGraph)) continue;
+                        slot?.SlotPositionInRack ?? PowerModuleSlotPositionInRack, device, catalogItem, productService, solutionGraph)) continue;
                 // The smart filter command is hidden while the special-environment catalog is
                 // active.
                 if (!catalogItem.IsArticle && CatalogFilterS71500.CheckCatalogItemsForSmartFilter(catalogItem) &&
