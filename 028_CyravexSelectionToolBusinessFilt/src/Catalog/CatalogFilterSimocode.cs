@@ -122,11 +122,12 @@ internal class CatalogFilterSimocode : ICatalogFilter
       // the display check, so non-display items in BB still pass once a basic unit is fitted.
       if (!slot.Name.Equals(SimocodeBbSlotName) || hasBasicUnit && CanShowDisplayControlModule(basicUnitMlfb, catalogItem))
       {
-        if (addressingPlugRequired && isProfibusGateway)
+        if (!addressingPlugRequired || isProfibusGateway)
         {
           catalogItem.IsEnabled = true;
+          catalogItem.IsEnabledTextIds = [];
         }
-        else if (addressingPlugRequired)
+        else
         {
           catalogItem.IsEnabled = false;
           catalogItem.IsEnabledTextIds = [CatalogDisabledAddressingPlug];
