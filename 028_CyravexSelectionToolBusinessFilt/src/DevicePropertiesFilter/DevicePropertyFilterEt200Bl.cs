@@ -52,11 +52,10 @@ public class DevicePropertyFilterEt200Bl : DevicePropertyFilterBase
     }
     
     /// <summary>
-    /// ToString on the property value means a null value throws here; the match is exact and case
-    /// sensitive.
+    /// A missing value counts as not horizontal; the match is exact and case sensitive.
     /// </summary>
     private static bool IsHorizontalInstallationPosition(Device device) =>
-        device.GetProperty("InstallationPosition").ToString() == "horizontal";
+        device.GetProperty("InstallationPosition")?.ToString() == "horizontal";
     
     /// <summary>
     /// Horizontal devices accept every value; other positions reject only items whose condition is

@@ -194,7 +194,7 @@ public class DevicePropertyFilterS71500 : DevicePropertyFilterBase
     private static bool IsVerticalInstallationPosition(Device device)
     {
         // Exact, case-sensitive match on "vertical"; ToString here runs on the raw property value.
-        return device.GetProperty("InstallationPosition").ToString() == "vertical";
+        return device.GetProperty("InstallationPosition")?.ToString() == "vertical";
     }
 
     private static bool IsPossibleValueForInstallationPostionVertical(ConditionalPossibleValueItem valueItem, Device device)
