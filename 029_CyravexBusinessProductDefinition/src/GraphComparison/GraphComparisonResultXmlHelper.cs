@@ -156,9 +156,9 @@ namespace Cyravex.Business.ProductDefinition.GraphComparison
 
 		private static InputElement ParseDeliveryElement(XElement? elementNode, ProductDefinitionGraphFactory factory)
 		{
-			// A node the factory does not create as a delivery element comes back as null rather
+			// A node the factory does not create as an input element comes back as null rather
 			// than failing.
-			var element = factory.CreateNode(GraphElementXmlSerializer.Deserialize(elementNode).GetPropertyDictionary().ToDictionary(x => x.Key, x => x.Value)) as DeliveryElement;
+			var element = factory.CreateNode(GraphElementXmlSerializer.Deserialize(elementNode).GetPropertyDictionary().ToDictionary(x => x.Key, x => x.Value)) as InputElement;
 			return element;
 		}
 
