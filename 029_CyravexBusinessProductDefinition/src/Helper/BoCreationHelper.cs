@@ -352,8 +352,8 @@ public static class BoCreationHelper
    /// <summary>
    /// A null value stays null. Int and int? targets use Convert.ToInt32, which rounds to even, so
    /// 2.6 becomes 3 and 2.5 becomes 2. Double and double? targets parse with the invariant culture,
-   /// so "3.5" becomes 3.5. Any other type goes through its TypeDescriptor converter from the
-   /// value's string form.
+   /// so "3.5" becomes 3.5. A value already of any other target type is kept as it is; otherwise
+   /// it goes through the type's TypeDescriptor converter from the value's string form.
    /// </summary>
    private static object? GetValue(Type type, object? value)
    {
@@ -372,7 +372,7 @@ public static class BoCreationHelper
       {
          value = valD;
       }
-      else
+      else if (!(Nullable.GetUnderlyingType(type) ?? type).IsInstanceOfType(value))
       {
          value = TypeDescriptor.GetConverter(type).ConvertFromString(value.ToString()!);
       }
