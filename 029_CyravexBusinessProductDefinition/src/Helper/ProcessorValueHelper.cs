@@ -401,7 +401,7 @@ public static class ProcessorValueHelper
 
     /// <summary>
     /// Picks the values to select. A Value matches list values by name (OptionListValue) or by its
-    /// own Name. Any other object is compared with == against the list value's Value or Name.
+    /// own Name. Any other object is compared by Equals against the list value's Value or Name.
     /// </summary>
     public static void SetListOptionByValue(IProductDefinitionGraph graph, IGraphElement businessObject,
         object? newValue, bool changedByUser)
@@ -436,14 +436,14 @@ public static class ProcessorValueHelper
 
             if (listOptionValue is OptionListValue)
             {
-                if (newValue == ((OptionListValue)listOptionValue).Value)
+                if (Equals(newValue, ((OptionListValue)listOptionValue).Value))
                 {
                     selectedOptionValues.Add(listOptionValue);
                 }
             }
             else
             {
-                if (newValue == listOptionValue.Name)
+                if (Equals(newValue, listOptionValue.Name))
                 {
                     selectedOptionValues.Add(listOptionValue);
                 }
