@@ -53,8 +53,8 @@ public class ProductDefinitionValueComparer
             case CompareOperators.IsNotNull: return _lhs != null && (!(_lhs is string) || !string.IsNullOrEmpty((string)_lhs));
             // Equality falls back to CompareTo on whichever pair ParseArguments built, so text
             // values compare by string ordering rather than numerically.
-            case CompareOperators.Equal: return _lhs.CompareTo(_rhs) == 0;
-            case CompareOperators.NotEqual: return _lhs.CompareTo(_rhs) != 0;
+            case CompareOperators.Equal: return _lhs?.CompareTo(_rhs) == 0;
+            case CompareOperators.NotEqual: return _lhs?.CompareTo(_rhs) != 0;
             case CompareOperators.IsIn: return Contains(_lhs, _rhs);
             default: return false;
         }
