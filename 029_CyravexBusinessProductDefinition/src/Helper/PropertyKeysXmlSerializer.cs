@@ -25,7 +25,7 @@ public static class PropertyKeysXmlSerializer
             propertyKeyElement.SetAttributeValue("Key", propertyKey.Key);
             propertyKeyElement.SetAttributeValue("Source", propertyKey.Source);
             propertyKeyElement.SetAttributeValue("Text", propertyKey.Text);
-            propertyKeyElement.SetAttributeValue("Unit", propertyKey.Unit.Symbol);
+            propertyKeyElement.SetAttributeValue("Unit", propertyKey.Unit?.Symbol ?? string.Empty);
             propertyKeysElement.Add(propertyKeyElement);
         }
         rootElement.Add(propertyKeysElement);
