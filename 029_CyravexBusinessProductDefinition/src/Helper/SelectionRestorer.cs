@@ -159,6 +159,7 @@ public class SelectionRestorer
     {
         // Cleared so coverage from an earlier call does not block options in this one.
         _coveredArticleOptions.Clear();
+        _restoreGroups.Clear();
         foreach (var articleCountPair in articleCountPairs)
         {
             RestoreSelectionForArticle(articleCountPair);
