@@ -31,6 +31,7 @@ internal class VisibilitySetter
     private readonly ConditionedActionProcessor _processor;
     private readonly IXNode _node;
     private bool _wasSuccessful;
+    private readonly HashSet<IXNode> _nodesInProgress = new HashSet<IXNode>();
 
     /// <summary>
     /// Returns false when any option-list value on the path is not visible by default; the walk
@@ -39,12 +40,18 @@ internal class VisibilitySetter
     public bool Run()
     {
         _wasSuccessful = true;
+        _nodesInProgress.Clear();
         SetToVisible(_node);
         return _wasSuccessful;
     }
 
     private void SetToVisible(IXNode node)
     {
+        if (!_nodesInProgress.Add(node))
+        {
+            return;
+        }
+
         MakeContainingGroupsVisible(node);
 
         // An option-list value is only shown when its owning list is shown, so the list is made
@@ -66,6 +73,8 @@ internal class VisibilitySetter
 
         HandleConstantVisibilityActions(node, conditionedActions);
         HandleVariableVisibilityActions(node, conditionedActions);
+
+        _nodesInProgress.Remove(node);
     }
 
     /// <summary>
