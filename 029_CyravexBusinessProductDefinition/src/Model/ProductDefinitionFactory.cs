@@ -430,7 +430,7 @@ public static class ProductDefinitionFactory
                                                             int templateInstanceIndex)
    {
       // Source and Target are both the expression, as for the other constant operands.
-      TemplateInstanceIndexOperand templateInstanceIndexOperand = new TemplateInstanceIndexOperand(position, constantValue) { Source = expression, Target = expression, Sorting = sorting };
+      TemplateInstanceIndexOperand templateInstanceIndexOperand = new TemplateInstanceIndexOperand(position, templateInstanceIndex) { ConstantValue = constantValue, Source = expression, Target = expression, Sorting = sorting };
       return templateInstanceIndexOperand;
    }
 
