@@ -35,12 +35,14 @@ public class ProductDefinitionGraphFactory : XGraphFactory
             // keep every Id.
             var oldOption = oldOptions[newOption.Id];
             
-            if (oldOption.Value is null) continue;
-            // Clearing the copied list first keeps the stale entries from the source graph from
-            // also being marked as selected in the clone.
-            newOption.Value.ListValue?.Clear();
-            var newValue = CloneValue(newOptions, oldOption.Value);
-            newOption.Value = newValue;
+            if (oldOption.Value is not null)
+            {
+                // Clearing the copied list first keeps the stale entries from the source graph from
+                // also being marked as selected in the clone.
+                newOption.Value.ListValue?.Clear();
+                var newValue = CloneValue(newOptions, oldOption.Value);
+                newOption.Value = newValue;
+            }
 
             
             newOption.UserValue?.ListValue?.Clear();
