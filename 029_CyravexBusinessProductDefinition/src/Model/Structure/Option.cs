@@ -403,9 +403,9 @@ namespace Cyravex.Business.ProductDefinition.Model.Structure
             set
             {
                 _defaultValue = value;
-                // Converts through the type's TypeDescriptor converter, so the text follows that
-                // converter's format and culture, e.g. 2.5 for a double.
-                Value = StringExtension.InternOrNull(System.ComponentModel.TypeDescriptor.GetConverter(typeof(T)).ConvertTo(value, typeof(string)) as string);
+                // Converts through the type's TypeDescriptor converter with the invariant culture,
+                // e.g. 2.5 for a double.
+                Value = StringExtension.InternOrNull(System.ComponentModel.TypeDescriptor.GetConverter(typeof(T)).ConvertToInvariantString(value));
             }
         }
     }
@@ -714,13 +714,14 @@ namespace Cyravex.Business.ProductDefinition.Model.Structure
         }
 
         /// <summary>
-        /// MaxValue is set before MinValue, and each setter clamps the current value on its own, so
-        /// the value is checked against a mixed range in between.
+        /// Both bounds are restored first and the current value is then clamped once against the
+        /// complete default range.
         /// </summary>
         private void ResetBoundaries()
         {
-            MaxValue = DefaultMaxValue;
-            MinValue = DefaultMinValue;
+            SetPropertyValue(nameof(MaxValue), DefaultMaxValue, ref _maxValue);
+            SetPropertyValue(nameof(MinValue), DefaultMinValue, ref _minValue);
+            RefreshValue();
             StepSize = DefaultStepSize;
         }
     }
