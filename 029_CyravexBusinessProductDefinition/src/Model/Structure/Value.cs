@@ -42,6 +42,10 @@ public class Value : IBinarySerializable
 		// The count is kept in a field because the list references cannot be resolved until
 		// DeserializeReferences runs.
 		_deserializedCount = context.ReadInt();
+		if (_deserializedCount > 0)
+		{
+			ListValue = new List<OptionValue>(_deserializedCount);
+		}
 		for (var i = 0; i < _deserializedCount; i++)
 		{
 			context.ReadAndPushReferenceId<OptionValue>();
@@ -79,7 +83,7 @@ public class Value : IBinarySerializable
 		return obj.GetType() == GetType() && Equals((Value)obj);
 	}
 
-	public override int GetHashCode() => ((StringValue != null ? StringValue.GetHashCode() : 0) * 397) ^ (ListValue != null ? ListValue.GetHashCode() : 0);
+	public override int GetHashCode() => ((StringValue != null ? StringValue.GetHashCode() : 0) * 397) ^ (ListValue != null ? ListValue.Aggregate(0, (h, v) => (h * 31) ^ (v != null ? v.GetHashCode() : 0)) : 0);
 
 	#region Equality checker
 
@@ -138,17 +142,21 @@ public class Value : IBinarySerializable
 		//compare string value to OptionValue list
 		if (value1.StringValue != null && value2.StringValue == null)
 		{
-			return value2.ListValue.Any(val => val.Name == value1.StringValue);
+			return value2.ListValue != null && value2.ListValue.Any(val => val.Name == value1.StringValue);
 		}
 		//compare OptionValue list to string value
 		if (value1.StringValue == null && value2.StringValue != null)
 		{
-			return value1.ListValue.Any(val => val.Name == value2.StringValue);
+			return value1.ListValue != null && value1.ListValue.Any(val => val.Name == value2.StringValue);
 
 		}
 		//compare OptionValue lists
 		if (value1.StringValue == null && value2.StringValue == null)
 		{
+			if (value1.ListValue == null || value2.ListValue == null)
+			{
+				return value1.ListValue == value2.ListValue && object.Equals(value1.OptionValue, value2.OptionValue);
+			}
 			if (value1.ListValue.Count == 0 && value2.ListValue.Count == 0)
 			{
 				return true;
