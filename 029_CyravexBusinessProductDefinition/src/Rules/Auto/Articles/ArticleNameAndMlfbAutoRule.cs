@@ -18,10 +18,9 @@ public class ArticleNameAndMlfbAutoRule : BaseRule
 
         foreach (var article in articlesFact.Objects)
         {
-            // The article is flagged if its name differs from either Mlfb or DefaultMlfb. The
-            // repair only sets the name to DefaultMlfb, so if Mlfb differs from DefaultMlfb the
-            // article is flagged again on every run.
-            if (article.Name != article.Mlfb || article.Name != article.DefaultMlfb)
+            // The article is flagged if its name differs from DefaultMlfb. The repair sets the
+            // name to DefaultMlfb, so a repaired article is not flagged again.
+            if (article.Name != article.DefaultMlfb)
                 WhenResults.Add(new RuleConstraint(article, this));
         }
 
