@@ -50,37 +50,34 @@ public class RemoveUnreferencedIpcInfoOptionAutoRule : BaseRule
     /// <inheritdoc />
     public override bool When1()
     {
-        // Only the first update fact is inspected per evaluation; further orphaned options are
-        // handled on later evaluations after this one is retracted.
-        var updateFact = FactLocator.Resolve<ObjectUpdateFact<InputElement>>(this).FirstOrDefault();
-
-        if (updateFact == null)
+        // The first orphaned option among the update facts is taken per evaluation; further
+        // orphaned options are handled on later evaluations after its fact is retracted.
+        foreach (var updateFact in FactLocator.Resolve<ObjectUpdateFact<InputElement>>(this))
         {
-            return false;
+            if (updateFact.Object is not InformationOption informationOption)
+            {
+                continue;
+            }
+
+            var productDefinitionGraph = FactLocator.ResolveGlobal<IProductDefinitionGraph>();
+
+            if (productDefinitionGraph.ProductLevel != ProductLevels.ProductType ||
+                productDefinitionGraph.GetProductDefinition().ProductFamily != ProductFamilies.Ipc)
+            {
+                return false;
+            }
+
+            // Only composition edges count as references; other edge types leave the option classed as
+            // unreferenced.
+            var hasIncomingEdges = productDefinitionGraph.GetIncomingEdges(informationOption, AggregationType.Composition).Any();
+
+            if (!hasIncomingEdges)
+            {
+                WhenResults.Add(new RuleConstraint(informationOption, this));
+                return true;
+            }
         }
 
-        if (updateFact.Object is not InformationOption informationOption)
-        {
-            return false;
-        }
-
-        var productDefinitionGraph = FactLocator.ResolveGlobal<IProductDefinitionGraph>();
-
-        if (productDefinitionGraph.ProductLevel != ProductLevels.ProductType ||
-            productDefinitionGraph.GetProductDefinition().ProductFamily != ProductFamilies.Ipc)
-        {
-            return false;
-        }
-
-        // Only composition edges count as references; other edge types leave the option classed as
-        // unreferenced.
-        var hasIncomingEdges = productDefinitionGraph.GetIncomingEdges(informationOption, AggregationType.Composition).Any();
-
-        if (!hasIncomingEdges)
-        {
-            WhenResults.Add(new RuleConstraint(informationOption, this));
-        }
-
-        return !hasIncomingEdges;
+        return false;
     }
 }
