@@ -30,8 +30,8 @@ namespace Cyravex.Business.ProductDefinition.Rules
                 return false;
             }
             var graph = FactLocator.ResolveGlobal<IProductDefinitionGraph>();
-            // Only the first ObjectsFact is read; actions in any further facts are not checked.
-            var foundConditionedActions = caOfSets.FirstOrDefault()?.Objects ?? [];
+            // Actions from every ObjectsFact are checked.
+            var foundConditionedActions = caOfSets.SelectMany(f => f?.Objects ?? []).ToList();
             foreach (var condAction in foundConditionedActions)
             {
                 var properties = graph.GetActionExpressions(condAction);
