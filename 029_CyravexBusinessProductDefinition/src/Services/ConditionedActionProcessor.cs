@@ -44,7 +44,7 @@ public class ConditionedActionProcessor
     private static readonly MethodInfo IsLikeMi = typeof(ConditionedActionProcessor).GetMethod(nameof(IsLike), BindingFlags.Static | BindingFlags.NonPublic);
     private int? _fixTemplateInstanceIndex;
     private DebugSnapshot _snapshot;
-    private readonly ArticleOptionFilter _articleOptionFilter;
+    private ArticleOptionFilter _articleOptionFilter;
 
     public ConditionedActionProcessor(IProductDefinitionGraph productDefinitionGraph,IBaseProductService baseProductService)
     {
@@ -197,12 +197,9 @@ public class ConditionedActionProcessor
         {
             if (actValidateConditionLinqExpression == null)
             {
-                // The first operand of a negating operator is negated here;
-                // GetExpressionByLogicalOperator then negates the combined result again for Nand
-                // and Nor with two or more operands.
-                if (logicalOperator.LogicalOperator.Operator == LogicalOperators.Nand ||
-                    logicalOperator.LogicalOperator.Operator == LogicalOperators.Nor ||
-                    logicalOperator.LogicalOperator.Operator == LogicalOperators.Not)
+                // The first operand of a Not operator is negated here; for Nand and Nor the
+                // combined result is negated once after all operands are joined.
+                if (logicalOperator.LogicalOperator.Operator == LogicalOperators.Not)
                 {
                     actValidateConditionLinqExpression = Expression.Not(linqExpression);
                 }
@@ -215,6 +212,13 @@ public class ConditionedActionProcessor
             {
                 actValidateConditionLinqExpression = GetExpressionByLogicalOperator(actValidateConditionLinqExpression, linqExpression, logicalOperator);
             }
+        }
+
+        if (actValidateConditionLinqExpression != null &&
+            (logicalOperator.LogicalOperator.Operator == LogicalOperators.Nand ||
+             logicalOperator.LogicalOperator.Operator == LogicalOperators.Nor))
+        {
+            actValidateConditionLinqExpression = Expression.Not(actValidateConditionLinqExpression);
         }
 
         // An operator with no conditions and no child operators counts as satisfied.
@@ -415,9 +419,9 @@ public class ConditionedActionProcessor
             case LogicalOperators.Or:
                 return Expression.OrElse(expression1, expression2);
             case LogicalOperators.Nand:
-                return Expression.Not(Expression.AndAlso(expression1, expression2));
+                return Expression.AndAlso(expression1, expression2);
             case LogicalOperators.Nor:
-                return Expression.Not(Expression.OrElse(expression1, expression2));
+                return Expression.OrElse(expression1, expression2);
             case LogicalOperators.Not:
                 return Expression.Not(expression1);
             default:
@@ -949,6 +953,7 @@ public class ConditionedActionProcessor
             return;
         }
         ProductDefinitionGraph = productDefinitionGraph;
+        _articleOptionFilter = new ArticleOptionFilter(ProductDefinitionGraph, _baseProductService);
         _cachedConditionedActions.Clear();
     }
 
