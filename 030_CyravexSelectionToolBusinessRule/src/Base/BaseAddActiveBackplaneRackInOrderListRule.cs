@@ -50,9 +50,11 @@ public abstract class BaseAddActiveBackplaneRackInOrderListRule : BaseDeviceAuto
             didWrongRackCountDevice = true;
         }
 
-        // If a matching rack already remains, or the bus is disabled, nothing is added; this keeps
+        // If enough matching racks already remain, or the bus is disabled, nothing is added; this keeps
         // the slot edits on the existing rack.
-        if (AlreadyHasActiveBackplaneBusRack(device, expectedRackMlfb) || !isActiveBackplaneBusEnabled)
+        var requiredRackCount = IsHighAvailabilityAndRedundancyEnabled(device) ? 2 : 1;
+        var existingRackCount = GetActiveBackplaneBusRacks(device).Count(a => a.Mlfb.Equals(expectedRackMlfb, StringComparison.CurrentCultureIgnoreCase));
+        if (existingRackCount >= requiredRackCount || !isActiveBackplaneBusEnabled)
         {
             if (didWrongRackCountDevice)
             {
@@ -62,8 +64,8 @@ public abstract class BaseAddActiveBackplaneRackInOrderListRule : BaseDeviceAuto
             return;
         }
 
-        // High availability needs two racks; otherwise one is added.
-        var numberOfRacksToAdd = IsHighAvailabilityAndRedundancyEnabled(device) ? 2 : 1;
+        // High availability needs two racks, otherwise one; only the missing racks are added.
+        var numberOfRacksToAdd = requiredRackCount - existingRackCount;
         for (var rackIndex = 0; rackIndex < numberOfRacksToAdd; rackIndex++)
         {
             // IsOrder marks the rack as an item for the order list.
