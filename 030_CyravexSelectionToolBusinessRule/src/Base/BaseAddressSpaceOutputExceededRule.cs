@@ -50,6 +50,11 @@ public abstract class BaseAddressSpaceOutputExceededRule : BaseDeviceRule
         var addressSpaceOutputCurrent = CalculationService.CalculateValueWithUnit("Limits.AdressSpaceOut.Current", device, deviceGraph);
         var addressSpaceOutputMax = CalculationService.CalculateValueWithUnit("Limits.AdressSpaceOut.Max", device, deviceGraph);
 
+        if (addressSpaceOutputCurrent.IsNull || addressSpaceOutputMax.IsNull)
+        {
+            return;
+        }
+
         var pluggedModules = device.GetArticlesPluggedInRacks<Module>(deviceGraph).ToList();
 
         // The energy meter deduction applies only when this specific interface module is plugged.
