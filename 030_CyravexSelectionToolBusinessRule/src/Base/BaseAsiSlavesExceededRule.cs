@@ -91,11 +91,13 @@ public class BaseAsiSlavesExceededRule : PureBaseDeviceRule, IAcknowledgeableRul
                         Rule = this,
                     });
 
-                    // One violation per device is enough, but this return also ends processing of
-                    // all remaining When results.
-                    return;
+                    // One violation per device is enough; processing continues with the next When
+                    // result.
+                    goto NextDevice;
                 }
             }
+
+            NextDevice:;
         }
     }
 }
