@@ -85,9 +85,9 @@ namespace Cyravex.SelectionTool.Business.Rules.Base
                 if (predecessorSlot != null)
                 {
                     var plugged = predecessorSlot.PluggedModule(SolutionGraph);
-                    // A base unit cover, motor starter or terminal block cover in front of the
-                    // load group is accepted; anything else, including an empty slot, is reported.
-                    if (!helper.IsBaseUnitCover(plugged) && !helper.IsMotorStarter(plugged) && !helper.IsTerminalBlockCover(plugged))
+                    // An empty slot, a base unit cover, motor starter or terminal block cover in front of the
+                    // load group is accepted; anything else is reported.
+                    if (plugged != null && !helper.IsBaseUnitCover(plugged) && !helper.IsMotorStarter(plugged) && !helper.IsTerminalBlockCover(plugged))
                     {
                         ConstraintViolations.Add(new RuleConstraintViolation
                         {
