@@ -37,9 +37,8 @@ public class BaseSetUserSelectionsRule : PureBaseDeviceRule
         //Add target only when it is not already a target
         if (!connections.Any())
         {
-            // The existence check uses the given connectionType, but the connection is created
-            // with a fixed type.
-            AddConnection(source, target, "SoftwareControllerIpc");
+            // The existence check and the created connection both use the given connectionType.
+            AddConnection(source, target, connectionType);
         }
     }
     
