@@ -41,10 +41,10 @@ public class BaseSystemPowerSupplyRule : PureBaseDeviceRule
     private Slot? SlotOfModule(Device fromDevice, string moduleGroup, 
         out Module? pluggedModule)
     {
-        // Only the first unplugged rack is searched, and First throws if the device has no rack.
+        // Only the first unplugged rack is searched; a device without a rack yields no slot.
         var slot =
-            fromDevice.GetArticlesUnplugged<Rack>(SolutionGraph).First()
-                .GetSlot(SolutionGraph, hasModuleOfGroup);
+            fromDevice.GetArticlesUnplugged<Rack>(SolutionGraph).FirstOrDefault()
+                ?.GetSlot(SolutionGraph, hasModuleOfGroup);
 
         bool hasModuleOfGroup(Slot slot)
         {
