@@ -71,7 +71,10 @@ namespace Cyravex.SelectionTool.Business.Rules.Base.ControlElements
             if (slotList.Count > slotCount)
             {
                 readerSlots.Add(slotList.Last());
-                readerSlots.Add(slotList.ElementAt(slotCount));
+                if (slotList.Count > slotCount + 1)
+                {
+                    readerSlots.Add(slotList.ElementAt(slotCount));
+                }
             }
             return readerSlots;
         }
