@@ -58,9 +58,9 @@ namespace Cyravex.SelectionTool.Business.Rules.Base.ControlElements
 
             var nextIndex = slot.SlotPositionInRack + stepSize;
             // Scans while at most one empty slot has been passed, so up to three slots are
-            // examined; the first filled one is reported and ends the scan. ElementAt throws if
-            // the scan runs past the rack.
-            while (countNotFilledSlots <= 1)
+            // examined; the first filled one is reported and ends the scan. The scan stops at
+            // the end of the rack.
+            while (countNotFilledSlots <= 1 && nextIndex < slots.Count())
             {
                 var foundSlot = slots.ElementAt(nextIndex);
                 var articleOrNull = GetArticleInSlot(solutionGraph, foundSlot);
