@@ -107,10 +107,10 @@ namespace Cyravex.SelectionTool.Business.Rules.Base.Helper
         /// <returns>the slot at the motorstarter load group</returns>
         public Slot GetMotorStarterPredecessorSlot(ISolutionGraph deviceGraph, LoadGroupAccessory motorstarterLoadGroup)
         {
-            // The predecessor is looked up from the first module in the "MotorStarter" group, not
-            // the "EStarter" group that selected the load group. The result is null when the load
+            // The predecessor is looked up from the first module in the "EStarter" group, the
+            // group that selected the load group. The result is null when the load
             // group holds no such module.
-            var motorstarter = SolutionProductHelper.GetArticlesByArticleGroup(_productService, motorstarterLoadGroup.Modules, "MotorStarter").FirstOrDefault();
+            var motorstarter = motorstarterLoadGroup.Modules.FirstOrDefault(IsEStarter);
 
             if (null == motorstarter)
                 return null;
