@@ -26,8 +26,8 @@ namespace Cyravex.SelectionTool.Business.Rules.CompactRtu.Auto
 
         public override void Then()
         {
-            // Unlike the other auto rules, this one calls neither base.Then nor MarkAsDone, while
-            // the completion rule waits on IsDone for it.
+            // Like the other auto rules, this one calls base.Then and marks itself done once the
+            // devices are handled, since the completion rule waits on IsDone for it.
             foreach (var deviceGraph in GetWhenResultObjects<ISolutionGraph>())
             {
                 var device = GetDevice(deviceGraph);
@@ -53,6 +53,9 @@ namespace Cyravex.SelectionTool.Business.Rules.CompactRtu.Auto
                 // update solution graph
                 RuleHelper.ReplaceDeviceSubGraph(deviceGraph, device, this, SolutionGraph, FactLocator);
             }
+
+            base.Then();
+            MarkAsDone<CreateArticleAutoRule>();
         }
 
         [DebuggerNonUserCode]

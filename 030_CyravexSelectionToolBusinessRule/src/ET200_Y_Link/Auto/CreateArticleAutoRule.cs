@@ -79,6 +79,8 @@ public class CreateArticleAutoRule : BaseDeviceAutoRule
             // Replaced once per device, after its module has been added.
             RuleHelper.ReplaceDeviceSubGraph(deviceGraph, device, this, solutionGraph, FactLocator);
         }
+
+        MarkAsDone<CreateArticleAutoRule>();
     }
 
     /// <inheritdoc />

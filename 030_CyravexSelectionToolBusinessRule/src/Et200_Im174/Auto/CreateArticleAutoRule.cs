@@ -73,6 +73,8 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200_Im174.Auto
                 // rules work on the updated structure.
                 RuleHelper.ReplaceDeviceSubGraph(deviceGraph, device, this, graph, FactLocator);
             }
+
+            MarkAsDone<CreateArticleAutoRule>();
         }
 
         public override bool When()

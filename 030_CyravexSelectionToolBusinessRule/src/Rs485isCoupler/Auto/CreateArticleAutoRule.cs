@@ -77,6 +77,8 @@ namespace Cyravex.SelectionTool.Business.Rules.Rs485isCoupler.Auto
                 // later rules see the changed graph.
                 RuleHelper.ReplaceDeviceSubGraph(deviceGraph, device, this, solutionGraph, FactLocator);
             }
+
+            MarkAsDone<CreateArticleAutoRule>();
         }
 
         public override bool When()
