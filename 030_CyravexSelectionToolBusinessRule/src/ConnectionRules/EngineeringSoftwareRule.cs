@@ -66,9 +66,8 @@ namespace Cyravex.SelectionTool.Business.Rules.ConnectionRules
                     });
                 }
             }
-            // This marks ConfigurationOptionsReferToTheWholeSetupRule as done, not this rule, so
-            // rules waiting on that one are released by this run.
-            MarkAsDone<ConfigurationOptionsReferToTheWholeSetupRule>();
+            // This marks this rule as done, so rules waiting on it are released by this run.
+            MarkAsDone<EngineeringSoftwareRule>();
         }
 
         public override bool When()
