@@ -24,8 +24,8 @@ public class ModuleInWrongSlotRule : BaseDeviceRule
   #region Methods
 
   /// <summary>
-  /// Returns true when the module sits in the wrong slot, so the caller reports it when this
-  /// returns false. wrongSlot always receives the incoming slot, which can be null.
+  /// Despite its name, returns true when the module sits in the wrong slot, so the caller reports
+  /// it when this returns true. wrongSlot always receives the incoming slot, which can be null.
   /// </summary>
   private bool HasModuleRightSlotPosition(Module module, out Slot? wrongSlot, ISolutionGraph deviceGraph)
   {
@@ -64,12 +64,12 @@ public class ModuleInWrongSlotRule : BaseDeviceRule
     // Only modules plugged into racks are checked.
     foreach (var module in device.GetArticlesPluggedInRacks<Module>(deviceGraph))
     {
-      if (!HasModuleRightSlotPosition(module, out var wrongSlot, deviceGraph))
+      if (HasModuleRightSlotPosition(module, out var wrongSlot, deviceGraph))
       {
         // Reporting stops at the first wrong module. Retracting the device and its graph takes
         // them out of the facts, and MarkAsDone is then skipped.
         ConstraintViolations.Add(new Rule.RuleConstraintViolation()
-          { Object = device, Rule = this, InvolvedObjects = new object[] { wrongSlot.Name } });
+          { Object = device, Rule = this, InvolvedObjects = new object[] { wrongSlot?.Name } });
         FactLocator.Retract(device);
         FactLocator.Retract(deviceGraph);
         return;
