@@ -21,7 +21,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200Al
             var device = this.GetDevice(deviceGraph);
  
             var addressSpaceCurrentOutput = this.CalculationService.CalculateValueWithUnit(
-                "Limits.AdressSpaceIn.Current",
+                "Limits.AdressSpaceOut.Current",
                 device,
                 deviceGraph);
 
@@ -32,7 +32,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200Al
             }
                 
             var addressSpaceMax = this.CalculationService.CalculateValueWithUnit(
-                "Limits.AdressSpaceIn.Max",
+                "Limits.AdressSpaceOut.Max",
                 device,
                 deviceGraph);
 
