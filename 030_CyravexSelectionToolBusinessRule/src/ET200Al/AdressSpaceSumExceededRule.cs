@@ -60,7 +60,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200Al
             }
                 
             var addressSpaceCurrentOutput = this.CalculationService.CalculateValueWithUnit(
-                "Limits.AdressSpaceIn.Current",
+                "Limits.AdressSpaceOut.Current",
                 device,
                 deviceGraph);
 
