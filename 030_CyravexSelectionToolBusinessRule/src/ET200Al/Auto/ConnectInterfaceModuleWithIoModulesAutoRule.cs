@@ -84,10 +84,10 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200Al.Auto
             base.Then();
             var solutionGraph = FactLocator.ResolveGlobal<ISolutionGraph>();
 
-            // Every constraint is assumed to share the graph, device and interface module of the
-            // first one, and only the target and positions are read per entry.
-            var constraints = GetWhenResultObjects<object[]>().ToList();
-            if (constraints.Any())
+            // Constraints are grouped per device; within a group the graph, device and interface
+            // module are shared, and only the target and positions are read per entry.
+            var allConstraints = GetWhenResultObjects<object[]>().ToList();
+            foreach (var constraints in allConstraints.GroupBy(c => c.Length == 6 ? c[1] : null).Select(g => g.ToList()))
             {
                 var any = constraints.First();
                 if (any.Length == 6)
