@@ -37,9 +37,9 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S.Auto
 
 		private void CreateNewSlots(Rack currentRack, ISolutionGraph solutionGraph, int newSlotCount)
 		{
-			// New slots are named "1", "2", ... by running number, whatever positions they take
-			// after the remaining slots.
-			int slotPosition = 0;
+			// New slots continue the running number after the highest numbered slot name left
+			// in the rack.
+			int slotPosition = currentRack.GetSlots(solutionGraph, false).Select((Slot s) => int.TryParse(s.Name, out int number) ? number : 0).DefaultIfEmpty(0).Max();
 			for (int i = 0; i < newSlotCount; i++)
 			{
 				slotPosition++;
