@@ -47,9 +47,9 @@ public class ConnectionModulesNextToEachOtherRule : BaseDeviceRuleEt200S {
 
             var successorModule = successorSlot.PluggedModule(deviceGraph);
 
-            // An empty successor slot ends the whole scan, so modules after a gap are not checked.
+            // An empty successor slot means this module has no neighbour; continue with the next one.
             if (null == successorModule) {
-                break;
+                continue;
             }
             
             if(modulesInRackInBusSegments.Contains(successorModule))
