@@ -48,7 +48,7 @@ public class MoreThanOneBrakeControlPerMotorstarterRule : BaseDeviceRuleEt200S
             var moduleOfTargetSlot = targetSlot.PluggedModule(deviceGraph);
             if (moduleOfTargetSlot == null)
             {
-                return;
+                continue;
             }
 
             // Only a successor that is itself a brake control forms a violating pair.
