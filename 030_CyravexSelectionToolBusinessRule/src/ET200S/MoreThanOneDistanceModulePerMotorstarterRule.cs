@@ -49,7 +49,7 @@ public class MoreThanOneDistanceModulePerMotorstarterRule : BaseDeviceRuleEt200S
             var moduleOfTargetSlot = targetSlot.PluggedModule(deviceGraph);
             if (moduleOfTargetSlot == null)
             {
-                return;
+                continue;
             }
 
             // Only a successor that is itself a distance module forms a violating pair.
