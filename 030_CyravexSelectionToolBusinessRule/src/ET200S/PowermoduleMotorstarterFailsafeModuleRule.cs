@@ -30,11 +30,11 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
             IEnumerable<LoadGroupModule> motorStarters = FactLocator.Resolve<ILoadGroupsEt200SFact>(this).First(fac => fac.Device == device).LoadGroupsMotorStarter;
             foreach (LoadGroupModule motorStarter in motorStarters)
             {
-                // The first load group without any failsafe module ends the whole check, so later
-                // load groups are never examined.
+                // A load group without any failsafe module is skipped, so later load groups are
+                // still examined.
                 if (!motorStarter.Modules.Any(mod => ProductService.GetArticlePropertyValue(mod.Mlfb, "IsFailsafe", p => (bool ?) p.AsBool()).GetValueOrDefault()))
                 {
-                    return;
+                    continue;
                 }
                 Module moduleWithSupply = motorStarter.ModuleWithSupply;
                 List<string> articleGroupNamesModuleWithSupply = ProductService.GetArticleGroupNames(moduleWithSupply.Mlfb).ToList();
