@@ -63,9 +63,9 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200S
                         ConstraintViolations.Add(new RuleConstraintViolation { Object = device, Rule = this, InvolvedObjects = new object[] { module } });
                         FactLocator.Retract(device);
                         FactLocator.Retract(deviceGraph);
-                        // Return, not break: the first offending module also ends checking of all
-                        // remaining devices in this Then pass.
-                        return;
+                        // Break: the first offending module ends checking of this device only;
+                        // remaining devices in this Then pass are still checked.
+                        break;
                     }
                 }
             }
