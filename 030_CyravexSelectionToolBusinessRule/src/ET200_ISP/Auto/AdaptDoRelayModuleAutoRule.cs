@@ -67,19 +67,19 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP.Auto
 
                     var terminalModuleInternal = slot.GetArticlesAll(SolutionGraph,false).FirstOrDefault(a => _tmHelper.IsActualTerminalModule(a.Mlfb));
                     // The reserve module may also sit on the preceding slot, so both places are
-                    // checked before adding anything.
-                    var terminalModuleExternal = slot.GetPredecessorSlot(SolutionGraph,true).GetArticlesAll(SolutionGraph, false).OfType<Accessory>().FirstOrDefault(a => _tmHelper.IsActualTerminalModule(a.Mlfb));
+                    // checked before adding anything; the first slot has no preceding slot.
+                    var terminalModuleExternal = slot.GetPredecessorSlot(SolutionGraph,true)?.GetArticlesAll(SolutionGraph, false).OfType<Accessory>().FirstOrDefault(a => _tmHelper.IsActualTerminalModule(a.Mlfb));
 
                     if (terminalModuleInternal == null)
                     {
                         if (null == terminalModuleExternal) // es ist kein Relaismodul vorhanden und auch kein externes Reservemodul
                         {
                             // No terminal module anywhere: one is added inside the relay module.
-                            // hasChange stays false here, so on its own this does not rebuild the
-                            // device subgraph.
+                            // hasChange is set here, so the device subgraph is rebuilt.
                             var reserveModule = SolutionFactory.CreateAccessory("6ES7193-7CB00-0AA0");
                             reserveModule.AddProperty("CreatedByAutoRule", bool.TrueString);
                             pluggedModule.Add(reserveModule, SolutionGraph);
+                            hasChange = true;
                         }
                         else if(!_tmHelper.IsTerminalModuleRelay(terminalModuleExternal.Mlfb)) // es ist kein Relaismodul vorhanden, sondern ein Reservemodul der Geometrie B aber kein Relaismodul der Geometrie A
                         {
