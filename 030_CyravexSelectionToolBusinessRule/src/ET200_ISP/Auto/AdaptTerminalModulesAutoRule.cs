@@ -122,15 +122,14 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP.Auto
 
                     //check, if the plugged module already has a tm
                     Article tmInSlot1 = slot.GetArticlesAll(SolutionGraph).FirstOrDefault(a => _tmHelper.IsActualTerminalModule(a.Mlfb));
-                    // slot2 is dereferenced before its null check, so the check below does not
-                    // prevent that call from running on null.
+                    // slot2 is checked for null before it is dereferenced.
                     Slot slot2 = slot.GetPredecessorSlot(SolutionGraph, true);
-                    Module moduleInSlot2 = slot2.PluggedModule(SolutionGraph);
                     //no predecessor
                     if (slot2 == null)
                     {
                         continue;
                     }
+                    Module moduleInSlot2 = slot2.PluggedModule(SolutionGraph);
 
                     //nothing regarded if comes a power supply
                     if (moduleInSlot2 != null && ProductService.IsMemberOfArticleGroup(moduleInSlot2.Mlfb, "PowerSupply"))
@@ -238,7 +237,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP.Auto
                 case "TST_0000039-ET-200-ISP": // electronic module, screw contacts
                     return predecessorTerminalModule.Mlfb == "6ES7193-7CA00-0AA0";
                 case "TST_0000040-ET-200-ISP": // electronic module, spring contacts
-                    return predecessorTerminalModule.Mlfb == "6ES7193-7AA10-0AA0";
+                    return predecessorTerminalModule.Mlfb == "6ES7193-7CA11-0AA0";
                 default:
                     return false;
             }
