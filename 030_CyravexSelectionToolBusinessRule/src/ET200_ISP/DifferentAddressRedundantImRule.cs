@@ -32,7 +32,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP
 			if (!networkInterfaces.Any()) return false;
 
 			// PreCheck: is there at least one IoSystem with a redundant interface module
-			var devices = GetDevices(SolutionGraph, networkInterfaces).ToList();
+			var devices = GetDevices(SolutionGraph, networkInterfaces).Distinct().ToList();
 			if (!devices.Any()) return false;
 
 			// PreCheck: are there at least two interface modules inside the IoDevices
