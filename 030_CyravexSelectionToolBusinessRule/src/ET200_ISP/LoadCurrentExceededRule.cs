@@ -53,6 +53,7 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_ISP
 
 			// With no power supplies plugged, a null value in amperes is returned.
 			if (false == modules.Any()) return ValueWithUnit.CreateNull(Unit.Ampere);
+			if (false == modules.Any(ps => ps.GetProperty("PowerSupplyCurrent") != null)) return ValueWithUnit.CreateNull(Unit.Ampere);
 
 			return ValueWithUnit.Create(modules
 				.ToList()
