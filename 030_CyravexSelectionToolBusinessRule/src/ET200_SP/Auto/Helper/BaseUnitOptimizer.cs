@@ -133,9 +133,9 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto.Helper
             // use unoptimized base units
             var currentMlfbs = ExtractUnoptimizedBaseUnits( device, graph );
             var optimizedBaseUnits = OptimizeBaseUnitList( currentMlfbs ).ToList();
-            // The comparison uses the unoptimized list, so restoring original base units from
-            // dummies also counts as a change.
-            if( currentMlfbs.SequenceEqual( optimizedBaseUnits ) )
+            // The comparison uses the base units currently in the device, so restoring original
+            // base units from dummies also counts as a change.
+            if( ExtractBaseUnits( device, graph ).SequenceEqual( optimizedBaseUnits ) )
             {
                 return 0;
             }
