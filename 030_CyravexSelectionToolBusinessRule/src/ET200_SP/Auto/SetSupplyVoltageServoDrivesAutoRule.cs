@@ -85,9 +85,9 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
 
         private bool IsBaseUnitWithInfeed(Accessory? baseUnit)
         {
-            // The base unit is used without a null check, so every servo drive module is expected
-            // to have a base unit accessory.
-            return ProductService.GetArticlePropertyValue(baseUnit.Mlfb, "Einspeisung") == ValueWithUnit.Create("Mit", Unit.String, null);
+            // A servo drive module without a base unit accessory counts as having no infeed.
+            // The module keeps nothing of its own and so takes the value of the module before it.
+            return null != baseUnit && ProductService.GetArticlePropertyValue(baseUnit.Mlfb, "Einspeisung") == ValueWithUnit.Create("Mit", Unit.String, null);
         }
 
         #endregion
