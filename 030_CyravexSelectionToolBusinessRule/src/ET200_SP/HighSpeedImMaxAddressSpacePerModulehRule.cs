@@ -29,11 +29,11 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP
         {
             foreach (var module in pluggedModules)
             {
-                // Only the first module that has an address space value is compared; later modules
-                // are never checked, and if no module has one the result is false.
+                // Every module that has an address space value is compared; if none exceeds the
+                // limit, or no module has one, the result is false.
                 var adressSpace = ProductService.GetArticlePropertyValue(module.Mlfb, "AdressSpace");
-                if (!adressSpace.IsNull)
-                    return adressSpace > MaxModuleAddressSpace;
+                if (!adressSpace.IsNull && adressSpace > MaxModuleAddressSpace)
+                    return true;
             }
 
             return false;
