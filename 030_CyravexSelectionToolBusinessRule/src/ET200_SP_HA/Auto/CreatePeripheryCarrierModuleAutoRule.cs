@@ -80,7 +80,14 @@ public class CreatePeripheryCarrierModuleAutoRule : BaseDeviceRuleEt200SpHa
         // Not enough modules fit on eight wide carrier module. So let's fit the remaining modules onto two slot carrier modules
         if (remainingModulesSlot.Any())
         {
-            CalculateTwoWideCarrierModules(remainingModulesSlot);
+            // Groups come from all periphery modules, so groups that already have eight-wide
+            // carriers keep their slots and only groups with remaining modules are filled.
+            foreach (var slotGroup in GetSlotGroupsToProcess(peripheryModules)
+                         .Where(g => g.Any(s => s.PluggedModule(SolutionGraph) is { } m && remainingModulesSlot.Contains(m))))
+            {
+                slotGroup.Where(s => (slotGroup.IndexOf(s) % 2 == 0) && s.PluggedModule(SolutionGraph) != null)
+                         .ForEach(s => CreateOrReplaceNewCarrierModule("6DL1193-6GA00-0NN0", s.PluggedModule(SolutionGraph)!));
+            }
         }
     }
 
