@@ -31,8 +31,8 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP_HA
                 var motorstarterSlots = slots.Where(HasMotorstarterModule)
                     .SkipWhile(SuccessorIsMotorstarter).ToList();
                 
-                // Returning here ends the whole device check, so later racks are not looked at.
-                if (!motorstarterSlots.Any()) return;
+                // Racks without motor starters are skipped; later racks are still checked.
+                if (!motorstarterSlots.Any()) continue;
                 
                 foreach (var msSlot in motorstarterSlots.Where(msSlot => HasSubSequentLoadGroups(msSlot, slots)))
                 {
