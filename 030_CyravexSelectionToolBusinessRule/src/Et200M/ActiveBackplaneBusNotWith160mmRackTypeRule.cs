@@ -25,8 +25,8 @@ public class ActiveBackplaneBusNotWith160mmRackTypeRule : BaseDeviceRuleEt200M
 
     public override void Then()
     {
-        // This inserts the passed fact typed for ArticleInWrongDeviceTypeRule, not for this rule.
-        FactLocator.Insert(new RulePassedFact<ArticleInWrongDeviceTypeRule>(), this);
+        // This inserts the passed fact typed for this rule.
+        FactLocator.Insert(new RulePassedFact<ActiveBackplaneBusNotWith160mmRackTypeRule>(), this);
     }
 
     protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
