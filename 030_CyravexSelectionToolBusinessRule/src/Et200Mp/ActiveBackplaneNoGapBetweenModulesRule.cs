@@ -10,17 +10,18 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Mp
     /// <summary>
     /// Flags an ET200_MP device with an active backplane bus when empty slots lie between plugged
     /// modules and there are too few slot covers for them. Correct adds or removes covers from the
-    /// count kept by the last check.
+    /// count kept with each violation.
     /// </summary>
     public class ActiveBackplaneNoGapBetweenModulesRule : BaseDeviceRuleEt200Mp, IRuleConstraintViolationCorrection
     {
         private const int StartSlotPosition = 2;
         private const string ModuleTargetType = "Module";
         /// <summary>
-        /// Carries the empty-slot count from OnDeviceSelected into Correct, so Correct relies on
-        /// the last check having run on the same device.
+        /// Carries the empty-slot count from OnDeviceSelected into Correct; the count of each
+        /// violation is kept in _freeSlotsCountByViolation.
         /// </summary>
         private int _freeSlotsCount;
+        private readonly Dictionary<RuleConstraintViolation, int> _freeSlotsCountByViolation = new Dictionary<RuleConstraintViolation, int>();
         
 
         public ActiveBackplaneNoGapBetweenModulesRule()
@@ -44,7 +45,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Mp
 
             foreach (var rack in SolutionGraph.GetRacks(device).ToList())
             {
-                // The count restarts per rack, so only the last rack checked is left in it for
+                // The count restarts per rack; each violation keeps the count of its own rack for
                 // Correct.
                 _freeSlotsCount = 0;
 
@@ -71,7 +72,9 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Mp
                     // covers, the third empty slot plus the next module raises the violation.
                     if (moduleIsPlugged && _freeSlotsCount > 0 && _freeSlotsCount > slotCovers.Count)
                     {
-                        ConstraintViolations.Add(new RuleConstraintViolation(device, this));
+                        var constraintViolation = new RuleConstraintViolation(device, this);
+                        _freeSlotsCountByViolation[constraintViolation] = _freeSlotsCount;
+                        ConstraintViolations.Add(constraintViolation);
                         break;
                     }
 
@@ -85,6 +88,8 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Mp
 
         public override bool When()
         {
+            // Each pass starts over with its own violations, as ConstraintViolations does.
+            _freeSlotsCountByViolation.Clear();
             if (!base.When())
             {
                 return false;
@@ -104,6 +109,13 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Mp
             }
 
             var slotCovers = device.GetArticlesAll<Accessory>(SolutionGraph).Where(a => ProductService.IsMemberOfArticleGroup(a.Mlfb, "SlotCover")).ToList();
+
+            int storedFreeSlotsCount;
+            if (_freeSlotsCountByViolation.TryGetValue(violation, out storedFreeSlotsCount))
+            {
+                _freeSlotsCount = storedFreeSlotsCount;
+                _freeSlotsCountByViolation.Remove(violation);
+            }
 
             // With 1 free slot and 3 covers, 3 - 1 = 2 covers are removed.
             if (_freeSlotsCount < slotCovers.Count)
