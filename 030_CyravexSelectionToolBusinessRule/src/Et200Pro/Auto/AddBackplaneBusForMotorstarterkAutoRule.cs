@@ -90,7 +90,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Pro.Auto
             // These facts are inserted even when nothing changed, so rules that wait on them can
             // always go on.
             FactLocator.Insert(new RackExistsFact(), this);
-            FactLocator.Insert(new RulePassedFact<NotExistsRackAutoRule>(), this);
+            FactLocator.Insert(new RulePassedFact<AddBackplaneBusForMotorstarterkAutoRule>(), this);
         }
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
