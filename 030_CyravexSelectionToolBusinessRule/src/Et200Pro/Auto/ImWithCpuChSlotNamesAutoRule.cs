@@ -47,6 +47,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Pro.Auto
             foreach (var deviceGraph in GetWhenResultObjects<ISolutionGraph>())
             {
                 var device = GetDevice(deviceGraph);
+                slotNameString = null;
                 if (device.GetPluggedModulesInRacksByArticleGroup("ImWithCpu", deviceGraph, ProductService).Any())
                 {
                     slotNameString = ImWithCpuSlotName;
