@@ -94,10 +94,10 @@ namespace Cyravex.SelectionTool.Business.Rules.Et200Pro
                 // Sorting by rack position is required because the checks below rely on slot
                 // order.
                 var sortedModules = this.SortDisconnectingGroupBySlot(deviceGraph, disconnectingGroup).ToList();
-                // A group is rejected only when both checks fail, so a group that passes the power
-                // module check is accepted even if digital outputs are not last.
+                // A group is rejected when either check fails, so digital outputs must be last
+                // and the power module check must pass.
                 if (!this.HasDigitalOutputsOnlyAtTheEnd(sortedModules)
-                    && !this.HasSafetyShutdownModuleOnlyAtTheEnd(sortedModules))
+                    || !this.HasSafetyShutdownModuleOnlyAtTheEnd(sortedModules))
                 {
                     this.AddConstraintViolation(deviceGraph, device);
                 }
