@@ -77,9 +77,9 @@ public class Max3AsmAfterFrsmRule : BaseDeviceRuleEt200Pro
                 // An empty slot or a module that is not part of the article group DEM ends the check.
                 else
                 {
-                    // This return leaves the whole rule, so the remaining repair switch modules
-                    // are not checked once any window ends.
-                    return;
+                    // This ends only the current window; the remaining repair switch modules
+                    // are still checked.
+                    break;
                 }
 
                 if (countDems > 3)
