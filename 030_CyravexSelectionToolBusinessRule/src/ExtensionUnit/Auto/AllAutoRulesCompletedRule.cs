@@ -28,9 +28,8 @@ public class AllAutoRulesCompletedRule : BaseRule
         if (!base.When())
             return false;
 
-        // Its own done flag is required first, so the rule never fires until that flag is set
-        // elsewhere.
-        if (!IsDone<AllAutoRulesCompletedRule>())
+        // Once its own done flag is set, the rule does not fire again.
+        if (IsDone<AllAutoRulesCompletedRule>())
             return false;
 
         // Every listed auto rule must be marked done before this rule passes.
