@@ -62,8 +62,8 @@ public class ArticlePhaseOutRule : BaseDeviceRule, IAcknowledgeableRule
             }
         }
 
-        // This marks ConfigurationOptionsReferToTheWholeSetupRule as done rather than this rule.
-        MarkAsDone<ConfigurationOptionsReferToTheWholeSetupRule>();
+        // This marks this rule as done.
+        MarkAsDone<ArticlePhaseOutRule>();
     }
 
     public override bool When()
