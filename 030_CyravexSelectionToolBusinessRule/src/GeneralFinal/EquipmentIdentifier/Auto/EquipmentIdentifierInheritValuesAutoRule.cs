@@ -120,7 +120,9 @@ public class EquipmentIdentifierInheritValuesAutoRule : BaseDeviceAutoRule
         
         // Parts in the list only take the device's value where they have none or hold "None", so a
         // part's own choice stays.
-        foreach (var kvU in filteredList.Where(x => x.Key is Article))
+        var deviceModules = device.GetArticlesAll<Module>(SolutionGraph).ToList();
+        foreach (var kvU in filteredList.Where(x => x.Key is Article
+                     && (x.Key is not Module m || deviceModules.Contains(m))))
         {
             var item = kvU.Key;
 
