@@ -39,12 +39,10 @@ public class NonPersistentArticlePropertiesAutoRule : BaseDeviceAutoRule
                     // The property is removed before the empty check, so even an empty article
                     // text is dropped from the instance without being passed on.
                     article.RemoveProperty(ArticleProperties.Keys.ArticleText);
-                    if (string.IsNullOrEmpty(articleText))
+                    if (!string.IsNullOrEmpty(articleText))
                     {
-                        continue;
+                        nonPersistentProductService.SetArticleText(article.Mlfb, articleText);
                     }
-
-                    nonPersistentProductService.SetArticleText(article.Mlfb, articleText);
             }
 
             //Maker for the non-persistent article will be handled by the productservice.
