@@ -87,8 +87,13 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
             var re = new Regex(regexPattern);
             var graphPathValues = allExistingGraphPathValues.FirstOrDefault(kv => { return re.IsMatch(kv.Key); });
 
-            // FirstOrDefault gives a default pair when nothing matches, and the Key of that pair
-            // is then used here.
+            // FirstOrDefault gives a default pair when nothing matches, and that pair counts as
+            // not set.
+            if (graphPathValues.Key == null)
+            {
+                return false;
+            }
+
             var id = re.Match(graphPathValues.Key).Value.Split(':').Last();
             if (string.IsNullOrEmpty(id))
             {
