@@ -62,6 +62,7 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
                 // A graphic change can also arrive as an added item inside a collection change, so
                 // the new items are searched too.
                 if (recordedObjectArguments.OfType<NotifyCollectionChangedEventArgs>().ToList()
+                    .Where(eventArg => eventArg.NewItems != null)
                     .SelectMany(eventArg => eventArg.NewItems.OfType<KeyValuePair<string, object>>()).Any(
                         pair => pair.Key == "OtherDeviceGraphic"))
                 {
