@@ -22,10 +22,18 @@ namespace Cyravex.SelectionTool.Business.Rules.GeneralFinal
         public override void Then()
         {
             base.Then();
-            // Only the first project with SizerDevicesCount is reported, even if several differ.
+            // Only the first project whose child count differs is reported, even if several differ.
             Project project = this.SolutionGraph
                 .GetIdentifiables<Project>()
-                .FirstOrDefault(p => p.GetProperty("SizerDevicesCount") != null);
+                .FirstOrDefault(p =>
+                {
+                    object countObject = p.GetProperty("SizerDevicesCount");
+                    int count;
+                    return countObject != null
+                        && int.TryParse(countObject.ToString(), out count)
+                        && this.SolutionGraph.GetChildren<Device>(p).Count()
+                            + this.SolutionGraph.GetChildren<Project>(p).Count() != count;
+                });
 
             this.ConstraintViolations.Add(new RuleConstraintViolation { Object = project, Rule = this });
         }
