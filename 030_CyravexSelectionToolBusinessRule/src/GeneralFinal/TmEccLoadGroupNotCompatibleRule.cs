@@ -101,9 +101,9 @@ public class TmEccLoadGroupNotCompatibleRule : BaseDeviceRule
             return new List<LoadGroupAccessory>();
         }
 
-        // Throws if facts exist but none belongs to this device type.
+        // Throws if facts exist but none belongs to this device.
         return FactLocator.Resolve<ILoadGroupsEt200SpFact>(this)
-                          .First(fac => fac.Device.DeviceTypeId == device.DeviceTypeId)
+                          .First(fac => fac.Device == device)
                           .LoadGroupsElectronicModules.ToList();
     }
 
