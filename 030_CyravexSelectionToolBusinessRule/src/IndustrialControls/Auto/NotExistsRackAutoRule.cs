@@ -76,9 +76,8 @@ public class NotExistsRackAutoRule : BaseDeviceAutoRule
         {
             if (!rack.GetSlots(deviceGraph).Any())
             {
-                // The device type passed for slot lookup is always "S7_1200", not the device's own
-                // type.
-                if (CreateSlots(SolutionGraph, "S7_1200", rack))
+                // The device type passed for slot lookup is the device's own type.
+                if (CreateSlots(SolutionGraph, device.DeviceTypeId, rack))
                 {
                     slotCreated = true;
                 }
