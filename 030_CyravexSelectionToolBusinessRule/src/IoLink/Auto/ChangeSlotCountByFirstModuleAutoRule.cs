@@ -29,11 +29,11 @@ namespace Cyravex.SelectionTool.Business.Rules.IoLink.Auto
         {
             var currentSlotPositions = currentRack.GetSlots(solutionGraph).Select(slot => slot.SlotPositionInRack).ToList();
             // One past the highest position, or 0 for an empty rack. Positions 0,1,2 give 3, and
-            // two added slots are numbered 4 and 5, which leaves 3 unused.
+            // two added slots are numbered 3 and 4.
             var maxSlotPosition = currentSlotPositions.Any() ? currentSlotPositions.Max() + 1 : 0;
             for (var slotIdx = 0; slotIdx < slotsToAdd; slotIdx++)
             {
-                var newSlotPosition = maxSlotPosition + slotIdx + 1;
+                var newSlotPosition = maxSlotPosition + slotIdx;
                 var newSlot = SolutionFactory.CreateSlot($"{newSlotPosition:d}");
                 currentRack.Add(newSlot, solutionGraph);
             }
