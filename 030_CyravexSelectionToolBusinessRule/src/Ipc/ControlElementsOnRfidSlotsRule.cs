@@ -34,13 +34,12 @@ namespace Cyravex.SelectionTool.Business.Rules.Ipc
                 return CheckIfSlotAreEmpty(rfidSlotAndAllSlots, deviceGraph, (position, index) => position + index);
             }
 
-            if (rfidSlotAndAllSlots.Item1.SlotPositionInRack + SlotsToProof > rfidSlotAndAllSlots.Item2.Count)
+            if (rfidSlotAndAllSlots.Item1.SlotPositionInRack + SlotsToProof >= rfidSlotAndAllSlots.Item2.Count)
             {
                 return CheckIfSlotAreEmpty(rfidSlotAndAllSlots, deviceGraph, (position, index) => position - index);
             }
 
-            // When position plus two equals the slot count, no slot is checked and the check
-            // passes.
+            // Every position takes one of the branches above, so this is not reached.
             return true;
         }
 
