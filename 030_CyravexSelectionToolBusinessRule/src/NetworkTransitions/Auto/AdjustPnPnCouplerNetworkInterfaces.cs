@@ -50,6 +50,7 @@ namespace Cyravex.SelectionTool.Business.Rules.NetworkTransitions.Auto
             // Designed ports past the actual count have no counterpart and are removed.
             for (var i = actualPorts.Count; i < designedPorts.Count; i++)
             {
+                RemoveCables(designedPorts[i]);
                 SolutionGraph.Remove(designedPorts[i]);
             }
 
