@@ -63,7 +63,7 @@ namespace Cyravex.SelectionTool.Business.Rules.Networks.AsInterface.Auto
 
             // Then reads the network and the port list back by type, so each is added once.
             WhenResults.Add(new RuleConstraint(networks.First(), this));
-            WhenResults.Add(new RuleConstraint(networkPorts, this));
+            WhenResults.Add(new RuleConstraint(networkPorts.Where(np => networks.First().Equals(NetworkHelper.GetNetwork(solutionGraph, np))).ToList(), this));
 
             return true;
         }
