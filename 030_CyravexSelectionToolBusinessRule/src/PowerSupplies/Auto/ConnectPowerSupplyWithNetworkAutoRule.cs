@@ -83,15 +83,15 @@ namespace Cyravex.SelectionTool.Business.Rules.PowerSupplies.Auto
                 var networkInterface = GetFreeDc24VoltInterface(solutionGraph, powerSupply);
                 if (null == networkInterface)
                 {
-                    // Returning here stops the remaining power supplies of this device and also
-                    // skips the subgraph replacement.
-                    return;
+                    // Without a free interface this power supply is skipped; the remaining power
+                    // supplies of this device are still handled.
+                    continue;
                 }
 
                 var network = GetNetworkToConnectTo(powerSupply, solutionGraph);
                 if (null == network)
                 {
-                    return;
+                    continue;
                 }
 
                 NetworkHelper.Connect(solutionGraph, networkInterface, network);
