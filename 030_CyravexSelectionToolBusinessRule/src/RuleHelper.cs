@@ -747,7 +747,7 @@ namespace Cyravex.SelectionTool.Business.Rules
                 if (MinTemperatureNotDefaultOrNotAllowed(device, deviceProperties, allowedMinTemperature) || MaxTemperatureNotDefaultOrNotAllowed(device, deviceProperties, allowedMaxTemperature))
                 {
                     // But only switch if the user has not manually toggled it
-                    if (siplusOldValue == bool.FalseString)
+                    if (siplusOldValue != bool.TrueString)
                     {
                         device.SetProperty("SiplusCatalog", bool.TrueString);
                     }
