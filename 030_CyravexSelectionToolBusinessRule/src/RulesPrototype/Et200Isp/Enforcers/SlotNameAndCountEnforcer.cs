@@ -97,8 +97,10 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Isp.Enforcers
         private static void CreateMissingSlots(ISolutionGraph graph, Rack rack, IReadOnlyList<Slot> otherSlots, IEnumerable<string> otherSlotNames)
         {
             var missingSlots = otherSlotNames.Skip(otherSlots.Count);
-            // Throws when there are no other slots, because index -1 is read.
-            var slotPositionInRack = otherSlots[otherSlots.Count - 1].SlotPositionInRack;
+            // Without other slots, the new slots follow the last slot of the rack.
+            var slotPositionInRack = otherSlots.Count > 0
+                ? otherSlots[otherSlots.Count - 1].SlotPositionInRack
+                : rack.GetSlots(graph).Select(slot => slot.SlotPositionInRack).DefaultIfEmpty(-1).Max();
             foreach (var missingSlotName in missingSlots)
             {
                 slotPositionInRack++;
