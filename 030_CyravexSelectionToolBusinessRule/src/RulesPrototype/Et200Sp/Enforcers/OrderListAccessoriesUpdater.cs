@@ -23,6 +23,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp.Enforcers
             if (totalRequiredCount > 0)
             {
                 AddArticle(mlfb, graph);
+                UpdateQuantity(mlfb, totalRequiredCount, graph);
             }
         }
         
