@@ -94,10 +94,6 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200Sp.Rectifiers
 
             slot.Add(module, solutionGraph);
             solutionGraph.AddAccessory(module, coverAccessory);
-            // Disposes the local handles after they are added to the graph, following the same
-            // create, add, then dispose order as elsewhere.
-            coverAccessory.Dispose();
-            module.Dispose();
         }
 
         private static bool HasFreeSlot(ISolutionGraph deviceGraph, Rack rack, int insertSlotPosition)
