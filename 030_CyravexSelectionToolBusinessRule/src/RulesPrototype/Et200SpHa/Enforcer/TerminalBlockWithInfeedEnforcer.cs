@@ -60,7 +60,7 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype.Et200SpHa.Enforcer
             string mlfb = MatchingRightHalfTerminalBlockMlfb(newLeft);
 
             var rightHalfTb = leftHalfTb.GetRedundantRightHalfTerminalBlock(device);
-            if (rightHalfTb == null)
+            if (rightHalfTb == null || mlfb == null)
             {
                 return;
             }
