@@ -129,7 +129,6 @@ namespace Cyravex.SelectionTool.Business.Rules.RulesPrototype
                 .Concat(NetworkRules(factory: factory))
                 .Concat(Dc24VoltCircuitRules(factory: factory))
                 .Concat(S71500Rules(factory: factory))
-                .Concat(S7LogoRules(factory: factory))
                 .Concat(GeneralRules(factory: factory));
         }
 
