@@ -56,12 +56,13 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
         {
             base.Then();
             var results = GetWhenResultObjects<object[]>().ToList();
-            // Only the first recorded device is handled; results must not be empty or indexing
-            // throws.
-            var deviceGraph = (ISolutionGraph)results[0][0];
+            // Each recorded device is handled in turn.
+            foreach (var result in results)
+            {
+            var deviceGraph = (ISolutionGraph)result[0];
             base.OnDeviceSelected(deviceGraph);
 
-            var device = (Device)results[0][1];
+            var device = (Device)result[1];
             var allUserSelections = GetUserSelections(device);
             var existingIpcOption = allUserSelections.FirstOrDefault(item => item.Key == ExistingIpcOptionName);
             var deliveryTypeOption = allUserSelections.FirstOrDefault(item => item.Key == DeliveryTypeOptionName);
@@ -69,7 +70,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
 
             if (IsEmpty(existingIpcOption) || string.IsNullOrEmpty(existingIpcOption.Value) || IsEmpty(deliveryTypeOption) || IsEmpty(typeOption))
             {
-                return;
+                continue;
             }
             var softwareControllerModules = deviceGraph.GetArticles(device);
             Article firstSoftwareControllerModule = softwareControllerModules.First();
@@ -82,7 +83,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
             // article unchanged.
             if (ipcDevice == null || !IsCompatibleIpc(ipcDevice.DeviceTypeId))
             {
-                return;
+                continue;
             }
 
             //now select the ipc-MLFB
@@ -101,6 +102,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
             if (!string.IsNullOrEmpty(ipcArticle)) 
             {
                 firstSoftwareControllerModule.Mlfb = ipcArticle;
+            }
             }
         }
 
