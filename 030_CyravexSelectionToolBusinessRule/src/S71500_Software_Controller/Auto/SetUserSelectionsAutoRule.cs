@@ -114,6 +114,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
 
             newUserSelections.RemoveAll(item => item.Key.Equals(ExistingIpcOptionName));
             newUserSelections.RemoveAll(item => item.Key.Equals(AssociateWithIpcName));
+            newUserSelections.RemoveAll(item => item.Key.Equals(NewIpcName));
             
             newUserSelections.Add(new KeyValuePair<string, string>(
                 key: ExistingIpcOptionName,
@@ -147,6 +148,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S71500_Software_Controller.Auto
 
             if (!string.IsNullOrEmpty(existingIpcValue))
             {
+                selectionsList.RemoveAll(item => item.Key.Equals(NewIpcName));
                 selectionsList.Add(new KeyValuePair<string, string>(
                     key: ExistingIpcOptionName,
                     value: existingIpcValue));
