@@ -44,7 +44,9 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_300.Auto
                     rack.RackType = centralRacksCount < 1 ? "Central" : "Extension";
                 }
                 // Slots are set for every rack, including racks that already had a type.
-                RuleHelper.SetAndChangeSlots(ProductService, globalGraph, device, rack, out deviceSubGraphNeedsToBeReplaced);
+                bool rackSlotsChanged;
+                RuleHelper.SetAndChangeSlots(ProductService, globalGraph, device, rack, out rackSlotsChanged);
+                deviceSubGraphNeedsToBeReplaced |= rackSlotsChanged;
             }
 
             // The sub graph is replaced at most once, after all racks have been handled.
