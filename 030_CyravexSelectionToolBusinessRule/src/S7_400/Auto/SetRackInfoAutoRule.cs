@@ -58,7 +58,9 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_400.Auto
                 }
 
                 // This runs for every rack, whether its type was just set or was set before.
-                RuleHelper.SetAndChangeSlots(ProductService, solutionGraph, device, rack, out autoSetRackType);
+                bool rackSlotsChanged;
+                RuleHelper.SetAndChangeSlots(ProductService, solutionGraph, device, rack, out rackSlotsChanged);
+                autoSetRackType |= rackSlotsChanged;
             }
 
             // The device sub-graph is replaced only when the flag from the slot call above is set.
