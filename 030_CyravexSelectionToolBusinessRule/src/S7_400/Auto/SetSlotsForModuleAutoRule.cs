@@ -60,9 +60,9 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_400.Auto
 
                 // Otherwise further slots after the lowest occupied position are plugged. The loop
                 // stops at the first slot that already holds a module.
-                for (int i = 0; i < slotCount; i++)
+                for (int i = 1; i < slotCount; i++)
                 {
-                    Slot slot = deviceGraph.GetParent<Rack>(module).GetSlot(deviceGraph, sl => sl.SlotPositionInRack == slotPositions.FirstOrDefault() + 1);
+                    Slot slot = deviceGraph.GetParent<Rack>(module).GetSlot(deviceGraph, sl => sl.SlotPositionInRack == slotPositions.FirstOrDefault() + i);
                     if (null != slot)
                     {
                         if (null != slot.PluggedModule(deviceGraph))
