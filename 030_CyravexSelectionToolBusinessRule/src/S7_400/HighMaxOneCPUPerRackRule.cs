@@ -47,11 +47,18 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_400
 					// A UR2H is expected to hold exactly two CPUs, split between its two halves.
 					var cpuModules = rack.GetPluggedModules(deviceGraph).Where(mod => ProductService.IsMemberOfArticleGroup(mod.Mlfb, "Cpu")).ToList();
 
-					// Any other count ends the whole rule, so racks after this one are not
-					// checked.
+					// More than two CPUs is a violation; fewer than two skips the slot check
+					// for this rack only.
+					if (cpuModules.Count > 2)
+					{
+						ConstraintViolations.Add(new RuleConstraintViolation { Object = device, Rule = this });
+						FactLocator.Retract(device);
+						FactLocator.Retract(deviceGraph);
+						return;
+					}
 					if (cpuModules.Count != 2)
 					{
-						return;
+						continue;
 					}
 
 					var i = 1;
