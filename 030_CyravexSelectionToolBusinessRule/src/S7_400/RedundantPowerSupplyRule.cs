@@ -46,10 +46,10 @@ public class RedundantPowerSupplyRule : BaseDeviceRuleS7400
                     continue;
                 }
 
-                // An empty group counts as fully redundant, because a count of 0 equals a total of
-                // 0.
-                if (firstGroupPowerSupply.Count(ps => ProductService.IsMemberOfArticleGroup(ps.Mlfb, "Redundant")) == firstGroupPowerSupply.Count
-                    && lastGroupPowerSupply.Count(ps => ProductService.IsMemberOfArticleGroup(ps.Mlfb, "Redundant")) == lastGroupPowerSupply.Count)
+                // A group with fewer than two supplies needs no redundancy, so only the larger
+                // group has to be fully redundant.
+                if ((firstGroupPowerSupply.Count < 2 || firstGroupPowerSupply.Count(ps => ProductService.IsMemberOfArticleGroup(ps.Mlfb, "Redundant")) == firstGroupPowerSupply.Count)
+                    && (lastGroupPowerSupply.Count < 2 || lastGroupPowerSupply.Count(ps => ProductService.IsMemberOfArticleGroup(ps.Mlfb, "Redundant")) == lastGroupPowerSupply.Count))
                 {
                     continue;
                 }
