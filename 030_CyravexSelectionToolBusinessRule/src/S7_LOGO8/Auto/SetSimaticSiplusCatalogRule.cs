@@ -31,19 +31,19 @@ public class SetSimaticSiplusCatalogRule : BaseDeviceAutoRule
             var @object = device.GetProperty("TemperatureMax");
             if (@object == null)
             {
-                // The loop is left with break, not continue, so a device without a usable
-                // temperature also ends the checks for every device after it.
-                break;
+                // The loop moves on with continue, so a device without a usable
+                // temperature is skipped and the devices after it are still checked.
+                continue;
             }
 
             if (!int.TryParse(@object.ToString(), out var valueOfControlDeviceMaximumTemperature))
             {
-                break;
+                continue;
             }
 
             if (valueOfControlDeviceMaximumTemperature < 70)
             {
-                break;
+                continue;
             }
 
             // The flag is saved as the text "True" and the subgraph is replaced so the change
