@@ -63,9 +63,9 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_LOGO8
             {
                 var slot = slots[slotPosition];
                 var articles = slot.GetArticlesAll(deviceGraph).Count();
-                // A filled slot after an empty one means a second gap has opened, so the
-                // configuration is rejected. For example [x, CPU, empty, DM, ...] fires at DM.
-                if (articles > 0 && gapCount >= 1)
+                // A filled slot after more than one empty slot is rejected. For example
+                // [x, CPU, empty, DM, empty, DM] fires at the last DM.
+                if (articles > 0 && gapCount > 1)
                 {
                     // The violation points at the most recent empty slot, which Correct then
                     // closes.
