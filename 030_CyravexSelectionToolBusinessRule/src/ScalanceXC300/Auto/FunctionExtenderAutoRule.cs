@@ -46,6 +46,8 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXC300.Auto
                 var racksInDevice = deviceGraph.GetRacks(device).ToList();
                 var functionExtenders = racksInDevice.Where(IsFunctionExtender).ToList();
                 var otherRacks = racksInDevice.Except(functionExtenders).ToList();
+                if (!otherRacks.Any())
+                    continue;
 
                 // Extenders already sit in front when the highest extender position is below the
                 // lowest position of any other rack, e.g. extenders at 0 and 1 with others from 2

@@ -45,10 +45,10 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXM400.Auto
         var adaptorsFrame = racks.Where(rack => rack.Mlfb == "9AE4140-2AA00").ToList();
         var otherRacks = racks.Except(adaptorsFrame).ToList();
 
-        // Max and Min throw on empty lists. A device holding only adaptation frames would make the
-        // Min call fail.
+        // Max throws on an empty list, but a queued device always has an adaptation frame. A device
+        // holding only adaptation frames has no other rack, which then counts as lying behind them.
         var highestAdapter = adaptorsFrame.Max(rack => rack.GetPosition(deviceGraph));
-        var lowestRack = otherRacks.Min(rack => rack.GetPosition(deviceGraph));
+        var lowestRack = otherRacks.Select(rack => rack.GetPosition(deviceGraph)).DefaultIfEmpty(int.MaxValue).Min();
 
         // Reordering is only needed when some adaptation frame is at or after the first other
         // rack. Otherwise the order is already correct.
