@@ -44,11 +44,11 @@ namespace Cyravex.SelectionTool.Business.Rules.ScalanceXCM300.Auto
                 var functionExtenderRacks = racks.Where(IsFunctionExtender).ToList();
                 var otherRacks = racks.Except(functionExtenderRacks).ToList();
 
-                // Max and Min throw on an empty list. The first list always has at least one rack
+                // Max throws on an empty list, but the first list always has at least one rack
                 // because selection required one; the second is empty when a device has only
-                // function extenders.
+                // function extenders, and then counts as lying behind every extender.
                 int maxFunctionalPos = functionExtenderRacks.Max(rack => rack.GetPosition(deviceGraph));
-                int minOtherRackPos = otherRacks.Min(rack => rack.GetPosition(deviceGraph));
+                int minOtherRackPos = otherRacks.Select(rack => rack.GetPosition(deviceGraph)).DefaultIfEmpty(int.MaxValue).Min();
 
                 // Every function extender already sits before every other rack, so no move is
                 // needed.
