@@ -31,7 +31,8 @@ public class ArticleHasLowerStartupTemperatureRule : BaseDeviceRule
     }
 
     // Devices without a "TemperatureMin" string are not checked.
-    if (string.IsNullOrEmpty(device.GetProperty("TemperatureMin") as string))
+    var temperatureMin = device.GetProperty("TemperatureMin") as string;
+    if (string.IsNullOrEmpty(temperatureMin))
     {
       return;
     }
@@ -45,10 +46,10 @@ public class ArticleHasLowerStartupTemperatureRule : BaseDeviceRule
         continue;
       }
 
-      // Builds a zero in the unit of the module's value, so the comparison needs no unit
-      // conversion. A violation is reported for every module whose start-up value is above zero,
-      // for example a value of 5 in that unit.
-      var limit = ValueWithUnit.Create("0", value.Unit, null);
+      // Builds the requested minimum in the unit of the module's value, so the comparison needs no unit
+      // conversion. A violation is reported for every module whose start-up value is above the
+      // requested minimum.
+      var limit = ValueWithUnit.Create(temperatureMin, value.Unit, null);
       if (limit < value)
       {
         ConstraintViolations.Add(
