@@ -37,9 +37,8 @@ namespace Cyravex.SelectionTool.Business.Rules.WlanDistanceCalculator.Auto
 
         protected override void OnDeviceSelected(ISolutionGraph deviceGraph)
         {
-            // Reads the device from the full solution graph, not from the per-device graph passed
-            // in.
-            var device = GetDevice(SolutionGraph);
+            // The device of the per-device graph passed in, the one When selected.
+            var device = GetDevice(deviceGraph);
             // Devices without a self-loop extension are left as they are, and no passed fact is
             // inserted for them.
             if (null == GetSelectionExtension(SolutionGraph, device))
@@ -109,10 +108,8 @@ namespace Cyravex.SelectionTool.Business.Rules.WlanDistanceCalculator.Auto
                 return false;
             }
 
-            var device = GetDevice(SolutionGraph);
-            // The predicate checks the device taken from the solution graph, not the iterated one,
-            // so the extension test is the same for every candidate.
-            return IterateDevices(d => "IWLAN_DistanceCalculator" == d.DeviceTypeId && null != GetSelectionExtension(SolutionGraph, device));
+            // The predicate checks the extension on each iterated device.
+            return IterateDevices(d => "IWLAN_DistanceCalculator" == d.DeviceTypeId && null != GetSelectionExtension(SolutionGraph, d));
         }
     }
 }
