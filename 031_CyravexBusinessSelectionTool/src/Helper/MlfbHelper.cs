@@ -18,7 +18,7 @@ namespace Cyravex.Business.SelectionTool.Helper
 
         /// <summary>
         /// Indexed by the length of the common prefix with the old number; a larger value ranks a
-        /// candidate higher. A prefix of 18 or more characters would fall outside the list.
+        /// candidate higher. A prefix of 18 or more characters uses the last entry of the list.
         /// </summary>
         private static readonly List<int> ArticlenumberCharWeighting = new List<int> { 0, 0, 0, 1, 1, 0, 2, 0, 1, 5, 6, 15, 54, 0, 10, 0, 1, 3 };
 
@@ -391,7 +391,7 @@ namespace Cyravex.Business.SelectionTool.Helper
                 // Counts the leading characters both numbers share, e.g. "ABCX" against "ABCY"
                 // gives 3.
                 var weightingOfArticle = articleNumber.Zip(oldArticleNumber, (char1, char2) => char1 == char2).TakeWhile(predicate => predicate).Count();
-                weightedArticleNumberSortedList.Add(new Tuple<int, string>(ArticlenumberCharWeighting[weightingOfArticle], articleNumber));
+                weightedArticleNumberSortedList.Add(new Tuple<int, string>(ArticlenumberCharWeighting[Math.Min(weightingOfArticle, ArticlenumberCharWeighting.Count - 1)], articleNumber));
             }
 
             // sort the list by the weighting
