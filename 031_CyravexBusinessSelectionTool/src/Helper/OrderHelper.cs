@@ -229,6 +229,11 @@ namespace Cyravex.Business.SelectionTool.Helper
             var grouped = articles.GroupBy(article => article.Mlfb);
             foreach(var grouping in grouped)
             {
+                if(null == grouping.Key)
+                {
+                    continue;
+                }
+
                 // Distinct keeps a delta shared by several articles of the same number from being
                 // counted more than once.
                 var deltaSum = SumOrderDelta(GetOrderDeltas(graph, grouping.ToList()).Select(item => item.Value).Distinct().ToArray());
