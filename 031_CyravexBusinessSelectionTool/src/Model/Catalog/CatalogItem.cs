@@ -67,6 +67,7 @@ public abstract partial class CatalogItem : ICatalogNode
         var previousParent = Parent;
         Parent = parent;
         previousParent?.Remove(this);
+        Parent = parent;
         // Guards against re-adding when the new parent inserted this node itself and then called
         // here.
         if (Parent.ChildrenUnfiltered.Contains(this))
