@@ -40,6 +40,7 @@ namespace Cyravex.Business.SelectionTool.Model
             yield return IoSystems;
             yield return Ipc;
             yield return Panel;
+            yield return PowerSupplies;
             yield return Controller;
             yield return Software;
             yield return IndustrialCommunication;
