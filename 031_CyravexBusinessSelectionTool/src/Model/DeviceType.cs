@@ -26,8 +26,8 @@ namespace Cyravex.Business.SelectionTool.Model
         {
             // forward constructor values
             this.Name = name;
-            // Stored as given, with no null check. This is the only place it is assigned, since
-            // the setter is private and the restoring constructor leaves it untouched.
+            // Stored as given, with no null check. The setter is private, so besides this
+            // constructor only the restoring constructor assigns it.
             this.DeviceFamily = deviceFamily;
             // Fixed type tag. Name, set above, is also what ProductType returns, so renaming a
             // device type changes its product type too.
@@ -41,7 +41,16 @@ namespace Cyravex.Business.SelectionTool.Model
         protected DeviceType(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            // nothing to do here
+            this.DeviceFamily = (DeviceFamily)info.GetValue("DeviceFamily", typeof(DeviceFamily));
+        }
+
+        /// <summary>Populates the serialization info with the data needed to serialize the object.</summary>
+        /// <param name="info">The info.</param>
+        /// <param name="context">The context.</param>
+        protected override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("DeviceFamily", this.DeviceFamily, typeof(DeviceFamily));
         }
         #endregion
     }
