@@ -243,7 +243,7 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
             // Slots at or after the requested position each move up by one to make room. For
             // example, inserting at 2 into 0, 1, 2, 3 turns the old 2 and 3 into 3 and 4.
             List<Slot> slots = rack.GetSlots(graph).Where(s => s.SlotPositionInRack >= slotPositionInRack).OrderBy(s => s.SlotPositionInRack).ToList();
-            if (slots.Last().SlotPositionInRack < slotPositionInRack)
+            if (rack.GetSlots(graph).Select(s => s.SlotPositionInRack + 1).DefaultIfEmpty(slotPositionInRack).Max() < slotPositionInRack)
                 throw new SolutionGraphException("invalid slot position");
 
             foreach (Slot s in slots)
