@@ -244,7 +244,7 @@ namespace Cyravex.Business.SelectionTool.Model.Extensions
 
             // The old slot is looked up by Id. If no slot holds the identifiable, Unplug receives
             // null and does nothing.
-            Unplug(graph.GetIdentifiableAssociations<Slot>().FirstOrDefault(s => s.Target.Id == identifiable.Id));
+            Unplug(graph.GetIdentifiableAssociations<Slot>().FirstOrDefault(s => s.Target != s.Source && s.Target.Id == identifiable.Id));
             // Unplugging comes first so the identifiable is never held by two slots at once.
             Plug(slot, identifiable, graph);
         }
