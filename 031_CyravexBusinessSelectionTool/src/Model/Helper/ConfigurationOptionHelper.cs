@@ -174,7 +174,7 @@ namespace Cyravex.Business.SelectionTool.Model.Helper
             // Option identity is compared by Id, not by reference.
             return ConnectionHelper.GetConnections(solutionGraph, article, true, conn
                         => conn.ConnectionType == "ConfigurationOptionAssignment")
-                .Any(conn => conn.Source.Id == configOption.Id);
+                .Any(conn => conn.Source.Id == configOption.Id && conn.Target.Id == article.Id);
         }
 
         public static bool IsConnected(ISolutionGraph solutionGraph, IEnumerable<ConfigurationOption> configOptions, Article article)
