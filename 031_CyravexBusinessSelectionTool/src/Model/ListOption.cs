@@ -80,9 +80,12 @@ namespace Cyravex.Business.SelectionTool.Model
 		protected ListOption(SerializationInfo info, StreamingContext context) : base( info, context )
 		{
 			this.Type = typeof ( ListOption ).Name;
-			// After deserialization this overwrites any ValueCondition stored in the serialized
-			// properties with Equal.
-			ValueCondition = PropertyValues.ValueConditions.Equal;
+			// After deserialization this defaults ValueCondition to Equal only when none was
+			// stored in the serialized properties.
+			if( ValueCondition == null )
+			{
+				ValueCondition = PropertyValues.ValueConditions.Equal;
+			}
 		}
 
 		public string Value
