@@ -13,7 +13,7 @@ namespace Cyravex.Business.SelectionTool.Model.Network
 			Type = nameof(Cable);
 			Length = length;
 			// New cables start visible in the networking view; the deserialization constructor
-			// does not set this.
+			// restores the saved value instead.
 			NetworkingVisibility = true;
 		}
 
@@ -21,6 +21,13 @@ namespace Cyravex.Business.SelectionTool.Model.Network
 			System.Runtime.Serialization.StreamingContext context)
 			: base(info, context)
 		{
+			foreach (System.Runtime.Serialization.SerializationEntry entry in info)
+			{
+				if (entry.Name == "NetworkingPositionY")
+					_networkingPositionY = (double?)entry.Value;
+				else if (entry.Name == "NetworkingVisibility")
+					_networkingVisibility = (bool)entry.Value;
+			}
 		}
 
 		#region ICloneable implementation
@@ -34,7 +41,8 @@ namespace Cyravex.Business.SelectionTool.Model.Network
 		}
 
 		/// <summary>
-		/// Adds only a null check before the base serialization.
+		/// Adds a null check before the base serialization and stores the networking position and
+		/// visibility after it.
 		/// </summary>
 		protected override void GetObjectData(System.Runtime.Serialization.SerializationInfo info,
 			System.Runtime.Serialization.StreamingContext context)
@@ -43,6 +51,8 @@ namespace Cyravex.Business.SelectionTool.Model.Network
 				throw new ArgumentNullException(nameof(info));
 
 			base.GetObjectData(info, context);
+			info.AddValue("NetworkingPositionY", NetworkingPositionY);
+			info.AddValue("NetworkingVisibility", NetworkingVisibility);
 		}
 
 		#endregion

@@ -15,7 +15,20 @@ namespace Cyravex.Business.SelectionTool.Model.Network
             NetworkingVisibility = true;
         }
 
-        protected WirelessLan(SerializationInfo info, StreamingContext context) : base(info, context) { }
+        protected WirelessLan(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == "NetworkingPositionY")
+                {
+                    _networkingPositionY = (double?)entry.Value;
+                }
+                else if (entry.Name == "NetworkingVisibility")
+                {
+                    _networkingVisibility = (bool)entry.Value;
+                }
+            }
+        }
 
         protected override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -24,6 +37,8 @@ namespace Cyravex.Business.SelectionTool.Model.Network
                 throw new ArgumentNullException("info");
             }
             base.GetObjectData(info, context);
+            info.AddValue("NetworkingPositionY", NetworkingPositionY);
+            info.AddValue("NetworkingVisibility", NetworkingVisibility);
         }
 
         public string MediumName
