@@ -93,8 +93,8 @@ namespace Cyravex.Business.SelectionTool.Model.Ocs
 
 		public int CompareTo(OcsPatternTuple tuple)
 		{
-			// The comparer gets (tuple, this), the reverse of the order the < and > operators use.
-			return OcsTupleComparer.Default.Compare(tuple, this);
+			// The comparer gets (this, tuple), the same order the < and > operators use.
+			return OcsTupleComparer.Default.Compare(this, tuple);
 		}
 	}
 }
