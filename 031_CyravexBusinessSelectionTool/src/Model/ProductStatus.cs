@@ -80,8 +80,8 @@ namespace Cyravex.Business.SelectionTool.Model
         }
 
         /// <summary>
-        /// Any two Delete statuses are equal whatever their numbers, yet GetHashCode still mixes in
-        /// the numbers, so equal Delete statuses can hash differently.
+        /// Any two Delete statuses are equal whatever their numbers, so GetHashCode leaves the
+        /// numbers out for Delete statuses.
         /// </summary>
         private bool Equals(ProductStatus other)
         {
@@ -97,6 +97,11 @@ namespace Cyravex.Business.SelectionTool.Model
 
         public override int GetHashCode()
         {
+            if (this.Delete)
+            {
+                return this.Flag.GetHashCode();
+            }
+
             unchecked
             {
                 // Unchecked, so the multiplication by 397 wraps around instead of throwing.
