@@ -144,14 +144,18 @@ namespace Cyravex.Business.SelectionTool.Model
         /// <summary>
         /// This is the targeted unit of a "SelectionOption"
         /// </summary>
-        public Unit TargetUnit { get; set; }
+        public Unit TargetUnit
+        {
+            // Kept by name, since the property bag only holds scalar values.
+            get { return this[PropertyNames.TargetUnit] is string name ? Unit.ParseName(name) : null; }
+            set { this[PropertyNames.TargetUnit] = value?.Name; }
+        }
 
         /// <see cref="IGraphNode.Clone"/>
         public override object Clone()
         {
-            // Only SelectionTypeId passes through the constructor, and TableColumn and TableValue
-            // are left to CopyPropertiesTo. TargetUnit is an auto-property outside the property
-            // bag and is not assigned here.
+            // Only SelectionTypeId passes through the constructor, and TableColumn, TableValue
+            // and TargetUnit are left to CopyPropertiesTo.
             var so = new SelectionOption(SelectionTypeId);
             // The literal "Value" equals Keys.Value. The key is checked before removal, so an
             // option without Value clones the same way, and the copy never holds a Value property.
