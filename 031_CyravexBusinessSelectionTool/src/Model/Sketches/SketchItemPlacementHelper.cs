@@ -445,15 +445,15 @@ namespace Cyravex.Business.SelectionTool.Model.Sketches
         private static bool FitHorizontal(Transform toFitTransform, ICollection<Transform> siblingTransforms, Transform maxValues, Func<Transform, ICollection<Transform>, Transform, bool> perPassFunc)
         {
             // Only siblings sharing a vertical band can block a horizontal move; deduplicating by
-            // right edge keeps one step per distinct edge, so equal-right-edge siblings after the
-            // first are dropped from the overlap check below.
+            // right edge keeps one step per distinct edge; the overlap check below still tests
+            // every sibling.
             var sortedSiblings = siblingTransforms.Where(toFitTransform.OverlapsVertically).OrderBy(transform => transform.X + transform.Width).DistinctBy(transform => transform.X + transform.Width).ToList();
             var resultTransform = new Transform(toFitTransform.X, toFitTransform.Y, toFitTransform.Width, toFitTransform.Height);
             foreach (var neighbor in sortedSiblings)
             {
                 // Stop once the candidate is clear of this neighbour and of every remaining band
                 // sibling; otherwise jump past the neighbour's right edge and try again.
-                if (!resultTransform.OverlapsHorizontally(neighbor) && !sortedSiblings.Where(resultTransform.OverlapsWith).Any())
+                if (!resultTransform.OverlapsHorizontally(neighbor) && !siblingTransforms.Where(resultTransform.OverlapsWith).Any())
                 {
                     break;
                 }
@@ -594,7 +594,7 @@ namespace Cyravex.Business.SelectionTool.Model.Sketches
                     break;
                 }
 
-                if (!resultTransform.OverlapsWith(neighbor) && !sortedSiblings.Where(resultTransform.OverlapsWith).Any())
+                if (!resultTransform.OverlapsWith(neighbor) && !siblingTransforms.Where(resultTransform.OverlapsWith).Any())
                 {
                     break;
                 }
