@@ -34,8 +34,7 @@ namespace Cyravex.Business.SelectionTool.Model
 
         /// <summary>
         /// Compares the stored Value against the argument, so Bigger means the stored Value is
-        /// greater than the given value. Equal passes the setter but falls through to the
-        /// exception.
+        /// greater than the given value. Equal means the stored Value equals the given value.
         /// </summary>
         public bool CheckValue<T>(T value)
         {
@@ -66,6 +65,9 @@ namespace Cyravex.Business.SelectionTool.Model
 
                 case PropertyValues.ValueConditions.SmallerOrEqual:
                     return numValue.LessThanOrEqual(value);
+
+                case PropertyValues.ValueConditions.Equal:
+                    return numValue.GreaterThanOrEqual(value) && numValue.LessThanOrEqual(value);
             }
 
             throw new SpinnerOptionException("illegal ValueCondition");
