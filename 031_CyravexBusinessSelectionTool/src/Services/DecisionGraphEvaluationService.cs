@@ -807,12 +807,6 @@ namespace Cyravex.Business.SelectionTool.Services
             var firstList = new List<string>();
             var secondList = new List<string>();
 
-            // Without a target unit the composite filter gives an empty list.
-            if (null == targetUnit)
-            {
-                return firstList.Intersect(secondList).ToList();
-            }
-
             firstList =
                 filteredProperties.Where(
                     property =>
