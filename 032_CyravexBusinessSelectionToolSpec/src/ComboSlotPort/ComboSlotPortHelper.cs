@@ -81,6 +81,8 @@ namespace Cyravex.Business.SelectionTool.Specific.ComboSlotPort
         return string.Empty;
 
       var articleForNetworkInterface = NetworkHelper.GetArticleForNetworkInterface(solutionGraph, port.NetworkInterface);
+      if (articleForNetworkInterface is null)
+        return string.Empty;
 
       var networkInterfacesWithPorts =
         productService.GetNetworkInterfacesWithNetworkPorts(articleForNetworkInterface.Mlfb);
