@@ -148,7 +148,8 @@ public static class IoLinkCommandAndRuleHelper
         // when no module is plugged into it.
         var result = racks.FirstOrDefault()!
             .GetSlots(solutionGraph)
-            .Select(item => item.PluggedModule(solutionGraph));
+            .Select(item => item.PluggedModule(solutionGraph))
+            .Where(module => module != null);
         return result!;
     }
 
