@@ -95,6 +95,6 @@ public class RedundantDeviceHasTooManyArticlesInRingRule : MrpRingRequiringRuleB
 
     private bool IsScalance(Device device)
     {
-        return DeviceTypes.IndustrialCommunication.GetAllScalance().Any(x => x.Equals(device.DeviceTypeId));
+        return device != null && DeviceTypes.IndustrialCommunication.GetAllScalance().Any(x => x.Equals(device.DeviceTypeId));
     }
 }

@@ -143,7 +143,7 @@ public class NetworkExplorer
 
     private bool IsScalance(Device? device)
     {
-        return DeviceTypes.IndustrialCommunication.GetAllScalance()
+        return device != null && DeviceTypes.IndustrialCommunication.GetAllScalance()
             .Any(x => x.Equals(device.DeviceTypeId));
     }
 
