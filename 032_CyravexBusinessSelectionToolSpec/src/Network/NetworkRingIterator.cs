@@ -57,7 +57,7 @@ namespace Cyravex.Business.SelectionTool.Specific.Network
             // end article, does not return at once with an empty path.
             if (currentArticle == endArticle && _currentArticlePath.Count > 0)
             {
-                var result = _currentArticlePath.ToList().Yield();
+                var result = _currentArticlePath.Reverse().Skip(1).Concat(endArticle.Yield()).ToList().Yield();
                 return result;
             }
 
