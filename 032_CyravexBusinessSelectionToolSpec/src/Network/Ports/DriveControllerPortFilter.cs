@@ -31,8 +31,7 @@ class DriveControllerPortFilter : IPortFilter
         Allow90 = 8,
         AllowSpecificProfibus = 16,
         /// <summary>
-        /// AllowAll sets every bit (31). It includes AllowSpecificProfibus, so IsCompatible takes
-        /// the Profibus branch for it and admits only the Profibus plugs.
+        /// AllowAll sets every bit (31). IsCompatible admits every plug for it.
         /// </summary>
         AllowAll = Allow1804X2 | Allow180Non4X2 | Allow145 | Allow90 | AllowSpecificProfibus,
     }
@@ -104,7 +103,11 @@ class DriveControllerPortFilter : IPortFilter
 
     private bool IsCompatible(Plug plug, DriveControllerPortCompability portCompability)
     {
-        // The Profibus bit is tested first and overrides every outlet-type bit set alongside it.
+        if (portCompability == DriveControllerPortCompability.AllowAll)
+        {
+            return true;
+        }
+        // The Profibus bit is tested next and overrides every outlet-type bit set alongside it.
         if (portCompability.HasFlag(DriveControllerPortCompability.AllowSpecificProfibus))
         {
             return IsAllowedForProfibus(plug);
