@@ -172,11 +172,11 @@ namespace Cyravex.SelectionTool.Program.Solution
 
                     if (device.DeviceTypeId == "ET200_SP")
                     {
-                        // An unconnected ET200_SP with one of these two values returns here
-                        // without a dialog. Any other value falls through to the dialog below with
+                        // An unconnected ET200_SP with neither of these two values returns here
+                        // without a dialog. Either value falls through to the dialog below with
                         // the device itself as the additional information.
-                        if (device["IntegrationToEngineeringSystem"] as string == "NoChoice" ||
-                            device["IntegrationToEngineeringSystem"] as string == "IntegrationOverTiaPortalNativeOrHsp")
+                        if (device["IntegrationToEngineeringSystem"] as string != "NoChoice" &&
+                            device["IntegrationToEngineeringSystem"] as string != "IntegrationOverTiaPortalNativeOrHsp")
                         {
                             _messenger.Unsubscribe<HwConfigIntegrationEngineeringSystemResultTechMessage>(GetHwConfigIntegrationEngineeringSystemResult);
                             return;
