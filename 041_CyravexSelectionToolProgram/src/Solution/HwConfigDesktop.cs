@@ -79,7 +79,10 @@ internal class HwConfigDesktop : HwConfigBase
 
         var importDeviceTypes = GetImportDeviceTypesForDesktopVersion(importLines);
 
-        OnHwConfigDesktopImportExecute(importDeviceTypes);
+        if (importDeviceTypes.Any())
+        {
+            OnHwConfigDesktopImportExecute(importDeviceTypes);
+        }
 
         // The returned graph is a new empty one, not the imported result; that result travels to
         // the converter dialog by message. An empty parse gives a null graph.
