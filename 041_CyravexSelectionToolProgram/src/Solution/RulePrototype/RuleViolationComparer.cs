@@ -101,13 +101,13 @@ internal class RuleViolationComparer : IComparer<RuleViolationEntry>, IComparer,
     public int GetHashCode(RuleViolationEntry obj)
     {
             const int M = 397;
-            // Unlike Compare, this throws NullReferenceException when RuleName, ObjectId or
-            // ParentId is null.
+            // Like Compare, this accepts a null RuleName, ObjectId or ParentId; a null id
+            // hashes as 0.
             var retval = M * M;
 
-            retval = retval * M ^ obj.RuleName.GetHashCode();
-            retval = retval * M ^ obj.ObjectId.GetHashCode();
-            retval = retval * M ^ obj.ParentId.GetHashCode();
+            retval = retval * M ^ (obj.RuleName?.GetHashCode() ?? 0);
+            retval = retval * M ^ (obj.ObjectId?.GetHashCode() ?? 0);
+            retval = retval * M ^ (obj.ParentId?.GetHashCode() ?? 0);
             retval = retval * M ^ obj.InvolvedObjectCount.GetHashCode();
 
             return retval;
