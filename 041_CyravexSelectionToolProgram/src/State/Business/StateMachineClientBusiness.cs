@@ -106,6 +106,7 @@ namespace Cyravex.SelectionTool.Program.State.Business
 
             SetTransitions<AccessorySelectedMessage>(GetStateInternal<AccessorySelectedState>(),
                 GetStateInternal<AccessorySelectedState>(),
+                GetStateInternal<BusinessWaitingForInputState>(),
                 GetStateInternal<ModuleSelectedState>(),
                 GetStateInternal<ProjectsSelectedState>(),
                 GetStateInternal<DevicesSelectedState>(),
@@ -142,6 +143,7 @@ namespace Cyravex.SelectionTool.Program.State.Business
 
             SetTransitions<RackSelectedMessage>(GetStateInternal<RackSelectedState>(),
                 GetStateInternal<RackSelectedState>(),
+                GetStateInternal<ProjectsSelectedState>(),
                 GetStateInternal<DevicesSelectedState>(),
                 GetStateInternal<SlotsSelectedState>(),
                 GetStateInternal<BusinessWaitingForInputState>(),
@@ -320,11 +322,14 @@ namespace Cyravex.SelectionTool.Program.State.Business
                 slotsSelectedState.Slots = slotsSelectedState.Slots
                     .Select(slot =>
                     {
-                        var articleOfSlot = ((Slot)_solutionGraph.GetEdge(slot.Id)).ParentArticle(_solutionGraph);
+                        if (!(_solutionGraph.GetEdge(slot.Id) is Slot edge))
+                            return null;
+                        var articleOfSlot = edge.ParentArticle(_solutionGraph);
 
                         return _solutionGraph.GetSlots(articleOfSlot)
                             .FirstOrDefault(slot1 => slot1.Equals(slot));
                     })
+                    .Where(s => s != null)
                     .ToList();
             }
             else if (state is AccessorySelectedState accessorySelectedState)
