@@ -29,9 +29,9 @@ namespace Cyravex.DesignPatterns
             // Every Subscription stores typeof(TMessage) as its Type, so this comparison matches
             // all subscribers of this provider.
             var messageType = typeof(TMessage);
-            // This enumerates the live list. A handler that subscribes or unsubscribes during
-            // Publish makes the List enumerator throw InvalidOperationException.
-            foreach (var action in InternalSubscribers.Where(s => s.Type == messageType).Select(s => s.Action))
+            // ToList takes a snapshot first, so a handler may subscribe or unsubscribe during
+            // Publish without breaking the enumeration.
+            foreach (var action in InternalSubscribers.Where(s => s.Type == messageType && (s.Filter == null || s.Filter(message))).Select(s => s.Action).ToList())
             {
                 // Handlers run synchronously in subscription order. An exception from one handler
                 // stops delivery to the handlers after it.
