@@ -22,7 +22,8 @@ namespace Cyravex.Graph.Algorithms
 
             foreach (var edge in graph.GetOutgoingEdges(start, AggregationType.Composite))
             {
-                stack.Enqueue(edge);
+                if (predicate == null || predicate(edge))
+                    stack.Enqueue(edge);
             }
 
             while (0 < stack.Count)
@@ -37,7 +38,7 @@ namespace Cyravex.Graph.Algorithms
 
                 foreach (var outgoingEdge in graph.GetOutgoingEdges(edge.Target, AggregationType.Composite))
                 {
-                    if (!visitedEdges.Any(visited => visited.Equals(outgoingEdge)))
+                    if (!visitedEdges.Any(visited => visited.Equals(outgoingEdge)) && (predicate == null || predicate(outgoingEdge)))
                     {
                         stack.Enqueue(outgoingEdge);
                     }
