@@ -83,7 +83,7 @@ namespace Cyravex.Graph.Algorithms
                     // The end node is recorded as visited before the check, and the break ends the
                     // whole enumeration, not just this branch.
                     if (end != null && node.Equals(end))
-                        break;
+                        yield break;
 
                     // The filtered edges are reversed before pushing, so the leftmost edge ends up
                     // on top of the stack and is popped first.
@@ -114,6 +114,9 @@ namespace Cyravex.Graph.Algorithms
                     if (0 < edges.Count)
                         yield return edges.Pop();
                 }
+
+                while (0 < edges.Count)
+                    yield return edges.Pop();
             }
 
             /// <summary>
@@ -214,8 +217,8 @@ namespace Cyravex.Graph.Algorithms
                 while (0 < stack.Count)
                 {
                     var edge = stack.Pop();
-                    // An edge counts as visited once it is popped. An edge pushed twice before
-                    // being popped can therefore still be yielded twice.
+                    // An edge counts as visited once it is popped. An edge still waiting on the
+                    // stack is not pushed again.
                     visited.Add(edge);
                     // An edge that touches the end node at either end is not yielded, and
                     // enumeration stops at the first such edge.
@@ -240,7 +243,7 @@ namespace Cyravex.Graph.Algorithms
                         {
                             // Edges are compared by Id here rather than by Equals, so two
                             // instances with the same Id count as the same edge.
-                            if (visited.All(v => v.Id != descendent.Id))
+                            if (visited.All(v => v.Id != descendent.Id) && stack.All(s => s.Id != descendent.Id))
                             {
                                 stack.Push(descendent);
                             }
