@@ -38,6 +38,10 @@ namespace Cyravex.Graph
                 throw new ArgumentNullException("edge");
             }
 
+            // Registering the Id first means a duplicate Id throws before the edge is indexed
+            // or has handlers attached.
+            _existingEdges.Add(edge.Id, edge);
+
             // A null Source or Target is skipped here, so such an edge stays out of the endpoint
             // index until the endpoint is set.
             TryAddToDictionary(_edgeSourceToEdges, edge.Source, edge);
@@ -46,9 +50,6 @@ namespace Cyravex.Graph
             edge.ObjectChanged += OnEdgeChanged;
             edge.ObjectChanged += OnIdChanged;
 
-            // Throws on a duplicate Id, but only after the edge is already in both endpoint sets
-            // and has both handlers attached.
-            _existingEdges.Add(edge.Id, edge);
             Edges.Add(edge);
         }
 
@@ -324,6 +325,11 @@ namespace Cyravex.Graph
                 return;
             }
 
+            if (_existingNodes.ContainsKey(newId))
+            {
+                throw new ArgumentException("An item with the same key has already been added.", "newId");
+            }
+
             // Detached during the rename so the Id setter's change event does not reach this
             // container mid-update.
             node.ObjectChanged -= OnIdChanged;
@@ -359,8 +365,7 @@ namespace Cyravex.Graph
             {
                 _edgeTargetToEdges.Add(node, oldTargetEdges);
             }
-            // Throws if another node already uses newId, after the node has already been renamed
-            // and re-indexed.
+            // newId was checked as unused before any change was made.
             _existingNodes.Add(node.Id, node);
 
             node.ObjectChanged += OnIdChanged;

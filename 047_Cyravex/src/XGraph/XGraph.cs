@@ -180,6 +180,11 @@ namespace Cyravex.XGraph
                 throw new ArgumentNullException(nameof(newId));
             }
 
+            if (node.Id != newId && _nodesById.ContainsKey(newId))
+            {
+                throw new ArgumentException("An item with the same key has already been added.", nameof(newId));
+            }
+
             _nodesById.Remove(node.Id);
             node.Id = newId;
             _nodesById.Add(newId, node);
