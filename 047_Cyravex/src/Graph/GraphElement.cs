@@ -72,8 +72,8 @@ namespace Cyravex.Graph
         public object CreateInstance()
         {
             IEnumerable<object> parameterValues;
-            // The chosen constructor must be matched by properties named like its parameters in
-            // lower case.
+            // The chosen constructor must be matched by properties named like its parameters,
+            // ignoring case.
             ConstructorInfo constructorInfo = GetFirstCreationConstructor(out parameterValues);
             if (null == constructorInfo)
             {
@@ -94,13 +94,13 @@ namespace Cyravex.Graph
             ConstructorInfo[] constructors = GetType().GetConstructors();
             Dictionary<string, object> properties = GetProperties().ToDictionary(p => p.Key, p => p.Value);
 
-            // One list is shared across all constructors; values gathered for one that fails stay
-            // in it.
+            // One list is shared across all constructors and is cleared before each one is tried.
             var tempValues = new List<object>();
             parameterValues = tempValues;
             foreach (ConstructorInfo constructor in constructors)
             {
                 List<ParameterInfo> parameters = constructor.GetParameters().ToList();
+                tempValues.Clear();
                 // A parameterless constructor is taken as soon as it is reached, in reflection
                 // order.
                 if (!parameters.Any())
@@ -110,14 +110,14 @@ namespace Cyravex.Graph
 
                 foreach (ParameterInfo parameter in parameters)
                 {
-                    // Compares the lower-cased property name with the parameter name as written,
-                    // so a parameter like "nodeId" never matches.
+                    // Compares the property name with the parameter name ignoring case, so a
+                    // parameter like "nodeId" matches "NodeId".
                     KeyValuePair<string, object> foundParameterValue =
-                        properties.FirstOrDefault(p => p.Key.ToLower() == parameter.Name);
-                    // A missing property throws at once rather than trying the next constructor.
+                        properties.FirstOrDefault(p => string.Equals(p.Key, parameter.Name, StringComparison.OrdinalIgnoreCase));
+                    // A missing property skips this constructor and the next one is tried.
                     if (null == foundParameterValue.Key)
                     {
-                        throw new GraphElementException("constructor parameter not found as object property");
+                        break;
                     }
 
                     tempValues.Add(foundParameterValue.Value);
@@ -378,7 +378,7 @@ namespace Cyravex.Graph
                     }
                     else if (propertyInfo.PropertyType == typeof(double?))
                     {
-                        if (!(value is double?))
+                        if (value != null && !(value is double?))
                         {
                             // Invariant culture makes a string like "1.5" parse the same on every
                             // machine.
