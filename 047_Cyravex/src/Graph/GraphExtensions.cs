@@ -123,6 +123,7 @@ namespace Cyravex.Graph
 
                 if (ignorePathPredicate(node))
                 {
+                    yield return node;
                     continue;
                 }
 
