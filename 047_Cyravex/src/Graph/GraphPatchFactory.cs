@@ -91,13 +91,15 @@ namespace Cyravex.Graph
 
                 if (null != eventArgs)
                 {
-                    // NewItems must hold at least one item, otherwise indexing throws before the
-                    // key check.
-                    if (eventArgs.NewItems[0] is KeyValuePair<string, object>)
+                    // The first new item, or for a removal the first old item, must exist,
+                    // otherwise indexing throws before the key check.
+                    var changedItems = eventArgs.NewItems ?? eventArgs.OldItems;
+                    if (changedItems[0] is KeyValuePair<string, object>)
                     {
-                        KeyValuePair<string, object> kvp = (KeyValuePair<string, object>) eventArgs.NewItems[0];
+                        KeyValuePair<string, object> kvp = (KeyValuePair<string, object>) changedItems[0];
 
                         propertyName = kvp.Key;
+                        item = kvp;
                     }
 
                     if (string.IsNullOrEmpty(propertyName))
@@ -189,7 +191,9 @@ namespace Cyravex.Graph
 
                     if (null != eventArgs)
                     {
-                        if (eventArgs.NewItems[0] is KeyValuePair<string, object>)
+                        if (eventArgs.NewItems[0] is KeyValuePair<string, object>
+                            && !(graphElement is IEdge
+                                 && (PropertyNames.Edge.Source == propertyName || PropertyNames.Edge.Target == propertyName)))
                         {
                             KeyValuePair<string, object> valueItem = (KeyValuePair<string, object>) eventArgs.NewItems[0];
                             KeyValuePair<string, object> valueOldItem = (KeyValuePair<string, object>) eventArgs.OldItems[0];
