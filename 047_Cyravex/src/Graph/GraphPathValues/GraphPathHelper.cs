@@ -111,9 +111,10 @@ namespace Cyravex.Graph.GraphPathValues
 
                         if (result.Any())
                         {   //If there have been any results so far
-                            // Only edges whose source is the first earlier result are kept, so
-                            // later results are ignored here.
-                            newFilteredEdges = newFilteredEdges.Where(e => e.Source.Equals(result.First())).ToList();
+                            // Only edges whose source is an earlier result node, or the source of
+                            // an earlier result edge, are kept.
+                            var sources = result.Select(r => r is TEdge ? (object)((TEdge)r).Source : r).ToList();
+                            newFilteredEdges = newFilteredEdges.Where(e => sources.Any(s => e.Source.Equals(s))).ToList();
                             result = newFilteredEdges.Cast<IGraphElement>();
                         }
                         else
