@@ -88,8 +88,10 @@ namespace Cyravex.IO
 
         public IEnumerable<string> GetTableOfContents(string archiveFile)
         {
-            var fileStream = File.OpenRead(archiveFile);
-            return ReadTuples(fileStream).Select(t => t.Path);
+            using (var fileStream = File.OpenRead(archiveFile))
+            {
+                return ReadTuples(fileStream).Select(t => t.Path).ToList();
+            }
         }
 
         public IEnumerable<byte> ReadFile(string path)
