@@ -25,7 +25,7 @@ namespace Cyravex.IO
         {
             _writer.Write(tuple.Path);
             _writer.Write(tuple.BufferSize);
-            _writer.Write(tuple.Buffer);
+            _writer.Write(tuple.Buffer, 0, tuple.BufferSize);
         }
 
         public void CloseWriter()
