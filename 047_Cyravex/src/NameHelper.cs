@@ -32,7 +32,7 @@ namespace Cyravex
             var baseNameCopy = string.Format("{0} - {1}", baseName, copyIdentifier);
             if (existing.All(n => n != baseNameCopy)) return baseNameCopy;
 
-            var re = new Regex(string.Format(@"{0} \([0-9]+\)$", EscapeParentheses(baseNameCopy)));
+            var re = new Regex(string.Format(@"{0} \([0-9]+\)$", Regex.Escape(baseNameCopy)));
             existing = existing.Where(n => re.IsMatch(n)).ToList();
 
             // With no numbered copies yet, numbering starts at MinCopyCounter.
