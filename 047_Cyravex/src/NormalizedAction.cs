@@ -27,7 +27,7 @@ namespace Cyravex
             if (action == null) return false;
             if (Method != action.Method) return false;
             // A bound delegate matches only the same method on the same target reference.
-            return Target != null ? Target == action.Target : Method.DeclaringType == action.Target.GetType();
+            return Target != null ? Target == action.Target : action.Target == null || Method.DeclaringType == action.Target.GetType();
         }
 
         #endregion
