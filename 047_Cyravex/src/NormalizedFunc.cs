@@ -26,7 +26,7 @@ namespace Cyravex
         {
             if (lambda == null) return false;
             if (Method != lambda.Method) return false;
-            return Target != null ? Target == lambda.Target : Method.DeclaringType == lambda.Target.GetType();
+            return Target != null ? Target == lambda.Target : lambda.Target == null || Method.DeclaringType == lambda.Target.GetType();
         }
 
         #endregion
