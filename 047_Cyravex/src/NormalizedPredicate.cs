@@ -24,7 +24,7 @@ namespace Cyravex
         {
             if (predicate == null) return false;
             if (Method != predicate.Method) return false;
-            return Target != null ? Target == predicate.Target : Method.DeclaringType == predicate.Target.GetType();
+            return Target != null ? Target == predicate.Target : predicate.Target == null || Method.DeclaringType == predicate.Target.GetType();
         }
 
         #endregion
