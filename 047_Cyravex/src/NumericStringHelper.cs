@@ -133,8 +133,13 @@ namespace Cyravex
             // or a provider that cannot handle Double.
             try
             {
-                // An empty or null string returns default(Double) without throwing, so IsNumeric
-                // reports true for it.
+                // An empty or null string would return default(Double) without throwing, so it is
+                // rejected before the conversion.
+                if (String.IsNullOrEmpty(value))
+                {
+                    return false;
+                }
+
                 ToType<Double>(value, provider);
                 return true;
             }
