@@ -51,7 +51,7 @@ namespace Cyravex
             }
 
             // Compiling the owner expression costs time on every call, because no cache is kept.
-            var outside = Expression.Lambda<Func<Object>>(valueExpression).Compile()();
+            var outside = Expression.Lambda<Func<Object>>(Expression.Convert(valueExpression, typeof(Object))).Compile()();
 
             if (null == outside)
             {
@@ -97,7 +97,7 @@ namespace Cyravex
                 return defaultValue;
             }
 
-            var outside = Expression.Lambda<Func<Object>>(valueExpression).Compile()();
+            var outside = Expression.Lambda<Func<Object>>(Expression.Convert(valueExpression, typeof(Object))).Compile()();
 
             if (null == outside)
             {
