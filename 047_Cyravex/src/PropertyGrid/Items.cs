@@ -178,14 +178,18 @@ namespace Cyravex.PropertyGrid
                 AdditionalHeader1 = value;
             }
 
-            // The visibility flags are read only when stored as text. A value of any other type,
-            // including a boxed bool, is skipped, and the flag keeps its default of true.
+            // The visibility flags are read when stored as text or as a boxed bool. A value of any
+            // other type is skipped, and the flag keeps its default of true.
             // bool.Parse accepts "true" or "false" in any casing and throws FormatException on any
             // other text.
             var stringValue = keyValueContainer[ValueIsAdditionalHeader1Visible] as string;
             if (stringValue != null)
             {
                 IsAdditionalHeader1Visible = bool.Parse(stringValue);
+            }
+            else if (keyValueContainer[ValueIsAdditionalHeader1Visible] is bool)
+            {
+                IsAdditionalHeader1Visible = (bool)keyValueContainer[ValueIsAdditionalHeader1Visible];
             }
 
             value = keyValueContainer[ValueAdditionalHeader2] as string;
@@ -198,6 +202,10 @@ namespace Cyravex.PropertyGrid
             if (stringValue != null)
             {
                 IsAdditionalHeader2Visible = bool.Parse(stringValue);
+            }
+            else if (keyValueContainer[ValueIsAdditionalHeader2Visible] is bool)
+            {
+                IsAdditionalHeader2Visible = (bool)keyValueContainer[ValueIsAdditionalHeader2Visible];
             }
         }
 
