@@ -130,10 +130,10 @@ namespace Cyravex.Reflection
             try
             {
                 var assembly = Assembly.LoadFrom(dllPath);
-                // Takes the first non-interface type assignable to T. With several
+                // Takes the first non-interface, non-abstract type assignable to T. With several
                 // implementations, which one is picked follows GetTypes order, which is not
                 // guaranteed.
-                var dotNetType = assembly.GetTypes().FirstOrDefault(t => t.IsInterface == false && typeof(T).IsAssignableFrom(t));
+                var dotNetType = assembly.GetTypes().FirstOrDefault(t => t.IsInterface == false && t.IsAbstract == false && typeof(T).IsAssignableFrom(t));
 
                 if (dotNetType == null)
                 {
