@@ -55,7 +55,7 @@ namespace Cyravex.Rule
             foreach (var fact in facts)
             {
                 T localFact = fact;
-                var pair = _resolvedFacts.FirstOrDefault(f => f.Key.Fact.GetType() == localFact.GetType());
+                var pair = _resolvedFacts.FirstOrDefault(f => Equals(f.Key.Fact, localFact));
 
                 IList<IRule> value;
                 if (pair.Key != null)
