@@ -48,9 +48,8 @@ namespace Cyravex.State
 
         public override object Clone()
         {
-            // The clone is created without the predicate, so it reacts to all messages of this
-            // type.
-            MessageTransition<TMessage> clone = new MessageTransition<TMessage>(Source, Target, _messenger);
+            // The clone is created with the same predicate, so it reacts to the same messages.
+            MessageTransition<TMessage> clone = new MessageTransition<TMessage>(Source, Target, _messenger, Expression);
             CopyPropertiesTo(clone);
             return clone;
         }
