@@ -337,10 +337,18 @@ namespace Cyravex.Structures
 
         protected static System.Xml.Linq.XElement SerializeCategory(Category category)
         {
-            return new System.Xml.Linq.XElement(
+            System.Xml.Linq.XElement element = new System.Xml.Linq.XElement(
                 Xml.Elements.Category,
                 new System.Xml.Linq.XAttribute(Xml.Attributes.Name, category.Name),
                 SerializeElements(category));
+
+            System.Xml.Linq.XElement propertiesElement = category.CreatePropertiesElement(new List<string> { "Id", "Name", "Type" });
+            if (propertiesElement.HasElements)
+            {
+                element.Add(propertiesElement);
+            }
+
+            return element;
         }
 
         protected static System.Xml.Linq.XElement SerializeContext(StructuredContext context)
