@@ -4,7 +4,7 @@ namespace Cyravex.Undo
   using System.Collections.Generic;
 
   /// <summary>
-  /// Groups are applied in list order and reverted in that same order, not in reverse.
+  /// Groups are applied in list order and reverted in reverse order.
   /// </summary>
   public class CompositePatchGroup : IPatchGroup, IDisposable
   {
@@ -29,8 +29,8 @@ namespace Cyravex.Undo
 
     public void CallPatchInverseActions()
     {
-			foreach (var patchGroup in PatchGroups)
-				patchGroup.CallPatchInverseActions();
+			for (var i = PatchGroups.Count - 1; i >= 0; i--)
+				PatchGroups[i].CallPatchInverseActions();
     }
   }
 }
