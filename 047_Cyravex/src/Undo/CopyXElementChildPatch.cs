@@ -52,6 +52,9 @@ namespace Cyravex.Undo
     {
 	    Tuple<ActionType, XElement, string> unused;
 
+			if (TargetElementTuple == null)
+				return null;
+
 			// With a null Value the inverse is executed twice with the same tuple.
 			if (Value == null)
         _inverseAction.Execute(Parent, TargetElementTuple, null, out unused);
