@@ -49,8 +49,8 @@ namespace Cyravex.XGraph
         #region Properties
 
         /// <summary>
-        /// The collection is created on first use. The change handler is attached only here, so
-        /// adding or removing edges is forwarded as ObjectChanged with this node as sender.
+        /// The collection is created on first use. The change handler is attached here or after
+        /// deserialization, so adding or removing edges is forwarded as ObjectChanged with this node as sender.
         /// </summary>
         protected IList<IXEdge> InternalEdges
         {
@@ -84,6 +84,23 @@ namespace Cyravex.XGraph
         #endregion
 
         #region Private
+
+        /// <summary>
+        /// Attaches the collection and edge change handlers once the object graph is restored.
+        /// </summary>
+        [OnDeserialized]
+        void AttachEdgeHandlersAfterDeserialization( StreamingContext context )
+        {
+            if( _edges == null )
+            {
+                return;
+            }
+            _edges.CollectionChanged += OnEdgesCollectionChanged;
+            foreach( IXEdge edge in _edges )
+            {
+                edge.ObjectChanged += OnEdgeObjectChanged;
+            }
+        }
 
         /// <summary>
         /// Only property changes of an edge are forwarded, with the edge as sender. Other actions
