@@ -283,7 +283,7 @@ namespace Cyravex.Graph
                 if (propertyAttribute.IsComplexType)
                 {
                     var complexContainer = property.GetValue(graphElement, null);
-                    value = complexContainer.GetType().GetProperty(propertyAttribute.TypeProperty).GetValue(complexContainer, null);
+                    value = complexContainer?.GetType().GetProperty(propertyAttribute.TypeProperty).GetValue(complexContainer, null);
                 }
                 else
                 {

@@ -99,7 +99,7 @@ namespace Cyravex.Xml
                     var innerObject = propertyInfo.GetValue(container, null);
 
                     // Get the value from the property defined in the attribute.
-                    value = innerObject.GetType().GetProperty(persistentAttribute.TypeProperty).GetValue(innerObject, null);
+                    value = innerObject?.GetType().GetProperty(persistentAttribute.TypeProperty).GetValue(innerObject, null);
                 }
                 else
                 {
