@@ -32,7 +32,7 @@ namespace Cyravex.Xml
         /// <summary>
         /// A new instance each time, so a chained call keeps returning NullXElement.
         /// </summary>
-        public new XElement Element(XName name)
+        public new NullXElement Element(XName name)
         {
             return new NullXElement();
         }
