@@ -210,7 +210,8 @@ namespace Cyravex.Xml
                 {
                     case XmlNodeType.Text:
                         writer.WriteString(reader.Value);
-                        break;
+                        reader.Read();
+                        continue;
                     case XmlNodeType.Whitespace:
                     case XmlNodeType.SignificantWhitespace:
                         writer.WriteWhitespace(reader.Value);
@@ -238,9 +239,16 @@ namespace Cyravex.Xml
                         break;
                 }
 
-                if (reader.IsEmptyElement || reader.EOF)
+                if (reader.EOF)
                 {
                     return;
+                }
+
+                if (reader.IsStartElement() && reader.IsEmptyElement)
+                {
+                    // A self-closing element is empty, so it is read past and not written.
+                    reader.Read();
+                    continue;
                 }
 
                 if (reader.IsStartElement())
@@ -334,6 +342,12 @@ namespace Cyravex.Xml
                                 writer.WriteString(reader.Value);
                             }
                             reader.Read();
+
+                            // Mixed content: the rest of the children are copied one level deeper.
+                            if (reader.NodeType != XmlNodeType.EndElement)
+                            {
+                                RemoveEmptyElements(reader, writer);
+                            }
                         }
 
                         // Always the long form, so no element is written self-closing.
