@@ -123,9 +123,6 @@ public class AutomationMlModelBase : InternalElementType, IModelBase
             return null;
 
         var value = GetStringValueFromXmlNode(attrType.Value);
-        // A stored "300" is returned as "100".
-        if (value == "300")
-            value = "100";
         return value;
     }
 
