@@ -35,8 +35,18 @@ internal class FrameworkElementRenderer
         Thread thread = new(
             () =>
             {
-                image = InternalExportImage(factory, resolution);
-                Dispatcher.CurrentDispatcher.InvokeShutdown();
+                try
+                {
+                    image = InternalExportImage(factory, resolution);
+                }
+                catch
+                {
+                    image = new byte[0];
+                }
+                finally
+                {
+                    Dispatcher.CurrentDispatcher.InvokeShutdown();
+                }
             });
         // WPF elements need an STA thread. Join blocks the caller until the image is set, and
         // IsBackground stops the thread from keeping the process alive.
