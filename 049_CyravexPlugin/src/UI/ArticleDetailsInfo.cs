@@ -213,16 +213,31 @@ namespace Cyravex.Plugin.UI
             _driveTrainService = ServiceLocator.Current.GetInstance<IDriveTrainService>();
             _solutionGraph = ServiceLocator.Current.GetInstance<ISolutionGraph>();
 
-            // Subscriptions are strong event handlers and are never removed, so the services keep
-            // this object alive.
+            // Subscriptions hold only a weak reference to this object, so the services do not keep
+            // it alive.
+            var weakSelf = new WeakReference<ArticleDetailsInfo>(this);
             if (_textProvider != null)
             {
-                _textProvider.TextChanged += OnCultureChanged;
+                _textProvider.TextChanged += c =>
+                {
+                    ArticleDetailsInfo target;
+                    if (weakSelf.TryGetTarget(out target))
+                    {
+                        target.OnCultureChanged(c);
+                    }
+                };
             }
 
             if (_commercialService != null)
             {
-                _commercialService.MallConnectionChanged += OnMallConnectionChanged;
+                _commercialService.MallConnectionChanged += () =>
+                {
+                    ArticleDetailsInfo target;
+                    if (weakSelf.TryGetTarget(out target))
+                    {
+                        target.OnMallConnectionChanged();
+                    }
+                };
             }
         }
 
