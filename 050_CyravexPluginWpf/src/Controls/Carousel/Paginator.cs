@@ -75,7 +75,7 @@ internal class Paginator<TData>
 
     /// <summary>
     /// GetOrAdd keeps one cached task per page, so repeated reads share one fetch and a failed
-    /// fetch stays cached as a fault until the page expires.
+    /// fetch is dropped and started again on the next read.
     /// </summary>
     private async Task<IList<TData>> LoadPage(int index)
     {
@@ -99,6 +99,10 @@ internal class Paginator<TData>
             return new PageData {Content = tcs, LastAccessTime = DateTime.Now};
         };
         var data = _pages.GetOrAdd(index, taskProvider);
+        if (data.Content.Task.IsFaulted && _pages.TryRemove(new KeyValuePair<int, PageData>(index, data)))
+        {
+            data = _pages.GetOrAdd(index, taskProvider);
+        }
         data.LastAccessTime = DateTime.Now;
         return await data.Content.Task;
     }
