@@ -38,14 +38,19 @@ internal class NumberUnit : Unit
     }
 
     /// <summary>
-    /// The conversion functions are not serialized, so a deserialized unit has none; a null default
-    /// unit makes the unit its own default.
+    /// The conversion functions are not serialized, so a deserialized unit has none unless it is its
+    /// own default; a null default unit makes the unit its own default, which maps values to themselves.
     /// </summary>
     [JsonConstructor]
     private NumberUnit(string symbol, string name, Unit? defaultUnit = null)
         : base(symbol, name)
     {
         DefaultUnit = defaultUnit ?? this;
+        if (DefaultUnit == this)
+        {
+            FromDefaultUnit = v => v;
+            ToDefaultUnit = v => v;
+        }
     }
 
     public override Unit DefaultUnit { get; }
