@@ -431,7 +431,13 @@ namespace Cyravex.Shared.Units
             throw new UnitException($"{Unit} can not be compared to {rhs?.Unit}");
          }
 
-         // Units are the same
+         // Unit can not be compared
+         if (NumberUnit.DefaultUnit != rightHandSide.NumberUnit.DefaultUnit)
+         {
+            throw new UnitException($"{Unit} can not be compared to {rhs.Unit}");
+         }
+
+         // Units can be compared
          return Math.Abs(AsUnitInternal(NumberUnit.DefaultUnit)._value - rightHandSide.AsUnitInternal(rightHandSide.NumberUnit.DefaultUnit)._value) < DoubleTolerance;
       }
 
