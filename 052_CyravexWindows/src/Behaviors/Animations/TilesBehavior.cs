@@ -41,6 +41,7 @@ public class TilesBehavior
 				{
 					// Only one updater per ItemsControl; reloading a control replaces its old
 					// entry.
+					tiles[ i ].Dispose();
 					tiles.RemoveAt( i );
 					tiles.Add( tileUpdater );
 					return tileUpdater;
