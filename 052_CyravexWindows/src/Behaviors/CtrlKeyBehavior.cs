@@ -216,16 +216,16 @@ public class CtrlKeyBehavior
     }
 
     /// <summary>
-    /// Runs on every change of the flag, including a change to false, and always subscribes. The
-    /// handler still swallows Ctrl presses after the flag is cleared, because it never reads the
-    /// flag.
+    /// Runs on every change of the flag. Setting it to true subscribes the handler; setting it to
+    /// false unsubscribes it, so Ctrl presses reach the element again.
     /// </summary>
     public static void CtrlAndSelectFired(
         DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         if (d is not UIElement control) return;
 
-        SubscribeCtrlAndClickProperty(control);
+        if (e.NewValue is true) SubscribeCtrlAndClickProperty(control);
+        else UnsubscribeSubscribeCtrlAndClickProperty(control);
     }
 
     private static void ShiftAndClickCommandFired(

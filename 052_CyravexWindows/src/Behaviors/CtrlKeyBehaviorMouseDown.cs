@@ -65,16 +65,16 @@ public class CtrlKeyBehaviorMouseDown
     }
 
     /// <summary>
-    /// Unlike the command properties, this adds the handler on every change with no unsubscribe, so
-    /// each toggle adds one more copy. Marking the same press handled several times has the same
-    /// effect as doing it once.
+    /// Setting the flag to true subscribes the handler once; setting it to false unsubscribes it,
+    /// so Ctrl presses reach the element again.
     /// </summary>
     public static void CtrlAndSelectFired
         (DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
         if (d is not UIElement control) return;
 
-        control.PreviewMouseLeftButtonDown += control_PreviewMouseLeftButtonDown;
+        control.PreviewMouseLeftButtonDown -= control_PreviewMouseLeftButtonDown;
+        if (e.NewValue is true) control.PreviewMouseLeftButtonDown += control_PreviewMouseLeftButtonDown;
     }
 
     private static void CtrlDownCommandFired
