@@ -48,6 +48,8 @@ namespace Cyravex.Windows.Behaviors
 
             // Command is read again on each selection change, so a later value takes effect
             // without subscribing again.
+            control.SelectionChanged -= OnSelectionChanged;
+            control.Unloaded -= OnUnloaded;
             control.SelectionChanged += OnSelectionChanged;
             control.Unloaded += OnUnloaded;
         }
@@ -75,8 +77,8 @@ namespace Cyravex.Windows.Behaviors
         }
 
         /// <summary>
-        /// Unloaded removes both handlers, so the element runs no command until Command is set
-        /// again.
+        /// Unloaded removes both handlers; Loaded adds them again, so an element that is loaded
+        /// again still runs the command.
         /// </summary>
         private static void OnUnloaded(object sender, RoutedEventArgs e)
         {
@@ -87,6 +89,22 @@ namespace Cyravex.Windows.Behaviors
 
             control.SelectionChanged -= OnSelectionChanged;
             control.Unloaded -= OnUnloaded;
+            control.Loaded -= OnLoaded;
+            control.Loaded += OnLoaded;
+        }
+
+        private static void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var control = sender as Selector;
+
+            if (control == null)
+                return;
+
+            control.Loaded -= OnLoaded;
+            control.SelectionChanged -= OnSelectionChanged;
+            control.Unloaded -= OnUnloaded;
+            control.SelectionChanged += OnSelectionChanged;
+            control.Unloaded += OnUnloaded;
         }
 
         public static void SetCommand(DependencyObject obj, ICommand value)
