@@ -21,7 +21,11 @@ namespace Cyravex.Windows.Behaviors
         {
             // The cast holds because only FrameworkElements are subscribed in
             // OnInputBindingsChanged.
-            foreach (InputBinding inputBinding in GetInputBindings((FrameworkElement)sender))
+            var inputBindings = GetInputBindings((FrameworkElement)sender);
+            if (inputBindings == null)
+                return;
+
+            foreach (InputBinding inputBinding in inputBindings)
             {
                 var keyGesture = inputBinding.Gesture as KeyGesture;
 
@@ -60,6 +64,21 @@ namespace Cyravex.Windows.Behaviors
             var frameworkElement = (FrameworkElement) sender;
             frameworkElement.Unloaded -= OnUnloaded;
             frameworkElement.PreviewKeyDown -= HandleInputBindings;
+
+            frameworkElement.Loaded -= OnLoaded;
+            frameworkElement.Loaded += OnLoaded;
+        }
+
+        private static void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var frameworkElement = (FrameworkElement) sender;
+            frameworkElement.Loaded -= OnLoaded;
+
+            frameworkElement.PreviewKeyDown -= HandleInputBindings;
+            frameworkElement.PreviewKeyDown += HandleInputBindings;
+
+            frameworkElement.Unloaded -= OnUnloaded;
+            frameworkElement.Unloaded += OnUnloaded;
         }
 
         public static void SetInputBindings(DependencyObject obj, InputBindingCollection value)
