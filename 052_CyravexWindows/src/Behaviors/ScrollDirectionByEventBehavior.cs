@@ -22,8 +22,8 @@ public class ScrollDirectionByEventBehavior
         "Direction", typeof(ScrollDirection), typeof(ScrollDirectionByEventBehavior), new PropertyMetadata(ScrollDirection.Top));
 
     /// <summary>
-    /// Records each element, event and handler wired up by RegistEvents; entries are added here and
-    /// never removed.
+    /// Records each element, event and handler wired up by RegistEvents; entries are added on load
+    /// and removed when the element unloads.
     /// </summary>
     private static readonly IList<Tuple<FrameworkElement, EventInfo, Delegate>> ElementEventDelegate = new List<Tuple<FrameworkElement, EventInfo, Delegate>>();
 
@@ -149,10 +149,27 @@ public class ScrollDirectionByEventBehavior
             targetEventInfo.AddEventHandler(element, targetEventInfoDelegate);
             
             ElementEventDelegate.Add(new Tuple<FrameworkElement, EventInfo, Delegate>(element, targetEventInfo, targetEventInfoDelegate));
+
+            element.Unloaded -= UnregistEvents;
+            element.Unloaded += UnregistEvents;
         }
         catch (Exception)
         {
             // ignore
+        }
+    }
+
+    private static void UnregistEvents(object sender, RoutedEventArgs args)
+    {
+        var element = sender as FrameworkElement;
+        if (null == element)
+            return;
+
+        element.Unloaded -= UnregistEvents;
+        foreach (var entry in ElementEventDelegate.Where(t => t.Item1 == element).ToList())
+        {
+            entry.Item2.RemoveEventHandler(element, entry.Item3);
+            ElementEventDelegate.Remove(entry);
         }
     }
 
