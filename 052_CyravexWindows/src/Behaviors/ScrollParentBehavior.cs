@@ -33,6 +33,8 @@ public class ScrollParentBehavior
     /// </summary>
     private static readonly Dictionary<FrameworkElement, Thickness> FixContentMargin = new();
 
+    private static readonly Dictionary<FrameworkElement, (ScrollViewer Viewer, ScrollChangedEventHandler Handler)> MultiFlexiScrollHandlers = new();
+
     private static void ChangeScrollParentBehavior(ScrollViewer target, ScrollBarVisibility horizontalScrollBarVisibility, ScrollBarVisibility verticalScrollBarVisibility)
     {
         if (null == target)
@@ -163,11 +165,48 @@ public class ScrollParentBehavior
     private static void OnMultiFlexiScrollPropertyChanged(DependencyObject depObject, DependencyPropertyChangedEventArgs args)
     {
         var frameworkElement = depObject as FrameworkElement;
-        var scrollViewer = frameworkElement?.TryFindParent<ScrollViewer>();
+        if (null == frameworkElement)
+            return;
+
+        frameworkElement.Loaded -= OnMultiFlexiScrollElementLoaded;
+        frameworkElement.Unloaded -= OnMultiFlexiScrollElementUnloaded;
+        DetachMultiFlexiScroll(frameworkElement);
+        if (args.NewValue is not true)
+            return;
+
+        frameworkElement.Loaded += OnMultiFlexiScrollElementLoaded;
+        frameworkElement.Unloaded += OnMultiFlexiScrollElementUnloaded;
+        AttachMultiFlexiScroll(frameworkElement);
+    }
+
+    private static void OnMultiFlexiScrollElementLoaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is FrameworkElement frameworkElement)
+            AttachMultiFlexiScroll(frameworkElement);
+    }
+
+    private static void OnMultiFlexiScrollElementUnloaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is FrameworkElement frameworkElement)
+            DetachMultiFlexiScroll(frameworkElement);
+    }
+
+    private static void AttachMultiFlexiScroll(FrameworkElement frameworkElement)
+    {
+        var scrollViewer = frameworkElement.TryFindParent<ScrollViewer>();
         if (null == scrollViewer)
             return;
 
-        scrollViewer.RegistControlEvent(ScrollViewer.ScrollChangedEvent, () => OnMultiFlexiScrolling(scrollViewer, frameworkElement));
+        DetachMultiFlexiScroll(frameworkElement);
+        ScrollChangedEventHandler handler = (_, _) => OnMultiFlexiScrolling(scrollViewer, frameworkElement);
+        scrollViewer.ScrollChanged += handler;
+        MultiFlexiScrollHandlers[frameworkElement] = (scrollViewer, handler);
+    }
+
+    private static void DetachMultiFlexiScroll(FrameworkElement frameworkElement)
+    {
+        if (MultiFlexiScrollHandlers.Remove(frameworkElement, out var registration))
+            registration.Viewer.ScrollChanged -= registration.Handler;
     }
     private static void OnPreviewMouseWheel(object sender, MouseWheelEventArgs e)
     {
@@ -324,8 +363,8 @@ public class ScrollParentBehavior
             fixContentMargin.Top = args.VerticalOffset;
         else if (0 > args.HorizontalOffset || 0 < args.HorizontalOffset)
             fixContentMargin.Left = args.HorizontalOffset;
-        else
-            fixContentMargin = FixContentMargin[fixContent];
+        else if (FixContentMargin.TryGetValue(fixContent, out var storedMargin))
+            fixContentMargin = storedMargin;
 
         fixContent.Margin = fixContentMargin;
     }
