@@ -20,6 +20,8 @@ public class SizeChangedBehavior : CommandBehaviorBase<FrameworkElement>
     /// </summary>
     private object InitialCommandParameter { get; set; }
 
+    private bool InitialCommandParameterCached { get; set; }
+
     private void OnSizeChanged(object sender, SizeChangedEventArgs e)
     {
         FrameworkElement frameworkElement = sender as FrameworkElement;
@@ -28,11 +30,12 @@ public class SizeChangedBehavior : CommandBehaviorBase<FrameworkElement>
         if (frameworkElement == null || dependencyObject == null)
             return;
 
-        // A non-null parameter is cached once, so later events wrap it instead of the array built
+        // The parameter is cached once, so later events wrap it instead of the array built
         // by the previous event.
-        if (InitialCommandParameter == null)
+        if (!InitialCommandParameterCached)
         {
             InitialCommandParameter = CommandParameter;
+            InitialCommandParameterCached = true;
         }
 
         // Handlers index into this layout: [0] parameter, [1] sender, [2] event args.
