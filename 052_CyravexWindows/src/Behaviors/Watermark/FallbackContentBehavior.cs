@@ -153,14 +153,11 @@ public class FallbackContentBehavior
         }
         else if (dObj is ItemsControl itemsControl)
         {
-            itemsControl.ItemContainerGenerator.ItemsChanged += OnItemsChanged;
-            ItemsWithFallback.Add(itemsControl.ItemContainerGenerator, itemsControl);
-
-            // ItemsSource has no change event of its own, and the descriptor gives a callback
-            // whenever it is replaced.
-            DependencyPropertyDescriptor
-                .FromProperty(ItemsControl.ItemsSourceProperty, itemsControl.GetType())
-                .AddValueChanged(itemsControl, ItemsSourceChanged);
+            RegisterItemsControl(itemsControl);
+            itemsControl.Loaded -= OnItemsControlLoaded;
+            itemsControl.Loaded += OnItemsControlLoaded;
+            itemsControl.Unloaded -= OnItemsControlUnloaded;
+            itemsControl.Unloaded += OnItemsControlUnloaded;
         }
     }
 
@@ -192,6 +189,38 @@ public class FallbackContentBehavior
         {
             VisibleFallbackContent(control);
         }
+    }
+
+    private static void RegisterItemsControl(ItemsControl itemsControl)
+    {
+        if (ItemsWithFallback.ContainsKey(itemsControl.ItemContainerGenerator))
+            return;
+
+        itemsControl.ItemContainerGenerator.ItemsChanged += OnItemsChanged;
+        ItemsWithFallback.Add(itemsControl.ItemContainerGenerator, itemsControl);
+
+        // ItemsSource has no change event of its own, and the descriptor gives a callback
+        // whenever it is replaced.
+        DependencyPropertyDescriptor
+            .FromProperty(ItemsControl.ItemsSourceProperty, itemsControl.GetType())
+            .AddValueChanged(itemsControl, ItemsSourceChanged);
+    }
+
+    private static void OnItemsControlLoaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is ItemsControl itemsControl)
+            RegisterItemsControl(itemsControl);
+    }
+
+    private static void OnItemsControlUnloaded(object sender, RoutedEventArgs e)
+    {
+        if (sender is not ItemsControl itemsControl || !ItemsWithFallback.Remove(itemsControl.ItemContainerGenerator))
+            return;
+
+        itemsControl.ItemContainerGenerator.ItemsChanged -= OnItemsChanged;
+        DependencyPropertyDescriptor
+            .FromProperty(ItemsControl.ItemsSourceProperty, itemsControl.GetType())
+            .RemoveValueChanged(itemsControl, ItemsSourceChanged);
     }
 
     private static void OnItemsChanged(object sender, ItemsChangedEventArgs e)
@@ -280,7 +309,11 @@ public class FallbackContentBehavior
 
         // With no adorner layer, for example no AdornerDecorator above the control, nothing is
         // shown.
-        AdornerLayer.GetAdornerLayer(control)?.Add(new FallbackContentPresenter(control, GetContent(control)));
+        var adornerLayer = AdornerLayer.GetAdornerLayer(control);
+        if (adornerLayer == null || adornerLayer.GetAdorners(control)?.OfType<FallbackContentPresenter>().Any() == true)
+            return;
+
+        adornerLayer.Add(new FallbackContentPresenter(control, GetContent(control)));
     }
 
     #endregion
