@@ -27,6 +27,8 @@ public class RepostioningBehavior
 
         if (!(bool)args.NewValue)
         {
+            window.SizeChanged -= OnWindowSizeChanged;
+            window.Closed -= OWindowClosed;
             return;
         }
 
