@@ -22,7 +22,7 @@ namespace Cyravex.Windows.Controls
 
                 // A column counts as existing when its header text equals the property name, so
                 // columns carrying other headers are not detected as matches.
-                if (!dataGrid.Columns.Any(c => c.Header.ToString() == propertyInfo.Name))
+                if (!dataGrid.Columns.Any(c => c.Header?.ToString() == propertyInfo.Name))
                 {
                     dataGrid.Columns.Add(newColumn);
                 }
