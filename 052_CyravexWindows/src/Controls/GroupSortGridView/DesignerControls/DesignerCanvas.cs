@@ -218,9 +218,11 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.DesignerControls
             if (designIt != null)
             {
                 var textBlock = FindVisualDescendantByType<System.Windows.Controls.TextBlock>(designIt);
-                // Needs at least one RemoveGroup subscriber and a TextBlock inside the item, or
-                // this line throws. The first TextBlock found supplies the name.
-                RemoveGroup(textBlock.Name);
+                // Raised only with at least one RemoveGroup subscriber and a TextBlock inside the
+                // item. The first TextBlock found supplies the name.
+                var handler = RemoveGroup;
+                if (handler != null && textBlock != null)
+                    handler(textBlock.Name);
                 return designIt;
             }
             return null;
