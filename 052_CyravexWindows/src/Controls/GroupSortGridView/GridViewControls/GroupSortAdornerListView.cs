@@ -58,7 +58,7 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls
 
     public static readonly DependencyProperty GroupSortAdornerListViewStateProperty =
       DependencyProperty.RegisterAttached(
-        "DefaultSortGroupSortAdornerListViewState",
+        "GroupSortAdornerListViewState",
         typeof(ListViewState),
         typeof(GroupSortAdornerListView),
         new UIPropertyMetadata(ListViewState.OnlySort));
@@ -531,6 +531,9 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls
       DependencyPropertyDescriptor.FromProperty(DefaultSortGroupNameProperty, typeof(GroupSortAdornerListView)).
         AddValueChanged(this, OnDefaultSortGroupNameChanged);
 
+      Loaded += OnLoadedHookValueChanged;
+      Unloaded += OnUnloadedUnhookValueChanged;
+
       var view = View as GridView;
 
       if (view != null)
@@ -565,6 +568,23 @@ namespace Cyravex.Windows.Controls.GroupSortGridView.GridViewControls
 
       // Leaves _dataObject non-null from the start, and each grouping drag rebuilds it.
       SerializeGroupObject("Initialize", "Initialize");
+    }
+
+    private void OnLoadedHookValueChanged(object sender, RoutedEventArgs e)
+    {
+      OnUnloadedUnhookValueChanged(sender, e);
+      DependencyPropertyDescriptor.FromProperty(DefaultSortGroupDirectionProperty, typeof(GroupSortAdornerListView)).
+        AddValueChanged(this, OnDefaultSortGroupDirectionChanged);
+      DependencyPropertyDescriptor.FromProperty(DefaultSortGroupNameProperty, typeof(GroupSortAdornerListView)).
+        AddValueChanged(this, OnDefaultSortGroupNameChanged);
+    }
+
+    private void OnUnloadedUnhookValueChanged(object sender, RoutedEventArgs e)
+    {
+      DependencyPropertyDescriptor.FromProperty(DefaultSortGroupDirectionProperty, typeof(GroupSortAdornerListView)).
+        RemoveValueChanged(this, OnDefaultSortGroupDirectionChanged);
+      DependencyPropertyDescriptor.FromProperty(DefaultSortGroupNameProperty, typeof(GroupSortAdornerListView)).
+        RemoveValueChanged(this, OnDefaultSortGroupNameChanged);
     }
 
     protected override void OnPreviewMouseLeftButtonDown(MouseButtonEventArgs e)
