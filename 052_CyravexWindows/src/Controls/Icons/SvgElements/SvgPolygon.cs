@@ -71,6 +71,7 @@ internal class SvgPolygon : SvgShape<Polygon>
             FillRule = FillRule,
             Points = Points,
             Stroke = Stroke,
+            StrokeThickness = StrokeWidth,
             StrokeMiterLimit = StrokeMiterLimit,
             StrokeLineJoin = StrokeLineJoin,
             StrokeStartLineCap = StrokeLineCap,
