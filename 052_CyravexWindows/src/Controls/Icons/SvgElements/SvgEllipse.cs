@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Xml.Linq;
 
@@ -26,6 +27,10 @@ internal class SvgEllipse : SvgShape<Ellipse>
         var returnValue = new Ellipse
         {
             Fill = Fill,
+            Stroke = Stroke,
+            // An Ellipse insets its fill by any stroke width, even a transparent one, so an
+            // element without stroke keeps width 0 and its full fill.
+            StrokeThickness = Stroke == Brushes.Transparent ? 0 : StrokeWidth,
             Height = Radius * 2,
             Width = Radius * 2,
             Opacity = Opacity,

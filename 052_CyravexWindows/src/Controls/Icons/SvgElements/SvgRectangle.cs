@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Xml.Linq;
 
@@ -31,6 +32,10 @@ internal class SvgRectangle : SvgShape<Rectangle>
         var returnValue = new Rectangle
         {
             Fill = Fill,
+            Stroke = Stroke,
+            // A Rectangle insets its fill by any stroke width, even a transparent one, so an
+            // element without stroke keeps width 0 and its full fill.
+            StrokeThickness = Stroke == Brushes.Transparent ? 0 : StrokeWidth,
             Height = Height,
             Width = Width,
             Opacity = Opacity,
