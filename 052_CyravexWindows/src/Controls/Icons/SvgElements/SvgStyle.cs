@@ -21,8 +21,9 @@ internal class SvgStyle
             // Only the first two parts of a 'key:value' entry are kept; an entry without a colon
             // or a repeated key throws and is wrapped below.
             return value.Split(new[] { ";" }, StringSplitOptions.RemoveEmptyEntries)
+                .Where(item => !string.IsNullOrWhiteSpace(item))
                 .Select(item => item.Split(new[] { ":" }, StringSplitOptions.None))
-                .ToDictionary(items => items[0], items => items[1]);
+                .ToDictionary(items => items[0].Trim(), items => items[1].Trim());
         }
         catch (Exception exception)
         {
