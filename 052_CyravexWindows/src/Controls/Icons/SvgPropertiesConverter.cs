@@ -33,8 +33,14 @@ internal static class SvgPropertiesConverter
             if (match.Success && groups.Count > 1)
             {
                 // A translation is an identity matrix with offsets: 'translate(10,20)' becomes
-                // '1,0,0,1,10,20'.
-                return new TransformConverter().ConvertFrom("1,0,0,1," + groups[1].Value) as Transform;
+                // '1,0,0,1,10,20'. A missing vertical offset is zero.
+                var offsets = groups[1].Value;
+                if (Regex.Split(offsets.Trim(), "[\\s,]+").Length == 1)
+                {
+                    offsets = offsets.Trim() + ",0";
+                }
+
+                return new TransformConverter().ConvertFrom("1,0,0,1," + offsets) as Transform;
             }
 
             return new TransformConverter().ConvertFrom(value) as Transform;
