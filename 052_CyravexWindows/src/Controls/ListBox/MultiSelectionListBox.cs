@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 
 namespace Cyravex.Windows.Controls.ListBox;
@@ -25,10 +26,10 @@ public class MultiSelectionListBox : System.Windows.Controls.ListBox
         }
 
         MultiSelectionListBoxItem? listBoxItem = DependencyObjectHelper.TryFindParent<MultiSelectionListBoxItem>(element);
-        if (listBoxItem is null)
+        if (listBoxItem is null && DependencyObjectHelper.TryFindParent<ScrollBar>(element) is null)
         {
-            // The click hit no item, so the selection is cleared before the base list processes
-            // it.
+            // The click hit no item and no scrollbar, so the selection is cleared before the base
+            // list processes it.
             SelectedIndex = -1;
         }
         base.OnPreviewMouseLeftButtonDown(e);
