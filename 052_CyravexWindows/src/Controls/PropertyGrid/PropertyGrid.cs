@@ -395,7 +395,7 @@ public partial class PropertyGrid
          _controlsBeingReset.Add(comboBox);
          // Puts back the previously selected entry; the reset list stops this from being handled
          // as a new edit.
-         comboBox.SelectedItem = e.RemovedItems[0];
+         comboBox.SelectedItem = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
          _controlsBeingReset.Remove(comboBox);
          
          return;
@@ -552,7 +552,19 @@ public partial class PropertyGrid
          return;
       }
 
-      OnChangeProperties(listBox.Tag.ToString(), listBox.SelectedValue.ToString());
+      string key = listBox.Tag.ToString();
+      string value = listBox.SelectedValue.ToString();
+
+      if (ShouldCancelPropertyChange(key, value))
+      {
+         _controlsBeingReset.Add(listBox);
+         listBox.SelectedItem = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
+         _controlsBeingReset.Remove(listBox);
+
+         return;
+      }
+
+      OnChangeProperties(key, value);
    }
 
    #endregion Private Methods
