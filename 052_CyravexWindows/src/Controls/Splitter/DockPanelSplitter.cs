@@ -325,7 +325,8 @@ public class DockPanelSplitter : Control
             _parentElementWidth = panel.ActualWidth;
             _parentElementHeight = panel.ActualHeight;
             SetTargetElement();
-            if (_usingExpander != null)
+            HasParentExpander(panel);
+            if (_usingExpander != null && !_existExpanderHeaderSize)
             {
                 // Collapsing lets OnExpanderSizeChanged measure the header size, after which it
                 // restores the initial IsExpanded value.
@@ -635,7 +636,10 @@ public class DockPanelSplitter : Control
                 _usingExpander.Height = _expanderHeaderHeight;
             }
 
-            _lastExpandedHeight = _usingExpander.Height;
+            if (_usingExpander.IsExpanded)
+            {
+                _lastExpandedHeight = _usingExpander.Height;
+            }
         }
         else
         {
@@ -644,7 +648,10 @@ public class DockPanelSplitter : Control
                 _usingExpander.Width = _expanderHeaderWidth;
             }
 
-            _lastExpandedWidth = _usingExpander.ActualWidth;
+            if (_usingExpander.IsExpanded)
+            {
+                _lastExpandedWidth = _usingExpander.ActualWidth;
+            }
         }
     }
 
@@ -659,6 +666,7 @@ public class DockPanelSplitter : Control
             _usingExpander.SizeChanged -= OnExpanderSizeChanged;
             _usingExpander.Expanded -= OnExpanderExpanded;
             _usingExpander.Collapsed -= OnExpanderCollapsed;
+            _usingExpander = null;
         }
     }
 
