@@ -20,8 +20,9 @@ namespace Cyravex.Windows.Controls.TextBlock
 			// Subscribing to the provider's event keeps this control reachable from the provider
 			// until Unloaded removes the handler.
 			this._textProvider.TextChanged += this.OnLanguageChanged;
-			// The subscription is made in the constructor only, so a control that is unloaded and
-			// loaded again no longer follows language changes.
+			// Loaded subscribes again, so a control that is unloaded and loaded again still
+			// follows language changes.
+			this.Loaded += this.Subscribe;
 			this.Unloaded += this.Unsuscribe;
 		}
 
@@ -55,6 +56,13 @@ namespace Cyravex.Windows.Controls.TextBlock
 		private static void OnTextIdChanged( DependencyObject d, DependencyPropertyChangedEventArgs e )
 		{
 			( (LocalizedTextBlock)d ).UpdateText();
+		}
+
+		private void Subscribe( object sender, RoutedEventArgs e )
+		{
+			this._textProvider.TextChanged -= this.OnLanguageChanged;
+			this._textProvider.TextChanged += this.OnLanguageChanged;
+			this.UpdateText();
 		}
 
 		private void Unsuscribe( object sender, RoutedEventArgs e )
