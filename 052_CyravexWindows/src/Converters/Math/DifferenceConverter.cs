@@ -15,7 +15,8 @@ namespace Cyravex.Windows.Converters.Math
 		{
 			if (number is string)
 			{
-				return System.Convert.ToDouble(number.ToString(), CultureInfo.InvariantCulture);
+				double parsed;
+				return double.TryParse(number.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsed) ? parsed : 0;
 			}
 			else if (number is double)
 			{
