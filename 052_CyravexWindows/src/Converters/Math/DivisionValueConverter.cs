@@ -36,6 +36,12 @@ namespace Cyravex.Windows.Converters.Math
                 return 0.0;
             }
 
+            // A zero dividend always gives zero
+            if (numbers[0] == 0)
+            {
+                return 0.0;
+            }
+
             // Remove all numbers that are not positive
             numbers = numbers.Where(item => item > 0).ToList();
 
