@@ -33,13 +33,13 @@ namespace Cyravex.Windows.Converters.Math
 			else
 			{
 				// Reached only when the value is neither greater nor smaller than the parameter.
-				if(System.Math.Abs(doubleValue - compareValue) < double.Epsilon)
+				if(doubleValue == compareValue || System.Math.Abs(doubleValue - compareValue) < double.Epsilon)
 				{
 					return ComparisonResult.Equal;
 				}
 				else
 				{
-					throw new Exception($"Double-Comparison failed ({doubleValue} | {compareValue})");
+					return ComparisonResult.NaN;
 				}
 			}
 		}
