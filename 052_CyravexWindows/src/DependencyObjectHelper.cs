@@ -117,6 +117,11 @@ namespace Cyravex.Windows
                     // matches are also collected in tree order.
                     foundChildren.AddRange(FindChildren<T>(child, childName));
                 }
+                else
+                {
+                    foundChildren.Add((T)child);
+                    foundChildren.AddRange(FindChildren<T>(child, childName));
+                }
             }
 
             return foundChildren;
