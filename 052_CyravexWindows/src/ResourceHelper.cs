@@ -19,7 +19,7 @@ namespace Cyravex.Windows
         public static object GetSetterFromStyle(ResourceDictionary resources, string resourceName, string propertyName)
         {
             Style style = resources[resourceName] as Style;
-            if (style?.Setters.Cast<Setter>().FirstOrDefault(s => s.Property.Name == propertyName) is not { } setter)
+            if (style?.Setters.OfType<Setter>().FirstOrDefault(s => s.Property.Name == propertyName) is not { } setter)
             {
                 return null;
             }
