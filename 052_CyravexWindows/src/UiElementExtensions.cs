@@ -292,10 +292,10 @@ namespace Cyravex.Windows
                 return;
             }
 
-            // Any handler type not listed above is treated as RoutedEventHandler; if the event
-            // uses some other type, AddEventHandler throws and the failure only reaches the assert
-            // in RegistEvent.
-            RegistEvent(element, eventInfo, new RoutedEventHandler(callbackMethod), autoUnregist);
+            // Any handler type not listed above is bound to the callback through its Invoke
+            // method; if that binding is not possible, a RoutedEventHandler is used and a failure
+            // only reaches the assert in RegistEvent.
+            RegistEvent(element, eventInfo, CreateHandler(eventInfo.EventHandlerType, callbackMethod), autoUnregist);
         }
 
         /// <summary>
@@ -376,7 +376,13 @@ namespace Cyravex.Windows
                 return;
             }
 
-            RegistEvent(element, eventInfo, new RoutedEventHandler((sender, args) => callbackMethod()), autoUnregist);
+            RegistEvent(element, eventInfo, CreateHandler(eventInfo.EventHandlerType, (sender, args) => callbackMethod()), autoUnregist);
+        }
+
+        private static Delegate CreateHandler(Type handlerType, Action<object, EventArgs> callback)
+        {
+            MethodInfo invoke = typeof(Action<object, EventArgs>).GetMethod(nameof(Action<object, EventArgs>.Invoke));
+            return Delegate.CreateDelegate(handlerType, callback, invoke, false) ?? new RoutedEventHandler(callback);
         }
 
         /// <summary>
@@ -434,9 +440,9 @@ namespace Cyravex.Windows
                 return;
             }
 
-            // Content elements always get a RoutedEventHandler; events that use another handler
-            // type fail inside the private overload and are reported only through the assert.
-            RegistEvent(element, eventInfo, new RoutedEventHandler((sender, args) => callbackMethod()), autoUnregist);
+            // Content elements get a handler of the event's own type where it can be bound;
+            // otherwise a RoutedEventHandler is used and failures are reported only through the assert.
+            RegistEvent(element, eventInfo, CreateHandler(eventInfo.EventHandlerType, (sender, args) => callbackMethod()), autoUnregist);
         }
 
         private static void RegistEvent(FrameworkContentElement element, EventInfo eventInfo, Delegate handler, bool autoUnregist = true)
