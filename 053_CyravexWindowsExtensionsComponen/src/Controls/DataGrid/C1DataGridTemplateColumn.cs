@@ -210,7 +210,7 @@ public class C1DataGridTemplateColumn : C1.WPF.DataGrid.DataGridTemplateColumn
         {
             // The type converter parses with the invariant culture, so a value like "1,5" can fail
             // here for a double.
-            obj = converter.ConvertFrom(value!);
+            obj = value == null || property.PropertyType.IsInstanceOfType(value) ? value! : converter.ConvertFrom(value!);
         }
         catch (Exception)
         {
