@@ -141,7 +141,7 @@ public partial class NumericBox
 
         // Copies an error template set through the style onto the control itself, so it is applied
         // by Validation.
-        var errorTemplateSetter = newStyle.Setters.Cast<Setter>().ToList()
+        var errorTemplateSetter = newStyle.Setters.OfType<Setter>().ToList()
             .FirstOrDefault(setter => setter.Property == System.Windows.Controls.Validation.ErrorTemplateProperty);
 
         if (errorTemplateSetter != null)
