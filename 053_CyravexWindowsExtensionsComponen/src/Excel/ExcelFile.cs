@@ -234,7 +234,9 @@ namespace Cyravex.Windows.Extensions.ComponentOne.Excel
                 return array2D;
             }).ContinueWith(result =>
             {
-                var excelResult = new ExcelResult(result.Result, (DataTable?)null);
+                var excelResult = result.IsFaulted
+                    ? new ExcelResult(result.Exception)
+                    : new ExcelResult(result.Result, (DataTable?)null);
                 callback(excelResult);
                 RaiseReadComplete(excelResult);
             });
@@ -690,19 +692,20 @@ namespace Cyravex.Windows.Extensions.ComponentOne.Excel
 
             var tasks = new List<Task>();
             var notExistingSheetsOrNoDatas = new List<XLSheet>();
+            var matchedTables = new List<DataTable>();
 
             // Each existing sheet is matched to the table with the same name. Matched tables are
-            // removed from DataToWrite inside the task, so the second pass below only creates
+            // removed from DataToWrite after the first pass, so the second pass below only creates
             // sheets for tables that had no sheet yet.
             foreach (XLSheet sheet in xlBook.Sheets)
             {
                 DataTable? updateDatas = settings.DataToWrite.Tables[sheet.Name];
                 if (updateDatas != null)
                 {
+                    matchedTables.Add(updateDatas);
                     tasks.Add(Task.Factory.StartNew(() =>
                     {
                         WriteDatas(sheet, updateDatas, settings);
-                        settings.DataToWrite.Tables.Remove(updateDatas);
                     }));
                 }
                 else
@@ -711,10 +714,11 @@ namespace Cyravex.Windows.Extensions.ComponentOne.Excel
                 }
             }
 
-            // The first pass must finish before DataToWrite.Tables is enumerated again, because
-            // its tasks remove tables from that collection.
+            // The first pass must finish before its matched tables are removed from
+            // DataToWrite.Tables and that collection is enumerated again.
             Task.WaitAll(tasks.ToArray());
             tasks.Clear();
+            matchedTables.ForEach(table => settings.DataToWrite.Tables.Remove(table));
 
             // Sheets with no matching table are kept unless RemoveObsoleteExistingContent is set.
             if (settings.RemoveObsoleteExistingContent)
@@ -929,12 +933,14 @@ namespace Cyravex.Windows.Extensions.ComponentOne.Excel
         /// <param name="callback">method which should be called after actions were handled successfull</param>
         public void WriteMigratedDataToFile(WriteExcelSettings writeExcelSettings, Action<bool> callback)
         {
-            // Tables[0] is read before the null check below, so DataToWrite must not be null when
-            // this is called.
-            DataTable dataToWrite = writeExcelSettings.DataToWrite.Tables[0];
+            // Tables[0] is read only when DataToWrite holds a table; otherwise the check below
+            // reports failure.
+            DataTable? dataToWrite = writeExcelSettings.DataToWrite?.Tables.Count > 0
+                ? writeExcelSettings.DataToWrite.Tables[0]
+                : null;
 
             // An Excel target needs a table name, because that name selects or names the sheet.
-            if (writeExcelSettings.DataToWrite == null || string.IsNullOrEmpty(writeExcelSettings.TargetPath) ||
+            if (dataToWrite == null || writeExcelSettings.DataToWrite == null || string.IsNullOrEmpty(writeExcelSettings.TargetPath) ||
                 (writeExcelSettings.TargetType == FileType.Excel && string.IsNullOrEmpty(dataToWrite.TableName)))
             {
                 callback(false);
