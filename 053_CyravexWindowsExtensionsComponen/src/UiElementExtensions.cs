@@ -40,14 +40,14 @@ namespace Cyravex.Windows.Extensions.ComponentOne
             }
 
             // Link-navigation events need a handler of exactly this generic type, so the callback
-            // is wrapped to match; every other event is assumed to take a routed-event handler.
+            // is wrapped to match; every other event gets a handler of its own declared type.
             if (eventInfo.EventHandlerType == typeof(EventHandler<RequestNavigateEventArgs>))
             {
                 Cyravex.Windows.UiElementExtensions.RegistEvent(element, eventInfo, new EventHandler<RequestNavigateEventArgs>(callbackMethod.Invoke), autoUnregist);
             }
             else
             {
-                Cyravex.Windows.UiElementExtensions.RegistEvent(element, eventInfo, new RoutedEventHandler(callbackMethod.Invoke), autoUnregist);
+                Cyravex.Windows.UiElementExtensions.RegistEvent(element, eventInfo, Delegate.CreateDelegate(eventInfo.EventHandlerType!, callbackMethod, typeof(Action<object, EventArgs>).GetMethod(nameof(Action<object, EventArgs>.Invoke))!), autoUnregist);
             }
         }
     }
