@@ -867,9 +867,9 @@ var currentFile = string.Empty;
 			}
 
 			var archiveName = Path.GetDirectoryName(archivePath);
-			// The target is not deleted when it is the archive's own folder, because that would
-			// delete the archive too. The comparison is an exact string match.
-			if(archiveName == null || archiveName.Equals(targetPath))
+			// The target is not deleted when it contains the archive at any depth, because that
+			// would delete the archive too. Full paths are compared, ignoring case.
+			if(archiveName == null || IsInsideFolder(targetPath, archivePath))
 				return ExtractArchive(archivePath, targetPath, null);
 
 			// Delete target directory
