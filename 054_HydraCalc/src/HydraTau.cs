@@ -383,12 +383,12 @@ namespace HydraCalc
                 double timeAverageTemp = timeAverageStart;
                 if (timeSinceStart >= windowSize)
                 {
-                    // Advances indexTemp while the next element lies completely before the window
-                    // start. getDuration returns 0 past either end, which keeps the lookahead
-                    // within bounds.
-                    while ((timeAverageTemp + getDuration(loadCycle, indexTemp + 1) + windowSize) <= timeSinceStart)
+                    // Advances indexTemp while the next element starts before the window start, so
+                    // that element indexTemp ends up straddling the window start. getDuration
+                    // returns 0 past either end, which keeps the reads within bounds.
+                    while ((timeAverageTemp + windowSize) < timeSinceStart)
                     {
-                        if (indexTemp >= loadCycle.Count)
+                        if (indexTemp >= i)
                         {
                             break;
                         }
