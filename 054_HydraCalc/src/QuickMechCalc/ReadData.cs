@@ -218,7 +218,7 @@ namespace HydraCalc.QuickMechCalc
             command.Parameters["@fr_gtyp"].Value = alldata.drv.getriebetyp;
             command.Parameters["@fr_bgr"].Value = alldata.drv.getriebebaugroesse;
 
-            // This reader is not closed on the success path.
+            // This reader is closed on both the success and the not-found path.
             alldata_search_frrad_data_set = command.ExecuteReader();
 
             if (alldata_search_frrad_data_set.HasRows)
@@ -234,6 +234,7 @@ namespace HydraCalc.QuickMechCalc
                 alldata_search_frrad_data_set.Close();
                 throw new ArgumentException("Data set for frad util not found");
             }
+            alldata_search_frrad_data_set.Close();
             alldata.mechutil.dataset_found = true;
             return true;
         }
