@@ -396,6 +396,7 @@ namespace ShaftCalcDemo
             Array.Clear(LgB, 0, LgB.Length);
             Array.Clear(LgA, 0, LgA.Length);
             Array.Clear(LgC, 0, LgC.Length);
+            Array.Clear(LgE, 0, LgE.Length);
             Array.Clear(LgY1, 0, LgY1.Length);
             Array.Clear(LgSteifC, 0, LgSteifC.Length);
             Array.Clear(LgSteifD, 0, LgSteifD.Length);
@@ -490,6 +491,11 @@ namespace ShaftCalcDemo
             Schmierstoffart = null;
             Nue40 = 0.0;
             Nue100 = 0.0;
+            Rho15 = 0.0;
+            Fzgkraftstufe = 0;
+            Graufleckentest = null;
+            Graufleckenstufe = 0;
+            LgLuft = 0;
 
             Array.Clear(Mbm, 0, Mbm.Length);
             Array.Clear(Mba, 0, Mba.Length);
@@ -506,6 +512,7 @@ namespace ShaftCalcDemo
             Array.Clear(LgFy, 0, LgFy.Length);
             Array.Clear(LgPhi, 0, LgPhi.Length);
             Array.Clear(SD, 0, SD.Length);
+            Array.Clear(SF, 0, SF.Length);
             // SDmin and SFmin are minimum safety factors. They are reset to a large value rather
             // than 0, so an unset minimum cannot be mistaken for a failed check.
             SDmin = 9.99999999E+07;
