@@ -180,9 +180,8 @@ namespace ShaftCalcDemo
 												   alldata.lag.ElementAt(itmp).v,
 												   alldata.lag.ElementAt(itmp).ec
 												   );
-							// Only six doubles are copied, so result[6] and therefore pv keep the
-							// cleared value of zero.
-							Marshal.Copy(p_result, result, 0, 6);
+							// All seven doubles are copied, including pv in result[6].
+							Marshal.Copy(p_result, result, 0, 7);
 
 							alldata.lag.ElementAt(itmp).fs = result[0];			 //fo,ff in smg0167: hier fo=R_B_max fs=S_I
 							alldata.lag.ElementAt(itmp).lh10 = result[1];         // result[1]: Lebensdauer LH10
