@@ -754,7 +754,7 @@ namespace ShaftCalcDemo
         /// Methode:	dll_get_forces
         /// </summary>
         [System.Runtime.InteropServices.DllImportAttribute("SGM_0387.dll", EntryPoint = "#16")]
-        public static extern int dll_get_forces(int nr_f, Double ft, Double fr, Double fa, Double rf);
+        public static extern int dll_get_forces(int nr_f, ref Double ft, ref Double fr, ref Double fa, ref Double rf);
 
         /// <summary>
         /// Methode:	dll_get_reaction
@@ -795,7 +795,7 @@ namespace ShaftCalcDemo
         /// Methode:	dll_write_data
         /// </summary>
         [System.Runtime.InteropServices.DllImportAttribute("SGM_0387.dll", EntryPoint = "#21")]
-        public static extern int dll_write_data(char file_name);
+        public static extern int dll_write_data([MarshalAs(UnmanagedType.BStr)] String file_name);
 
 
         /// <summary>
