@@ -387,8 +387,8 @@ public class HydraShaftCalcAdapter : IHydraShaftCalc, IDisposable
 
         BearingLifetimeCalc bearinglifetimecalc = new BearingLifetimeCalc();
         tst = bearinglifetimecalc.compute_all_shafts(alldata, result_brg);
-        // Only type "E" takes the single-stage path here.
-        if (alldata.drv.getriebetyp == "E")
+        // Types "E" and "S" take the single-stage path here.
+        if ((alldata.drv.getriebetyp == "E") || (alldata.drv.getriebetyp == "S"))
         {   //single Stage Gearbox 
             tmpchecklh10 = result_brg.lh10.GetRange(1, 1).SelectMany(item => item).Min();
             tmpchecklh10aDin = result_brg.lh10aDin.GetRange(1, 1).SelectMany(item => item).Min();
