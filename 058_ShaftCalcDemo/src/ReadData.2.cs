@@ -112,6 +112,7 @@ public partial class ReadData
         alldata.wle.ElementAt(ishaft).anzahl_kerben = 15; alldata.wle.ElementAt(ishaft).dataset_found = false;
         SQLiteDataReader myReader = myCommand.ExecuteReader();
         Boolean ready = false;
+        Boolean accepted = false;
         if (myReader.HasRows)
         {
             double min_ue_abw = Double.MaxValue;
@@ -132,6 +133,7 @@ public partial class ReadData
                     else
                         min_ue_abw = abw;
                 }
+                accepted = true;
                 alldata.wle.ElementAt(ishaft).gtyp = ConvertToType('s', myReader["wl_gtyp"]);
                 alldata.wle.ElementAt(ishaft).gstufen = ConvertToType('s', myReader["wl_stufen"]);
                 alldata.wle.ElementAt(ishaft).bgr = ConvertToType('s', myReader["wl_bgr"]);
@@ -156,6 +158,13 @@ public partial class ReadData
                 // Sixteen notch positions match the sixteen column groups wl_..1 to wl_..16 read
                 // in the loop below.
                 alldata.wle.ElementAt(ishaft).anzahl_kerben = 16;
+                alldata.wle.ElementAt(ishaft).pos.Clear(); alldata.wle.ElementAt(ishaft).d_nenn.Clear(); alldata.wle.ElementAt(ishaft).kerbtyp.Clear();
+                alldata.wle.ElementAt(ishaft).d.Clear(); alldata.wle.ElementAt(ishaft).d1.Clear(); alldata.wle.ElementAt(ishaft).da.Clear(); alldata.wle.ElementAt(ishaft).di.Clear();
+                alldata.wle.ElementAt(ishaft).r.Clear(); alldata.wle.ElementAt(ishaft).rz.Clear(); alldata.wle.ElementAt(ishaft).k1b.Clear(); alldata.wle.ElementAt(ishaft).k1s.Clear();
+                alldata.wle.ElementAt(ishaft).beta_zd.Clear(); alldata.wle.ElementAt(ishaft).beta_b.Clear(); alldata.wle.ElementAt(ishaft).beta_tau.Clear();
+                alldata.wle.ElementAt(ishaft).mbm.Clear(); alldata.wle.ElementAt(ishaft).mba.Clear(); alldata.wle.ElementAt(ishaft).mbx.Clear();
+                alldata.wle.ElementAt(ishaft).fzm.Clear(); alldata.wle.ElementAt(ishaft).fza.Clear(); alldata.wle.ElementAt(ishaft).fzx.Clear();
+                alldata.wle.ElementAt(ishaft).ttm.Clear(); alldata.wle.ElementAt(ishaft).tta.Clear(); alldata.wle.ElementAt(ishaft).ttx.Clear();
                 for (int i = 0; i <= 15; i++)
                 {
                     alldata.wle.ElementAt(ishaft).pos.Add(ConvertToType('d', myReader[string.Format("wl_k_pos{0}", i + 1)]));
@@ -194,6 +203,11 @@ public partial class ReadData
             throw new System.ArgumentException("Data set ft2 (Wellen) not found!");
         }
 
+        if (!accepted)
+        {
+            myReader.Close();
+            throw new System.ArgumentException("Data set ft2 (Wellen) not found!");
+        }
         alldata.wle.ElementAt(ishaft).dataset_found = true;
 
         myReader.Close();
