@@ -71,7 +71,7 @@ namespace ShaftCalcDemo
 						alldata.imd.art_lagerung[ishaft] = "n";
 					}
 				}
-				if (alldata.drv.getriebetyp == "K" && alldata.drv.getriebetyp == "H" && alldata.drv.stufenzahl == "D")
+				if (alldata.drv.getriebetyp == "K" || (alldata.drv.getriebetyp == "H" && alldata.drv.stufenzahl == "D"))
 				{
 					alldata.imd.art_lagerung[ishaft] = null;
 				}
@@ -129,8 +129,8 @@ namespace ShaftCalcDemo
 			command.Parameters["@lr_richtung"].Value = alldata.drv.seite_abtrieb;
 			command.Parameters["@lr_montage"].Value = mountNorm;
 			SQLiteDataReader reader = command.ExecuteReader();
-			// An empty result throws. If rows exist but every one is skipped, no fields are
-			// written and dataset_found is still set true.
+			// An empty result throws, and so do rows of which every one is skipped.
+			bool accepted = false;
 			if (reader.HasRows)
 			{
 				double bestDeviation = double.MaxValue;
@@ -156,38 +156,39 @@ namespace ShaftCalcDemo
 					{
 						continue;
 					}
+					double deviation = 0.0;
+					double deviationInput = 0.0;
 					if (ratioColumn != null)
 					{
 						// A row is skipped when its relative ratio deviation exceeds
 						// maxDeviationUebersetzung, or when its deviation is not below
 						// bestDeviation. Example: ratio 4.0 against a column value of 4.2 gives
 						// deviation 0.2 and relative deviation 0.05.
-						double deviation = Math.Abs(ConvertToDouble(reader[ratioColumn]) - ratio);
+						deviation = Math.Abs(ConvertToDouble(reader[ratioColumn]) - ratio);
 						if (Math.Abs(deviation / ratio) > maxDeviationUebersetzung)
 						{
-							bestDeviation = deviation;
 							continue;
 						}
 						if (deviation >= bestDeviation)
 						{
-							bestDeviation = deviation;
 							continue;
 						}
 					}
 					if (ratioColumnInput != null)
 					{
-						double deviationInput = Math.Abs(ConvertToDouble(reader[ratioColumnInput]) - ratioInput);
+						deviationInput = Math.Abs(ConvertToDouble(reader[ratioColumnInput]) - ratioInput);
 						if (Math.Abs(deviationInput / ratioInput) > maxDeviationUebersetzung)
 						{
-							bestDeviationInput = deviationInput;
 							continue;
 						}
 						if (deviationInput >= bestDeviationInput)
 						{
-							bestDeviationInput = deviationInput;
 							continue;
 						}
 					}
+					bestDeviation = deviation;
+					bestDeviationInput = deviationInput;
+					accepted = true;
 					// Every row that passes the filters overwrites these fields, so the last
 					// accepted row decides the result.
 					alldata.lrg.ElementAt(ishaft).gtyp = ConvertToType('s', reader["lr_gtyp"]);
@@ -267,6 +268,11 @@ namespace ShaftCalcDemo
 				}
 			}
 			else
+			{
+				reader.Close();
+				throw new ArgumentException("Data set ft3 (Lagerung) not found!");
+			}
+			if (!accepted)
 			{
 				reader.Close();
 				throw new ArgumentException("Data set ft3 (Lagerung) not found!");
