@@ -58,9 +58,9 @@ namespace ShaftCalcStandard
             cmd.Parameters["@getriebetyp"].Value = gearboxType;
             cmd.Parameters["@baugroesse"].Value = gearboxSize;
             cmd.Parameters["@wellentyp"].Value = gearboxOutputShaftType;
-            // Diameter is passed in mm and stored in micrometres; adding 0.5 before conversion
-            // rounds, so 42.0 mm becomes 42000 and 41.9996 mm also 42000.
-            int wellendurchmesser_mu = Convert.ToInt32(gearboxOutputShaftDiameter * 1000 + 0.5);
+            // Diameter is passed in mm and stored in micrometres; Convert.ToInt32 rounds to the
+            // nearest value, so 42.0 mm becomes 42000 and 41.9996 mm also 42000.
+            int wellendurchmesser_mu = Convert.ToInt32(gearboxOutputShaftDiameter * 1000);
             cmd.Parameters["@wellendurchmesser_mu"].Value = wellendurchmesser_mu;
             cmd.Parameters["@wellenlaenge"].Value = gearboxOutputShaftLength;
             SQLiteDataReader rdr = cmd.ExecuteReader();
