@@ -192,20 +192,19 @@ namespace ShaftCalcDemo
 
                 SGM0264Functions.dll_set_din743(alldata.wle.ElementAt(ishaft).lastfall, 1, 1, 15, 0); // Lastfallgruppe Betriebsfestigkeit
 
-                // The error code from execute is stored but never looked at, so Sd and Sf are read
-                // even after a failed run.
+                // A nonzero error code from execute stops the run before Sd and Sf are read.
                 feh = SGM0264Functions.dll_execute();
+                if (feh != 0)
+                    return false;
 
             	// Calling set with l_set 0 reads result index 43 (Sd) and 44 (Sf) instead of
             	// writing them.
             	alldata.wle.ElementAt(ishaft).sd.Add(SGM0264Functions.dll_set_din743(0.0, 0, 0, 43, 0)); // Sd	
                 alldata.wle.ElementAt(ishaft).sf.Add(SGM0264Functions.dll_set_din743(0.0, 0, 0, 44, 0));  // Sf
 
-                // sd[inotch] only matches the value just added if the shaft's lists held exactly
-                // inotch entries before this call. Skipped notches or values left over from an
-                // earlier run shift the positions, and a short list throws, which returns false.
-                if (alldata.wle.ElementAt(ishaft).sd[inotch] < result_wle.Sd_min) { result_wle.Sd_min = alldata.wle.ElementAt(ishaft).sd[inotch]; }
-                if (alldata.wle.ElementAt(ishaft).sf[inotch] < result_wle.Sf_min) { result_wle.Sf_min = alldata.wle.ElementAt(ishaft).sf[inotch]; }
+                // The values just added are the last entries of the shaft's lists.
+                if (alldata.wle.ElementAt(ishaft).sd.Last() < result_wle.Sd_min) { result_wle.Sd_min = alldata.wle.ElementAt(ishaft).sd.Last(); }
+                if (alldata.wle.ElementAt(ishaft).sf.Last() < result_wle.Sf_min) { result_wle.Sf_min = alldata.wle.ElementAt(ishaft).sf.Last(); }
 
                 return true ;
             }
