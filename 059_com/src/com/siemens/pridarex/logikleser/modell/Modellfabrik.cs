@@ -451,9 +451,9 @@ public class Modellfabrik
             // pr�fe ob im mlfw-Pfad als mlfw-Datei oder Hierarchie
             if (datenquellentyp == TEXTDATEI)
             {
-                // A directory with the ".mlfw" suffix also counts as existing, next to a plain
-                // model file.
-                return System.IO.Directory.Exists(mlfwPfad + hierarchieUndAttribut + ".mlfw") || System.IO.File.Exists(mlfwPfad + hierarchieUndAttribut + ".mlfw");
+                // A hierarchy directory of that name also counts as existing, next to a plain
+                // model file with the ".mlfw" suffix.
+                return System.IO.Directory.Exists(mlfwPfad + hierarchieUndAttribut) || System.IO.File.Exists(mlfwPfad + hierarchieUndAttribut + ".mlfw");
             }
             else if (datenquellentyp == RESSOURCE)
             {
@@ -697,7 +697,7 @@ public class Modellfabrik
         {
             throw new UnladbarException(UnladbarException.ATTRIBUTE_NET_ERROR, hierarchie);
         }
-        string[] directory = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.ToList(System.IO.Directory.GetFiles(mlfwPfad + hierarchie)), (System.Func<string, string>)((f2) =>
+        string[] directory = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.ToList(System.IO.Directory.GetFileSystemEntries(mlfwPfad + hierarchie)), (System.Func<string, string>)((f2) =>
         {
             // Extensions are dropped so a subfolder and a model file of the same name give the
             // same entry.
@@ -722,10 +722,9 @@ public class Modellfabrik
                 string relative = hierarchie + "/";
                 if (relative.StartsWith("/", System.StringComparison.Ordinal))
                 {
-                    // A leading slash from an empty hierarchy is removed; this replaces every
-                    // slash in the prefix, which only matters at top level where the prefix is
-                    // just "/".
-                    relative = relative.Replace("/", "");
+                    // A leading slash from an empty hierarchy is removed; inner slashes of the
+                    // prefix stay in place.
+                    relative = relative.Substring(1);
                 }
                 // Each file is resolved through getAttributsnetz, so its whole network is added
                 // and duplicates are removed per file.
