@@ -329,7 +329,7 @@ namespace MitaNia.SizerAdapter
                                $"ResultStatus: {ObjectToString(ResultState.Invalid)}");
                 }
 
-                return findErrorInMlfb(cultureInfo, defaultModels, mlfbWitOption, staticUtils);
+                return findErrorInMlfb(cultureInfo, defaultModels, mergeMlfbAndOptions(orderNumbers.PrimaryOrderNumber.Replace("-", "").Substring(0, 16), staticUtils), staticUtils);
             }
             catch (com.siemens.mlfw.bfpf.BfpfException bfpfex)
             {
