@@ -197,7 +197,7 @@ namespace MitaNia.SizerAdapter.Models
         {
             // Option list, order numbers and result status are compared by reference.
             // ConfigConsequence is not part of equality.
-            return OptionCollectionList == other.OptionCollectionList && this.OrderNumbers == other.OrderNumbers && this.ResultStatus == other.ResultStatus;
+            return other is not null && OptionCollectionList == other.OptionCollectionList && this.OrderNumbers == other.OrderNumbers && this.ResultStatus == other.ResultStatus;
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace MitaNia.SizerAdapter.Models
         public bool Equals(IConfigurationStatus? other)
         {
             // Both members are compared by reference, and the primary order number is ignored.
-            return ResultStatus == other.ResultStatus && ConfigurationConsequence == other.ConfigurationConsequence;
+            return other is not null && ResultStatus == other.ResultStatus && ConfigurationConsequence == other.ConfigurationConsequence;
         }
     }
 }
