@@ -131,12 +131,12 @@ namespace MitaNia.SizerAdapter.Models
             // shared, and Expected is not carried over.
             List<IOptionValue> optionValueListClone = new List<IOptionValue>();
 
-            foreach (IOptionValue optionValue in OptionValueList)
+            foreach (IOptionValue optionValue in OptionValueList ?? Array.Empty<IOptionValue>())
             {
                 optionValueListClone.Add(optionValue.Clone());
             }
 
-            return new Option(OptionId, GroupName, OptionName, optionValueListClone, Selected?.Clone(), RenderType, HelpPageUri, Visible, ReadOnly);
+            return new Option(OptionId, GroupName, OptionName, OptionValueList is null ? null : optionValueListClone, Selected?.Clone(), RenderType, HelpPageUri, Visible, ReadOnly);
         }
 
         /// <summary>
@@ -165,16 +165,39 @@ namespace MitaNia.SizerAdapter.Models
             }
 
             // Strings compare by value, and HelpPageUri does too because Uri overloads ==.
-            // OptionValueList is interface-typed, so == compares identity, not contents. Expected
+            // OptionValueList is compared element by element. Expected
             // is not compared.
             return OptionId == other.OptionId
                 && GroupName == other.GroupName
                     && OptionName == other.OptionName
                         && Visible == other.Visible
                             && ReadOnly == other.ReadOnly
-                                && OptionValueList == other.OptionValueList
+                                && ListsEqual(OptionValueList, other.OptionValueList)
                                     && RenderType == other.RenderType
                                         && HelpPageUri == other.HelpPageUri;
+        }
+
+        private static bool ListsEqual(IReadOnlyList<IOptionValue>? a, IReadOnlyList<IOptionValue>? b)
+        {
+            if (a is null || b is null)
+            {
+                return a is null && b is null;
+            }
+
+            if (a.Count != b.Count)
+            {
+                return false;
+            }
+
+            for (int i = 0; i < a.Count; i++)
+            {
+                if (!(a[i]?.Equals(b[i]) ?? b[i] is null))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
     }
 }
