@@ -133,11 +133,11 @@ namespace MitaNia.SizerAdapter.Models
                 return false;
             }
 
-            // SecondaryOrderNumberData is interface-typed, so == needs the same instance;
-            // separately created order data with equal content does not match. ImageHelpUri
+            // SecondaryOrderNumberData is compared through its own Equals, so separately created
+            // order data with equal content matches. ImageHelpUri
             // compares by value through Uri's == operator. Expected, ContextDependencies and the
             // help texts are not compared.
-            return SecondaryOrderNumberData == other.SecondaryOrderNumberData && Id == other.Id && Value == other.Value && Visible == other.Visible && Changeable == other.Changeable && ImageHelpUri == other.ImageHelpUri;
+            return (SecondaryOrderNumberData?.Equals(other.SecondaryOrderNumberData) ?? other.SecondaryOrderNumberData is null) && Id == other.Id && Value == other.Value && Visible == other.Visible && Changeable == other.Changeable && ImageHelpUri == other.ImageHelpUri;
         }
     }
 }
