@@ -80,10 +80,10 @@ namespace MitaNia.SizerAdapter.Models
                     hashOrderNumberList += element.GetHashCode();
                 }
             }
-            // A null PrimaryOrderNumber or BaseTypeOrderNumber throws here, although Equals
+            // A null PrimaryOrderNumber or BaseTypeOrderNumber adds nothing here, since Equals
             // accepts nulls.
-            hashOrderNumberList += PrimaryOrderNumber.GetHashCode();
-            hashOrderNumberList += BaseTypeOrderNumber.GetHashCode();
+            hashOrderNumberList += PrimaryOrderNumber?.GetHashCode() ?? 0;
+            hashOrderNumberList += BaseTypeOrderNumber?.GetHashCode() ?? 0;
 
 
             return hashOrderNumberList;
