@@ -45,9 +45,9 @@ namespace MitaNia.SizerAdapter
 
         public bool Equals(IOptionCollection other)
         {
-            // OptionList is compared by reference, so a clone never equals its source unless both
-            // lists are the same instance.
-            return CollectionName == other.CollectionName && OptionList == other.OptionList &&
+            // OptionList is compared by content, so a clone equals its source.
+            return CollectionName == other.CollectionName &&
+                (OptionList == other.OptionList || (OptionList != null && other.OptionList != null && OptionList.SequenceEqual(other.OptionList))) &&
                 ConnectedOrderNumber == other.ConnectedOrderNumber;
         }
     }
