@@ -210,10 +210,10 @@ namespace MitaNia.SizerAdapter
                     {
                         var clone = CloneAndSetVisible(optionValue);
                         newOptionValueList.Add(clone);
-                        // Colour values are always visible. RAL7030 counts as selected, and a
-                        // later value contained in the order overwrites the selection, so the last
-                        // match in list order wins.
-                        if (primaryOrderNumber.Contains(optionValue.Id) || optionValue.Id == "RAL7030")
+                        // Colour values are always visible. RAL7030 counts as selected only while
+                        // nothing else is selected, so a value contained in the order wins over
+                        // the default regardless of list order.
+                        if (primaryOrderNumber.Contains(optionValue.Id) || (optionValue.Id == "RAL7030" && selected == null))
                         {
                             selected = clone;
                         }
