@@ -382,7 +382,7 @@ namespace SizerAdapter
                  * If the brute force position does not contain the original mlfb, fill the first possibility to the MLFB
                  * to prevent the MLFB from being incomplete
                  */
-                if (!bruteForceResultClean.Contains(mlfb.Substring(0, 16).ToCharArray()[i - 1]))
+                if (bruteForceResultClean.Length > 0 && !bruteForceResultClean.Contains(mlfb.Substring(0, 16).ToCharArray()[i - 1]))
                 {
                     /* Set first option to last position, if it's not contained in the brute force result
                      * because we need to show the customer errors pointing to a specific position, which is
