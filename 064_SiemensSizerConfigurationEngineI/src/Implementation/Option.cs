@@ -37,7 +37,7 @@ public sealed class Option : IOption
     {
         var optionValues = this.OptionValueList is null
             ? null
-            : new List<IOptionValue?>(this.OptionValueList.Select(s => s.Clone()));
+            : new List<IOptionValue?>(this.OptionValueList.Select(s => s?.Clone()));
         return new Option(this.OptionId, this.GroupName, this.OptionName, optionValues, Selected?.Clone(),
             this.RenderType, this.HelpPageUri, this.Visible, this.ReadOnly);
     }
@@ -99,7 +99,7 @@ public sealed class Option : IOption
             hash = hash * -1521134295 + (this.OptionId?.GetHashCode() ?? 0);
             hash = hash * -1521134295 + (this.GroupName?.GetHashCode() ?? 0);
             hash = hash * -1521134295 + (this.OptionName?.GetHashCode() ?? 0);
-            hash = hash * -1521134295 + (this.OptionValueList?.Aggregate(0, (val, item) => item.GetHashCode()) ?? 0);
+            hash = hash * -1521134295 + (this.OptionValueList?.Aggregate(0, (val, item) => item?.GetHashCode() ?? 0) ?? 0);
             hash = hash * -1521134295 + (this.Selected?.GetHashCode() ?? 0);
             hash = hash * -1521134295 + (this.HelpPageUri?.GetHashCode() ?? 0);
             return hash;
