@@ -41,6 +41,6 @@ public class OptionCollection : IOptionCollection
     public override int GetHashCode()
     {
         // The name is hashed as its character sequence: null gives 0 and an empty name gives 1.
-        return HashCode.Combine(this.CollectionName.GetEnumerableHashCode(), this.OptionList, this.ConnectedOrderNumber);
+        return HashCode.Combine(this.CollectionName.GetEnumerableHashCode(), this.OptionList.GetEnumerableHashCode(), this.ConnectedOrderNumber);
     }
 }
