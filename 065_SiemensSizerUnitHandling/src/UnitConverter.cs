@@ -2469,13 +2469,13 @@ namespace Siemens.Sizer.UnitHandling
 							result = value * 1000;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_cm:
-							result = value * 100000;
+							result = value * 10;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_m:
 							result = value * 1e06;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_cm:
-							result = value * 1e08;
+							result = value * 1e04;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2492,13 +2492,13 @@ namespace Siemens.Sizer.UnitHandling
 							result = value / 1000;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_cm:
-							result = value * 100;
+							result = value / 100;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_m:
 							result = value * 1000;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_cm:
-							result = value * 1e05;
+							result = value * 10;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2512,13 +2512,13 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.ConveyorMass_kg_per_cm:
 							break;
 						case Ids.UnitId.ConveyorMass_t_per_m:
-							result = value / 100000;
+							result = value / 10;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_m:
-							result = value / 100;
+							result = value * 100;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_m:
-							result = value * 10;
+							result = value * 100000;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_cm:
 							result = value * 1000;
@@ -2541,10 +2541,10 @@ namespace Siemens.Sizer.UnitHandling
 							result = value / 1000;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_cm:
-							result = value / 10;
+							result = value / 100000;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_cm:
-							result = value * 100;
+							result = value / 100;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
@@ -2558,16 +2558,16 @@ namespace Siemens.Sizer.UnitHandling
 						case Ids.UnitId.ConveyorMass_g_per_cm:
 							break;
 						case Ids.UnitId.ConveyorMass_t_per_m:
-							result = value / 1e08;
+							result = value / 1e04;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_m:
-							result = value / 100000;
+							result = value / 10;
 							break;
 						case Ids.UnitId.ConveyorMass_kg_per_cm:
 							result = value / 1000;
 							break;
 						case Ids.UnitId.ConveyorMass_g_per_m:
-							result = value / 100;
+							result = value * 100;
 							break;
 						default:
 							throw new ArgumentException($"Unit {sourceUnit.ToString()} not convertable (or forgotten to convert) to unit {targetUnit.ToString()}");
