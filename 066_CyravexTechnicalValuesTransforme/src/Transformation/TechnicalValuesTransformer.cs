@@ -117,7 +117,7 @@ internal class TechnicalValuesTransformer : ITechnicalValuesTransformer
             int key = 0;
 
             // first 6 entries are used to generate the key
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < 6 && i < techBitArray.Length; i++)
             {
                 if (techBitArray[i])
                 {
