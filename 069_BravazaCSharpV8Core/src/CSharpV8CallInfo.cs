@@ -1945,7 +1945,7 @@ namespace Bravaza.CSharpV8.Core
       // '.' whatever the thread culture is.
       if (!number.TryFormat(target, out var written, [], CultureInfo.InvariantCulture))
       {
-        return written + 1;
+        return number.ToString(CultureInfo.InvariantCulture).Length;
       }
 
       return written;
