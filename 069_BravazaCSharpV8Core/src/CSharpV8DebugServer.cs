@@ -60,11 +60,11 @@ namespace Bravaza.CSharpV8.Core
         {
             if (_serverThread == null)
             {
-                _serverThread = new Thread(async () =>
+                _serverThread = new Thread(() =>
                 {
                     try
                     {
-                        await Listen().ConfigureAwait(false);
+                        Listen().GetAwaiter().GetResult();
                     }
                     catch (Exception ex) when (ex is InvalidOperationException or ObjectDisposedException || ex.InnerException is ObjectDisposedException)
                     {
@@ -219,8 +219,8 @@ namespace Bravaza.CSharpV8.Core
                 return;
             }
 
-            var wsContext = await context.AcceptWebSocketAsync(null).ConfigureAwait(false);
-            if (_webSocket == null)
+            var wsContext = _webSocket == null ? await context.AcceptWebSocketAsync(null).ConfigureAwait(false) : null;
+            if (wsContext != null)
             {
                 _webSocket = wsContext.WebSocket;
                 _onConnect(true);
