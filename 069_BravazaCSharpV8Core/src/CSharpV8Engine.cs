@@ -20,10 +20,6 @@ public sealed partial class CSharpV8Engine : IDisposable
     private unsafe CSharpV8EngineInternal* _handle;
     private bool _disposed;
 
-    /// <summary>
-    /// This is also true when native creation failed in a constructor, because the handle is left
-    /// null in that case.
-    /// </summary>
     public unsafe bool IsDisposed => _handle == null;
 
     /// <summary>
@@ -33,18 +29,21 @@ public sealed partial class CSharpV8Engine : IDisposable
     /// <param name="debugPort">Sets the port to use if the engine is in debug mode</param>
     /// <param name="remoteDebug">Enables remote debugging when true</param>
     /// <param name="pauseOnStart">Requests that the debugger pause execution initially</param>
-    /// <exception cref="CSharpV8Exception">Thrown when the native engine can't be created.</exception>
+    /// <exception cref="InvalidOperationException">Thrown when the native engine can't be created.</exception>
     public unsafe CSharpV8Engine(bool enableDebug = false, int debugPort = 32899, bool remoteDebug = false, bool pauseOnStart = false)
     {
         _tasks = new ConcurrentDictionary<IntPtr, TaskCompletionSource<object?>>();
         _runtime = new CSharpV8Runtime(enableDebug, debugPort, remoteDebug, pauseOnStart, null, null);
         _runtimeOwned = true;
 
-        // A non-zero status means creation failed. The handle is forced to null so IsDisposed
-        // reports true rather than the engine holding an undefined pointer.
+        // A non-zero status means creation failed. The handle is forced to null, the owned runtime
+        // is released and the constructor throws.
         if (CSharpV8Library.CSharpV8Runtime_CreateEngine(_runtime.Handle, out _handle) != 0)
         {
             _handle = (CSharpV8EngineInternal*)IntPtr.Zero;
+            _runtime.Dispose();
+            GC.SuppressFinalize(this);
+            throw new InvalidOperationException("The native engine could not be created.");
         }
 
         _callbacks = new List<GCHandle>();
@@ -62,7 +61,7 @@ public sealed partial class CSharpV8Engine : IDisposable
     /// Create a new engine with given runtime.
     /// </summary>
     /// <param name="runtime">Runtime to use to create the engine.</param>
-    /// <exception cref="CSharpV8Exception">Thrown when the native engine can't be created.</exception>
+    /// <exception cref="InvalidOperationException">Thrown when the native engine can't be created.</exception>
     internal unsafe CSharpV8Engine(CSharpV8Runtime runtime)
     {
         // In this constructor the native engine is created before the other fields are assigned.
@@ -71,6 +70,8 @@ public sealed partial class CSharpV8Engine : IDisposable
         if (CSharpV8Library.CSharpV8Runtime_CreateEngine(runtime.Handle, out _handle) != 0)
         {
             _handle = (CSharpV8EngineInternal*)IntPtr.Zero;
+            GC.SuppressFinalize(this);
+            throw new InvalidOperationException("The native engine could not be created.");
         }
 
         _tasks = new ConcurrentDictionary<IntPtr, TaskCompletionSource<object?>>();
