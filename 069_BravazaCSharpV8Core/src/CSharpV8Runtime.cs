@@ -29,8 +29,10 @@ public sealed unsafe class CSharpV8Runtime : IDisposable
             pauseOnStart ? 1 : 0,
             out Handle) != 0)
         {
-            // A failed create leaves Handle null, so later native calls get a null runtime.
+            // A failed create leaves no usable runtime, so construction fails.
             Handle = null;
+            GC.SuppressFinalize(this);
+            throw new InvalidOperationException("Failed to create the V8 runtime.");
         }
         _callbacks = [];
         _engines = [];
