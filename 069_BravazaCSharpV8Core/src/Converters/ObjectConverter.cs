@@ -9,7 +9,8 @@ public class ObjectConverter : JsonConverter<object>
     public override bool HandleNull => true;
 
     /// <summary>
-    /// Every number is read as a double; string and other tokens go to GetString.
+    /// Every number is read as a double; objects and arrays are read as a JsonElement;
+    /// string and other tokens go to GetString.
     /// </summary>
     public override object? Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) => reader.TokenType switch
     {
@@ -17,6 +18,7 @@ public class ObjectConverter : JsonConverter<object>
         JsonTokenType.Number => reader.GetDouble(),
         JsonTokenType.Null => reader.GetString(),
         JsonTokenType.None => null,
+        JsonTokenType.StartObject or JsonTokenType.StartArray => JsonElement.ParseValue(ref reader),
         _ => reader.GetString()
     };
 
