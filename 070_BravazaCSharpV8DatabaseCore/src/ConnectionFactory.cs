@@ -123,8 +123,8 @@ public sealed class ConnectionFactory
     }
 
     /// <summary>
-    /// Only Sqlite is actually opened; any other provider returns true without contacting the
-    /// server.
+    /// Sqlite is opened directly; any other provider is opened against its server, and a failure
+    /// returns false.
     /// </summary>
     public bool TestConnection(
         string provider,
@@ -148,8 +148,12 @@ public sealed class ConnectionFactory
                 using var connection = _sqliteConnectionFactory.CreateConnection(connectionString, false);
                 connection.Open();
             }
+            else
+            {
+                using var connection = CreateOpenConnection(provider, connectionString);
+            }
         }
-        catch (SqliteException)
+        catch (DbException)
         {
             return false;
         }
