@@ -926,20 +926,20 @@ namespace Bravaza.CSharpV8.Database.Core
                     break;
 
                 case Guid gui:
-                    sql.AppendFormat(CultureInfo.InvariantCulture, "{0:D}", gui);
+                    sql.AppendFormat(CultureInfo.InvariantCulture, "'{0:D}'", gui);
                     break;
 
                 case DateTime dat:
-                    // Dates are written without surrounding quotes.
-                    sql.AppendFormat(CultureInfo.InvariantCulture, "{0:o}", dat);
+                    // Dates are written inside single quotes.
+                    sql.AppendFormat(CultureInfo.InvariantCulture, "'{0:o}'", dat);
                     break;
 
                 case DateTimeOffset ofs:
-                    sql.AppendFormat(CultureInfo.InvariantCulture, "{0:o}", ofs);
+                    sql.AppendFormat(CultureInfo.InvariantCulture, "'{0:o}'", ofs);
                     break;
 
                 case TimeSpan spa:
-                    sql.AppendFormat(CultureInfo.InvariantCulture, "{0:c}", spa);
+                    sql.AppendFormat(CultureInfo.InvariantCulture, "'{0:c}'", spa);
                     break;
 
                 case byte[] _:
@@ -1431,13 +1431,27 @@ namespace Bravaza.CSharpV8.Database.Core
                 else
                 {
                     // SQL Server, MySQL or PostgreSQL
+                    if (string.IsNullOrEmpty(schema))
+                    {
+                        command.CommandText = connection switch
+                        {
+                            SqlConnection => "SELECT SCHEMA_NAME()",
+                            MySqlConnection => "SELECT DATABASE()",
+                            NpgsqlConnection => "SELECT current_schema()",
+                            _ => ""
+                        };
+                        if (!string.IsNullOrEmpty(command.CommandText))
+                        {
+                            schema = command.ExecuteScalar() as string;
+                        }
+                    }
                     foreach (DataRow row in connection.GetSchema("Tables").Rows)
                     {
                         var tableName = row["TABLE_NAME"] as string;
                         var tableSchema = row["TABLE_SCHEMA"] as string;
                         if (!string.IsNullOrEmpty(tableName))
                         {
-                            if (string.IsNullOrEmpty(tableSchema) || tableSchema == schema)
+                            if (string.IsNullOrEmpty(schema) || string.IsNullOrEmpty(tableSchema) || tableSchema == schema)
                             {
                                 list.Add(tableName);
                             }
