@@ -177,7 +177,7 @@ namespace Bravaza.CSharpV8.Database.Core
             var readType = GetDatabaseReadType(reader.GetFieldType(index));
             return readType switch
             {
-                DatabaseReadType.String => reader.GetString(index).Length > 0 && reader.GetString(index) != "false" && reader.GetString(index) != "0",
+                DatabaseReadType.String => reader.GetString(index).Length > 0 && !string.Equals(reader.GetString(index), "false", StringComparison.OrdinalIgnoreCase) && reader.GetString(index) != "0",
                 DatabaseReadType.Bool => reader.GetBoolean(index),
                 DatabaseReadType.Char => reader.GetChar(index) != 0,
                 DatabaseReadType.Byte => reader.GetByte(index) != 0,
@@ -771,7 +771,7 @@ namespace Bravaza.CSharpV8.Database.Core
             var readType = GetDatabaseReadType(reader.GetFieldType(index));
             return readType switch
             {
-                DatabaseReadType.String => reader.GetString(index).Length > 0 && reader.GetString(index) != "false" && reader.GetString(index) != "0",
+                DatabaseReadType.String => reader.GetString(index).Length > 0 && !string.Equals(reader.GetString(index), "false", StringComparison.OrdinalIgnoreCase) && reader.GetString(index) != "0",
                 DatabaseReadType.Bool => reader.GetBoolean(index),
                 DatabaseReadType.Char => reader.GetChar(index) != 0,
                 DatabaseReadType.Byte => reader.GetByte(index) != 0,
