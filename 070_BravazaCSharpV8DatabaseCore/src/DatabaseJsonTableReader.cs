@@ -103,8 +103,8 @@ public static class DatabaseJsonTableReader
         }
 
         // A column without a configured DataType takes it from the reader field at the same
-        // position. This uses i, not the image-shifted index used for rows below, so it matches
-        // only while no earlier column has an ImageColumnId.
+        // position. This uses the same image-shifted index as the rows below.
+        var fieldIndex = 0;
         for (var i = 0; i < tableOptions.Columns.Count; i++)
         {
             var column = tableOptions.Columns[i];
@@ -113,8 +113,10 @@ public static class DatabaseJsonTableReader
             // after the call.
             if (string.IsNullOrEmpty(column.DataType))
             {
-                column.DataType = DatabaseHelper.GetFieldDataType(databaseReader, i);
+                column.DataType = DatabaseHelper.GetFieldDataType(databaseReader, fieldIndex);
             }
+
+            fieldIndex += string.IsNullOrEmpty(column.ImageColumnId) ? 1 : 2;
         }
 
         writer.WritePropertyName("Columns");
@@ -137,10 +139,10 @@ public static class DatabaseJsonTableReader
         {
             if (first)
             {
-                // The total row count is read from the field right after as many fields as there
-                // are configured columns. The statement must return it there on every row, and
+                // The total row count is read from the field right after the columns' fields, image
+                // fields included. The statement must return it there on every row, and
                 // only the first row is read. With no rows it stays 0.
-                totalRowCount = databaseReader.GetInt32(tableOptions.Columns.Count);
+                totalRowCount = databaseReader.GetInt32(fieldIndex);
                 first = false;
             }
 
