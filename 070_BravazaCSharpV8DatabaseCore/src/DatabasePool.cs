@@ -184,9 +184,9 @@ public sealed class DatabasePool : IDisposable
 
         if (IsCacheEnabled(databaseId))
         {
-            // Wildcards and separator are not part of this key, so calls that differ only in them
-            // get the same cached result.
-            cacheKey = FormattableString.Invariant($"ExecuteVariantTableQuery__{databaseId}__{statement}__{QueryParamsToString(parameters)}");
+            // Wildcards and separator are part of this key, so calls that differ only in them
+            // get separate cached results.
+            cacheKey = FormattableString.Invariant($"ExecuteVariantTableQuery__{databaseId}__{statement}__{QueryParamsToString(parameters)}__{QueryParamsToString(wildcards)}__{separator}");
             var cachedValue = _cache!.GetValue(cacheKey);
 
             if (cachedValue != null)
