@@ -52,6 +52,11 @@ public sealed class DatabasePoolConnection : IDisposable
         {
             try
             {
+                if (state == ConnectionState.Broken)
+                {
+                    DbConnection.Close();
+                }
+
                 DbConnection.Open();
             }
             catch (DbException e)
