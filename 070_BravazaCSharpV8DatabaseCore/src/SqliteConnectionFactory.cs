@@ -56,12 +56,12 @@ public sealed class SqliteConnectionFactory
             lock (_inMemoryConnections)
             {
                 // The lock together with Lazy ensures that only one backup per connection string
-                // ever runs. The cached connection stays open to keep the shared memory database
+                // runs at a time and that a successful one is kept. The cached connection stays open to keep the shared memory database
                 // alive. The caller receives a new, unopened connection to it and owns that
                 // connection.
                 conn = new SqliteConnection(_inMemoryConnections
                     .GetOrAdd(connectionString,
-                        x => new Lazy<SqliteConnection>(() => OpenSharedInMemoryDatabase(x))
+                        x => new Lazy<SqliteConnection>(() => OpenSharedInMemoryDatabase(x), LazyThreadSafetyMode.PublicationOnly)
                     ).Value.ConnectionString);
             }
         }
