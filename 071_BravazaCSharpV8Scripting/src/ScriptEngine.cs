@@ -133,7 +133,7 @@ public sealed class ScriptEngine : IDisposable
         bool canTerminate = true;
         // The flag stops a cancellation that arrives after the run from terminating a later
         // execution on this engine.
-        _ = cancellationToken.Register(() =>
+        using var registration = cancellationToken.Register(() =>
         {
             if (canTerminate)
             {
@@ -242,14 +242,15 @@ public sealed class ScriptEngine : IDisposable
     public object Invoke(string function, CancellationToken cancellationToken, params object[] args)
     {
         bool canTerminate = true;
-        _ = cancellationToken.Register(() =>
+        using var registration = cancellationToken.Register(() =>
         {
             if (canTerminate)
             {
                 TerminateExecution();
             }
         });
-        var success = _engine.Invoke(function, out var result, args);
+        var mappedArgs = args.Select(x => x != null && _templates.ContainsKey(x.GetType()) ? new CSharpV8ByReference(x, x.GetType()) : x).ToArray();
+        var success = _engine.Invoke(function, out var result, mappedArgs);
         canTerminate = false;
         return success ? result : throw new ScriptException(_engine.GetLastError());
     }
@@ -267,7 +268,8 @@ public sealed class ScriptEngine : IDisposable
         }, null, timeoutMs, -1);
         try
         {
-            return _engine.Invoke(function, out var result, args) ? result : throw new ScriptException(_engine.GetLastError());
+            var mappedArgs = args.Select(x => x != null && _templates.ContainsKey(x.GetType()) ? new CSharpV8ByReference(x, x.GetType()) : x).ToArray();
+            return _engine.Invoke(function, out var result, mappedArgs) ? result : throw new ScriptException(_engine.GetLastError());
         }
         finally
         {
