@@ -117,6 +117,10 @@ namespace Bravaza.CSharpV8.Xml.Core
                         {
                             jsonWriter.WriteString("@" + reader.Name, reader.Value);
                         }
+                        if (reader.Value.Length > 0)
+                        {
+                            jsonWriter.WriteString("#text", reader.Value);
+                        }
                         jsonWriter.WriteEndObject();
                         jsonWriter.Flush();
                         list.Add(Encoding.UTF8.GetString(ms.GetBuffer(), 0, (int)ms.Length));
