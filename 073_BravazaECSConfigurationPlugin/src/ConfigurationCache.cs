@@ -246,11 +246,14 @@ public class ConfigurationCache
                 return;
             }
 
-            // Replaces the MemoryCache without evicting its entries, so no eviction callbacks run
-            // for the dropped entries and their CoreConfigurations are not disposed here.
+            // Evicts every entry first, so the eviction callbacks dispose their CoreConfigurations,
+            // then replaces the MemoryCache and disposes the old one.
+            MemoryCache oldCache = _cache;
+            oldCache.Compact(1.0);
             if (_size > 0)
             {
                 _cache = new(new MemoryCacheOptions { SizeLimit = _size });
+                oldCache.Dispose();
             }
         }
     }
