@@ -15,8 +15,8 @@ public class ConfigurationConsequence : IConfigurationConsequence
     public IDictionary<string, IDictionary<string, object?>>? SecondaryConsequenceDictionary { get; set; } = new Dictionary<string, IDictionary<string, object?>>();
 
     /// <summary>
-    /// Clone copies only the primary dictionary, so the clone's secondary dictionary is a new empty
-    /// one. The clone is therefore unequal to the source whenever the source has secondary entries.
+    /// Clone copies the primary and the secondary dictionary, copying each value with CloneObject.
+    /// A null secondary dictionary stays null in the clone.
     /// </summary>
     public IConfigurationConsequence Clone()
     {
@@ -40,6 +40,33 @@ public class ConfigurationConsequence : IConfigurationConsequence
                     cloned.PrimaryConsequenceDictionary.Add(key: kvp.Key, value: cloneValue);
                 }
             }
+        }
+
+        if (SecondaryConsequenceDictionary == null)
+        {
+            cloned.SecondaryConsequenceDictionary = null;
+        }
+        else
+        {
+            Dictionary<string, IDictionary<string, object?>> secondary = [];
+            foreach (KeyValuePair<string, IDictionary<string, object?>> outer in SecondaryConsequenceDictionary)
+            {
+                if (outer.Value == null)
+                {
+                    secondary.Add(key: outer.Key, value: null!);
+                    continue;
+                }
+
+                Dictionary<string, object?> inner = [];
+                foreach (KeyValuePair<string, object?> kvp in outer.Value)
+                {
+                    inner.Add(key: kvp.Key, value: CloneObject(kvp.Value));
+                }
+
+                secondary.Add(key: outer.Key, value: inner);
+            }
+
+            cloned.SecondaryConsequenceDictionary = secondary;
         }
 
         return cloned;
