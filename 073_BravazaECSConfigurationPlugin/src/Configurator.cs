@@ -460,6 +460,7 @@ public class Configurator : IConfigurator, IDisposable
             if (cancel.IsCancellationRequested)
             {
                 Log?.Trace($"{_logPrefix} - {funcName}: operation canceled, {StopWatchAndGetResult(stopwatch)}");
+                internalConfiguration.Dispose();
                 return MakeError("operation canceled", cultureInfo, true);
             }
 
@@ -470,12 +471,16 @@ public class Configurator : IConfigurator, IDisposable
             if (cancel.IsCancellationRequested)
             {
                 Log?.Trace($"{_logPrefix} - {funcName}: operation canceled, {StopWatchAndGetResult(stopwatch)}");
+                internalConfiguration.Dispose();
                 return MakeError("operation canceled", cultureInfo, true);
             }
 
             // Compile the MLFBs into a Sizer configuration.
             (cachedConfiguration, cachedStatus) =
                 ConfigurationBuilder.BuildConfiguration(internalConfiguration, orderNumbers, cfgLanguage, _strings);
+
+            _cache.PutInstance(orderNumbers, cachedConfiguration.OrderNumbers, configContext, cultureInfo, null, null,
+                (cachedConfiguration, internalConfiguration, cachedStatus));
 
             ((ResultStatus)cachedStatus.ResultStatus).CacheHit = false;
         }
@@ -676,6 +681,9 @@ public class Configurator : IConfigurator, IDisposable
 
         var configuration = modifiedConfiguration;
 
+        _cache.PutInstance(orderNumbers, configuration.OrderNumbers, configContext, cultureInfo, null, null,
+            (modifiedConfiguration, internalConfiguration, status));
+
         Log?.Trace(
             $"{_logPrefix} - {funcName} - End: OrderNumbers: {Helpers.Logging.ToString(configuration.OrderNumbers)}, FeatureToggles: {Helpers.Logging.ToString(FeatureToggles)}, ConfigConsequence: {Helpers.Logging.ToString(configuration.ConfigConsequence)}, Status: {configuration.ResultStatus.State}:{configuration.ResultStatus.Message}, {StopWatchAndGetResult(stopwatch)}");
 
@@ -758,6 +766,7 @@ public class Configurator : IConfigurator, IDisposable
             if (cancel.IsCancellationRequested)
             {
                 Log?.Trace($"{_logPrefix} - {funcName}: operation canceled, {StopWatchAndGetResult(stopwatch)}");
+                internalConfiguration.Dispose();
                 return MakeErrorStatus("operation canceled", cultureInfo, true);
             }
 
@@ -768,12 +777,16 @@ public class Configurator : IConfigurator, IDisposable
             if (cancel.IsCancellationRequested)
             {
                 Log?.Trace($"{_logPrefix} - {funcName}: operation canceled, {StopWatchAndGetResult(stopwatch)}");
+                internalConfiguration.Dispose();
                 return MakeErrorStatus("operation canceled", cultureInfo, true);
             }
 
             // Compile the MLFBs into a Sizer configuration.
             (cachedConfiguration, cachedStatus) =
                 ConfigurationBuilder.BuildConfiguration(internalConfiguration, orderNumbers, cfgLanguage, _strings);
+
+            _cache.PutInstance(orderNumbers, cachedConfiguration.OrderNumbers, configContext, cultureInfo, null, null,
+                (cachedConfiguration, internalConfiguration, cachedStatus));
 
             ((ResultStatus)cachedStatus.ResultStatus).CacheHit = false;
 
