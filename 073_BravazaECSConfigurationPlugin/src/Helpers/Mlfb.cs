@@ -27,7 +27,7 @@ namespace Bravaza.ECS.ConfigurationPlugin.Helpers
 
             // Groups: 1 is the main part, 2 is "-Z", 3 is the '+'-joined codes, and 4 is the {…}
             // operations.
-            var match = Regex.Match(mlfb, @"^([A-Za-z0-9\s.?-]+?)(?:(-[zZ])\s*(?:([^{\s][^{]*)(.*))?)?$");
+            var match = Regex.Match(mlfb, @"^([A-Za-z0-9\s.?-]+?)(?:(-[zZ])\s*(?:([^{\s][^{]*)?(.*))?)?$");
 
             if ( match.Success )
             {
