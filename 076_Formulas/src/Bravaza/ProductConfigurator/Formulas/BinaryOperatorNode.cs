@@ -32,14 +32,14 @@ public sealed class BinaryOperatorNode : IFormulaNode
     /// </summary>
     public void CommentEvaluate(StringBuilder builder, IFormulaContext context)
     {
-        // A higher priority number here means weaker binding: an operand is bracketed only when
-        // its priority exceeds this node's.
+        // A higher priority number here means weaker binding: a left operand is bracketed only when
+        // its priority exceeds this node's, a right operand also when it equals this node's.
         int currentPriority = FormulaNodeHelper.GetNodePriority(this);
         int leftPriority = FormulaNodeHelper.GetNodePriority(LeftOperandNode);
         int rightPriority = FormulaNodeHelper.GetNodePriority(RightOperandNode);
 
-        // Equal priorities are not bracketed on either side, so for "a - (b - c)" the right
-        // brackets depend on how GetNodePriority ranks the operands.
+        // Equal priorities are bracketed only on the right, so "a - (b - c)" keeps its right
+        // brackets.
         if (leftPriority > currentPriority)
         {
             builder.Append('(');
@@ -53,7 +53,7 @@ public sealed class BinaryOperatorNode : IFormulaNode
         builder.Append(' ');
         builder.Append(BinaryOperator);
         builder.Append(' ');
-        if (rightPriority > currentPriority)
+        if (rightPriority >= currentPriority)
         {
             builder.Append('(');
             RightOperandNode.CommentEvaluate(builder, context);
@@ -108,7 +108,7 @@ public sealed class BinaryOperatorNode : IFormulaNode
         builder.Append(' ');
         builder.Append(BinaryOperator);
         builder.Append(' ');
-        if (rightPriority > currentPriority)
+        if (rightPriority >= currentPriority)
         {
             builder.Append('(');
             builder.Append(RightOperandNode.ToString());
