@@ -96,14 +96,14 @@ internal class AutomationMlImport
     }
 
     /// <summary>
-    /// Every non-blank value adds a new tag with a fresh Guid, with no check for duplicates, so a
-    /// location shared by many devices appears many times in the serialized list.
+    /// Every non-blank value not yet in the list adds a new tag with a fresh Guid, so a location
+    /// shared by many devices appears once in the serialized list.
     /// </summary>
     private void AddTagValuesToList(string? locationValue, string? unitValue)
     {
         locationValue = CleanIdentifierValue(locationValue);
         unitValue = CleanIdentifierValue(unitValue);
-        if (!string.IsNullOrWhiteSpace(locationValue))
+        if (!string.IsNullOrWhiteSpace(locationValue) && !_locationTags.Any(x => x.Identifier.Equals(locationValue.Trim())))
         {
             _locationTags.Add(new EquipmentTag
             {
@@ -111,7 +111,7 @@ internal class AutomationMlImport
             });
         }
 
-        if (!string.IsNullOrWhiteSpace(unitValue))
+        if (!string.IsNullOrWhiteSpace(unitValue) && !_unitTags.Any(x => x.Identifier.Equals(unitValue.Trim())))
         {
             _unitTags.Add(new EquipmentTag
             {
@@ -422,8 +422,7 @@ internal class AutomationMlImport
             // "+A1-K3" splits into location "A1" and label "K3"; the location is then matched
             // against the cleaned identifiers stored in _locationTags.
             SplitLocationStringFromTiap(readString, out var location, out var label);
-            // Matching is ordinal and case-sensitive and takes the first tag, so when the same
-            // identifier was collected several times, every element links to the earliest Guid.
+            // Matching is ordinal and case-sensitive.
             propertyValue = _locationTags.FirstOrDefault(x => x.Identifier.Equals(location))?.Guid;
             if (!string.IsNullOrWhiteSpace(label))
             {
@@ -432,14 +431,15 @@ internal class AutomationMlImport
         }
         else if (devicePropertyKey.Equals("EquipmentUnit"))
         {
-            // Only one leading "=" is removed here, while tag identifiers had all leading "+", "="
-            // and "-" stripped and were cut at the first dash, so "=U1-X" finds no tag.
+            // The value is cleaned the same way as the tag identifiers (leading "+", "=" and "-"
+            // stripped and cut at the first dash), so "=U1-X" matches the tag "U1".
             if (readString.StartsWith("="))
             {
                 readString = readString.Substring(1);
             }
 
-            propertyValue = _unitTags.FirstOrDefault(x => x.Identifier.Equals(readString))?.Guid;
+            var cleanedUnit = CleanIdentifierValue(readString);
+            propertyValue = _unitTags.FirstOrDefault(x => x.Identifier.Equals(cleanedUnit))?.Guid;
         }
         else if (devicePropertyKey.Equals("EquipmentLabel"))
         {

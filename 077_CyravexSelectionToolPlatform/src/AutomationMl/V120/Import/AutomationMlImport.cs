@@ -17,8 +17,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import;
 
 /// <summary>
 /// Builds one import graph from one automation project. Location and unit tags pile up across the
-/// whole run, so an instance is meant for a single GetImportGraph call; a second call would add
-/// duplicate tags with new guids.
+/// whole run, so an instance is meant for a single GetImportGraph call.
 /// </summary>
 internal class AutomationMlImport
 {
@@ -105,15 +104,14 @@ internal class AutomationMlImport
     }
 
     /// <summary>
-    /// Tags are not deduplicated. Two devices with the same identifier produce two tags with
-    /// different guids, and the later lookup by identifier takes the first one added.
+    /// Tags are deduplicated by identifier, so two devices with the same identifier share one tag.
     /// </summary>
     private void AddTagValuesToList(string locationValue, string unitValue)
     {
         locationValue = CleanIdentifierValue(locationValue);
         unitValue = CleanIdentifierValue(unitValue);
 
-        if (!string.IsNullOrWhiteSpace(locationValue))
+        if (!string.IsNullOrWhiteSpace(locationValue) && !_locationTags.Any(x => x.Identifier.Equals(locationValue.Trim())))
         {
             _locationTags.Add(new EquipmentTag
                               {
@@ -123,7 +121,7 @@ internal class AutomationMlImport
                               });
         }
 
-        if (!string.IsNullOrWhiteSpace(unitValue))
+        if (!string.IsNullOrWhiteSpace(unitValue) && !_unitTags.Any(x => x.Identifier.Equals(unitValue.Trim())))
         {
             _unitTags.Add(new EquipmentTag
                           {
@@ -577,14 +575,15 @@ internal class AutomationMlImport
         }
         else if (devicePropertyKey.Equals("EquipmentUnit"))
         {
-            // Only one leading '=' is removed. Unlike CleanIdentifierValue, nothing after a '-' is
-            // cut off.
+            // The value is cleaned like the tag identifiers by CleanIdentifierValue, so "=U1-X"
+            // matches the tag "U1".
             if (propertyString.StartsWith("="))
             {
                 propertyString = propertyString.Substring(1);
             }
 
-            guidValue = _unitTags.FirstOrDefault(x => x.Identifier.Equals(propertyString))?.Guid;
+            var cleanedUnit = CleanIdentifierValue(propertyString);
+            guidValue = _unitTags.FirstOrDefault(x => x.Identifier.Equals(cleanedUnit))?.Guid;
         }
         else if (devicePropertyKey.Equals("EquipmentLabel"))
         {

@@ -102,15 +102,15 @@ internal class AutomationMlImport
     }
 
     /// <summary>
-    /// Every non-blank value adds a new tag with a fresh Guid, even when an equal identifier
-    /// already exists. Duplicates are kept, and later lookups take the first match.
+    /// Every non-blank value not yet in the list adds a new tag with a fresh Guid, so an identifier
+    /// appears only once.
     /// </summary>
     private void AddTagValuesToList(string locationValue, string unitValue)
     {
         locationValue = CleanIdentifierValue(locationValue);
         unitValue = CleanIdentifierValue(unitValue);
 
-        if (!string.IsNullOrWhiteSpace(locationValue))
+        if (!string.IsNullOrWhiteSpace(locationValue) && !_locationTags.Any(x => x.Identifier.Equals(locationValue.Trim())))
         {
             _locationTags.Add(new EquipmentTag()
             {
@@ -120,7 +120,7 @@ internal class AutomationMlImport
             });
         }
 
-        if (!string.IsNullOrWhiteSpace(unitValue))
+        if (!string.IsNullOrWhiteSpace(unitValue) && !_unitTags.Any(x => x.Identifier.Equals(unitValue.Trim())))
         {
             _unitTags.Add(new EquipmentTag()
             {
@@ -437,14 +437,14 @@ internal class AutomationMlImport
         }
         else if (devicePropertyKey.Equals("EquipmentUnit"))
         {
-            // Only one leading '=' is removed here, while the collected tags had all leading '+',
-            // '=' and '-' stripped and were cut at '-'. A value like "==U1" or "U1-X" therefore
-            // finds no tag.
+            // The value is cleaned like the collected tags (all leading '+', '=' and '-' stripped
+            // and cut at '-'), so "==U1" or "U1-X" finds the tag "U1".
             if (tagValueString.StartsWith("="))
             {
                 tagValueString = tagValueString.Substring(1);
             }
-            value = _unitTags.FirstOrDefault(x => x.Identifier.Equals(tagValueString))?.Guid;
+            var cleanedUnit = CleanIdentifierValue(tagValueString);
+            value = _unitTags.FirstOrDefault(x => x.Identifier.Equals(cleanedUnit))?.Guid;
         }
         else if (devicePropertyKey.Equals("EquipmentLabel"))
         {

@@ -105,19 +105,19 @@ internal class AutomationMlImport
     }
 
     /// <summary>
-    /// Every non-blank value gets a fresh GUID, so the same identifier seen on two devices yields
-    /// two tags with different GUIDs.
+    /// Every non-blank value not yet in the list gets a tag with a fresh GUID, so the same
+    /// identifier seen on two devices yields one tag.
     /// </summary>
     private void AddTagValuesToList(string locationValue, string unitValue)
     {
         locationValue = CleanIdentifierValue(locationValue);
         unitValue = CleanIdentifierValue(unitValue);
-        if (!string.IsNullOrWhiteSpace(locationValue))
+        if (!string.IsNullOrWhiteSpace(locationValue) && !_locationTags.Any(x => x.Identifier.Equals(locationValue.Trim())))
         {
             _locationTags.Add(new EquipmentTag { Guid = Guid.NewGuid().ToString(), Identifier = locationValue.Trim(), Description = string.Empty });
         }
 
-        if (!string.IsNullOrWhiteSpace(unitValue))
+        if (!string.IsNullOrWhiteSpace(unitValue) && !_unitTags.Any(x => x.Identifier.Equals(unitValue.Trim())))
         {
             _unitTags.Add(new EquipmentTag { Guid = Guid.NewGuid().ToString(), Identifier = unitValue.Trim(), Description = string.Empty });
         }
@@ -468,13 +468,14 @@ internal class AutomationMlImport
         }
         else if (devicePropertyKey.Equals("EquipmentUnit"))
         {
-            // Only a single leading '=' is removed here; the comparison is exact and case
-            // sensitive.
+            // The value is cleaned like the tag identifiers by CleanIdentifierValue; the comparison
+            // is exact and case sensitive.
             if (tiapLocationString.StartsWith("="))
             {
                 tiapLocationString = tiapLocationString.Substring(1);
             }
-            guidAsString = _unitTags.FirstOrDefault(x => x.Identifier.Equals(tiapLocationString))?.Guid;
+            var cleanedUnit = CleanIdentifierValue(tiapLocationString);
+            guidAsString = _unitTags.FirstOrDefault(x => x.Identifier.Equals(cleanedUnit))?.Guid;
         }
         else if (devicePropertyKey.Equals("EquipmentLabel"))
         {
