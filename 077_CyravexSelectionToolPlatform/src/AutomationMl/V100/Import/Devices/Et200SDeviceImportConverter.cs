@@ -127,9 +127,13 @@ internal class Et200SDeviceImportConverter : DeviceImportConverterBase
             return;
         }
 
-        // The DP interface is assumed to carry an article; when it has none, the Mlfb access below
-        // throws.
+        // A DP interface without an article is skipped, like other items without one.
         var dpArticle = dpInterface.GetDeviceItemArticle();
+        if (null == dpArticle)
+        {
+            return;
+        }
+
         var slotPosition = GetCorrectSlotPosition(dpInterface, containsCpu);
         var article = CreateArticle(rack, slotPosition.ToString(), dpInterface, dpArticle.Mlfb);
         Slot slot = article.GetSlotIncoming(LocalSolutionGraph);

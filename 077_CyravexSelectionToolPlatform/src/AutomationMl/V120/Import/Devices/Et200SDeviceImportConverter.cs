@@ -132,6 +132,11 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 			}
 
 			var article = TstStructureHelper.GetDeviceItemArticle(headDeviceItem);
+			if (null == article)
+			{
+				return;
+			}
+
 			var correctSlotPosition = GetCorrectSlotPosition(headDeviceItem, containsCpu);
 
 			var createdArticle = CreateArticle(rack, correctSlotPosition.ToString(), headDeviceItem, article.Mlfb);

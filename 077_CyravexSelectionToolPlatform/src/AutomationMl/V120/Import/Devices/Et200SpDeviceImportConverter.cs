@@ -295,6 +295,10 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
 			}
 
 			var article = TstStructureHelper.GetDeviceItemArticle(headDeviceItem);
+			if (null == article)
+			{
+				return;
+			}
 
 			// DP slot math ignores the open controller offset; "CM DP Master/Slave" always returns
 			// slot 1 anyway.

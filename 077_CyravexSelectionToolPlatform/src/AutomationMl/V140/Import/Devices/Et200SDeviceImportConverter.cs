@@ -131,6 +131,11 @@ internal class Et200SDeviceImportConverter : DeviceImportConverterBase
         }
 
         var dpArticle = TstStructureHelper.GetDeviceItemArticle(dpInterface);
+        if (null == dpArticle)
+        {
+            return;
+        }
+
         // containsCpu does not affect the result here because the DP type always yields slot 1.
         var pos = GetCorrectSlotPosition(dpInterface, containsCpu);
         var newArt = CreateArticle(rack, pos.ToString(), dpInterface, dpArticle.Mlfb);

@@ -369,6 +369,10 @@ internal class Et200SpDeviceImportConverter : DeviceImportConverterBase
 
         // The DP interface becomes its own article, always placed with forOpenController false.
         var article = commInterface.GetDeviceItemArticle();
+        if (null == article)
+        {
+            return;
+        }
 
         var position = GetSlotPosition(commInterface, containsCpu, false);
         var deviceItemArticle = CreateArticle(rack, position.ToString(), commInterface, article.Mlfb);
