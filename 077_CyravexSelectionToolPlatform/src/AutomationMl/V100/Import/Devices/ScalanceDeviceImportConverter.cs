@@ -32,9 +32,9 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
 				return;
 			}
 
-			// Imported racks are paired with target racks by index, so the target needs at least
-			// as many racks as the source; fewer racks throws.
-			for (var i = 0; i < deviceRackCount; i++)
+			// Imported racks are paired with target racks by index; racks beyond the target's
+			// rack count are skipped.
+			for (var i = 0; i < deviceRackCount && i < tstRacks.Count; i++)
 			{
 				var modules = structureRacks[i].Elements.OfType<IDeviceItem>();
 				CreateAndPlugDeviceItems(modules, device, tstRacks[i]);

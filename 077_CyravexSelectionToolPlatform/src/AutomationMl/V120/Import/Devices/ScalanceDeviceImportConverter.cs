@@ -47,9 +47,9 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
                 return;
             }
 
-            // Iterates over the exchange-file rack count, so a file with more racks than exist
-            // locally would index past localRacks.
-            for (var i = 0; i < rackCount; i++)
+            // Iterates over the exchange-file racks that have a local rack; extra racks are
+            // skipped.
+            for (var i = 0; i < rackCount && i < localRacks.Count; i++)
             {
                 var rackItem = automationRacks[i].Elements.FirstOrDefault();
                 // Only leaf items are plugged here; items with children are skipped.

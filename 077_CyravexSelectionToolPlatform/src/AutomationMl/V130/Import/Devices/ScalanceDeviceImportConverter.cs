@@ -58,10 +58,9 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
                 return;
             }
 
-            // The index pairs the n-th top-level element with the n-th unplugged rack. It must
-            // stay below the rack count, or racks[i] throws when there are more elements than
-            // racks.
-            for (int i = 0; i < modelBaseCount; i++)
+            // The index pairs the n-th top-level element with the n-th unplugged rack; elements
+            // beyond the rack count are skipped.
+            for (int i = 0; i < modelBaseCount && i < racks.Count; i++)
             {
                 // Only leaf device items, those with no child elements, are plugged. A missing
                 // first structure yields null and the element is skipped.

@@ -34,9 +34,9 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
 		{
 			return;
 		}
-		// Elements and racks are paired by index, so element i must correspond to rack i; more
-		// elements than racks would index past the rack list.
-		for (int i = 0; i < count; i++)
+		// Elements and racks are paired by index, so element i corresponds to rack i; elements
+		// beyond the rack count are skipped.
+		for (int i = 0; i < count && i < tstRacks.Count; i++)
 		{
 			var deviceItems = tmpList[i].Elements.FirstOrDefault()?.Elements.OfType<Cyravex.Aml.Apc.V140.Interface.IDeviceItem>().ToList();
 			if (deviceItems != null)
