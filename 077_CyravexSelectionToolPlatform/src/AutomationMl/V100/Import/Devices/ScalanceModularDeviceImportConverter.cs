@@ -29,8 +29,14 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
 			}
 
 			// The first element of the first rack is the head item. Its nested boards are plugged
-			// into the rack itself, and only the remaining elements are treated as modules. First
-			// throws if the device or its first rack has no elements.
+			// into the rack itself, and only the remaining elements are treated as modules. Nothing
+			// is plugged if the device or its first rack has no elements.
+			var firstRack = automationDevice.Elements.FirstOrDefault();
+			if (null == firstRack || !firstRack.Elements.Any())
+			{
+				return;
+			}
+
 			var moduleModelBases = automationDevice.Elements.First().Elements.Skip(1).ToList();
 
 			PlugArticleInArticle(automationDevice.Elements.First().Elements.First() as IDeviceItem, tstRack, device);
@@ -106,8 +112,8 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V100.Import.Devices
 					SetPositionNumber(article, comBoardModelBase);
 					var slotProperty = GetSlotNameOption(article) ? MapSlotName(comBoardModelBase.PositionNumber) : comBoardModelBase.PositionNumber.ToString();
 					comBoardTstArticle = CreateArticle(article, slotProperty, comBoardModelBase, comBoardArticle.Mlfb);
-					// The interfaces come from the parent item, not from the board item.
-					var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
+					// The interfaces come from the board item itself.
+					var communicationInterfaces = comBoardModelBase.GetDeviceItemInterfaces();
 					BuildNetworkInterfacesAndPorts(device, communicationInterfaces, comBoardTstArticle);
 				}
 

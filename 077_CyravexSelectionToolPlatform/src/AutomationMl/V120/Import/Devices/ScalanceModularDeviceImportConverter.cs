@@ -39,7 +39,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
             }
 
             // Skip(1) leaves out the element that is plugged into the rack on the next line;
-            // First() throws if the device or its first rack has no elements.
+            // nothing is plugged if the device or its first rack has no elements.
+            var firstRack = automationDevice.Elements.FirstOrDefault();
+            if (null == firstRack || !firstRack.Elements.Any())
+            {
+                return;
+            }
+
             var automationRackDeviceItems =
                 automationDevice.Elements.First().Elements.Skip(1).ToList();
             PlugArticleInArticle(automationDevice.Elements.First().Elements.First() as IDeviceItem, localRack, device);
@@ -111,8 +117,8 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
                     var slotName = GetSlotNameOption(article) ? MapSlotName(element.PositionNumber) : element.PositionNumber.ToString();
                     tstArticle = CreateArticle(article, slotName, element, articleElement.Mlfb);
 
-                    // Interfaces come from the parent item, not from the child element.
-                    var communicationInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
+                    // Interfaces come from the child element itself.
+                    var communicationInterfaces = TstStructureHelper.GetDeviceItemInterfaces(element);
 
                     BuildNetworkInterfacesAndPorts(device, communicationInterfaces, tstArticle);
                 }

@@ -43,7 +43,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
             }
 
             // The first element of the first structure is the rack itself, and all elements after
-            // it are the modules. An empty structure list throws here, because First is used.
+            // it are the modules. Nothing is plugged if there is no structure or it is empty.
+            var firstStructure = automationDevice.Elements.FirstOrDefault();
+            if (null == firstStructure || !firstStructure.Elements.Any())
+            {
+                return;
+            }
+
             var deviceItems = automationDevice.Elements.First().Elements.Skip(1).ToList();
 
             //rack
@@ -134,8 +140,8 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
                     var positionNumber = GetSlotNameOption(article) ? MapSlotName(element.PositionNumber) : element.PositionNumber.ToString();
                     articleObj = this.CreateArticle(article, positionNumber, element, article2.Mlfb);
 
-                    // The interfaces are read from the parent item, not from the child element.
-                    var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
+                    // The interfaces are read from the child element itself.
+                    var communicationInterfaces = element.GetDeviceItemInterfaces();
 
                     this.BuildNetworkInterfacesAndPorts(device, communicationInterfaces, articleObj);
                 }

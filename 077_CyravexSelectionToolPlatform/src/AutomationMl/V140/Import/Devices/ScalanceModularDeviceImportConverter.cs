@@ -33,6 +33,11 @@ internal class ScalanceModularDeviceImportConverter : ScalanceDeviceImportConver
 		{
 			return;
 		}
+		var firstRack = automationDevice.Elements.FirstOrDefault();
+		if (null == firstRack || !firstRack.Elements.Any())
+		{
+			return;
+		}
 		var modulesList = automationDevice.Elements.First().Elements.Skip(1).ToList();
 		PlugArticleInArticle(automationDevice.Elements.First().Elements.First() as IDeviceItem, tstRack, device);
 		if (!modulesList.Any())
@@ -92,9 +97,8 @@ internal class ScalanceModularDeviceImportConverter : ScalanceDeviceImportConver
 				SetPositionNumber(article, automationModuleItem);
 				string slotName = (GetSlotNameOption(article) ? this.MapSlotName(automationModuleItem.PositionNumber) : automationModuleItem.PositionNumber.ToString());
 				tstParentArticle = CreateArticle(article, slotName, automationModuleItem, tstModuleArticle.Mlfb);
-				// Interfaces are read from the parent device item, not from the child being
-				// created.
-				var communicationInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
+				// Interfaces are read from the child being created.
+				var communicationInterfaces = TstStructureHelper.GetDeviceItemInterfaces(automationModuleItem);
 				BuildNetworkInterfacesAndPorts(device, communicationInterfaces, tstParentArticle);
 			}
 			PlugArticleInArticle(automationModuleItem, tstParentArticle, device);
