@@ -22,8 +22,8 @@ internal class AutomationMlImport
     private readonly IAutomationProject _automationProject;
     private readonly IDeviceFactoryService _deviceFactoryService;
     /// <summary>
-    /// Tags are appended once per device that carries a value, with a new Guid each time. The same
-    /// identifier can therefore appear more than once, and a lookup resolves to the first match.
+    /// Tags are appended once per distinct identifier, each with a new Guid. An identifier therefore
+    /// appears only once, and a lookup resolves to that single entry.
     /// </summary>
     private readonly List<EquipmentTag> _locationTags;
     private readonly IProductService _productService;
@@ -102,12 +102,12 @@ internal class AutomationMlImport
         locationValue = CleanIdentifierValue(locationValue);
         unitValue = CleanIdentifierValue(unitValue);
 
-        if (!string.IsNullOrWhiteSpace(locationValue))
+        if (!string.IsNullOrWhiteSpace(locationValue) && !_locationTags.Any(x => x.Identifier.Equals(locationValue.Trim())))
         {
             _locationTags.Add(new EquipmentTag { Guid = Guid.NewGuid().ToString(), Identifier = locationValue.Trim(), Description = string.Empty });
         }
 
-        if (!string.IsNullOrWhiteSpace(unitValue))
+        if (!string.IsNullOrWhiteSpace(unitValue) && !_unitTags.Any(x => x.Identifier.Equals(unitValue.Trim())))
         {
             _unitTags.Add(new EquipmentTag { Guid = Guid.NewGuid().ToString(), Identifier = unitValue.Trim(), Description = string.Empty });
         }
@@ -392,15 +392,15 @@ internal class AutomationMlImport
         }
         else if (devicePropertyKey.Equals("EquipmentUnit"))
         {
-            // Only a single leading '=' is removed here, while CleanIdentifierValue strips
-            // repeated markers and cuts at '-'. A unit like "=U1-X" therefore will not match the
-            // tag "U1".
+            // The value is cleaned like the tag identifiers by CleanIdentifierValue, so a unit
+            // like "=U1-X" matches the tag "U1".
             if (originalTag.StartsWith("="))
             {
                 originalTag = originalTag.Substring(1);
             }
 
-            guidTag = _unitTags.FirstOrDefault(x => x.Identifier.Equals(originalTag))?.Guid;
+            var cleanedUnit = CleanIdentifierValue(originalTag);
+            guidTag = _unitTags.FirstOrDefault(x => x.Identifier.Equals(cleanedUnit))?.Guid;
         }
         else if (devicePropertyKey.Equals("EquipmentLabel"))
         {
