@@ -130,6 +130,11 @@ internal class Et200SDeviceImportConverter : DeviceImportConverterBase
         }
 
         var dpArticle = TstStructureHelper.GetDeviceItemArticle(dpDeviceItem);
+        if (null == dpArticle)
+        {
+            return;
+        }
+
         var dpSlotPosition = GetCorrectSlotPosition(dpDeviceItem, containsCpu);
         var article = CreateArticle(rack, dpSlotPosition.ToString(), dpDeviceItem, dpArticle.Mlfb);
         var slot = article.GetSlotIncoming(LocalSolutionGraph);
