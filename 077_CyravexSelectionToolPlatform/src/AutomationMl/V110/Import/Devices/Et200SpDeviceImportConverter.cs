@@ -277,6 +277,10 @@ internal class Et200SpDeviceImportConverter : DeviceImportConverterBase
         }
 
         var dpArticle = TstStructureHelper.GetDeviceItemArticle(dpDeviceItem);
+        if (null == dpArticle)
+        {
+            return;
+        }
         // The DP slot is computed without the open controller offset and always results in slot 1.
         var dpSlotPosition = GetSlotPosition(dpDeviceItem, containsCpu, false);
         var article = CreateArticle(rack, dpSlotPosition.ToString(), dpDeviceItem, dpArticle.Mlfb);
