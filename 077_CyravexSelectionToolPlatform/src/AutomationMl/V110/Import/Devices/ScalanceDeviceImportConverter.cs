@@ -35,8 +35,8 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
             return;
         }
 
-        // This loop runs over the rail count, so more rails than racks makes rackList[i] throw.
-        for (var i = 0; i < countRails; i++)
+        // This loop runs over the rails that have a matching rack; extra rails are skipped.
+        for (var i = 0; i < countRails && i < rackList.Count; i++)
         {
             var deviceItems = railList[i].Elements.OfType<IDeviceItem>();
 
