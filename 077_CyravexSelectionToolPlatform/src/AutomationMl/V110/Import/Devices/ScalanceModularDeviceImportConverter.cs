@@ -34,7 +34,13 @@ internal class ScalanceModularDeviceImportConverter : ScalanceDeviceImportConver
         }
 
         // The first element is skipped here because it is the rack's own item, handled on the next
-        // line; First throws if the device has no rail or the rail is empty.
+        // line; nothing is plugged if the device has no rail or the rail is empty.
+        var firstRail = automationDevice?.Elements.FirstOrDefault();
+        if (null == firstRail || !firstRail.Elements.Any())
+        {
+            return;
+        }
+
         var deviceItemList = automationDevice?.Elements.First()?.Elements.Skip(1)?.ToList() ?? new List<IModelBase>();
 
         PlugArticleInArticle(automationDevice?.Elements.First()?.Elements.First() as IDeviceItem, rack, device);
@@ -111,8 +117,8 @@ internal class ScalanceModularDeviceImportConverter : ScalanceDeviceImportConver
 
                 currentPluggedItem = CreateArticle(article, itemName, currentItem, deviceItemArticle.Mlfb);
 
-                // The parent item's interfaces are read here, not those of currentItem.
-                var deviceItemInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
+                // The child item's own interfaces are read here.
+                var deviceItemInterfaces = TstStructureHelper.GetDeviceItemInterfaces(currentItem);
 
                 BuildNetworkInterfacesAndPorts(device, deviceItemInterfaces, currentPluggedItem);
             }
