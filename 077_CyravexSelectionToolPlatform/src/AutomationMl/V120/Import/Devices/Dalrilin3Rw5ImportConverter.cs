@@ -48,13 +48,13 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
 
     private void CreateAndPlugDeviceItems(IEnumerable<IDeviceItem> deviceItems, Device device)
     {
-        // A null item, or any item that cannot be resolved, ends the whole loop with return rather
-        // than skipping to the next item, so later items are not imported.
+        // A null item, or any item that cannot be resolved, is skipped and the loop goes on with
+        // the next item.
         foreach (IDeviceItem deviceItem in deviceItems)
         {
             if (deviceItem == null)
             {
-                return;
+                continue;
             }
 
             // Cleared before reading the article so that every item is imported, whatever flag the
@@ -64,32 +64,31 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
             Article? deviceItemArticle = TstStructureHelper.GetDeviceItemArticle(deviceItem);
             if (null == deviceItemArticle)
             {
-                return;
+                continue;
             }
 
             Article? articleTypeMatchingMlfb = SearchFirstPossibleMlfb(deviceItemArticle);
             if (null == articleTypeMatchingMlfb)
             {
-                return;
+                continue;
             }
 
             Article? currentArticle = CreateArticle(deviceItem, articleTypeMatchingMlfb.Mlfb);
             if (null == currentArticle)
             {
-                return;
+                continue;
             }
 
             List<IDeviceItem> accessoryItems = deviceItem.Elements.OfType<IDeviceItem>().ToList();
-            // Network interfaces are built only for items that have accessory children, so an item
-            // without accessories gets no ports.
+            // Network interfaces are built for every item, whether or not it has accessory children.
             if (accessoryItems.Any())
             {
                 CreateAndPlugAccessoryItems(accessoryItems, currentArticle);
-
-                IEnumerable<ICommunicationInterface> amlInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
-
-                BuildNetworkInterfacesAndPorts(device, amlInterfaces, currentArticle);
             }
+
+            IEnumerable<ICommunicationInterface> amlInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
+
+            BuildNetworkInterfacesAndPorts(device, amlInterfaces, currentArticle);
         }
     }
 

@@ -49,11 +49,10 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
             // rv5 always have built in spiced -> therefore prevent using the proxy article in AML structureBuilding 
             foreach (var deviceItem in deviceItems)
             {
-                // Every failure ends the whole loop with return, not continue, so later items are
-                // dropped once one item fails.
+                // A failing item is skipped with continue, so later items are still imported.
                 if (null == deviceItem)
                 {
-                    return;
+                    continue;
                 }
 
                 // The flag is cleared on the imported item itself, so later steps no longer treat
@@ -63,30 +62,31 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
                 var article = TstStructureHelper.GetDeviceItemArticle(deviceItem);
                 if (null == article)
                 {
-                    return;
+                    continue;
                 }
 
                 var module = SearchFirstPossibleMlfb(article);
                 if (null == module)
                 {
-                    return;
+                    continue;
                 }
 
                 var newArticle = CreateArticle(deviceItem, module.Mlfb);
                 if (null == newArticle)
                 {
-                    return;
+                    continue;
                 }
 
                 var childItems = deviceItem.Elements.OfType<IDeviceItem>().ToList();
-                // An item without child items gets no accessories and no network interfaces or
-                // ports.
+                // An item without child items gets no accessories, but its network interfaces and
+                // ports are built either way.
                 if (childItems.Any())
                 {
                     CreateAndPlugAccessoryItems(childItems, newArticle);
-                    var interfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
-                    BuildNetworkInterfacesAndPorts(device, interfaces, newArticle);
                 }
+
+                var interfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
+                BuildNetworkInterfacesAndPorts(device, interfaces, newArticle);
             }
         }
 

@@ -47,11 +47,11 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
     {
         foreach (var deviceItem in deviceItems)
         {
-            // A null item, a missing article, no catalogue match or a failed creation stops the
-            // whole loop, so all later items are skipped too.
+            // A null item, a missing article, no catalogue match or a failed creation skips only
+            // that item.
             if (deviceItem == null)
             {
-                return;
+                continue;
             }
             
             // Set to false otherwise it´s not available for selection anymore.
@@ -61,7 +61,7 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
             
             if (deviceItemArticle == null)
             {
-                return;
+                continue;
             }
             
             // Sets the Mlfb, for which the article is available, prefered to be failsafe mlfb for failsafe one,
@@ -70,27 +70,27 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
             
             if (availableMlfb == null)
             {
-                return;
+                continue;
             }
             
             var article = CreateArticle(deviceItem, availableMlfb.Mlfb);
 
             if (article == null)
             {
-                return;
+                continue;
             }
                      
             // Subitems like e.g. 3RV1901-1E
             var accessoryItems = deviceItem.Elements.OfType<IDeviceItem>().ToList();
 
-            // Network interfaces are built only for items that have sub-items; items without
-            // accessories get none.
+            // Network interfaces are built for every item, whether or not it has sub-items.
             if (accessoryItems.Any())
             {
                 CreateAndPlugAccessoryItems(accessoryItems, article);
-                var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
-                BuildNetworkInterfacesAndPorts(device, communicationInterfaces, article);
             }
+
+            var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
+            BuildNetworkInterfacesAndPorts(device, communicationInterfaces, article);
         }
     }
     
