@@ -51,7 +51,7 @@ internal class Et200AlDeviceImportConverter(
         {
             // The head module always goes into the first rack, whatever its own position.
             headModule = CreateAndPlugDeviceItems(interfaceModuleItem.Yield(), tstDevice, racks[0])
-                .First();
+                .FirstOrDefault();
         }
 
         // Position 0 and type identifiers containing '#' are skipped. Grouping by position / 18

@@ -44,7 +44,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Import.Devices
             {
                 // The head module always goes into the first rack, before any grouping, so its
                 // article exists when the per-rack connections are made below.
-                ifModuleArticle = CreateAndPlugDeviceItems(Cyravex.Collections.EnumerableExtensions.Yield(ifDeviceItem), tstDevice, racks[0]).First();
+                ifModuleArticle = CreateAndPlugDeviceItems(Cyravex.Collections.EnumerableExtensions.Yield(ifDeviceItem), tstDevice, racks[0]).FirstOrDefault();
             }
 
             //group all items (e.g. racks in a rack) by rack number for easy iteration

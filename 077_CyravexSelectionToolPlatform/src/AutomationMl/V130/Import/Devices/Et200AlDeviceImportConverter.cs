@@ -62,7 +62,7 @@ internal class Et200AlDeviceImportConverter : DeviceImportConverterBase
         {
             // The head module always goes on the first rack, whatever its position number.
             interfaceModule = CreateAndPlugDeviceItems(interfaceModuleItem.Yield(), tstDevice, tstRacks[0])
-                .First();
+                .FirstOrDefault();
         }
 
         // Position 0 and type identifiers containing "#" are skipped. Grouping by position / 18

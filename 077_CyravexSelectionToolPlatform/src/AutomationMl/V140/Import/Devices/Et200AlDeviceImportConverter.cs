@@ -45,7 +45,7 @@ internal class Et200AlDeviceImportConverter : DeviceImportConverterBase
             // The head module is plugged into the first rack, and its first created article is the
             // endpoint every linked rack connects back to.
             loopBackToRackConnector = CreateAndPlugDeviceItems(interfaceModuleItem.Yield(), tstDevice, rackItems[0])
-                .First();
+                .FirstOrDefault();
         }
 
         // Position 0 and type identifiers containing '#' are left out, so only numbered, plain
