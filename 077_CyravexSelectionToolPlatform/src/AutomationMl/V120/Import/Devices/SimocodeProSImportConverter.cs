@@ -106,6 +106,8 @@ internal class SimocodeProSImportConverter : DeviceImportConverterBase
                 continue;
             }
 
+            slots.Remove(slot);
+
             Article currentArticle = CreateArticle(rack, slot.Name, deviceItem, deviceItemArticle.Mlfb);
 
             IEnumerable<ICommunicationInterface> amlInterfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
