@@ -106,7 +106,7 @@ internal class SimocodeProVImportConverter : DeviceImportConverterBase
     }
 
     /// <summary>
-    /// Tries the slot implied by the imported position first; otherwise it takes the first slot
+    /// Tries the slot implied by the imported position first; otherwise it takes the first empty slot
     /// whose type is accepted by the article's slot assignment.
     /// </summary>
     private Slot? GetSlot(List<Slot> slots, string mlfb, int amlPositionNumber, bool isPnRack)
@@ -126,7 +126,7 @@ internal class SimocodeProVImportConverter : DeviceImportConverterBase
         foreach (Slot slot in slots)
         {
             SlotType slotType = ProductService.GetSlotType("SimocodeProV", slot);
-            if (assignment.Any(assignment => slotType.SlotId == assignment.SlotId))
+            if (!slot.HasModule(LocalSolutionGraph) && assignment.Any(assignment => slotType.SlotId == assignment.SlotId))
             {
                 return slot;
             }
@@ -134,7 +134,7 @@ internal class SimocodeProVImportConverter : DeviceImportConverterBase
 
         // As a last resort the preferred slot is returned even though its type did not match, but
         // only while it holds no module.
-        return preferredSlot.HasModule(LocalSolutionGraph) ? null : preferredSlot;
+        return null == preferredSlot || preferredSlot.HasModule(LocalSolutionGraph) ? null : preferredSlot;
     }
 
     /// <summary>
