@@ -166,11 +166,15 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
         /// The receiver number is one-based and the port label is offset from 30. For example,
         /// rackNumber 0 gives "ET-Con_1" with port X30, and rackNumber 1 gives "ET-Con_2" with X31.
         /// </summary>
-        private IDeviceItem CreateEtConnectionReceiver(int rackNumber, IDeviceItem firstModule, int positionNumber)
+        private IDeviceItem CreateEtConnectionReceiver(int rackNumber, IDeviceItem? firstModule, int positionNumber)
         {
             var name = $"ET-Con_{rackNumber + 1}";
             var connector = AutomationMlFactory.CreateDeviceItem(name, true, positionNumber);
-            connector.CopyTypeIdentifier(firstModule, true);
+            if (firstModule != null)
+            {
+                connector.CopyTypeIdentifier(firstModule, true);
+            }
+
             var connectorCar = AutomationMlFactory.CreateDeviceItem(name, true, 1);
             connector.AddElement(connectorCar);
 
@@ -338,6 +342,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
                 commInterface.AddCommunicationPropertyValues(networkInterface, module);
                 var elements = commInterface.Elements.ToList();
                 AddPorts(elements, networkInterface);
+                commInterface.ReplaceElements(elements);
                 CreateCommunicationInterfaceLogicalEndpoint(commInterface);
                 var node = AutomationMlFactory.CreateNode(networkInterface.Name, networkInterface.NetworkType, networkInterface.Address, networkInterface.SubnetMask);
                 networkInterface.SetProperty("AutomationMlNodeId", node.ID, true);
@@ -444,7 +449,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
             {
                 // Only reached when extension racks exist, since receivers are created only then.
                 // It links the final receiver to the last item of the main rack.
-                ConnectModuleToEtConn(item, etConnectionReceivers.Last(), modules.Last());
+                ConnectModuleToEtConn(item, etConnectionReceivers.Last(), modules.LastOrDefault());
             }
 
             return item;
