@@ -170,8 +170,9 @@ internal abstract class ExportConverterBase : IExportConverter
             AutomationMlAttributesHelper.AddCommunicationPropertyValues(communicationInterface, networkInterface, module);
             AdjustCommunicationInterface(communicationInterface, networkInterface);
             // The existing elements are copied into a list so new ones can be appended.
-            // AddElements then adds that whole list back onto the interface.
+            // AddElements then adds only the appended elements onto the interface.
             var interfaceElements = communicationInterface.Elements.ToList();
+            var existingElementCount = interfaceElements.Count;
             AddPorts(interfaceElements, networkInterface);
 
             // The same value is computed again for every interface because it depends only on the
@@ -202,7 +203,7 @@ internal abstract class ExportConverterBase : IExportConverter
 
             // The ports, node and systems are collected on a copied list and attached here. This
             // must come before the interface is added to the module item.
-            communicationInterface.AddElements(interfaceElements);
+            communicationInterface.AddElements(interfaceElements.Skip(existingElementCount));
             moduleItem.AddElement(communicationInterface);
         }
     }
