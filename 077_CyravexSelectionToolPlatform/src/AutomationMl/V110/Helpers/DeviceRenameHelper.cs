@@ -55,7 +55,7 @@ internal class DeviceRenameHelper
 
     private bool Skip(string? deviceTypeId)
     {
-        var type = deviceTypeId.Replace("System:Device.", string.Empty);
+        var type = deviceTypeId?.Replace("System:Device.", string.Empty);
         var key = AutomationMlMappings.DeviceTypes.FirstOrDefault(p => p.Value == type).Key;
 
         // Families listed here return true, so their groups are left unrenamed.

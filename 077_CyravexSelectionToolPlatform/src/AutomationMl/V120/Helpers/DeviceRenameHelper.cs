@@ -77,7 +77,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V120.Helpers
         {
             // The mapping values carry no "System:Device." prefix, so it is removed before the
             // reverse lookup.
-            var type = deviceTypeId.Replace("System:Device.", string.Empty);
+            var type = deviceTypeId?.Replace("System:Device.", string.Empty);
             // A reverse lookup from value to key. When nothing matches, the default pair has a
             // null key, and the switch then returns false.
             var summaryClass = Model.AutomationMlMappings.DeviceTypes

@@ -104,7 +104,7 @@ internal static class DeviceRenameHelper
     {
         // Strips the "System:Device." prefix so the rest can be matched against the mapping
         // values.
-        var type = deviceTypeId.Replace("System:Device.", string.Empty);
+        var type = deviceTypeId?.Replace("System:Device.", string.Empty);
         // An unmapped type yields a default key, which falls through to false, so its head modules
         // are renamed.
         return AutomationMlMappings.DeviceTypes.FirstOrDefault(p => p.Value == type).Key switch

@@ -91,7 +91,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Helpers
         {
             // The "System:Device." prefix is removed so the type can be matched against the values
             // of the device type mapping.
-            var deviceTypeFromAml = deviceTypeId.Replace("System:Device.", string.Empty);
+            var deviceTypeFromAml = deviceTypeId?.Replace("System:Device.", string.Empty);
             var typeKey = AutomationMlMappings.DeviceTypes
                 .FirstOrDefault(p => p.Value == deviceTypeFromAml).Key;
             // An unmapped type yields a null key, which falls through to false.
