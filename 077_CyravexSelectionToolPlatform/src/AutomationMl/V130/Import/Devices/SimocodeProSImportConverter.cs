@@ -105,6 +105,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
                     continue;
                 }
 
+                slots.Remove(slot);
                 var module = CreateArticle(rack, slot.Name, deviceItem, article.Mlfb);
 
                 var interfaces = TstStructureHelper.GetDeviceItemInterfaces(deviceItem);
