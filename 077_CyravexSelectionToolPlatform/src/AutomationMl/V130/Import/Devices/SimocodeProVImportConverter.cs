@@ -115,9 +115,9 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
         }
 
         /// <summary>
-        /// Tries the slot derived from the position number first, then the first slot whose type
+        /// Tries the slot derived from the position number first, then the first empty slot whose type
         /// accepts the order number. When neither fits, the preferred slot is returned only while
-        /// it is still empty; with no preferred slot this final check dereferences null.
+        /// it is still empty; with no preferred slot null is returned.
         /// </summary>
         private Slot GetSlot(List<Slot> slots, string mlfb, int amlPositionNumber, bool isPnRack)
         {
@@ -139,13 +139,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
             {
                 var slotType = ProductService.GetSlotType("SimocodeProV", slot);
                 var found = assignmentList.Any(assignment => slotType.SlotId == assignment.SlotId);
-                if (found)
+                if (found && !slot.HasModule(LocalSolutionGraph))
                 {
                     return slot;
                 }
             }
 
-            return preferred.HasModule(LocalSolutionGraph) ? null : preferred;
+            return preferred == null || preferred.HasModule(LocalSolutionGraph) ? null : preferred;
         }
 
         /// <summary>
