@@ -181,7 +181,10 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
             // gives ET-Con_3 and port X32.
             string etConn = $"ET-Con_{rackNumber + 1}";
             var etConnModuleItem = AutomationMlFactory.CreateDeviceItem(etConn, true, positionNumber);
-            AutomationMlAttributesHelper.CopyTypeIdentifier(etConnModuleItem, firstModule, true);
+            if (firstModule != null)
+            {
+                AutomationMlAttributesHelper.CopyTypeIdentifier(etConnModuleItem, firstModule, true);
+            }
 
             var etConnItem = AutomationMlFactory.CreateDeviceItem(etConn, true, 1);
             etConnModuleItem.AddElement(etConnItem);
@@ -362,6 +365,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
 
                 var modelBases = communicationInterface.Elements.ToList();
                 AddPorts(modelBases, networkInterface);
+                communicationInterface.ReplaceElements(modelBases);
 
                 // Every IO device interface gets a logical endpoint, with no controller or master
                 // check.
@@ -497,7 +501,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
             {
                 // The last receiver is used only for the main rack, because the extension loop
                 // above uses indexes 0 to n - 1.
-                ConnectModuleToEtConn(rackItem, connectionReceivers.Last(), moduleItems.Last());
+                ConnectModuleToEtConn(rackItem, connectionReceivers.Last(), moduleItems.LastOrDefault());
             }
 
             return rackItem;
