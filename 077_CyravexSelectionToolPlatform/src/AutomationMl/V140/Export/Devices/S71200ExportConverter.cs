@@ -33,7 +33,7 @@ internal class S71200ExportConverter : ExportConverterBase
             var signalBoard = slot.PluggedModule(SolutionGraph);
             if (null == signalBoard)
             {
-                return;
+                continue;
             }
 
             var signalBoardItem = CreateSignalBoardModuleItem(device, signalBoard);
