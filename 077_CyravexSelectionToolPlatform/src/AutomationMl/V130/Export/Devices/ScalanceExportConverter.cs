@@ -161,7 +161,7 @@ internal class ScalanceExportConverter : ScalanceExportConverterBase
 
     /// <summary>
     /// Each ordered rack yields its own pseudo rack. That rack wraps one rack-as-module item
-    /// holding the rack's modules, then the device's accessories and unplugged modules.
+    /// holding the rack's modules; the first one also holds the device's accessories and unplugged modules.
     /// </summary>
     protected override IEnumerable<IDeviceItem> GetRackDeviceItems(Device device)
     {
@@ -179,9 +179,12 @@ internal class ScalanceExportConverter : ScalanceExportConverterBase
                 IEnumerable<IDeviceItem> rackDeviceItems = CreateRackModuleItems(device, racks[rackIndex], false);
                 pseudoRackDeviceItem.ReplaceElements(rackDeviceItems);
                 rackAsModuleDeviceItem.AddElements(rackDeviceItems);
-                // Accessories and unplugged modules belong to the device, not the rack, so every
-                // rack item receives the same set.
-                rackAsModuleDeviceItem.AddElements(AddAccessoriesAndUnpluggedModules(device));
+                // Accessories and unplugged modules belong to the device, not the rack, so they
+                // are added once, below the first rack item.
+                if (rackIndex == 0)
+                {
+                    rackAsModuleDeviceItem.AddElements(AddAccessoriesAndUnpluggedModules(device));
+                }
                 modulesRack.ReplaceElements(rackAsModuleDeviceItem.Yield());
                 result.Add(modulesRack);
             }

@@ -133,8 +133,9 @@ internal class ScalanceExportConverter : ScalanceExportConverterBase
             rackItem.AddElements(moduleItemsInRackItem);
 
             // Modules on racks can have connected accessories,
-            // which must be added below the associated rack.
-            rackItem.AddElements(AddAccessoriesAndUnpluggedModules(device));
+            // which are added once, below the first rack.
+            if (deviceItemCounter == 0)
+                rackItem.AddElements(AddAccessoriesAndUnpluggedModules(device));
 
             // This replaces any existing children, so the pseudo rack holds only this rack item.
             pseudoDeviceItem.ReplaceElements(new[] { rackItem });
