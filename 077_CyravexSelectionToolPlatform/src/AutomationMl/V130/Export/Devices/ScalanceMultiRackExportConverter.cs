@@ -148,11 +148,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Export.Devices
                 var rackItem = CreateModuleItem(device, rack);
                 rackItem.PositionNumber = deviceItemPosition;
 
-                CreateSwitchDeviceItem(rackItem, rack, rackNumber);
-
                 if (IsExtenderModule(rack))
                 {
                     CreateExtenderDeviceItem(rackItem, rack, rackNumber);
+                }
+                else
+                {
+                    CreateSwitchDeviceItem(rackItem, rack, rackNumber);
                 }
 
                 pseudoRackItem.AddElement(rackItem);

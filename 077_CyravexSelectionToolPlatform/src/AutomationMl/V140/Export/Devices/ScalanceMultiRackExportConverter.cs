@@ -171,11 +171,13 @@ internal class ScalanceMultiRackExportConverter(
 
             var rackItem = CreateModuleItem(device, rack);
             rackItem.PositionNumber = modulePosition;
-            CreateSwitchDeviceItem(rackItem, rack, rackNumber);
-
             if (IsExtenderModule(rack))
             {
                 CreateExtenderDeviceItem(rackItem, rack, rackNumber);
+            }
+            else
+            {
+                CreateSwitchDeviceItem(rackItem, rack, rackNumber);
             }
 
             deviceItem.AddElement(rackItem);
