@@ -174,11 +174,13 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
 
         private void CreateExtenderDeviceItem(IDeviceItem rackItem, Rack rack, int rackNumber)
         {
+            var existingElements = rackItem.Elements.ToList();
             AddExtenderCommunicationInterface(rackItem, rack, rackNumber);
             AddExtenderRackSlots(rack, rackNumber, rackItem);
+            var addedElements = rackItem.Elements.Except(existingElements).ToList();
             // AddInternalLinks runs again here because the extender interface and slots are added
             // after the first call; link names continue numbering from the existing link count.
-            AddInternalLinks(rackItem);
+            AddInternalLinks(rackItem, addedElements);
         }
 
         private void AddExtenderCommunicationInterface(IDeviceItem rackItem, Rack rack, int rackNumber)
@@ -272,14 +274,19 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V140.Export.Devices
 
         private void AddInternalLinks(IDeviceItem rackItem)
         {
-            var communicationInterface = rackItem.Elements.OfType<ICommunicationInterface>().FirstOrDefault();
+            AddInternalLinks(rackItem, rackItem.Elements);
+        }
+
+        private void AddInternalLinks(IDeviceItem rackItem, IEnumerable<object> elements)
+        {
+            var communicationInterface = elements.OfType<ICommunicationInterface>().FirstOrDefault();
 
             if (communicationInterface == null)
             {
                 return;
             }
 
-            var rackDeviceItems = rackItem.Elements.OfType<IDeviceItem>().Where(x => x is not ICommunicationInterface).ToList();
+            var rackDeviceItems = elements.OfType<IDeviceItem>().Where(x => x is not ICommunicationInterface).ToList();
             var communicationPorts = communicationInterface.Elements.OfType<ICommunicationPort>().ToList();
 
             foreach (var rackPort in rackDeviceItems)
