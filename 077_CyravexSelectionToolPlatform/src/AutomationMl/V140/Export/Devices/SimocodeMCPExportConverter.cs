@@ -51,7 +51,7 @@ internal class SimocodeMCPExportConverter : ExportConverterBase
 
     private IEnumerable<IDeviceItem> CreateRackModuleItems(Device device)
     {
-        var modules = new Dictionary<int, IDeviceItem>();
+        var modules = new List<KeyValuePair<int, IDeviceItem>>();
 
         // Only Module articles are taken. Other plugged articles are not exported here.
         foreach (var article in device.GetArticlesAllPluggedInRacks<Module>(SolutionGraph))
@@ -62,9 +62,9 @@ internal class SimocodeMCPExportConverter : ExportConverterBase
 
             AddAccessories(device, article, moduleItem);
 
-            // Dictionary.Add throws if two modules get the same slot. For example, two modules in
-            // none of the groups both map to 100, and two head modules both map to 0.
-            modules.Add(slotNumber, moduleItem);
+            // Several modules may get the same slot. For example, two modules in none of the
+            // groups both map to 100, and two head modules both map to 0. All of them are kept.
+            modules.Add(new KeyValuePair<int, IDeviceItem>(slotNumber, moduleItem));
         }
 
         // Items are emitted in slot order: head 0, voltage measuring 2, panel 30, others 100.
