@@ -195,7 +195,7 @@ internal abstract class ExportConverterBase : IExportConverter
                 AddProfibusIoSystem(interfaceElements, networkInterface);
             }
 
-            amlInterface.AddElements(interfaceElements);
+            amlInterface.ReplaceElements(interfaceElements);
             moduleItem.AddElement(amlInterface);
         }
     }
