@@ -37,10 +37,10 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
 
         //Get Profinet connections from solutionGraph
         IEnumerable<Connection> profinetConn = TstStructureHelper.GetProfinetConnections(SolutionGraph);
-        // Each Profinet connection yields one IO-system link.
+        // Each Profinet connection yields one IO-system link; connections without ids are dropped.
         IEnumerable<IInternalLink> links = profinetConn.Select(CreateIoSytemLink);
 
-        AutomationProject.AddLinks(links);
+        AutomationProject.AddLinks(links.Where(link => link != null)!);
     }
 
     /// <summary>
@@ -64,6 +64,8 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
                 $"{connection.Source.Name}_{connection.Target.Name}");
         string deviceAutomationMlIoSystemId = plcNetworkInterface.GetAutomationMlIdProperty();
         string plcIoSystemNrProperty = deviceNetworkInterface.GetAutomationMlIoSystemIdProperty();
+        if (string.IsNullOrEmpty(deviceAutomationMlIoSystemId) || string.IsNullOrEmpty(plcIoSystemNrProperty))
+            return null;
         plcDeviceIoSystemLink.RefPartnerSideA = $"{deviceAutomationMlIoSystemId}:{internalLinkTypes.Interface}";
         plcDeviceIoSystemLink.RefPartnerSideB = $"{plcIoSystemNrProperty}:{internalLinkTypes.IoSystem}";
         return plcDeviceIoSystemLink;

@@ -47,8 +47,8 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
     private void AddProfinetLayerLinks()
     {
         var profinetConnections = TstStructureHelper.GetProfinetConnections(SolutionGraph);
-        // Results are added without the null filter used for the Ethernet links.
-        AutomationProject.AddLinks(profinetConnections.Select(CreateIoSytemLink));
+        // Connections that CreateIoSytemLink cannot turn into a link are dropped.
+        AutomationProject.AddLinks(profinetConnections.Select(CreateIoSytemLink).Where(profinetConn => profinetConn != null));
     }
 
     /// <summary>
@@ -73,6 +73,10 @@ internal class ProfinetExportConverter : NetworkExportConverterBase
 
         var intfNodeName = sourceInterface.GetAutomationMlIdProperty();
         var ioSystemNodeName = targetInterface.GetAutomationMlIoSystemIdProperty();
+        if (string.IsNullOrEmpty(intfNodeName) || string.IsNullOrEmpty(ioSystemNodeName))
+        {
+            return null;
+        }
 
         // set reference partner
         internalLink.RefPartnerSideA = $"{intfNodeName}:{types.Interface}";
