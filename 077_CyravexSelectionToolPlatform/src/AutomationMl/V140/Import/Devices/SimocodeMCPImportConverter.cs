@@ -81,6 +81,8 @@ internal class SimocodeMCPImportConverter : DeviceImportConverterBase
                 continue;
             }
 
+            slots.Remove(slot);
+
             var article = CreateArticle(rack, slot.Name, deviceItem, deviceItemArticle.Mlfb);
             var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
 
@@ -103,8 +105,8 @@ internal class SimocodeMCPImportConverter : DeviceImportConverterBase
     private Slot? GetSlot(List<Slot> slots, string mlfb)
     {
         var allowedSlotIds = ProductService.GetSlotAssignment(mlfb).Select(sa => sa.SlotId).ToList();
-        // Takes the first slot in rack order whose slot type is allowed. Occupied slots are not
-        // skipped here.
+        // Takes the first slot in rack order whose slot type is allowed. Slots already used by an
+        // earlier item were removed from the list by the caller.
         return slots.FirstOrDefault(slot => allowedSlotIds.Contains(SlotId(slot)));
     }
 
