@@ -109,6 +109,7 @@ internal class SimocodeProSImportConverter : DeviceImportConverterBase
             }
 
             var article = CreateArticle(rack, slot.Name, deviceItem, deviceItemArticle.Mlfb);
+            slots.Remove(slot);
             var communicationInterfaces = deviceItem.GetDeviceItemInterfaces();
 
             BuildNetworkInterfacesAndPorts(device, communicationInterfaces, article);
