@@ -151,15 +151,15 @@ internal class SimocodeProVImportConverter : DeviceImportConverterBase
         {
             var slotType = ProductService.GetSlotType("SimocodeProV", slot);
             
-            if (assignments.Any(assignment => slotType.SlotId == assignment.SlotId))
+            if (!slot.HasModule(LocalSolutionGraph) && assignments.Any(assignment => slotType.SlotId == assignment.SlotId))
             {
                 return slot;
             }
         }
         
-        // Reached only when no slot is compatible. The preferred slot is then returned unchecked
-        // if it is empty; it is null if none was found, and HasModule is then called on null.
-        return preferredSlot.HasModule(LocalSolutionGraph) 
+        // Reached only when no free slot is compatible. The preferred slot is then returned
+        // unchecked if it is empty; without a preferred slot the result is null.
+        return null == preferredSlot || preferredSlot.HasModule(LocalSolutionGraph) 
             ? null 
             : preferredSlot;
     }
