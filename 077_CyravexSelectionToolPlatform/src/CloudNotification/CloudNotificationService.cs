@@ -181,8 +181,8 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 						return true;
 					}
 
-					// The counter is reset only on a successful start. After ten failures, later
-					// calls skip the loop and return false without trying again.
+					// The counter is reset on a successful start and when a call gives up, so
+					// later calls try again.
 					_restartCount++;
 					GLog.Info(this, "Hub was restarted");
 
@@ -198,6 +198,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 
 				CloudNotificationServiceException exception = new($"The start of the SignalR connection was unsuccessful after {MaxRestartCount} attempts.");
 				GLog.Error(this, exception);
+				_restartCount = 0;
 				return false;
 			}
 		}
@@ -236,6 +237,13 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 				// Closed fires only after automatic reconnect has given up. Clearing the
 				// connection then lets the next check build a fresh one.
 				_serverConnection.Closed += CleanUpServerConnection;
+				// A new or reconnected connection has a new connection id, which the hub does not know yet.
+				_serverConnection.Reconnected += _ =>
+				{
+					_hasHubRegistration = false;
+					return RenewHubRegistration();
+				};
+				_hasHubRegistration = false;
 
 				RegistNotifications(_serverConnection);
 			}
@@ -299,12 +307,12 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 				["connectionId"] = GetConnectionId()
 			};
 
-			// The status code is only logged. The registration flag below is set whatever status
-			// comes back.
+			// The registration flag below is set only for a success status code.
 			HttpResponseMessage response = _httpService.Get(url, parameters);
 
 			try
 			{
+				response.EnsureSuccessStatusCode();
 				StringBuilder messageBuilder = new();
 				messageBuilder.AppendLine("Hub has been successfully registered.");
 				messageBuilder.AppendLine($"response-code:{response.StatusCode}");
@@ -339,6 +347,20 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 			}
 		}
 
+		private Task RenewHubRegistration()
+		{
+			return Task.Run(() =>
+			{
+				lock (_lock)
+				{
+					if (!_hasHubRegistration && _observers.Count > 0)
+					{
+						RegisterAtSignalRHub();
+					}
+				}
+			});
+		}
+
 		private bool StartHub()
 		{
 			try
@@ -355,6 +377,7 @@ namespace Cyravex.SelectionTool.Platform.CloudNotification
 				_serverConnection?.StartAsync().Wait();
 
 				GLog.Info(this, "Hub could started.");
+				_ = RenewHubRegistration();
 				return true;
 			}
 			catch (Exception ex)
