@@ -216,7 +216,16 @@ public abstract class MigrationXmlServiceBase : IMigrationService
             var migrationList = new List<KeyValuePair<string, MigrationTargetInfo>>();
             foreach (var mlfb in articleMlfbListCount)
             {
-                var migrationInformation = GetMappingForMlfb(mlfb);
+                MigrationTargetInfo migrationInformation;
+                try
+                {
+                    migrationInformation = GetMappingForMlfb(mlfb);
+                }
+                catch (Exception exception)
+                {
+                    GLog.Warning($"Exception in MigrationXmlService ({mlfb}): {exception.Message}", exception);
+                    migrationInformation = null;
+                }
                 migrationList.Add(new KeyValuePair<string, MigrationTargetInfo>(mlfb, migrationInformation));
 
                 // The counter goes up after each item, so a run with 4 items reports 1/4 through
