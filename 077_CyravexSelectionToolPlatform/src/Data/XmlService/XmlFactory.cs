@@ -385,7 +385,7 @@ internal static class XmlFactory
             new KeyValuePair<string, object>("TableColumn", optTableColumn),
             new KeyValuePair<string, object>("Min", optMin),
             new KeyValuePair<string, object>("Max", optMax),
-            new KeyValuePair<string, object>("ValueCondition", xValueCondition.Value),
+            new KeyValuePair<string, object>("ValueCondition", xValueCondition?.Value ?? "Equal"),
             new KeyValuePair<string, object>("StepSize", optStepSize),
             new KeyValuePair<string, object>("DecimalPlace", optDecimalPlace));
 
