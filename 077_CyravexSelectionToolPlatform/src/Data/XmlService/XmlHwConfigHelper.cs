@@ -82,6 +82,8 @@ public static class XmlHwConfigHelper
          //loop through category
          foreach (var selectionCategoryItem in selectionGroupItem.Descendants("Category"))
          {
+            hyperLinks = new List<Tuple<string, string>>();
+
             //get attributes
             var selectionCategoryAttribute = GetAttributeForSelectionCategory(selectionCategoryItem,
                ref selectionCategory, ref selectionCategoryDescription, ref selectionCategoryType,
