@@ -26,8 +26,8 @@ public class IEvaluateableConverter : JsonConverter<IEvaluateable>
         }
         else
         {
-            // Without $type, the declared type is used.
-            type = typeToConvert;
+            // Without $type, the value is treated like an unknown type.
+            type = null;
         }
 
         // Rewinds to the start of the value for the second read.
