@@ -47,6 +47,11 @@ public class ListOfIEvaluatebleConverter : JsonConverter<List<IEvaluateable>>
         writer.WriteStartArray();
         foreach (var item in value)
         {
+            if (item == null)
+            {
+                writer.WriteNullValue();
+                continue;
+            }
 
             writer.WriteStartObject();
 
