@@ -130,7 +130,7 @@ namespace Cyravex.SelectionTool.Platform.File
 
             // Article is marked as an order only when no child property is named after IsOrder, so
             // the flag is never forced onto an article whose file carries it.
-            var throughFamilySelection = element.Elements("property").All(property => property.Name != SystemPropertyNames.IsOrder);
+            var throughFamilySelection = XElementHelper.GetProperties(element).All(property => XElementHelper.GetPropertyKeyValue(property).Key != SystemPropertyNames.IsOrder);
             if (throughFamilySelection)
             {
                 article.IsOrder = true;
