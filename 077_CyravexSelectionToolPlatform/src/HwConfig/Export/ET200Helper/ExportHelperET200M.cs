@@ -30,11 +30,8 @@ public static class ExportHelperET200M
         }
 
         // This interface module article number is exported as a different article number, and the
-        // change is made on the module object itself.
-        if (module.Mlfb == "6ES7153-2AR04-0XA0")
-        {
-            module.Mlfb = "6ES7153-2BA10-0XB0";
-        }
+        // change is made on the module object only while the slave header is written.
+        var originalMlfb = module.Mlfb;
 
         var interfaces = device.GetNetworkInterfaces(solutionGraph).ToList();
         var isProfinet = interfaces.Any(p => p.NetworkType == "Profinet");
@@ -60,11 +57,23 @@ public static class ExportHelperET200M
         var dpAdressInt = int.Parse(interfaces.Where(p => p.NetworkType == "Profibus")
                                         .Select(p => p.Address).FirstOrDefault()
                                     ?? ioAdress.ToString());
-        HwConfigWriter.WriteSlave(stringBuilder, device, module, "\"\"", 100, 1,
-            dpAdressInt,
-            Convert.ToInt32(subSlot),
-            isProfinet, isProfibus,
-            ipAddressLong.ToString("{0:x2}", null).ToUpper(), Convert.ToInt32(subSlot), productService);
+        try
+        {
+            if (originalMlfb == "6ES7153-2AR04-0XA0")
+            {
+                module.Mlfb = "6ES7153-2BA10-0XB0";
+            }
+
+            HwConfigWriter.WriteSlave(stringBuilder, device, module, "\"\"", 100, 1,
+                dpAdressInt,
+                Convert.ToInt32(subSlot),
+                isProfinet, isProfibus,
+                ipAddressLong.ToString("{0:x2}", null).ToUpper(), Convert.ToInt32(subSlot), productService);
+        }
+        finally
+        {
+            module.Mlfb = originalMlfb;
+        }
 
         var mods = new List<Module>();
 
