@@ -31,7 +31,7 @@ public static class ExportHelperET200PRO
         // A device counts as master when no network is given or it is listed among the network's
         // masters.
         if (null == hwConfigNetwork || hwConfigNetwork.Masters.Contains(device))
-            HwConfigExportHelper.WriteDeviceAsS7Master(stringBuilder, device, 0, isProfinetDevice, isProfibusDevice, solutionGraph, productService, empty, device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault().Mlfb);
+            HwConfigExportHelper.WriteDeviceAsS7Master(stringBuilder, device, 0, isProfinetDevice, isProfibusDevice, solutionGraph, productService, empty, device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault()?.Mlfb);
         else
             HwConfigExportHelper.WriteDevice(stringBuilder, device, ioAdress, solutionGraph, productService);
     }
