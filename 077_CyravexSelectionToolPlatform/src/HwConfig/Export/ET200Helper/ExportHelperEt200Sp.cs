@@ -120,7 +120,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Export.ET200Helper
                 // With no free slot the server takes the number after the last slot, e.g. last
                 // slot "7" gives "8". A non-numeric last slot name leaves the server module
                 // unwritten.
-                var lastSlot = device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault().GetSlots(solutionGraph).LastOrDefault();
+                var lastSlot = device.GetArticlesUnplugged<Rack>(solutionGraph).FirstOrDefault(ra => ra.RackType != "Extension").GetSlots(solutionGraph).LastOrDefault();
                 if (lastSlot != null && int.TryParse(lastSlot.Name, out int lastSlotValue))
                 {
                     serverSlot = (lastSlotValue + 1).ToString(CultureInfo.InvariantCulture);
@@ -256,10 +256,10 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Export.ET200Helper
         private static void WriteServermodul(StringBuilder stringBuilder, Module serverModule, int ioAddress, int dpAddress, string slot,
             Device device, NetworkInterface profinetNetworkport, NetworkInterface profibusNetworkInterface, bool isHsp = false)
         {
-            // The PROFINET subsystem is chosen for the slot header when present, but the PROFIBUS
-            // variant is chosen for the identifier. With neither interface an empty identifier is
+            // PROFIBUS takes precedence for both the slot header and the identifier, matching the
+            // station header. With neither interface an empty identifier is
             // written without a slot header.
-            if (null != profinetNetworkport)
+            if (null != profinetNetworkport && null == profibusNetworkInterface)
             {
                 stringBuilder.Append(
                     Environment.NewLine + "IOSUBSYSTEM 100, ");
