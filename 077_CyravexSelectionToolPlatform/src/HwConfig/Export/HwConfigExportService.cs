@@ -89,6 +89,17 @@ public class HwConfigExportService : IHwConfigExportService
 
 			foreach (Device device in slavesWithoutCpu)
 			{
+				// A new master closes the current file and starts the next one before its own entry
+				// is written, so that entry lands in the new file.
+				if (hwConfigNetwork.Masters.Contains(device) && null != previousMasterDevice && previousMasterDevice != device)
+				{
+					AddExportedFiles(stringBuilder, fileList);
+					// Suffixes build up on the running name: "plant.cfg" becomes
+					// "plant_slave1.cfg", then "plant_slave1_slave2.cfg".
+					_filename = CreateNewFileName(_filename, "slave" + slaveCount);
+					stringBuilder.Clear();
+				}
+
 				// Skips writing a master again when it was the master of the previous network.
 				if (device != previousMasterDevice)
 				{
@@ -105,15 +116,9 @@ public class HwConfigExportService : IHwConfigExportService
 					continue;
 				}
 
-				// A new master closes the current file and starts the next one. Its own entry is
-				// already in the closed file, because it was written above before this check.
+				// The file for a new master was already started above, before its entry was written.
 				if (null != previousMasterDevice && previousMasterDevice != device)
 				{
-					AddExportedFiles(stringBuilder, fileList);
-					// Suffixes build up on the running name: "plant.cfg" becomes
-					// "plant_slave1.cfg", then "plant_slave1_slave2.cfg".
-					_filename = CreateNewFileName(_filename, "slave" + slaveCount);
-					stringBuilder.Clear();
 					if (hwConfigNetwork.Network.NetworkType == "Ethernet")
 					{
 						ioAddress++;
