@@ -77,7 +77,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Export.S7Helper
                 List<Rack> racks = new(device.GetArticlesUnplugged<Rack>(solutionGraph));
                 // The CPU is the first module on the first rack that belongs to the "Cpu" article
                 // group.
-                var cpu = racks.FirstOrDefault().GetPluggedModules(solutionGraph)
+                var cpu = racks.FirstOrDefault()?.GetPluggedModules(solutionGraph)
                     .FirstOrDefault(mod => productService.IsMemberOfArticleGroup(mod.Mlfb, "Cpu"));
                 if (null == cpu)
                 {
