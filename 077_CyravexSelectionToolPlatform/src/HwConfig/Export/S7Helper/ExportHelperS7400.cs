@@ -113,9 +113,10 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Export.S7Helper
                         HwConfigWriter.WriteNewRack(stringBuilder, rack.Mlfb, device, i);
                     }
 
-                    // Unlike the master branch, the CPU is not filtered out here, so it is also
-                    // written as a module of its rack.
-                    foreach (Module module in rack.GetPluggedModules(solutionGraph))
+                    // As in the master branch, the CPU already written in the master rack line is
+                    // excluded here.
+                    foreach (Module module in rack.GetPluggedModules(solutionGraph)
+                        .Where(m => m?.Id != cpu.Id))
                     {
                         if (null != module)
                         {
