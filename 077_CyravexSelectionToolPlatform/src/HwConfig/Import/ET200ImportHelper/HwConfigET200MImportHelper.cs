@@ -54,8 +54,8 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper
         /// <returns>a list of GSD files.</returns>
         public static IEnumerable<string> GsdFileNames(IProductService productService)
         {
-            // Lists the GSD files registered for "ET200_SP", not "ET200_M".
-            return productService.GetGsdFilesForImport("ET200_SP").ToList();
+            // Lists the GSD files registered for "ET200_M".
+            return productService.GetGsdFilesForImport("ET200_M").ToList();
         }
 
         public static Device ImportDevice(HwConfigImportDevice device, ISolutionGraph solutionGraph, IProductService productService, Project project, IReadOnlyDictionary<string, object> importPropertyDataList, CultureInfo currentCulture, out Dictionary<Device, HashSet<string>> wrongConfiguredDevice, out List<string> unknownGsdFiles)
