@@ -73,9 +73,8 @@ public static class HwConfigEt200ProImportHelper
         var pmConnectionTechnology = importPropertyDataList[PmConnectionTechnology] as string;
         var plugSet = importPropertyDataList[PlugSet] as string;
 
-        // Any value that parses as a bool adds the supply, even "false"; only the parse result is
-        // checked, not the parsed value.
-        if (bool.TryParse(powerSupply, out var isPowerSupplyUsed))
+        // The supply is added only when the value parses as a bool and is true.
+        if (bool.TryParse(powerSupply, out var isPowerSupplyUsed) && isPowerSupplyUsed)
         {
             var powerSupplyArticle = productService.GetArticleGroupMembers("ET200_PRO", EditionsFilterMode.Use, [PowerSupply]).FirstOrDefault();
             if (powerSupplyArticle != null)
