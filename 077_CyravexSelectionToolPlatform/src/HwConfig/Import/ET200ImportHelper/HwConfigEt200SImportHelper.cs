@@ -141,7 +141,7 @@ public static class
 
                     if (slotName == "0")
                     {
-                        slotName = IMSlotNameCpu;
+                        slotName = ImSlotNameCpu;
                     }
                 }
 
