@@ -85,9 +85,8 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
                 if (device.Properties.ContainsKey("IPADDRESS"))
                 {
                     string deviceIpAdress = device.Properties["IPADDRESS"] as string;
-                    // Reading with the indexer requires "SUBNETMASK" to exist wherever "IPADDRESS"
-                    // exists. A missing key throws instead of giving null.
-                    string deviceSubnetMask = device.Properties["SUBNETMASK"] as string;
+                    // A missing "SUBNETMASK" key gives null, and the mask is then left unset.
+                    string deviceSubnetMask = device.Properties.ContainsKey("SUBNETMASK") ? device.Properties["SUBNETMASK"] as string : null;
                     if (!string.IsNullOrEmpty(deviceIpAdress))
                     {
                         ConnectNetworkPortProfinet(device, currentModule, deviceIpAdress, deviceSubnetMask, solutionGraph);
@@ -99,7 +98,7 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
                     if (networkWithSpecialProperties != null && networkWithSpecialProperties.Properties.ContainsKey("IPADDRESS"))
                     {
                         string deviceIpAdress = networkWithSpecialProperties.Properties["IPADDRESS"];
-                        string deviceSubnetMask = networkWithSpecialProperties.Properties["SUBNETMASK"];
+                        string deviceSubnetMask = networkWithSpecialProperties.Properties.ContainsKey("SUBNETMASK") ? networkWithSpecialProperties.Properties["SUBNETMASK"] : null;
                         if (!string.IsNullOrEmpty(deviceIpAdress))
                         {
                             ConnectNetworkPortProfinet(device, currentModule, deviceIpAdress, deviceSubnetMask, solutionGraph);
@@ -116,9 +115,9 @@ namespace Cyravex.SelectionTool.Platform.HwConfig.Import
 
             string dpAdressString;
             // A device with any key containing "MASTER" always gets DP address "2". Otherwise
-            // "DPADDRESS" must be present, or the indexer throws. This is possible when only a
-            // "DPSUBSYSTEM" value let the device past the check above.
-            dpAdressString = device.Properties.Keys.Any(keys => keys != null && keys.Contains("MASTER")) ? "2" : device.Properties["DPADDRESS"] as string;
+            // "DPADDRESS" is read if present; when only a "DPSUBSYSTEM" value let the device past
+            // the check above, the address is null and no Profibus port is configured.
+            dpAdressString = device.Properties.Keys.Any(keys => keys != null && keys.Contains("MASTER")) ? "2" : device.Properties.ContainsKey("DPADDRESS") ? device.Properties["DPADDRESS"] as string : null;
 
             if (!string.IsNullOrEmpty(dpAdressString))
             {
