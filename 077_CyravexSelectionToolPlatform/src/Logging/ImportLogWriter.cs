@@ -95,11 +95,12 @@ namespace Cyravex.SelectionTool.Platform.Logging
         }
 
         /// <summary>
-        /// Every call replaces _writer without closing the previous one. A null or empty path gives
+        /// Every call closes the previous _writer before replacing it. A null or empty path gives
         /// an in-memory log, and any other path creates or overwrites that file.
         /// </summary>
         private void InitWriter(string logFilePath)
         {
+            _writer?.Dispose();
             if (string.IsNullOrEmpty(logFilePath))
             {
                 _writer = new StringWriter(new StringBuilder());
@@ -125,7 +126,12 @@ namespace Cyravex.SelectionTool.Platform.Logging
         public void LogGraphWithErrors(ISolutionGraph solutionGraph, string logFilePath, IDictionary<Device, HashSet<string>> collectedErrors)
         {
             // Errors are appended after the full graph log. LogErrors expects the writer from
-            // LogGraph, so a null graph leaves no writer for it to use.
+            // LogGraph, so nothing is logged for a null graph.
+            if (solutionGraph is null)
+            {
+                return;
+            }
+
             LogGraph(solutionGraph, logFilePath);
 
             LogErrors(collectedErrors);
