@@ -53,13 +53,13 @@ internal abstract class BaseDeviceExporter
   {
     var deviceName = GetTiaPortalDeviceName(optionHandlingDevice.Device);
     var typeRecord = GetTypeRecord196(optionHandlingDevice);
-    // With a single record the variable is a plain record, not an array, while assignment lines
-    // still index it as [n]; e.g. 3 records declare Array[0..2].
-    var isArray    = optionHandlingDevice.OptionRecordCount > 1;
+    // With any record the variable is an array, since assignment lines index it as [n];
+    // e.g. 3 records declare Array[0..2].
+    var isArray    = optionHandlingDevice.OptionRecordCount > 0;
 
     var typeId = isArray
       ? $"Array[0..{optionHandlingDevice.OptionRecordCount - 1}] of \"{typeRecord}\""
-      : typeRecord;
+      : $"\"{typeRecord}\"";
 
     builder.AppendLine($"{Tab}{deviceName} : {typeId};");
     builder.AppendLine($"{Tab}{deviceName}Status : DWord;");
