@@ -39,9 +39,9 @@ internal class Et200AlExporter : BaseDeviceExporter
       var slotIndex      = GetSlotIndex(slotCounter);
       var slotValue      = null == slotArticleTuple.Value.Article ? GetSlotNotPresentNumber(optionHandlingDevice) : slotCounter;
 
-      // Interface lines are written before the first slot of each connection: index 2 starts
-      // connection 1, index 19 would start connection 2.
-      if (slotIndex is Slot2Index or (RackLength + Slot2Index))
+      // Interface lines are written before the first slot of each connection: index 1 starts
+      // connection 1 and connection 2.
+      if (slotIndex is Slot1Index)
       {
         // write interface index
         WriteInterfaceLines(stringBuilder, optionHandlingDevice, optionRecord, interfaceIndex);
@@ -90,8 +90,7 @@ internal class Et200AlExporter : BaseDeviceExporter
 
   /// <summary>
   /// Connection 1 maps counter n to n-1 (2 becomes 1); connection 2 maps n to n-17 (18 becomes 1).
-  /// So index 19 in the check above is never produced and no interface lines are written for
-  /// connection 2.
+  /// So index 1 marks the first slot of each connection.
   /// </summary>
   private int GetSlotIndex(int slotCounter)
   {
