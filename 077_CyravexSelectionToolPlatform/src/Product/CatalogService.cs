@@ -100,7 +100,8 @@ public class CatalogService : Cyravex.Business.SelectionTool.Model.Catalog.ICata
 
     private static bool IsChild(CatalogItemEntity maybeChild, CatalogItemEntity parent)
     {
-        if (maybeChild.Position.StartsWith(parent.Position) && maybeChild.Position.Length > parent.Position.Length)
+        if (maybeChild.Position.StartsWith(parent.Position) && maybeChild.Position.Length > parent.Position.Length
+            && maybeChild.Position[parent.Position.Length] == '.')
             return !maybeChild.Position[(parent.Position.Length + 1)..].Contains('.');
         return false;
     }
