@@ -200,7 +200,7 @@ namespace Cyravex.SelectionTool.Platform.Product
                 new TransmitPowerConfiguration("802.11ng", "WlanDistanceCalculator.Settings.ChannelWidth.40MHzPlus", 5510, TransmitPowerColumnFormatters.BuildTransmitPowerColumnNameFor11n, Lteq),
                 new TransmitPowerConfiguration("802.11ng", "WlanDistanceCalculator.Settings.ChannelWidth.40MHzPlus", 5590, TransmitPowerColumnFormatters.BuildTransmitPowerColumnNameFor11n, Lteq),
                 new TransmitPowerConfiguration("802.11ng", "WlanDistanceCalculator.Settings.ChannelWidth.40MHzPlus", 5670, TransmitPowerColumnFormatters.BuildTransmitPowerColumnNameFor11n, Lteq),
-                new TransmitPowerConfiguration("802.11ng", "WlanDistanceCalculator.Settings.ChannelWidth.40MHzPlus", 5795, TransmitPowerColumnFormatters.BuildTransmitPowerColumnNameFor11a, Lteq)
+                new TransmitPowerConfiguration("802.11ng", "WlanDistanceCalculator.Settings.ChannelWidth.40MHzPlus", 5795, TransmitPowerColumnFormatters.BuildTransmitPowerColumnNameFor11n, Lteq)
             };
 
             // The sort fixes the order that FirstOrDefault and LastOrDefault walk in
