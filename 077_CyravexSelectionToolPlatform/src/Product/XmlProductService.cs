@@ -164,6 +164,11 @@ namespace Cyravex.SelectionTool.Platform.Product
         private readonly ICache<IdentDataTypes, DataTable> identDataCache;
 
         /// <summary>
+        /// Cache for IdentDatat and Datatable without header.
+        /// </summary>
+        private readonly ICache<IdentDataTypes, DataTable> identDataWithoutHeaderCache = new Cache<IdentDataTypes, DataTable>();
+
+        /// <summary>
         /// singelton service of cache.
         /// </summary>
         private readonly ICacheAppComponent cacheAppComponent;
@@ -1618,7 +1623,8 @@ namespace Cyravex.SelectionTool.Platform.Product
 
         public DataTable GetIdentData(IdentDataTypes dataType, bool withHeader)
         {
-            return this.identDataCache.GetOrAdd(dataType, CsvHelper.GetDataTableForIdentificationSystems(this.csvResourceService, dataType, withHeader));
+            var cache = withHeader ? this.identDataCache : this.identDataWithoutHeaderCache;
+            return cache.GetOrAdd(dataType, () => CsvHelper.GetDataTableForIdentificationSystems(this.csvResourceService, dataType, withHeader));
         }
 
         /// <summary>
