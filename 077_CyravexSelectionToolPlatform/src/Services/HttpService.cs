@@ -307,11 +307,16 @@ namespace Cyravex.SelectionTool.Platform.Services
         {
             void AppendQuerySeparator(StringBuilder builder)
             {
-                // The '?' is only skipped when the url ends with it; a url that already has a
-                // query elsewhere gets a second '?'.
-                if (!builder.ToString().EndsWith('?'))
+                // A '?' starts the query when the url has none yet; an existing query is continued
+                // with '&' unless the url already ends with a separator.
+                var current = builder.ToString();
+                if (!current.Contains('?'))
                 {
                     builder.Append('?');
+                }
+                else if (!current.EndsWith('?') && !current.EndsWith('&'))
+                {
+                    builder.Append('&');
                 }
             }
 
