@@ -893,7 +893,7 @@ public partial class CommercialMallService : ICommercialService, IStateSerializa
             // Collect all tasks that are either already in progress or are to be executed,
             // based on all mlfbs that are not yet in the cache
             allTasks = uncachedMlfbs.Select(m =>
-                _priceRequestCache.TryGetValue(m, out var task) ? task : Task.CompletedTask);
+                _priceRequestCache.TryGetValue(m, out var task) ? task : Task.CompletedTask).ToList();
         }
 
         // Wait for all tasks to be finished (if necessary)
