@@ -205,6 +205,8 @@ internal class TstCloudSignalrUpdateSystemProvider : UpdateSystemProvider
             {
                 GLog.Error(this, new UpdateException($"Failed to load update content. Look at inner exception: {ex}", ex));
                 _updateInformation = null;
+                _cloudNotificationService.Unsubscribe<UpdateContentPush>(OnUpdateContentPush);
+                throw;
             }
 
             updateProgress?.Invoke(UpdateSteps.Download, 75, 0);
