@@ -215,9 +215,10 @@ namespace Cyravex.SelectionTool.Platform.TstEcadExport.Core
             {
                 var options = new System.Text.Json.JsonSerializerOptions();
                 options.Converters.Add(new ContingentInfoConverter());
-                // Blocks on .Result inside an async method. A non-success response still gets its
-                // body parsed, and a parse failure ends up as null.
-                contingentInfo = await _httpService.GetAsync(targetUri).Result.Content
+                // A non-success response or a parse failure is logged and ends up as null.
+                var response = await _httpService.GetAsync(targetUri);
+                response.EnsureSuccessStatusCode();
+                contingentInfo = await response.Content
                     .ReadFromJsonAsync<ContingentInfo>(options);
             }
             catch (Exception e)
