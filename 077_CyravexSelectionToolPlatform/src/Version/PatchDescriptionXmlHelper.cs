@@ -72,9 +72,8 @@ namespace Cyravex.SelectionTool.Platform.Version
                     result.Add(patchGroupElement);
                 }
             }
-            // The sort compares version strings as text, not as numbers, so "10.0" comes before
-            // "9.0".
-            return result.OrderBy(GetPatchGroupVersionValue);
+            // The sort compares version strings as versions, so "9.0" comes before "10.0".
+            return result.OrderBy(GetPatchGroupVersionValue, Comparer<string>.Create((a, b) => AssemblyHelper.CompareVersions(a, b)));
         }
 
         /// <summary>
