@@ -69,11 +69,11 @@ public class SurroundElementAction : IPatchAction<XElement, string, string> {
             var original       = tuple.Item3;
             var originalParent = original.Parent;
 
-            // A deep copy goes into the wrapper, and the original is then removed from its parent.
-            innermost.Add(new XElement(original));
-
+            // The original is removed from its parent and then moved into the wrapper.
             if (null != original.Parent)
                 original.Remove();
+
+            innermost.Add(original);
 
             // The wrapper is appended at the end of the parent, so the element's position among
             // its siblings is not kept. When the match is the root itself, the wrapper becomes the
