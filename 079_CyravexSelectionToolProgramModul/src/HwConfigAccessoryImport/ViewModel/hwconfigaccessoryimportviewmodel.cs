@@ -332,9 +332,9 @@ namespace Cyravex.SelectionTool.Program.Modules.HwConfigAccessoryImport.ViewMode
             var textAppComponent = ServiceLocator.Current.GetInstance<ITextAppComponent>();
             string frontPlugText = textAppComponent.GetText("TiaPortalOpenness.AccessoryPage.S7400AccessoryRow.FrontPlug");
 
-            // The text id and the description both get the front plug text so the grid label and
-            // tooltip agree.
-            connectionTechnology.UpdateTextId(frontPlugText);
+            // The text id gets the front plug text id and the description its text so the grid
+            // label and tooltip agree.
+            connectionTechnology.UpdateTextId("TiaPortalOpenness.AccessoryPage.S7400AccessoryRow.FrontPlug");
 
             connectionTechnology.Description = frontPlugText;
         }
