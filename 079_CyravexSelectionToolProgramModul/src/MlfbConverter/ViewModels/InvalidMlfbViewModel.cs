@@ -173,11 +173,11 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbConverter.ViewModels
         /// </summary>
         private void OnSupportLinkClickCommandExecute()
         {
-            if (!string.IsNullOrEmpty(this.SelectedComparableMlfb.SubstituteMlfb))
+            if (!string.IsNullOrEmpty(this.SelectedComparableMlfb?.SubstituteMlfb))
             {
                 this._commercialService.OpenSupportUrl(this.SelectedComparableMlfb.SubstituteMlfb, this._localeAppComponent.CurrentCulture);
             }
-            else if (!string.IsNullOrEmpty(this.SelectedComparableMlfb.OriginalMlfb))
+            else if (!string.IsNullOrEmpty(this.SelectedComparableMlfb?.OriginalMlfb))
             {
                 this._commercialService.OpenSupportUrl(this.SelectedComparableMlfb.OriginalMlfb, this._localeAppComponent.CurrentCulture);
             }
