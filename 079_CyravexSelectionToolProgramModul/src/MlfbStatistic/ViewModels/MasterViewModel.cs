@@ -476,16 +476,16 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic.ViewModels
 
 		private void OnAllMlfbPricesCallback(IEnumerable<CommercialData> data)
 		{
-			var result = data as List<CommercialData> ?? [];
+			var result = data?.ToList() ?? [];
+
+			_infoWaitingPopupService.StopWaitingPopUp();
+			_commercialService.ProgressChanged -= OnAllMlfbPricesChanged;
+			PriceRequestRunning = false;
 
 			if (!result.Any())
 			{
 				return;
 			}
-
-			_infoWaitingPopupService.StopWaitingPopUp();
-			_commercialService.ProgressChanged -= OnAllMlfbPricesChanged;
-			PriceRequestRunning = false;
 			result = result.DistinctBy(d => d.Mlfb).OrderBy(d => d.Mlfb).ToList();
 
 			var resultTable = new DataTable("Artikel-Preis");
@@ -599,7 +599,7 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic.ViewModels
 				}
 			}
 
-			statisticObjects.AddRange(taskList.Select(task => task.Result));
+			statisticObjects.AddRange(taskList.Where(task => task.Status == TaskStatus.RanToCompletion).Select(task => task.Result));
 
 			GetPriceInformations(statisticObjects);
 
@@ -663,6 +663,8 @@ namespace Cyravex.SelectionTool.Program.Modules.MlfbStatistic.ViewModels
 				statisticObject.CommercialData = commercialDataForStatisticObject;
 				statisticObject.Price = commercialDataForStatisticObject.GetPrice(1);
 			}
+
+			DefineGlobalStatistic();
 		}
 
 		private bool OnSaveStatisticObjectsCommandCanExecute()
