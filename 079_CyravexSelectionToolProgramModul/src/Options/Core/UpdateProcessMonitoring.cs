@@ -48,9 +48,10 @@ namespace Cyravex.SelectionTool.Program.Modules.Options.Core
 		{
 			void CheckUpdateProcess(bool isForced, Task<UpdateInformation> updateInfos)
 			{
-				// A failed or empty check returns early, which leaves IsCheckingForUpdate true.
+				// A failed or empty check returns early after clearing IsCheckingForUpdate.
 				if (updateInfos == null || updateInfos.IsFaulted || updateInfos.Result == null)
 				{
+					IsCheckingForUpdate = false;
 					return;
 				}
 
