@@ -134,6 +134,8 @@ internal class UpdatesViewModel : OptionsTabItemViewModel
                 {
                     HistoryItems.Add(item);
                 }
+
+                RaisePropertyChanged(nameof(HasReleaseHistory));
             },
             TaskScheduler.FromCurrentSynchronizationContext());
 
