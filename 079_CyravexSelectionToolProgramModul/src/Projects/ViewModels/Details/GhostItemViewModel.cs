@@ -86,7 +86,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels.Details
     {
       var viewModel = new NewGroupViewModel();
       var popupResult = PopupService?.ShowModal<NewGroupView>(viewModel);
-      if (popupResult is null || popupResult.ResultState != PopupCloseStates.Canceled)
+      if (popupResult is null || popupResult.ResultState != PopupCloseStates.Ok)
       {
         return;
       }
