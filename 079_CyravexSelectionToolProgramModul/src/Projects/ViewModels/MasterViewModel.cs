@@ -71,6 +71,7 @@ namespace Cyravex.SelectionTool.Program.Modules.Projects.ViewModels
       // it.
       var viewModel = new SelectedProjectViewModel(_popupService, _textProvider);
       viewModel.Refresh();
+      ContentPresenter?.Reset();
       ContentPresenter = viewModel;
     }
 
