@@ -544,9 +544,12 @@ public class ContentViewModel : ViewModelBase
 		{
 			if (taskResult != null)
 			{
-				LocalProjects.AddRange(taskResult.Result);
-				OnPropertyChanged("LocalProjects");
-				PreSelectProject(FileTypes.Local);
+				if (taskResult.Exception == null)
+				{
+					LocalProjects.AddRange(taskResult.Result);
+					OnPropertyChanged("LocalProjects");
+					PreSelectProject(FileTypes.Local);
+				}
 				LoadingRecentLocalProjects = false;
 			}
 		}, _taskScheduler);
@@ -564,7 +567,15 @@ public class ContentViewModel : ViewModelBase
 			// The server list is fetched once per load and matched by Id, so cloud entries in the
 			// recent list show their current lock state; entries missing on the server keep their
 			// stored state.
-			IEnumerable<ServerFile> serverFiles = _serverFileService.GetFiles();
+			IEnumerable<ServerFile> serverFiles;
+			try
+			{
+				serverFiles = _serverFileService.GetFiles().ToList();
+			}
+			catch (Exception)
+			{
+				serverFiles = new List<ServerFile>();
+			}
 			return _appSettings.RecentProjects.ToList().Select(delegate(FileInfo info)
 			{
 				ProjectFile projectFile = new ProjectFile(info);
@@ -974,6 +985,7 @@ public class ContentViewModel : ViewModelBase
 		default:
 			throw new ArgumentOutOfRangeException();
 		case FileTypes.Local:
+		case FileTypes.Recent:
 			break;
 		}
 	}
