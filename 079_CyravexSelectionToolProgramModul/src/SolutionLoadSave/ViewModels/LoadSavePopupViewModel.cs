@@ -260,12 +260,12 @@ namespace Cyravex.SelectionTool.Program.Modules.SolutionLoadSave.ViewModels
             LoadSaveContent.ProjectDoubleClicked += OnProjectDoubleClicked;
             LoadSaveContent.Refresh();
 
-            // && binds tighter than ||. As written, this is (no type, no open file and Save) or
-            // SaveAs, so SaveAs always takes the default tab from settings.
+            // The default tab from settings applies only when no type was requested, either for
+            // Save with no open file or for SaveAs.
             if (!fileType.HasValue
-                && string.IsNullOrEmpty(_appComponent.FileProperties.ActivTiaFilePath)
+                && (string.IsNullOrEmpty(_appComponent.FileProperties.ActivTiaFilePath)
                 && loadSaveAction == LoadSaveActions.Save
-                || loadSaveAction == LoadSaveActions.SaveAs
+                || loadSaveAction == LoadSaveActions.SaveAs)
             )
             {
                 LoadSaveContent.SelectedProjectType = GetFiletypeBySettings();
