@@ -401,7 +401,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.ModuleNavigation.ViewModel
 
         private ObservableCollection<ModuleViewModelBase> _moduleItems;
         private ModuleViewModelBase _selectedModule;
-        private bool _stateChangedFromOutside;
+        private bool _stateChangedFromOutside = true;
         private bool _visibilityModules;
 
         private readonly IPluginRepository _pluginRepository;
