@@ -329,14 +329,14 @@ public class NavigationManager : INavigationManager, IObserver
                 continue;
             }
 
-            if (changeItem[1] is not NotifyCollectionChangedEventArgs eventArgs)
+            if (changeItem[1] is not NotifyCollectionChangedEventArgs eventArgs || eventArgs.NewItems is null)
             {
                 continue;
             }
 
             // NewItems is iterated as key/value pairs, so the change source must put
-            // KeyValuePair<string, object?> entries in it; a null NewItems throws here.
-            foreach (KeyValuePair<string, object?> keyValue in eventArgs.NewItems!)
+            // KeyValuePair<string, object?> entries in it.
+            foreach (KeyValuePair<string, object?> keyValue in eventArgs.NewItems)
             {
                 if (keyValue.Key != "DeviceType")
                 {
@@ -403,7 +403,13 @@ public class NavigationManager : INavigationManager, IObserver
         // to the last device this manager built modules for.
         if (!DoesSelectedObjectInSelectedStateExist())
         {
-            _businessStateClient.SelectDevice(_currentDevice!);
+            if (_currentDevice is null)
+            {
+                _businessStateClient.ClearSelection();
+                return;
+            }
+
+            _businessStateClient.SelectDevice(_currentDevice);
             return;
         }
 
@@ -984,11 +990,12 @@ public class NavigationManager : INavigationManager, IObserver
 
     private IList<ModuleViewModelBase> GetVisibleModuleViewModels()
     {
-        var allProductModules = _productApplicationService.GetModules(_currentDevice!, _solutionGraph).Select(m => m.ModuleId);
+        var selectedDevice = _businessStateClient.GetSelectedDevice()!;
+        var allProductModules = _productApplicationService.GetModules(selectedDevice, _solutionGraph).Select(m => m.ModuleId);
         var myApplication = allProductModules.Select(GetViewModelForModule).OfType<ModuleViewModelBase>().ToList();
-        // Hideable modules are dropped when they report themselves invisible for the current
+        // Hideable modules are dropped when they report themselves invisible for the selected
         // device. Modules without a registered view model are dropped too.
-        var hideableApplications = myApplication.Where(module => module is IHideableModule hideable && !hideable.IsModuleVisible(_currentDevice!));
+        var hideableApplications = myApplication.Where(module => module is IHideableModule hideable && !hideable.IsModuleVisible(selectedDevice));
         var visibleApplications = myApplication.Except(hideableApplications).ToList();
         return visibleApplications;
     }
