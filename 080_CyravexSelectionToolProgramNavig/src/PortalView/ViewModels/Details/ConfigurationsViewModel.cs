@@ -258,6 +258,8 @@ internal class ConfigurationsViewModel : AppItemViewModel
 		}
 
 		RefreshConfigurators(identifiable);
+
+		IsEnabled = state is BusinessWaitingForInputState && Configurators.Any();
 	}
 
 	public override void Refresh()
@@ -313,7 +315,7 @@ internal class ConfigurationsViewModel : AppItemViewModel
 		{
 			newIndex++;
 
-			var configurable = Configurators.TryGet(i);
+			var configurable = Configurators.TryGet(newIndex);
 			if(configurable == null || configurable.ModuleNameId != modules[i])
 			{
 				// An existing tab view model is reused before the navigation manager is asked for
