@@ -72,9 +72,8 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
                 return false;
             }
 
-            // Before and After need a target project to hold the item; Inside can go ahead without
-            // one.
-            if (_moveLocation != MoveLocation.Inside && null == _targetProject)
+            // Before, After and Inside all need a target project to hold the item.
+            if (null == _targetProject)
             {
                 return false;
             }
@@ -141,8 +140,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.Model
 
         protected override CommandResult ExecuteInternal(object parameter)
         {
-            // Both projects are reported as changed. A null target, which is possible for Inside,
-            // is filtered out at the end.
+            // Both projects are reported as changed. Null entries are filtered out at the end.
             var facts = new HashSet<object> { _sourceProject, _targetProject };
             if (_moveLocation == MoveLocation.Before || _moveLocation == MoveLocation.After)
             {
