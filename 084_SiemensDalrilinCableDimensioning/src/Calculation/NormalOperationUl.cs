@@ -103,7 +103,7 @@ namespace Siemens.Dalrilin.CableDimensioning.Calculation
             if (args == null) throw new ArgumentNullException("args");
 
             double capacity;
-            switch(args.Standard)
+            switch(args.CableSection == Section.Outside ? Standard.NFPA79 : args.Standard)
             {
                 case Standard.NFPA79:
                     capacity = GetCurrentCarryingCapacityNfpa79(ulCrossSection, args.NumOfConductorsInCableDuct, args.MaxTerminalTemperature, args.AmbientAirTemp);
