@@ -27,8 +27,8 @@ public class OverloadConditionCalculationStepIec : ICableDimensioningCalculation
         foreach (var sectionSpecificArgs in m_Args.SectionsSpecificArgs)
         {
             var section = intermediateResults?.SectionResults.GetSection(sectionSpecificArgs.Section);
-            // A null intermediate result or missing section result passes null here, which reaches
-            // the Iz access below.
+            // A null intermediate result or missing section result passes null here, which makes
+            // the check fail below.
             var performedCheck = CheckCrossSectionInternal(section?.CrossSectionToIz, sectionSpecificArgs, logger);
             if (performedCheck)
             {
@@ -48,7 +48,7 @@ public class OverloadConditionCalculationStepIec : ICableDimensioningCalculation
         var i2Value = OverloadConditionI2Iec.Get(sectionSpecificArgs.RatedCurrent, sectionSpecificArgs.CurrentI2FactorIec60947,
             sectionSpecificArgs.OverloadConditionTemperature, logger);
         // A non-positive I₂ is treated as a failed check rather than skipped.
-        if (i2Value > 0)
+        if (i2Value > 0 && crossSectionToIz != null)
         {
             var calculationArgs = new OverloadConditionArgsIec
             {
