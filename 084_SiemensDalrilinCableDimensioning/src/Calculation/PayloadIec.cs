@@ -296,9 +296,8 @@ public static class I2tFactorIec
         if (letThroughEnergyCurve == null)
         {
             CableDimHelper.CreateLogEntry(logger, new LogMessageArgs(Logger.LogMessageType.Error, typeof(I2tFactorIec), "letThroughEnergyCurve == NULL"));
-            // A missing curve returns 1 instead of an error value, so the later sqrt runs on I2t =
-            // 1.
-            return 1;
+            // A missing curve throws, like a failed interpolation, so no I2t value is produced.
+            throw new Common.Exceptions.InterpolationException("letThroughEnergyCurve == NULL");
         }
 
         // FixErrorsInCurve may modify the caller's curve in place; the return value only says
@@ -318,7 +317,7 @@ public static class I2tFactorIec
         {
             string errorMsg = $"Unexpected error in interpolation. X-Values: {String.Join("/", letThroughEnergyCurve.Ex)}, value to interpolate: {prospectiveShortCircuitCurrent_Iq}";
             CableDimHelper.CreateLogEntry(logger, new LogMessageArgs(Logger.LogMessageType.Error, typeof(I2tFactorIec), errorMsg));
-            // A failed interpolation throws, unlike the null-curve case, which returns quietly.
+            // A failed interpolation throws, like the null-curve case.
             throw new Common.Exceptions.InterpolationException(errorMsg);
         }
         CableDimHelper.CreateLogEntry(logger, new LogMessageArgs(Logger.LogMessageType.Info, typeof(I2tFactorIec), "SUCCESS " + result.Value.ToString(CultureInfo.InvariantCulture)));
