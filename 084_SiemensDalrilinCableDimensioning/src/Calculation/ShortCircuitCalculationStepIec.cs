@@ -47,6 +47,11 @@ public class ShortCircuitCalculationStepIec : ICableDimensioningCalculationStep
     private bool CheckCrossSectionInternal(CrossSectionToIzIec? crossSectionToIz,
         CableSectionSpecificArgsIec sectionSpecificArgs, ICableDimensioningLogger? logger)
     {
+        if (crossSectionToIz is null)
+        {
+            return false;
+        }
+
         // The short-circuit current limiter factor is shared by all sections, while k depends on
         // each section's conductor and insulation material.
         var args = new CheckCrossSectionShortCircuitCurrentArgsIec
