@@ -50,6 +50,11 @@ public class StartupConditionCalculationStepIec : ICableDimensioningCalculationS
 
             // Reuses the short-circuit withstand check with the reduced startup I²t factor in
             // place of the general one.
+            if (crossSectionToIz == null)
+            {
+                return false;
+            }
+
             var args = new CheckCrossSectionShortCircuitCurrentArgsIec
             {
                 CrossSectionToCheck = crossSectionToIz.CrossSection,
