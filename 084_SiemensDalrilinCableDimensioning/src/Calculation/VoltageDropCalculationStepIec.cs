@@ -32,8 +32,8 @@ public class VoltageDropCalculationStepIec : ICableDimensioningCalculationStep
         if (section == null)
         {
             section = new CableSectionSpecificArgsIec(m_Args.SectionsSpecificArgs.GetSection(Section.InsideAfterContactor));
-            // This doubled length sets only which section is looked up; the length used below is
-            // summed separately.
+            // The total length checked below counts the inner section twice to match this
+            // doubling.
             section.CableLength *= 2;
         }
 
@@ -63,6 +63,10 @@ public class VoltageDropCalculationStepIec : ICableDimensioningCalculationStep
             // Total length is the sum over all configured sections, e.g. 5 m inside plus 40 m
             // outside gives 45 m.
             var cableLength = m_Args.SectionsSpecificArgs.Sum(section => section.CableLength);
+            if (m_Args.SectionsSpecificArgs.GetSection(Section.Outside) == null)
+            {
+                cableLength += m_Args.SectionsSpecificArgs.GetSection(Section.InsideAfterContactor)!.CableLength;
+            }
             var args = new VoltageDropArgsIec()
             {
                 CableLength = cableLength,
