@@ -39,20 +39,22 @@ namespace Siemens.Dalrilin.CPD.Common
 		public static void AssertNotNull<T>(Expression<Func<T>> selector)
 			where T : class
 		{
-			// Only the selector itself is checked here; the casts below accept just a lambda that
-			// reads a captured local or parameter.
+			// Only the selector itself is checked here; the body is expected to be a member access
+			// such as a captured local, a parameter or a chain like a.B.C.
 			AssertNotNull(selector, nameof(selector));
 
-			// A property access or a chain like a.B.C makes one of these casts throw
-			// InvalidCastException.
+			// A property access or a chain like a.B.C is evaluated by compiling the expression.
 			var propertyExpression = (MemberExpression)selector.Body;
-			var constantExpression = (ConstantExpression)propertyExpression.Expression;
-			// The captured variable is read from the closure object by reflection, which avoids
+			var constantExpression = propertyExpression.Expression as ConstantExpression;
+			// A captured variable is read from the closure object by reflection, which avoids
 			// compiling the expression.
-			if ((((System.Reflection.FieldInfo)propertyExpression.Member).GetValue(constantExpression.Value) as T) == null)
+			var value = constantExpression != null && propertyExpression.Member is System.Reflection.FieldInfo field
+				? field.GetValue(constantExpression.Value) as T
+				: selector.Compile()();
+			if (value == null)
 			{
-				// The message names the captured variable, which matches the caller's parameter
-				// name.
+				// The message names the final member, which for a captured variable matches the
+				// caller's parameter name.
 				throw new ArgumentNullException(((MemberExpression)selector.Body).Member.Name);
 			}
 		}
