@@ -95,7 +95,8 @@ public class CableDimensioningSavingResult : ISerializable
     /// <summary>
     /// Calculated rated current for outside
     /// </summary>
-    public double RatedCurrent => m_RatedCurrent;
+    [JsonInclude]
+    public double RatedCurrent { get => m_RatedCurrent; private set => m_RatedCurrent = value; }
 
     /// <summary>
     /// Starts as a new instance. Constructors that take skipinfo replace it with the argument,
@@ -131,7 +132,7 @@ public class CableDimensioningSavingResult : ISerializable
 
     /// <summary>
     /// Each ValueWithUnit is converted to the unit of its field, so a null argument becomes 0.
-    /// Rated current is not a parameter and is 0 after JSON reading.
+    /// Rated current is not a parameter and is set through its property after JSON reading.
     /// </summary>
     [JsonConstructor]
     public CableDimensioningSavingResult(ValueWithUnit crossSectionInside, ValueWithUnit crossSectionOutside, ValueWithUnit crossSectionInsideStarDelta, IkResultIec ikResult, ValueWithUnit maxLengthFromVoltageDropOutside, ValueWithUnit currentCarryingCapacityInside,
