@@ -181,7 +181,7 @@ public class CalculationReportUlBase : ReportUlBase
         // EfficiencyFactor is shown as a percentage, e.g. 0.85 becomes 85; null when no factor is
         // given.
         PowerFactorPercent = (m_Feeder.AssociatedLoad?.EfficiencyFactor * 100)?.ToString(m_CurrentCulture);
-        LoadPowerFactorValueText = string.Format(m_CurrentCulture, m_TextProvider.GetText(nameof(LoadPowerFactorValueText)), PowerFactorPercent);
+        LoadPowerFactorValueText = m_TextProvider == null ? null : string.Format(m_CurrentCulture, m_TextProvider.GetText(nameof(LoadPowerFactorValueText)), PowerFactorPercent);
     }
 
     /// <summary>
@@ -200,8 +200,8 @@ public class CalculationReportUlBase : ReportUlBase
         CrossSectionInsideMainLine = !string.IsNullOrEmpty(crossSectionInsideStarDeltaCircuitText) ? Regex.Match(crossSectionInsideStarDeltaCircuitText, @"\d+\.*\/*\d*").Value : string.Empty;
         // Both unit labels use the same "CrossSectionUl" template filled with the unit from
         // SetCrossSectionUnit.
-        CrossSectionOutsideUnit = string.Format(m_CurrentCulture, m_TextProvider.GetText("CrossSectionUl".ToString(m_CurrentCulture)), SetCrossSectionUnit(crossSectionOutsideText));
-        CrossSectionInsideUnit = string.Format(m_CurrentCulture, m_TextProvider.GetText("CrossSectionUl".ToString(m_CurrentCulture)), SetCrossSectionUnit(crossSectionInsideText));
+        CrossSectionOutsideUnit = m_TextProvider == null ? null : string.Format(m_CurrentCulture, m_TextProvider.GetText("CrossSectionUl".ToString(m_CurrentCulture)), SetCrossSectionUnit(crossSectionOutsideText));
+        CrossSectionInsideUnit = m_TextProvider == null ? null : string.Format(m_CurrentCulture, m_TextProvider.GetText("CrossSectionUl".ToString(m_CurrentCulture)), SetCrossSectionUnit(crossSectionInsideText));
     }
 
     /// <summary>
