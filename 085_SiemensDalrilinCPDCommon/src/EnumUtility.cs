@@ -344,7 +344,7 @@ public static class EnumUtility
 		}
 
 		// Convert int value to enum value and check with Type.IsDefined
-		var enumValue = value.ToEnumValue(enumType);
+		var enumValue = value.ToEnumValue(enumTypeNotNullable);
 
 		// When several members share one value, ToString yields one of their names, so the
 		// attribute is read from that field.
