@@ -157,9 +157,9 @@ namespace Siemens.Dalrilin.CPD.Common
 		{
 			ArgumentNullException.ThrowIfNull(feeder);
 
-			// AssociatedLoad is read without a null check here, unlike the other methods on this
+			// A missing associated load gives false, as in the other methods on this
 			// class.
-			return feeder.AssociatedLoad.LoadType == CpdElectricalLoadType.MotorSoftStarted
+			return feeder.AssociatedLoad?.LoadType == CpdElectricalLoadType.MotorSoftStarted
 				  && feeder.SoftStarterConfig.IsSoftStarterInsideDelta;
 		}
 
