@@ -87,6 +87,7 @@ namespace Siemens.Dalrilin.CPD.Common
 			if (string.IsNullOrEmpty(sortingValue))
 			{
 				parentGroup.SetProperty(propertyName, id);
+				sortingValue = id;
 			}
 			else
 			{
