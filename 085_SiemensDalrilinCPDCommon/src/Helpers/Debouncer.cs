@@ -63,9 +63,9 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
                 this.m_CancellationTokenSource = new CancellationTokenSource();
 
                 // dont continue when disposed.
-                if (this.m_Timer == null)
+                if (this.m_Timer == null || !ReferenceEquals(this.m_Timer, s))
                 {
-                    // A null timer here means the timer was stopped, replaced or disposed after
+                    // A null or different timer here means the timer was stopped, replaced or disposed after
                     // this event was queued, so the action is skipped.
                     return;
                 }
@@ -90,15 +90,21 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
             this.m_TimerWithTimeProvider?.Dispose();
             this.m_TimerWithTimeProvider = null;
 
+            ITimer? timer = null;
             TimerCallback callback = _ =>
             {
+                if (this.m_CancellationTokenSource == null)
+                {
+                    return;
+                }
+
                 // activate cancellation of the appendTask
                 this.m_CancellationTokenSource.Cancel();
                 this.m_CancellationTokenSource.Dispose();
                 this.m_CancellationTokenSource = new CancellationTokenSource();
 
-                // dont continue when disposed.
-                if (this.m_TimerWithTimeProvider == null)
+                // dont continue when disposed or replaced.
+                if (this.m_TimerWithTimeProvider == null || !ReferenceEquals(this.m_TimerWithTimeProvider, timer))
                 {
                     return;
                 }
@@ -112,7 +118,7 @@ namespace Siemens.Dalrilin.CPD.Common.Helpers
 
             // Due time delays the callback by the interval.
             // A period of TimeSpan.Zero makes the timer fire only once.
-            this.m_TimerWithTimeProvider = this.m_TimeProvider.CreateTimer(callback, null, interval, TimeSpan.Zero);
+            this.m_TimerWithTimeProvider = timer = this.m_TimeProvider.CreateTimer(callback, null, interval, TimeSpan.Zero);
         }
 
         /// <summary>
