@@ -30,7 +30,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
 
         /// <summary>
         /// Leaves Device and Article null, since both are get-only and only the public constructor
-        /// assigns them; subclasses using this constructor get a DeviceSize getter that throws.
+        /// assigns them; subclasses using this constructor get a DeviceSize of null.
         /// </summary>
         private protected FeederDeviceProperties()
         { }
@@ -59,7 +59,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// <summary>
         /// The device size is important to know because cabinet space is allocated based on the device size.
         /// </summary>
-        public string DeviceSize => Device.GetProperty(Constants.DeviceSize);
+        public string DeviceSize => Device?.GetProperty(Constants.DeviceSize);
 
         /// <summary>
         /// Device manufacturer.
