@@ -348,9 +348,9 @@ namespace Siemens.Dalrilin.CPD.Common.Models
         /// </summary>
         protected static IReadOnlyArticle GetOverloadRelayFallback(IEnumerable<IReadOnlyArticle> articles, IReadOnlyDevice device)
             => articles.
-               FirstOrDefault(a => ArticlePredicates(a)) ??
+               FirstOrDefault(a => a?.Mlfb != null && ArticlePredicates(a)) ??
                Graph.GetArticles().
-               FirstOrDefault(a => a.GetDevice()?.Id == device.Id && ArticlePredicates(a));
+               FirstOrDefault(a => a.GetDevice()?.Id == device.Id && a.Mlfb != null && ArticlePredicates(a));
 
         /// <summary>
         /// Both limiter and protection roles map to short circuit protection, so they get the same
