@@ -23,9 +23,8 @@ namespace Siemens.Dalrilin.CPD.Common.Models
             ConductorMaterial = cablePropertiesModel.ConductorMaterial;
             IECInstallationMethod = cablePropertiesModel.IecInstallationMethod;
             Isolation = cablePropertiesModel.Isolation;
-            // Length is stored as whole metres, so 12.6 m is saved as a whole number and fractions
-            // are lost on reload.
-            Length = cablePropertiesModel.Length.GetInt(Unit.Meter);
+            // Length is stored in metres, keeping any fractional part.
+            Length = cablePropertiesModel.Length.GetDouble(Unit.Meter);
             NoOfLoadsInDuct = cablePropertiesModel.NoOfLoadsInDuct;
         }
 
