@@ -20,8 +20,8 @@ namespace Siemens.Dalrilin.CPD.Common.Models
 
             ConductorType = cableProperties.ConductorType;
             MaxTerminalTemperature = cableProperties.MaximumTerminalTemperature;
-            // Length is rounded to whole metres here even though the property is a double.
-            Length = cableProperties.Length.GetInt(Unit.Meter);
+            // Length is stored in metres as a double, keeping any fractional part.
+            Length = cableProperties.Length.GetDouble(Unit.Meter);
             NoOfLoadsInDuct = cableProperties.NoOfLoadedConductorsInDuct;
         }
 
