@@ -109,6 +109,7 @@ public class SerializableFeederUl
 
         feeder.SwitchingTechnology = SwitchingTechnology;
         feeder.StartType = StarType;
+        feeder.ProtectionType = ProtectionType;
         feeder.ConstructionType = ConstructionType;
         feeder.CoordinationType = CoordinationType;
         feeder.OverloadProtection = OverloadProtection;
