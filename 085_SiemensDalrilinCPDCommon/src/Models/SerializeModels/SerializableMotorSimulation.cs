@@ -25,7 +25,7 @@ public class SerializableMotorSimulation
         MotorLabel = motorSimulation.MotorLabel.Value;
         IsAutoSelectionWrtRatedCurrent = motorSimulation.IsAutoSelectionWrtRatedCurrent.Value;
         RatedPower = motorSimulation.RatedPower.Value;
-        RatedCurrent = motorSimulation.RatedPower.Value;
+        RatedCurrent = motorSimulation.RatedCurrent.Value;
         NumberOfPoles = motorSimulation.NumberOfPoles.Value;
         ServiceFactor = motorSimulation.ServiceFactor.Value;
     }
