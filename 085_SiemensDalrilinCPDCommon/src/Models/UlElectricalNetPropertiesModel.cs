@@ -17,10 +17,10 @@ public class UlElectricalNetPropertiesModel : IUlElectricalNetProperties, ICpdEl
     public Standard ElectricalStandardOutsideCabinet { get; set; }
 
     /// <summary>
-    /// Maps the UL voltage enum to a numeric voltage in volts, tagged as Dc, for callers that use
-    /// the common interface.
+    /// Maps the UL voltage enum to a numeric voltage in volts, tagged as Dc for DC24 and as Ac
+    /// otherwise, for callers that use the common interface.
     /// </summary>
-    Voltage ICpdElectricalNetProperties.NominalVoltage => CableDataUl.GetVoltage(NominalVoltage).As(Unit.Volt).AsVoltage(VoltageType.Dc);
+    Voltage ICpdElectricalNetProperties.NominalVoltage => CableDataUl.GetVoltage(NominalVoltage).As(Unit.Volt).AsVoltage(NominalVoltage == UlMainCircuitVoltage.DC24 ? VoltageType.Dc : VoltageType.Ac);
     /// <summary>
     /// Exposes the enum name as text, for example its member name rather than its numeric value.
     /// </summary>
