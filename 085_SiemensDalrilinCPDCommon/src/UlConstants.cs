@@ -16,7 +16,7 @@ public static class UlConstants
     /// order; every value must also be a key in m_HP_to_kW or the conversion throws.
     /// </summary>
     private static readonly IList<double> m_AvailablePowersAt240V =
-        [1, 3, 5, 7.5, 10, 25, 30, 40, 50, 60, 75, 100, 120, 150, 200, 250, 300];
+        [1, 3, 5, 7.5, 10, 25, 30, 40, 50, 60, 75, 100, 125, 150, 200, 250, 300];
 
     private static readonly IList<double> m_AvailablePowersAt480V =
         [1, 2, 3, 5, 7.5, 10, 15, 20, 25, 30, 40, 50, 60, 75, 100, 125, 150, 200, 250, 300, 350, 400];
