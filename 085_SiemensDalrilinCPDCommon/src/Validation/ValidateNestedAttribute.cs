@@ -53,34 +53,39 @@ namespace Siemens.Dalrilin.CPD.Common.Validation
             if (value is INotifyPropertyChanged observableValue &&
                 validationContext.ObjectInstance is ValidatableViewModelBase viewModel)
             {
-                // Only the first validation per parent subscribes. Later child instances assigned
-                // to the same property are not subscribed, and the handler keeps the value from
-                // that first call.
-                if (!m_PropertyChangedEventHanlders.TryGetValue(validationContext.ObjectInstance, out EventHandler<PropertyChangedEventArgs> _))
+                // One handler is created per parent and subscribed to every child instance that is
+                // validated; it revalidates with the property's current value.
+                if (!m_PropertyChangedEventHanlders.TryGetValue(validationContext.ObjectInstance, out EventHandler<PropertyChangedEventArgs> hasErrorsChangedDelegate))
                 {
                     // The handler holds the parent only weakly, so the subscription does not keep
                     // the view model alive.
                     WeakReference<object> objectInstanceReference = new WeakReference<object>(validationContext.ObjectInstance);
                     string memberName = validationContext.MemberName;
 
-                    EventHandler<PropertyChangedEventArgs> hasErrorsChangedDelegate = (sender, args) =>
+                    hasErrorsChangedDelegate = (sender, args) =>
                     {
                         if (objectInstanceReference.TryGetTarget(out object objectInstance))
                         {
                             // Revalidation is marshalled to the dispatcher thread, because
                             // HasErrors can change on another thread. If Dispatcher is null this
                             // throws.
-                            Dispatcher.Invoke(() => { (objectInstance as ValidatableViewModelBase).ValidateProperty(memberName, value); });
+                            Dispatcher.Invoke(() =>
+                            {
+                                object currentValue = objectInstance.GetType().GetProperty(memberName)?.GetValue(objectInstance);
+                                (objectInstance as ValidatableViewModelBase).ValidateProperty(memberName, currentValue);
+                            });
                         }
                     };
 
                     // Storing the delegate in the table keeps it reachable for as long as the
                     // parent lives. The weak event manager alone would not hold it.
                     m_PropertyChangedEventHanlders.Add(validationContext.ObjectInstance, hasErrorsChangedDelegate);
-                    // The weak event manager listens only for HasErrors changes and does not root
-                    // the parent through the child.
-                    PropertyChangedEventManager.AddHandler(observableValue, hasErrorsChangedDelegate, nameof(INotifyDataErrorInfo.HasErrors));
                 }
+
+                // The weak event manager listens only for HasErrors changes and does not root
+                // the parent through the child.
+                PropertyChangedEventManager.RemoveHandler(observableValue, hasErrorsChangedDelegate, nameof(INotifyDataErrorInfo.HasErrors));
+                PropertyChangedEventManager.AddHandler(observableValue, hasErrorsChangedDelegate, nameof(INotifyDataErrorInfo.HasErrors));
             }
 
             // A child that is not INotifyDataErrorInfo always passes; only its HasErrors flag is
