@@ -117,6 +117,8 @@ public class EnhancedScrollBehavior : BehaviorBase<FrameworkElement>
     {
         // The behavior acts on the first ScrollViewer found under the element.
         m_ScrollViewer = AssociatedObject.FindChildOfType<ScrollViewer>();
+        if ( m_ScrollViewer == null )
+            return;
         m_ScrollViewer.MouseEnter      += OnScrollViewerMouseEnter;
         m_ScrollViewer.MouseLeave      += OnScrollViewerMouseLeave;
         m_ScrollViewer.PreviewMouseWheel += OnScrollViewerPreviewMouseWheel;
