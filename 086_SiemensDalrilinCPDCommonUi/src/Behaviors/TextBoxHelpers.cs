@@ -71,9 +71,9 @@ namespace Siemens.Dalrilin.CPD.Common.Ui.Behaviors
                     return;
                 }
 
-                // Returns null when Text has no binding, so the next line needs Text to be bound.
+                // Returns null when Text has no binding, in which case there is nothing to commit.
                 BindingExpression be = textBox.GetBindingExpression(TextBox.TextProperty);
-                be.UpdateSource();
+                be?.UpdateSource();
             }
         }
 
@@ -165,6 +165,7 @@ namespace Siemens.Dalrilin.CPD.Common.Ui.Behaviors
             if (args.NewValue is ICommand)
             {
                 // Subscribe to the KeyDown event
+                WeakEventManager<TextBox, KeyEventArgs>.RemoveHandler(textBox, nameof(TextBox.KeyDown), OnTextBoxKeyDownExecuteCommand);
                 WeakEventManager<TextBox, KeyEventArgs>.AddHandler(textBox, nameof(TextBox.KeyDown), OnTextBoxKeyDownExecuteCommand);
             }
             else
