@@ -9,13 +9,22 @@ namespace Siemens.Dalrilin.CPD.Common.Ui.Translation
     public class TranslateBindingExtension : Binding
     {
         private string m_TextIdBinding;
+        private IValueConverter m_Converter;
 
         /// <summary>
         /// Hides the base Converter, because the base slot must always hold the
         /// LocalizationConverter wrapper.
         /// </summary>
         [DefaultValue(null)]
-        public new IValueConverter Converter { get; set; }
+        public new IValueConverter Converter
+        {
+            get => m_Converter;
+            set
+            {
+                m_Converter = value;
+                base.Converter = new LocalizationConverter(m_Converter);
+            }
+        }
 
         public TranslateBindingExtension(string textId) : base(textId)
         {
