@@ -789,7 +789,10 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederIec.ViewModel
             {
                 FeederIec.SoftStarterConfig.IsSoftStarterInsideDelta = iecResults.IsSoftStarterInsideDelta;
                 FeederIec.SoftStarterConfig.IsLineContactorRequired = iecResults.IsLineContactorRequired;
-                FeederIec.SoftStarterConfig.SoftStarterIdentifier = iecResults.SoftStarter.Description;
+                FeederIec.SoftStarterConfig.SoftStarterIdentifier = iecResults.SoftStarter.Description +
+                    (FeederIec.SoftStarterConfig.IsSoftStarterInsideDelta
+                         ? "_InsideDelta"
+                         : string.Empty);
                 FeederIec.SoftStarterConfig.FullArticleNumber = iecResults.SoftStarter.ArticleNumber;
                 FeederIec.SoftStarterConfig.RatedOperationalVoltage = SelectedRatedOperationalVoltage;
                 // Only the first contactor whose description contains "Bypass" counts toward

@@ -640,7 +640,8 @@ public class FeederUlSoftStarterConfigureViewModel : FeederUlConfigureBaseViewMo
 
         FeederUl.SoftStarterConfig.IsSoftStarterInsideDelta = ulResult.IsSoftStarterInsideDelta;
         FeederUl.SoftStarterConfig.IsLineContactorRequired = ulResult.IsLineContactorRequired;
-        FeederUl.SoftStarterConfig.SoftStarterIdentifier = ulResult.SoftStarter.Description;
+        FeederUl.SoftStarterConfig.SoftStarterIdentifier = ulResult.SoftStarter.Description +
+            (FeederUl.SoftStarterConfig.IsSoftStarterInsideDelta ? "_InsideDelta" : string.Empty);
         FeederUl.SoftStarterConfig.FullArticleNumber = ulResult.SoftStarter.ArticleNumber;
         FeederUl.SoftStarterConfig.RatedOperationalVoltage = SelectedRatedOperationalVoltage;
         // Contactors whose description contains "Bypass" count as bypass or fail-safe contactors,
