@@ -230,7 +230,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.feeder.Common
                 feeder.SetProperty(Constants.DifferentContactorConnectionTypeControlCircuitKey, deviceConnectionType.ToString(), graph);
                 feeder.SetProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, string.Empty, graph);
             }
-            else if (deviceConnectionType == null || deviceConnectionType != connectionTypeMainCircuit)
+            else if (connectionTypeMainCircuit != null && connectionTypeMainCircuit != feeder.ConnectionType)
             {
                 feeder.SetProperty(Constants.DifferentContactorConnectionTypeControlCircuitKey, string.Empty, graph);
                 feeder.SetProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, connectionTypeMainCircuit.ToString(), graph);
