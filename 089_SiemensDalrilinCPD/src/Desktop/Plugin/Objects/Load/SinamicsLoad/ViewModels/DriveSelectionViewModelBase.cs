@@ -144,9 +144,9 @@ public abstract class DriveSelectionViewModelBase : ValidatableViewModelBase
 			{
 				return;
 			}
-			// Ordering by the bool puts entries whose phase connection differs from the current
+			// Ordering by the bool puts entries whose phase connection matches the current
 			// one first, since false sorts before true.
-			SelectedSpecificEntry = SelectedSinamicsTableEntry?.Entries.OrderBy((SinamicsTableEntry x) => x.PhaseConnection == SelectedPhaseConnection).FirstOrDefault((SinamicsTableEntry x) => x.Power.Equals(value));
+			SelectedSpecificEntry = SelectedSinamicsTableEntry?.Entries.OrderBy((SinamicsTableEntry x) => x.PhaseConnection != SelectedPhaseConnection).FirstOrDefault((SinamicsTableEntry x) => x.Power.Equals(value));
 			// Copying the current runs inside a disable scope so only the single OnVfdChanged
 			// below saves.
 			using (m_SavingDisabler.DisableScope())
