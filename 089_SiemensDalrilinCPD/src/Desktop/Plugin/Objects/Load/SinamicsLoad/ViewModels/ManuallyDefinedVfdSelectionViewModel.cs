@@ -73,6 +73,8 @@ public class ManuallyDefinedVfdSelectionViewModel :
                 // Waits 1000 ms after the last keystroke before searching; matching uses the
                 // upper-case form of the text.
                 m_Debouncer.Debounce(1000, ct => OnPreviewMlfbChangedAsync(m_PreviewMlfb?.ToUpperInvariant(), ct));
+                // A lookup started for the earlier text must not serve the new one.
+                m_GetTableEntriesTask = null;
             }
         }
     }
@@ -174,9 +176,9 @@ public class ManuallyDefinedVfdSelectionViewModel :
         var blockInput = false;
         try
         {
-            // A faulted preview lookup is not reused; a fresh lookup for the committed number runs
-            // instead.
-            if (m_GetTableEntriesTask is { IsFaulted: true })
+            // A faulted or cancelled preview lookup is not reused; a fresh lookup for the committed
+            // number runs instead.
+            if (m_GetTableEntriesTask is { IsFaulted: true } or { IsCanceled: true })
             {
                 m_GetTableEntriesTask = null;
             }
