@@ -61,6 +61,11 @@ namespace Siemens.Dalrilin.CPD.Product
             // then hands over to the default failure handling.
             CPDLogger.Error(curLoggerMessage.ToString());
 
+            if (Disable)
+            {
+                return;
+            }
+
             // With a debugger attached, Yes continues and No passes the assertion to the default
             // listener behaviour.
             if (Debugger.IsAttached)
