@@ -574,6 +574,10 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
         CreateAccessories(m_BusBarAdapterCreator);
         CreateAccessories(m_StandaloneSupportCreator);
         CreateBusBarAdapterView();
+        CreateMountingKitView();
+        CreateLinkModuleView();
+        CreateWiringKitView();
+        CreateStandaloneSupportView();
     }
 
     private void RemoveAccessory(ArticleBaseViewModel accessory)
@@ -627,6 +631,10 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
         {
             DeleteAccessories(m_BusBarAdapterCreator);
             CreateBusBarAdapterView();
+            CreateMountingKitView();
+            CreateLinkModuleView();
+            CreateWiringKitView();
+            CreateStandaloneSupportView();
         }
     }
 
@@ -722,6 +730,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
         else
         {
             Protector = null;
+            FuseHolder = null;
         }
     }
 
