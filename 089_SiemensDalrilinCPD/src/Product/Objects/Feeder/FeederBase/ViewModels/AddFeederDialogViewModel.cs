@@ -388,19 +388,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.ViewModels
             public ICollection<HybridStarterOption> Options { get; } = [];
 
             /// <summary>
-            /// Any single option change forces the whole load group to the same state. Deselecting
-            /// one starter deselects its siblings, and selecting one selects them all. The field is
-            /// set directly, so the IsSelected setter's cascade is bypassed and the notification is
+            /// The load group turns unchecked as soon as any option is unchecked, and checked only
+            /// once every option is checked. Sibling options are left untouched. The field is set
+            /// directly, so the IsSelected setter's cascade is bypassed and the notification is
             /// raised by hand.
             /// </summary>
             internal void OnOptionIsSelectedChanged(bool isSelected)
             {
-                this.m_IsSelected = isSelected;
-
-                foreach (HybridStarterOption option in this.Options)
-                {
-                    option.IsSelected = isSelected;
-                }
+                this.m_IsSelected = isSelected && this.Options.All(option => option.IsSelected);
 
                 this.OnPropertyChanged(nameof(this.IsSelected));
             }
