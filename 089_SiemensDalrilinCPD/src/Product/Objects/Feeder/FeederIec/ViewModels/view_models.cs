@@ -260,7 +260,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec.ViewModels
                         continue;
                     }
 
-                    result.Add(new LoadGroupOption(loadGroup.LoadGroupNumber, firstSlot, lastSlot, loadGroup.NextAvailableSlot, name, loadGroup.IsExtensible));
+                    result.Add(new LoadGroupOption(loadGroup.LoadGroupNumber, firstSlot, lastSlot, loadGroup.NextAvailableSlot, name, true));
                     break;
                 }
 
