@@ -245,7 +245,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.FeederUl.ViewModels
                 FeederUl.SetProperty(Constants.DifferentContactorConnectionTypeControlCircuitKey, switchingMlfbCtrlCircuit.ToString(), graph);
                 FeederUl.SetProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, string.Empty, graph);
             }
-            else if (switchingMlfbCtrlCircuit != null && switchingMlfbMainCircuit == SelectedConnectionType)
+            else if (switchingMlfbMainCircuit == SelectedConnectionType)
             {
                 FeederUl.SetProperty(Constants.DifferentContactorConnectionTypeControlCircuitKey, string.Empty, graph);
                 FeederUl.SetProperty(Constants.DifferentContactorConnectionTypeMainCircuitKey, string.Empty, graph);
