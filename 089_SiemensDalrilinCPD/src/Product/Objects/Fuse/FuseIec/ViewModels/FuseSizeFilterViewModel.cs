@@ -22,7 +22,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec.ViewModels
                 // out so other sizes stay choosable.
                 return m_UnfilteredElements
                     .Where(e => m_AllFilters.ExceptItem(this).All(x => x.Matches(e)))
-                    .SelectMany(m_ElementsProvider)
+                    .SelectMany(e => m_ElementsProvider(e) ?? Enumerable.Empty<string>())
                     .Distinct()
                     .OrderBy(e => e, m_FuseSizeComparer);
             }
