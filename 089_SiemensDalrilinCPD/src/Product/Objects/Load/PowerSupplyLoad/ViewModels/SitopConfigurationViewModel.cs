@@ -466,6 +466,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.PowerSupplyLoad.ViewModels
             SelectedSitop = new SitopDevice(sitopDevice, sitopDevice?.GetArticles()
                 .First(), true);
             AvailableSitop = AvailableSitop.Concat(new[] { m_SelectedSitop });
+            OnPropertyChanged(nameof(AvailableSitop));
+            OnPropertyChanged(nameof(SelectedSitop));
             NavigateToPowerSupply();
         }
 
