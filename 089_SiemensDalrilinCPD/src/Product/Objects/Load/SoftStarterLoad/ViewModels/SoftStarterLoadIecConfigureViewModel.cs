@@ -318,10 +318,22 @@ public class SoftStarterLoadIecConfigureViewModel : LoadConfigViewModelBase<Elec
     {
         // Work is deferred to the dispatcher so the command state and the base handling run after
         // the raising page has finished its own update.
+        // A change raised while saving is disabled is handled with saving disabled as well.
+        var savingEnabled = m_SavingDisabler.IsEnabled;
         System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(() =>
         {
             m_NavigateToAssociatedFeederCommand?.RaiseCanExecuteChanged();
-            base.OnPagePropertyChanged(sender, e);
+            if (savingEnabled)
+            {
+                base.OnPagePropertyChanged(sender, e);
+            }
+            else
+            {
+                using (m_SavingDisabler.DisableScope())
+                {
+                    base.OnPagePropertyChanged(sender, e);
+                }
+            }
         });
     }
 

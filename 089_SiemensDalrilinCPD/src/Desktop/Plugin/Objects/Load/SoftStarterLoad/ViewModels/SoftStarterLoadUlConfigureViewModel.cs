@@ -219,12 +219,24 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Load.SoftStarterLoad.ViewM
       protected new void OnPagePropertyChanged(object sender, PropertyChangedEventArgs e)
       {
          // The feeder command's state and the base handling run later on the dispatcher of the
-         // calling thread, not during the raising property setter.
+         // calling thread, not during the raising property setter. A change raised while saving
+         // is disabled is handled with saving disabled as well.
+         var savingEnabled = m_SavingDisabler.IsEnabled;
          System.Windows.Threading.Dispatcher.CurrentDispatcher.BeginInvoke(
             () =>
             {
                m_NavigateToAssociatedFeederCommand?.RaiseCanExecuteChanged();
-               base.OnPagePropertyChanged(sender, e);
+               if (savingEnabled)
+               {
+                  base.OnPagePropertyChanged(sender, e);
+               }
+               else
+               {
+                  using (m_SavingDisabler.DisableScope())
+                  {
+                     base.OnPagePropertyChanged(sender, e);
+                  }
+               }
             });
       }
 
