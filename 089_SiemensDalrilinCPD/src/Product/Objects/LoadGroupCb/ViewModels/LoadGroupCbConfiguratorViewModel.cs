@@ -476,8 +476,8 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb.ViewModels
             m_LoadGroupCbDataIec.Infeed = m_LoadGroupCbDataIec.InfeedHelper.GetInfeedFromInfeedGroup(infeedAndFeedersGroup?.GetParent());
             
             m_LoadGroupCbDataIec.LoadGroup = m_LoadGroupCbDataIec.InfeedHelper.GetLoadGroupModel(infeedAndFeedersGroup);
-            var firstFeeder = m_LoadGroupCbDataIec.LoadGroup.LoadFeeders?.OfType<LoadFeederIecModel>().First();
-            m_LoadGroupDataModel = m_HybridStarterHelper.GetLoadGroup(firstFeeder?.Feeder);
+            var firstFeeder = m_LoadGroupCbDataIec.LoadGroup.LoadFeeders?.OfType<LoadFeederIecModel>().FirstOrDefault();
+            m_LoadGroupDataModel = firstFeeder?.Feeder is { } feeder ? m_HybridStarterHelper.GetLoadGroup(feeder) : null;
             
             // Without an infeed, LoadGroupCb keeps its previous value, which is null on first
             // load, so Update stops.
