@@ -1555,9 +1555,9 @@ public partial class MainSwitchConfiguratorViewModel : ConfigPageViewModel, ICha
             // The selection is kept when the class still offers it; otherwise the first unit is
             // taken, or the default if none. The change is raised either way so the combo box
             // rebinds against the new list.
-            if (!tripUnit.Contains(SelectedTypeOfTripUnit3VA))
+            if (!exceptedTripUnits.Contains(SelectedTypeOfTripUnit3VA))
             {
-                SelectedTypeOfTripUnit3VA = tripUnit.FirstOrDefault();
+                SelectedTypeOfTripUnit3VA = exceptedTripUnits.FirstOrDefault();
             }
             else
             {
