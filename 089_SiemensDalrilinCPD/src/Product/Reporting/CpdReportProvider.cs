@@ -305,6 +305,10 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting
         /// </summary>
         private void AddLoadFeederSettings(IReadOnlyGroup infeedGroup, CultureInfo culture, ICollection<IReportResult> results, IReadOnlyDevice loadDevice)
         {
+            if (loadDevice == null)
+            {
+                return;
+            }
             LoadFeederPropertiesObject reportObject = CreateDeviceReportingObject(infeedGroup, loadDevice, culture);
             if (reportObject.IsUserDefinedLoad && !ShowFeederProperties(loadDevice))
             {
