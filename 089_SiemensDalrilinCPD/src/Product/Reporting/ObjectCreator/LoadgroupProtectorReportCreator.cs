@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using Cyravex.Plugin;
 using Siemens.Dalrilin.CPD.Common;
@@ -52,11 +53,10 @@ internal class LoadgroupProtectorReportCreator : ObjectCreatorBase, Interfaces.I
     public Control CreateLoadgroupSymbol(IReadOnlyExtensibleGroup loadgroupGroup)
     {
         var loadgroupModel = m_InfeedIecHelper.GetLoadGroupModel(loadgroupGroup);
-        // Only the first load feeder is consulted; an empty LoadFeeders list throws here, and a
-        // first feeder that is not an IEC model yields a null aggregator passed on to
-        // GetLoadGroup.
-        var aggregators = (loadgroupModel.LoadFeeders[0] as LoadFeederIecModel)?.Feeder;
-        var loadgroup = m_HybridStarterHelper.GetLoadGroup(aggregators);
+        // Only the first load feeder is consulted; an empty LoadFeeders list, or a first feeder
+        // that is not an IEC model, yields no load group data for the symbol.
+        var aggregators = (loadgroupModel.LoadFeeders.FirstOrDefault() as LoadFeederIecModel)?.Feeder;
+        var loadgroup = aggregators is null ? null : m_HybridStarterHelper.GetLoadGroup(aggregators);
         var loadgroupIecViewModelSld = new LoadGroupIecCbConfigSldViewModel(CpdService, loadgroupModel, loadgroup);
         var singleLineDiagramView = new SingleLineDiagramView
         {
