@@ -118,7 +118,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
         /// A missing control supply voltage is reported as AC.
         /// </summary>
         public string Value_TypeOfControlSupplyVoltage => PlaceholderIfNullOrEmpty(TextProvider.GetText("Cpd_" + (m_Feeder.ControlSupplyVoltage?.VoltageType.ToString() ?? VoltageType.Ac.ToString())));
-        public string Value_ControlSupplyVoltage => PlaceholderIfNullOrEmpty(m_Feeder.ControlSupplyVoltage.Maximum.ToString(CurrentCulture));
+        public string Value_ControlSupplyVoltage => PlaceholderIfNullOrEmpty(m_Feeder.ControlSupplyVoltage?.Maximum.ToString(CurrentCulture));
         public string Value_ConnectionType => PlaceholderIfNullOrEmpty(TextProvider.GetText(m_Feeder?.ConnectionType.ToString()));
 
         public string Value_TemperatureInsideCabinet => PlaceholderIfNullOrEmpty(m_Feeder?.AirTemperatureInsideCabinet.AsDisplayValue(CurrentCulture));
@@ -181,7 +181,7 @@ namespace Siemens.Dalrilin.CPD.Product.Reporting.ResourcesHelper
                 softStarterSelection?.SoftStarters?.Collection.Where(s => s.Family.Equals("_3RW5F")) :
                 softStarterSelection?.SoftStarters?.Collection;
 
-            if (enumerable.Any())
+            if (enumerable?.Any() == true)
             {
                 // Stored identifiers carry the inside-delta postfix when the starter is inside
                 // delta, so the postfix is added to the description before an ordinal,
