@@ -110,6 +110,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 					MotorConfigurator.NumberOfPoles.Value = value;
 					// Any string not listed, including null, maps to four poles in the simulation
 					// state, while MotorConfigurator keeps the raw string.
+					if (StsSimulationState?.MotorState != null)
 					StsSimulationState.MotorState.NumberOfPoles = value switch
 					{
 						"2" => NumberOfPolesEnum.Two,
@@ -139,6 +140,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 					MotorConfigurator.ServiceFactor.Value = value;
 					// Values are matched as exact strings, so "1.10" or "1,1" fall through to
 					// factor 1.00 even though MotorConfigurator stores them unchanged.
+					if (StsSimulationState?.MotorState != null)
 					StsSimulationState.MotorState.UsedServiceFactor = value switch
 					{
 						"1" => ServiceFactorEnum.SERVICEFACTOR_1000,
@@ -195,6 +197,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 			new DelegateCommand<bool>(isChecked =>
 			{
 				MotorConfigurator.IsAutoSelectionWrtRatedCurrent.Value = !isChecked;
+				if (StsSimulationState?.MotorState != null)
 				StsSimulationState.MotorState.IsAutoSelectionWrtRatedCurrent = !isChecked;
 				using (SavingDisabler.DisableScope())
 				{
@@ -213,6 +216,7 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
 			new DelegateCommand<bool>(isChecked =>
 			{
 				MotorConfigurator.IsAutoSelectionWrtRatedCurrent.Value = isChecked;
+				if (StsSimulationState?.MotorState != null)
 				StsSimulationState.MotorState.IsAutoSelectionWrtRatedCurrent = isChecked;
 				using (SavingDisabler.DisableScope())
 				{
