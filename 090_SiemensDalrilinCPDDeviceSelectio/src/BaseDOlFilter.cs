@@ -148,8 +148,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				{
 					var overloadRelayProvider = ComplementOverloadProtectionMlfb(feeder.OverloadRelayRegex, inputArgs);
 					// The provider can be null when there are no services and wildcard delivery is
-					// off, and that throws here.
-					if (overloadRelayProvider.Articles != null && overloadRelayProvider.Articles.Count > 0)
+					// off.
+					if (overloadRelayProvider?.Articles != null && overloadRelayProvider.Articles.Count > 0)
 					{
 						result?.SetAllOverloadProtectionMlfbs(overloadRelayProvider.Articles);
 					}
@@ -169,7 +169,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (!string.IsNullOrEmpty(feeder?.LimiterRegex))
 			{
 				var limiterProvider = ComplementShortCircuitProtectionMlfb(feeder.LimiterRegex, inputArgs, feeder.ProtectionType);
-				if (limiterProvider.Articles != null && limiterProvider.Articles.Count > 0)
+				if (limiterProvider?.Articles != null && limiterProvider.Articles.Count > 0)
 				{
 					result?.SetAllShortCircuitLimiterMlfbs(limiterProvider.Articles);
 				}
@@ -319,7 +319,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			if (!string.IsNullOrEmpty(protectionDevice))
 			{
 				var deviceProvider = ComplementShortCircuitProtectionMlfb(protectionDevice, inputArgs, protectionType);
-				if (deviceProvider.Articles != null && deviceProvider.Articles.Count > 0)
+				if (deviceProvider?.Articles != null && deviceProvider.Articles.Count > 0)
 				{
 					result?.SetAllShortCircuitProtectionMlfbs(deviceProvider.Articles);
 				}
