@@ -27,8 +27,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			new Dictionary<int, Dictionary<string, string>>();
 
 		/// <summary>
-		/// Unlike the other two caches this one is keyed by MLFB only, so the first voltage, poles
-		/// and fused flag requested for a device decide the file name returned for all later calls.
+		/// Unlike the other two caches this one is keyed by MLFB and voltage in one string, so the
+		/// first poles and fused flag requested for a device and voltage decide the file name
+		/// returned for all later calls.
 		/// </summary>
 		private static readonly Dictionary<string, string> m_MlfbToLetThroughCurrentCurveName = new Dictionary<string, string>();
 
@@ -166,9 +167,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 		public static string GetLetThroughCurrentFileName(string mlfbString, int voltage, Poles poles, bool isFused = false)
 		{
 			var mlfb = new Mlfb(mlfbString);
-			// Only the MLFB is checked here; voltage is passed to the provider on a miss but is
-			// not part of the key.
-			if (!m_MlfbToLetThroughCurrentCurveName.TryGetValue(mlfb.MlfbStringWithoutDashes, out var curveFileName))
+			// The MLFB and voltage form the key here; poles and isFused are not part of it.
+			var cacheKey = mlfb.MlfbStringWithoutDashes + "|" + voltage.ToString(CultureInfo.InvariantCulture);
+			if (!m_MlfbToLetThroughCurrentCurveName.TryGetValue(cacheKey, out var curveFileName))
 			{
 				var feederDeviceConfiguration = new FeederDeviceConfiguration(LoadHelpers.IsSinglePhaseLoad(poles))
 				{
@@ -182,7 +183,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					? curveDataArgs.LetThroughCurrent.Filename
 					: "";
 
-				m_MlfbToLetThroughCurrentCurveName.Add(mlfb.MlfbStringWithoutDashes, curveFileName);
+				m_MlfbToLetThroughCurrentCurveName.Add(cacheKey, curveFileName);
 			}
 
 			return curveFileName;
