@@ -363,19 +363,19 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                             if (quoted)
                             {
                                 // Quoted
-                                while ((csv[parsePos] != FieldQuote || (csv[parsePos + 1] != FieldSeperator && csv[parsePos + 1] != '\r')) && parsePos < csv.Length)
+                                while (parsePos < csv.Length && (csv[parsePos] != FieldQuote || (parsePos + 1 < csv.Length && csv[parsePos + 1] != FieldSeperator && csv[parsePos + 1] != '\r')))
                                 {
                                     field.Append(csv[parsePos++]);
                                 }
 
-                                if (csv[parsePos] == FieldQuote)
+                                if (parsePos < csv.Length && csv[parsePos] == FieldQuote)
                                 {
                                     parsePos++;
                                 }
                             }
                             else
                             {
-                                while (csv[parsePos] != FieldSeperator && parsePos < csv.Length)
+                                while (parsePos < csv.Length && csv[parsePos] != FieldSeperator && !(csv[parsePos] == '\r' && parsePos + 1 < csv.Length && csv[parsePos + 1] == '\n'))
                                 {
                                     // Not quoted
                                     field.Append(csv[parsePos++]);
@@ -395,11 +395,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         // Warning
                         CPDLogger.Debug("ParseCsvFile, warning in line=" + lineCount + ", more fields then column definitions, ignored");
                         // Skip rest of the line
-                        while ((csv[parsePos] != '\r' || csv[parsePos + 1] != '\n') && parsePos < csv.Length)
+                        while (parsePos < csv.Length && (csv[parsePos] != '\r' || parsePos + 1 >= csv.Length || csv[parsePos + 1] != '\n'))
                         {
                             parsePos++;
                             nextRecord = true;
                         }
+                        nextRecord = true;
 
                     }
                     else
@@ -407,12 +408,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         record[fieldPos] = field.ToString();
                         fieldPos++;
 
-                        if (csv[parsePos] == FieldSeperator)
+                        if (parsePos < csv.Length && csv[parsePos] == FieldSeperator)
                             parsePos++;
 
                         // Records end only at CRLF or at the end of the text; the following += 2
                         // steps over the CRLF.
-                        if ((csv[parsePos] == '\r' && csv[parsePos + 1] == '\n') || !(parsePos < csv.Length))
+                        if (!(parsePos < csv.Length) || (csv[parsePos] == '\r' && parsePos + 1 < csv.Length && csv[parsePos + 1] == '\n'))
                             nextRecord = true;
                     }
 
