@@ -277,8 +277,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
         /// <summary>
         /// Returns -1000 when the current is above 12 A or the mounting position or start type is
-        /// undefined; a current below 1 A also leaves -1000, and the 32 A derating is then still
-        /// subtracted.
+        /// undefined; a current below 1 A uses the limit of the lowest current step.
         /// </summary>
         public static int GetMaximumTemperature(double current, MountingPosition mountingPosition,
             StartType startType, bool useInfeedSystem32A)
@@ -301,7 +300,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // below the current, so 8 A uses the 7 A limit.
                 for (int i = CurrentsForMaxTemperature.Count - 1; maximumTemperature <= -1000 && i >= 0; i--)
                 {
-                    if (CurrentsForMaxTemperature[i] <= current)
+                    if (CurrentsForMaxTemperature[i] <= current || i == 0)
                         maximumTemperature = temperatureLimits[i];
                 }
 
@@ -383,12 +382,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // both.
                 for (int i = CurrentsForMinTemperature.Count - 1; minimumTemperature <= -1000 && i >= 0; i--)
                 {
-                    if (CurrentsForMaxTemperature[i] <= current)
+                    if (CurrentsForMaxTemperature[i] <= current || i == 0)
                         minimumTemperature = temperatureLimits[i];
                 }
 
-                // If the current is below 1 A the limit stays at -1000, so any temperature selects
-                // the fan.
+                // If the current is below 1 A the limit of the lowest current step is used.
                 if (temperature >= minimumTemperature) mlfb = MlfbFan;
             }
 
