@@ -299,10 +299,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             if (string.IsNullOrEmpty(sinamicsMlfb) || infeedVoltage == null || infeedVoltage.EffectiveVoltage == 0)
                 return Array.Empty<SinamicsProperties>();
 
-            // The cache key is only the MLFB, not the net standard, so the first standard
-            // requested for an MLFB decides the cached list for all later calls. Cancellation
-            // inside the factory throws before anything is stored.
-            var allProperties = m_PartialSinamicsMlfbToProperties.GetOrAdd(sinamicsMlfb, (m, tuple) =>
+            // The cache key is the MLFB together with the net standard, so each standard keeps
+            // its own cached list. Cancellation inside the factory throws before anything is stored.
+            var allProperties = m_PartialSinamicsMlfbToProperties.GetOrAdd($"{(string)sinamicsMlfb}|{netStandard}", (m, tuple) =>
             {
                 cancellationToken.ThrowIfCancellationRequested();
 
