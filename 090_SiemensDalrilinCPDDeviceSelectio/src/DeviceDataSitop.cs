@@ -459,9 +459,9 @@ public class DeviceDataSitop : BaseDeviceData
         sitopMlfb = (sitopMlfb != null) ? sitopMlfb.Replace("-", "", StringComparison.InvariantCulture) : "";
 
         IList<string> allCompatibleDevices = CreateMlfbSearchSpaceAll(sitopMlfb, phaseConnect);
-        // This is built before the empty check, so a null mlfbRegex makes the Regex constructor
-        // throw. An empty pattern matches everything.
-        Regex regex3RV = new Regex(mlfbRegex);
+        // This is built before the empty check, so a null mlfbRegex is treated as an empty
+        // pattern. An empty pattern matches everything.
+        Regex regex3RV = new Regex(mlfbRegex ?? "");
 
         if (!string.IsNullOrEmpty(mlfbRegex))
         {
@@ -483,7 +483,7 @@ public class DeviceDataSitop : BaseDeviceData
                     compatibleArticlesForMlfbRegex = DeviceProvider.FindArticlesForMlfbRegex(
                         extendedRegex,
                         services
-                    );
+                    ) ?? new List<string>();
                 }
                 else
                 {
