@@ -285,7 +285,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // the PMD list instead.
             if (services != null && !doUnitTest && !useCpdPmdMlfbs)
             {
-                articlesForMlfbRegex = FindArticlesForMlfbRegex(mlfbRegex.DashedWithTerminals, services);
+                articlesForMlfbRegex = FindArticlesForMlfbRegex(mlfbRegex.DashedWithTerminals, services) ?? new List<string>();
             }
             else if (doUnitTest || useCpdPmdMlfbs)//we dont want to look into technical data provider
             {
