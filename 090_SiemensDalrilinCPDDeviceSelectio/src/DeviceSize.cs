@@ -86,6 +86,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 return false;
             }
 
+            if (other.DeviceSizeType != DeviceSizeType)
+            {
+                return false;
+            }
+
             switch (DeviceSizeType)
             {
                 case DeviceSizeType.NH:
