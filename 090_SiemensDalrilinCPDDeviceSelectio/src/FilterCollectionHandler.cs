@@ -202,8 +202,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
 
             // If no name resolves to a descriptor, filterCriteria is still null at this point and
-            // null is added to the list.
-            this.Filters.Add(filterCriteria);
+            // nothing is added to the list.
+            if (filterCriteria != null)
+            {
+                this.Filters.Add(filterCriteria);
+            }
         }
 
         /// <summary>
