@@ -63,9 +63,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // less, a failure reason is logged and no MLFBs are selected.
                 if (pmdMapBreakingCapacity.Count > 0 && voltage > 0)
                 {
-                    // Ikmax3Pole is rounded to the nearest integer before the compare, for example
-                    // 15.6 becomes 16.
-                    FilterHandler.AddInt(pmdMapBreakingCapacity, PmdCompareCondition.GreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax3Pole));
+                    // Ikmax3Pole is rounded up to the next integer before the compare, for example
+                    // 15.2 becomes 16.
+                    FilterHandler.AddInt(pmdMapBreakingCapacity, PmdCompareCondition.GreaterOrEqual, (int)System.Math.Ceiling(inputArgs.Ikmax3Pole));
                 }
                 else
                 {

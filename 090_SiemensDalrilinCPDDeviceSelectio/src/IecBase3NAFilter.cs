@@ -110,7 +110,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 			FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
 			// Predicted short-circuit current (A), compared in kA as the column holds it
-			FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60269, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+			FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60269, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
 
 			// operating voltage
 			FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);

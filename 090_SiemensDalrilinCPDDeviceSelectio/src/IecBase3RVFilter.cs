@@ -127,8 +127,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				}
 				else
 				{
-					// Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded to a whole number.
-					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+					// Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded up to a whole number.
+					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
 				}
 
 				PmdName ratedCurrentPmd = m_DeviceData3RV.GetPmdNameForRatedCurrent(inputArgs.TemperatureInsidePanel, true);

@@ -124,13 +124,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
 					// Single-phase arrangements are checked against the single-pole short-circuit
 					// current instead of the three-pole one, in kA as the column holds it.
-					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole / 1000));
+					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax1Pole / 1000));
 				}
 				else
 				{
 					FilterHandler.AddInt(PmdName.VoltageAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
 					// Ikmax3Pole (A) is compared in kA, as the column holds it.
-					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+					FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
 				}
 
 				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);

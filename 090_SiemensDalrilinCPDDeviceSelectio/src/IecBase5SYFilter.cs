@@ -109,13 +109,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // and the single-pole short-circuit current (kA), whatever voltage was entered.
                     this.FilterHandler.AddInt(PmdName.VoltageOnePhaseAC, PmdCompareCondition.GreaterOrEqual, 230);
                     this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
-                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax1Pole / 1000));
+                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Ceiling(inputArgs.Ikmax1Pole / 1000));
                 }
                 else
                 {
                     this.FilterHandler.AddInt(PmdName.VoltageMultiPhaseAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
                     this.FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcnEn60898,
-                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.Ikmax3Pole / 1000));
+                                               PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
                 }
 
                 //Ambient temperature of electrical control cabinet

@@ -199,9 +199,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 else
                 {
-                    // Ikmax3Pole is rounded to an integer, for example 2.6 becomes 3, to compare
+                    // Ikmax3Pole is rounded up to an integer, for example 2.2 becomes 3, to compare
                     // with the breaking capacity values.
-                    FilterHandler.AddInt(bcsPmdNames, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                    FilterHandler.AddInt(bcsPmdNames, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole));
                 }
                 FilterHandler.AddInt(PmdName.VoltageMin, PmdCompareCondition.SmallerOrEqual, (int)inputArgs.Voltage);
                 FilterHandler.AddInt(PmdName.VoltageMax, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);

@@ -100,8 +100,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.NumberOfPoles, PmdCompareCondition.Equal, BaseDeviceData.GetNumberOfPoles(inputArgs.Poles), invert);
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.TypeOfSwitch, PmdCompareCondition.Equal, inputArgs.SwitchType, invert);
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.ColorOfOperator, PmdCompareCondition.Equal, inputArgs.Color, invert);
-                // The short circuit current is truncated to an integer before comparison.
-                FilterHandler.AddInt(PmdDataLib.Common.PmdName.ShortTimeWithstandCurrent, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole, invert);
+                // The short circuit current is rounded up to an integer before comparison.
+                FilterHandler.AddInt(PmdDataLib.Common.PmdName.ShortTimeWithstandCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole), invert);
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingOfHandle, PmdCompareCondition.Contains, new List<Enum> { MountingOfHandle3LD.FourHole, MountingOfHandle3LD.CenterHole });
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.Application, PmdCompareCondition.Contains, new List<Enum> { Application3LD.MainSwitch, Application3LD.Switch });
                 FilterHandler.AddEnum(PmdDataLib.Common.PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.FixedMounted, invert);

@@ -149,9 +149,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 }
                 else
                 {
-                    // Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded to the
-                    // nearest integer because the criterion is integer based; 10600 A becomes 11.
-                    FilterHandler.AddInt(breakingCapacityNames3RV, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+                    // Ikmax3Pole (A) is compared in kA, as the columns hold it, rounded up to the
+                    // next integer because the criterion is integer based; 10200 A becomes 11.
+                    FilterHandler.AddInt(breakingCapacityNames3RV, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
                 }
 
                 // Ieff Switch

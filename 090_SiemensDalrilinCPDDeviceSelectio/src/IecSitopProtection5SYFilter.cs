@@ -136,14 +136,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     if (inputArgs.Poles == Poles.One || inputArgs.Poles == Poles.Two)
                     {
                         FilterHandler.AddInt(PmdName.VoltageOnePhaseAC, PmdCompareCondition.GreaterOrEqual, (int)((int)inputArgs.Voltage / Math.Sqrt(3)));
-                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole / 1000));
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax1Pole / 1000));
                     }
                     else
                     {
                         // Multi-phase supplies compare line voltage and the three-pole
                         // short-circuit current, in kA as the column holds it.
                         FilterHandler.AddInt(PmdName.VoltageMultiPhaseAC, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Voltage);
-                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+                        FilterHandler.AddInt(PmdName.ShortCircuitBreakingCapacityIcuIec60947, PmdCompareCondition.GreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
                     }
                 }
 

@@ -119,9 +119,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     FilterHandler.AddEnum(PmdName.ColorOfOperator, PmdCompareCondition.NotEqual, Color3LD.Grey);
                 }
-                // The short-circuit current is cut to a whole number by the int cast before it is
+                // The short-circuit current is rounded up to a whole number before it is
                 // compared with the breaking capacity.
-                FilterHandler.AddInt(PmdName.ShortCircuitCurrentUl, PmdCompareCondition.GreaterOrEqual, (int)inputArgs.Ikmax3Pole);
+                FilterHandler.AddInt(PmdName.ShortCircuitCurrentUl, PmdCompareCondition.GreaterOrEqual, (int)System.Math.Ceiling(inputArgs.Ikmax3Pole));
                 FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Contains, new List<System.Enum> { Application3LD.MainSwitch, Application3LD.MainSwitch });
                 FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3LD.FixedMounted);
                 FilterHandler.AddBool(PmdName.SuitableAsMainswitch, PmdCompareCondition.Equal, true);
