@@ -15,10 +15,10 @@ public partial class FuseSizeComparer : IComparer<string>
     /// </summary>
     public static FuseSizeComparer Instance { get; } = new FuseSizeComparer();
     /// <summary>
-    /// The pattern has no anchors, so any size that contains "NH0" somewhere counts as all-zeros.
-    /// For example, NH0X matches as well as NH00.
+    /// The pattern is anchored, so only a size made of "NH" followed by zeros alone counts as all-zeros.
+    /// For example, NH00 matches but NH0X does not.
     /// </summary>
-    [GeneratedRegex("NH0+")]
+    [GeneratedRegex("^NH0+$")]
     private static partial Regex GetFuseSizeZerosRegex();
 
     /// <inheritdoc/>
