@@ -125,7 +125,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					FilterHandler.AddDouble(ratedCurrentPmd, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent);
 
 					// Predicted short-circuit current
-					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+					FilterHandler.AddInt(ratedOperationalCurrentPmdList, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole));
 				}
 
 				FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, inputArgs.Application);
@@ -137,9 +137,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 				// ambient temperature
 				FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
-				// deviceCount is never changed here, so the search always runs, even after a
-				// failure reason was logged.
-				if (deviceCount == 0)
+				// The search runs only when the current and breaking-capacity filters were added,
+				// so no failure reason was logged.
+				if (deviceCount == 0 && ratedOperationalCurrentPmdList.Count > 0 && ratedCurrentPmd != PmdName.None)
 				{
 					mlfbs = SelectMlfbs(ref filterLog, culture);
 				}
