@@ -99,11 +99,11 @@ public static class MainSwitchHelper
                 }
             }
 
-            // With no motor the index stays 0, so the first eligible load takes the 125% motor
-            // factor even when it is not a motor.
+            // With no motor the index stays 0, so the first eligible load is taken with the factor
+            // of its kind, a heater at 125%.
             result = GetFlc(eligibleLoadFeeders[index].ElectricalLoad,
                             FlcFactorGreatestMotorFeederConductorAmpacity,
-                            1.0);
+                            FlcFactorHeaterFeederConductorAmpacity);
             // The largest motor is removed so it is not counted twice. Example: motors of 20 A and
             // 10 A plus a 4 A heater give 25 + 10 + 5 = 40 A.
             eligibleLoadFeeders.RemoveAt(index);
