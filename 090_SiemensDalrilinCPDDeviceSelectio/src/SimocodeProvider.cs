@@ -60,6 +60,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             Articles.Clear();
             var mlfbTemplate = new StringBuilder(MlfbRegex);
             var articleIsCmRegexes = FindArticlesForMlfbRegex(mlfbTemplate.ToString());
+            var keptImArticles = new List<string>();
             for (var i = articleIsCmRegexes.Count - 1; i >= 0; i--)
             {
                 // IM articles are taken out and put back at the front only when the panel
@@ -69,10 +70,14 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     var articleIma = articleIsCmRegexes[i];
                     articleIsCmRegexes.RemoveAt(i);
 
-                    if (CheckAmbientTemperature(articleIma, temperatureInsidePanel))
+                    // A kept IM article must also pass the current-measure check below.
+                    if (CheckAmbientTemperature(articleIma, temperatureInsidePanel)
+                        && (overloadProtection != CpdOverloadProtection.SimocodePro || IsOldCurrentMeasureModule(articleIma)))
                     {
-                        articleIsCmRegexes.Insert(0, articleIma);
+                        keptImArticles.Add(articleIma);
                     }
+
+                    continue;
                 }
 
                 // Drops everything that is not a current-measuring module. Under CmOrXi, newer
@@ -83,6 +88,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     articleIsCmRegexes.RemoveAt(i);
                 }
+            }
+
+            foreach (var keptIm in keptImArticles)
+            {
+                articleIsCmRegexes.Insert(0, keptIm);
             }
 
             // With no candidate left, nothing is added and the cleared, empty list is returned.
