@@ -25,9 +25,6 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         public override StringBuilder GetCsv()
         {
             StringBuilder csv = base.GetCsv();
-            // The protection device type is written only when it equals the enum default.
-            if (ProtectionDeviceType == default(ShortCircuitProtectionDeviceType))
-                DeviceFilterUtilities.AddSeperatedItem((object)ProtectionDeviceType, ref csv);
             DeviceFilterUtilities.AddSeperatedItem(SinamicsMlfb, ref csv);
             DeviceFilterUtilities.AddSeperatedItem(SinamicsVoltage, ref csv);
             DeviceFilterUtilities.AddSeperatedItem(SinamicsFrequency, ref csv);
