@@ -71,8 +71,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
         {
             var csv = base.GetCsv();
             DeviceFilterUtilities.AddSeperatedItem(this.Standard, ref csv);
-            // Voltage is nullable, so the caller must set it before export.
-            DeviceFilterUtilities.AddSeperatedItem(this.Voltage.EffectiveVoltage, ref csv);
+            // Voltage is nullable; an unset voltage exports an empty column.
+            if (this.Voltage != null)
+            {
+                DeviceFilterUtilities.AddSeperatedItem(this.Voltage.EffectiveVoltage, ref csv);
+            }
+            else
+            {
+                DeviceFilterUtilities.AddSeperatedItem(string.Empty, ref csv);
+            }
             // Exports the pole count, not the pole layout; for example, P1N and P2 may give the
             // same number.
             DeviceFilterUtilities.AddSeperatedItem(BaseDeviceData.GetNumberOfPoles(this.Poles), ref csv);
