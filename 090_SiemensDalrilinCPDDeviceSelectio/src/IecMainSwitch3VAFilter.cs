@@ -129,17 +129,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 					// the more decisive value sits in front if sorting fails.
 					if (m_DeviceData3VA.IsThermal(inputArgs.TripUnit))
 					{
-						// Ikmax3Pole is rounded to whole amperes before the smallest sufficient
+						// Ikmax3Pole is rounded up to whole amperes before the smallest sufficient
 						// breaking capacity is looked up.
 						FilterHandler.AddInt(pmdNamesBreakingCapacity, PmdCompareCondition.SmallestOfGreaterOrEqual, 
-							(int)Math.Round(inputArgs.Ikmax3Pole)); 
+							(int)Math.Ceiling(inputArgs.Ikmax3Pole)); 
 						FilterHandler.AddDouble(pmdNameRatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent); 
 					}
 					else
 					{
 						FilterHandler.AddDouble(pmdNameRatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, inputArgs.RatedCurrent); 
 						FilterHandler.AddInt(pmdNamesBreakingCapacity, PmdCompareCondition.SmallestOfGreaterOrEqual, 
-							(int)Math.Round(inputArgs.Ikmax3Pole));
+							(int)Math.Ceiling(inputArgs.Ikmax3Pole));
 					}
 				}
 				

@@ -140,12 +140,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     if ((inputArgs.Poles == Poles.Two) || (inputArgs.Poles == Poles.Three))
                     {
                         // The current (A) is compared in kA, as the breaking capacity columns
-                        // hold it, rounded to a whole number; for example, 25 432.6 A becomes 25.
-                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax1Pole / 1000));
+                        // hold it, rounded up to a whole number; for example, 25 432.6 A becomes 26.
+                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax1Pole / 1000));
                     }
                     else
                     {
-                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole / 1000));
+                        FilterHandler.AddInt(pmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole / 1000));
                     }
                 }
                 else

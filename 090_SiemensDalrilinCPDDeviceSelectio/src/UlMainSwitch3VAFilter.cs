@@ -127,15 +127,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     if (voltage.NetVoltage != UlMainCircuitVoltage.AC600Y_347) // at 600Y347V, Hc / Z are not defined, but N1 is with Y, thus only use J for such applications while Lx/Zy can be added
                     {
                         // Picks the device with the smallest breaking capacity that still reaches
-                        // the rounded three-pole short-circuit current, for example 20000.4 A
-                        // rounds to 20000.
-                        FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Round(inputArgs.Ikmax3Pole));
+                        // the three-pole short-circuit current rounded up, for example 20000.4 A
+                        // becomes 20001.
+                        FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Ceiling(inputArgs.Ikmax3Pole));
                     }
                     else
                     {
                         // At 600Y347V the value comes from Get3VA5SccrAt600Y347V, one value per
                         // device, instead of a fixed property list.
-                        FilterHandler.AddFilter(Get3VA5SccrAt600Y347V, PmdCompareCondition.SmallestOfGreaterOrEqual, new PmdValue((int) Math.Round(inputArgs.Ikmax3Pole)));
+                        FilterHandler.AddFilter(Get3VA5SccrAt600Y347V, PmdCompareCondition.SmallestOfGreaterOrEqual, new PmdValue((int) Math.Ceiling(inputArgs.Ikmax3Pole)));
                     }
                     // Thermal devices are always sized with the non-100% factor applied to the
                     // requested current, whatever their actual rating.
@@ -147,7 +147,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // Electronic devices get an extra custom check so that the factor is applied
                     // only to devices that are not 100% rated.
                     FilterHandler.AddFilter(ratedCurrentPmdName, PmdCompareCondition.Custom, new List<object>() {inputArgs.RatedCurrent}, DoRatedCurrentFilter);
-                    FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Round(inputArgs.Ikmax3Pole));
+                    FilterHandler.AddInt(scccPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int) Math.Ceiling(inputArgs.Ikmax3Pole));
                 }
                 FilterHandler.AddEnum(PmdName.Application, PmdCompareCondition.Equal, Application3VA.MainSwitch, false);
                 FilterHandler.AddEnum(PmdName.MountingType, PmdCompareCondition.Equal, MountingType3VA.FixedMounted, false);

@@ -139,15 +139,15 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 {
                     if (UlVoltage.NetVoltage != UlMainCircuitVoltage.AC600Y_347)
                     {
-                        // The prospective current is rounded to whole units before comparison,
+                        // The prospective current is rounded up to whole units before comparison,
                         // e.g. 14.6 becomes 15.
-                        FilterHandler.AddInt(ikPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Round(inputArgs.Ikmax3Pole));
+                        FilterHandler.AddInt(ikPmdNames, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)Math.Ceiling(inputArgs.Ikmax3Pole));
                     }
                     else
                     {
                         // At 600Y/347V the rating is derived per product number by the callback
                         // below instead of read from an attribute.
-                        FilterHandler.AddFilter(Get3VA5SccrAt600Y347V, PmdCompareCondition.SmallestOfGreaterOrEqual, new PmdValue((int)Math.Round(inputArgs.Ikmax3Pole)));
+                        FilterHandler.AddFilter(Get3VA5SccrAt600Y347V, PmdCompareCondition.SmallestOfGreaterOrEqual, new PmdValue((int)Math.Ceiling(inputArgs.Ikmax3Pole)));
                     }
                 }
             }
