@@ -160,7 +160,7 @@ namespace Siemens.Dalrilin.CPD.Product
 			{
 				// A user-defined load with no short-circuit protector is never reported as missing
 				// devices.
-				if (feeder.AssociatedLoad.IsUserDefinedLoad && feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.None)
+				if (feeder.AssociatedLoad?.IsUserDefinedLoad == true && feeder.UserDefinedConfig?.ShortCircuitProtectionDeviceType == ShortCircuitProtectionDeviceType.None)
 				{
 					return false;
 				}
