@@ -103,8 +103,8 @@ namespace Siemens.Dalrilin.CPD.Product.Common
         public virtual void OnPasted(IGraph graph, IEnumerable<IProjectTreeItem> items, IProjectTreeGroup target, IEnumerable<object> states)
         {
             // Only the state string that begins with this listener's id is used; with none, paste
-            // does nothing. Index 3 and 4 are read without a length check, so the infeed branch
-            // assumes the longer five-field form.
+            // does nothing. Index 3 and 4 are read only when the state has the longer five-field
+            // form.
             var randomStateObject = states.OfType<string>().FirstOrDefault(state => state.StartsWith(ListenerId, StringComparison.Ordinal))?.Split(';');
             if (randomStateObject == null)
             {
@@ -118,10 +118,14 @@ namespace Siemens.Dalrilin.CPD.Product.Common
                 // treated as a copy only when its operation id has already been handled.
                 var wasCopied = randomStateObject[1] == m_CopiedFlag;
                 var movedLoadFeederGroups = items.OfType<IProjectTreeGroup>().Select(item => item.Group).Where(m_Standard.IsLoadFeederGroup);
-                RaiseInfeedSettingsChangedForCopyPastedLoadFeeders(movedLoadFeederGroups, targetGroup, randomStateObject[3], graph);
+                var hasInfeedSettings = randomStateObject.Length > 4;
+                if (hasInfeedSettings)
+                {
+                    RaiseInfeedSettingsChangedForCopyPastedLoadFeeders(movedLoadFeederGroups, targetGroup, randomStateObject[3], graph);
+                }
 
                 var operationId = randomStateObject[2];
-                var sourceInfeedId = randomStateObject[4];
+                var sourceInfeedId = hasInfeedSettings ? randomStateObject[4] : null;
                 HandlePastedOrMovedLoadFeedersToInfeed(graph, movedLoadFeederGroups, wasCopied, operationId, sourceInfeedId, targetGroup);
             }
             else
