@@ -163,6 +163,8 @@ namespace Siemens.Dalrilin.CPD.Product.Common
                     {
                         // use the power supply article from the rack
                         installedArticle = SitopHelpersET200SP.GetPowerSupplyArticleFromRack(device);
+                        if (installedArticle == null)
+                            continue;
                     }
                     // The option's article is the rack's power supply article whenever the
                     // installed article is a rack.
