@@ -33,6 +33,10 @@ namespace Siemens.Dalrilin.CPD.Product
         public void LogCurveInfos()
         {
             CPDLogger.Debug("Calculate:   CurveData Filenames: ");
+            if (m_CurveData == null)
+            {
+                return;
+            }
             CPDLogger.Debug($"                            LetThroughEnergy:      {m_CurveData.LetThroughEnergy?.Curve.Model?.Header.FileName}");
             CPDLogger.Debug($"                                 Tripping oT:      {m_CurveData.Tripping_oT?.Curve.Model?.Header.FileName}");
             CPDLogger.Debug($"                                 Tripping uT:      {m_CurveData.Tripping_uT?.Curve.Model?.Header.FileName}");
