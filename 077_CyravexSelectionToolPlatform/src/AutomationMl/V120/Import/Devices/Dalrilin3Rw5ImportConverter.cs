@@ -102,12 +102,12 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
             return default;
         }
 
-        // When the imported number is failsafe, only a failsafe candidate is accepted; First
-        // throws if the filtered list contains none.
+        // When the imported number is failsafe, a failsafe candidate is preferred; without one
+        // the first candidate is taken.
         bool isFailsafe = IsFailsafe(article.Mlfb);
 
         return new Article(isFailsafe
-                               ? articleMlfbs.First(mlfb => IsFailsafe(mlfb))
+                               ? articleMlfbs.FirstOrDefault(mlfb => IsFailsafe(mlfb)) ?? articleMlfbs.First()
                                : articleMlfbs.First());
     }
 

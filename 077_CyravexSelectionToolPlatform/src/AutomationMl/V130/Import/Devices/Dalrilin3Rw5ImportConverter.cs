@@ -106,7 +106,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 
             var hackFale = IsFailsafe(article.Mlfb);
 
-            return new Article(hackFale ? possibleMlfbs.First(mlfb => IsFailsafe(mlfb)) : possibleMlfbs.First());
+            return new Article(hackFale ? possibleMlfbs.FirstOrDefault(mlfb => IsFailsafe(mlfb)) ?? possibleMlfbs.First() : possibleMlfbs.First());
         }
 
         private bool IsFailsafe(string mlfb)

@@ -110,7 +110,7 @@ internal class Dalrilin3Rw5ImportConverter : DeviceImportConverterBase
         }
             
         return new Article(IsFailsafe(article.Mlfb)
-               ? mlfb.First(mFile => IsFailsafe(mFile))
+               ? mlfb.FirstOrDefault(mFile => IsFailsafe(mFile)) ?? mlfb.First()
                : mlfb.First());
     }
     
