@@ -55,10 +55,10 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
 		}
 		foreach (var automationDeviceItem in deviceItems)
 		{
-			// Items whose article is in the "BusAdapter" group are skipped here; every other item
-			// sets the location and plant designation before it is plugged.
+			// Items without an article or whose article is in the "BusAdapter" group are skipped here;
+			// every other item sets the location and plant designation before it is plugged.
 			var tstArticle = TstStructureHelper.GetDeviceItemArticle(automationDeviceItem);
-			if (!ProductService.IsMemberOfArticleGroup(tstArticle.Mlfb, "BusAdapter"))
+			if (tstArticle != null && !ProductService.IsMemberOfArticleGroup(tstArticle.Mlfb, "BusAdapter"))
 			{
 				AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationDeviceItem.LocationIdentifierIec, EquipmentTypeEnum.Location);
 				AutomationMlStructureHelper.SetEquipmentIdentifierProperty(device, automationDeviceItem.PlantDesignationIec, EquipmentTypeEnum.Unit);
@@ -133,6 +133,10 @@ internal class ScalanceDeviceImportConverter : DeviceImportConverterBase
 				continue;
 			}
 			var tstArticle = TstStructureHelper.GetDeviceItemArticle(communicationPort);
+			if (null == tstArticle)
+			{
+				continue;
+			}
 			// Slot names are the prefix plus the position, e.g. position 3 gives "P3".
 			var positionName = SlotPrefix + communicationPort.PositionNumber;
 			CreateArticle(rack, positionName, communicationPort, tstArticle.Mlfb);
