@@ -163,8 +163,8 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
         {
             if (string.Equals(article.Mlfb, "6GK5204-2AA00-2BD2"))
             {
-                // For this article, positions start at 128 and are shifted so that 128 becomes 1,
-                // 129 becomes 2, and so on.
+                // For this article, positions are shifted so that 127 becomes 1, 128 becomes 2,
+                // and so on.
                 element.PositionNumber = (element.PositionNumber - 127) + 1;
             }
         }
