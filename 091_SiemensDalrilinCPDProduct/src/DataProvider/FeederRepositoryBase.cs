@@ -47,9 +47,10 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             controlDevicesGroup.SetProperty(Constants.LoadFeederGroupIdKey, loadFeederGroup.Id);
             controlDevicesGroup.SetProperty(Constants.CpdPluginVersionNameKey, CpdPluginBase.VersionName);
             // The new group has no serialized feeder yet, so this builds a default feeder, which
-            // is saved straight away so the group always carries one. The feeder is not added to
-            // the cache here; it enters the cache on the next lookup.
+            // is saved straight away so the group always carries one. The feeder is added to
+            // the cache here, so later lookups return this same instance.
             var feeder = CreateFeederModel(controlDevicesGroup);
+            m_FeederDictionary[controlDevicesGroup.Id] = feeder;
 
             SaveFeederInternal(feeder, controlDevicesGroup);
             return feeder;
