@@ -28,7 +28,24 @@ public class DeviceInFeederQuadatoExportProvider(
 	private readonly ICpdDataProvider m_CpdDataProvider = cpdDataProvider;
 	private readonly ICurveDataProvider m_CurveDataProvider = curveDataProvider;
 	private readonly IAccessoriesCreators m_AccessoriesCreators = accessoriesCreators;
-	private readonly EcadExportProperty[] m_SupportedProperties;
+	private readonly EcadExportProperty[] m_SupportedProperties =
+	[
+		EcadExportProperty.ContactorOrder,
+		EcadExportProperty.IsElectricalLoad,
+		EcadExportProperty.IsMotorStarterProtector,
+		EcadExportProperty.IsShortCircuitProtector,
+		EcadExportProperty.IsOverloadProtector,
+		EcadExportProperty.IsStandardFuse,
+		EcadExportProperty.RatedPower,
+		EcadExportProperty.RatedCurrent,
+		EcadExportProperty.IkMin,
+		EcadExportProperty.IkMax,
+		EcadExportProperty.TrippingCurrent,
+		EcadExportProperty.OverloadCurrentSetting,
+		EcadExportProperty.OverloadProtection,
+		EcadExportProperty.CableInstallationMethodOutside,
+		EcadExportProperty.IsInterlock
+	];
 
 	private static readonly ValueWithUnit m_NullValue = ValueWithUnit.CreateNull(Unit.Number);
 
@@ -221,7 +238,7 @@ public class DeviceInFeederQuadatoExportProvider(
 		// The order is 1-based in switching-device sequence, so the first contactor reports 1. A
 		// device that is not a switching device gets the null value.
 		var contactors = feeder.SwitchingDevices.ToList();
-		var contactorOrder = contactors.FindIndex(contactor => contactor.Device.Id == forDevice.Id);
+		var contactorOrder = contactors.FindIndex(contactor => contactor.Device?.Id == forDevice.Id);
 
 		return contactorOrder >= 0
 			? ValueWithUnit.Create(contactorOrder + 1, Unit.Number)

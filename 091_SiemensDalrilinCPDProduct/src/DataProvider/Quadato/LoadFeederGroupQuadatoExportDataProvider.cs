@@ -17,7 +17,21 @@ public class LoadFeederGroupQuadatoExportDataProvider(
 {
 	private readonly ControlDevicesGroupQuadatoExportDataProvider m_ControlDevicesGroupQuadatoExportDataProvider =
 		controlDevicesGroupQuadatoExportDataProvider;
-	private readonly EcadExportProperty[] m_SupportedProperties;
+	private readonly EcadExportProperty[] m_SupportedProperties =
+	[
+		EcadExportProperty.CrossSectionOutside,
+		EcadExportProperty.CrossSectionInside,
+		EcadExportProperty.CrossSectionInsideStarDelta,
+		EcadExportProperty.StartType,
+		EcadExportProperty.CableInstallationMethodInside,
+		EcadExportProperty.ConnectionType,
+		EcadExportProperty.IsStandardFuse,
+		EcadExportProperty.ConstructionType,
+		EcadExportProperty.StartingTechnology,
+		EcadExportProperty.HybridStarterDeviceId,
+		EcadExportProperty.HybridStarterArticleId,
+		EcadExportProperty.IsMotorCircuitBreakerRequired
+	];
 
 	private static readonly ValueWithUnit m_NullValue = ValueWithUnit.CreateNull(Unit.Number);
 
