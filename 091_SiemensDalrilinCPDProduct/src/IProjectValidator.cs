@@ -43,7 +43,7 @@ namespace Siemens.Dalrilin.CPD.Product
         CurveDataNotEqual = 1 << 0,
         LostCurve = 1 << 1,
         InvalidHash = 1 << 2,
-        CableDimensioningResultNotEqual = 5,
+        CableDimensioningResultNotEqual = 1 << 3,
 
     }
 }
