@@ -22,9 +22,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories.Resources
     public static IEnumerable<string> ReadResourceFile(string resourcePath) {
         using StreamReader reader = new StreamReader(typeof(AutoAccessoriesCreatorIec).Assembly.GetManifestResourceStream(resourcePath));
         string resource = reader.ReadToEnd();
-        // Lines split on the platform's newline only, and empty lines are dropped, so blank rows
+        // Lines split on any common newline sequence, and empty lines are dropped, so blank rows
         // never reach the parsers.
-        return resource.Split(new string[1] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        return resource.Split(new string[3] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
     }
 }
 }
