@@ -119,7 +119,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
                 return false;
             }
 
-            List<IArticle> nonCpdAccessories = GetNonCpdAccessories(feeder, overloadRelayDevice);
+            List<IArticle> nonCpdAccessories = GetNonCpdAccessories(feeder, overloadRelayDevice)
+                .Where(article => article.GetProperty(AccessorySlots.Slot) != AccessorySlots.StandaloneSupportSlot)
+                .ToList();
 
             // A conflict exists only when this creator has already placed its support and, at the
             // same time, the relay carries other accessories placed by hand.

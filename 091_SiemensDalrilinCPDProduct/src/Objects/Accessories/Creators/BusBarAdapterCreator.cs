@@ -171,7 +171,8 @@ public class BusBarAdapterCreator(ICpdMainCircuitEnvironmentIec mainCircuitEnvir
             .Select(d => d.Device)
             .FirstOrDefault();
         IEnumerable<IDevice> contactors = devicesWithRoles.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
-        IEnumerable<IArticle> nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors);
+        IEnumerable<IArticle> nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors)
+            .Where(article => article.GetProperty(AccessorySlots.Slot) != AccessorySlots.BusBarAdapterSlot);
 
         // A conflict requires both an existing bus bar adapter article and at least one foreign
         // accessory on the breaker or contactors.
