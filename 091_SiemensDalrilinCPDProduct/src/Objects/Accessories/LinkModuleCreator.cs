@@ -122,7 +122,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Accessories
             var circuitBreaker = deviceWithRole.Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
 
             var contactors = deviceWithRole.Where(DeviceWithRole.IsContactor).Select(d => d.Device);
-            var nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors);
+            // The link module and its accessory that this tool created earlier are not manual parts.
+            var linkModulesAssociation = FindLinkModuleAssociation(feeder);
+            var nonCpdAccessories = GetNonCpdAccessories(feeder, circuitBreaker, contactors)
+                .Where(article => article.Mlfb != linkModulesAssociation?.LinkModule && article.Mlfb != linkModulesAssociation?.LinkModuleAccessory);
 
 
             // A conflict needs both generated articles already present and at least one manual

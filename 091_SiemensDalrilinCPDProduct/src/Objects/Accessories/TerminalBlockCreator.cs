@@ -116,7 +116,7 @@ public class TerminalBlockCreator : IAccessoryCreator
 
         var circuitBreakerGroup = graph.GetWriter(feeder.LoadFeederGroup);
         var circuitBreaker = DeviceWithRole.GetDevicesWithRoles(feeder, graph, m_MainCircuitEnvironmentIec, m_MainCircuitEnvironmentUl).Where(d => d.Role == FeederRole.ShortCircuitProtection).Select(d => d.Device).FirstOrDefault();
-        var nonCpdAccessoryMlfbOnCircuitBreaker = GetNonCpdAccessories(feeder, circuitBreaker);
+        var nonCpdAccessoryMlfbOnCircuitBreaker = GetNonCpdAccessories(feeder, circuitBreaker).Where(a => a.GetProperty(AccessorySlots.Slot) != AccessorySlots.TerminalBlockSlot);
         // A conflict needs both a terminal block on the breaker and some other accessory on it.
         if (GetArticles(circuitBreakerGroup).Any() && nonCpdAccessoryMlfbOnCircuitBreaker.Any())
         {
