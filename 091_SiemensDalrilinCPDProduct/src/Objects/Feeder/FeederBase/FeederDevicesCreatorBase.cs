@@ -248,6 +248,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase
 			}
 
 			var device = CreateDevice(softStarter.DeviceType, "Cpd_SoftStarter", softStarter.ArticleNumber, controlDevicesGroup);
+			if (device is null)
+			{
+				return;
+			}
 			SetDeviceProperties(device, softStarter.ArticleNumber, CommonConstants.SoftStarterFeederRole, Cyravex.Plugin.Product.LoadFeeder.FeederDeviceType.Softstarter);
 			// Each accessory becomes an article on the soft starter, flagged as an accessory.
 			foreach (string article in softStarterAccessories.EmptyIfNull())
