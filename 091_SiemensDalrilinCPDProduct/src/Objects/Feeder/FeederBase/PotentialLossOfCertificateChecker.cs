@@ -44,17 +44,15 @@ public class PotentialLossOfCertificateChecker : ITransactionValidator
 	{
 		var watch = Stopwatch.StartNew();
 
-		// A null result means no load feeder article changes, and every check below is skipped,
-		// including the simocode, hybrid and main switch checks.
+		// A null result means no load feeder article changes, and only the created and removed
+		// article checks are skipped; the simocode, hybrid and main switch checks still run.
 		var loadFeederGroupsWithArticleChanges = m_GraphHelper.GetLoadFeedersWithArticlesChanges<AllStandards>(changes);
 
-		if (loadFeederGroupsWithArticleChanges == null)
+		if (loadFeederGroupsWithArticleChanges != null)
 		{
-			return;
+			CheckCreatedArticles(changes, loadFeederGroupsWithArticleChanges);
+			CheckRemovedArticles(changes, loadFeederGroupsWithArticleChanges);
 		}
-
-		CheckCreatedArticles(changes, loadFeederGroupsWithArticleChanges);
-		CheckRemovedArticles(changes, loadFeederGroupsWithArticleChanges);
 		CheckSimocode(changes);
 		CheckHybridArticles(changes, graph);
 		CheckMainSwitchProtectionDevices(changes);
