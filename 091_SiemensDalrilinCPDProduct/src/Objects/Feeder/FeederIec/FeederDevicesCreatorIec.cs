@@ -286,7 +286,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederIec
 
             // Unplugging first frees a slot that already holds a starter, so the check below only
             // fails when no slot was found or the unplug left an article in place.
-            graph.GetWriter(slotToUse).Unplug();
+            if (slotToUse != null)
+            {
+                graph.GetWriter(slotToUse).Unplug();
+            }
             if (slotToUse == null || slotToUse.GetPluggedArticle() != null)
             {
                 CPDLogger.Warn("No slot available");
