@@ -221,7 +221,7 @@ public class HybridStarterHelper : IHybridStarterHelper
         IEnumerable<ICpdFeeder> associatedFeeders = infeedGroup.GetChildrensOfType<LoadFeederExtensibleGroupTypeBase>()
                                                                .SelectMany(loadFeederGroup => m_MainCircuitEnvironments.GetFeeders(loadFeederGroup))
                                                                .Where(feeder => feeder.GetProperty(Constants.HybridStarterArticleId) != null && feeder.GetProperty(Constants.HybridStarterArticleId) != hybridStarterArticle.Id)
-                                                               .Where(feeder => loadGroup.Slots.Any(s => s.GetPluggedArticle()?.Id == feeder.GetProperty(Constants.HybridStarterArticleId)));
+                                                               .Where(feeder => loadGroup != null && loadGroup.Slots.Any(s => s.GetPluggedArticle()?.Id == feeder.GetProperty(Constants.HybridStarterArticleId)));
 
         IExtensibleGroup? controlDevicesGroup = graph.GetWriter(feeder.ControlDevicesGroup);
 
@@ -449,7 +449,7 @@ public class HybridStarterHelper : IHybridStarterHelper
             graph.GetWriter((IReadOnlyArticle)motorStarterBaseUnit)?.SetProperty(Constants.HybridStarterArticleId, hybridArticle.Id);
         }
 
-        var relevant = new List<IReadOnlyArticle>() { motorStarterBaseUnit! };
+        var relevant = motorStarterBaseUnit != null ? new List<IReadOnlyArticle>() { motorStarterBaseUnit } : new List<IReadOnlyArticle>();
         var motorStarterFan = hybridArticle.GetAccessories().FirstOrDefault(x => x.IsMotorStarterFan());
         if (motorStarterFan != null)
         {
