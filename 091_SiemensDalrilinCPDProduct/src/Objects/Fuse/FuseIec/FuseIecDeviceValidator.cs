@@ -85,7 +85,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Fuse.FuseIec
                     m_FuseHolderCreator.GetAllFuseHolders().FirstOrDefault(x => x.Mlfb == fuseHolderArticle.Mlfb);
                 var fuseDetails = m_IecFuseSelector.GetFuseDetails(deviceArticle.Mlfb);
                 var isSinglePhase = deviceArticle.Count == 1;
-                CheckIfFuseHolderFitsFuse(fuseHolder, fuseDetails, fuseDevice, isSinglePhase);
+                if (fuseHolder is null)
+                {
+                    m_StatusCalculationService.UpdateResult(fuseDevice, Constants.FuseHolderNotFittingFuseStatusGuid, DeviceStatusResult.Ok);
+                }
+                else
+                {
+                    CheckIfFuseHolderFitsFuse(fuseHolder, fuseDetails, fuseDevice, isSinglePhase);
+                }
             }
             else if(fuseMlfb is not null || fuseHolderMlfb is not null)
             {
