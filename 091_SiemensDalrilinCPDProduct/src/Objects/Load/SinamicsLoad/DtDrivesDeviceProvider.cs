@@ -155,8 +155,12 @@ public class DtDrivesDeviceProvider : IFrequencyConverterDeviceProvider
             // null.
             ICpdInfeed? infeed = m_MainCircuitEnvironment.GetInfeeds(group).FirstOrDefault();
             ICpdFeeder? feeder = m_MainCircuitEnvironment.GetFeeders(group).FirstOrDefault();
+            if (infeed == null || feeder == null)
+            {
+                return new DtDrive(drive, pluggedArticle);
+            }
 
-            return new DtDrive(drive, pluggedArticle, load, infeed!, feeder!);
+            return new DtDrive(drive, pluggedArticle, load, infeed, feeder);
         }
 
         // A drive with an article but no load is created without a connection.
