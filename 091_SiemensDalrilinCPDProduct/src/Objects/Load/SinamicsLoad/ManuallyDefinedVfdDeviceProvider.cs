@@ -87,10 +87,14 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Load.SinamicsLoad
                 return null;
             }
 
-            // Only the first infeed and feeder of the group are used; if none exist, null is
-            // passed on and the converter constructor's asserts reject it.
+            // Only the first infeed and feeder of the group are used; if none exist, the load
+            // is skipped.
             var infeed = m_MainCircuitEnvironments.GetInfeeds(load.Device.GetGroup()).FirstOrDefault();
             var feeder = m_MainCircuitEnvironments.GetFeeders(load.Device.GetGroup()).FirstOrDefault();
+            if (infeed == null || feeder == null)
+            {
+                return null;
+            }
 
             return new ManuallyDefinedVfd(load, infeed, feeder);
         }
