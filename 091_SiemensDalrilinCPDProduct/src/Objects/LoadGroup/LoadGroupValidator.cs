@@ -306,7 +306,7 @@ public class LoadGroupValidator
     {
         // Groups that are to be removed get no status. Invalid wins over valid when a group is in
         // both sets.
-        foreach (var loadGroup in loadGroupsToInvalidate.Except(loadGroupsToRemove))
+        foreach (var loadGroup in loadGroupsToInvalidate.Except(loadGroupsToRemove, m_GroupComparer))
         {
             var statusTree = new PersistedProjectTreeStatus(Constants.LoadGroupNotValidStatusGuid)
             {
@@ -320,7 +320,7 @@ public class LoadGroupValidator
             m_StatusCalculationService.UpdatePersistentResult(graph.GetWriter(loadGroup), statusTree);
         }
 
-        foreach (var loadGroup in loadGroupsToValidate.Except(loadGroupsToRemove).Except(loadGroupsToInvalidate))
+        foreach (var loadGroup in loadGroupsToValidate.Except(loadGroupsToRemove, m_GroupComparer).Except(loadGroupsToInvalidate, m_GroupComparer))
         {
             var statusTree = new PersistedProjectTreeStatus(Constants.LoadGroupNotValidStatusGuid)
             {
