@@ -93,7 +93,10 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.LoadGroupCb
                     // This runs before the status update because it may clear the selected device
                     // and mark it as an error.
                     var validChange = IsLoadGroupCbChanged(loadGroupModel, loadGroupCbGroup, calculatedResultingCurrent);
-                    SetLoadGroupCbStatusIec(loadGroupModel, loadGroupCbGroup);
+                    if (loadGroupCbGroup != null)
+                    {
+                        SetLoadGroupCbStatusIec(loadGroupModel, loadGroupCbGroup);
+                    }
 
                     if (validChange)
                     {
