@@ -111,15 +111,15 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
 
                     // The hash is rewritten only if it matched before the remap. Then the remapped
                     // feeder keeps its recognised selection instead of looking changed. A feeder
-                    // whose hash did not match keeps its old hash and is not saved here.
+                    // whose hash did not match keeps its old hash.
                     if (valid)
                     {
                         // Set hash key
                         var feederNeedsUpdate = HashCalculatorForDeviceSelection.Calculate(feeder).ToString(System.Globalization.CultureInfo.InvariantCulture);
                         feeder.SetProperty(Constants.FeederConfigHashKey, feederNeedsUpdate, graph);
-
-                        m_FeederUlRepository.SaveFeeder(feeder, graph);
                     }
+
+                    m_FeederUlRepository.SaveFeeder(feeder, graph);
                 }
             }
         }
@@ -176,7 +176,7 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
                     var mainSwitchModel = Serializer.Instance.Deserialize<MainSwitchIecModel>(mainSwitchModelText);
 
                     mainSwitchModel.SelectedMainSwitchDeviceProperties =
-                        GetMainSwitchDeviceProperties(mainSwitchModel, electricalNet, infeedModel);
+                        GetMainSwitchDeviceProperties(mainSwitchModel, electricalNet, infeedModel) ?? mainSwitchModel.SelectedMainSwitchDeviceProperties;
 
                     mainSwitchModelText = Serializer.Instance.Serialize(mainSwitchModel);
                     mainSwitchDevice.SetProperty(Constants.MainSwitchPropertyId, mainSwitchModelText);
@@ -187,8 +187,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         private MainSwitchDeviceProperties GetMainSwitchDeviceProperties(MainSwitchIecModel mainSwitchModel, IIecElectricalNetProperties electricalNet,
             InfeedIecModel infeed)
         {
-            // Switch types other than 3VA and 3LD give null, which is then written into the model
-            // as the selected properties.
+            // Switch types other than 3VA and 3LD give null, in which case the model keeps its
+            // existing selected properties.
             switch (mainSwitchModel.SwitchTypeMain)
             {
                 case MainSwitchType.Iec3VA:
@@ -203,9 +203,8 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
         private MainSwitchDeviceProperties GetMainSwitchDeviceProperties3Ld(MainSwitchIecModel mainSwitchModel, IIecElectricalNetProperties electricalNet,
             InfeedIecModel infeed)
         {
-            // Unlike the 3VA path, this path dereferences the model and the selected properties
-            // without null checks.
-            var orderNumber = mainSwitchModel.SelectedMainSwitchDeviceProperties.OrderNumber;
+            // Unlike the 3VA path, this path dereferences the model without a null check.
+            var orderNumber = mainSwitchModel.SelectedMainSwitchDeviceProperties?.OrderNumber;
             if (!string.IsNullOrEmpty(orderNumber))
             {
                 var maxAmbientTemperatureInCelsius = MainSwitchHelpers.GetDefaultOrHighestTemperatureForInfeed(m_MainCircuitEnvironmentIec, infeed);
