@@ -103,12 +103,12 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // the graph while it is being iterated.
             foreach (IGroup infeedIecGroup in infeedIecGroups.ToList())
             {
-                // This exits the whole method, not just this group, so the first infeed that
-                // already has a main switch group stops processing of all the infeeds after it.
+                // This skips only this group, so an infeed that already has a main switch group
+                // does not stop processing of the infeeds after it.
                 if (infeedIecGroup.GetGroups().Any(MainSwitchConfigGroupType.IsMainSwitchGroup))
                 {
                     // MainSwitch group already exists
-                    return;
+                    continue;
                 }
                 // The old main switch is recognised only by this fixed device type id, compared
                 // ignoring case.
@@ -198,12 +198,12 @@ namespace Siemens.Dalrilin.CPD.Product.Project.Migrator
             // settings from.
             foreach (IGroup ulGroup in infeedGroups.ToList())
             {
-                // As in the IEC pass, this returns from the method and stops at the first infeed
-                // that already has a main switch group.
+                // As in the IEC pass, this skips only an infeed that already has a main switch
+                // group.
                 if (ulGroup.GetGroups().Any(MainSwitchConfigGroupType.IsMainSwitchGroup))
                 {
                     // MainSwitch group already exists
-                    return;
+                    continue;
                 }
                 m_MainSwitchUlRepository.CreateMainSwitch(ulGroup, graph);
             }
