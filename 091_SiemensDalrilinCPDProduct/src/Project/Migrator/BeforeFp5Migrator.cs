@@ -187,7 +187,7 @@ public class BeforeFp5Migrator : IProjectMigrator
         foreach (var article in articlesWithLoadFeeders)
         {
             var currentDeviceGroup = graph.GetGroup(article.GetProperty(Constants.LoadFeederGroupIdKey));
-            if (currentDeviceGroup?.GetAncestorOfGroupType<InfeedExtensibleGroupTypeBase>().Id == infeedToUse.Id)
+            if (currentDeviceGroup?.GetAncestorOfGroupType<InfeedExtensibleGroupTypeBase>()?.Id == infeedToUse.Id)
             {
                 continue;
             }
