@@ -116,7 +116,7 @@ public class BeforeFp6_4_Upd10Migrator : IProjectMigrator
             var letThroughEnergy = mainSwitch.SelectedMainSwitchDeviceProperties.LetThroughEnergyWithFuse;
             var nominalVoltage = infeed.InfeedSettings.ElectricalNet.NominalVoltage.Minimum.GetInt(Cyravex.Shared.Units.Unit.Volt);
             // If a lookup below finds no value for the order number, the corrected value stays
-            // 0.0, which differs from any nonzero stored value and overwrites it.
+            // 0.0 and the stored value is kept.
             var correctedLetThroughCurrentValue = 0.0;
             var correctedLetThroughEnergyValue = 0.0;
             // The voltage band picks the data table: up to 240 V uses the 240 V values, 241 to 440
@@ -137,6 +137,16 @@ public class BeforeFp6_4_Upd10Migrator : IProjectMigrator
             {
                 PmdDataLib.Common.Pmds.Switch3LD.LetThroughCurrentWithFuseAt690V.GetValueFromCpd(mainSwitch.SelectedMainSwitchDeviceProperties.OrderNumber, out correctedLetThroughCurrentValue);
                 PmdDataLib.Common.Pmds.Switch3LD.LetThroughEnergyWithFuseAt690V.GetValueFromCpd(mainSwitch.SelectedMainSwitchDeviceProperties.OrderNumber, out correctedLetThroughEnergyValue);
+            }
+
+            if (correctedLetThroughCurrentValue.IsEqual(0.0))
+            {
+                correctedLetThroughCurrentValue = letThroughCurrent;
+            }
+
+            if (correctedLetThroughEnergyValue.IsEqual(0.0))
+            {
+                correctedLetThroughEnergyValue = letThroughEnergy;
             }
 
             var currentValueChange = !letThroughCurrent.IsEqual(correctedLetThroughCurrentValue);
