@@ -400,7 +400,7 @@ namespace Siemens.Dalrilin.CPD.Product.SoftStarterSimulation.Common
             // description is matched with the same suffix.
             var isInsideDelta = feeder.SoftStarterConfig?.IsSoftStarterInsideDelta ?? softStarterSelection.IsSelectedSoftStarterInsideDelta.Value;
             var descriptionAddition = isInsideDelta ? "_InsideDelta" : string.Empty;
-            return SoftStartersWithoutNonFailsafe.FirstOrDefault(s => s.Description + descriptionAddition == feeder.SoftStarterConfig.SoftStarterIdentifier)?.Id?.Value;
+            return SoftStartersWithoutNonFailsafe.FirstOrDefault(s => s.Description + descriptionAddition == feeder.SoftStarterConfig?.SoftStarterIdentifier)?.Id?.Value;
         }
         #endregion
 
