@@ -143,8 +143,8 @@ public class SoftStarterDeviceSelector
     }
 
     /// <summary>
-    /// Accepts the first supported voltage that parses to a range or single value; a single value
-    /// ends the search even when it does not match.
+    /// Accepts the first supported voltage whose range contains, or whose single value equals, the
+    /// control supply voltage.
     /// </summary>
     private static bool IsControlSupplyVoltageSupported(ICpdFeeder feeder, ISoftStarterSelection softStarterSelection)
     {
@@ -169,12 +169,11 @@ public class SoftStarterDeviceSelector
                         return true;
                     }
                 }
-                else
+                else if (lowerLimit.Equals(controlSupply))
                 {
-                    // Written before the comparison, so the selection is changed even when false
-                    // is returned.
+                    // Written only when the single value matches.
                     softStarterSelection.ControlSupplyVoltage.Value = voltage;
-                    return lowerLimit.Equals(controlSupply);
+                    return true;
                 }
             }
         }
