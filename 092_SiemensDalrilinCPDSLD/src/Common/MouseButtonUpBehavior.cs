@@ -26,9 +26,27 @@ internal static class MouseButtonUpBehavior
         if (inDependencyObject is FrameworkElement uiElement)
         {
             // All three handlers are removed again on Unloaded.
-            uiElement.Unloaded += UiElement_Unloaded;
-            uiElement.MouseLeftButtonUp += UiElement_MouseLeftButtonUp;
-            uiElement.MouseLeave += UiElement_MouseLeave;
+            uiElement.Loaded -= UiElement_Loaded;
+            uiElement.Loaded += UiElement_Loaded;
+            Subscribe(uiElement);
+        }
+    }
+
+    private static void Subscribe(FrameworkElement uiElement)
+    {
+        uiElement.Unloaded -= UiElement_Unloaded;
+        uiElement.MouseLeftButtonUp -= UiElement_MouseLeftButtonUp;
+        uiElement.MouseLeave -= UiElement_MouseLeave;
+        uiElement.Unloaded += UiElement_Unloaded;
+        uiElement.MouseLeftButtonUp += UiElement_MouseLeftButtonUp;
+        uiElement.MouseLeave += UiElement_MouseLeave;
+    }
+
+    private static void UiElement_Loaded(object sender, RoutedEventArgs args)
+    {
+        if (sender is FrameworkElement uiElement)
+        {
+            Subscribe(uiElement);
         }
     }
 
@@ -36,7 +54,7 @@ internal static class MouseButtonUpBehavior
     {
         if (sender is FrameworkElement uiElement && Mouse.Captured is not null)
         {
-            GetMouseButtonUpCommand(uiElement).Execute(sender);
+            GetMouseButtonUpCommand(uiElement)?.Execute(sender);
         }
     }
 
@@ -44,7 +62,7 @@ internal static class MouseButtonUpBehavior
     {
         if (sender is FrameworkElement uiElement && args.LeftButton == MouseButtonState.Pressed && Mouse.Captured is not null)
         {
-            GetMouseButtonUpCommand(uiElement).Execute(sender);
+            GetMouseButtonUpCommand(uiElement)?.Execute(sender);
         }
     }
 
