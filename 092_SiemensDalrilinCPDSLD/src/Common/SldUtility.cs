@@ -70,11 +70,12 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
                     // Right edge of infeed2. The caller supplies infeed1's right edge as
                     // infeed1Offset instead of it being computed here.
                     double infeed2OffsetRight = infeed2.Left + infeed2.Width;
-                    // Overlap means either edge of infeed2 lies within infeed1's span. The bounds
-                    // are inclusive, so touching counts: infeed1 spanning 0 to 30 and infeed2
-                    // starting at 30 overlap.
+                    // Overlap means either edge of infeed2 lies within infeed1's span, or infeed2
+                    // covers that whole span. The bounds are inclusive, so touching counts: infeed1
+                    // spanning 0 to 30 and infeed2 starting at 30 overlap.
                     if ((infeed2.Left >= infeed1.Left && infeed2.Left <= infeed1Offset)
-                        || (infeed2OffsetRight >= infeed1.Left && infeed2OffsetRight <= infeed1Offset))
+                        || (infeed2OffsetRight >= infeed1.Left && infeed2OffsetRight <= infeed1Offset)
+                        || (infeed2.Left <= infeed1.Left && infeed2OffsetRight >= infeed1Offset))
                     {
                         // overlapped
                         return true;
@@ -108,7 +109,8 @@ namespace Siemens.Dalrilin.CPD.SLD.Common
                     // Inclusive edges again. A reference spanning 60 to 90 overlaps an infeed
                     // spanning 30 to 60, because they share 60.
                     if ((refInfeed.Left >= infeed.Left && refInfeed.Left <= infeedOffsetRight)
-                        || (refInfeedOffsetRight >= infeed.Left && refInfeedOffsetRight <= infeedOffsetRight))
+                        || (refInfeedOffsetRight >= infeed.Left && refInfeedOffsetRight <= infeedOffsetRight)
+                        || (refInfeed.Left <= infeed.Left && refInfeedOffsetRight >= infeedOffsetRight))
                     {
                         // overlapped
                         return true;
