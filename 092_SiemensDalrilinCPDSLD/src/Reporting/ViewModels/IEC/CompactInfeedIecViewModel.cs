@@ -49,14 +49,14 @@ public class CompactInfeedIecViewModel : CompactInfeedBaseViewModel
 		base(cpdService, isFromMainCircuitModule, isFirstPage, isLastPage)
 
 	{
-		// ComponentTop is kept even when infeed is null. Left and Height are only set for a
+		// ComponentTop is kept even when infeed is null. Left and Top are only set for a
 		// non-null infeed.
 		ComponentTop = top;
 		Infeed = infeed;
 		if (infeed != null)
 		{
 			Left = left;
-			Height = top;
+			Top = top;
 		}
 
 		// The creator is always built, so the null-forgiving uses in GetSld rely on a constructor

@@ -46,7 +46,7 @@ public class CompactInfeedUlViewModel : CompactInfeedBaseViewModel
 	/// <param name="isLastPage"></param>
 	public CompactInfeedUlViewModel(double left, double top, InfeedUlModel? infeed, ICpdMainCircuitEnvironmentUl? cpdMainCircuitEnvironmentUl, ICpdService? cpdService, bool isFromMainCircuitModule, bool isFirstPage, bool isLastPage) : base(cpdService, isFromMainCircuitModule, isFirstPage, isLastPage)
 	{
-		// ComponentTop is kept even when Infeed is null. Left and Height are only set for a
+		// ComponentTop is kept even when Infeed is null. Left and Top are only set for a
 		// non-null infeed.
 		ComponentTop = top;
 		Infeed = infeed;
@@ -54,7 +54,7 @@ public class CompactInfeedUlViewModel : CompactInfeedBaseViewModel
 		if (Infeed != null)
 		{
 			Left = left;
-			Height = top;
+			Top = top;
 		}
 
 		// The creator is always built, even for a null infeed, so the null-forgiving use in GetSld
