@@ -95,8 +95,6 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.IEC
                 AddPowerSocketOrMotionControlledLoad();
                 return;
             }
-            // Direct-start feeders draw nothing further.
-            if (m_Feeder?.StartType == StartType.Direct) return;
             m_CalculationResult = m_CpdService?.CpdDataProvider?.GetCalculationResult(m_Feeder);
             // The starter must exist before the connection and the load are placed, as both read
             // its position and size.
