@@ -178,7 +178,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
         /// <summary>
         /// Caption lines for a user-defined load are, in order: name, translated kind of load,
         /// power, current, voltage (only when a net is assigned) and pole count. The cable length
-        /// is left as the previous call set it.
+        /// is taken from the load.
         /// </summary>
         private SldConfigViewModel GetUserDefinedLoadSymbol(IElectricalLoadIec electricalLoad)
         {
@@ -186,6 +186,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             {
                 // The icon is chosen from both the kind of load and the pole count.
                 m_LoadIcon = IconFactory.GetIecLoadIcon(electricalLoad.UserDefinedLoad.KindOfLoad, electricalLoad.Pole);
+                m_CableLength = LoadIecHelpers.GetCompleteCableLength(electricalLoad)?.AsString(m_CurrentCulture);
                 m_PropertiesToDisplay = new List<string>();
                 m_PropertiesToDisplay.Add(electricalLoad.DisplayName);
                 m_PropertiesToDisplay.Add(GetCurrentCultureText(electricalLoad.UserDefinedLoad.KindOfLoad.GetIecTranslationId()));
@@ -212,6 +213,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
             if (electricalLoad?.UserDefinedLoad != null)
             {
                 m_LoadIcon = IconFactory.GetUlLoadIcon(electricalLoad.UserDefinedLoad.KindOfLoad, electricalLoad.Pole);
+                m_CableLength = LoadUlHelpers.GetCompleteCableLength(electricalLoad)?.AsString(m_CurrentCulture);
                 m_PropertiesToDisplay = new List<string>();
                 m_PropertiesToDisplay.Add(electricalLoad.DisplayName);
                 m_PropertiesToDisplay.Add(GetCurrentCultureText(electricalLoad.UserDefinedLoad.KindOfLoad.GetUlTranslationId()));
@@ -311,7 +313,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.FactoryClasses
 
             // When both sides are null the comparison is equal and nothing is added. When only the
             // drive type is null, the line that follows is still reached.
-            if (electricalLoadIec?.SinamicsLoad.SinamicsType != electricalLoadIec?.OrderNumber)
+            if (electricalLoadIec?.SinamicsLoad != null && electricalLoadIec.SinamicsLoad.SinamicsType != electricalLoadIec.OrderNumber)
             {
                 m_PropertiesToDisplay.Add(electricalLoadIec.SinamicsLoad.SinamicsType.ToUserFriendlyString());
             }
