@@ -37,7 +37,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
         {
             // The load is read before the null check on the strategy model; when the base leaves
             // the model null, the constructor returns early and nothing is laid out.
-            m_ElectricalLoad = sldStrategyModel.ElectricalLoad;
+            m_ElectricalLoad = sldStrategyModel?.ElectricalLoad;
             if (m_SldStrategyModel == null)
             {
                 return;
