@@ -117,7 +117,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
                                                     SldConstants.CableWidth / 2;
             double insideCabinetCableTopPosition = connectionPointInput.Y;
             cableInsideCabinet = m_SldComponentCreator.GetCable(insideCabinetCableLeftPosition,
-                insideCabinetCableTopPosition, m_SldStrategyModel.CrossSectionInside, m_ShowCableProperties, m_ElectricalLoad.Pole);
+                insideCabinetCableTopPosition, m_SldStrategyModel.CrossSectionInside, m_ShowCableProperties, m_ElectricalLoad?.Pole ?? default);
             cableInsideCabinet.AutomationIdProperties = SldConstants.AutoNameCableInsideProp;
             cableInsideCabinet.AutomationIdSymbol = SldConstants.AutoNameCableInsideSymbol;
         }
