@@ -29,7 +29,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
         public MotorStarterSldComponentStrategy(SldStrategyModel sldStrategyModel, ISldComponentCreator sldComponentCreator,
             ICpdService cpdService) : base(sldStrategyModel, sldComponentCreator, cpdService)
         {
-            m_ElectricalLoad = sldStrategyModel.ElectricalLoad;
+            m_ElectricalLoad = sldStrategyModel?.ElectricalLoad;
 
             // With no strategy model, nothing is laid out and Width keeps its default.
             if (m_SldStrategyModel == null)
