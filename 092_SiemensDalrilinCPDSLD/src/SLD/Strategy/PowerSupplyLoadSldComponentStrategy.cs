@@ -26,9 +26,9 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             IecSldComponentCreator iecSldldComponentCreator, ICpdService cpdService, PowerSupplyLoadModel powerSupplyLoadModel, ICpdElectricalLoad electricalLoad) : base(
             sldStrategyModel, iecSldldComponentCreator, cpdService)
         {
-            // This runs before the null check below and dereferences m_SldStrategyModel, so a null
-            // model fails here rather than being skipped.
-            var cpdDimensioningResult = cpdService?.CpdDataProvider.GetCalculationResult((IFeederIec)m_SldStrategyModel.CpdFeeder);
+            // This runs before the null check below, so it skips the lookup itself when the model
+            // is null.
+            var cpdDimensioningResult = m_SldStrategyModel == null ? null : cpdService?.CpdDataProvider?.GetCalculationResult((IFeederIec)m_SldStrategyModel.CpdFeeder);
 
             m_ElectricalLoad = electricalLoad;
             if (m_SldStrategyModel != null)

@@ -30,7 +30,7 @@ namespace Siemens.Dalrilin.CPD.SLD.SLD.Strategy
             m_UserDefinedLoadModel = userDefinedLoadModel;
             // cpdService may be null, so calcResult can be null too; AddShortCircuitValues
             // receives whatever this returns.
-            var calcResult = cpdService?.CpdDataProvider.GetCalculationResult(m_SldStrategyModel.CpdFeeder as IFeederIec);
+            var calcResult = m_SldStrategyModel == null ? null : cpdService?.CpdDataProvider?.GetCalculationResult(m_SldStrategyModel.CpdFeeder as IFeederIec);
             m_ElectricalLoad = electricalLoad;
 
             // Both creation steps depend on the strategy model, so with no model the constructor
