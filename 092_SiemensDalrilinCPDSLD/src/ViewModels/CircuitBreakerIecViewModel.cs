@@ -22,7 +22,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                 // ordinally and so case-sensitively, and is rounded to two decimals.
                 if (deviceProperties?.TripUnit != null)
                 {
-                    if (deviceProperties.FeederDeviceProperties.OrderNumber?.Contains("3VA", System.StringComparison.Ordinal) == true)
+                    if (deviceProperties.FeederDeviceProperties?.OrderNumber?.Contains("3VA", System.StringComparison.Ordinal) == true)
                     {
                         PropertiesToDisplay.Add(textProvider?.GetText("TripUnitSetting") + " = " + deviceProperties?.TripUnit?.Round(2).AsString(textProvider?.GetCurrentCulture()));
                     }
