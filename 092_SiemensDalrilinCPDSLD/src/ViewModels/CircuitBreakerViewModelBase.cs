@@ -62,9 +62,8 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             AutomationIdSymbol = "CircuitBreakerSymbol";
             m_DeviceNavigator = navigator;
 
-            // Unlike the output, the input x does not add left, so it is relative to the symbol
-            // and not to the diagram.
-            ConnectionPointInput = new Point(Width / 2, top);
+            // Like the output, the input x adds left, so it is relative to the diagram.
+            ConnectionPointInput = new Point((Width / 2) + left, top);
             ConnectionPointOutput = new Point((Width / 2) + left, top + Height);
             CircuitBreakerMargin = new Thickness(10, -10, 0, 0);
             // Subclasses or callers may replace this command, as the load group does.
