@@ -258,8 +258,8 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         private void CreateAddLoadFeederButton()
         {
             // The add button is centred vertically on the bottom edge. For example, a button 20
-            // high sits 10 above Top + Height.
-            var addButtonTop = Top + Height - (AddButtonHeight / 2.0);
+            // high sits 10 above Height.
+            var addButtonTop = Height - (AddButtonHeight / 2.0);
             var addViewModel = IecInfeedComponentCreator.GetAddViewModel(Width, addButtonTop, ShowAddFeederDialog);
             m_AddViewModel = addViewModel;
             ComponentCollection.Add(addViewModel);

@@ -70,7 +70,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// </summary>
         private void CreateAddLoadFeederButton()
         {
-            var top = Top + Height -
+            var top = Height -
                            SldConstants.AddButtonHeight / 2d;
             m_AddViewModel = UlInfeedComponentCreator.GetAddViewModel(Width,
                         top, ShowAddFeederDialog);
