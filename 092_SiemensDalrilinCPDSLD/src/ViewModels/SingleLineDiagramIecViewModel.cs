@@ -240,7 +240,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             if (isFeederConfiguredCorrectly)
             {
                 bool? hasFeederMissingDevices = m_CpdService?.CpdDataProvider?.HasFeederMissingDevices(m_FeederIec);
-                isFeederConfiguredCorrectly = hasFeederMissingDevices ?? false;
+                isFeederConfiguredCorrectly = hasFeederMissingDevices == false;
             }
             else
             {
