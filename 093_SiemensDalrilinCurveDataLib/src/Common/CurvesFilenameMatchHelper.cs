@@ -68,8 +68,8 @@ public static partial class CurvesFilenameMatchHelper
         }
         else
         {
-            // No trailing underscore here, so limiter "B1" also matches a file for "B12".
-            return filename.Contains(LimiterId + "_" + limiter, StringComparison.Ordinal);
+            // The trailing underscore stops limiter "B1" from matching a file for "B12".
+            return filename.Contains(LimiterId + "_" + limiter + "_", StringComparison.Ordinal);
         }
     }
 
