@@ -187,7 +187,7 @@ public class CurveDatabaseRelational: ICurveDatabase, IDisposable
         // ToList reads every row before returning, so the caller does not hold an open reader.
         return m_Connection.Query<CurveSqlEntryModel>(
             """
-            SELECT *
+            SELECT *, Type AS TypeVoltage, Header AS HeaderJson, Data AS DataJson
             FROM CurveAssociation
             JOIN CurveData
             ON CurveAssociation.CurveDataId = CurveData.Id
