@@ -23,10 +23,10 @@ namespace Siemens.Dalrilin.CurveDataLib.JSON
 
 		public void WriteFile(CurveFileModel data, string fullpath)
 		{
-			bool writeOperationWasSuccessfull = true;
 			string? jSON = GetJSON(data);
-			// If serialization failed, the write is skipped yet the flag still reports success;
-			// check ExceptionMessage too.
+			bool writeOperationWasSuccessfull = !string.IsNullOrEmpty(jSON);
+			// If serialization failed, the write is skipped and the flag reports failure;
+			// check ExceptionMessage for the reason.
 			if (!string.IsNullOrEmpty(jSON))
 			{
 				try
