@@ -233,9 +233,9 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             PmdValue? pmdValue = PmdHelper.GetPmdValue(mlfb, this);
             if (pmdValue != null && pmdValue.Type != PmdValueType.PmdNoData)
             {
-                // Throws if the stored value is not of type E, for example for an Empty value,
-                // whose EnumValue is null.
-                result = (E)pmdValue.EnumValue!;
+                // Throws if the stored value is not of type E. An Empty value, whose EnumValue
+                // is null, yields default(E).
+                result = pmdValue.EnumValue == null ? default(E) : (E)pmdValue.EnumValue;
                 myResult = true;
             }
             return myResult;
