@@ -127,21 +127,20 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
             // per-descriptor cache, and a null result is cached as well.
             var valueCache = m_PmdNameToValueCache.GetOrAdd(pmdName.ToString(), _ => new ConcurrentDictionary<string, PmdValue>());
 
-            // "MT" order numbers are cached without the prefix, and the lookup re-adds "MT" to
-            // resolve the descriptor. Replace removes every "MT" in the string, not only the
+            // "MT" order numbers are cached under "MT" plus the stripped number, which also
+            // resolves the descriptor. Replace removes every "MT" in the string, not only the
             // leading one.
             if (mlfb.StartsWith("MT"))
             {
                 mlfb = mlfb.Replace("MT", "");
-                // Both branches share one cache per name keyed by the stripped number, so "MTx"
-                // and "x" land on the same entry; whichever is requested first fixes the cached
-                // value.
-                return valueCache.GetOrAdd(mlfb, static (v, x) =>
+                // Both branches share one cache per name, but this branch keys by the
+                // "MT"-prefixed number, so "MTx" and "x" land on separate entries.
+                return valueCache.GetOrAdd("MT" + mlfb, static (v, x) =>
                 {
-                    var mtPmdDescr = PmdProducts.GetPmdDescr("MT"+v, x);
+                    var mtPmdDescr = PmdProducts.GetPmdDescr(v, x);
                     // The value is read with the stripped number but the descriptor comes from the
                     // "MT"-prefixed number.
-                    return mtPmdDescr == null ? null : GetPmdValue(v, mtPmdDescr);
+                    return mtPmdDescr == null ? null : GetPmdValue(v.Substring(2), mtPmdDescr);
                 }, pmdName);
             }
             
