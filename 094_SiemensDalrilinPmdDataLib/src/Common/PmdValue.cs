@@ -144,9 +144,11 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             if (compareValues != null && compareValues.Count > 1)
             {
+                result = true;
                 foreach (PmdValue element in compareValues)
                 {
-                    result = !IsEqual(element);
+                    if (IsEqual(element))
+                        result = false;
                 }
             }
 
