@@ -213,7 +213,11 @@ namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.AdditionalFunctionsConf
         /// Reset feeds a freshly constructed AdditionalFunctionsState. Every field outside the kept
         /// load-cycle and protection group takes that object's default.
         /// </summary>
-        public void ResetAdditionalFunctions() => UpdateAdditionalFunctionsFromState(new AdditionalFunctionsState(), true);
+        public void ResetAdditionalFunctions()
+        {
+            if (stsElements == null || !stsElements.Any()) return;
+            UpdateAdditionalFunctionsFromState(new AdditionalFunctionsState(), true);
+        }
 
         /// <summary>
         /// Reads straight from the engine text element, and writes through its UpdateValue.
