@@ -125,7 +125,7 @@ namespace Siemens.Dalrilin.Sts.AppContainer.CpdInterface.CpdAdapter
                 var inputValue = double.IsNaN(value) ? string.Empty : value.ToString(CultureInfo.InvariantCulture);
                 // The current and new values are compared in their formatted text form. Equal text
                 // sends no update to the engine.
-                if (this.Value.ToString(CultureInfo.InvariantCulture).Equals(inputValue))
+                if ((string.IsNullOrEmpty(this.numericInputElement.Value) ? string.Empty : this.Value.ToString(CultureInfo.InvariantCulture)).Equals(inputValue))
                 {
                     return;
                 }
