@@ -155,12 +155,12 @@ namespace Siemens.Dalrilin.Sts.AppContainer.Middleware
             // Read-only elements get no "Update." callback, so invoking one finds nothing and
             // Invoke returns false.
             if (element.ReadOnly) return;
-            this.RegisterFunction($"Update.{element.Id}", s =>
+            this.RegisterFunctionArrayResult($"Update.{element.Id}", s =>
             {
                 try
                 {
                     element.UpdateValue(s);
-                    return element;
+                    return new object[] {element};
                 }
                 catch
                 {
