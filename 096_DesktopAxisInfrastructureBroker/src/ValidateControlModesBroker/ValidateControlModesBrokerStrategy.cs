@@ -106,6 +106,7 @@ public class ValidateControlModesBrokerStrategy : IBrokerStrategy<ValidateContro
 
         RegisterEventsOnMotor();
         RegisterEventsOnConverter();
+        RegisterEventsOnControlElectronicsGroup();
         RegisterEventsOnProject();
     }
 
@@ -155,8 +156,8 @@ public class ValidateControlModesBrokerStrategy : IBrokerStrategy<ValidateContro
             return;
         }
 
-        // Nothing here registers the group at start-up; it is first subscribed when a 15012 or
-        // 15000 project notification arrives.
+        // The group is registered at start-up and re-registered when a 15012 or 15000 project
+        // notification arrives.
         _changeObserver.Register(this, ceGroup.Id, _controlElectronicsGroupNotifications);
         _ceGroupId = ceGroup.Id;
     }
