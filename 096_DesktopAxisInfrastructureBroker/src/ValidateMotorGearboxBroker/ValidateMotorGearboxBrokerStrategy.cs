@@ -90,7 +90,7 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorGearboxBroker
             var firstMotorDataForLoadDistribution = _motorDataForLoadDistributionFactory?.GetMotorDataForLoadDistribution(_axis.Id);
             // Only reached in main/sub mode, where a partner axis is expected.
             var otherMainSubAxis = _axis.GetOtherMainSubAxis();
-            var secondMotorDataForLoadDistribution = _motorDataForLoadDistributionFactory?.GetMotorDataForLoadDistribution(otherMainSubAxis.Id);
+            var secondMotorDataForLoadDistribution = otherMainSubAxis == null ? null : _motorDataForLoadDistributionFactory?.GetMotorDataForLoadDistribution(otherMainSubAxis.Id);
 
             return new ValidateMotorGearboxInput([firstMotorDataForLoadDistribution, secondMotorDataForLoadDistribution], _axis.GetLoadDistributionSettings().GetTensionTorque());
         }
@@ -138,7 +138,10 @@ namespace Desktop.Axis.Infrastructure.Broker.ValidateMotorGearboxBroker
             // The partner's motor creation and removal matter as well, because its motor supplies
             // the second input.
             var axis = _axis.GetOtherMainSubAxis();
-            _changeObserver.Register(this, axis.Id, _motorCreatedOrRemovedNotifications);
+            if (axis != null)
+            {
+                _changeObserver.Register(this, axis.Id, _motorCreatedOrRemovedNotifications);
+            }
 
             RegisterMainSubMotors();
         }
