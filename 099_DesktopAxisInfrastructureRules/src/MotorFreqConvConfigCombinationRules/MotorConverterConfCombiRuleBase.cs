@@ -143,10 +143,10 @@ namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
                             statusCalculationService.SetPending(converterID, RuleId);
                         }
                     }
-                    else if (ValidationState.Valid != currentValidationState)
+                    else
                     {
-                        // Either something wasn't valid,
-                        // or an exception happened.
+                        // The validation is done (Valid is the same state),
+                        // failed, or an exception happened.
                         storage.TryGetValue(
                             axisGroup,
                             "MotorFreqConvConfigCombinations_ValidationResult",
@@ -195,8 +195,8 @@ namespace Desktop.Axis.Infrastructure.Rules.MotorFreqConvConfigCombinationRules
         }
 
         /// <summary>
-        /// Only Invalid uses the validation result; Pending gives Pending, and every other state,
-        /// Valid included, gives Exception.
+        /// Only Done (Valid) uses the validation result; Pending gives Pending, and every other
+        /// state gives Exception.
         /// </summary>
         protected TstCalculationResult CreateTstCalculationResult(string message, ValidationState validationState, ValidationResult validationResult)
         {
