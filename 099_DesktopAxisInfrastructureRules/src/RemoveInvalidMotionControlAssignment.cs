@@ -35,20 +35,18 @@ namespace Desktop.Axis.Infrastructure.Rules
             var isnetworkChange = false;
             foreach (var networkChange in changeSet.NetworkChanges)
             {
-                // Only the first network change is examined because of the break, so a
-                // motion-control change listed after another network change does not trigger the
-                // rule.
+                // The loop stops at the first motion-control network change.
                 isnetworkChange = networkChange.Network.Type is MotionControlNetworkType;
-                break;
+                if (isnetworkChange) break;
             }
             var isdeviceChange = false; 
             foreach (var deviceChange in changeSet.DeviceChanges)
             {
-                // As above, only the first device change decides; GetConnectedNetworks is called
-                // with true, matching the calls in Then.
+                // As above, the loop stops at the first device with a motion-control network;
+                // GetConnectedNetworks is called with true, matching the calls in Then.
                 isdeviceChange =
                 deviceChange.Device.GetConnectedNetworks(true).Any(x => x.Type is MotionControlNetworkType);
-                break;
+                if (isdeviceChange) break;
             }
             return isnetworkChange || isdeviceChange;
         }
