@@ -514,8 +514,7 @@ public class Axis: IAxis, IRampUpLoadInfo
 			ArticleSerializationHelper.CheckIfUpdateNeeded4NonDqArticlesInContainer(readOnlyMotor, "Motor", articles4Motor);
 		var isUpdateNeeded4AdapterGbArticles =
 			ArticleSerializationHelper.CheckIfUpdateNeeded4NonDqArticlesInContainer(readOnlyMotor, "AdapterGearbox", articles4AdapterGb);
-		// Load factors count only when they are supplied and differ from the stored ones; they are
-		// not part of the trigger below.
+		// Load factors count only when they are supplied and differ from the stored ones.
 		var isUpdateNeeded4MotorLoadFactors = loadFactorsForSimpleSelection != null
 		                                      && motor.IsUpdateNeeded4SimpleSelectionFactors(loadFactorsForSimpleSelection);
 		var updateNeededForDriveTrainNetwork = isUpdateNeeded4MotorArticles || isUpdateNeeded4AdapterGbArticles;
@@ -527,10 +526,10 @@ public class Axis: IAxis, IRampUpLoadInfo
 		var isUpdateNeededForGearboxType = (gearboxType.HasValue &&
 		                                      gearboxType != motor.GetGearboxType());
 
-		// A change that touches only the load factors does not open a command, so those factors
-		// are written only together with another change.
+		// A change that touches only the load factors also opens a command.
 		if (isUpdateNeeded4DeviceName || isMotorUpdateNeeded || isUpdateNeeded4MotorArticles ||
-			isUpdateNeeded4AdapterGbArticles || isUpdateNeededForBrakeRequired || isUpdateNeededForGearboxType)
+			isUpdateNeeded4AdapterGbArticles || isUpdateNeededForBrakeRequired || isUpdateNeededForGearboxType ||
+			isUpdateNeeded4MotorLoadFactors)
 		{
 			new SizerCommand("ID_SetMotorSelectionAndOptions", graphAccessor =>
 			{

@@ -264,7 +264,7 @@ namespace Desktop.Motor.PlugIn.Types
             // All writes go into one SizerCommand, so the whole selection change is a single
             // undoable step. When nothing differs, no command runs and no empty undo step is
             // recorded.
-            if (isMotorUpdateNeeded || isUpdateNeeded4DeviceName || isUpdateNeeded4MotorArticles || isUpdateNeeded4InverterArticles)
+            if (isMotorUpdateNeeded || isUpdateNeeded4DeviceName || isUpdateNeeded4MotorArticles || isUpdateNeeded4InverterArticles || isUpdateNeeded4MotorLoadFactors)
             {
                 new SizerCommand("ID_SetDriveSystemAndOptions", graphAccessor => {
                     // CPD connection data is captured before any property or article changes,
