@@ -256,7 +256,7 @@ public sealed class AmbientConditionsController : IAmbientConditionsController, 
             // temperature itself, e.g. ambient 40 gives default 35 with bounds 20 to 40.
             numericValue = new NumericInputValue(
                 new Siemens.Sizer.Significance.SZDouble(motorAmbientTemperature - 5), 
-                Siemens.Sizer.UnitHandling.Ids.UnitId.Kelvin, 
+                Siemens.Sizer.UnitHandling.Ids.UnitId.DegreeCelsius, 
                 Siemens.Sizer.UnitHandling.Ids.UnitGroupId.Temperature, 
                 20, 
                 motorAmbientTemperature, 
