@@ -68,8 +68,10 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers.ListUpdater
 
             var alreadySelected = AlreadySelected();
 
-            // In bulk mode every dependent is ticked, even ones the table would forbid.
-            UpdateDependents(true);
+            // In bulk mode every dependent the table allows is ticked and the rest are cleared.
+            string[] allowedSeries = GetAllowedSeries();
+            Dependents.ForEach(dependent => dependent.IsChecked = allowedSeries.Contains(dependent.Name));
+            _listUpdater.UpdateList(null);
         }
 
 
