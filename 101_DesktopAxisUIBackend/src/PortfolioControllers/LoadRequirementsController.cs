@@ -174,6 +174,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             else if (loadCharacteristicData != null && loadCharacteristicMaxValues != null)
             {
                 MaximumPower = loadCharacteristicMaxValues.MaximumPower;
+                EffectivePower = null;
                 MaxSpeed = loadCharacteristicMaxValues.AbsMaxSpeedPoint.Speed;
                 MaxWorkloadAtSpeed = loadCharacteristicMaxValues.AbsMaxTorquePoint.Torque;
                 Visible = true;
