@@ -214,7 +214,7 @@ namespace Desktop.Axis.UI.Frontend.ViewModels
 
             // Entries with a null Id are treated as "not assigned", which disables the axis type
             // combo.
-            if (AxisAssignDriveList.Count > 0 && SelectedAxisAssignDriveIndex < AxisAssignDriveList.Count)
+            if (AxisAssignDriveList.Count > 0 && SelectedAxisAssignDriveIndex > -1 && SelectedAxisAssignDriveIndex < AxisAssignDriveList.Count)
                 IsAxisTypeComboAvailable = AxisAssignDriveList[SelectedAxisAssignDriveIndex].Id != null;
             else
                 IsAxisTypeComboAvailable = false;
