@@ -42,9 +42,10 @@ public class SupplyViewModel : BindableBase, IViewModel
         {
             // Values above the nominal voltage of the selected supply system are not accepted;
             // they are replaced by that nominal voltage.
-            var supplySystemInformations = SupplySystems[_selectedSupplySystemIndex];
+            bool hasSelectedSupplySystem = _selectedSupplySystemIndex >= 0;
+            var supplySystemInformations = hasSelectedSupplySystem ? SupplySystems[_selectedSupplySystemIndex] : default;
             //Check if SupplyVoltage is lower than StandardVoltage
-            bool isStableSupplyVoltageHigherThanStandardVoltage = supplySystemInformations.Voltage >= value.DomainValue.Value.Value;
+            bool isStableSupplyVoltageHigherThanStandardVoltage = !hasSelectedSupplySystem || supplySystemInformations.Voltage >= value.DomainValue.Value.Value;
 
             // Example: with a 400 V system, entering 380 is kept, while entering 420 is replaced
             // by 400.
