@@ -97,6 +97,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
             DeviceImageId = Controller.DeviceImageId;
             DeviceVisible = Controller.IsDeviceSelected;
             DeviceNavigationPossible = Controller.IsNavigationPossible;
+            (GotoMotorDimensioningCommand as DelegateCommand)?.RaiseCanExecuteChanged();
             DeviceText = Controller.DeviceText;
             var numberOfMotors = Controller.NumberOfMotors;
             // The count is shown only for more than one motor and only while a device is selected,
