@@ -182,7 +182,13 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
 		public bool IsAddOrEditCommandEnabled
 		{
 			get => _isAddOrEditCommandEnabled;
-			set => SetProperty(ref _isAddOrEditCommandEnabled, value);
+			set
+			{
+				if (SetProperty(ref _isAddOrEditCommandEnabled, value))
+				{
+					(CableAddOrEditCommand as DelegateCommand<object>)?.RaiseCanExecuteChanged();
+				}
+			}
 		}
 
 		public bool IsEditCommandEnabled
