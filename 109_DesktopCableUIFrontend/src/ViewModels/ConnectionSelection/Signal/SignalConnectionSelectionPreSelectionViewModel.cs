@@ -73,7 +73,9 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
     /// </summary>
     private void UpdateView()
     {
-        AvailableEncoderEvaluations = Controller.GetAvailableConnectionVariants();
+        AvailableEncoderEvaluations = Controller.GetAvailableConnectionVariants()
+            .Where(variant => variant.SignalConnectionType != SignalConnectionType.UNKNOWN)
+            .ToList();
         SelectedSignalConnectionType = Controller.GetSelectedSignalConnectionType();
 
         if (CableConnectionType.HasCablePreSelection())
@@ -101,8 +103,8 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
         foreach (var preSelectionVariant in AvailableEncoderEvaluations)
         {
             var viewModelEvaluation = CreateEncoderEvaluationBaseViewModel(preSelectionVariant.SignalConnectionType);
-            // Undefined variants are skipped here, which can leave the view model list shorter
-            // than AvailableEncoderEvaluations and break the index alignment.
+            // Undefined variants are already removed from AvailableEncoderEvaluations in UpdateView,
+            // so the view model list stays index-aligned with it.
             if (viewModelEvaluation != null)
             {
                 viewModels.Add(viewModelEvaluation);
@@ -447,8 +449,8 @@ public class SignalConnectionSelectionPreSelectionViewModel : BindableBase, IDia
         {
             if (SetProperty(ref _selectedEncoderEvaluationIndex, value))
             {
-                // The index refers to AvailableEncoderEvaluations, which only matches the combo
-                // box entries while no variant has been skipped.
+                // The index refers to AvailableEncoderEvaluations, which holds no undefined
+                // variants and so matches the combo box entries.
                 if (!RefreshContentIsRunning && value > -1)
                 {
                     Controller.SetSelectedSignalConnectionType(AvailableEncoderEvaluations[value].SignalConnectionType);
