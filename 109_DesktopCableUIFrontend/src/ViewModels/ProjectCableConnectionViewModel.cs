@@ -194,7 +194,7 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         public void Initialize()
         {
             // Tick and the change handler are attached here, so nothing is rebuilt before
-            // Initialize. Deinitialize detaches only the change handler.
+            // Initialize. Deinitialize detaches both.
             this._dispatcherTimer.Tick += OnTimer;
             // A 20 ms interval builds about 50 axis view models per second, which keeps the UI
             // responsive between additions.
@@ -208,6 +208,10 @@ namespace Desktop.Cable.UI.Frontend.ViewModels
         {
             this.ProjectCableConnectionController.ProjectCableConnectionChanged -= OnProjectCableConnectionChanged;
             ProjectCableConnectionController.Deinitialize();
+            this._dispatcherTimer.Stop();
+            this._dispatcherTimer.Tick -= OnTimer;
+            DeinitializeAxisCableConnectionViewModels();
+            AxisCableConnectionViewModels.Clear();
         }
     }
 }
