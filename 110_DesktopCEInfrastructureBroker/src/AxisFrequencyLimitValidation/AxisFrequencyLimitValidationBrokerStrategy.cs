@@ -156,9 +156,13 @@ public class AxisFrequencyLimitValidationBrokerStrategy :
 
         foreach (var axisPropertyContainer in axisPropertyContainers)
         {
-            // This method does not skip axes the project cannot resolve the way registration does;
-            // a missing axis fails at axis.Id below.
+            // Axes the project cannot resolve are skipped, the same way registration does.
             var axis = _project.GetAxis(axisPropertyContainer.ItemId);
+
+            if (axis is null)
+            {
+                continue;
+            }
 
             extendedAxisPropertyContainers.Add(_extendedAxisPropertyContainerFactory.Create(axisPropertyContainer));
 
@@ -197,10 +201,10 @@ public class AxisFrequencyLimitValidationBrokerStrategy :
         // A deferred query that runs again for each Contains below; axes with no motor yield null,
         // and null matches none of the checked states.
         var axesCompatibilityValidationStates = _controlUnitAdapter
-            .GetAxisPropertyContainers().Select(x => _project.GetAxis(x.ItemId).GetMotor())
+            .GetAxisPropertyContainers().Select(x => _project.GetAxis(x.ItemId)?.GetMotor())
             .Select(x => x?.GetValidateMotorValidationState());
         var convertorValidationStates = _controlUnitAdapter
-            .GetAxisPropertyContainers().Select(x => _project.GetAxis(x.ItemId).GetConverter())
+            .GetAxisPropertyContainers().Select(x => _project.GetAxis(x.ItemId)?.GetConverter())
             .Select(x => x?.GetValidationState());
 
         if ( cuValidationState == ValidationState.Failed
