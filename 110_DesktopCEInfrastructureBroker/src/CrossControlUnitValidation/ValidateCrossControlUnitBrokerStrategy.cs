@@ -58,10 +58,10 @@ namespace Desktop.CE.Infrastructure.Broker.CrossControlUnitValidation
 			foreach (var dcLink in _project.GetDCLinksInProject())
 			{
 				var lineModule = dcLink.GetLineModules().FirstOrDefault();
-				// Returns rather than continues, so a DC link without a line module stops
-				// registration for all DC links after it.
+				// A DC link without a line module is skipped; registration goes on for the
+				// DC links after it.
 				if (lineModule == null)
-					return;
+					continue;
 
 				_changeObserver.Register(this, lineModule.Id, lineModuleChangeIDs);
 			}
