@@ -117,7 +117,7 @@ public sealed class ControlElectronicsDataFactory : ICuDataForAxisFactory, ICuDa
     public ITerminalModuleProviderForDQ CreateTerminalModuleProviderForDQ(string deviceId)
     {
         // Returns null for an unknown device, so callers must handle a missing provider.
-        IControlUnitAdapter cuAdapter = _project.ControlElectronics.GetControlUnit(deviceId);
+        IReadonlyControlUnitAdapter cuAdapter = _project.ControlElectronics.GetControlUnit(deviceId);
         if (cuAdapter is null)
             return null;
 
