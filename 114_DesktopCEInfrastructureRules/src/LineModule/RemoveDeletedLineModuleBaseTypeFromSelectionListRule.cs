@@ -43,10 +43,10 @@ namespace Desktop.CE.Infrastructure.Rules.LineModule
             {
                 return;
             }
-            // Null or empty means no line module lost its base type, so the graph is left
+            // No id means no line module lost its base type, so the graph is left
             // unchanged.
-            string lineModuleId = GetChangedLineModuleId(changeSet);
-            if (string.IsNullOrEmpty(lineModuleId))
+            string[] changedLineModuleIds = GetChangedLineModuleIds(changeSet);
+            if (changedLineModuleIds.Length == 0)
             {
                 return;
             }
@@ -61,20 +61,23 @@ namespace Desktop.CE.Infrastructure.Rules.LineModule
                                                                                 .ControlUnitLineModuleConnection);
                     // Disconnect is called only when a link to that module exists, so control
                     // units without one are not touched.
-                    if (lineModuleConnection.GetConnections().Any(c => c.Target.Id == lineModuleId))
+                    foreach (string changedId in changedLineModuleIds)
                     {
-                        lineModuleConnection.Disconnect(lineModuleId);
+                        if (lineModuleConnection.GetConnections().Any(c => c.Target.Id == changedId))
+                        {
+                            lineModuleConnection.Disconnect(changedId);
+                        }
                     }
                 }
             }
         }
 
-        private string GetChangedLineModuleId(GraphChangeSet changeSet)
+        private string[] GetChangedLineModuleIds(GraphChangeSet changeSet)
         {
             string lineModuleDeviceTypeId = LineModuleDeviceType.SizerDeviceTypeId.ToString();
-            // Distinct folds repeated changes of the same device into one id. SingleOrDefault
-            // throws if two different modules emptied their base type in the same change set.
-            return changeSet.DeviceChanges.Where(dc => dc.Device.DeviceType.DeviceTypeId == lineModuleDeviceTypeId).Where(dc => dc.PropertyName == "OrdNmb_Basetype").Where(dc => IsLineModuleBaseTypeEmpty(dc.Device)).Select(dc => dc.Device.Id).Distinct().SingleOrDefault();
+            // Distinct folds repeated changes of the same device into one id; every module that
+            // emptied its base type in the change set is returned.
+            return changeSet.DeviceChanges.Where(dc => dc.Device.DeviceType.DeviceTypeId == lineModuleDeviceTypeId).Where(dc => dc.PropertyName == "OrdNmb_Basetype").Where(dc => IsLineModuleBaseTypeEmpty(dc.Device)).Select(dc => dc.Device.Id).Distinct().ToArray();
         }
 
         /// <summary>
