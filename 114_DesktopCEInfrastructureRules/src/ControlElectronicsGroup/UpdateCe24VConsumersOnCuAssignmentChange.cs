@@ -128,7 +128,7 @@ public sealed class UpdateCe24VConsumersOnCuAssignmentChange : IGraphManipulatio
             // skipped below.
             var ceId = changeSet.RemovedDevices.Any(d => d.Device.Id == cuId)
                 ? changeSet.RemovedDevices.First(d => d.Device.Id == cuId).Group?.Id
-                : graph.GetDevice(cuId).GetGroup().Id;
+                : graph.GetDevice(cuId).GetGroup()?.Id;
 
             // Create a list of (axisId, isRemoved) tuples to track which axes are being removed vs unassigned
             var axesInfo = axisIds.Select(axisId => {

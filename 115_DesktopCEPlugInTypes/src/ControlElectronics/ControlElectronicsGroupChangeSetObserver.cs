@@ -85,12 +85,13 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics
                 90005
             };
 
-            // The group ID of a created connection is read without a null check on GetGroup(),
-            // unlike the removed-connection query below.
+            // The group ID of a created connection is read only when GetGroup() is not null,
+            // like the removed-connection query below.
             var modifiedSourceGroupIds = changeSet.CreatedLogicalConnections.Where(
                     x => (x.ConnectionTypeId == LogicalConnectionGuids.ControlUnitAxisConnection
                           || x.ConnectionTypeId == LogicalConnectionGuids.ControlUnitLineModuleConnection)
-                         && ((x.Source as IReadOnlyDevice)?.DeviceType.DeviceTypeId == _deviceTypeId))
+                         && ((x.Source as IReadOnlyDevice)?.DeviceType.DeviceTypeId == _deviceTypeId)
+                         && (x.Source as IReadOnlyDevice)?.GetGroup() != null)
                 .Select(x => (x.Source as IReadOnlyDevice)?.GetGroup().Id);
 
             var removedSourceGroupIds = changeSet.RemovedLogicalConnections
@@ -104,7 +105,8 @@ namespace Desktop.CE.PlugIn.Types.ControlElectronics
                 .Where(
                     x => (x.LogicalConnection.ConnectionTypeId == LogicalConnectionGuids.ControlUnitAxisConnection
                           || x.LogicalConnection.ConnectionTypeId == LogicalConnectionGuids.ControlUnitLineModuleConnection)
-                         && ((x.LogicalConnection.Source as IReadOnlyDevice)?.DeviceType.DeviceTypeId == _deviceTypeId))
+                         && ((x.LogicalConnection.Source as IReadOnlyDevice)?.DeviceType.DeviceTypeId == _deviceTypeId)
+                         && (x.LogicalConnection.Source as IReadOnlyDevice)?.GetGroup() != null)
                 .Select(x => (x.LogicalConnection.Source as IReadOnlyDevice)?.GetGroup().Id);
 
             // The three sources are merged by Union, so a group touched by a created, a removed
