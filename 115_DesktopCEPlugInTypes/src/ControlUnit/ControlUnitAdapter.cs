@@ -675,16 +675,15 @@ namespace Desktop.CE.PlugIn.Types.ControlUnit
 			Dictionary<string, object> oldConsequence = new();
 
 			// Recomputed whenever any stored status, message or consequence set is absent, or the
-			// stored message or state differs from the new configuration. The last test calls
-			// Equals on a dictionary, which compares references, so a freshly deserialized
-			// dictionary never counts as equal here.
+			// stored message or state differs from the new configuration. The last test compares
+			// the serialized forms of the stored and new consequences by content.
 			bool hasModifiedValidationFlags =
 				!TryGetConfigEngineResultState(out var oldConfigureEngineResult) ||
 				!TryGetConfigEngineResultMessage(out oldState) ||
 				!TryGetConfigEngineConsequences(out oldConsequence) ||
 				oldState != configuration.ResultStatus.Message ||
 				oldConfigureEngineResult != configuration.ResultStatus.State ||
-				oldConsequence.Equals(configuration.ConfigConsequence?.PrimaryConsequenceDictionary);
+				ConfigDataSerializationHelper.SerializeConfigEngineConsequences(oldConsequence) != ConfigDataSerializationHelper.SerializeConfigEngineConsequences(configuration.ConfigConsequence?.PrimaryConsequenceDictionary);
 
 			#endregion
 
