@@ -188,8 +188,8 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
 
         public void AssignCpu(string cpuId)
         {
-            // No match, including a null cpuId matched to the empty entry, leaves
-            // _motionControlInfo null, which later means unassign.
+            // A null cpuId picks the "not assigned" entry, whose null id later means unassign; no
+            // match leaves _motionControlInfo null.
             _motionControlInfo = GetFilteredMotionControllers().FirstOrDefault(x => x.MotionControlID == cpuId);
 
             // cu is dereferenced on the next line, so this call must return data even for a null
@@ -251,7 +251,7 @@ namespace Desktop.CE.UI.Backend.ControlElectronicsControllers
             {
                 // Without a config, choosing the "not assigned" entry does nothing, because
                 // unassigning happens only through the configuration result.
-                if (_motionControlInfo != null)
+                if (_motionControlInfo?.MotionControlID != null)
                 {
                     var connectedAxes = GetConnectedAxes();
                     _project.ControlElectronics.AssignCpu(_controlElectronics.Id, _motionControlInfo, connectedAxes);
