@@ -377,6 +377,7 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
 
             this.SafetyFunctions = this._axis.GetPortfolioSettings().GetSafetyFunctions();
             this.SelectedAxisType = CompleteAxisTypeList.FirstOrDefault(x => x.TstAxisType == this._axis.GetAxisType());
+            this.RefreshAvailableFunctionModules();
 
             this.UpdateAxisTypes();
             this.UpdateControlMode();
