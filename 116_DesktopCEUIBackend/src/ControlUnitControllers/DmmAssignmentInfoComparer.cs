@@ -22,7 +22,8 @@ namespace Desktop.CE.UI.Backend.ControlUnitControllers
             {
                 return false;
             }
-            return x.AssignedItemId == y.ConnectedAxisId || x.ConnectedAxisId == y.AssignedItemId;
+            return (x.AssignedItemId == y.AssignedItemId && x.ConnectedAxisId == y.ConnectedAxisId)
+                || (x.AssignedItemId == y.ConnectedAxisId && x.ConnectedAxisId == y.AssignedItemId);
         }
 
         public int GetHashCode([DisallowNull] ControlUnitAxisAssignmentInfo obj)
