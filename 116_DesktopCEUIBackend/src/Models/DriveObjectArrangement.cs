@@ -37,7 +37,7 @@ public sealed record DriveObjectArrangement
     /// <summary>
     /// Compares the contents of both arrangements element by element.
     /// </summary>
-    bool IEquatable<DriveObjectArrangement>.Equals(DriveObjectArrangement? other)
+    public bool Equals(DriveObjectArrangement? other)
     {
         // The same instance is always equal to itself, so the element-by-element comparisons below
         // are skipped.
