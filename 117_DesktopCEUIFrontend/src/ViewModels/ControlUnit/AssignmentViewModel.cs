@@ -195,6 +195,8 @@ namespace Desktop.CE.UI.Frontend.ViewModels.ControlUnit
             // with the assignment.
             IsReassignmentEnabled = _controller.IsReassignmentEnabled;
             ReAssignItemCommand.RaiseCanExecuteChanged();
+            AssignAllCommand?.RaiseCanExecuteChanged();
+            UnassignAllCommand?.RaiseCanExecuteChanged();
 
             // Only assigned drive objects of type ControlUnitAxisAssignmentInfo are counted, so
             // other assigned drive objects do not change the reported axis count.
