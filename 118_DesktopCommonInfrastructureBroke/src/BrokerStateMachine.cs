@@ -177,6 +177,7 @@ namespace Desktop.Common.Infrastructure.Broker
                     // A failure while gathering input is logged and recorded as Faulted rather
                     // than propagated to the event raiser.
                     _logger?.Fatal(exception, $"Unexpected error in {nameof(_brokerStrategy.GetInputData)} for: {typeof(TServiceInputData)}");
+                    CancelPreviousStartedService();
                     NextState_ServiceFailed();
                 }
             }
