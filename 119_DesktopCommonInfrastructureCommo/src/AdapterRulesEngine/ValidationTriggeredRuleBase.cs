@@ -155,11 +155,11 @@ public abstract class ValidationTriggeredRuleBase : IStorageTriggeredRule
                                             "relevantBusinessObjectId");
             }
 
-            // The first id that is neither a device nor a group ends the whole loop, and the
-            // remaining ids are not processed.
+            // An id that is neither a device nor a group is skipped, and the remaining ids are
+            // still processed.
             if (graph.GetDevice(currentBusinessObjectId) == null && graph.GetExtensibleGroup(currentBusinessObjectId) == null)
             {
-                return;
+                continue;
             }
 
             if (storage == null)
