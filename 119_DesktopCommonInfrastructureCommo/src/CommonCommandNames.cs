@@ -271,7 +271,7 @@ public static class CommonCommandNames
     /// <summary>
     ///     Base name for the command to duplicate an axis
     /// </summary>
-    public const string DuplicateAxis = "ID_Command_DeleteMotionController";
+    public const string DuplicateAxis = "ID_Command_DuplicateAxis";
 
     /// <summary>
     ///     Base name for the command to create control electronics
@@ -315,10 +315,9 @@ public static class CommonCommandNames
     public const string CommandNameIdControlUnitChangeAxisType = "ID_ControlUnit_ChangeAxisType";
 
     /// <summary>
-    /// This shares its text with CommandNameIdControlUnitReassignAxis, so anything that looks
-    /// commands up by text cannot tell the two apart.
+    /// Text id of the command that reassigns a line module to another control unit.
     /// </summary>
-    public const string CommandNameIdControlUnitReassignLineModule = "ID_ControlUnitReassignAxis";
+    public const string CommandNameIdControlUnitReassignLineModule = "ID_ControlUnitReassignLineModule";
 
     /// <summary>
     /// Text id of the command raised when a terminal module property on a control unit changes.

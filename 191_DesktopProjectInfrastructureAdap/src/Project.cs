@@ -1516,7 +1516,7 @@ namespace Desktop.Project.Infrastructure.Adapter
                 return;
             }
 
-            new SizerCommand("ID_Command_DeleteMotionController", graphAccessor => { graphAccessor.Copy(axis, targetGroup); })
+            new SizerCommand("ID_Command_DuplicateAxis", graphAccessor => { graphAccessor.Copy(axis, targetGroup); })
                 .Execute();
         }
 
