@@ -35,7 +35,7 @@ namespace Desktop.Common.Infrastructure.Commons.Messenger
 
         private IEnumerable<MessageHandler> FindHandlers<T>(Guid? filter = null)
         {
-            return filter.HasValue ? _subscribers.Where(s => s.IsTargetFor<T>(filter.Value)) : _subscribers.Where(s => s.IsTargetFor<T>()).ToArray();
+            return filter.HasValue ? _subscribers.Where(s => s.IsTargetFor<T>(filter.Value)).ToArray() : _subscribers.Where(s => s.IsTargetFor<T>()).ToArray();
         }
 
         public void Subscribe<T>(IMessageClient<T> subscriber) where T : MessageBase
