@@ -176,7 +176,7 @@ public class AxisDataSource : BaseDataSource, IAxisDataSource, IBaseDataSource
 		}
 		// The load container is found by comparing the "GroupTypeId" property with the GUID's
 		// string form; only the first match is used.
-		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)(IReadOnlyExtensibleGroup)accessor).GetGroups().FirstOrDefault((IReadOnlyGroup g) => ((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
+		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)(IReadOnlyExtensibleGroup)accessor).GetGroups().FirstOrDefault((IReadOnlyGroup g) => Equals(((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString()));
 		IReadOnlyDevice mechanics = readOnlyGroup?.GetDevices().FirstOrDefault((IReadOnlyDevice mech) => Guids4Plugin.LoadDeviceIds.Select((Guid x) => x.ToString()).Contains(mech.DeviceType.DeviceTypeId));
 		if (mechanics == null)
 		{

@@ -40,7 +40,7 @@ public static class AxisDataSourceHelper
 		list.AddRange(DataSourceHelper.GetStatusMessages(motorId, statusCalculationService));
 		Shared.Converter.Infrastructure.Adapter.Interfaces.Common.IReadOnlyConverter converter = axis2.GetConverter();
 		list.AddRange(DataSourceHelper.GetStatusMessages(converter?.Id, statusCalculationService));
-		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)axis).GetGroups().FirstOrDefault((IReadOnlyGroup g) => ((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
+		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)axis).GetGroups().FirstOrDefault((IReadOnlyGroup g) => Equals(((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString()));
 		// The load container and the axis give only their own (direct) messages, so load points
 		// already covered by the devices are not collected again.
 		list.AddRange(DataSourceHelper.GetStatusMessages(readOnlyGroup?.Id, statusCalculationService));
@@ -54,7 +54,7 @@ public static class AxisDataSourceHelper
 	/// </summary>
 	private static IReadOnlyDevice GetMechanicsAndLoad(IReadOnlyExtensibleGroup axis)
 	{
-		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)axis).GetGroups().FirstOrDefault((IReadOnlyGroup g) => ((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
+		IReadOnlyGroup readOnlyGroup = ((IReadOnlyGroup)axis).GetGroups().FirstOrDefault((IReadOnlyGroup g) => Equals(((IReadOnlyPropertyContainer)g).GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString()));
 		if (readOnlyGroup == null)
 		{
 			return null;

@@ -48,9 +48,9 @@ namespace Desktop.Common.Infrastructure.Commons
         public static bool IsSizerExtensibleGroup(IReadOnlyExtensibleGroup group)
         {
             ArgumentNullException.ThrowIfNull(group, nameof(group));
-            // A group whose GroupTypeId is null makes Equals throw a NullReferenceException here.
-            return group.GetProperty("GroupTypeId").Equals(Guids4Plugin.AxisGroupTypeId.ToString()) ||
-                   group.GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString());
+            // A group whose GroupTypeId is null is not a sizer group.
+            return Equals(group.GetProperty("GroupTypeId"), Guids4Plugin.AxisGroupTypeId.ToString()) ||
+                   Equals(group.GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString());
         }
 
         /// <summary>
@@ -69,8 +69,8 @@ namespace Desktop.Common.Infrastructure.Commons
             {
                 // These are the same axis and load container ids that IsSizerExtensibleGroup
                 // tests.
-                return extensibleGroup.Group.GetProperty("GroupTypeId").Equals(Guids4Plugin.AxisGroupTypeId.ToString()) ||
-                       extensibleGroup.Group.GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString());
+                return Equals(extensibleGroup.Group.GetProperty("GroupTypeId"), Guids4Plugin.AxisGroupTypeId.ToString()) ||
+                       Equals(extensibleGroup.Group.GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString());
             }
 
             return false;

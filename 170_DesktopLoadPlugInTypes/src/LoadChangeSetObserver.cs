@@ -82,7 +82,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Deleted));
 		// Covers a load removed directly from an axis group, where the device's own group is the
 		// axis itself rather than a child of it.
-		idAndLoadAndParentAxisTuples = changes.RemovedDevices.Where((DeviceRemoval deviceRemoval) => Guid.TryParse(deviceRemoval.Device.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId) && deviceRemoval.Group.GetProperty("GroupTypeId").Equals(Guids4Plugin.AxisGroupTypeId.ToString())).Select((DeviceRemoval deviceRemoval) => ValueTuple.Create(deviceRemoval.Device.Id, deviceRemoval.Group));
+		idAndLoadAndParentAxisTuples = changes.RemovedDevices.Where((DeviceRemoval deviceRemoval) => Guid.TryParse(deviceRemoval.Device.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId) && Equals(deviceRemoval.Group.GetProperty("GroupTypeId"), Guids4Plugin.AxisGroupTypeId.ToString())).Select((DeviceRemoval deviceRemoval) => ValueTuple.Create(deviceRemoval.Device.Id, deviceRemoval.Group));
 		changedMotionProfiles.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples, ObjectChangeType.Deleted));
 		return changedMotionProfiles;
 	}
@@ -187,7 +187,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 				continue;
 			}
 			IReadOnlyGroup primaryAxis = getPrimaryAxis(createdGroup);
-			IReadOnlyGroup loadContainerGroup = primaryAxis?.GetGroups().FirstOrDefault((IReadOnlyGroup x) => x.GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
+			IReadOnlyGroup loadContainerGroup = primaryAxis?.GetGroups().FirstOrDefault((IReadOnlyGroup x) => Equals(x.GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString()));
 			// With no device type given, any additional load cycle type matches; otherwise only
 			// that exact device type id string.
 			IReadOnlyDevice loadDeviceFromLoadGroup = GetLoadDeviceFromLoadGroup(loadContainerGroup, mechanicsDeviceTypeId);
@@ -246,7 +246,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			return changes.RemovedDevices.FirstOrDefault((DeviceRemoval x) => IsLoadDevice(x.Device, mechanicsDeviceTypeId))?.Device;
 		}
 		IReadOnlyGroup group = leadingAxis.Group;
-		IReadOnlyGroup loadContainerGroup = group?.GetGroups().FirstOrDefault((IReadOnlyGroup x) => x.GetProperty("GroupTypeId").Equals(Guids4Plugin.LoadContainerGroupTypeId.ToString()));
+		IReadOnlyGroup loadContainerGroup = group?.GetGroups().FirstOrDefault((IReadOnlyGroup x) => Equals(x.GetProperty("GroupTypeId"), Guids4Plugin.LoadContainerGroupTypeId.ToString()));
 		return GetLoadDeviceFromLoadGroup(loadContainerGroup, mechanicsDeviceTypeId);
 	}
 
