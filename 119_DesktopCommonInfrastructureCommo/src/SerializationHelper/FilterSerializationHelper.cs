@@ -491,7 +491,7 @@ public static class FilterSerializationHelper
                 var filterCriteriaPostfix = "_" + i;
 
                 SerializationHelperCommons.DeleteString(graphPropertyContainer, filterKey + "PureTextFilterCriteriaId" + filterCriteriaPostfix);
-                SerializationHelperCommons.DeleteSZDouble(graphPropertyContainer, filterKey + "PureTextFilterTextValue" + filterCriteriaPostfix);
+                SerializationHelperCommons.DeleteString(graphPropertyContainer, filterKey + "PureTextFilterTextValue" + filterCriteriaPostfix);
             }
         }
     }
