@@ -423,6 +423,10 @@ namespace Desktop.Common.Infrastructure.Commons.SerializationHelper
             {
                 StoreSZDouble(graphPropertyContainer, key, value.DomainValue.Value); 
             }
+            else
+            {
+                DeleteSZDouble(graphPropertyContainer, key);
+            }
 
             var stepKeyUsrVal = key + KeyExtNumericInputValueUserUnitId;
             StoreEnum(graphPropertyContainer, stepKeyUsrVal, value.UserUnitId);
