@@ -133,13 +133,13 @@ namespace Desktop.Common.Infrastructure.Inputformats.Csv
                             throw new CsvParseException(row, currentColumnNumber, null);
                         }
 
-                        // Activator.CreateInstance fails for string and other types without a
-                        // parameterless constructor; the outer catch then reports this column.
-                        p.Key.SetValue(ti, Activator.CreateInstance(p.Key.PropertyType));
+                        p.Key.SetValue(ti,
+                            p.Key.PropertyType.IsValueType ? Activator.CreateInstance(p.Key.PropertyType) : null);
                     }
                     else if ((string.IsNullOrEmpty(input[p.Value])) && (optionalAttribute != null))
                     {
-                        p.Key.SetValue(ti, Activator.CreateInstance(p.Key.PropertyType));
+                        p.Key.SetValue(ti,
+                            p.Key.PropertyType.IsValueType ? Activator.CreateInstance(p.Key.PropertyType) : null);
                     }
                     else
                     {
