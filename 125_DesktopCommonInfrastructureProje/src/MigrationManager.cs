@@ -117,7 +117,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             }
             if (targetVersion == SizerVersionHelper.PublishedSizerVersions.VersionTag4Version2022_03)
             {
-                return new MigratorFromVersion2022_02_ToVersion2022_04();
+                return null;
             }
             if (targetVersion == SizerVersionHelper.PublishedSizerVersions.VersionTag4Version2022_04)
             {
