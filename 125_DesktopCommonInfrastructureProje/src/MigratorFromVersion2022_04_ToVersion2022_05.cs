@@ -111,10 +111,19 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
         private void RemoveNotCompatibleFrequencyConverters(IExtensibleGroup axis)
         {
             string? frequenceConverters = SerializationHelperCommons.RestoreString(axis, "FrequencyConverterOptions");
+            if (string.IsNullOrEmpty(frequenceConverters))
+            {
+                return;
+            }
 
-            // Unlike GetMotorOptions, this assumes FrequencyConverterOptions holds a JSON list; a
-            // missing value is not handled here.
-            List<PossibleOptionBase>? fqConverterOptions = JsonConvert.DeserializeObject<List<PossibleOptionBase>>(frequenceConverters!);
+            // FrequencyConverterOptions is expected to hold a JSON list; a missing value or a JSON
+            // "null" leaves the stored options untouched.
+            List<PossibleOptionBase>? fqConverterOptions = JsonConvert.DeserializeObject<List<PossibleOptionBase>>(frequenceConverters);
+            if (fqConverterOptions == null)
+            {
+                return;
+            }
+
             // Keeps only options whose series ids include 80702.
             fqConverterOptions!.RemoveAll(converter => !converter.SeriesIds.Contains(80702));
             frequenceConverters = JsonConvert.SerializeObject(fqConverterOptions);
