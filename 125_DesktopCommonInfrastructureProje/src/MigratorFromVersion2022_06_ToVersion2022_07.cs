@@ -279,6 +279,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                
                 List<DomLoad.Infrastructure.Interfaces.Persistence.DataModels.MotionProfile.PersistedAdditionalOption>? additionalOptions
                     = JsonConvert.DeserializeObject<List<DomLoad.Infrastructure.Interfaces.Persistence.DataModels.MotionProfile.PersistedAdditionalOption>>(additionalOptionsString);
+                if (additionalOptions is null)
+                    continue;
 
                 // Removing a null entry when the option is missing does nothing and leaves the
                 // list unchanged.
