@@ -72,15 +72,14 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 	private void Migrate1FW3BaseType(IDevice device)
 	{
 		string text = SerializationHelperCommons.RestoreString(device, "DataIdOrderNumberBaseType");
-		if (!string.IsNullOrEmpty(text) && text.StartsWith("1FW3"))
+		if (!string.IsNullOrEmpty(text) && text.StartsWith("1FW3") && text.Length > 14 && text[14] == '_')
 		{
-			// Only the character at index 14 is replaced by '.'. The value must be at least 15
-			// characters long.
+			// Only the character at index 14 is replaced by '.', and only when it is a '_'.
 			string text2 = text.Remove(14, 1).Insert(14, ".");
 			SerializationHelperCommons.StoreString(device, "DataIdOrderNumberBaseType", text2);
 		}
 		string text3 = SerializationHelperCommons.RestoreString(device, "OrdNmb_Basetype");
-		if (!string.IsNullOrEmpty(text3) && text3.StartsWith("1FW3"))
+		if (!string.IsNullOrEmpty(text3) && text3.StartsWith("1FW3") && text3.Length > 14 && text3[14] == '_')
 		{
 			// The same index-14 replacement applies to the second order-number property, which is
 			// checked on its own.
