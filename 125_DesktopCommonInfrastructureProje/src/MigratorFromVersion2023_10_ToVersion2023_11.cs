@@ -161,8 +161,17 @@ public sealed class MigratorFromVersion2023_10_ToVersion2023_11 : IMigrationStep
             return;
         }
 
-        // The articles are already taken out of the motor module here, before the done-flag check
-        // below.
+        // The done-flag is checked on an existing container before the articles are taken out of the
+        // motor module.
+        var existingConnContainer = axis.GetContainers()
+            .FirstOrDefault(x => x.ContainerType == "PowerConnection");
+        if (existingConnContainer != null
+            && SerializationHelperCommons.RestoreEnum<CableSegmentationType>(existingConnContainer, LegacyGraphPropNames.CableSegmentationType)
+            != CableSegmentationType.Undefined)
+        {
+            return;
+        }
+
         var powerConnectorArticles
             = GetAndThanRemovePowerConnectorsInMoMo(axis);
 
