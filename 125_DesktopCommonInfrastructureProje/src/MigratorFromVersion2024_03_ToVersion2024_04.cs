@@ -70,9 +70,8 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 List<string> options2Delete;
                 
                 // Pattern precedence makes this read StartsWith("1MB1") && (baseType[5] is '5' or
-                // '6'). The base type has at least four characters here, so one of exactly five
-                // characters makes the index throw.
-                if (baseType.StartsWith("1MB1") && baseType[5] is '5' or '6')
+                // '6'). Base types without a sixth character are skipped by the length check.
+                if (baseType.StartsWith("1MB1") && baseType.Length > 5 && baseType[5] is '5' or '6')
                 {
                     options2Delete = Options2Remove1MB1;
                 }
