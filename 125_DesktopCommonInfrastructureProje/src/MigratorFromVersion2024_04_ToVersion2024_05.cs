@@ -368,7 +368,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
 
                 // Only the four-character prefix of the stored base order number is compared with
                 // the list.
-                if (!string.IsNullOrWhiteSpace(orderNoBasetype) && _innomoticsMlfbs.Contains(orderNoBasetype.Substring(0, 4)))
+                if (!string.IsNullOrWhiteSpace(orderNoBasetype) && orderNoBasetype.Length >= 4 && _innomoticsMlfbs.Contains(orderNoBasetype.Substring(0, 4)))
                 {
                     DeleteSelectionFilterProductSeries(motorDevice);
                 }
