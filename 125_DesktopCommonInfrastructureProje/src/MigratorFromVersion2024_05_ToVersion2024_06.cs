@@ -51,9 +51,9 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // Older projects do not have a strict limit for the mean braking power
             foreach (var dcLinkGroup in graph.GetExtensibleGroups(DcLinkGroupType.GetInstance()))
             {
-                // Every DC-link group gets the flag set to true, whatever it held before, so
-                // migrated projects come out with the mean braking power limit switched on.
-                dcLinkGroup.StoreBool(MeanBrakingPowerEnabled, true);
+                // Every DC-link group gets the flag set to false, whatever it held before, so
+                // migrated projects come out with the mean braking power limit switched off.
+                dcLinkGroup.StoreBool(MeanBrakingPowerEnabled, false);
             }
         }
         
