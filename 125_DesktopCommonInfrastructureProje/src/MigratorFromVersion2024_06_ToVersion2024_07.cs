@@ -327,7 +327,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             {
                 // Counts articles by order number prefix; at most two TM150 entries are added,
                 // however many articles match.
-                int tm150Raedings = articles.Count(a => a.Mlfb.RemoveHyphens().StartsWith(OrderNumber_TM150));
+                int tm150Raedings = articles.Count(a => a?.Mlfb?.RemoveHyphens().StartsWith(OrderNumber_TM150) == true);
                 if (tm150Raedings >= 1)
                 {
                     freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM150_1), DqParticipantType_TM150_1));
@@ -338,7 +338,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM150_2), DqParticipantType_TM150_2));
                 }
 
-                int tm31Raedings = articles.Count(a => a.Mlfb.RemoveHyphens().StartsWith(OrderNumber_TM31));
+                int tm31Raedings = articles.Count(a => a?.Mlfb?.RemoveHyphens().StartsWith(OrderNumber_TM31) == true);
                 if (tm31Raedings >= 1)
                 {
                     freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_TM31_1), DqParticipantType_TM31_1));
@@ -350,7 +350,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 }
 
                 // VSM10 needs an exact order number match, not just a matching prefix.
-                if (articles.Any(a => a.Mlfb.RemoveHyphens() == OrderNumber_Vsm10))
+                if (articles.Any(a => a?.Mlfb?.RemoveHyphens() == OrderNumber_Vsm10))
                 {
                     freqConvDqContainersConfig.Add((nameof(FreqConvDqParticipantTypes.DqParticipantType_VSM10), DqParticipantType_VSM10));
                 }
