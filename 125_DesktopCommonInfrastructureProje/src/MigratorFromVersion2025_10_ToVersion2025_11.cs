@@ -337,7 +337,7 @@ public sealed class MigratorFromVersion2025_10_ToVersion2025_11 : IMigrationStep
 
          foreach (var article in articlesToMigrate)
          {
-            if (article.Mlfb.Length < 16)
+            if (article.Mlfb.Length < 17)
             {
                continue;
             }
