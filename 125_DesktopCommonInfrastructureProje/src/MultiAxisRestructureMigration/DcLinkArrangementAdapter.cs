@@ -244,9 +244,9 @@ null)
 
         var brakingModule = dcLink.GetContainers().FirstOrDefault(ac => ac.ContainerType == "BrakingModule");
 
-        var brakingModuleId = brakingModule.RestoreString("BrakingModuleId");
+        var brakingModuleId = brakingModule?.RestoreString("BrakingModuleId");
 
-        if (brakingModuleId == arrangementOrder.Id)
+        if (brakingModule is not null && brakingModuleId == arrangementOrder.Id)
         {
             WriteArrangementInfo(brakingModule, arrangementOrder);
         }
