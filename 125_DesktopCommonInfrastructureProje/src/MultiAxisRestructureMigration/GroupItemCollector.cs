@@ -113,7 +113,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.MultiAxisRestructureMig
 
                 // The group is only created once some control unit has an axis connection, so a
                 // control-electronics group without one stays where it is.
-                if (_multiAxisGroup != null)
+                if (_multiAxisGroup != null && controlUnitDevices.Any(cu => cu.GetLogicalConnections(LogicalConnectionGuids.ControlUnitAxisConnection).Any()))
                 {
                     graph.Move(movedControlElectronicsGroup, _multiAxisGroup);
                 }
