@@ -93,7 +93,9 @@ public static class MultiAxisGroupHandler
         var almRegulationMode = axis.RestoreEnum<AlmRegulationMode>("AlmRegulationMode").GetValueOrDefault();
         // This is the default DC link voltage; a rectifier-inverter axis with a frequency
         // converter overwrites it below.
-        var dcLinkVoltage = new DcLinkVoltageCalculator(standardVoltageOfSupplySystem!.Value.Value, permanentlyDivergentSupplyVoltage).CalculateDcLinkVoltage(axisDriveType, lineModule, almRegulationMode);
+        var dcLinkVoltage = standardVoltageOfSupplySystem.HasValue
+            ? new DcLinkVoltageCalculator(standardVoltageOfSupplySystem.Value.Value, permanentlyDivergentSupplyVoltage).CalculateDcLinkVoltage(axisDriveType, lineModule, almRegulationMode)
+            : MotorVoltageCalculator.GetDefaultMotorVoltagesFromPermanentlyDivergentSupplyVoltage(new SZDouble(permanentlyDivergentSupplyVoltage)).DcLinkVoltage;
 
         if (axisDriveType == AxisDriveType.SingleAxis)
         {
