@@ -97,11 +97,13 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_07VersionObjects
 				var type = GetArticleType(article);
 				var manufacturerName = SerializationHelperCommons.RestoreString(article, "ManufacturerName");
 
-				// The match is on the hyphenated form, because the struct keeps its order number
-				// without hyphens.
-				if (result.Any(m => m.OrderNumberWithSeparators == article.Mlfb && type == m.Type))
+				// The match is on the form without hyphens, including options, because the struct
+				// keeps its order number that way.
+				var orderNumber = ExtendOrderNumber(article);
+				var storedOrderNumber = ArticleWithQuantityLegacy.RemoveHyphens(orderNumber);
+				if (result.Any(m => m.OrderNumber == storedOrderNumber && type == m.Type))
 				{
-					var foundArticle = result.First(m => m.OrderNumberWithSeparators == article.Mlfb && type == m.Type);
+					var foundArticle = result.First(m => m.OrderNumber == storedOrderNumber && type == m.Type);
 					// The struct is read-only, so the entry is replaced, which moves it to the end
 					// of the list. The first occurrence's order number is kept, and the
 					// manufacturer name comes from the current node.
@@ -111,7 +113,6 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_07VersionObjects
 				}
 				else
 				{
-					var orderNumber = ExtendOrderNumber(article);
 					result.Add(new ArticleWithQuantityLegacy(orderNumber, type, 1, manufacturerName));
 				}
 			}
