@@ -322,7 +322,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2021_09VersionObjects
             info.AddValue("PauseTime", PauseTime, typeof(PinableDouble));
             info.AddValue("CumulatedTime", CumulatedTime, typeof(PinableDouble));
 
-            info.AddValue("BrakeInPause", BrakeInPause, typeof(bool));
+            info.AddValue("BrakeInPause", BrakeInPause, typeof(PinableBool));
             info.AddValue("Deceleration", Deceleration, typeof(PinableDouble));
             info.AddValue("AccelerationTime", AccelerationTime, typeof(PinableDouble));
             info.AddValue("DecelerationTime", DecelerationTime, typeof(PinableDouble));
