@@ -98,7 +98,7 @@ public class MotionProfileTableUnits : ISerializable, IEquatable<MotionProfileTa
         DurationUnit = (UnitId)info.GetValue("DurationUnit", typeof(UnitId));
         MaxVelocityUnit = (UnitId)info.GetValue("MaxVelocityUnit", typeof(UnitId));
         AccelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId));
-        DecelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId));
+        DecelerationUnit = (UnitId)info.GetValue("DecelerationUnit", typeof(UnitId));
         PauseTimeUnit = (UnitId)info.GetValue("PauseTimeUnit", typeof(UnitId));
         PositionUnit = (UnitId)info.GetValue("PositionUnit", typeof(UnitId));
         AccelerationTimeUnit = (UnitId)info.GetValue("AccelerationTimeUnit", typeof(UnitId));
