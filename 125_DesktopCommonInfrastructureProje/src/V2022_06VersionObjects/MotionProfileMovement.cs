@@ -460,7 +460,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
             info.AddValue("Duration", Duration, typeof(PinableDouble));
             info.AddValue("PauseTime", PauseTime, typeof(PinableDouble));
             info.AddValue("CumulatedTime", CumulatedTime, typeof(PinableDouble));
-            info.AddValue("BrakeInPause", BrakeInPause, typeof(bool));
+            info.AddValue("BrakeInPause", BrakeInPause, typeof(PinableBool));
             info.AddValue("Deceleration", Deceleration, typeof(PinableDouble));
             info.AddValue("AccelerationTime", AccelerationTime, typeof(PinableDouble));
             info.AddValue("DecelerationTime", DecelerationTime, typeof(PinableDouble));
