@@ -26,7 +26,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_06VersionObjects
             DurationUnit = (UnitId)info.GetValue("DurationUnit", typeof(UnitId))!;
             MaxVelocityUnit = (UnitId)info.GetValue("MaxVelocityUnit", typeof(UnitId))!;
             AccelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId))!;
-            DecelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId))!;
+            DecelerationUnit = (UnitId)info.GetValue("DecelerationUnit", typeof(UnitId))!;
             PauseTimeUnit = (UnitId)info.GetValue("PauseTimeUnit", typeof(UnitId))!;
             PositionUnit = (UnitId)info.GetValue("PositionUnit", typeof(UnitId))!;
             AccelerationTimeUnit = (UnitId)info.GetValue("AccelerationTimeUnit", typeof(UnitId))!;
