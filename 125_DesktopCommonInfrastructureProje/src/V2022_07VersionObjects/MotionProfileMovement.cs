@@ -376,7 +376,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_07VersionObjects
             info.AddValue(nameof(Duration), Duration, typeof(PinableDouble));
             info.AddValue(nameof(PauseTime), PauseTime, typeof(PinableDouble));
             info.AddValue(nameof(CumulatedTime), CumulatedTime, typeof(PinableDouble));
-            info.AddValue(nameof(BrakeInPause), BrakeInPause, typeof(bool));
+            info.AddValue(nameof(BrakeInPause), BrakeInPause, typeof(PinableBool));
             info.AddValue(nameof(Deceleration), Deceleration, typeof(PinableDouble));
             info.AddValue(nameof(AccelerationTime), AccelerationTime, typeof(PinableDouble));
             info.AddValue(nameof(DecelerationTime), DecelerationTime, typeof(PinableDouble));
