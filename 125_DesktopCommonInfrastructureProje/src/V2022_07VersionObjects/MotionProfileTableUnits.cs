@@ -83,7 +83,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2022_07VersionObjects
             MaxVelocityUnit = (UnitId)info.GetValue(nameof(MaxVelocityUnit), typeof(UnitId));
             AccelerationUnit = (UnitId)info.GetValue(nameof(AccelerationUnit), typeof(UnitId));
 #pragma warning disable S2234
-            DecelerationUnit = (UnitId)info.GetValue(nameof(AccelerationUnit), typeof(UnitId));
+            DecelerationUnit = (UnitId)info.GetValue(nameof(DecelerationUnit), typeof(UnitId));
 #pragma warning restore S2234
             PauseTimeUnit = (UnitId)info.GetValue(nameof(PauseTimeUnit), typeof(UnitId));
             PositionUnit = (UnitId)info.GetValue(nameof(PositionUnit), typeof(UnitId));

@@ -175,7 +175,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.
 			this.DurationUnit = (UnitId)info.GetValue("DurationUnit", typeof(UnitId));
 			this.MaxVelocityUnit = (UnitId)info.GetValue("MaxVelocityUnit", typeof(UnitId));
 			this.AccelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId));
-			this.DecelerationUnit = (UnitId)info.GetValue("AccelerationUnit", typeof(UnitId));
+			this.DecelerationUnit = (UnitId)info.GetValue("DecelerationUnit", typeof(UnitId));
 			this.PauseTimeUnit = (UnitId)info.GetValue("PauseTimeUnit", typeof(UnitId));
 			this.PositionUnit = (UnitId)info.GetValue("PositionUnit", typeof(UnitId));
 			this.AccelerationTimeUnit = (UnitId)info.GetValue("AccelerationTimeUnit", typeof(UnitId));
