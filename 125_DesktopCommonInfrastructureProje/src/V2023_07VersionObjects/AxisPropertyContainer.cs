@@ -55,6 +55,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects
                 ItemId = (string)this.ItemId.Clone(),
                 ControlMethod = ControlMethod,
                 Performance = Performance,
+                AxisType = AxisType,
                 FunctionModules = this.FunctionModules?.Clone(),
                 SamplingTime = SamplingTime
             };
@@ -73,6 +74,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_07VersionObjects
             return other is not null && this.ItemId == other.ItemId &&
                    this.ControlMethod == other.ControlMethod &&
                    this.Performance == other.Performance &&
+                   this.AxisType == other.AxisType &&
                    EqualityComparer<FunctionModuleContainer>.Default.Equals(this.FunctionModules, other.FunctionModules) &&
                    Equals(this.SamplingTime, other.SamplingTime);
         }
