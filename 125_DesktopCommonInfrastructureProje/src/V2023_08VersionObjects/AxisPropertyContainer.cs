@@ -36,6 +36,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_08VersionObjects
                 ControlMethod = this.ControlMethod,
                 Performance = this.Performance,
                 FunctionModules = this.FunctionModules?.Clone(),
+                AxisType = this.AxisType,
             };
         }
 
@@ -104,6 +105,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2023_08VersionObjects
                    ItemId == other.ItemId &&
                    ControlMethod == other.ControlMethod &&
                    Performance == other.Performance &&
+                   AxisType == other.AxisType &&
                    EqualityComparer<FunctionModuleContainer>.Default.Equals(
                        FunctionModules, other.FunctionModules) &&
                    Equals(SamplingTime, other.SamplingTime)
