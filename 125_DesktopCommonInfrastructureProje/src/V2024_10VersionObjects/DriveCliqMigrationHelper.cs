@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 
 using Shared.Base.GuidPool;
@@ -57,9 +58,14 @@ internal static class DriveCliqMigrationHelper
       {
         return;
       }
+      var notCopiedArticles = new HashSet<object>();
       foreach (var article in articlesToMigrate)
       {
         var targetArticle = CopyArticle(article, targetWriter);
+        if (targetArticle == null)
+        {
+          notCopiedArticles.Add(article);
+        }
         if (targetArticle != null)
         {
           // Links the central connection to each copied article so the cable stays tied to this
@@ -67,8 +73,8 @@ internal static class DriveCliqMigrationHelper
           new LogicalConnectionWrapper(centralContainer, LogicalConnectionGuids.DriveCliqExternalArticleConnection).Connect(graph, targetArticle.Id);
         }
       }
-      // The originals are removed only after all copies were made.
-      centralContainer.Remove(articlesToMigrate);
+      // The originals are removed only after all copies were made, and only those that were copied.
+      centralContainer.Remove(articlesToMigrate.Where(a => !notCopiedArticles.Contains(a)).ToArray());
     }
   }
 
