@@ -165,7 +165,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration.V2025_08VersionObjects.
 			info.AddValue("Duration", this.Duration, typeof(PinableDouble));
 			info.AddValue("PauseTime", this.PauseTime, typeof(PinableDouble));
 			info.AddValue("CumulatedTime", this.CumulatedTime, typeof(PinableDouble));
-			info.AddValue("PauseType", this.PauseType, typeof(bool));
+			info.AddValue("PauseType", this.PauseType, typeof(PauseType));
 			info.AddValue("Deceleration", this.Deceleration, typeof(PinableDouble));
 			info.AddValue("AccelerationTime", this.AccelerationTime, typeof(PinableDouble));
 			info.AddValue("DecelerationTime", this.DecelerationTime, typeof(PinableDouble));
