@@ -47,11 +47,11 @@ internal static class Combi24VMigrationHelper
         {
             IDevice? dclink24VDevice = ((IExtensibleGroup)lineModule.GetGroup()!).GetDevices()
                 .FirstOrDefault((IDevice d) => d.DeviceType.HasTypeId(DcLink24VDeviceTypeId));
-            // This returns rather than continues, so a Combi line module without a 24 V device
-            // also skips every line module after it.
+            // A Combi line module without a 24 V device is skipped; the line modules after it
+            // are still migrated.
             if (dclink24VDevice == null)
             {
-                return;
+                continue;
             }
 
             // The order matters. The external port is settled before slave axes are disconnected
