@@ -27,7 +27,7 @@ public sealed class CpdConnectionRefresher
         var primaryArticles = GetPrimaryArticles();
 
         List<ConnectionData> connectionData = [];
-        foreach (var article in primaryArticles)
+        foreach (var (article, articleIndex) in primaryArticles.Select((a, i) => (a, i)))
         {
             var connections = article.GetLogicalConnections(LineSideDeviceConstants.LineSideConnectionId);
             foreach (var connection in connections)
@@ -35,6 +35,7 @@ public sealed class CpdConnectionRefresher
                 connectionData.Add(new()
                 {
                     Source = connection.Source,
+                    PrimaryArticleIndex = articleIndex,
                     ConnectionType = connection.ConnectionType,
                     Properties = connection.GetAllProperties().ToList(),
                 });
@@ -51,10 +52,13 @@ public sealed class CpdConnectionRefresher
     /// </summary>
     public void RefreshConnectionsData(IGraph graph, IReadOnlyList<ConnectionData> oldConnectionDatas)
     {
-        IEnumerable<(IReadOnlyArticle article, ConnectionData connectionData)> zippedArticlesAndConnectionData = GetPrimaryArticles().Zip(oldConnectionDatas);
-        foreach ((IReadOnlyArticle article, ConnectionData connectionData) in zippedArticlesAndConnectionData)
+        List<IReadOnlyArticle> primaryArticles = GetPrimaryArticles().ToList();
+        foreach (ConnectionData connectionData in oldConnectionDatas)
         {
-            CreateNewConnection(graph, connectionData.Source, article, in connectionData);
+            if (connectionData.PrimaryArticleIndex >= 0 && connectionData.PrimaryArticleIndex < primaryArticles.Count)
+            {
+                CreateNewConnection(graph, connectionData.Source, primaryArticles[connectionData.PrimaryArticleIndex], in connectionData);
+            }
         }
     }
 
@@ -97,6 +101,7 @@ public sealed class CpdConnectionRefresher
     {
         public required IReadOnlyAccessor Source { get; init; }
         public required ConnectionType ConnectionType { get; init; }
+        public int PrimaryArticleIndex { get; init; }
         public required List<KeyValuePair<string, string>> Properties { get; init; }
     }
 }
