@@ -67,9 +67,9 @@ namespace Desktop.Common.UI.AttachedBehaviors
                 return;
             }
 
-            if (e.LeftButton == MouseButtonState.Pressed)
+            if (e.LeftButton == MouseButtonState.Released && control.IsMouseCaptureWithin)
             {
-                control.ReleaseMouseCapture();
+                e.MouseDevice.Capture(null);
             }
         }
     }
