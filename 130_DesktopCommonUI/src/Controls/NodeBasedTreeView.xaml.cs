@@ -48,6 +48,7 @@ namespace Desktop.Common.UI.Controls
         {
             InitializeComponent();
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
             _selectedChildStack = new Stack<NodeViewModel>();
         }
 
@@ -102,6 +103,16 @@ namespace Desktop.Common.UI.Controls
         }
 
         #region EventHandler
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Unloaded -= OnUnloaded;
+            Unloaded += OnUnloaded;
+            if (!string.IsNullOrEmpty(GroupName) && !TryGetGroupOfTreeView(this, out _))
+            {
+                AddTreeViewToGroup(GroupName, this);
+            }
+        }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
