@@ -326,6 +326,7 @@ namespace Desktop.Common.UI.Controls.SizerTable
         {
             CutCommand.RaiseCanExecuteChanged();
             CopyCommand.RaiseCanExecuteChanged();
+            PasteCommand.RaiseCanExecuteChanged();
         }
 
         private void SizerTable_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -402,17 +403,20 @@ namespace Desktop.Common.UI.Controls.SizerTable
                 // Checks whether the selected column's container lies anywhere inside this
                 // control's bounds. When it does not, the column and its header are scrolled into
                 // view. Containers can be null if they are virtualized.
-                Rect audomBounds = audom.TransformToAncestor(this).TransformBounds(new Rect(new Point(0, 0), audom.RenderSize));
-
-                Rect result = Rect.Intersect(new Rect(new Point(0, 0), this.RenderSize), audomBounds);
-
-                if (result == Rect.Empty)
+                if (audom != null)
                 {
-                    Dispatcher.Invoke(() =>
+                    Rect audomBounds = audom.TransformToAncestor(this).TransformBounds(new Rect(new Point(0, 0), audom.RenderSize));
+
+                    Rect result = Rect.Intersect(new Rect(new Point(0, 0), this.RenderSize), audomBounds);
+
+                    if (result == Rect.Empty)
                     {
-                        audom.BringIntoView();
-                        header.BringIntoView();
-                    });
+                        Dispatcher.Invoke(() =>
+                        {
+                            audom.BringIntoView();
+                            header?.BringIntoView();
+                        });
+                    }
                 }
 
                 // The short delay lets the scroll from BringIntoView take effect before the cells'
