@@ -23,7 +23,7 @@ namespace Desktop.Common.UI.DataTypes
             {
                 SetProperty(ref _messageIds, value);
                 // Count() enumerates the sequence once more, so pass a materialised collection.
-                TooltipDuration = _messageIds.Count() * 5000;
+                TooltipDuration = (_messageIds?.Count() ?? 0) * 5000;
             }
         }
 
