@@ -113,8 +113,14 @@ namespace Desktop.Common.UI.Backend.Controller
                                                                   [CallerMemberName] string change = "<unknown>")
         {
             BeginUpdateContext(change);
-            DoViewModelUpdateUnconditional(viewModelUpdate);
-            EndUpdateContext(change);
+            try
+            {
+                DoViewModelUpdateUnconditional(viewModelUpdate);
+            }
+            finally
+            {
+                EndUpdateContext(change);
+            }
         }
 
         public void HandleViewModelCommand(Action viewModelUpdate, Action controllerUpdate,
@@ -124,12 +130,19 @@ namespace Desktop.Common.UI.Backend.Controller
             // the skip accounting.
             if (BeginUpdateContext(command) != 1)
             {
+                EndUpdateContext(command);
                 throw new InvalidOperationException(GetType().Namespace + "." + GetType().Name +
                                                     ": method must not be called nested in another update");
             }
-            DoViewModelUpdateUnconditional(viewModelUpdate);
-            DoControllerUpdate(controllerUpdate);
-            EndUpdateContext(command);
+            try
+            {
+                DoViewModelUpdateUnconditional(viewModelUpdate);
+                DoControllerUpdate(controllerUpdate);
+            }
+            finally
+            {
+                EndUpdateContext(command);
+            }
         }
 
         public void HandleViewModelPropertySetter(Action viewModelUpdate, Action controllerUpdate,
@@ -138,12 +151,18 @@ namespace Desktop.Common.UI.Backend.Controller
             // Property setters may be nested; the controller update is forced at the root and
             // skipped when nested.
             BeginUpdateContext(property);
-            if (viewModelUpdate != null)
+            try
             {
-                DoViewModelUpdate(viewModelUpdate);
+                if (viewModelUpdate != null)
+                {
+                    DoViewModelUpdate(viewModelUpdate);
+                }
+                DoControllerUpdate(controllerUpdate, true);
             }
-            DoControllerUpdate(controllerUpdate, true);
-            EndUpdateContext(property);
+            finally
+            {
+                EndUpdateContext(property);
+            }
         }
     }
 }
