@@ -114,10 +114,10 @@ public class UpdateArticlesControllerStrategy : IUpdateArticleControllerStrategy
 
         var listOfUpdateableArticles = new List<IUpdateableArticle>();
         // The motor path may return null or an array holding a null entry, so null and empty
-        // arrays are both skipped here.
+        // arrays and null entries are all skipped here.
         if (updatableArticles is { Length: > 0 })
         {
-            listOfUpdateableArticles.AddRange(updatableArticles);
+            listOfUpdateableArticles.AddRange(updatableArticles.Where(a => a != null));
         }
         if (updatableArticlesGearbox is { Length: > 0 })
         {
