@@ -122,6 +122,7 @@ namespace Desktop.Common.UI.Frontend.Controls
             // The hint is a plain property with no change notification of its own. It is raised by
             // hand wherever its inputs, SelectedIndex and UseCustomCable, change.
             selectionControl.OnPropertyChanged("HintNoCableProductsAvailableIsVisible");
+            selectionControl.FiltersAreInitialized = false;
             selectionControl.OnAvailableCablesChanged();
         }
 
