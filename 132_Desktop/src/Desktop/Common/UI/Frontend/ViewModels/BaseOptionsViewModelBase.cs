@@ -187,7 +187,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
                 else if (helpData != null)
                 {
                     var image = helpData.OptionValues.Values.FirstOrDefault(x => x.Item1 != null).Item1;
-                    absolutePath = GetAbsoluteImagePathFromUrl(image);
+                    absolutePath = image != null ? GetAbsoluteImagePathFromUrl(image) : null;
                 }
 
                 if (!string.IsNullOrEmpty(absolutePath))
