@@ -20,10 +20,7 @@ public class FilterPureTextViewModel : FilterBaseViewModel
     public FilterPureTextViewModel(string nameId, string infoTextId, IControllerUpdateContextHandler cuc4AllFilters, string textValue)
         : base(nameId, infoTextId, cuc4AllFilters)
     {
-        // The constructor value is overwritten straight away by SetInitialFilterSettings, so every
-        // instance starts with empty text.
         _textValue = textValue;
-        SetInitialFilterSettings();
     }
 
     private string _textValue;
