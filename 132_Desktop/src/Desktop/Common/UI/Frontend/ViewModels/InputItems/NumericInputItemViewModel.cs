@@ -59,9 +59,8 @@ namespace Desktop.Common.UI.Frontend.ViewModels.InputItems
                     DataProvider.Store(value);
                 }
 
-                // This write re-enters Value only when the double changes; then the rebuilt value
-                // equals the data item and is not stored again.
-                ValueAsDouble = value.DomainValue?.Value;
+                // This write updates the double directly and does not rebuild or re-enter Value.
+                SetProperty(ref _valueAsDouble, value.DomainValue?.Value, nameof(ValueAsDouble));
             }
         }
 
