@@ -125,7 +125,7 @@ namespace Desktop.Common.UI.Frontend.ViewModels
       migratedArticles.ForEach(x => RemovedAddedArticles.Add(new RemovedAddedOrderNumber(x.OldOrderNumber, x.NewOrderNumber)));
       RemovedAddedArticlesVisible = RemovedAddedArticles.Any();
       
-      var errorMessages = new List<string>();
+      var errorMessages = new List<string>(Errors ?? Enumerable.Empty<string>());
       // Error entries are text ids that get translated; messages are shown as they come.
       errors.ForEach(x => errorMessages.Add(Globalization.GetTranslatedText(x, true)));
       Errors = errorMessages;
