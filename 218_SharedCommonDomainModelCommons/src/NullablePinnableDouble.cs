@@ -183,17 +183,14 @@ public class NullablePinnableDouble : ICloneable<NullablePinnableDouble>, IEquat
     {
         unchecked
         {
-            // Uses each value's exact bits, not the significance tolerance that Equals applies.
-            var hashCode = Value?.GetHashCode() ?? 0;
+            // Value is hashed by presence only, since Equals compares it within the significance tolerance.
+            var hashCode = Value.HasValue.GetHashCode();
             hashCode = (hashCode * 397) ^ (AttainedValue?.GetHashCode() ?? 0);
             hashCode = (hashCode * 397) ^ IsAttainedValueAccepted.GetHashCode();
-            hashCode = (hashCode * 397) ^ MinValue.GetHashCode();
-            hashCode = (hashCode * 397) ^ MaxValue.GetHashCode();
             hashCode = (hashCode * 397) ^ IsEditable.GetHashCode();
             hashCode = (hashCode * 397) ^ IsPinVisible.GetHashCode();
             hashCode = (hashCode * 397) ^ IsValid.GetHashCode();
             hashCode = (hashCode * 397) ^ IsEdited.GetHashCode();
-            hashCode = (hashCode * 397) ^ Significance.GetHashCode();
             return hashCode;
         }
     }

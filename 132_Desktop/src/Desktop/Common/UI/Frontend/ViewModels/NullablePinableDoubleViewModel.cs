@@ -298,16 +298,13 @@ namespace Desktop.Common.UI.Frontend.ViewModels
             // Multiplying by 397 may overflow, and unchecked lets it wrap instead of throwing.
             unchecked
             {
-                var hashCode = Value.HasValue ? Value.GetHashCode() : 0;
-                hashCode = (hashCode * 397) ^ (AttainedValue.HasValue ? AttainedValue.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ MinValue.GetHashCode();
-                hashCode = (hashCode * 397) ^ MaxValue.GetHashCode();
+                var hashCode = Value.HasValue.GetHashCode();
+                hashCode = (hashCode * 397) ^ AttainedValue.HasValue.GetHashCode();
                 hashCode = (hashCode * 397) ^ Description.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsEditable.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsPinVisible.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsValid.GetHashCode();
                 hashCode = (hashCode * 397) ^ IsEdited.GetHashCode();
-                hashCode = (hashCode * 397) ^ Significance.GetHashCode();
 
                 return hashCode;
             }
