@@ -50,9 +50,8 @@ public class SignalValueConverter : MarkupExtension, IValueConverter
   /// <returns></returns>
   public Object ConvertBack(Object value, Type targetType, Object parameter, CultureInfo culture)
   {
-    // TryParse here uses the current thread culture, not the culture argument, so separators can
-    // differ from those used in Convert.
-    if (value is String inputString && TryParse(inputString, out var result)) { return result; }
+    // TryParse here uses the culture argument, so separators match those used in Convert.
+    if (value is String inputString && TryParse(inputString, NumberStyles.Float | NumberStyles.AllowThousands, culture, out var result)) { return result; }
     return Binding.DoNothing;
   }
 
