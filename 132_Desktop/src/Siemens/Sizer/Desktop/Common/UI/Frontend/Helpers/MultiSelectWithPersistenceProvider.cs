@@ -48,7 +48,7 @@ public class MultiSelectWithPersistenceProvider<T> where T : struct
     Globalization                   = globalization;
 
     // The view model is built only when the dim spec is available at construction; otherwise
-    // ViewModel stays null and a later DimSpecChanged call would dereference it.
+    // it is built by the first DimSpecChanged call with an available dim spec.
     if (MultiSelectDimSpec.IsAvailable) { ViewModel = CreateViewModel(); }
   }
 
@@ -64,6 +64,7 @@ public class MultiSelectWithPersistenceProvider<T> where T : struct
     if (!dimSpec.IsAvailable) { return; }
     
     MultiSelectDimSpec = dimSpec;
+    ViewModel ??= CreateViewModel();
 
     // Map enum values to the textIds
     var textIds = new List<string>();
