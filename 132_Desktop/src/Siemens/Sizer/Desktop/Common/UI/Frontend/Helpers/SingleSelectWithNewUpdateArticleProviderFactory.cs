@@ -1,4 +1,5 @@
 using Desktop.Common.UI.Backend.DimensionSpecification;
+using Shared.Common.DomainModel;
 using Shared.Common.Infrastructure.Globalization;
 using System;
 
@@ -44,14 +45,14 @@ public class SingleSelectWithNewUpdateArticleProviderFactory
   {
     if (dimSpec is not null)
     {
-      // The item list is built even when an existing provider is updated, where it goes unused.
+      // The item list is built on every call so it can be compared with the provider's current list.
       var itemList = SelectableEnumItemFactory.CreateItemList(dimSpec.ValueList, getTextIdDelegate);
 
-      // Unlike the multi-select factory, an existing provider is never rebuilt, so a changed value
-      // list only refreshes the view model's values, not the provider's ItemList.
-      if (provider is null)
+      // Like the multi-select factory, a new provider is built only when the item list differs by
+      // value, so a changed value list also refreshes the provider's ItemList.
+      if (provider is null || !itemList.SequenceEqualSafe(provider.ItemList))
       {
-        // Provider is initially null -> Create new provider
+        // Provider is initially null or contains a different item list -> Create new provider
         provider = new SingleSelectWithNewUpdateArticleProvider<T>(itemList, dimSpec,
                                                                   PopupService,
                                                                   Globalization);

@@ -50,8 +50,8 @@ public class SingleSelectWithPersistenceProvider<T> : SingleSelectProviderBase<T
     SingleSelectDimSpec.Update(dimSpec);
 
     var valueList = CreateValueList();
-    // Values come from the provider's existing ItemList, so the displayed choices do not follow
-    // changes in the dim spec's value list.
+    // Values come from the provider's existing ItemList; for a changed value list the factory
+    // builds a new provider instead.
     ViewModel.Update(dimSpec.IsAvailable, dimSpec.IsEnabled, valueList, GetTextId(SingleSelectDimSpec.SelectedValue));
   
   }

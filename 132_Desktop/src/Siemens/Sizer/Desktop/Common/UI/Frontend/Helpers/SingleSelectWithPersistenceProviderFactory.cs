@@ -1,4 +1,5 @@
 using Desktop.Common.UI.Backend.DimensionSpecification;
+using Shared.Common.DomainModel;
 using Shared.Common.Infrastructure.Globalization;
 using System;
 
@@ -41,14 +42,14 @@ public class SingleSelectWithPersistenceProviderFactory
   {
     if (dimSpec is not null)
     {
-      // The item list is built on every call but only used when a new provider is created.
+      // The item list is built on every call so it can be compared with the provider's current list.
       var itemList = SelectableEnumItemFactory.CreateItemList(dimSpec.ValueList, getTextIdDelegate);
 
-      // An existing provider is only updated, never rebuilt, even if the dim spec's value list has
-      // changed.
-      if (provider is null)
+      // As in the multi-select factory, a new provider is built only when the item list differs by
+      // value, so a changed value list also refreshes the provider's ItemList.
+      if (provider is null || !itemList.SequenceEqualSafe(provider.ItemList))
       {
-        // Provider is initially null -> Create new provider
+        // Provider is initially null or contains a different item list -> Create new provider
         provider = new SingleSelectWithPersistenceProvider<T>(itemList, dimSpec, Globalization);
       }
       else
