@@ -218,7 +218,7 @@ namespace Desktop.Converter.Infrastructure.Broker.Common
             // The old converter is released and Converter is cleared before the axis is asked
             // again. If the axis now has no converter, Converter stays null.
             UnRegisterConverterNotifications();
-            RegisterConverterNotifications(Axis.GetConverter());
+            RegisterConverterNotifications(GetConverterFromAxis());
         }
         /// <summary>
         /// Explicit implementation that returns the runtime type of the strategy, the concrete
