@@ -354,7 +354,7 @@ namespace Desktop.Converter.Infrastructure.Factories.Common
 
             foreach (var axisId in axesIds)
             {
-                var converterDataForDcLink = GetConverterData(axisId) as IConverterDataForDclink;
+                var converterDataForDcLink = GetConverterDataForDcLink(axisId);
                 dict.Add(axisId, converterDataForDcLink);
             }
 
