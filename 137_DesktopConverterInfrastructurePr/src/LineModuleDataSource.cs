@@ -153,10 +153,10 @@ namespace Desktop.Converter.Infrastructure.PrintingNewGen
         public ConverterOverviewData? GetCombiOverviewDetails(string axisId)
         {
             var validationResult = _lineModuleDataSourceHelper.GetAxisValidationResult(_project, _lineModule);
-            // Axes is enumerated as key/value pairs, so FirstOrDefault yields a nullable pair and
-            // null means no match; the pair's Value is the converter result for that axis.
+            // Axes is enumerated as key/value pairs, so FirstOrDefault yields a default pair with a
+            // null Key when no axis matches; the pair's Value is the converter result for that axis.
             var firstValue = validationResult?.Axes.FirstOrDefault(x => x.Key.AxisId == axisId);
-            if (firstValue is null)
+            if (firstValue?.Key is null)
             {
                 return null;
             }
