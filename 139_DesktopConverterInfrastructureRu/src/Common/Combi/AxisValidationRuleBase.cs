@@ -84,9 +84,9 @@ public abstract class AxisValidationRuleBase : ValidationTriggeredRuleBase
             if(graph.GetDevice(obj_id) == null &&
                 graph.GetExtensibleGroup(obj_id) == null)
             {
-                // Returning here ends the whole loop, so ids after one that is neither a device
-                // nor an extensible group are not processed.
-                return;
+                // An id that is neither a device nor an extensible group is skipped; the
+                // following ids are still processed.
+                continue;
             }
 
             if(storage == null) // Storage fehlt!
