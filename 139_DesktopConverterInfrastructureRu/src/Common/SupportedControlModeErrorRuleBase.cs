@@ -82,10 +82,9 @@ public abstract class SupportedControlModeErrorRuleBase : IStorageTriggeredRule
             }
 
             // The return value is ignored; if the result is absent, validationResult stays null
-            // and deserialization of null is relied on to yield no info, so the result falls back
-            // to Info.
+            // and no info is deserialized, so the result falls back to Info.
             storage.TryGetValue(businessObjectId, "ValidationResult_SelectedControlMode", out string validationResult);
-            var validateControlModesResult = JsonConvert.DeserializeObject<ControlModeValidationInfo>(validationResult);
+            var validateControlModesResult = validationResult is null ? null : JsonConvert.DeserializeObject<ControlModeValidationInfo>(validationResult);
 
             var tstCalculationResult = CreateTstCalculationResult(validationState, validateControlModesResult);
             statusCalculationService.UpdateResult(deviceId, RuleId, tstCalculationResult);
