@@ -172,10 +172,11 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
                     var message = "ID_MotorModule_Double_Msg_Half_Capacity";
                     // When there is a target, the message changes from half capacity to full
                     // capacity and names the axis of the target. If the module is itself the
-                    // target, that is its own axis.
+                    // target, the axis of the source is named instead.
                     if (logicalConnection?.Target != null)
                     {
-                        var axis = graph.GetDevice(logicalConnection.Target.Id).GetGroup();
+                        var partnerId = logicalConnection.Target.Id == deviceId ? logicalConnection.Source.Id : logicalConnection.Target.Id;
+                        var axis = graph.GetDevice(partnerId).GetGroup();
                         // The translated text must contain a {0} placeholder for the axis name.
                         message = string.Format(_globalization.GetTranslatedText("ID_MotorModule_Double_Msg_Full_Capacity", _globalization.GetCurrentCulture(), true), axis.GetName());
                     }
