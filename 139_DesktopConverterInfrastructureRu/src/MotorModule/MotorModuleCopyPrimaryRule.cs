@@ -70,14 +70,19 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 			if (graph == null) throw new ArgumentNullException(nameof(graph));
 			var createdDevices = changeSet.CreatedDevices
 					.Where(d => d.DeviceType.DeviceTypeId == MotorModuleDeviceType.SizerDeviceTypeId.ToString());
+			var removedDevices = changeSet.RemovedDevices
+					.Where(d => d.Device.DeviceType.DeviceTypeId == MotorModuleDeviceType.SizerDeviceTypeId.ToString())
+					.Select(d => d.Device);
 
-			// This loop walks every created device, including ones that When skipped, and only
-			// repeats the empty-container check.
-			foreach (var device in createdDevices)
+			// This loop walks the created devices that were not also removed, and repeats the
+			// conditions checked in When.
+			foreach (var device in createdDevices.Except(removedDevices))
 			{
 				var momoContainer = device.GetContainers().FirstOrDefault(c => c.ContainerType == "MotorModule");
 				var momoArtContainerEmpty = momoContainer is null || !momoContainer.GetArticles().Any();
-				if (momoArtContainerEmpty)
+				var hasDataFromMfLib = device.GetAllProperties().Any(p => p.Key == "OrdNmb_Basetype" && !string.IsNullOrEmpty(p.Value));
+				var hasDuplicateConnection = new LogicalConnectionWrapper(device, LogicalConnectionGuids.DoubleMotorModuleConnection).HasConnections();
+				if (hasDataFromMfLib && momoArtContainerEmpty && !hasDuplicateConnection)
 				{
 					// The container is read from the graph device, not the change-set device, so
 					// the article is stored in the live graph.
