@@ -161,8 +161,8 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
         var converterConseq = ExtractConverterConfigurationConsequences.ExtractDimensioningData(configuration?.ConfigConsequence);
         var updateNeeded4BaseTypeInformation = IsUpdateNeeded4FreqConvBaseTypeInformation(baseTypeInformation);
         var orderNumbersForProducts = ArticleSerializationHelper.GetArticlesWithQuantities(configuration?.OrderNumbers);
-        // This call dereferences configuration.ConfigConsequence without a null check.
-        var isDeleteNeeded4FreqConvNonConfigDqArticles = IsDeleteNeeded4FreqConvNonConfigDqArticles(configuration);
+        // This call dereferences configuration.ConfigConsequence, so it only runs for a non-null configuration.
+        var isDeleteNeeded4FreqConvNonConfigDqArticles = configuration != null && IsDeleteNeeded4FreqConvNonConfigDqArticles(configuration);
         var updateNeeded4Articles = ArticleSerializationHelper.CheckIfUpdateNeeded4Articles(_frequencyConverter, orderNumbersForProducts);
         var updateNeeded4DqContainer = IsUpdateNeeded4FreqConvDqContainer(converterConseq);
         // The command, and the undo entry it creates, is only issued when at least one part
@@ -382,6 +382,7 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
 
     private void SetUpdatedArticlesInTransaction(UpdatedDeviceArticles updatedDeviceArticles, IGraph graphAccessor)
     {
+        if (updatedDeviceArticles == null) return;
         var writableDevice = graphAccessor.GetWriter(_frequencyConverter);
         if (writableDevice == null) return;
 
@@ -568,13 +569,13 @@ public class FrequencyConverter : IFrequencyConverter, IExpanderStateStoreDevice
                     _frequencyConverter, FrequencyConverterStoragePropertyNames.FreqConvOperatingAt0HzError,
                     validationResult.DimensioningState.Load.Ok_Converter_OperatingAt0Hz == false)
             };
-            // Adjusted rated power is only written when present; no Remove is queued for it here,
-            // unlike the values below.
+            // A null value removes its key instead of leaving an older value in place, so
+            // GetValidationResult reads it back as null.
             if (validationResult.AdjustedRatedPower != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
                                      _frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedRatedPower, (double)validationResult.AdjustedRatedPower));
-            // A null value removes its key instead of leaving an older value in place, so
-            // GetValidationResult reads it back as null.
+            else
+                writeChanges.Add(PersistentStorageChange.Remove(_frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedRatedPower));
             if (validationResult.AdjustedMaxCurrent != null)
                 writeChanges.Add(PersistentStorageChange.SetValue(
                                      _frequencyConverter, FrequencyConverterStoragePropertyNames.AdjustedMaxCurrent, (double)validationResult.AdjustedMaxCurrent));
