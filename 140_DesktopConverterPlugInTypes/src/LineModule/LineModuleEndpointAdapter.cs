@@ -26,17 +26,16 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
     /// <inheritdoc/>
     protected override IEnumerable<DriveCliqEndpoint> GetEndpoints(IReadOnlyDevice accessor)
     {
-        // Materialized so the same line module endpoints can be handed to the VSM step, which
-        // pairs VSMs with them by index.
+        // Materialized so the line module endpoints are created once.
         var lineModuleEndpoints = CreateLineModuleEndpoints(accessor).ToArray();
         foreach (var endpoint in lineModuleEndpoints)
         {
             yield return endpoint;
         }
 
-        // VSM endpoints come after the line module endpoints because each one takes its group id
-        // from the line module endpoint at the same position.
-        var vsmEndpoints = CreateVsmEndpoints(accessor, lineModuleEndpoints).ToArray();
+        // VSM endpoints come after the line module endpoints; each one takes its group id from the
+        // line module store at the same position.
+        var vsmEndpoints = CreateVsmEndpoints(accessor).ToArray();
         foreach (var endpoint in vsmEndpoints)
         {
             yield return endpoint;
@@ -96,17 +95,20 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
         }
     }
 
-    private IEnumerable<DriveCliqEndpoint> CreateVsmEndpoints(IReadOnlyDevice lineModule, DriveCliqEndpoint[] lineModuleEndpoints)
+    private IEnumerable<DriveCliqEndpoint> CreateVsmEndpoints(IReadOnlyDevice lineModule)
     {
         var config = new LineModuleConfig();
         config.Restore(lineModule);
         // Only stores whose subtype parses as a VSM10 config item type count; the others are left
         // out.
         var vsmStores = config.Config.Where(x => x.Properties.SubType.As<ConfigItemType>() is { } type && type.IsVSM10()).ToArray();
+        // Line module stores in series order, including those without an article.
+        var lineModuleStores = config.Config.Where(x => x.ContainerType == "LineModule").Take(1)
+            .Concat(config.Config.Where(x => x.ContainerType == "AdditionalPrimaryContainer")).ToArray();
 
-        // The i-th VSM store is paired with the i-th line module endpoint, so both lists must be
-        // in the same series order and of the same length or more.
-        for (var i = 0; i < vsmStores.Length; i++)
+        // The i-th VSM store is paired with the i-th line module store, both in the same series
+        // order; VSM stores without a matching line module store are left out.
+        for (var i = 0; i < vsmStores.Length && i < lineModuleStores.Length; i++)
         {
             var store = vsmStores[i];
             var orderNumber = GetVsmOrderNumber(store);
@@ -114,9 +116,8 @@ public sealed class LineModuleEndpointAdapter : DriveCliqEndpointAdapterBase<IRe
             if (!string.IsNullOrEmpty(orderNumber))
             {
                 var projectPath = ProjectPathHelper.GetProjectPath(lineModule.GetGroup(), lineModule.GetName(), EndpointDevice.VSM10.ToString());
-                // Index pairing: with 3 VSM stores and only 2 line module endpoints, i = 2 is out
-                // of range.
-                var lmId = lineModuleEndpoints[i].Id;
+                // Index pairing with the line module store at the same position.
+                var lmId = lineModuleStores[i].Id;
 
                 yield return new DriveCliqEndpoint
                 {
