@@ -296,6 +296,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
         /// </summary>
         private void SetUpdatedArticlesInTransaction(UpdatedDeviceArticles updatedDeviceArticles, IDevice writableDevice, LineModuleConfig lmConfig)
         {
+            if (updatedDeviceArticles == null) return;
             var primaryOrderNumber = lmConfig.GetPrimaryOrderNumber();
             var aimOrderNumber = lmConfig.GetAimOrderNumber();
             var vsmOrderNumber = lmConfig.GetVsmOrderNumber();

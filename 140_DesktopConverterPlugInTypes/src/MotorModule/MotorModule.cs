@@ -227,10 +227,11 @@ public class MotorModule : IMotorModule
             PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_OperatingAt0HzError, !validationResult.DimensioningStatus.Load.Ok_Converter_OperatingAt0Hz)
         };
 
-        // Unlike the other optional values, a missing adjusted rated power is not removed. A value
-        // from an earlier result survives and is read back with the new one.
-        if (validationResult.AdjustedRatedPower.HasValue)
-            dataToBeStored.Add(PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_AdjustedRatedPower, validationResult.AdjustedRatedPower.Value));
+        // Like the other optional values, a missing adjusted rated power is removed, so a value
+        // from an earlier result is not read back with the new one.
+        dataToBeStored.Add(validationResult.AdjustedRatedPower.HasValue
+            ? PersistentStorageChange.SetValue(_readOnlyDevice, PersistencyId_AdjustedRatedPower, validationResult.AdjustedRatedPower.Value)
+            : PersistentStorageChange.Remove(_readOnlyDevice, PersistencyId_AdjustedRatedPower));
         
         // Each optional value is either set or removed. This keeps a stale number from an earlier
         // validation from being read back.
@@ -708,7 +709,7 @@ public class MotorModule : IMotorModule
     }
     
     /// <summary>
-    /// The partner's first logical connection is disconnected before this side's links are dropped.
+    /// The partner's first DMM logical connection is disconnected before this side's links are dropped.
     /// This assumes that connection is the DMM link back to this device.
     /// </summary>
     private void RemoveDMMLogicalConnectionsInTransaction(IGraph graphAccessor)
@@ -717,7 +718,7 @@ public class MotorModule : IMotorModule
         {
             var target = _dmmConnections.GetConnections().FirstOrDefault().Target.Id;
             ((IReadOnlyDevice)graphAccessor.GetDevice(target)!)
-                .GetLogicalConnections().FirstOrDefault()?.Disconnect();
+                .GetLogicalConnections(LogicalConnectionGuids.DoubleMotorModuleConnection).FirstOrDefault()?.Disconnect();
             _dmmConnections.DisconnectAll();
 
             _graphChangeDispatcher.Dispatch(new DmmConnectionCreatedOrRemoved(graphAccessor, _readOnlyDevice, null));
@@ -854,16 +855,17 @@ public class MotorModule : IMotorModule
     }
 
     /// <summary>
-    /// Only the entry whose DeviceId matches this device is applied. If none matches, a null is
-    /// passed on and dereferenced.
+    /// Only the entry whose DeviceId matches this device is applied. If none matches, nothing is
+    /// changed.
     /// </summary>
     public void SetUpdatedArticles(IEnumerable<UpdatedDeviceArticles>? updatedArticles)
     {
         var command = new SizerCommand("Sizer_ID_Command_RepairConfiguration", graphAccessor =>
         {
-            if (updatedArticles?.Any() == true)
+            var deviceArticles = updatedArticles?.FirstOrDefault(x => x.DeviceId == Id);
+            if (deviceArticles != null)
             {
-                SetUpdatedArticlesInTransaction(updatedArticles.FirstOrDefault(x => x.DeviceId == Id)!, graphAccessor);
+                SetUpdatedArticlesInTransaction(deviceArticles, graphAccessor);
             }
         });
 
