@@ -143,6 +143,12 @@ namespace Desktop.Converter.UI.Backend.Common.Controllers
         {
             bool hasChanges = false;
 
+            // Without an axis or a converter there are no settings to read.
+            if (_axis is null || _converter is null)
+            {
+                return;
+            }
+
             // Control modes:
             IEnumerable<ControlMode> availableControlModes = _axis!.GetSupportedControlModes().ToArray();
             ControlMode controlMode = _axis.GetSelectedControlMode();
