@@ -219,7 +219,7 @@ public class ConfigureMotorWithFreqConvSeriesIdController : IController
         // base type is known.
         if (_motorConfigurationContext.StartConfigState == SearchServiceState.ServiceSucceeded && _motorBasetypeInformation != null)
         {
-            MotorBaseTypeInformation = _motorBasetypeInformation;
+            MotorBaseTypeInformationChanged?.Invoke(this, EventArgs.Empty);
 
         }
 
