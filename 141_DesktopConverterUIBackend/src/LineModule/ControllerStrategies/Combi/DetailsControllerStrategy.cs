@@ -101,7 +101,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
             _userSelectionOnBasetypeList = false;
             _lineModuleConfigInputBuilderFactory = detailsStrategyParameters.LineModuleConfigInputBuilderFactory;
             // Null when there is no DC link or it has no line modules. GetInputData guards most
-            // uses with ?., but the parallel connection count at the end does not.
+            // uses with ?., including the parallel connection count at the end.
             _lineModule = _dcLink?.GetLineModules().FirstOrDefault();
             _motorModuleDataForLineModuleCombiFactory = detailsStrategyParameters.MotorModuleDataForLineModuleCombiFactory;
             _cpuPulseFrequencyLimitForConverterFactory = detailsStrategyParameters.CpuPulseFrequencyLimitForConverterFactory;
@@ -236,7 +236,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Combi
             return new GetLineModuleDetailsInput(orderNumber, lineModuleData, selectedProductFamily,
                     optionsInputBuilder, dcLinkDataInput, cableDataForMotorModuleProvider, userSelectionOnBasetypeList,
                     assignedAxes, true, true, lineModuleInitialSelectionSettings,
-                    axisValidationInput, baseTypeChanged, cpuPulseFrequencyLimit, _lineModule.GetNumberOfParallelConnections());
+                    axisValidationInput, baseTypeChanged, cpuPulseFrequencyLimit, _lineModule?.GetNumberOfParallelConnections() ?? 1);
         }
         /// <summary>
         /// Ready only once a slot assignment has been supplied through SetOrderNumberToShowDetails.
