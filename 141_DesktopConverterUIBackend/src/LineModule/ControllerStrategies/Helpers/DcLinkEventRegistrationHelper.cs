@@ -97,8 +97,8 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
                                      .SelectMany(x => x.GetNotifications())
                                      .Where(y => y.NotificationId == 80021);
 
-         // One notification may report both a created and a removed object. Both handlers run, and
-         // each acts only on the first change of its own kind.
+         // One notification may report both a created and a removed object. Both handlers run; creation
+         // registers every created object, removal acts only on the first removed one.
          foreach (var notification in relevantNotifications)
          {
             HandleBrakingModuleCreation(notification);
@@ -108,17 +108,19 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies.Helpers
 
       private void HandleBrakingModuleCreation(Notification notification)
       {
-         // Only the first created object in each notification is registered; any further creations
-         // in the same notification are ignored.
-         var changedObject =
-            notification.AdditionalInfo?.ObjectExistenceChanges.FirstOrDefault(x => x.ChangeType == ObjectChangeType.Created);
+         // Every created object in each notification is registered.
+         var changedObjects =
+            notification.AdditionalInfo?.ObjectExistenceChanges.Where(x => x.ChangeType == ObjectChangeType.Created);
 
-         if (changedObject is null)
+         if (changedObjects is null)
          {
             return;
          }
 
-         _changeObserver.Register(_notifiable, changedObject.ChangedObjectId, _brakingModuleNotifications);
+         foreach (var changedObject in changedObjects)
+         {
+            _changeObserver.Register(_notifiable, changedObject.ChangedObjectId, _brakingModuleNotifications);
+         }
       }
 
       private void HandleBrakingModuleRemoval(Notification notification)
