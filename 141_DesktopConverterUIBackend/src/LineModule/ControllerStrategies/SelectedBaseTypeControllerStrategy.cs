@@ -98,8 +98,8 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
       
       public override GetLineModuleDetailsInput GetInputData()
       {
-         // Null when the DC link has no line modules. Most reads below then fall back to null or
-         // empty, but the last argument of the returned input dereferences it without a check.
+         // Null when the DC link has no line modules. The reads below then fall back to null,
+         // empty or default values.
          var lineModule = GetConverter() as ILineModule;
 
          var selectedBaseTypeOrderNumber = lineModule?.GetSelectedBaseTypeOrderNumber();
@@ -176,7 +176,7 @@ namespace Desktop.Converter.UI.Backend.LineModule.ControllerStrategies
          return new GetLineModuleDetailsInput(selectedBaseTypeOrderNumber, lineModuleData, selectedBaseTypeProductFamily,
                                               configInputBuilder, dcLinkDataInput, null, false, assignedAxes, false, false, moMoData4Combi,
                                               axisValidationInputForDetails, false, cpuForExpansion,
-                                              numberOfParallelConnections: lineModule!.GetNumberOfParallelConnections());
+                                              numberOfParallelConnections: lineModule?.GetNumberOfParallelConnections() ?? 1);
       }
 
       public override void RegisterForEvents()
