@@ -782,14 +782,12 @@ namespace Desktop.Converter.UI.Frontend.Common.Models
         private string GetLimitTooltip(PulseFrequencyRequirements pulseFrequencyLimits, string pulseFrequencyLimitRange,
             string pulseFrequencyUnit, UnitId unitId)
         {
-            // Only a full "without config" range (both ends) or a CPU maximum gives a reference
-            // range for the tooltip; otherwise no limit tooltip is produced at all.
-            if (pulseFrequencyLimits is { MinPulseFrequencyWithoutConfig: not null, MaxPulseFrequencyWithoutConfig: not null } or
-                { MaxPulseFrequencyByCpu: not null })
+            // Only a full "without config" range (both ends) gives a reference range for the
+            // tooltip; otherwise no limit tooltip is produced at all.
+            if (pulseFrequencyLimits is { MinPulseFrequencyWithoutConfig: not null, MaxPulseFrequencyWithoutConfig: not null })
             {
-                // Called whenever the guard passes, including the CPU-only case, so both "without
-                // config" ends are read here even when only MaxPulseFrequencyByCpu was checked as
-                // present.
+                // Called whenever the guard passes, so both "without config" ends are present
+                // here.
                 var rangeWithoutConfig = BuildPulseFreqLimitRangeWithoutConfig(pulseFrequencyLimits, unitId);
                 // The branches go by which source narrowed the range: config only, CPU only, both,
                 // or neither with only the config and CPU sub-ranges known. Order matters, because
