@@ -155,9 +155,9 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 
 		private void RefreshDimSpecs()
 		{
-			// Set through the field, so no change notification is raised for
-			// IsLowVoltageSupplySystem. The view only sees it if it reads the property afterwards.
-			_isLowVoltageSupplySystem = Controller.GetIsLowVoltageSupplySystem();
+			// Set through the property, so a change notification is raised for
+			// IsLowVoltageSupplySystem when the value changes.
+			IsLowVoltageSupplySystem = Controller.GetIsLowVoltageSupplySystem();
 
 			ConverterDimSpecs existingDimSpecs = Controller.GetDimSpecs();
 			ConverterDimSpecs dimSpecsInViewModel = new ConverterDimSpecs(_isIGBTLowOutputFreqChecked, _isIGBTServiceLifeChecked);
