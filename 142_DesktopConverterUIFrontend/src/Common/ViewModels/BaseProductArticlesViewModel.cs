@@ -35,8 +35,8 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 			}
 
 			ProductFamily = _controller.ProductArticlesInformation.ProductFamily;
-			// ProductNumbers is derived from this object but has no setter of its own. No change
-			// notification is raised for ProductNumbers when this is assigned.
+			// ProductNumbers is derived from this object but has no setter of its own. Its change
+			// notification is raised by the ProductArticlesInfo setter when this is assigned.
 			ProductArticlesInfo = _controller.ProductArticlesInformation;
 		}
 
@@ -81,6 +81,7 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 			set
 			{
 				SetProperty(ref _productArticlesInfo, value);
+				OnPropertyChanged(nameof(ProductNumbers));
 			}
 		}
 
