@@ -241,18 +241,17 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 				case SearchServiceState.Initial:
 				case SearchServiceState.Pending:
 					IsPending = true;
-					// ErrorOccurred is changed through its field in every branch, so no
-					// PropertyChanged is raised for it. A view bound to it only sees the new value
-					// when something else raises the notification.
-					_errorOccurred = false;
+					// ErrorOccurred is changed through its property in every branch, so bindings
+					// to it are notified by this handler.
+					ErrorOccurred = false;
 					break;
 				case SearchServiceState.ServiceFailed:
 					IsPending = false;
-					_errorOccurred = true;
+					ErrorOccurred = true;
 					break;
 				default:
 					IsPending = false;
-					_errorOccurred = false;
+					ErrorOccurred = false;
 					break;
 			}
 

@@ -341,19 +341,19 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 				case SearchServiceState.Pending:
 					BaseTypeListIsBusy = true;
 					IsPending = true;
-					// The error flag changes through its field in every branch, so bindings to
-					// ErrorOccured are not notified by this handler.
-					_errorOccurred = false;
+					// The error flag changes through its property in every branch, so bindings to
+					// ErrorOccured are notified by this handler.
+					ErrorOccured = false;
 					break;
 				case SearchServiceState.ServiceFailed:
 					BaseTypeListIsBusy = false;
 					IsPending = false;
-					_errorOccurred = true;
+					ErrorOccured = true;
 					break;
 				default:
 					BaseTypeListIsBusy = false;
 					IsPending = false;
-					_errorOccurred = false;
+					ErrorOccured = false;
 					// UpdateContent runs after the busy and pending flags have been cleared, so
 					// derived code sees the list as no longer busy.
 					UpdateContent();
