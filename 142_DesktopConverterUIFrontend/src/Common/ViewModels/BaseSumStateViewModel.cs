@@ -25,8 +25,13 @@ public class BaseSumStateViewModel : BindableBase, IViewModel
     private ImageSource _detailDimensioningStateIcon = new BitmapImage();
     private readonly ISizerDesktopGlobalization _globalization;
     private bool _dimensioningStateIsError;
+    private ImageSource _bugIcon = new BitmapImage();
 
-    public ImageSource BugIcon { get; private set; } = new BitmapImage();
+    public ImageSource BugIcon
+    {
+        get => _bugIcon;
+        private set => SetProperty(ref _bugIcon, value);
+    }
 
     protected BaseSumStateViewModel(BaseSumStateController controller, ISizerDesktopGlobalization globalization)
     {
