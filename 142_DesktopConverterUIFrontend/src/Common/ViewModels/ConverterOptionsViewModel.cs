@@ -45,8 +45,8 @@ public abstract class ConverterOptionsViewModel : BaseOptionsViewModel
 
     protected override bool IsAvailableInDatabase()
     {
-        // No null check follows GetConverterDataChecker here, so a null checker throws, unlike in
+        // Any null along the chain gives false rather than throwing, as in
         // IsBaseTypeSelected.
-        return _axis is not null && ConverterDataFactory?.GetConverterDataChecker(_axis.Id).IsAvailableInDatabase() == true;
+        return _axis is not null && ConverterDataFactory?.GetConverterDataChecker(_axis.Id)?.IsAvailableInDatabase() == true;
     }
 }
