@@ -142,8 +142,8 @@ namespace Desktop.Converter.UI.Frontend.Common.ViewModels
 
         private void UpdateConverterSettings()
         {
-            // Written to the field directly, so no change notification is raised for this flag.
-            _isLowVoltageSupplySystem = Controller.GetIsLowVoltageSupplySystem();
+            // Set through the property so that bound views are notified of the change.
+            IsLowVoltageSupplySystem = Controller.GetIsLowVoltageSupplySystem();
             UpdateControlMode();
             UpdatePulseFrequency();
         }
