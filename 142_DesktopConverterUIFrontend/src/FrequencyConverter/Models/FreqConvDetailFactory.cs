@@ -752,7 +752,7 @@ public class FreqConvDetailFactory : BaseDetailFactory
                 details.Add(GetModelForPulseFrequency(_detailsResult.CatalogData.PulseFrequency?.Value,
                        _detailsResult.CatalogData.PulseFrequencyLimits,
                        _detailsResult.CompleteDimensioningData.ConverterPulseFrequencyData,
-                       (_detailsResult.CompleteDimensioningData.DimensioningStatus as FreqConvDimensioningStatus)!.Ok_PulseFrequency,
+                       (_detailsResult.CompleteDimensioningData.DimensioningStatus as FreqConvDimensioningStatus)?.Ok_PulseFrequency ?? ValidationResult.Irrelevant,
                        _detailsResult.CompleteDimensioningData.DeratingFactors.Reason.HasFlag(DeratingReason.PulseFrequency)));
             }
         }
