@@ -414,7 +414,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                             _controllerStrategy.Result?.CustomBrakingResistorSelected switch
                             {
                                 true => detailFactory.GetBrakingChopperProductDetailsSuitabilityData(_showBrakingResistorDetails),
-                                false => detailFactory.GetBrakingResistorProductDetailsSuitabilityData(_showBrakingResistorDetails)
+                                _ => detailFactory.GetBrakingResistorProductDetailsSuitabilityData(_showBrakingResistorDetails)
                             });
                         break;
                     case "Converter":
