@@ -105,13 +105,14 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             }            
 
             // Cleared first so that a pending or failed request leaves the list null rather than
-            // showing stale entries from an earlier result. No property change is raised for
-            // DeveloperInfos, so the view sees the new list only if it reads it again.
+            // showing stale entries from an earlier result. A property change is raised for
+            // DeveloperInfos, so the bound view reads the new list.
             DeveloperInfos = null;
             if (!_controller.DeveloperInfoInformation.Pending && !_controller.DeveloperInfoInformation.ErrorOccurred)
             {
                 DeveloperInfos = _controller.DeveloperInfoInformation.DeveloperInfo.GetDeveloperInfos();
             }
+            OnPropertyChanged(nameof(DeveloperInfos));
        }
 
         private bool OnOkCanExecute()
