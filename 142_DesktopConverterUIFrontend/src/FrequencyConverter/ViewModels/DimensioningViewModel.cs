@@ -211,9 +211,9 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
             OpenSearchDialogCommand = new DelegateCommand(OnOpenSearchDialog, OnOpenSearchDialogCanExecute);
 
             BaseTypeListViewModel.ServoSolutionChanged += OnServoSolutionChanged;            
-            // Here IsServoMotor is set to IsOverloadCurrentNeeded(), while OnServoSolutionChanged
-            // sets it to its negation; the two paths give opposite values for the same motor data.
-            IsServoMotor = _motorData4ConverterDimensioningFactory.GetMotorData4ConverterDimensioning(_axis.Id).IsOverloadCurrentNeeded();
+            // Here IsServoMotor is set to the negation of IsOverloadCurrentNeeded(), the same value
+            // that OnServoSolutionChanged computes from the motor data.
+            IsServoMotor = !_motorData4ConverterDimensioningFactory.GetMotorData4ConverterDimensioning(_axis.Id).IsOverloadCurrentNeeded();
 
             ((SelectedBaseTypeViewModel)SelectedBaseTypeViewModel).SelectionChanged += OnSelectionChanged;
             ((BaseTypeListViewModel)BaseTypeListViewModel).SelectionChanged += OnListSelectionChanged;
