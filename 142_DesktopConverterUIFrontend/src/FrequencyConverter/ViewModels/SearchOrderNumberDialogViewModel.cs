@@ -291,8 +291,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.ViewModels
                         if (_searchOrderNumberDialogControllerStrategy.Result?.IsInputValid == true &&
                             _freqConvBaseTypeData != null && _freqConvConfiguration != null)
                         {
-                            if (_configureMotorWithFreqConvSeriesIdController.IsMotorSelected &&
-                                !_configureMotorWithFreqConvSeriesIdController.IsMotorSelected)
+                            if (_configureMotorWithFreqConvSeriesIdController.IsMotorSelected)
                             {
                                 IsSearching = true;
                                 _configureMotorWithFreqConvSeriesIdController.ConfigureMotor(_freqConvBaseTypeData.SeriesId);
