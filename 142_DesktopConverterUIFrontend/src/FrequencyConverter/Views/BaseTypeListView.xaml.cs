@@ -90,6 +90,11 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
         {
             _filterCanvasWindow = Window.GetWindow(FilterCanvas);
 
+            IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            IsKeyboardFocusWithinChanged += MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
+
             if (_filterCanvasWindow != null)
             {
                 _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
@@ -99,8 +104,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
 
         /// <summary>
         /// Unsubscribes from the window so a closed view is not kept alive by the window's event
-        /// lists; the handler also detaches itself, so a later Loaded re-attaches to the window but
-        /// no longer to this cleanup.
+        /// lists; a later Loaded re-attaches to the window and this cleanup runs again on unload.
         /// </summary>
         private void FilterCanvas_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -111,8 +115,6 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
             }
 
             _filterCanvasWindow = null;
-
-            FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
         }
 
         /// <summary>
@@ -141,10 +143,7 @@ namespace Desktop.Converter.UI.Frontend.FrequencyConverter.Views
             MyBaseTypeListView.IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
             FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
             
-            // Removing Loaded and Unloaded here means a view that is unloaded and then reloaded
-            // gets no window subscriptions or focus handling again.
-            Loaded -= BaseTypeListView_Loaded;
-            Unloaded -= BaseTypeListView_Unloaded;
+            // Loaded re-attaches the focus handling when the view is shown again.
         }
 
         /// <summary>

@@ -32,6 +32,12 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
             // The window is only known after loading; if the control is not hosted in a window no
             // handlers are attached.
             _filterCanvasWindow = Window.GetWindow(FilterCanvas);
+
+            IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            IsKeyboardFocusWithinChanged += MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
+
             if (_filterCanvasWindow != null)
             {
                 // Cleanup of the handlers will be done in FilterCanvas_Unloaded
@@ -65,10 +71,6 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
             // Cleared so a later Loaded fetches the current window and no stale window is kept
             // referenced.
             _filterCanvasWindow = null;
-
-            // Detaching itself means the handlers are not reattached on a second load, because the
-            // constructor only subscribes once.
-            FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
         }
 
         private void FilterCanvasWindowSizeChanged(object sender, SizeChangedEventArgs e)
@@ -87,10 +89,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views
             // constructor.
             MyBaseTypeListView.IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
             FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
-            // After unloading, Loaded and Unloaded are detached, so a reloaded control no longer
-            // rewires the window handlers.
-            Loaded -= BaseTypeListView_Loaded;
-            Unloaded -= BaseTypeListView_Unloaded;
+            // Loaded re-attaches the focus handling when the view is shown again.
         }
 
         private void FilterPopup_IsKeyboardFocusWithinChanged(object sender, DependencyPropertyChangedEventArgs e)

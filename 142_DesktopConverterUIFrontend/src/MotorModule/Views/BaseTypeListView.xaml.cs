@@ -47,6 +47,12 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
             // load rather than in the constructor; it stays null when the view is not hosted in a
             // window.
             _filterCanvasWindow = Window.GetWindow(FilterCanvas);
+
+            this.IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            this.IsKeyboardFocusWithinChanged += MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
+
             if (_filterCanvasWindow != null)
             {
                 _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
@@ -56,7 +62,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
 
         /// <summary>
         /// Detaches from the window so it does not keep this view alive after the canvas leaves the
-        /// tree; unhooking itself means a later reload does not reattach this handler.
+        /// tree; a later reload attaches to the window again and this runs again on unload.
         /// </summary>
         private void FilterCanvas_Unloaded(object sender, RoutedEventArgs e)
         {
@@ -67,7 +73,6 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
             }
 
             _filterCanvasWindow = null;
-            FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
         }
 
         /// <summary>
@@ -93,16 +98,12 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Views
         }
 
         /// <summary>
-        /// Loaded is also removed here, so after the first unload a reloaded view does not
-        /// subscribe to the window again.
+        /// Loaded re-attaches the focus handling when the view is shown again.
         /// </summary>
         private void BaseTypeListView_Unloaded(object sender, RoutedEventArgs e)
         {
             this.IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
             FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
-
-            Loaded -= BaseTypeListView_Loaded;
-            Unloaded -= BaseTypeListView_Unloaded;
         }
 
         /// <summary>

@@ -57,6 +57,12 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views.Combi
             // rather than in the constructor. If there is no window, the popup is never
             // repositioned.
             _filterCanvasWindow = Window.GetWindow(FilterCanvas);
+
+            IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            IsKeyboardFocusWithinChanged += MyBaseTypeListView_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
+
             if (_filterCanvasWindow != null)
             {
                 _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
@@ -77,7 +83,6 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views.Combi
             }
 
             _filterCanvasWindow = null;
-            FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
         }
 
         private void TriggerRecalculationOfTheFilterPopUpPosition()
@@ -105,9 +110,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Views.Combi
             MyBaseTypeListView.IsKeyboardFocusWithinChanged -= MyBaseTypeListView_IsKeyboardFocusWithinChanged;
             FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
 
-            // After this runs, a later reload no longer re-attaches the window handlers.
-            Loaded -= BaseTypeListView_Loaded;
-            Unloaded -= BaseTypeListView_Unloaded;
+            // Loaded re-attaches the focus handling when the view is shown again.
         }
 
         private void FilterPopup_IsKeyboardFocusWithinChanged(object sender, DependencyPropertyChangedEventArgs e)
