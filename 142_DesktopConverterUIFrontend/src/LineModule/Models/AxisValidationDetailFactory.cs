@@ -127,7 +127,7 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
         List<SuitabilityDetailModel> outputFrequencies = [];
 
         // The continuous output frequency row appears only when that value exists. The max-speed
-        // row below is always added.
+        // row below is added whenever frequency data exists.
         if (detailsResult.Frequencies?.OutputFrequencyContinuous.HasValue == true)
         {
             var model = GetModelForOutputFrequency("ID_OutputFrequencyAtContinuous",
@@ -143,8 +143,12 @@ public sealed class AxisValidationDetailFactory(bool isPending, bool errorOccurr
             outputFrequencies.Add(model);
         }
 
-        // Frequencies is used here without a null check, unlike the conditional access above, so
-        // it must be set by the time this runs.
+        // Without frequency data the max-speed row is skipped.
+        if (detailsResult.Frequencies == null)
+        {
+            return outputFrequencies;
+        }
+
         var model2 = GetModelForOutputFrequency("ID_OutputFrequencyAtMaxSpeed",
             detailsResult.Frequencies.OutputFrequencyMax, detailsResult.AdjustedData?.MaxOutputFrequency == null ? null : new SZDouble(detailsResult.AdjustedData.MaxOutputFrequency.Value),
             detailsResult.ConverterPulseFrequencyData.PulseFrequencyCatalogData?.MaxOutputFrequency, UnitId.Hz_OC,
