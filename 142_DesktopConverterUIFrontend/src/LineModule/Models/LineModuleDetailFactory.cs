@@ -87,7 +87,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
             _detailsResult?.DimensioningData.LineModulePowerData?.MaxPower,
             _detailsResult?.DimensioningData.LineModuleAdjustedData.MaxPower,
             UnitGroupId.UnitGroupPower, dimensioningStatus.Power.Ok_LineModule_Power_Max, showDetails,
-            dimensioningStatus.DeratingFactors.Factor4Continuous));
+            dimensioningStatus.DeratingFactors.Factor4Max));
 
         result.Add(GetModelForAdjustedData("ID_LineModuleSuitability_ContinuousRegenerativePower",
             _detailsResult?.DimensioningData.LineModulePowerData?.ContinuousPowerRegenerative,
@@ -96,7 +96,7 @@ public class LineModuleDetailFactory : BaseDetailFactory
             dimensioningStatus.Power.Ok_LineModule_Power_ThermalRegenerative, showDetails,
             dimensioningStatus.DeratingFactors.Factor4Continuous));
         
-        // Unlike the three power rows above, the regenerative max row passes Factor4Max rather
+        // Like the max power row above, the regenerative max row passes Factor4Max rather
         // than Factor4Continuous as its derating factor.
         result.Add(GetModelForAdjustedData("ID_LineModuleSuitability_MaxRegenerativePower",
             _detailsResult?.DimensioningData.LineModulePowerData?.MaxPowerRegenerative,
