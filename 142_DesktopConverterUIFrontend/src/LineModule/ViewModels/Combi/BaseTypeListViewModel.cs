@@ -325,14 +325,18 @@ public class BaseTypeListViewModel : BaseBaseTypeListViewModel, IDisposable
                 break;
             case SearchServiceState.ServiceSucceeded:
                 // An empty result is shown as an error with the no-converter text. The filter and
-                // motor links are hidden in that case and are not turned back on anywhere in this
-                // class.
+                // motor links are hidden in that case; the filter link is shown again once a result
+                // has types.
                 if (BaseTypeListController?.FindSuitableSolutionsResult == null || !BaseTypeListController.FindSuitableSolutionsResult.BaseTypeSolutions.Any())
                 {
                     ErrorMessageIsVisible = true;
                     ErrorMessage = NoConverterAvailable;
                     IsFilterLinkVisible = false;
                     MotorLinkIsVisible = false;
+                }
+                else
+                {
+                    IsFilterLinkVisible = true;
                 }
 
                 break;
