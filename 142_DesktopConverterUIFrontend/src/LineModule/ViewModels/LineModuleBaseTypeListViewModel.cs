@@ -308,6 +308,10 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                         IsFilterLinkVisible = false;
                         MotorLinkIsVisible = false;
                     }
+                    else
+                    {
+                        IsFilterLinkVisible = true;
+                    }
                     break;
             }
         }
