@@ -113,7 +113,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                 // DimSpecsChanged and re-enter RefreshSpecs.
                 if (!_selectedTransformerWindingIndex.Equals(value))
                 {
-                    if (SetProperty(ref _selectedTransformerWindingIndex, value))
+                    if (SetProperty(ref _selectedTransformerWindingIndex, value) && value >= 0)
                     {
                         // The index must be valid for the current TransformerWindings list;
                         // RefreshSelection only assigns indexes found by IndexOf, so -1 is never
@@ -132,7 +132,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             {
                 if (!_selectedParallelConnectionIndex.Equals(value))
                 {
-                    if (SetProperty(ref _selectedParallelConnectionIndex, value))
+                    if (SetProperty(ref _selectedParallelConnectionIndex, value) && value >= 0)
                     {
                         UpdateNumberOfParallelConnections(ParallelConnections[_selectedParallelConnectionIndex]);
                     }
