@@ -100,8 +100,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                                                                             ISizerGlobalization globalization,
                                                                             CultureInfo cultureInfo)
         {
-            // Missing BaseTypeData falls back to zero or default values for most fields, but the
-            // last four arguments read BaseTypeData directly and throw when it is null.
+            // Missing BaseTypeData falls back to zero or default values for the fields.
             return new MotorModuleBaseType4UI(new MotorModuleBaseTypeData(converterDetails.BaseTypeData?.Series,
                     converterDetails.BaseTypeData?.SeriesId ?? 0,
                     converterDetails.BaseTypeData?.SeriesDescription,
@@ -121,10 +120,10 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.Models
                     converterDetails.BaseTypeData?.DimensioningResults,
                     converterDetails.BaseTypeData?.DeratingFactors,
                     converterDetails.BaseTypeData?.Width,
-                    converterDetails.BaseTypeData.IsDoubleMotorModule,
-                    converterDetails.BaseTypeData.IsAssignedDoubleMotorModule,
-                    converterDetails.BaseTypeData.AssignedDeviceId,
-                    converterDetails.BaseTypeData.SeriesNameShort
+                    converterDetails.BaseTypeData?.IsDoubleMotorModule ?? false,
+                    converterDetails.BaseTypeData?.IsAssignedDoubleMotorModule ?? false,
+                    converterDetails.BaseTypeData?.AssignedDeviceId,
+                    converterDetails.BaseTypeData?.SeriesNameShort
                 ),
                 orderNumber ?? converterDetails.OrderNumber,
                 globalization,
