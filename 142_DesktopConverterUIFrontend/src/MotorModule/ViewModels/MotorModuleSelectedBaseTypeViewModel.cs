@@ -226,9 +226,10 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
 
         protected override void UpdateContent()
         {
-            // Clears the list and marks it empty first; UpdateSelectedBaseType resets both only
-            // when a product could be read.
+            // Clears the list and the selection and marks it empty first; UpdateSelectedBaseType
+            // sets them again only when a product could be read.
             _momoBaseTypes.Clear();
+            SelectedBaseType = null;
             ConverterListIsEmpty = true;
             //get selected basetype type from axis
             UpdateSelectedBaseType();
@@ -244,7 +245,7 @@ namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels
         private void UpdateSelectedBaseType()
         {
             // Fix problem with fetching a SGs that contains a broken MotorModule
-            if (!_controllerStrategy.Result.ProductAvailableInDatabase.HasValue) return;
+            if (_controllerStrategy.Result == null || !_controllerStrategy.Result.ProductAvailableInDatabase.HasValue) return;
 
             // Throws if the converter has no IDMLO article, since FirstOrDefault then returns null
             // before OrderNumber is read.
