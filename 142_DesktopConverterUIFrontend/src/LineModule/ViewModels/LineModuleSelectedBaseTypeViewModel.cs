@@ -165,6 +165,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             // Reset first so that with no result the list stays empty and ConverterListIsEmpty
             // stays true.
             BaseTypes = new List<BaseBasetype4UI>();
+            SelectedBaseType = null;
             ConverterListIsEmpty = true;
             if (_controllerStrategy.Result?.OrderNumber != null)
             {
@@ -197,8 +198,7 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
                     ConverterListIsEmpty = false;
                 }
             }
-            // Computed after the branches, so it also reflects a SelectedBaseType left from an
-            // earlier call when no result is present.
+            // Computed after the branches, so it is false when no result is present.
             IsConverterSelected = SelectedBaseType !=null;
             // A missing result counts as no successor.
             IsSuccessorAvailable = _controllerStrategy.Result?.HasSuccessorProduct ?? false;

@@ -153,6 +153,7 @@ public class SelectedBaseTypeViewModel : BaseSelectedBaseTypeViewModel, IDisposa
         // The list is reset first so that, when no product is selected, the view shows an empty
         // list instead of keeping the previous converter.
         BaseTypes = [];
+        SelectedBaseType = null;
         ConverterListIsEmpty = true;
 
         // The list holds at most one entry, the selected converter, built from the strategy
