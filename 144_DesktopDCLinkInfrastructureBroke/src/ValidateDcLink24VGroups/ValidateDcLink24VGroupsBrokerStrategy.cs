@@ -299,8 +299,8 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
             .InvokeWhen(20001, _ => ReRegisterForEvents())
             .InvokeWhen(20002, _ => ReRegisterForEvents());
 
-        // These ids change which objects are relevant. The method re-registers and returns without
-        // raising InputChanged.
+        // These ids change which objects are relevant. The method re-registers, raises InputChanged
+        // and returns.
         if (allNotificationsIds.Select(x => x.NotificationId)
             .Intersect(new[]
             {
@@ -313,6 +313,7 @@ public sealed class ValidateDcLink24VGroupsBrokerStrategy : IBrokerStrategy<Vali
             }).Any())
         {
             ReRegisterForEvents();
+            InputChanged?.Invoke(this, EventArgs.Empty);
             return;
         }
         
