@@ -94,7 +94,7 @@ public sealed class RemoveTerminalAdaptersOnLineModuleDeletion : IGraphManipulat
         // First throws if no removed line module belongs to this DC link; the caller found the
         // link through such a removal, so one exists.
         IReadOnlyDevice lineModule = changeSet.RemovedDevices
-            .Where(dr => dr.Group.Id == dcLink.Id)
+            .Where(dr => dr.Group?.Id == dcLink.Id)
             .Select(dr => dr.Device)
             .Where(device => device.IsLineModule())
             .First();
