@@ -24,19 +24,19 @@ public class UpdateTypeOfConstructionOnMotorModuleDeletionRule : IGraphManipulat
             .Select(x => graph.GetExtensibleGroup(x.Item1));
         foreach (var group in groupsWhereMotorModuleDeleted)
         {
-            // A missing group stops the whole loop with return, so later groups in the same change
-            // set are not updated.
+            // A missing group is skipped, so later groups in the same change set are still
+            // updated.
             if (group is null)
             {
-                return;
+                continue;
             }
 
             var logicalConnections = new LogicalConnectionWrapper(group, LogicalConnectionGuids.DcLinkAxisConnection).GetConnections();
-            // A group without a DC link axis connection also ends processing for all remaining
-            // groups.
+            // A group without a DC link axis connection is also skipped, and the remaining
+            // groups are still processed.
             if (!logicalConnections.Any())
             {
-                return;
+                continue;
             }
 
             // Only the first connection of the group is updated, even when there are several.
