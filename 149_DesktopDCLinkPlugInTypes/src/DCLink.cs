@@ -198,6 +198,7 @@ public partial class DCLink(
                             axisPropertyContainerList.ElementAt(0));
             }
 
+            var assignedConstructions = this.GetAssignedAxesConstructions().ToList();
             string axisId = axisContainers[i].ItemId;
             if (!_axisConnections.IsExists(axisId))
             {
@@ -230,7 +231,7 @@ public partial class DCLink(
             }
 
             var previousLineModuleConstructions =
-                ConstructionHelper.GetSupportedLineModuleConstructions(this.GetAssignedAxesConstructions().ToList());
+                ConstructionHelper.GetSupportedLineModuleConstructions(assignedConstructions);
 
             var currentLineModuleConstructions =
                 ConstructionHelper.GetSupportedLineModuleConstructions(this.GetAssignedAxesConstructions().ToList());
@@ -1889,7 +1890,7 @@ public partial class DCLink(
                     if(consumer.HasTerminalAdapter())
                     {
                         var isAdditional = !PortConfigurationHelpers.IsAdditionalTerminalAdapter(
-                            this._lineModules.FirstOrDefault().Key, dcLink);
+                            this.GetLineModules().FirstOrDefault()?.Id, dcLink);
                         terminalAdapter = new TerminalAdapter(consumer.TerminalAdapterPosition!.Value, isAdditional);
                         if (!isAdditional)
                         {
@@ -1930,7 +1931,7 @@ public partial class DCLink(
             var writer = graph.GetWriter(this.ReadOnlyDCLink)!;
 
             var isAdditional = !PortConfigurationHelpers.IsAdditionalTerminalAdapter(
-                    this._lineModules.FirstOrDefault().Value?.Id, writer);
+                    this.GetLineModules().FirstOrDefault()?.Id, writer);
 
             if(newConsumerGroup is not null)
             {
