@@ -312,10 +312,14 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
         
         foreach (var connection in new LogicalConnectionWrapper(dcLink, LogicalConnectionGuids.DcLinkAxisConnection).GetConnections())
         {
-            // First throws when the fixed data has no entry for an axis connection, so
-            // FixArrangementIssues must return every axis it was given; removing matched entries
-            // leaves only the unmatched ones for the later steps.
-            var orderData = data.First((ArrangementOrderData x) => x.Id == connection.Target.Id);
+            // An axis connection with no entry in the fixed data (no stored position) is skipped;
+            // removing matched entries leaves only the unmatched ones for the later steps.
+            var orderData = data.FirstOrDefault((ArrangementOrderData x) => x.Id == connection.Target.Id);
+            if (orderData == null)
+            {
+                continue;
+            }
+
             WriteArrangementInfo(connection, orderData);
             data.Remove(orderData);
         }
