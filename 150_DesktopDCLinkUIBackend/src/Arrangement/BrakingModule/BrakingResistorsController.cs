@@ -145,6 +145,8 @@ public class BrakingResistorsController : IController, IChangeNotifiable
         _registrationHelper.OnLineModuleCreatedOrRemoved(notifications, _lineModuleNotifications);
         _registrationHelper.OnBrakingModuleCreatedOrRemoved(notifications);
        
+        _lineModules.Clear();
+        _lineModules.AddRange(_dcLink?.GetLineModules()?.ToList() ?? []);
         _brakingModules = _dcLink?.GetBrakingModules();
         // Raised for every notification, whether or not the module list changed.
         ModuleConfigChanged?.Invoke(this, EventArgs.Empty);
