@@ -241,7 +241,7 @@ public sealed class Tst24VControllerStrategy : IControllerStrategyWithResult<Get
             ;
 
         // These changes can add or remove observed objects, so all registrations are rebuilt and
-        // the method returns before InputChanged is raised.
+        // InputChanged is raised before the method returns.
         if (occurredNotifications
             .Select(x => x.NotificationId)
             .Intersect(
@@ -255,11 +255,12 @@ public sealed class Tst24VControllerStrategy : IControllerStrategyWithResult<Get
             ]).Any())
         {
             ReRegisterForEvents();
+            InputChanged?.Invoke(this, EventArgs.Empty);
             return;
         }
 
         // InputChanged is raised even after a re-registration triggered by the InvokeWhen handlers
-        // above; only the listed IDs skip it.
+        // above.
         InputChanged?.Invoke(this, EventArgs.Empty);
     }
 
