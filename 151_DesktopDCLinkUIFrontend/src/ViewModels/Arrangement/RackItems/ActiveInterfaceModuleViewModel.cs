@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.RackItems;
 
 /// <summary>
-/// Rack item view model for an active interface module: stored dimensions in inches are shown in
+/// Rack item view model for an active interface module: stored dimensions in meters are shown in
 /// millimetres and power is shown in kW.
 /// </summary>
 public sealed record ActiveInterfaceModuleViewModel : RackItemViewModel
@@ -19,9 +19,9 @@ public sealed record ActiveInterfaceModuleViewModel : RackItemViewModel
             yield return new RackItemDetail("ID_Name", Item.Name);
             // Power is converted from kW to kW, so the call only formats the value.
             yield return new RackItemDetail("ID_RatedPower", "", DataHelper.FormatDoubleValue(Item.ElectricalData.Power, UnitId.KiloWatt, UnitId.KiloWatt), "kW");
-            yield return new RackItemDetail("ID_Width", DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitId.Inch, UnitId.Millimeter) + " mm");
-            yield return new RackItemDetail("ID_Height", DataHelper.FormatDoubleValue(Item.Dimensions.Height, UnitId.Inch, UnitId.Millimeter) + " mm");
-            yield return new RackItemDetail("ID_Depth", DataHelper.FormatDoubleValue(Item.Dimensions.Depth, UnitId.Inch, UnitId.Millimeter) + " mm");
+            yield return new RackItemDetail("ID_Width", DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitId.Meter, UnitId.Millimeter) + " mm");
+            yield return new RackItemDetail("ID_Height", DataHelper.FormatDoubleValue(Item.Dimensions.Height, UnitId.Meter, UnitId.Millimeter) + " mm");
+            yield return new RackItemDetail("ID_Depth", DataHelper.FormatDoubleValue(Item.Dimensions.Depth, UnitId.Meter, UnitId.Millimeter) + " mm");
         }
     }
     public override IEnumerable<RackItemDetail> HeaderDetails
@@ -30,7 +30,7 @@ public sealed record ActiveInterfaceModuleViewModel : RackItemViewModel
         {
             yield return new RackItemDetail(Item.Name);
             yield return new RackItemDetail(DataHelper.FormatDoubleValue(Item.ElectricalData.Power, UnitId.KiloWatt, UnitId.KiloWatt) + " kW");
-            yield return new RackItemDetail(DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitId.Inch, UnitId.Millimeter) + " mm");
+            yield return new RackItemDetail(DataHelper.FormatDoubleValue(Item.Dimensions.Width, UnitId.Meter, UnitId.Millimeter) + " mm");
         }
     }
     public ActiveInterfaceModuleViewModel(ISizerGlobalization globalization) : base(globalization) { }

@@ -39,11 +39,11 @@ public sealed record LineModuleViewModel : RackItemViewModel
             yield return new RackItemDetail("ID_RatedPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
             yield return new RackItemDetail("ID_MaxPower", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
             yield return new RackItemDetail("ID_DcLink_Rated_Current", $"{DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
-            // Unlike power and current, the two unit ids differ here, so the helper gets a
-            // millimeter/meter pair; the literal mm suffix must match the unit it formats to.
-            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            // Unlike power and current, the two unit ids differ here: the stored meters are
+            // converted to millimeters, the unit that the literal mm suffix names.
+            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
+            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
+            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
         }
     }
 
@@ -55,7 +55,7 @@ public sealed record LineModuleViewModel : RackItemViewModel
             yield return new RackItemDetail(Item.Name);
             // Rated and maximum power share one header entry, joined as "rated kW / max kW".
             yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.ElectricalData.Power, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW / {DataHelper.FormatDoubleValue(Item.ElectricalData.MaxPower, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt, Siemens.Sizer.UnitHandling.Ids.UnitId.Kilowatt)} kW");
-            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
         }
     }
 

@@ -43,11 +43,11 @@ public sealed record MotorModuleViewModel : RackItemViewModel
             // Unlike the other currents, this one never gets the two-winding prefix, and its value
             // and unit go in as separate arguments after an empty text.
             yield return new RackItemDetail("ID_DCLinkCurrentCarryingCapacity", string.Empty, DataHelper.FormatDoubleValue(Item.ElectricalData.DCLinkCurrentCarryingCapacity, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere), "A");
-            // The unit ids differ, so the helper gets a millimeter/meter pair; the literal mm
-            // suffix must match the unit it formats to.
-            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
-            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            // The unit ids differ: the stored meters are converted to millimeters, the unit that
+            // the literal mm suffix names.
+            yield return new RackItemDetail("ID_Width", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
+            yield return new RackItemDetail("ID_Height", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Height, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
+            yield return new RackItemDetail("ID_Depth", $"{DataHelper.FormatDoubleValue(Item.Dimensions.Depth, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
         }
     }
 
@@ -61,7 +61,7 @@ public sealed record MotorModuleViewModel : RackItemViewModel
             // The prefix is repeated before both values, giving "2 x <rated> A / 2 x <max> A" for
             // two-winding modules.
             yield return new RackItemDetail($"{valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.RatedCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A / {valuePrefix}{DataHelper.FormatDoubleValue(Item.ElectricalData.MaxCurrent, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere, Siemens.Sizer.UnitHandling.Ids.UnitId.Ampere)} A");
-            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters)} mm");
+            yield return new RackItemDetail($"{DataHelper.FormatDoubleValue(Item.Dimensions.Width, Siemens.Sizer.UnitHandling.Ids.UnitId.Meters, Siemens.Sizer.UnitHandling.Ids.UnitId.Millimeter)} mm");
         }
     }
 
