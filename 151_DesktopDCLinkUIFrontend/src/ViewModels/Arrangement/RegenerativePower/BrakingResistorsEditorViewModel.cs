@@ -102,6 +102,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.Arrangement.RegenerativePower
             UpdateBrakingModules(_controller.GetPossibleBrakingModules());
             UpdateResistors();
             UpdateSpacingBoltsMessageVisibility();
+            OnPropertyChanged(nameof(ModuleSelectorValues));
         }
 
         private void UpdateResistors()
