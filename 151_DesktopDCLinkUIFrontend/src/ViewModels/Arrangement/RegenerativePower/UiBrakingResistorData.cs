@@ -58,8 +58,11 @@ public class UiBrakingResistorData : BindableBase, IViewModel, IDisposable, ISiz
         set
         {
             SetProperty(ref _selectedBrakeId, value);
-            // ToString is called on the new value, so assigning null throws here.
-            _moduleController.ResistorSelectionIsChanged(_selectedBrakeId.ToString());
+            // A null selection is not forwarded to the controller.
+            if (_selectedBrakeId is not null)
+            {
+                _moduleController.ResistorSelectionIsChanged(_selectedBrakeId.ToString());
+            }
         }
     }
     public bool EnableResistorSelection
@@ -156,7 +159,7 @@ public class UiBrakingResistorData : BindableBase, IViewModel, IDisposable, ISiz
         ValidationResult validationResult = _moduleController.GetModuleValidationResult();
 
         // The module counts as valid unless validation reports NotAvailable. Only the field is
-        // set, and no change is raised for IsSelectedModuleValid.
+        // set here; the change is raised below.
         _isSelectedModuleValid = true;
 
         if (validationResult == ValidationResult.Unknown)
@@ -192,6 +195,7 @@ public class UiBrakingResistorData : BindableBase, IViewModel, IDisposable, ISiz
         OnPropertyChanged(nameof(SelectedBrakeId));
         OnPropertyChanged(nameof(EnableResistorSelection));
         OnPropertyChanged(nameof(ModuleName));
+        OnPropertyChanged(nameof(IsSelectedModuleValid));
     }
 
     public void Dispose()
