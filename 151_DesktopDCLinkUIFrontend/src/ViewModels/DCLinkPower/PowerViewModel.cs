@@ -100,6 +100,7 @@ namespace Desktop.DCLink.UI.Frontend.ViewModels.DCLinkPower
             _additionalPowersViewModel.Initialize();
             _powerGroupServiceController.Initialize();
 
+            Groups ??= new ObservableCollection<PowerGroupViewModel>();
             InitGroups();
         }
 
