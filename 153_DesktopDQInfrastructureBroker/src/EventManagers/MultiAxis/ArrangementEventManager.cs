@@ -150,7 +150,8 @@ internal sealed class ArrangementEventManager : IEventSubscriptionManager, IChan
                 {
                     90101, // Topology changed
                     15013, // ObjectExistence changed
-                    80001 // Existence changed
+                    80001, // Existence changed
+                    80014 // LineModulePlacementInfo changed
                 }))
         {
             UpdateDcLinks();
