@@ -151,13 +151,13 @@ public sealed class DriveCliqAdapter : IDriveCliqAdapter
         foreach (var connection in connections)
         {
             // Update module and motor end IDs if they have been changed/replaced
-            var newModuleId = replacedIds.GetValueOrDefault(connection.ModuleEndDevice?.Id) ?? connection.ModuleEndDevice?.Id;
-            var newMotorId = replacedIds.GetValueOrDefault(connection.MotorEndDevice?.Id) ?? connection.MotorEndDevice?.Id;
+            var newModuleId = connection.ModuleEndDevice?.Id is { } moduleId ? replacedIds.GetValueOrDefault(moduleId) ?? moduleId : null;
+            var newMotorId = connection.MotorEndDevice?.Id is { } motorId ? replacedIds.GetValueOrDefault(motorId) ?? motorId : null;
 
             yield return connection with
             {
-                ModuleEndDevice = connection.ModuleEndDevice with { Id = newModuleId },
-                MotorEndDevice = connection.MotorEndDevice with { Id = newMotorId }
+                ModuleEndDevice = connection.ModuleEndDevice is null ? null : connection.ModuleEndDevice with { Id = newModuleId },
+                MotorEndDevice = connection.MotorEndDevice is null ? null : connection.MotorEndDevice with { Id = newMotorId }
             };
         }
     }
