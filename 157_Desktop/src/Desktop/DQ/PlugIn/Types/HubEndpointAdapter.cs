@@ -31,9 +31,8 @@ public sealed class HubEndpointAdapter : DriveCliqEndpointAdapterBase<IReadOnlyD
             var pathArray = ProjectPathHelper.GetProjectPath(device.GetGroup(),
                 device.GetName(), hubWithProps.Properties.Name);
             var deviceType = hubWithProps.Properties.SubType.As<DriveCliqHubType>().Value;
-            // First() throws if a hub entry carries no articles, so every configured hub must hold
-            // at least one.
-            var orderNo = hubWithProps.Articles.First().OrderNumber;
+            // A hub entry that carries no articles yields an empty order number.
+            var orderNo = hubWithProps.Articles.FirstOrDefault()?.OrderNumber ?? string.Empty;
             // The cast assumes every hub entry's properties are DriveCliqHubProperties; any other
             // type throws here.
             var creationTime = ((DriveCliqHubProperties)hubWithProps.Properties).CreationTime;
