@@ -90,6 +90,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
         {
             if (_adapter == null)
             {
+                OnDriveCliqAdditionalArticlesHaveChanged(this, EventArgs.Empty);
                 return;
             }
 
@@ -128,7 +129,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
 
         private void LoadAdditionalArticles()
         {
-            // With no adapter, the list is cleared but AdditionalArticlesChanged is not raised.
+            // With no adapter, the list is cleared.
             if (_adapter != null)
             {
                 _additionalArticles = _adapter.GetArticles().ToList();
@@ -137,6 +138,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
             else
             {
                 _additionalArticles = [];
+                AdditionalArticlesChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -336,7 +338,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
             // unknown number with no length gives 5.0 for both lengths.
             var usedConfigLength = configuratorLength.GetValueOrDefault(defaultCableLength);
 
-            return new DriveCliqAdditionalArticle(orderNumber, new DriveCliqAdditionalArticleData(description, defaultCableLength, usedConfigLength, comment, orderNumberIsCustom), null);
+            return new DriveCliqAdditionalArticle(orderNumber, new DriveCliqAdditionalArticleData(description, defaultCableLength, usedConfigLength, comment, orderNumberIsCustom), id);
         }
     }
 }
