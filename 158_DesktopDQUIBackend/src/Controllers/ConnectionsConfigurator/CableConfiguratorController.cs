@@ -76,11 +76,15 @@ public class CableConfiguratorController
     }
 
     /// <summary>
-    /// First throws when no endpoint has this id, including when the id is null.
+    /// Returns the unknown-device image when no endpoint has this id, including when the id is null.
     /// </summary>
     private string GetImageId(string? endpointId)
     {
-        var connectionEndpoint = _driveCliqEndpoints.First(x => x.Id.Equals(endpointId));
+        var connectionEndpoint = _driveCliqEndpoints.FirstOrDefault(x => x.Id.Equals(endpointId));
+        if (connectionEndpoint == null)
+        {
+            return "ID_UnknownDevice";
+        }
 
         // Sensor modules use fixed icon ids instead of an order-number lookup.
         if (connectionEndpoint.EndpointDevice.IsSensorModule())
