@@ -135,9 +135,15 @@ namespace Desktop.DQ.UI.Backend.Controllers
             if (string.IsNullOrEmpty(newId) || !this.DQProviders.Any(x => x.DeviceId == newId))
             {
                 newId = this.DQProviders.FirstOrDefault()?.DeviceId;
-                // This does not set SelectedDQProvider directly; it relies on the manager raising
-                // SelectedDQAdapterChanged, which re-enters this method with an id now in the
-                // list.
+                if (newId == null && this.SelectedDQProvider != null)
+                {
+                    this.SelectedDQProvider = null;
+                    this.SelectedDQProviderChanged?.Invoke(this, EventArgs.Empty);
+                }
+
+                // Apart from clearing it for an empty list, this does not set SelectedDQProvider
+                // directly; it relies on the manager raising SelectedDQAdapterChanged, which
+                // re-enters this method with an id now in the list.
                 this._selectionManager.SelectDQAdapter(newId);
             }
             else if (newId != this.SelectedDQProvider?.DeviceId)
