@@ -87,6 +87,7 @@ namespace Desktop.DQ.UI.Backend.Controllers
         {
             if (this._adapter == null)
             {
+                this.OnDriveCliqHubsHaveChanged(this, EventArgs.Empty);
                 return;
             }
 
@@ -143,8 +144,9 @@ namespace Desktop.DQ.UI.Backend.Controllers
             }
             else
             {
-                // No change event is raised when the list is cleared because no adapter is set.
+                // The list is cleared because no adapter is set.
                 this._hubs = new List<DriveCliqHub>();
+                this.DriveCliqHubsHaveChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
