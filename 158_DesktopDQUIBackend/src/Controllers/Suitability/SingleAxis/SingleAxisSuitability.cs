@@ -105,7 +105,8 @@ public class SingleAxisSuitability : SuitabilityProviderBase
             var status = GetErrorStatus(flags.HasInvalidTM54FCombinationError, hasConnection);
 
             // when no TM54F is used skip this rule (state of entry can still be "Not relevant")
-            if (values.UnusedEndpoints.Any(x => x.EndpointDevice == EndpointDevice.TM54F))
+            if (values.UnusedEndpoints.Count(x => x.EndpointDevice == EndpointDevice.TM54F) ==
+                endpoints.Count(x => x.EndpointDevice == EndpointDevice.TM54F))
                 status = DetailStatus.Irrelevant;
 
             yield return _suitabilityDetailFactory.CreateDetail(
