@@ -38,7 +38,7 @@ public sealed class HubPropertyProvider : IHubPropertyProvider
 
         // Filter out the hubs with a name
         List<int> configuredHubs = hubNames.Where(x => x.StartsWith(prefix) && x.Trim() != prefix) //Find hubs with common prefix
-            .Select(x => x.Split(prefix)[1]).Where(x => int.TryParse(x.Trim(), out _)) //find hubs with common prefix + int
+            .Select(x => x.Substring(prefix.Length)).Where(x => int.TryParse(x.Trim(), out _)) //find hubs with common prefix + int
             .Select(x => int.Parse(x.Trim())).ToList();
 
         // Numbering continues after the highest existing number, not into gaps, e.g. names 1 and 3
