@@ -455,8 +455,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
 
             // Listeners are notified even when no cable matched, so they see the cleared result
             // list and null ResultLength.
-            ResultChanged?.Invoke(this, EventArgs.Empty);
-            if (result == null) { return; }
+            if (result == null) { ResultChanged?.Invoke(this, EventArgs.Empty); return; }
 
             // Order numbers are stored without hyphens and shown with them; GetOrderNumber removes
             // them again.
@@ -466,10 +465,14 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
             var cableResult = result;
             // Lengths are compared as decimal so that binary double noise does not count as a
             // difference; a result of 5 for a requested 5 shows no extra length.
-            if ((decimal)cableResult.Length == (decimal)_controller.Length) { return; }
-            // Shown only when the delivered cable length differs from the requested one, formatted
-            // in the current UI culture, for example a requested 4.2 giving "5".
-            ResultLength = ((decimal)cableResult.Length).ToString(Globalization.GetCurrentCulture());
+            if ((decimal)cableResult.Length != (decimal)_controller.Length)
+            {
+                // Shown only when the delivered cable length differs from the requested one, formatted
+                // in the current UI culture, for example a requested 4.2 giving "5".
+                ResultLength = ((decimal)cableResult.Length).ToString(Globalization.GetCurrentCulture());
+            }
+
+            ResultChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -487,11 +490,11 @@ namespace Desktop.DQ.UI.Frontend.ViewModels
               ? _controller?.AccessoryResults?.FirstOrDefault(x => x.OrderNumber.Equals(_selectedArticleOrderNumber))
               : _controller?.AccessoryResults?.FirstOrDefault();
 
-            ResultChanged?.Invoke(this, EventArgs.Empty);
-            if (result == null) { return; }
+            if (result == null) { ResultChanged?.Invoke(this, EventArgs.Empty); return; }
 
             string mlfb = ArticleWithQuantity.AddHyphens(result.OrderNumber);
             ResultProducts.Add(_resultFactory.Create(mlfb));
+            ResultChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
