@@ -485,10 +485,10 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 
         private void RaiseCableConfigurationHasChanged(ArticleAtConnectionType connectionType, double? inputLength)
         {
-            // Nothing is sent to the controller until ports are chosen. This also guards the
-            // constructor, where connector types are still null and the Id lookups below would
-            // throw.
-            if (!ArePortsSelected)
+            // Nothing is sent to the controller until ports are chosen and the connector lists are
+            // filled. This also guards the constructor, where connector types are still null and
+            // the Id lookups below would throw.
+            if (!ArePortsSelected || ConnectorTypesCollection == null)
             {
                 return;
             }
