@@ -381,7 +381,7 @@ namespace Desktop.DQ.UI.Frontend.ViewModels.ConnectionsConfigurator
 				}
 				else
 				{
-					var motorEnd = viewModel.MotorEndDevices.FirstOrDefault(x => x.Id.Equals(param.TargetEndpointId));
+					var motorEnd = viewModel.ModuleEndDevices.FirstOrDefault(x => x.Id.Equals(param.TargetEndpointId));
 					viewModel.SelectedModuleEndDevice = motorEnd;
 					var moduleEndPort = viewModel.ModuleEndPorts.FirstOrDefault(x => x.Id.Equals(PortConverter.ToPortText(param.TargetPort)));
 					viewModel.SelectedModuleEndPort = moduleEndPort;
