@@ -39,20 +39,33 @@ namespace Desktop.DQ.UI.WiringEditor.AttachedBehaviors
             {
                 if (isEnabled)
                 {
+                    wiringEditor.Loaded += OnWiringEditorLoaded;
                     wiringEditor.Unloaded += OnWiringEditorUnloaded;
                     wiringEditor.PreviewMouseMove += OnPreviewMouseMove;
                 }
                 else
                 {
+                    wiringEditor.Loaded -= OnWiringEditorLoaded;
                     wiringEditor.Unloaded -= OnWiringEditorUnloaded;
                     wiringEditor.PreviewMouseMove -= OnPreviewMouseMove;
                 }
             }
         }
 
+        private static void OnWiringEditorLoaded(object sender, RoutedEventArgs e)
+        {
+            if (sender is WiringEditor wiringEditor)
+            {
+                wiringEditor.Unloaded -= OnWiringEditorUnloaded;
+                wiringEditor.Unloaded += OnWiringEditorUnloaded;
+                wiringEditor.PreviewMouseMove -= OnPreviewMouseMove;
+                wiringEditor.PreviewMouseMove += OnPreviewMouseMove;
+            }
+        }
+
         /// <summary>
-        /// Unhooks both handlers on unload, so the editor keeps no subscriptions and setting the
-        /// property again hooks them afresh.
+        /// Unhooks both handlers on unload; loading the editor again hooks them afresh while the
+        /// property is set.
         /// </summary>
         private static void OnWiringEditorUnloaded(object sender, RoutedEventArgs e)
         {
