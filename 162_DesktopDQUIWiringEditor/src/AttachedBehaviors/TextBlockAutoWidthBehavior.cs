@@ -32,15 +32,26 @@ namespace Desktop.DQ.UI.WiringEditor.AttachedBehaviors
             {
                 if (isEnabled)
                 {
+                    textBlock.Loaded += OnTextBlockLoaded;
                     textBlock.Unloaded += OnTextBlockUnloaded;
                     textBlock.SizeChanged += OnTextBlockSizeChanged;
                 }
                 else
                 {
+                    textBlock.Loaded -= OnTextBlockLoaded;
                     textBlock.Unloaded -= OnTextBlockUnloaded;
                     textBlock.SizeChanged -= OnTextBlockSizeChanged;
                 }
             }
+        }
+
+        private static void OnTextBlockLoaded(object sender, RoutedEventArgs e)
+        {
+            var textBlock = (FrameworkElement)sender;
+            textBlock.Unloaded -= OnTextBlockUnloaded;
+            textBlock.Unloaded += OnTextBlockUnloaded;
+            textBlock.SizeChanged -= OnTextBlockSizeChanged;
+            textBlock.SizeChanged += OnTextBlockSizeChanged;
         }
 
         private static void OnTextBlockUnloaded(object sender, RoutedEventArgs e)
@@ -151,7 +162,7 @@ namespace Desktop.DQ.UI.WiringEditor.AttachedBehaviors
         /// </summary>
         private static double CalculateFittingLength(Point point, double slope, Rect containingRect)
         {
-            var fittingPoint = new Point(((-point.Y / slope) + point.X), containingRect.Y);
+            var fittingPoint = new Point((((containingRect.Y - point.Y) / slope) + point.X), containingRect.Y);
             if (!containingRect.Contains(fittingPoint))
             {
                 var actualRight = containingRect.X + containingRect.Width;
