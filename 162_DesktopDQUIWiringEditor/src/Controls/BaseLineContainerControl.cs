@@ -93,6 +93,10 @@ public sealed class BaseLineContainerControl : WiringEditorControlBase
         if (!baseLine.Segments.Any() && BaseLines.Count > 5)
         {
             BaseLines.Remove(baseLine);
+            for (int i = 0; i < BaseLines.Count; i++)
+            {
+                BaseLines[i].Y = Top + ((i + 1) * 15);
+            }
             UpdateHeight();
             RaiseEvent(new RoutedEventArgs(BaseLineCountChangedEvent));
         }
