@@ -15,6 +15,8 @@ public abstract class WiringEditorControlBase : HeaderedContentControl
     public double Right { get; private set; }
     public double Bottom { get; private set; }
 
+    private WiringEditor _wiringEditor;
+
     protected WiringEditorControlBase()
     {
         Loaded += OnLoaded;
@@ -28,22 +30,22 @@ public abstract class WiringEditorControlBase : HeaderedContentControl
         {
             // The control subscribes only if an editor ancestor exists at load time; otherwise the
             // bounds stay 0.
+            wiringEditor.EndpointControlsChanged -= OnPositionChanged;
             wiringEditor.EndpointControlsChanged += OnPositionChanged;
+            _wiringEditor = wiringEditor;
         }
     }
 
     private void OnUnloaded(object sender, RoutedEventArgs e)
     {
-        WiringEditor wiringEditor = this.FindVisualParent<WiringEditor>();
+        WiringEditor wiringEditor = _wiringEditor;
         if (wiringEditor is not null)
         {
             wiringEditor.EndpointControlsChanged -= OnPositionChanged;
+            _wiringEditor = null;
         }
 
-        // Both handlers are detached, so once unloaded, a reloaded control does not subscribe
-        // again.
-        Loaded -= OnLoaded;
-        Unloaded -= OnUnloaded;
+        // Both handlers stay attached, so a reloaded control subscribes again.
     }
 
     protected virtual void OnPositionChanged(object sender, RoutedEventArgs e)
