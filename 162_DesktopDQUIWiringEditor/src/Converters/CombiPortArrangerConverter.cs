@@ -23,11 +23,11 @@ namespace Desktop.DQ.UI.WiringEditor.Converters
 
                 var cu = combiPorts.Any(x => x.Port == Port.X204);
 
-                if (!cu)
+                if (!cu && combiPorts.Count > 0)
                 {
                     var placeholderPort = new PortViewModel() { Port = Port.None, IsPlaceholder = true };
 
-                    // Insert at index 1 throws if the reversed list is empty.
+                    // Insert at index 1 requires the reversed list to be non-empty.
                     combiPorts.Insert(1, placeholderPort);
                 }
 
