@@ -197,6 +197,10 @@ namespace Desktop.DQ.UI.WiringEditor
 
             this.Loaded += OnLoaded;
             this.Unloaded += OnUnloaded;
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
             this.PreviewKeyDown += OnPreviewKeyDown;
             this.PreviewMouseMove += OnPreviewMouseMove;
             this.PreviewMouseWheel += OnPreviewMouseWheel;
@@ -216,10 +220,15 @@ namespace Desktop.DQ.UI.WiringEditor
             // in OnUnloaded.
             EventClassHandlingManager.UIConnectionPreviewMouseMove += OnPreviewMouseMove;
             EventClassHandlingManager.PortControlPreviewMouseMove += OnPreviewMouseMove;
-        }
 
-        private void OnLoaded(object sender, RoutedEventArgs e)
-        {
+            // Diagnostics dropped at unload are set up again while the property stays on.
+            if (this.EnableDiagnostics && _diagnostics == null)
+            {
+                _diagnostics = new WiringEditorDiagnostics(this.BaseLineManager, this.PART_DiagnosticsCanvas);
+            }
+
+            UpdateAsync(resetBaseLines: true);
+
             // EnableInteractiveWiring and CreateConnectionCommand are read only here. Changing
             // either after load has no effect on the current InteractiveWiring.
             if (this.EnableInteractiveWiring)
@@ -231,9 +240,7 @@ namespace Desktop.DQ.UI.WiringEditor
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            // This mirrors every subscription made in the constructor; keep both lists in step.
-            this.Loaded -= OnLoaded;
-            this.Unloaded -= OnUnloaded;
+            // This mirrors every subscription made in OnLoaded; keep both lists in step.
             this.PreviewKeyDown -= OnPreviewKeyDown;
             this.PreviewMouseMove -= OnPreviewMouseMove;
             this.PreviewMouseWheel -= OnPreviewMouseWheel;
@@ -249,7 +256,6 @@ namespace Desktop.DQ.UI.WiringEditor
             EventClassHandlingManager.UIConnectionPreviewMouseMove -= OnPreviewMouseMove;
             EventClassHandlingManager.PortControlPreviewMouseMove -= OnPreviewMouseMove;
 
-            BaseLineManager.Deinitialize();
             _endpointControls.Clear();
             if (_interactiveWiring != null)
             {
@@ -366,10 +372,10 @@ namespace Desktop.DQ.UI.WiringEditor
             }
 
             var zoomFactorX = this.PART_ScrollViewer.ActualWidth / this.PART_ScrollViewer.ExtentWidth;
-            // Worked example: a 1000-high parent gives 600, and a 500-high viewer gives a Y factor
+            // Worked example: a 1000-high parent gives 600, and a 500-high extent gives a Y factor
             // of 1.2. An 800-wide viewport over a 1600-wide extent gives an X factor of 0.5. The
             // smaller one, 0.5, scales the current zoom.
-            var zoomFactorY = (parentView.ActualHeight * 0.6) / this.PART_ScrollViewer.ActualHeight;
+            var zoomFactorY = (parentView.ActualHeight * 0.6) / this.PART_ScrollViewer.ExtentHeight;
             var scaleFactor = Math.Min(zoomFactorX, zoomFactorY);
 
             // ExtentWidth already includes the current zoom, so the factor is applied relative to
