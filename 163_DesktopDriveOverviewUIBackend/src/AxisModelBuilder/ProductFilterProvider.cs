@@ -38,14 +38,14 @@ namespace Desktop.DriveOverview.UI.Backend.AxisModelBuilder
             }
 
             var productSeries = filter.SelectionFilter.FirstOrDefault(s => s.CriteriaId == "ID_ProductSeries");
-            if (productSeries is null)
+            if (productSeries is null || productSeries.SelectedValues.Count == 0)
             {
                 return new Tuple<string, string>(string.Empty, string.Empty);
             }
 
             // With several series selected they are joined one per line, e.g. two series give
-            // "A,\nB". Exactly one value is assumed otherwise, so an empty selection list throws
-            // here.
+            // "A,\nB". Exactly one value is present otherwise, as an empty selection list returns
+            // early above.
             var status = productSeries.SelectedValues.Count > 1
                 ? string.Join(",\n", productSeries.SelectedValues)
                 : productSeries.SelectedValues[0];
