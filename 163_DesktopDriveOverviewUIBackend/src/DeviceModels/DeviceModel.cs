@@ -35,6 +35,7 @@ public sealed class DeviceModel : EqualityComparerBase<DeviceModel>, IEquatable<
                                              && TooltipParameter == other.TooltipParameter
                                              && HasBaseType == other.HasBaseType
                                              && Icon == other.Icon
+                                             && AdditionalIcon == other.AdditionalIcon
                                              && IsTooltipEnabled == other.IsTooltipEnabled;
 
     /// <summary>
@@ -50,6 +51,7 @@ public sealed class DeviceModel : EqualityComparerBase<DeviceModel>, IEquatable<
         hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(TooltipParameter);
         hashCode = hashCode * -1521134295 + HasBaseType.GetHashCode();
         hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(Icon);
+        hashCode = hashCode * -1521134295 + EqualityComparer<string>.Default.GetHashCode(AdditionalIcon);
         hashCode = hashCode * -1521134295 + IsTooltipEnabled.GetHashCode();
         return hashCode;
     }
