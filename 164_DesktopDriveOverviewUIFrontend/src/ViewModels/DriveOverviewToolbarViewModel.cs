@@ -142,9 +142,9 @@ namespace Desktop.DriveOverview.UI.Frontend.ViewModels
             if (selectedGroup == null)
             {
                 // With no matching group, index 1 is chosen when the list has at least two
-                // entries, else index 0. An empty list still yields 0, and SelectedGroupIndex then
-                // calls ElementAt(0), which throws.
-                SelectedGroupIndex = GroupSelectorItems.Count > 1 ? 1 : 0;
+                // entries, else index 0. An empty list yields -1, which is stored but not pushed
+                // to the controller.
+                SelectedGroupIndex = GroupSelectorItems.Count > 1 ? 1 : GroupSelectorItems.Count - 1;
             }
             else
             {
