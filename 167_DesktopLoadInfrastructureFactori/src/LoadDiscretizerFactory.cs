@@ -87,6 +87,7 @@ namespace Desktop.Load.Infrastructure.Factories
                 // Validity is only evaluated when a mechanical system exists; without one,
                 // checkObjects stays false and the default path is taken.
                 checkObjects = CheckTransmissionParameters(transmission)
+                               && mechSysDefinition != null
                                && CheckObjectsEditorObjects(mechSysDefinition, objectData);
             }
 
@@ -139,8 +140,8 @@ namespace Desktop.Load.Infrastructure.Factories
         /// </summary>
         private static bool CheckObjectsEditorObjects(Shared.Load.DomainModel.MechanicalSystems.DomainObjects.MechanicalSystemDefinition mechanicalSystemDefinition, IEnumerable<Shared.Load.DomainModel.MechanicalSystems.DomainObjects.ObjectsEditor.ObjectData> objectData)
         {
-            // Dereferences the definition without a null check, so callers must evaluate the
-            // transmission check first or supply a definition.
+            // Dereferences the definition without a null check, so callers must supply a
+            // definition.
             if (mechanicalSystemDefinition.ModelType == Shared.Common.DomainModel.Commons.ModelType.LinearDrivenModel)
             {
                 return objectData == null || !objectData.Any(o => !o.AllValid());
