@@ -44,9 +44,10 @@ namespace Desktop.Load.Infrastructure.Factories
 
             // Starts from empty radial force data so the validator always gets an instance, even
             // when the Try call finds none.
-            var radialForceData = new ExternalRadialForceData();
-            // The null-conditional call keeps the default when the axis has no mechanical system.
-            if(loadGroup != null) loadGroup.GetMechanicalSystem()?.TryGetRadialForceData(out radialForceData);
+            ExternalRadialForceData foundRadialForceData = null;
+            // The null-conditional call leaves the result empty when the axis has no mechanical system.
+            if(loadGroup != null) loadGroup.GetMechanicalSystem()?.TryGetRadialForceData(out foundRadialForceData);
+            var radialForceData = foundRadialForceData ?? new ExternalRadialForceData();
 
             return new LoadValidator(mechSysCalc, motionProfile, discretizer, electricalBrakingRampCalculator, mechanicalSystemDataProvider, radialForceData);
         }
