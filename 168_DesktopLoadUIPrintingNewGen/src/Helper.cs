@@ -321,7 +321,8 @@ internal static class Helper
             Symbol = GetSymbol(parameterDefinition.UnitSymbol, formatHelper.GetTranslatedText("ID_All")),
             Name = formatHelper.GetTranslatedText("ID_Masses"),
             Value = formatHelper.FormatValueUnit(massOfSum.Value, massOfSum.SigDigits, parameterDefinition.UnitGroupId,
-                unitList[parameterDefinition.Name], true, null)
+                unitList.TryGetValue(parameterDefinition.Name, out var massUnitId) ? massUnitId : parameterDefinition.DefaultUnitId,
+                true, null)
         };
     }
 
@@ -338,7 +339,7 @@ internal static class Helper
 
         // A missing entry in unitList, or a null unitList, falls back to the definition's default
         // unit.
-        var unitId = unitList?.GetValueOrDefault(def.Name) ?? def.DefaultUnitId;
+        var unitId = unitList != null && unitList.TryGetValue(def.Name, out var listedUnitId) ? listedUnitId : def.DefaultUnitId;
         var parameterValue = paramList.FirstOrDefault(x => x.Name == def.Name);
         // Inertia parameters skip the user's unit choice. They are always converted from kg·m² and
         // printed in kg·cm².
