@@ -756,10 +756,10 @@ namespace Desktop.Load.UI.PrintingNewGen
                     result.Headers.Add(
                         $"{section.SequenceId}_{section.SectionId}",
                         $"{section.SequenceId} / {section.SectionId}");
-                    // This compares the sub-header SectionId against the SequenceId text while
-                    // storing section.SectionId. The SequenceCount gives the number of columns the
-                    // sub-header spans, for example 3 sections of sequence 2 give a count of 3.
-                    if (!result.SubHeaders.Any(x => x.SectionId.Equals($"{section.SequenceId}")))
+                    // One sub-header is added per sequence, at its first section. The SequenceCount
+                    // gives the number of columns the sub-header spans, for example 3 sections of
+                    // sequence 2 give a count of 3.
+                    if (list.First(x => x.SequenceId == section.SequenceId).SectionId.Equals(section.SectionId))
                     {
                         result.SubHeaders.Add(new SubHeaderData
                         {
