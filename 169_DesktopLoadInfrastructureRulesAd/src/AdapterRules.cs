@@ -49,7 +49,7 @@ namespace Desktop.Load.Infrastructure.Rules.AdapterRules
         {
             // A null device or a null Movements list makes the lifted comparison null, and the
             // negation then reports Ok. Only a profile with zero or one movement gets the warning.
-            if (!(readonlyDevice?.Movements.Count <= 1))
+            if (!(readonlyDevice?.Movements?.Count <= 1))
             {
                 return
                     new Tuple<string, CalculationResultType>(string.Empty,
