@@ -174,6 +174,11 @@ public class AddMotionProfileCommand : IProjectTreeCommand
         // The definition is looked up from the user's loaded definitions by the name of the axis's
         // current mechanical system. The first match by name wins.
         var axisMechanicalSystemDefinition = GetMechDefinition(axisId, mechanicalSystemLoader);
+        // Without a definition the factory has no model type for the profile's defaults.
+        if (axisMechanicalSystemDefinition == null)
+        {
+            return null;
+        }
         var writeVersionUpdater = TstVersionInfoProvider.GetWriteVersionInfo(graphAccessor);
         // The version info and property persistence are both bound to this graph, so the profile's
         // defaults are written in the same operation.
@@ -190,8 +195,11 @@ public class AddMotionProfileCommand : IProjectTreeCommand
 
     private MechanicalSystemDefinition GetMechDefinition(string axisId, IMechanicalSystemsLoader mechanicalSystemLoader)
     {
-        _project.GetAxis(axisId).GetLoadAdapter().GetLoadGroup().GetMechanicalSystem()
-            .TryGetMechanicalSystemDefinition(out var axisSystemDefinition);
+        if (!_project.GetAxis(axisId).GetLoadAdapter().GetLoadGroup().GetMechanicalSystem()
+            .TryGetMechanicalSystemDefinition(out var axisSystemDefinition) || axisSystemDefinition == null)
+        {
+            return null;
+        }
         var userMechanicalSystemDefinition = mechanicalSystemLoader.GetMechanicalSystemDefinitions().FirstOrDefault(df => df.Name == axisSystemDefinition.Name);
         return userMechanicalSystemDefinition;
     }
