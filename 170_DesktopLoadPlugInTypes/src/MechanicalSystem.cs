@@ -485,7 +485,7 @@ public class MechanicalSystem : IMechanicalSystem
         IMechanicalSystemPersistence mechanicalSystemPersistence,
         ParameterValue parameterValue)
     {
-        // Defaults to changed so that, when no parameters can be read, the write proceeds anyway.
+        // Defaults to changed; when no parameters can be read, the sum is not written.
         var valueChanged = true;
 
         if (TryGetParameterValues(out var currentParameters))
@@ -501,13 +501,12 @@ public class MechanicalSystem : IMechanicalSystem
             valueChanged = currentParameter.Equals(parameterValue) == false;
         }
 
-        if (!valueChanged)
+        if (!valueChanged || currentParameters == null)
         {
             return;
         }
 
-        // If the lookup above returned false, this list is null and the ForEach throws inside the
-        // surrounding command.
+        // The list is non-null here, because a failed lookup has already returned above.
         var parameters = currentParameters;
         parameters.ForEach(x =>
         {
