@@ -221,25 +221,27 @@ namespace Desktop.Load.PlugIn.Types
                 return false;
             }
 
-            // Additional options count as changed only if a stored selection exists and an element
-            // differs at the same index. Only the stored count is walked, so extra trailing items
-            // in selectedItems are not compared.
+            // Additional options count as changed only if a stored selection exists and its length
+            // differs or an element differs at the same index.
             if (TryRestoreAdditionalValuesSelection(out var restoredSelection))
             {
-                for (int i = 0; i < restoredSelection?.Count; i++)
+                if (restoredSelection.Count != selectedItems.Count)
+                    hasAdditionalOptionsChange = true;
+                for (int i = 0; i < restoredSelection?.Count && i < selectedItems.Count; i++)
                 {
                     if (!restoredSelection[i].Equals(selectedItems[i]))
                         hasAdditionalOptionsChange = true;
                 }
             }
 
-            // If no profile is stored yet, hasChange stays false. With no option change either,
-            // the method returns false and writes nothing.
+            // If no profile is stored yet, it counts as a change.
             if (TryRestoreMotionProfile(out var restoredMotionProfile))
             {
                 if (!restoredMotionProfile.ValueEquals(motionProfile))
                     hasChange = true;
             }
+            else
+                hasChange = true;
 
             // No command is created when nothing differs, so no undo step is recorded for a no-op.
             if (!hasChange && !hasAdditionalOptionsChange)
@@ -298,15 +300,19 @@ namespace Desktop.Load.PlugIn.Types
             }
 
             // The change test matches the one in SetMotionProfile. If no selection is stored,
-            // hasChange stays false and nothing is written.
+            // a non-empty selection counts as a change.
             if (TryRestoreAdditionalValuesSelection(out var restoredSelection))
             {
-                for (int i = 0; i < restoredSelection.Count; i++)
+                if (restoredSelection.Count != selectedItems.Count)
+                    hasChange = true;
+                for (int i = 0; i < restoredSelection.Count && i < selectedItems.Count; i++)
                 {
                     if (!restoredSelection[i].Equals(selectedItems[i]))
                         hasChange = true;
                 }
             }
+            else if (selectedItems.Any())
+                hasChange = true;
 
             if (!hasChange)
                 return false;
