@@ -467,10 +467,10 @@ public class LoadAdapter : ILoadAdapter, IReadOnlyLoadAdapter
 	/// </summary>
 	private void DeleteLoadDevices(IGraph graphAccessor)
 	{
-		var loadDevices = new Dictionary<string, IReadOnlyDevice>(2);
+		var loadDevices = new List<KeyValuePair<string, IReadOnlyDevice>>(2);
 		foreach (IReadOnlyDevice device in GetLoadContainerDevices())
 		{
-			loadDevices.Add(device.DeviceType.DeviceTypeId, device);
+			loadDevices.Add(new KeyValuePair<string, IReadOnlyDevice>(device.DeviceType.DeviceTypeId, device));
 		}
 
 		if (loadDevices.Count > 0)
