@@ -83,8 +83,9 @@ namespace Desktop.Load.UI.Backend.LoadCycle
         {
             base.CallCalculateLoadService(input);
             // Runs after the base call, which has already saved the old TableSignificance through
-            // SaveMechanicalSystem; the copied values are not stored until the next save.
+            // SaveMechanicalSystem; the copied values are stored by the save that follows.
             FillUpTableSignificance();
+            SaveMechanicalSystem();
             var limits = _loadCycle.GetLoadCycleEditorMaxLimits();
             // Limits are only replaced when the model has some; a null keeps the current ones.
             if (limits is not null)
