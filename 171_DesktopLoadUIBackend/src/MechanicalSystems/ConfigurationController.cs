@@ -109,7 +109,7 @@ namespace Desktop.Load.UI.Backend.MechanicalSystems
         /// </summary>
         private readonly HashSet<int> _mechanicalSystemNotifications = new HashSet<int>
                                                                        {
-                                                                           600301,
+                                                                           60301,
                                                                            60302
                                                                        };
 
