@@ -119,9 +119,9 @@ namespace Desktop.Load.UI.Backend.MechanicalSystems.ExtendedChecks
             }
 
             HandleLoadNotifications(notifications.FirstOrDefault(notificationsContainer => notificationsContainer.ObjectId == _axis.Id));
-            // Evaluated on each notification, so a missing load group throws here rather than
-            // being skipped.
-            HandleLoadGroupNotifications(notifications.FirstOrDefault(notificationsContainer => notificationsContainer.ObjectId == _axis.GetLoadAdapter().GetLoadGroup().Id));
+            // Evaluated on each notification; a missing load group matches no container and is
+            // skipped.
+            HandleLoadGroupNotifications(notifications.FirstOrDefault(notificationsContainer => notificationsContainer.ObjectId == _axis.GetLoadAdapter().GetLoadGroup()?.Id));
             HandleMechanicalSystemNotifications(notifications.FirstOrDefault(notificationsContainer => notificationsContainer.ObjectId == _mechanicalSystem.Id));
         }
 
