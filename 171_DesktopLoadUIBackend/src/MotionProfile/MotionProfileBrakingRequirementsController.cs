@@ -158,10 +158,11 @@ public class MotionProfileBrakingRequirementsController : IController, IChangeNo
 
     public void StoreElectricalBrakingRampData(ElectricalBrakingRampData? data)
     {
-        // Null removes any stored ramp data; the local cached copy is left as it was.
+        // Null removes any stored ramp data and clears the local cached copy.
         if (data is null)
         {
             MotionProfile?.DeleteElectricalBrakingRampData();
+            _brakingRampData = null;
             return;
         }
 
@@ -182,9 +183,8 @@ public class MotionProfileBrakingRequirementsController : IController, IChangeNo
 
     public void StoreUnits(MotionProfileBrakingRequirementsUnits? units)
     {
-        // Throws if _units is still null, which happens when the BrakingRequirementsUnits getter
-        // has never restored it.
-        if (_units.Equals(units))
+        // _units may still be null when the BrakingRequirementsUnits getter has never restored it.
+        if (Equals(_units, units))
             return;
 
         // A null argument that differs from the current units is stored as null.

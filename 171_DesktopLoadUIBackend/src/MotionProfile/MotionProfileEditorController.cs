@@ -379,9 +379,9 @@ namespace Desktop.Load.UI.Backend.MotionProfile
         /// <param name="units">The table units to store on the axis, if they are changed.</param>
         public void StoreUnits(MotionProfileTableUnits units)
         {
-            // Requires _tableUnits to be set already, for example by HandleUnitsChanged during
-            // Initialize; otherwise this throws.
-            if (_tableUnits.Equals(units))
+            // _tableUnits may still be null when neither HandleUnitsChanged nor the units getter
+            // has restored it.
+            if (Equals(_tableUnits, units))
             {
                 return;
             }
