@@ -208,7 +208,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
             // last valid result, or stays empty if there is none.
             motionProfileCalculator = _motionProfileCalculatorFactory.Create(_axis.Id);
 
-            if (_motionProfile.TryGetLastValidResult(out var lastValidResult))
+            if (_motionProfile is not null && _motionProfile.TryGetLastValidResult(out var lastValidResult))
             {
                 loadCycle = lastValidResult.LoadCycle;
             }
@@ -229,7 +229,7 @@ public class MotionProfileCurvesControllerStrategy : IControllerStrategy<CreateM
             return _lastValidLoadCycle;
         }
 
-        if (!_motionProfile.TryGetLastValidResult(out var lastValidResult))
+        if (_motionProfile is null || !_motionProfile.TryGetLastValidResult(out var lastValidResult))
         {
             return null;
         }
