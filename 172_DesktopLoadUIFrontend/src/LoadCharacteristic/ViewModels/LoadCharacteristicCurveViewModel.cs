@@ -226,9 +226,9 @@ namespace Desktop.Load.UI.Frontend.LoadCharacteristic.ViewModels
 
             CurveVisibility = newSeries.Count > 0 ? Visibility.Visible : Visibility.Hidden;
 
-            // The error hint shows only when curves exist but are invalid; with no curves both the
-            // chart and the hint stay hidden.
-            ErrorTextVisibility = !IsValid && newSeries.Count > 0 ? Visibility.Visible : Visibility.Hidden;
+            // The error hint shows whenever the load characteristic is invalid, with or without
+            // curves.
+            ErrorTextVisibility = !IsValid ? Visibility.Visible : Visibility.Hidden;
         }
 
         #endregion
