@@ -36,6 +36,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
         private readonly ISizerGlobalization _sizerGlobalization;
         private readonly ISizerPluginPopUpService _pluginPopupService;
         private readonly ISizerLogger _logger;
+        private bool _lastReadFailed;
 
         #endregion "#region Fields"
 
@@ -99,8 +100,8 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 
                 case nameof(_controller.LoadCycle):
                     LoadCycleName = (_controller as LoadCycleBaseController)?.LoadCycle?.Load?.LoadName;
-                    // Load is not null-checked here, so a load cycle without a Load throws.
-                    ErrorVisible = _controller.LoadCycle?.Load.IsValid == false;
+                    // A load cycle without a Load shows no error.
+                    ErrorVisible = _controller.LoadCycle?.Load?.IsValid == false;
                     LoadCycModel.LoadCycleDataChange((_controller as LoadCycleBaseController)?.LoadCycle);
                     CreateCuvesForImport();
                     break;
@@ -147,18 +148,18 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             // ReadFile may replace fileName with the selected path, which the extension check
             // below depends on.
             var loadCycleData = ReadFile(ref fileName);
-            _controller.LoadCycle = loadCycleData;
 
-            // ReadFile never returns null, so in practice this return is not reached; a cancelled
-            // or failed read still assigns an empty LoadCycleData.
-            if (loadCycleData == null)
+            // A cancelled or failed read leaves the existing load cycle untouched.
+            if (loadCycleData == null || _lastReadFailed)
             {
+                SetProgressState(_controller.DiscretizationSearchServiceState);
                 return;
             }
 
-            // The extension comparison is case-sensitive: ".CSV" takes the XML branch and only
-            // saves the mechanical system.
-            if (Path.GetExtension(fileName) == ".csv")
+            _controller.LoadCycle = loadCycleData;
+
+            // The extension comparison ignores case, so ".CSV" is calculated like ".csv".
+            if (string.Equals(Path.GetExtension(fileName), ".csv", StringComparison.OrdinalIgnoreCase))
             {
                 _controller.CallCalculateLoadService(loadCycleData);
             }
@@ -191,6 +192,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
 
             if (string.IsNullOrEmpty(filePath))
             {
+                _lastReadFailed = true;
                 return new LoadCycleData();
             }
 
@@ -253,6 +255,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
                 ShowMessage(message);
             }
 
+            _lastReadFailed = loadCycle == null;
             return loadCycle ?? new LoadCycleData();
         }
 
