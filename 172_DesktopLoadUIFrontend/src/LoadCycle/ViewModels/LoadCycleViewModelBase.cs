@@ -92,8 +92,8 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
             if (ErrorVisible == false)
             {
 
-                // Load is not null-checked, so a load cycle without a Load throws here.
-                if (loadCycle?.Load.LoadSegments.Count > 0)
+                // A load cycle without a Load is treated as having no segments.
+                if (loadCycle?.Load?.LoadSegments.Count > 0)
                 {
                     IList<PointSeries> pointlist = CurvesFactory.CreateLoadCycleCurve(loadCycle, false, gearbox);
                     _loadCyclePoints = pointlist;
@@ -104,8 +104,7 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
                 }
             }
 
-            // Only the discretized series reach the chart; the load-cycle list is passed but not
-            // used by CreateCurves.
+            // Both the load-cycle and the discretized series reach the chart through CreateCurves.
             CreateCurves(_loadCyclePoints, _discretizedPoints);
         }
 
@@ -152,6 +151,11 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.ViewModels
         private void CreateCurves(IList<PointSeries> loadCycle, IList<PointSeries> discretized)
         {
             var series = new List<PointSeries>();
+
+            if (loadCycle != null && loadCycle.Count > 0)
+            {
+                series.AddRange(loadCycle);
+            }
 
             if (discretized != null && discretized.Count > 0)
             {
