@@ -167,10 +167,10 @@ namespace Desktop.Load.UI.Frontend.LoadCycle.Views
                 caretIndex = box.CaretIndex;
             }
 
-            // Focus leaves a TextBox only when the caret is already at position 0 and no earlier
-            // caret position is pending; otherwise the key moves the caret and the position is
+            // Focus leaves a TextBox only when the caret is already at position 0 and the remembered
+            // caret position is not past it; otherwise the key moves the caret and the position is
             // remembered. Non-TextBox sources always move focus.
-            if ((caretIndex == 0 && _lastCaretIndex < 0) || (!(originalSource is TextBox)))
+            if ((caretIndex == 0 && _lastCaretIndex <= 0) || (!(originalSource is TextBox)))
             {
                 result = MoveFocus(originalSource, direction);
                 // the current index will not be checkt because it was already set to zero again, when the DataGridEvents changed
