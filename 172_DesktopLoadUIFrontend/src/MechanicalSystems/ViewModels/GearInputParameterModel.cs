@@ -120,7 +120,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             _parameterValue = parameterValue;
             _sizerGlobalization = globalization;
 
-            Value = parameterValue.Value;
+            Value = parameterValue?.Value;
             DefaultValue = definition.DefaultValue;
 
             // The definition holds the unit group as a number; it is turned into the enum to look
@@ -139,7 +139,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             // resolved by the fallback in BuildToolTip.
             BuildToolTip();
 
-            IsValid = parameterValue.IsValid;
+            IsValid = parameterValue?.IsValid ?? false;
         }
 
         private void BuildToolTip()
@@ -192,7 +192,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             {
                 IsValid = IsValid,
                 SigDigit = SigDigits,
-                Name = _parameterValue.Name,
+                Name = _parameterValue?.Name ?? ParameterDefinition.Name,
                 Value = Value
             };
         }
