@@ -116,19 +116,20 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                                               || parameterGroup.Inputs.Where((_, i) => !_.Definition.Name.Equals(newGroup.Inputs[i].Definition.Name)).Any();
                     if (groupInputsChanged)
                     {
-                        // Replacing the item raises a BindingList change for that slot; continue
-                        // skips Initialize and the index step, so a replaced group does not
-                        // advance the insertion position.
+                        // Replacing the item raises a BindingList change for that slot; the old
+                        // group is deinitialized and the replacement is initialized below and
+                        // advances the insertion position.
+                        parameterGroup.Deinitialize();
                         ParameterGroups[ParameterGroups.IndexOf(parameterGroup)] = newGroup;
-                        continue;
                     }
                     else
                     {
                         UpdateInputs(parameterGroup.Inputs, newGroup.Inputs);
+                        index++;
+                        continue;
                     }
                 }
-                // Initialize is called on newGroup even when it was only used to compare against
-                // an existing group and was not inserted.
+                // Initialize is called only on a newGroup that was inserted or replaced a group.
                 newGroup.Initialize();
                 index++;
             }
@@ -188,13 +189,20 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                 {
                     existingInputs[i].IsEnabled = newInputs[i].IsEnabled;
                 }
-                // Selector entries are copied by position up to the existing count, so the list
-                // keeps its length; this assumes the new list has at least as many entries.
+                // Selector entries are copied by position; extra entries are removed or appended
+                // so the list takes the new length.
                 if (!existingInputs[i].SelectorValues.SequenceEqual(newInputs[i].SelectorValues))
                 {
-                    for (int j = 0; j < existingInputs[i].SelectorValues.Count; j++)
+                    while (existingInputs[i].SelectorValues.Count > newInputs[i].SelectorValues.Count)
                     {
-                        existingInputs[i].SelectorValues[j] = newInputs[i].SelectorValues[j];
+                        existingInputs[i].SelectorValues.RemoveAt(existingInputs[i].SelectorValues.Count - 1);
+                    }
+                    for (int j = 0; j < newInputs[i].SelectorValues.Count; j++)
+                    {
+                        if (j < existingInputs[i].SelectorValues.Count)
+                            existingInputs[i].SelectorValues[j] = newInputs[i].SelectorValues[j];
+                        else
+                            existingInputs[i].SelectorValues.Add(newInputs[i].SelectorValues[j]);
                     }
                 }
             }
@@ -225,13 +233,18 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
 
             // Looked up by definition name across all visible groups; only the first match is
             // used. A target whose parameter is hidden or an output has no input here, and
-            // valueToUpdate is then null.
+            // nothing is written.
             MechanicalDataInputModel valueToUpdate =
                 _parameterGroups
                     .SelectMany(paramGroup => paramGroup.Inputs, (paramGroup, input) => new { paramGroup, input }) // For each required parameter group get it's inputs.
                     .Where(a => a.input.Definition.Name.Equals(valueToWrite.TargetParameter))
                     .Select(a => a.input)
                     .FirstOrDefault();
+
+            if (valueToUpdate is null)
+            {
+                return;
+            }
 
             var clone = valueToWrite.Clone();
 
