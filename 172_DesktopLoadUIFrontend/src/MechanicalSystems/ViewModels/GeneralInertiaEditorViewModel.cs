@@ -483,15 +483,15 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                 GeneralInertiaDataCollection.ForEach(ob => ob.PropertyChanged += OnGeometryChanged);
             }
 
-            // With no saved rows, a single default Cylinder row is created. Being the only row, it
-            // is also the last row, so it is not sent to the service; the call still runs so that
-            // SumInertia and the tooltips get set.
+            // With no saved rows, a single default Cylinder row is created and a blank entry row is
+            // appended after it, so the default row is sent to the service.
             if (GeneralInertiaDataCollection.Count == 0)
             {
                 var tableObject = CreateTableObject();
                 
                 // Because we create this empty object, we force the service call, in order to recalculate the total inertia.
                 InsertGeneralInertiaData(0, tableObject);
+                InsertGeneralInertiaData(GeneralInertiaDataCollection.Count);
                 TriggerServiceCall();
                 UpdateToolTips();
                 CurrentGeometry = GeneralInertiaDataCollection[0].Geometry;

@@ -531,12 +531,13 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
                 ObjectDataCollection.ForEach(ob => ob.PropertyChanged += OnMethodChanged);
             }
             // With no stored objects, the first row comes from CreateTableObject and is then
-            // followed by calculation. No blank entry row is appended on this path, so
-            // GetValidObjectData sends nothing until one exists.
+            // followed by calculation. A blank entry row is appended after it, so the default row
+            // is included in the calculation.
             if (ObjectDataCollection.Count == 0) //Creation Default Table
             {
                 var tableObject = CreateTableObject();
                 InsertObjectData(0, tableObject);
+                InsertObjectData(ObjectDataCollection.Count);
                 TriggerServiceCall();
                 UpdateToolTips();
                 CurrentGeometry = ObjectDataCollection[0].Geometry;
