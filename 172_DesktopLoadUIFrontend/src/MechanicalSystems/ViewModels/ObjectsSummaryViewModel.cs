@@ -430,6 +430,7 @@ namespace Desktop.Load.UI.Frontend.MechanicalSystems.ViewModels
             InitializeInputFields();
       
             RegisterValueChanges();
+            OnPropertyChanged(string.Empty);
         }
 
         /// <summary>
