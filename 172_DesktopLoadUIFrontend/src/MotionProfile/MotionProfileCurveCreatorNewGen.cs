@@ -101,7 +101,7 @@ namespace Desktop.Load.UI.Frontend.MotionProfile
             // per-segment motor load data rather than taken from the stored curves. The stored
             // separator curves are still reused, and a missing one becomes an empty list.
             var curveDataCollection = curveProperties.IsGearedMotor && curveProperties.IsMotorSelected
-                ? this.CreateMotorOutputSeries(curveProperties.MotorLoadData, curveProperties.MotionProfileCurves.GetValueOrDefault("Separator"), curveProperties.MotionProfileCurves.GetValueOrDefault("SegmentSeparator"))
+                ? this.CreateMotorOutputSeries(curveProperties.MotorLoadData, curveProperties.MotionProfileCurves.GetValueOrDefault("Separator"), curveProperties.MotionProfileCurves.GetValueOrDefault("SegmentSeparator")).Where(x => selector.Contains(x.Key)).ToDictionary(x => x.Key, x => x.Value)
                 : curveProperties.MotionProfileCurves.Where(x => selector.Contains(x.Key)).ToDictionary(x => x.Key, x => x.Value);
 
             var chart = this.CreateChartForSpecificInputs(curveProperties.Width, curveProperties.Height, curveProperties.ModelType, curveDataCollection);
