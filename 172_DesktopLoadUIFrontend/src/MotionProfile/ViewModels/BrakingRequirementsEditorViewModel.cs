@@ -261,6 +261,7 @@ public class BrakingRequirementsEditorViewModel : ValidatableBase,
         _selectedMovementItem = moveSelectorValues.First().Key as BrakeMovementItem;
         if (movements == null)
         {
+            MoveSelectorValues = moveSelectorValues;
             return;
         }
         var validator = new MotionProfileValidator();
