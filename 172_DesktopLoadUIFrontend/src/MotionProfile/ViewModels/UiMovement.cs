@@ -75,9 +75,9 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             bool maxVelocityIsEditable = lastMovement?.MaxVelocity.IsEditable ?? true;
             bool accelerationIsEditable = lastMovement?.Acceleration.IsEditable ?? true;
             bool decelerationIsEditable = lastMovement?.Deceleration.IsEditable ?? true;
-            bool triangleValue = lastMovement?.Triangle.Value ?? false;
-            bool trapezoidValue = lastMovement?.Trapezoid.Value ?? false;
-            bool stepwiseValue = lastMovement?.Stepwise.Value ?? false;
+            bool triangleValue = lastMovement?.Triangle?.Value ?? false;
+            bool trapezoidValue = lastMovement?.Trapezoid?.Value ?? false;
+            bool stepwiseValue = lastMovement?.Stepwise?.Value ?? false;
 
             _key = key;
             Index = id;
@@ -342,9 +342,9 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
                 AdditionalForce = (PinableDouble)AdditionalForce.Clone(),
                 AdditionalTorque = (PinableDouble)AdditionalTorque.Clone(),
                 AdditionalAngle = (PinableDouble)AdditionalAngle.Clone(),
-                Trapezoid = Trapezoid.Clone(),
-                Triangle = Triangle.Clone(),
-                Stepwise = Stepwise.Clone(),
+                Trapezoid = Trapezoid?.Clone(),
+                Triangle = Triangle?.Clone(),
+                Stepwise = Stepwise?.Clone(),
                 IsValid = true,
                 IsBackWard = IsBackward.Clone(),
                 ResultingAngle = ResultingAngle,
@@ -479,6 +479,12 @@ namespace Desktop.Load.UI.Frontend.MotionProfile.ViewModels
             ret.Direction = Direction;
             ret.IsRotary = IsRotary;
             ret.ResultingAngle = ResultingAngle;
+            ret.Items = new List<NullablePinnableDouble>()
+            {
+                ret.MaxVelocity,
+                ret.Acceleration,
+                ret.Distance
+            };
             // The baseline is rebuilt from the clone's own values. Its edit detection therefore
             // starts from the copied state, not from the source's stored movement.
             ret._movement = ret.ConvertTo();
