@@ -78,8 +78,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
             IReadOnlyLoadCycle loadCycle = axis?.GetLoadAdapter().GetLoadGroup()?.GetLoadCycle();
             ValidateLoadCharacteristicResult loadCharacteristicResult = null;
             // Curve data and units are loaded only when the axis has a load cycle and its
-            // load-characteristic validation state is Valid; otherwise the fields keep their
-            // earlier values, which are null on first use.
+            // load-characteristic validation state is Valid; otherwise the fields are cleared.
             if (axis != null && loadCycle != null && (axis?.GetLoadAdapter().GetLoadGroup())?.GetLoadCharacteristicsValidationState() == ValidationState.Valid)
             {
                 loadCharacteristicResult = axis.GetLoadAdapter().GetLoadGroup().GetValidateLoadCharacteristicsResult();
@@ -93,6 +92,12 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                 CreateLoadCharacteristicCurvesResult createLoadCharacteristicCurvesResult = _createLoadCharacteristicCurvesService.RequestSync(new CreateLoadCharacteristicCurvesInput(_loadCharacteristicData));
                 _loadCharacteristicCurveData = createLoadCharacteristicCurvesResult.CurveDataSeriesCollection;
                 _loadCharacteristicUnits = loadCycle.GetLoadCharacteristicEditorUnits();
+            }
+            else
+            {
+                _loadCharacteristicData = null;
+                _loadCharacteristicCurveData = null;
+                _loadCharacteristicUnits = default;
             }
         }
 
