@@ -96,7 +96,7 @@ namespace Desktop.Motor.Infrastructure.Rules
                     if (storage.TryGetValue(sizerDevice.Id, "DimensioningStatusLoadMotor", out MotorDimensioningStatusLoadMotor motorDimensioningStatusLoadMotor) && motorDimensioningStatusLoadMotor != null)
                     {
                         // Mass Inertia Ratio check.
-                        status = motorDimensioningStatusLoadMotor.Ok_Mot_Mass_Inertia_Ratio == ValidationResult.Ok
+                        status = motorDimensioningStatusLoadMotor.Ok_Mot_Mass_Inertia_Ratio == ValidationResult.Warning
                             ? CalculationResultType.Warning
                             : CalculationResultType.None;
                     }
