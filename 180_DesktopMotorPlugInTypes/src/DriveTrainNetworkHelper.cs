@@ -96,9 +96,9 @@ public static class DriveTrainNetworkHelper
 
     string networkNameBase = BuildNetworkName(motor);
 
-    // Prefix match, so an empty base from a device without a group matches every drive-train
-    // network in the graph.
-    List<INetwork> driveTrainNetworks = graphAccessor.GetNetworks().Where(x => x.Type == NetworkType.DriveTrain && x.Name.StartsWith(networkNameBase)).ToList();
+    // Prefix match on the base followed by the index separator, so only this device's networks
+    // are found.
+    List<INetwork> driveTrainNetworks = graphAccessor.GetNetworks().Where(x => x.Type == NetworkType.DriveTrain && x.Name.StartsWith(networkNameBase + "#")).ToList();
 
     DisconnectAndRemoveDriveTrainNetworks(graphAccessor, driveTrainNetworks);
 
@@ -221,9 +221,8 @@ public static class DriveTrainNetworkHelper
 
   private static void StoreDriveTrainPropertiesToDevice(IPropertyContainer motor, bool isDriveTrain, string atexLabel)
   {
-    // The flag is updated only when already stored and different; a device with no stored
-    // IsDriveTrain value does not get one here.
-    if (SerializationHelper.SerializationHelperCommons.RestoreBool(motor, "IsDriveTrain") is { } storedIsDriveTrain && storedIsDriveTrain != isDriveTrain)
+    // The flag is updated when missing or different from the requested value.
+    if (SerializationHelper.SerializationHelperCommons.RestoreBool(motor, "IsDriveTrain") != isDriveTrain)
     {
       SerializationHelper.SerializationHelperCommons.StoreBool(motor, "IsDriveTrain", isDriveTrain);
     }
