@@ -232,9 +232,9 @@ namespace Desktop.Motor.PlugIn.Types
         }
 
         /// <summary>
-        /// Returns an empty list when the container is missing or the article string is empty;
-        /// otherwise returns the container articles with the Motor article swapped for the migrated
-        /// one, keeping its quantity and manufacturer.
+        /// Returns an empty list when the container is missing, the article string is empty or the
+        /// container holds no Motor article; otherwise returns the container articles with the Motor
+        /// article swapped for the migrated one, keeping its quantity and manufacturer.
         /// </summary>
         private IEnumerable<ArticleWithQuantity> MigrateArticlesInContainer(IReadOnlyArticleContainer container, string migratedFullArticle)
         {
@@ -252,9 +252,14 @@ namespace Desktop.Motor.PlugIn.Types
             // holds none of them.
             var motorArticlesWithQuantities = this.GetNonDqArticleWithQuantitiesFromContainer(container.ContainerType).ToList();
 
-            // FirstOrDefault returns null when the container has no Motor-type article, and
-            // reading its Type on the next line would then throw.
+            // FirstOrDefault returns null when the container has no Motor-type article; there is
+            // then nothing to migrate.
             var mainArticle = motorArticlesWithQuantities.FirstOrDefault(a => a.Type == ArticleType.Motor);
+            if (mainArticle == null)
+            {
+                return new List<ArticleWithQuantity>();
+            }
+
             var migratedArticle = new ArticleWithQuantity(migratedFullArticle, mainArticle.Type, mainArticle.Quantity, mainArticle.ManufacturerName);
 
             // Remove and Add replace the main article, so it moves to the end of the list while
