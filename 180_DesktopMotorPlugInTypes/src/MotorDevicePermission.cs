@@ -81,14 +81,16 @@ namespace Desktop.Motor.PlugIn.Types
                 return false;
             }
             var axisDriveType = project.RestoreEnum<AxisDriveType>(nameof(AxisDriveType));
-            // Only an extra-low-voltage drive group requires the motor's group to have the same
-            // drive type; a motor group with no stored type is allowed.
-            if (axisDriveType.HasValue && axisDriveType.Value.IsExtraLowVoltage())
+            // A drive group with a stored drive type requires the motor's group to have the same
+            // drive type where either of them is extra low voltage; a motor group with no stored
+            // type is allowed.
+            if (axisDriveType.HasValue)
             {
                 //Check if Motor and AxisDriveTypes are matching -> Low voltage and extra low voltage motors could only be used together with the defined drive system
                 var motorDriveType = _device.GetGroup().RestoreEnum<AxisDriveType>(nameof(AxisDriveType)); ;
 
-                if (motorDriveType.HasValue && motorDriveType.Value != axisDriveType.Value)
+                if (motorDriveType.HasValue && motorDriveType.Value != axisDriveType.Value
+                    && (axisDriveType.Value.IsExtraLowVoltage() || motorDriveType.Value.IsExtraLowVoltage()))
                 {
                     return false;
                 }
