@@ -61,7 +61,7 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor {
         public override bool IsMechanicsSpecifiedForMechanicalBrake => Axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified() && !IsTorqueSinusoidalForMechanics();
 
         public override bool IsProductAvailableInDatabase => Result?.ProductAvailableInDatabase ?? false;
-        public override bool IsDataIdAvailableOnResult => Result.DataId != null;
+        public override bool IsDataIdAvailableOnResult => Result?.DataId != null;
         /// <summary>
         /// A null result or a null data id counts as not selected.
         /// </summary>
