@@ -149,6 +149,10 @@ namespace Desktop.Motor.UI.Backend.AdapterGearedMotor
 
         private void SaveConfigurationResults()
         {
+            if (_motor == null || MotorConfiguration == null)
+            {
+                return;
+            }
             // The motor count comes from the axis load distribution settings and is stored
             // together with the configuration.
             int numberOfMotors = Axis.GetLoadDistributionSettings().GetNumberOfMotors();
