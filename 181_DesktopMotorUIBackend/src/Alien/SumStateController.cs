@@ -182,9 +182,9 @@ namespace Desktop.Motor.UI.Backend.Alien
         /// </summary>
         protected void UnRegisterFromMotorEvents()
         {
-            // The guard checks the axis's current device ID, not the stored MotorDeviceId.
-            // Unregistering only happens while the axis still reports an ID.
-            if (string.IsNullOrEmpty(Axis?.GetMotorDeviceId()))
+            // The guard checks the stored MotorDeviceId, not the axis's current device ID.
+            // Unregistering only happens while a registration is stored.
+            if (string.IsNullOrEmpty(MotorDeviceId))
             {
                 return;
             }
