@@ -21,7 +21,7 @@ public class DriveSystemConverterGetConfigurationControllerStrategy : Desktop.Mo
     private readonly IConfigInputBuilderFactory _configInputBuilderFactory;
     private IAxis? Axis { get; }
     private CultureInfo Culture { get; }
-    private IMotor? Motor { get; }
+    private IMotor? Motor => Axis?.GetMotor();
     public event EventHandler? InputChanged;
     public event EventHandler? ResultChanged;
     public event EventHandler? StateChanged;
@@ -51,9 +51,7 @@ public class DriveSystemConverterGetConfigurationControllerStrategy : Desktop.Mo
         Axis = axis;
         Culture = culture;
         _configInputBuilderFactory = configInputBuilderFactory;
-        // The motor is read once at construction; a motor replaced on the axis later is not seen
-        // here.
-        Motor = Axis?.GetMotor();
+        // The motor is read from the axis on each access, so a motor replaced later is seen.
     }
 
     /// <summary>

@@ -12,8 +12,8 @@ using Shared.Motor.Infrastructure.Interfaces.Factories;
 using System.Globalization;
 
 /// <summary>
-/// The motor is read from the axis once at construction; a motor created later is not seen by this
-/// instance.
+/// The motor is read from the axis on each access, so a motor created or replaced later is seen by
+/// this instance.
 /// </summary>
 public class DriveSystemMotorGetConfigurationControllerStrategy(
     IAxis axis,
@@ -25,7 +25,7 @@ public class DriveSystemMotorGetConfigurationControllerStrategy(
 
     private CultureInfo Culture { get; } = culture;
 
-    private IMotor Motor { get; } = axis.GetMotor();
+    private IMotor Motor => Axis.GetMotor();
 
     public event EventHandler? ResultChanged;
 
