@@ -41,8 +41,8 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
         {
             return;
         }
-        // Finished is not passed on, since the controller is only done after the converter result
-        // has been saved.
+        // ServiceSucceeded is not passed on here, since the controller is only done after the
+        // converter result has been saved.
         if (ConverterStrategy.State != SearchServiceState.ServiceSucceeded)
         {
             State = ConverterStrategy.State;
@@ -62,6 +62,7 @@ public class DriveSystemResetConfigurationController : AbstractDriveSystemConfig
         ConverterConfiguration = ((GetConfigurationResult)ConverterStrategy.Result)?.Configuration;
 
         SaveConfigurationResults();
+        State = SearchServiceState.ServiceSucceeded;
     }
 
     private void OnMotorResetResultChanged(object? sender, EventArgs e)
