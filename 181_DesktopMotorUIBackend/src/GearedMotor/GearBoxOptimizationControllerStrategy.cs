@@ -88,14 +88,20 @@ namespace Desktop.Motor.UI.Backend.GearedMotor
         {
             // The set of notifications is not inspected; any registered change counts as a changed
             // input.
+            var currentMotor = _axis.GetMotor();
+            if (currentMotor?.Id != _motor?.Id)
+            {
+                RegisterForMotorEvents(currentMotor);
+            }
+
             InputChanged?.Invoke(this, EventArgs.Empty);
         }
 
         public void RegisterForEvents()
         {
             _changeObserver.Register(this, _axis.Id, _axisNotifications);
-            // Motor registration covers only the motor present at this call; the motor events keep
-            // pointing at that instance until RegisterForEvents runs again.
+            // Motor registration covers the motor present at this call; Notify moves it to a new
+            // motor when the axis reports one.
             RegisterForMotorEvents(_axis.GetMotor());
         }
 
