@@ -50,7 +50,7 @@ public class LinearMotorDetailsInputFactory(
                 configurationRelatedData, gantryMotorIds) =
             GetInputData(motorDataId);
 
-        return new GetLinearMotorDetailsInput(motorDataId, loadDataProvider, portfolioAndDimSpecSettings,
+        return new GetLinearMotorDetailsInput(motorProductDataId, loadDataProvider, portfolioAndDimSpecSettings,
             auxiliaryInterfaces, configurationRelatedData, gantryMotorIds);
     }
 
