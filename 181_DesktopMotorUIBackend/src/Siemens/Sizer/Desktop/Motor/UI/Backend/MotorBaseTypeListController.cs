@@ -110,6 +110,7 @@ public class MotorBaseTypeListController : AbstractBaseTypeListController<FindSu
         // the axis.
         var configurationResult = StartConfigurationControllerStrategy.Result?.Configuration!;
         SetBaseTypeAndOptions(_baseTypeData, configurationResult);
+        _baseTypeData = null;
       }
     }
 
