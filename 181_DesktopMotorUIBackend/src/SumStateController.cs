@@ -360,6 +360,10 @@ namespace Desktop.Motor.UI.Backend
             {
                 this.RegisterForMotorEvents(motor);
             }
+            else
+            {
+                this._motor = null;
+            }
 
             this.UpdateCompleteSumStateInformation();
         }
