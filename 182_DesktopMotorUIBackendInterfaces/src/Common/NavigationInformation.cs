@@ -89,10 +89,10 @@ public class NavigationInformation : EqualityComparerBase<NavigationInformation>
 			var hash = 17;
 			// String.GetHashCode is randomised per process, so this hash must not be persisted or
 			// compared across runs.
-			hash = 31 * hash + AxisId.GetHashCode();
-			hash = 31 * hash + LoadCycleId.GetHashCode();
-			hash = 31 * hash + MechanicalSystemId.GetHashCode();
-			hash = 31 * hash + MotionProfileId.GetHashCode();
+			hash = 31 * hash + (AxisId?.GetHashCode() ?? 0);
+			hash = 31 * hash + (LoadCycleId?.GetHashCode() ?? 0);
+			hash = 31 * hash + (MechanicalSystemId?.GetHashCode() ?? 0);
+			hash = 31 * hash + (MotionProfileId?.GetHashCode() ?? 0);
 			hash = 31 * hash + LoadCycleAvailable.GetHashCode();
 			hash = 31 * hash + MechanicalSystemAvailable.GetHashCode();
 			hash = 31 * hash + MotionProfileAvailable.GetHashCode();
