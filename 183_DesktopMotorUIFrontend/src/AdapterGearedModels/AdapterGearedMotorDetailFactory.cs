@@ -1153,9 +1153,9 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedModels
             var unit = "ID_NotAvailable";
             var warning = false;
             ImageSource icon = new ImageProvider(_globalization).GetDimensioningIcon4Result(ValidationResult.Unknown);
-            // This reads the motor technology before the availability check, so the motor data
-            // must already exist here.
-            bool isLinear = MotorTechnology.LinearMotor == MotorTechnology;
+            // The motor technology is read only after the availability check, because it reads the
+            // motor data directly.
+            bool isLinear = IsSuitabilityDataAvailable && MotorTechnology.LinearMotor == MotorTechnology;
 
             if (IsSuitabilityDataAvailable && isLinear)
             {
