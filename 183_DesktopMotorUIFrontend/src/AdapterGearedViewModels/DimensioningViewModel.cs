@@ -352,7 +352,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
 			_motorRequirementsViewModel?.Deinitialize();
 			_dimSpecsViewModel?.Deinitialize();
 			DimensioningHeaderViewModel?.Deinitialize();
-            ProductArticlesViewModel.Deinitialize();
+            ProductArticlesViewModel?.Deinitialize();
 		}
 
 		/// <summary>
