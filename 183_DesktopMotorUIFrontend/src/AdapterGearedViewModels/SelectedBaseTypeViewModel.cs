@@ -156,10 +156,9 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             RemoveSelectedBaseTypeCommand =
                 new DelegateCommand(OnRemoveSelectedBaseTypeCommandExecute, OnRemoveSelectedBaseTypeCommandCanExecute);
 
-            // The backing fields are set directly, so no property-changed notification goes out
-            // for the child view models here. Bindings read them on first access after Initialize;
-            // once the view is bound, assign new instances through the properties instead.
-            _gearBoxOptimizationViewModel = new AdapterGearBoxOptimizationViewModel(Axis,
+            // The child view models are assigned through the properties once initialized, so a
+            // view that is already bound is notified of the new, ready instances.
+            var gearBoxOptimizationViewModel = new AdapterGearBoxOptimizationViewModel(Axis,
                 ChangeObserver,
                 _getAvailableAdapterGearedMotor,
                 StartConfiguration,
@@ -170,7 +169,7 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
                 ConfigInputBuilderFactory,
                 Logger);
 
-            _selectedMotorFactorsViewModel = new SelectedMotorFactorsViewModel(Axis,
+            var selectedMotorFactorsViewModel = new SelectedMotorFactorsViewModel(Axis,
                 ChangeObserver,
                 _getTorqueFactorService,
                 AuxiliaryInterfacesFactory);
@@ -178,8 +177,10 @@ namespace Desktop.Motor.UI.Frontend.AdapterGearedViewModels
             // The child view models and the state machine are initialized only after every one of
             // them exists and all handlers are attached. Deinitialize tears them down in the
             // reverse order: first the handlers, then the state machine, then the children.
-            _gearBoxOptimizationViewModel.Initialize();
-            _selectedMotorFactorsViewModel.Initialize();
+            gearBoxOptimizationViewModel.Initialize();
+            selectedMotorFactorsViewModel.Initialize();
+            GearBoxOptimizationViewModel = gearBoxOptimizationViewModel;
+            SelectedMotorFactorsViewModel = selectedMotorFactorsViewModel;
             ControllerStateMachine.Initialize();
 
             // This command is created only at the end of Initialize. Until Initialize has run,

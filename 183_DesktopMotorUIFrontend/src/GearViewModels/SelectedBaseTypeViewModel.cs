@@ -106,15 +106,17 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
 
             RemoveSelectedBaseTypeCommand = new DelegateCommand(OnRemoveSelectedBaseTypeCommandExecute, OnRemoveSelectedBaseTypeCommandCanExecute);
 
-            // The backing fields are set directly rather than through the properties, so no
-            // PropertyChanged is raised while the view model is being built.
-            _gearBoxOptimizationViewModel = new GearBoxOptimizationViewModel(Globalization, Axis, ChangeObserver, _getAvailableGearedMotor,
+            // The sub-view models are assigned through the properties once initialized, so a view
+            // that is already bound is notified of the new, ready instances.
+            var gearBoxOptimizationViewModel = new GearBoxOptimizationViewModel(Globalization, Axis, ChangeObserver, _getAvailableGearedMotor,
                 StartConfiguration, _getDefaultFactorsForSimpleSelection, PopupService, AuxiliaryInterfacesFactory, ConfigInputBuilderFactory, Logger);
 
-            _selectedMotorFactorsViewModel = new SelectedMotorFactorsViewModel(Axis, ChangeObserver, _getTorqueFactorService, AuxiliaryInterfacesFactory);
+            var selectedMotorFactorsViewModel = new SelectedMotorFactorsViewModel(Axis, ChangeObserver, _getTorqueFactorService, AuxiliaryInterfacesFactory);
 
-            _gearBoxOptimizationViewModel.Initialize();
-            _selectedMotorFactorsViewModel.Initialize();
+            gearBoxOptimizationViewModel.Initialize();
+            selectedMotorFactorsViewModel.Initialize();
+            GearBoxOptimizationViewModel = gearBoxOptimizationViewModel;
+            SelectedMotorFactorsViewModel = selectedMotorFactorsViewModel;
             
             // Events are wired and both sub-view models are initialized before the state machine
             // starts, so the first result or state change it reports is received and can be
