@@ -163,7 +163,7 @@ namespace Desktop.Motor.UI.Frontend.Common.Models.Factory
             res.MotorConnection = GetMotorConnectionTextId(_motorDetails.CatalogData.MotorTechnology, _motorDetails.CatalogData.Type, _motorDetails.CatalogData.Connection);
             res.EfficiencyClass = efficiencyClass;
             res.NumberOfPoles = _motorDetails.CatalogData.NumberOfPoles.ToString();
-            res.MaxRequiredSpeed = new NumericOutputValue(_motorDetails.DimensioningResults.MaxLoadSpeed, UnitGroupId.RotationalSpeed);
+            res.MaxRequiredSpeed = new NumericOutputValue(_motorDetails.DimensioningResults?.MaxLoadSpeed, UnitGroupId.RotationalSpeed);
             // Inertia is always shown in kgcm2, whatever the unit group would pick by default.
             res.Inertia = new NumericOutputValue(_motorDetails.CompleteDimensioningData?.SumOfInternalInertia, UnitGroupId.Inertia, null, UnitId.Kgcm2);
             res.InertiaRatio = new NumericOutputValue(_motorDetails.DimensioningResults?.InertiaRatio, UnitGroupId.None);
