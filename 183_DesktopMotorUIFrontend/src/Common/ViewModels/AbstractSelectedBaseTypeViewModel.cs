@@ -150,7 +150,7 @@ namespace Desktop.Motor.UI.Frontend.Common.ViewModels
             // When the axis, its motor or the dimensioning specifications are missing, the cast
             // value -1 is returned as a marker for no efficiency class; callers must accept that
             // value.
-            return Axis?.GetMotor()?.GetMotorDimensioningSpecifications(Axis.GetSelectedControlMode()).EfficiencyClass
+            return Axis?.GetMotor()?.GetMotorDimensioningSpecifications(Axis.GetSelectedControlMode())?.EfficiencyClass
                 ?? (EfficiencyClass)(-1);
         }
 
