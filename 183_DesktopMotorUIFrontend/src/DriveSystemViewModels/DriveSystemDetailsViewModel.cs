@@ -500,8 +500,8 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             // below use the new expansion state.
             ShowGearBoxDetails = !ShowGearBoxDetails;
             GearBoxSuitabilityDetailsButton = ShowGearBoxDetails
-                ? "ID_Hide_Details"
-                : "ID_Show_Details";
+                ? Globalization.GetTranslatedText("ID_Hide_Details")
+                : Globalization.GetTranslatedText("ID_Show_Details");
 
             // With a factory other than the drive system variant, only the toggle and button label
             // change.
