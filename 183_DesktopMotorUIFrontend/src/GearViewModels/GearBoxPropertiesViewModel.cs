@@ -287,10 +287,12 @@ public partial class GearBoxPropertiesViewModel : BindableBase, IViewModel {
             SelectedGearboxTypeIndex = _gearboxTypeList.IndexOf(_gearboxTypeList.FirstOrDefault(a => a.Key == restoredGearboxType.Value));
         }
 
-        // This runs unconditionally because the index setter only updates when the value changes
-        // and is non-negative. Restoring the same index, or finding no restored type, would
-        // otherwise leave the icons and output sides stale.
-        UpdateGearboxTypeRelatedProperties();
+        // This runs whenever the index lies within the list because the index setter only updates
+        // when the value changes and is non-negative. Restoring the same index, or finding no
+        // restored type, would otherwise leave the icons and output sides stale.
+        if (SelectedGearboxTypeIndex >= 0 && SelectedGearboxTypeIndex < _gearboxTypeList.Count) {
+            UpdateGearboxTypeRelatedProperties();
+        }
     }
 
     public ICommand OkCommand { get; }
