@@ -214,9 +214,9 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
 
         if (!isPending && !errorOccurred)
         {
-            // This line runs whenever the state is neither pending nor errored, so it expects a
-            // non-null result in that state.
-            var totalTorque = getMotorDetailsResult.DimensioningResults;
+            // This line runs whenever the state is neither pending nor errored. A missing result
+            // leaves both rows empty.
+            var totalTorque = getMotorDetailsResult?.DimensioningResults;
             if (!string.IsNullOrEmpty(GetMotorDetailsResult?.OrderNumber) && totalTorque != null)
             {
                 thermalLoadPointY = new NumericOutputValue(totalTorque.ThermalLoadPoint?.Y, UnitGroupId.Force);
