@@ -283,6 +283,7 @@ public class LinearMotorDimSpecsViewModel : BindableBase, IViewModel
 		 // UpdateTooltipForMaxTraversingDistance and OnRefreshTraversingDistanceCommandExecute.
 		 MaxTraversingDistance = new NumericInputValue(maxTraversingDistanceBackupValue, UnitGroupId.up_L, minValue: 0.1, maxValue: 200);
 		 CalculatedTraversingDistanceAvailable = Controller.TraversingDistanceFromLinearFeeder.HasValue;
+		 (RefreshTraversingDistanceCommand as DelegateCommand)?.RaiseCanExecuteChanged();
 		 // A missing value is highlighted; a value below the feeder distance is highlighted
 		 // further down.
 		 HighlightMaxTraversingDistance = maxTraversingDistanceBackupValue is null;
