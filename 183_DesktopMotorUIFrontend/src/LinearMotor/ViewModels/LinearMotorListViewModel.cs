@@ -76,7 +76,7 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 			 return;
 		 }
 
-		 // The button stays disabled until the configuration service reports an error or a cancel
+		 // The button stays disabled until the configuration service reports a finished state
 		 // in OnStartConfigurationServiceStateChanged.
 		 SelectMotorButtonIsEnabled = false;
 
@@ -238,8 +238,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 		 {
 			 case SearchServiceState.Pending:
 			 case SearchServiceState.ServiceIsRunning:
-				 // Input stays blocked until an error or a cancel state arrives; no case here
-				 // handles a successful finish.
+				 // Input stays blocked until a finished state arrives; a successful finish is
+				 // handled by the default case.
 				 PluginPopupService?.BlockUserInput();
 				 break;
 			 
@@ -263,6 +263,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels;
 				 break;
 			 
 			 default:
+				 PluginPopupService?.ReleaseUserInput();
+				 SelectMotorButtonIsEnabled = true;
 				 return;
 		 }
 	 }
