@@ -140,7 +140,8 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.ViewModels
         /// </summary>
         public override void Deinitialize()
         {
-            // The MotorSelectionChanged handler attached in Initialize is not detached here.
+            // The MotorSelectionChanged handler attached in Initialize is detached here.
+            Controller.MotorSelectionChanged -= OnSelectedMotorBaseTypeChanged;
             SelectedMotorFactorsViewModel.Deinitialize();
 
             // The controller is deinitialized before the base class, the reverse of the order used
