@@ -185,8 +185,9 @@ public class AdapterGearedModelFactory : UIModelFactory
       res.Globalization = this._globalization;
       ConverterSeriesInfo converterSeriesInfo = this.GetConverterSeriesInfo();
       // _detailsResult is set only by the constructor that takes a details result; a factory built
-      // directly from AdapterGearedMotorData reaches this line with it null and throws here.
-      res.UiMotorProductId = new UIMotorProductId(this._detailsResult.DataId, converterSeriesInfo);
+      // directly from AdapterGearedMotorData reaches this line with it null and leaves the id unset.
+      if (this._detailsResult != null)
+         res.UiMotorProductId = new UIMotorProductId(this._detailsResult.DataId, converterSeriesInfo);
       res.ProductAvailableInDatabase = this._gearedMotorData.MotorCompleteDimensioningData.DimensioningStatus.OkProductAvailableInDatabase == ValidationResult.Ok;
 
       SetMotorBasicData(res);
@@ -195,7 +196,7 @@ public class AdapterGearedModelFactory : UIModelFactory
       SetDimensioningState(res);
       SetChangedByConfigInfos(res);
 
-      res.HasSuccessorProduct = this._detailsResult.HasSuccessorProduct;
+      res.HasSuccessorProduct = this._detailsResult?.HasSuccessorProduct ?? false;
 
       return res;
    }
