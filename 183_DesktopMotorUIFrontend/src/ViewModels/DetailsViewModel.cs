@@ -120,6 +120,8 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 
         private readonly IAuxiliaryInterfacesFactory _auxiliaryInterfacesFactory;
 
+        private readonly IFeatureToggleState _featureToggleState;
+
         private string _motorSuitabilityGroupTextId;
 
         private string _motorSuitabilityDetailsButton;
@@ -177,10 +179,11 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             _mechanicalSystemDataFactory = mechanicalSystemDataFactory;
             _rampUpController = rampUpController;
             _auxiliaryInterfacesFactory = auxiliaryInterfacesFactory;
+            _featureToggleState = featureToggleState;
             Logger = logger;
 
-            // The ramp-up view model is created once here and initialized later in Initialize. It
-            // shows the motor details context.
+            // The ramp-up view model is created here and initialized later in Initialize, which
+            // re-creates it after a Deinitialize. It shows the motor details context.
             _rampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, _popupService, _rampUpController, _globalization, featureToggleState);
         }
 
@@ -341,6 +344,10 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             MotorChartsViewModel = new MotorChartsViewModel(_considerOptions, false);
             MotorChartsViewModel.Initialize();
 
+            if (_rampUpViewModel == null)
+            {
+                RampUpViewModel = new RampUpViewModel(RampUpViewModel.Context.InDetailsView, _popupService, _rampUpController, _globalization, _featureToggleState);
+            }
             _rampUpViewModel.Initialize();
 
 
@@ -375,8 +382,7 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
             _detailsControllerStrategy.StateChanged -= OnStateChanged;
 
             _rampUpViewModel?.Deinitialize();
-            // The ramp-up view model is created only in the constructor. After Deinitialize, a
-            // later Initialize on this instance would reach a null _rampUpViewModel.
+            // A later Initialize on this instance creates a new ramp-up view model.
             _rampUpViewModel = null;
 
             MotorChartsViewModel?.Deinitialize();
