@@ -86,7 +86,12 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             set => SetProperty(ref _axisUnit, value);
         }
 
-        public List<DeveloperInfo> DeveloperInfos { get; private set; }
+        private List<DeveloperInfo> _developerInfos;
+        public List<DeveloperInfo> DeveloperInfos
+        {
+            get => _developerInfos;
+            private set => SetProperty(ref _developerInfos, value);
+        }
 
         public ObservableCollection<PointSeries> Curves
         {
@@ -138,8 +143,7 @@ namespace Desktop.Motor.UI.Frontend.GearViewModels
             }
 
             // Clear first so that a pending or failed request leaves no stale data from an earlier
-            // motor. DeveloperInfos has no change notification, so bindings only see the new list
-            // when they are re-evaluated for another reason.
+            // motor.
             DeveloperInfos = null;
             Curves = null;
             if (_controller.DeveloperInfoInformation.Pending == false && _controller.DeveloperInfoInformation.ErrorOccurred == false)

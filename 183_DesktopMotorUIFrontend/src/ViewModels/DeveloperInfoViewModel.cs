@@ -102,7 +102,9 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 			set => this.SetProperty(ref this._axisUnit, value);
 		}
 
-		public List<DeveloperInfo> DeveloperInfos { get; private set; }
+		private List<DeveloperInfo> _developerInfos;
+
+		public List<DeveloperInfo> DeveloperInfos { get => this._developerInfos; private set => this.SetProperty(ref this._developerInfos, value); }
 
 		public ObservableCollection<PointSeries> Curves { get => this._curves; set => this.SetProperty(ref this._curves, value); }
 
