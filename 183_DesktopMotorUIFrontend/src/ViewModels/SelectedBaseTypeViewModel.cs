@@ -81,10 +81,11 @@ namespace Desktop.Motor.UI.Frontend.ViewModels
 
             RemoveSelectedBaseTypeCommand = new DelegateCommand(OnRemoveSelectedBaseTypeCommandExecute, OnRemoveSelectedBaseTypeCommandCanExecute);
 
-            // The field is assigned directly, so no PropertyChanged is raised. The binding
-            // therefore picks it up only because this runs before the view reads it.
-            _selectedMotorFactorsViewModel = new SelectedMotorFactorsViewModel(Axis, ChangeObserver, _getTorqueFactorService, AuxiliaryInterfacesFactory);
-            _selectedMotorFactorsViewModel.Initialize();
+            // Assigned through the property once initialized, so PropertyChanged is raised and
+            // a bound view picks up the new instance.
+            var factorsViewModel = new SelectedMotorFactorsViewModel(Axis, ChangeObserver, _getTorqueFactorService, AuxiliaryInterfacesFactory);
+            factorsViewModel.Initialize();
+            SelectedMotorFactorsViewModel = factorsViewModel;
 
             // Started only after the factors view model is ready, since results from the
             // motor-details lookup may already arrive during this call.

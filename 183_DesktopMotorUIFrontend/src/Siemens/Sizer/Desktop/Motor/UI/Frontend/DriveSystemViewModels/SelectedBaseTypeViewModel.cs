@@ -121,10 +121,11 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViewModels
             IsPending = false;
             ErrorOccurred = false;
             RemoveSelectedBaseTypeCommand = new Microsoft.Practices.Prism.Commands.DelegateCommand(OnRemoveSelectedBaseTypeCommandExecute, OnRemoveSelectedBaseTypeCommandCanExecute);
-            // Assigned to the backing field, so no property change is raised here; the view picks
-            // it up at its first binding.
-            _selectedMotorFactorsViewModel=new SelectedMotorFactorsViewModel(Axis, ChangeObserver, GetTorqueFactorService, AuxiliaryInterfacesFactory.AxisDataForMotorFactory);
-            _selectedMotorFactorsViewModel.Initialize();
+            // Assigned through the property once initialized, so a bound view is notified of the
+            // new instance.
+            var factorsViewModel=new SelectedMotorFactorsViewModel(Axis, ChangeObserver, GetTorqueFactorService, AuxiliaryInterfacesFactory.AxisDataForMotorFactory);
+            factorsViewModel.Initialize();
+            SelectedMotorFactorsViewModel = factorsViewModel;
             // Started last, after the commands and the factors view model exist, since results it
             // produces may be handled immediately.
             ControllerStateMachine.Initialize();
