@@ -24,8 +24,8 @@ public partial class BaseTypeListView
         InitializeComponent();
         Loaded += BaseTypeListView_Loaded;
         Unloaded += BaseTypeListView_Unloaded;
-        // Detaching the window handlers is tied to the canvas unloading, and this handler removes
-        // itself after the first unload.
+        // Detaching the window handlers is tied to the canvas unloading; this handler removes
+        // itself on unload and Loaded attaches it again.
         FilterCanvas.Unloaded += FilterCanvas_Unloaded;
         Root.IsKeyboardFocusWithinChanged += RootIsKeyboardFocusWithinChanged;
         FilterPopup.IsKeyboardFocusWithinChanged +=
@@ -50,16 +50,14 @@ public partial class BaseTypeListView
     }
 
     /// <summary>
-    /// Handlers are removed here, so a view that is unloaded and then reloaded no longer hooks the
-    /// window or the focus tracking.
+    /// Focus handlers are removed here; Loaded and Unloaded stay hooked, so a view that is
+    /// unloaded and then reloaded hooks the window and the focus tracking again.
     /// </summary>
     private void BaseTypeListView_Unloaded(object sender, RoutedEventArgs e)
     {
         Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
         FilterPopup.IsKeyboardFocusWithinChanged -=
             FilterPopup_IsKeyboardFocusWithinChanged;
-        Loaded -= BaseTypeListView_Loaded;
-        Unloaded -= BaseTypeListView_Unloaded;
     }
 
     private void BaseTypeListView_Loaded(object sender, RoutedEventArgs e)
@@ -73,6 +71,13 @@ public partial class BaseTypeListView
             _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
             _filterCanvasWindow.SizeChanged += FilterCanvasWindowSizeChanged;
         }
+
+        FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
+        FilterCanvas.Unloaded += FilterCanvas_Unloaded;
+        Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
+        Root.IsKeyboardFocusWithinChanged += RootIsKeyboardFocusWithinChanged;
+        FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+        FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
     }
 
     private void TriggerRecalculationOfTheFilterPopUpPosition()

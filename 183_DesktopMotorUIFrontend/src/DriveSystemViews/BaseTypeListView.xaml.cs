@@ -38,7 +38,7 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViews
 
         /// <summary>
         /// Detaches from the cached window so it does not keep this view alive, then drops this
-        /// handler since the canvas is not expected to load again.
+        /// handler; Loaded attaches it again when the view is reloaded.
         /// </summary>
         private void FilterCanvas_Unloaded(object sender, RoutedEventArgs e)
 		{
@@ -52,15 +52,13 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViews
 		}
 
 		/// <summary>
-		/// Handlers detach themselves here, so a view that is unloaded and later reloaded in the
-		/// same tree will not rewire focus tracking or window subscriptions.
+		/// Focus handlers are detached here; Loaded and Unloaded stay hooked, so a view that is
+		/// unloaded and later reloaded rewires focus tracking and window subscriptions.
 		/// </summary>
 		private void BaseTypeListView_Unloaded(object sender, RoutedEventArgs e)
 		{
 			Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
 			FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
-			Loaded -= BaseTypeListView_Loaded;
-			Unloaded -= BaseTypeListView_Unloaded;
 		}
 
 		private void BaseTypeListView_Loaded(object sender, RoutedEventArgs e)
@@ -73,6 +71,12 @@ namespace Desktop.Motor.UI.Frontend.DriveSystemViews
 				_filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
 				_filterCanvasWindow.SizeChanged += FilterCanvasWindowSizeChanged;
 			}
+			FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
+			FilterCanvas.Unloaded += FilterCanvas_Unloaded;
+			Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
+			Root.IsKeyboardFocusWithinChanged += RootIsKeyboardFocusWithinChanged;
+			FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+			FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
 		}
 
 		private void TriggerRecalculationOfTheFilterPopUpPosition()

@@ -62,8 +62,8 @@ public partial class BaseTypeListView : UserControl
 
         _filterCanvasWindow = null;
 
-        // This handler detaches itself, so it runs once for this control's lifetime; the window
-        // handlers are not re-attached until Loaded runs again.
+        // This handler detaches itself; Loaded attaches it again together with the window
+        // handlers.
         FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
     }
 
@@ -74,11 +74,6 @@ public partial class BaseTypeListView : UserControl
         // FilterCanvas_Unloaded.
         Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
         FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
-
-        // Loaded and Unloaded detach themselves, so after the first unload a reload does not
-        // reattach any handlers.
-        Loaded -= BaseTypeListView_Loaded;
-        Unloaded -= BaseTypeListView_Unloaded;
     }
 
     [SuppressMessage("Style", "IDE0060:Unused parameter", Justification = "Signature is defined by event handler")]
@@ -94,6 +89,13 @@ public partial class BaseTypeListView : UserControl
             _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
             _filterCanvasWindow.SizeChanged += FilterCanvasWindowSizeChanged;
         }
+
+        FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
+        FilterCanvas.Unloaded += FilterCanvas_Unloaded;
+        Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
+        Root.IsKeyboardFocusWithinChanged += RootIsKeyboardFocusWithinChanged;
+        FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+        FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
     }
 
     private void TriggerRecalculationOfTheFilterPopUpPosition()

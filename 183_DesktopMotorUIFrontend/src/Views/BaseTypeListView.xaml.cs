@@ -44,6 +44,12 @@ namespace Desktop.Motor.UI.Frontend.Views
                 _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
                 _filterCanvasWindow.SizeChanged += FilterCanvasWindowSizeChanged;
             }
+            this.FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
+            this.FilterCanvas.Unloaded += FilterCanvas_Unloaded;
+            this.Root.IsKeyboardFocusWithinChanged -= this.RootIsKeyboardFocusWithinChanged;
+            this.Root.IsKeyboardFocusWithinChanged += this.RootIsKeyboardFocusWithinChanged;
+            this.FilterPopup.IsKeyboardFocusWithinChanged -= this.FilterPopup_IsKeyboardFocusWithinChanged;
+            this.FilterPopup.IsKeyboardFocusWithinChanged += this.FilterPopup_IsKeyboardFocusWithinChanged;
         }
 
         /// <summary>
@@ -83,15 +89,13 @@ namespace Desktop.Motor.UI.Frontend.Views
         }
 
         /// <summary>
-        /// Unhooks its own Loaded and Unloaded too, so after the first unload the window handlers
-        /// are not attached again if the view is reloaded.
+        /// Keeps its own Loaded and Unloaded hooked, so the handlers are attached again when the
+        /// view is reloaded.
         /// </summary>
         private void BaseTypeListView_Unloaded(object sender, RoutedEventArgs e)
         {
             this.Root.IsKeyboardFocusWithinChanged -= this.RootIsKeyboardFocusWithinChanged;
             this.FilterPopup.IsKeyboardFocusWithinChanged -= this.FilterPopup_IsKeyboardFocusWithinChanged;
-            this.Loaded -= BaseTypeListView_Loaded;
-            this.Unloaded -= BaseTypeListView_Unloaded;
         }
 
         /// <summary>

@@ -49,6 +49,12 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.Views
                 _filterCanvasWindow.LocationChanged += FilterCanvasWindowLocationChanged;
                 _filterCanvasWindow.SizeChanged += FilterCanvasWindowSizeChanged;
             }
+            FilterCanvas.Unloaded -= FilterCanvas_Unloaded;
+            FilterCanvas.Unloaded += FilterCanvas_Unloaded;
+            Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
+            Root.IsKeyboardFocusWithinChanged += RootIsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
+            FilterPopup.IsKeyboardFocusWithinChanged += FilterPopup_IsKeyboardFocusWithinChanged;
         }
 
         /// <summary>
@@ -95,8 +101,6 @@ namespace Desktop.Motor.UI.Frontend.LinearMotor.Views
         {
             Root.IsKeyboardFocusWithinChanged -= RootIsKeyboardFocusWithinChanged;
             FilterPopup.IsKeyboardFocusWithinChanged -= FilterPopup_IsKeyboardFocusWithinChanged;
-            Loaded -= BaseTypeListView_Loaded;
-            Unloaded -= BaseTypeListView_Unloaded;
         }
 
         /// <summary>
