@@ -78,8 +78,9 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
     /// </summary>
     private GearBoxDimensioningResults DimensioningResults => _getAdapterGearedMotorDetailsResult.GearedMotorData.GearBoxDimensioningResults;
     /// <summary>
-    /// Callers dereference .Mechanical directly, so a null GearedMotorData or status throws in
-    /// GetGearboxUtilizationData. Only the adapter status is null-guarded there.
+    /// Callers dereference .Mechanical directly, so GetGearboxUtilizationData returns null when
+    /// GearedMotorData or the status is null. Past that check only the adapter status is
+    /// null-guarded.
     /// </summary>
     private GearBoxDimensioningStatus GearBoxDimensioningStatus => _getAdapterGearedMotorDetailsResult.GearedMotorData?.GearBoxDimensioningStatus;
     private GearBoxAdapterDimensioningStatus AdapterDimensioningStatus => _getAdapterGearedMotorDetailsResult.GearedMotorData?.AdapterDimensioningStatus;
@@ -162,8 +163,8 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
         base.Initialize(accessor, culture);
 
         IReadOnlyAxis axis = ProjectAdapter.GetAxisByDevice(device.Id);
-        // Assumes every device maps to an axis; GetAxisByDevice returning null would throw here.
-        _areMotionProfileAndMechanicsAvailable = axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
+        // A device with no axis counts as having no motion profile and mechanics.
+        _areMotionProfileAndMechanicsAvailable = axis?.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified() == true;
 
         GetAdapterGearedMotorDetailsInput inputParameter = CreateGetAdapterGearedMotorDetailsInputData(axis, culture);
         if (inputParameter is not null)
@@ -379,7 +380,7 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
     /// </summary>
     public override DataRowList<UtilizationDataRow> GetGearboxUtilizationData(IReadOnlyAccessor accessor, CultureInfo culture)
     {
-        if (!IsMotorSelected || !HasMotorDetails)
+        if (!IsMotorSelected || !HasMotorDetails || GearBoxDimensioningStatus is null)
         {
             return null;
         }
@@ -842,21 +843,22 @@ public class AdapterGearedMotorDataCollector : GearMotorDataCollector
     }
 
     /// <summary>
-    /// Thermal utilization row. It is only called once HasMotorDataId holds. The chain inside the
-    /// icon callback has no null guards, so a missing DimensioningStatus or LoadMotor throws when
-    /// the icon is rendered.
+    /// Thermal utilization row. It is only called once HasMotorDataId holds. A missing
+    /// GearedMotorData gives no value and an Unknown icon; past it the chain inside the icon
+    /// callback has no null guards, so a missing DimensioningStatus or LoadMotor throws when the
+    /// icon is rendered.
     /// </summary>
     private UtilizationDataRow CreatetilizationDataRowForThermalUtilization(CultureInfo culture)
     {
         return new UtilizationDataRow()
         {
             Name = FormatHelper.GetTranslatedText("ID_ThermalUtilization"),
-            ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(_getAdapterGearedMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningResults?.ThermalUtilization, UnitGroupId.Dimensionless), null),
+            ActualValue = FormatHelper.FormatValueUnit(new NumericOutputValue(_getAdapterGearedMotorDetailsResult.GearedMotorData?.MotorCompleteDimensioningData.DimensioningResults?.ThermalUtilization, UnitGroupId.Dimensionless), null),
             LimitValue = FormatHelper.FormatValueUnit(new NumericOutputValue(100, UnitGroupId.Dimensionless), null),
             Unit = FormatHelper.GetTranslatedText(UnitGlobalization.GetDefaultUnit4TechText(UnitGroupId.Percentage)),
             StatusIcon = RenderToByteArray(() =>
             {
-                var okMotThermalUtilization = _getAdapterGearedMotorDetailsResult.GearedMotorData.MotorCompleteDimensioningData.DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization;
+                var okMotThermalUtilization = _getAdapterGearedMotorDetailsResult.GearedMotorData?.MotorCompleteDimensioningData.DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown;
                 var statusIconGenerate = StatusIconGenerate(okMotThermalUtilization);
                 return statusIconGenerate;
             }, 96)
