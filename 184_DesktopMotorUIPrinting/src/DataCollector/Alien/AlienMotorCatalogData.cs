@@ -137,7 +137,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
             {
                 dataRows.Add(
                     CatalogDataRowBuilder.BuildCatalogDataRow("ID_RatedVelocityAtMaxForce",
-                        CheckValue(AlienMotorDetailsInput.ProductData.GeneralData.VelocityAtFrated), CatalogDataRowBuilder.BuildSymbol("v", "F max"), null,
+                        CheckValue(AlienMotorDetailsInput.ProductData.GeneralData.VelocityAtFmax), CatalogDataRowBuilder.BuildSymbol("v", "F max"), null,
                         UnitGroupId.LinearSpeed, FormatHelper.GetCurrentCulture()));
             }
 
