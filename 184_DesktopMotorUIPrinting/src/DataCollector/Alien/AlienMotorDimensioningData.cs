@@ -188,9 +188,9 @@ namespace Desktop.Motor.UI.Printing.DataCollector.Alien
         {
             var data = EmptyData.CollectMotorSpeed();
 
-            // Unlike the other sections, this guard checks the input rather than the result, and
+            // Unlike the other sections, this guard checks the input as well as the result, and
             // it also hides the section when operating frequency is not relevant for this motor.
-            if (!IsMotorSelected || AlienMotorDetailsInput == null ||
+            if (!IsMotorSelected || AlienMotorDetailsInput == null || AlienMotorDetailsResult == null ||
                 !ItemDependencies.IsMotorDataItemRelevant(AlienMotorDataItem.FrequencyAtMaxSpeed))
             {
                 data.HeaderText = null;
