@@ -171,7 +171,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
                         return ret;
                     }),
                     Name = FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
-                    State = RenderToByteArray(() => this.StatusIconGenerate(this.MotorCompleteDimensioningData.DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization), 96.0),
+                    State = RenderToByteArray(() => this.StatusIconGenerate(this.MotorCompleteDimensioningData.DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown), 96.0),
                     Speed = FormatHelper.FormatValueUnit(speedThermalPoint, null),
                     AvailableTorque = FormatHelper.FormatValueUnit(availableTorqueThermalPoint, null),
                     RequiredTorque = FormatHelper.FormatValueUnit(requiredTorqueThermalPoint, null),
@@ -367,10 +367,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector.DriveSystemData
             // braking load torque; a missing running torque counts as 0, so with 0 and a braking
             // torque of 45 the row shows 45.
             double runningOutputTorq = (limitOutputTorque ?? default(double)) > ElectricalBrakingChecksResult!.GearboxBrakingLoadPoint.Y ? limitOutputTorque ?? default(double) : ElectricalBrakingChecksResult!.GearboxBrakingLoadPoint.Y;
-            // Error is set when the running torque is below EmergencyOutputTorque, and Ok
+            // Error is set when the running torque is above EmergencyOutputTorque, and Ok
             // otherwise; this comparison direction decides the icon, and the limit shown is that
             // same EmergencyOutputTorque.
-            var okOutputTorqueEmergencyOff = runningOutputTorq < GearBoxData.EmergencyOutputTorque!.Value ? ValidationResult.Error : ValidationResult.Ok;
+            var okOutputTorqueEmergencyOff = runningOutputTorq > GearBoxData.EmergencyOutputTorque!.Value ? ValidationResult.Error : ValidationResult.Ok;
 
             InsertUtilizationDataRow(result, "ID_OutputTorqueEmergencyOff", runningOutputTorq, okOutputTorqueEmergencyOff, GearBoxData.EmergencyOutputTorque.Value, Siemens.Sizer.UnitHandling.Ids.UnitGroupId.TorqueRound0, FormatHelper.GetCurrentCulture());
         }

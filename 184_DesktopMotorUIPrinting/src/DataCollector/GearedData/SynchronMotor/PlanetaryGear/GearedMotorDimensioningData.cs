@@ -159,7 +159,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
             {
                LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() => RenderToByteArray(() => XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"), 96)),
                Name =  FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
-               State = RenderToByteArray(() => StatusIconGenerate(DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization), 96),
+               State = RenderToByteArray(() => StatusIconGenerate(DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown), 96),
                Speed = FormatHelper.FormatValueUnit(speedthermalLoadPointValue),
                AvailableTorque = FormatHelper.FormatValueUnit(availabletorquothermalLoadPointValue),
                RequiredTorque = FormatHelper.FormatValueUnit(requiredtorquethermalLoadPointValue),
@@ -707,11 +707,11 @@ namespace Desktop.Motor.UI.Printing.DataCollector.GearedData.SynchronMotor.Plane
          {
             double? actualYGB2show = maxLoadTorqueGearbox > gearboxPeakTorqueY ? maxLoadTorqueGearbox : gearboxPeakTorqueY;
             // The row is marked CheckFailed when the larger of the max load torque and the braking
-            // torque is below the emergency output torque, and Ok otherwise; a null max load
+            // torque is above the emergency output torque, and Ok otherwise; a null max load
             // torque compares false with ">" so the braking torque is used. This status is passed
             // as the first value's status, while the braking point carries its own
             // Ok_GearboxMaxMechanicalOutputTorque.
-            ValidationResult? statusGearbox = actualYGB2show < GearBoxData!.EmergencyOutputTorque.Value ? ValidationResult.Error : ValidationResult.Ok;
+            ValidationResult? statusGearbox = actualYGB2show > GearBoxData!.EmergencyOutputTorque.Value ? ValidationResult.Error : ValidationResult.Ok;
 
             InsertUtilizationDataRowWithCheck(result, "ID_OutputTorqueEmergencyOff",
                maxLoadTorqueGearbox,
