@@ -139,8 +139,8 @@ namespace Desktop.Motor.UI.Printing.DataCollector
 
             IProductDataID motorDataId = GearMotorDetailsResult?.DataId;
 
-            // The axis is dereferenced without a null check, so a device with no axis throws here.
-            _areMotionProfileAndMechanicsAvailable = axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
+            // A device with no axis counts as having no motion profile and mechanics.
+            _areMotionProfileAndMechanicsAvailable = axis?.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified() == true;
             if (GearMotorDetailsResult != null)
             {
                 BuildCatalogData(motorDataId);
@@ -646,10 +646,10 @@ namespace Desktop.Motor.UI.Printing.DataCollector
             // so a field added to the base report must also be added here or it is dropped from
             // the geared motor report.
             var baseReport = (MotorDevicePropertiesReportObject)base.GetReport(accessor, culture);
-            // Null-conditional access stops at ProductData: if the dimensioning data exists but
-            // ProductData or BasicData is null this line throws, and no catch covers it here.
+            // Null-conditional access covers the chain down to BasicData, so missing product or
+            // basic data does not throw here.
             // Compared with "== true" so a missing chain counts as not servo.
-            var isServo = GearMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.ProductData.BasicData.Type.IsTreatedAsServo() == true;
+            var isServo = GearMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData?.ProductData?.BasicData?.Type.IsTreatedAsServo() == true;
             return new GearMotorDevicePropertiesReportObject
             {
                 GeneralLabels = baseReport.GeneralLabels,
