@@ -52,7 +52,7 @@ public static class NonSystemicCatalogData
                 catalogDataRowBuilder.BuildCatalogDataRow("ID_StallCurrent",
                     gearboxDataForPrinting.CatalogData.StallCurrent,
                     catalogDataRowBuilder.BuildSymbol("I", "0"),
-                    GearedMotorDataInitializer.CheckValue(gearboxDataForPrinting.CatalogData.StallCurrent),
+                    GearedMotorDataInitializer.CheckValue(gearboxDataForPrinting.AvailableData.StallCurrent),
                     UnitGroupId.UG_CURRENT,
                     formatHelper.GetCurrentCulture()),
                 catalogDataRowBuilder.BuildCatalogDataRow("ID_Power",
