@@ -204,7 +204,7 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
                     96)),
                 Name = FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
                 State = RenderToByteArray.Invoke(
-                    () => StatusIconGenerate(DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization),
+                    () => StatusIconGenerate(DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown),
                     96),
                 Speed = FormatHelper.FormatValueUnit(numeric_ThermalAdmissibleForce_VelocityRow),
                 AvailableTorque = FormatHelper.FormatValueUnit(numeric_ThermalAdmissibleForce_AvailableRow),
@@ -261,7 +261,7 @@ public class LinearMotorDimensioningData : LinearMotorDataInitializer, IDimensio
         var (valueForDisplayVelocity_Motor, valueForDisplayVelocity_Adjusted, _, okMaxVelocityValue) =
             ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString(DimensioningResults?.MaxLoadVelocity,
                 DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Unknown,
-                ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
+                ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalVelocity,
                 MotorDataAdjusted?.MaxVelocityAdjusted, UnitGroupIdLib.Velocity);
 

@@ -146,7 +146,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.NonGearedData.ServoMotor
                     {
                         LegendSymbol = System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => RenderToByteArray(() => XamlImageHelper.GetImageObject(@"Siemens.Sizer.Desktop.Common.UI\Controls.CurveSymbolRedCross4Print.xaml"), 96)),
                         Name = FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
-                        State = RenderToByteArray(() => StatusIconGenerate(DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization), 96),
+                        State = RenderToByteArray(() => StatusIconGenerate(DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Unknown), 96),
                         Speed = FormatHelper.FormatValueUnit(LPN_speed),
                         AvailableTorque = FormatHelper.FormatValueUnit(LPN_availableTorque),
                         RequiredTorque = FormatHelper.FormatValueUnit(LPN_requiredTorque),

@@ -151,7 +151,7 @@ namespace Desktop.Motor.UI.Printing.DataCollector.AdapterGeared.ServoMotor.Adapt
                 {
                     LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() => RenderToByteArray(()=>XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"),96)),
                     Name = FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
-                    State = RenderToByteArray(() => StatusIconGenerate(MotorCompleteDimensioningData.DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization),96),
+                    State = RenderToByteArray(() => StatusIconGenerate(MotorCompleteDimensioningData.DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Error),96),
                     Speed = FormatHelper.FormatValueUnit(speed4Thermal),
                     AvailableTorque = FormatHelper.FormatValueUnit(availableTorque4Thermal),
                     RequiredTorque = FormatHelper.FormatValueUnit(requiredTorque4Thermal),

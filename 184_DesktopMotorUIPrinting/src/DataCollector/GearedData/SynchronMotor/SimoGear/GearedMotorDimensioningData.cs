@@ -201,7 +201,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
 			{
 				LegendSymbol = Dispatcher.CurrentDispatcher.Invoke(() => RenderToByteArray(() => XamlImageHelper.GetImageObject("Siemens.Sizer.Desktop.Common.UI\\Controls.CurveSymbolRedCross4Print.xaml"), 96.0)),
 				Name = FormatHelper.GetTranslatedText("ID_ThermalLoadPoint"),
-				State = RenderToByteArray(() => StatusIconGenerate(MotorCompleteDimensioningData.DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization), 96.0),
+				State = RenderToByteArray(() => StatusIconGenerate(DimensioningStatus.LoadMotor?.Ok_Mot_thermal_Utilization ?? ValidationResult.Irrelevant), 96.0),
 				Speed = FormatHelper.FormatValueUnit(outputSpeedLc, null),
 				AvailableTorque = FormatHelper.FormatValueUnit(outputTorqueDriveSystemLc2, null),
 				RequiredTorque = FormatHelper.FormatValueUnit(outputTorqueDriveSystemLc1, null),
@@ -302,7 +302,7 @@ public class GearedMotorDimensioningData : GearedMotorDataInitializer, IDimensio
         var (speedText, speedLimitText, _, okMaxSpeedValue) = ValueExaminationHelper.ExamineAvailableMaxOfTwoValues2ShowAsString (
                 ConnectedMotorDimResults.MaxLoadSpeed,
                 DimensioningStatus.LoadMotor?.Ok_Mot_WorkSpeed_Max ?? ValidationResult.Irrelevant,
-                ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.Y,
+                ElectricalBrakingChecksResult?.MotorBrakingLoadPoint?.X,
                 ElectricalBrakingChecksResult?.Ok_MotorMaxMechanicalSpeed,
                 MotorCompleteDimensioningData.AdjustedData?.MaxSpeedWithVpm.Value,
                 UnitGroupId.RotationalFrequency);
