@@ -145,7 +145,7 @@ public class MotorDataCollector : AbstractMotorOrDriveSystemDataCollector
         _hasDataId = _motorDetailsResult?.DataId != null;
 
         var motorDataId = _motorDetailsResult?.DataId;
-        _areMotionProfileAndMechanicsAvailable = axis.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified();
+        _areMotionProfileAndMechanicsAvailable = axis?.GetLoadAdapter().AreMotionProfileAndMechanicsSpecified() == true;
         // Without details, the catalog, inertia, effective, peak and work-speed data are not
         // rebuilt.
         if (_motorDetailsResult == null) return;
