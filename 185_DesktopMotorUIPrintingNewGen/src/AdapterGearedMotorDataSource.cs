@@ -170,11 +170,10 @@ public class AdapterGearedMotorDataSource : MotorDataSourceBase, IMotorDataSourc
         // The stored result is passed as it is, even when it is null, while the other calls below
         // guard with the null-conditional operator.
         var characteristicCurve = CreateGearedCharacteristicCurve(AdapterGearedMotorDetailsResult);
-        // Only MotorVoltageData is accessed with ?. after GearedMotorData, so GearedMotorData must
-        // be set whenever a result exists.
-        var operationPointsData = GetOperationPointsData(AdapterGearedMotorDetailsResult?.GearedMotorData.MotorCompleteDimensioningData, FormatHelper);
+        // GearedMotorData may be null even when a result exists, so it is accessed with ?. as well.
+        var operationPointsData = GetOperationPointsData(AdapterGearedMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData, FormatHelper);
         var operationalData = GetOperationalData(
-            AdapterGearedMotorDetailsResult?.GearedMotorData.MotorCompleteDimensioningData,
+            AdapterGearedMotorDetailsResult?.GearedMotorData?.MotorCompleteDimensioningData,
             AdapterGearedMotorDetailsResult?.MotorVoltageData?.MotorTerminalVoltage,
             AdapterGearedMotorDetailsResult?.MotorVoltageData?.DcLinkVoltage,
             AdapterGearedMotorDetailsResult?.MotorVoltageData?.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId,
