@@ -54,7 +54,7 @@ public class AlienMotorDataSource : IMotorDataSource
         AuxiliaryInterfacesFactory = auxiliaryInterfacesFactory;
     }
 
-    public bool HasMotor => !Axis.IsMotorSelected();
+    public bool HasMotor => Axis.IsMotorSelected();
 
     public bool IsGearedMotor => false;
 
