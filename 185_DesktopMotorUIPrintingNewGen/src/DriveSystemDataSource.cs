@@ -156,7 +156,7 @@ public class DriveSystemDataSource : MotorDataSourceBase, IMotorDataSource
 
     /// <summary>
     /// All three inertia values are null when there is no motor or no service result.
-    /// GearedMotorOrDriveSystemData is checked for null here, unlike in
+    /// GearedMotorOrDriveSystemData is checked for null here, as in
     /// GetPropertiesDataForOverview.
     /// </summary>
     public (double? motorModuleInertia, double? totalInertiaWithMotor, double? totalInertiaWithoutMotor) GetMotorInertiaForOverview()
@@ -230,13 +230,13 @@ public class DriveSystemDataSource : MotorDataSourceBase, IMotorDataSource
     {
         var characteristicCurve = CreateGearedCharacteristicCurve(DriveSystemDetailsResult);
 
-        // Only DriveSystemDetailsResult is null-conditional here; if GearedMotorOrDriveSystemData
-        // is null while the result exists, this access throws.
-        var operationPointsData = GetOperationPointsData(DriveSystemDetailsResult?.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData, FormatHelper);
+        // DriveSystemDetailsResult and GearedMotorOrDriveSystemData are both null-conditional here,
+        // so a missing result or missing motor data gives null dimensioning data.
+        var operationPointsData = GetOperationPointsData(DriveSystemDetailsResult?.GearedMotorOrDriveSystemData?.MotorCompleteDimensioningData, FormatHelper);
         // The drive system voltage is passed for both voltage arguments, and the third value is
         // null, matching the calls for the common overview and the motor data.
         var operationalData = GetOperationalData(
-            DriveSystemDetailsResult?.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData,
+            DriveSystemDetailsResult?.GearedMotorOrDriveSystemData?.MotorCompleteDimensioningData,
             DriveSystemDetailsResult?.DriveSystemVoltageInformation?.DriveSystemVoltage,
             DriveSystemDetailsResult?.DriveSystemVoltageInformation?.DriveSystemVoltage, null,
             FormatHelper, MotorDataForMotorPrint, UnitConverter);
