@@ -354,7 +354,7 @@ public class GearedMotorDataSource : MotorDataSourceBase, IMotorDataSource
     // Brake specifications are read again from the same service input. An unset BrakeRequired
     // becomes the enum default and is printed as that value's text.
     BrakeRequired brakeRequired =
-      serviceInput.ReadGearedDimensioningSpecifications().MotorDimSpecs.BrakeRequired.GetValueOrDefault();
+      serviceInput.ReadGearedDimensioningSpecifications()?.MotorDimSpecs?.BrakeRequired ?? default(BrakeRequired);
     motorFormattedText5 = formatHelper.GetTranslatedText(brakeRequired.GetTextId());
     motorDataRows.Add(new MotorOverviewDataRow(motorFormattedText1, motorFormattedText5));
     return motorDataRows;
