@@ -21,8 +21,8 @@ public sealed class MultiAxisDialogs(ISizerPluginPopUpService popUpService, ISiz
 	private readonly IProject _project = project;
 
 	/// <summary>
-	/// Only the OK and Cancel commands write this. A dialog closed by any other route returns
-	/// whatever the previous dialog left here, and false on first use.
+	/// The OK and Cancel commands write this, and each dialog sets it to false before showing, so a
+	/// dialog closed by any other route returns false.
 	/// </summary>
 	private bool _dialogResult;
 
@@ -64,6 +64,7 @@ public sealed class MultiAxisDialogs(ISizerPluginPopUpService popUpService, ISiz
 			new MoveAxisToMultiAxisGroupEditorController(_project, _globalization), currentAxisId);
 		viewModel.OkCommand = CreateOkCommand(viewModel);
 		viewModel.CancelCommand = CreateCancelCommand(viewModel);
+		_dialogResult = false;
 
 		// ShowModal blocks until the popup closes, so the result read below has already been set
 		// by the command that closed it.
@@ -111,6 +112,7 @@ public sealed class MultiAxisDialogs(ISizerPluginPopUpService popUpService, ISiz
 	private bool ShowMultiAxisPopup(string currentAxisId, MultiAxisPopupMode mode)
 	{
 		MultiAxisPopupViewModel viewModel = CreateMultiAxisPopupViewModel(currentAxisId, mode);
+		_dialogResult = false;
 
 		_popUpService.ShowModal(viewModel.GetPopupDefinition());
 
