@@ -156,9 +156,17 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
         // same device that OnDeviceChanged handles.
         var driveSystem = this.ToLineSideDevice(_graph.GetDevice(converter.Id));
 
-        if (driveSystem != default)
+        if (driveSystem is null)
+        {
+            return;
+        }
+        else if (driveSystem.HasBaseType())
         {
             _notifier.NotifyChange(new LinesideEventArgs(driveSystem));
+        }
+        else
+        {
+            _notifier.NotifyRemove(new LinesideEventArgs(driveSystem));
         }
     }
 
@@ -229,7 +237,7 @@ internal sealed class DriveSystemProvider : IDeviceProvider, IChangeNotifiable
 
         return deviceBuilder with
         {
-            NameOfSeries = freqConvs.First().GeneralData.Series,
+            NameOfSeries = freqConvs.FirstOrDefault()?.GeneralData.Series,
             Mlfb = mlfb,
             InstallationLocation = LineSideInstallationLocation.Unknown,
             Phases = portfolioSelectionData.Phases,
