@@ -166,9 +166,14 @@ namespace Desktop.Plugin.Cpd
             var freqConv = axis.GetFrequencyConverter();
             var device = _graph.GetDevice(freqConv.Id);
 
-            var changedArgs = new LinesideEventArgs(ToLineSideDevice(device));
+            var lineSideDevice = ToLineSideDevice(device);
+            if (lineSideDevice is null)
+                return;
 
-            _notifier.NotifyChange(changedArgs);
+            if (lineSideDevice.HasBaseType())
+                _notifier.NotifyChange(new LinesideEventArgs(lineSideDevice));
+            else
+                _notifier.NotifyRemove(new LinesideEventArgs(lineSideDevice));
         }
 
         private void OnDeviceChanged(string freqConvId)
