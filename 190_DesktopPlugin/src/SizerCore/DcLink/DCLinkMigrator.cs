@@ -124,10 +124,14 @@ internal sealed class DCLinkMigrator
         ILogicalConnection connection)
     {
         string ordNmb = GetOrderNumberForMM(connection.Target);
-        // Assumes at least three dash-separated parts; fewer throws IndexOutOfRangeException, and
-        // an empty order number (no motor module) also throws here. Parts after the third are
+        // Fewer than three dash-separated parts, including an empty order number (no motor
+        // module), yields (null, null). Parts after the third are
         // dropped, e.g. "A-B-C-D" becomes "ABC".
         var mlfbSplited = ordNmb.Split('-');
+        if (mlfbSplited.Length < 3)
+        {
+            return (null, null);
+        }
         var orderNumber = mlfbSplited[0] + mlfbSplited[1] + mlfbSplited[2];
         IFreqConvProductId motorModId = new MotorModuleProductId(orderNumber);
         MotorModuleProductData motorModule = _motorModuleDb.GetConverter(motorModId);
