@@ -91,8 +91,12 @@ namespace Desktop.Plugin.SizerCore.Navigation
                 targetModelType = mechanicalDefinition.ModelType;
             }
             // FirstOrDefault yields null when nothing matches both the device type and the model
-            // type, and the next line dereferences the result.
+            // type; then nothing is created and null is returned.
             MechanicalSystemDefinition mechanicalSystemDefinition = MechanicsLoader.GetMechanicalSystemDefinitions().FirstOrDefault((MechanicalSystemDefinition x) => x.DeviceTypeId == Guids4Plugin.MechanicalSystemDeviceTypeId && x.ModelType == targetModelType);
+            if (mechanicalSystemDefinition == null)
+            {
+                return null;
+            }
             // The returned id comes from the motion profile, so it is read after the load device
             // has been created or replaced.
             axis.GetLoadAdapter().CreateOrDeleteLoadDevice(mechanicalSystemDefinition.DeviceTypeId, mechanicalSystemDefinition, CreateDeviceOptions.MechanicsAndTraversing);
