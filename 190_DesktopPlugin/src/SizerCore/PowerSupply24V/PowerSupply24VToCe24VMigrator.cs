@@ -109,9 +109,9 @@ internal sealed class PowerSupply24VToCe24VMigrator
                 // consumer is grouped by its control unit later.
                 if (!string.IsNullOrEmpty(groupId))
                 {
-                    // The key is the consumer device id. Add throws if two supply connections
-                    // carry a group id for the same consumer, which stops the whole migration.
-                    _originalConsumerAssignments.Add(consumerDeviceId, groupId);
+                    // The key is the consumer device id. If two supply connections carry a group
+                    // id for the same consumer, the first one found is kept.
+                    _originalConsumerAssignments.TryAdd(consumerDeviceId, groupId);
                 }
             }
         }
