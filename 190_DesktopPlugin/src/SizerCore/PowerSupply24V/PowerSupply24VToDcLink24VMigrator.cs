@@ -441,8 +441,10 @@ internal sealed class PowerSupply24VToDcLink24VMigrator
             var interanlSlots = lineModule.GetPersistedCombiAssignmentSlots().ToArray();
 
             // The internal LineModule TA is augmented with this combi member
-            var connectableIds = interanlSlots.Where(x => x.Type.IsInternal()).Select(x => x.SelectedAxisId)
-                .Prepend(dcLink.LineModule.ArticleContainerId)
+            var internalIds = interanlSlots.Where(x => x.Type.IsInternal()).Select(x => x.SelectedAxisId);
+            var connectableIds = (dcLink.LineModule is null
+                    ? internalIds
+                    : internalIds.Prepend(dcLink.LineModule.ArticleContainerId))
                 .ToArray();
 
             var networkInterface = CreateConfigurationForCombi(dcLink, connectableIds, false);
