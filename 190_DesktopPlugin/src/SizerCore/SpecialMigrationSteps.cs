@@ -997,9 +997,9 @@ namespace Desktop.Plugin.SizerCore
                     var lineModuleType = lineModuleAdapter.GetLineModuleByOrderNumber(orderNumber)?.GeneralData.LineModuleType;
                     if (lineModuleType == null)
                     {
-                        // This return leaves the whole method. Line modules after one with an
-                        // unknown order number are not processed.
-                        return;
+                        // A line module with an unknown order number is skipped; the remaining
+                        // line modules are still processed.
+                        continue;
                     }
 
                     var endpointDevice = lineModuleType switch
