@@ -183,10 +183,21 @@ namespace Desktop.Plugin
 
                 var pixelFormat = DrawingPixelFormat2WpfPixelFormat(bitmap.PixelFormat);
 
+                BitmapPalette palette = null;
+                if (pixelFormat == PixelFormats.Indexed4 || pixelFormat == PixelFormats.Indexed8)
+                {
+                    var colors = new System.Collections.Generic.List<System.Windows.Media.Color>();
+                    foreach (var entry in bitmap.Palette.Entries)
+                    {
+                        colors.Add(System.Windows.Media.Color.FromArgb(entry.A, entry.R, entry.G, entry.B));
+                    }
+                    palette = new BitmapPalette(colors);
+                }
+
                 var bitmapSource = BitmapSource.Create(
                     bitmapData.Width, bitmapData.Height,
                     bitmap.HorizontalResolution, bitmap.VerticalResolution,
-                    pixelFormat, null,
+                    pixelFormat, palette,
                     bitmapData.Scan0, bitmapData.Stride * bitmapData.Height,
                     bitmapData.Stride);
 
