@@ -164,11 +164,13 @@ namespace Desktop.Plugin
                 },
                 DefaultButton = popUp.DefaultButton switch
                 {
+                    SizerPopupFooterButton.None => PopupFooterButton.None,
                     SizerPopupFooterButton.ABORTBUTTON => PopupFooterButton.ABORTBUTTON,
                     SizerPopupFooterButton.CANCELBUTTON => PopupFooterButton.CANCELBUTTON,
                     SizerPopupFooterButton.CLOSEBUTTON => PopupFooterButton.CLOSEBUTTON,
                     SizerPopupFooterButton.OKBUTTON => PopupFooterButton.OKBUTTON,
                     SizerPopupFooterButton.NOBUTTON => PopupFooterButton.NOBUTTON,
+                    SizerPopupFooterButton.Yes => PopupFooterButton.Yes,
                     _ => throw new InvalidEnumArgumentException()
                 },
                 HeaderButtons = popUp.HeaderButtons switch
