@@ -103,5 +103,6 @@ internal sealed class AdapterCache
     _axisDictionary.Remove(id);
     _multiAxisDictionary.Remove(id);    
     _dcLinkDictionary.Remove(id);
+    _csmDictionary.Remove(id);
   } 
 }
