@@ -1521,12 +1521,16 @@ namespace Desktop.Project.Infrastructure.Adapter
             // current one first. That call also deletes a network that ends up with no axes.
             RemoveAxisFromMotionControlNetworkInTransaction(graph, axis2Add.Id);
 
-            INetwork? network;
+            INetwork? network = null;
             if (!string.IsNullOrEmpty(existingNetworkId))
             {
-                network = graph.GetNetwork(existingNetworkId);
+                // When that removal deleted the network, the controller's network that an axis
+                // added before in this transaction created is joined instead, if there is one.
+                network = graph.GetNetwork(existingNetworkId)
+                    ?? graph.GetNetworks().FirstOrDefault(x => x.Type is MotionControlNetworkType && x.GetConnectedDevices().Any(d => d.Id == motionControl.MotionControlID));
             }
-            else
+
+            if (network is null)
             {
                 // A new network is named after the controller, and the controller device is
                 // connected before the axis. This keeps later lookups by controller id, such as
