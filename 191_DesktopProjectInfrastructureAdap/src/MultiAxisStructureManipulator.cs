@@ -246,7 +246,7 @@ internal sealed class MultiAxisStructureManipulator : IMultiAxisStructureManipul
                 graph.Remove(motorModule);
             }
 
-            RemoveLineModuleIfItWasLastAxis(graph, axis);
+            RemoveLineModuleIfItWasLastAxis(graph, axis, axisIds);
         }
 
         // Without a parent the axes go to the project root, so they always land somewhere in the
@@ -256,14 +256,16 @@ internal sealed class MultiAxisStructureManipulator : IMultiAxisStructureManipul
     }
 
     /// <summary>
-    /// Removes the first line module found on the axis's current parent group; it does nothing when
-    /// the axis is null or has no parent.
+    /// Removes the first line module found on the axis's current parent group when no other axis
+    /// remains in it (the axes being removed and a control supply module group do not count); it
+    /// does nothing when the axis is null or has no parent.
     /// </summary>
-    private static void RemoveLineModuleIfItWasLastAxis(IGraph graph, IExtensibleGroup? axis)
+    private static void RemoveLineModuleIfItWasLastAxis(IGraph graph, IExtensibleGroup? axis, IReadOnlyList<string> axisIds)
     {
         var lastGroup = axis?.GetParent();
 
-        if (lastGroup != null)
+        if (lastGroup != null
+            && !lastGroup.GetGroups().OfType<IReadOnlyExtensibleGroup>().Any(g => !axisIds.Contains(g.Id) && !g.IsCsmGroup()))
         {
             var lineModule = lastGroup
                 .GetDevices()
