@@ -521,7 +521,7 @@ namespace Desktop.Project.Infrastructure.Adapter
             }
             else
             {
-                yield return GetAxisByDevice(deviceId).Id;
+                yield return GetAxisByDevice(deviceId)?.Id;
                 if (HasDMMConnection(deviceId))
                 {
                     yield return GetAxisByDevice(GetConnectedDeviceId(deviceId))?.Id;
@@ -1340,10 +1340,10 @@ namespace Desktop.Project.Infrastructure.Adapter
             // The id sequence is lazy and calls GetControllers again for every Contains check
             // below.
             IEnumerable<string> motionControlIds = _motionControl.GetControllers().Select(c => c.Id);
-            // Created articles are tested through their device, since a new article's own id is
-            // not a controller id.
+            // Created and changed articles are tested through their device, since an article's own
+            // id is not a controller id.
             controllerChanges |= changes.CreatedArticles.Any(x => motionControlIds.Contains(x.GetDevice()?.Id));
-            controllerChanges |= changes.ArticleChanges.Any(x => motionControlIds.Contains(x.Element.Id));
+            controllerChanges |= changes.ArticleChanges.Any(x => motionControlIds.Contains(x.Article?.GetDevice()?.Id));
             controllerChanges |= changes.DeviceChanges.Any(x => motionControlIds.Contains(x.Element.Id));
 
             if (controllerChanges)
