@@ -71,9 +71,9 @@ namespace Desktop.Project.Infrastructure.ProjectExport
                     xmlProject.OwnerDocument.Save(saveFileDialog.FileName);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any failure ends the export without saving; only the cursor is restored.
+                // Any failure ends the export without saving; the cursor is restored and the user is told.
                 if (Application.Current is not null)
                 {
                     Application.Current.Dispatcher.Invoke(() =>
@@ -81,6 +81,7 @@ namespace Desktop.Project.Infrastructure.ProjectExport
                         Mouse.OverrideCursor = null; // Reset to default cursor
                     });
                 }
+                MessageBox.Show("The project export failed: " + ex.Message, "Export", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 
