@@ -262,7 +262,7 @@ public sealed class ProjectChangeSetObserver : ChangeSetObserver, IProjectChange
 			return true;
 		}
 
-		if (changeSet.ArticleChanges.Any(x => motionControlIds.Contains(x.Element.Id)))
+		if (changeSet.ArticleChanges.Any(x => motionControlIds.Contains(x.Article?.GetDevice()?.Id)))
 		{
 			return true;
 		}
