@@ -170,12 +170,16 @@ namespace Desktop.Motor.PlugIn.Types
             persistence.SetConnectionType(SizerMotor, MotorEnumPersistenceMapper.ToPersisted(
                 baseTypeInformation.DataId.MotorConnection));
 
-            // Inverter mounting is written only when a value is supplied. Without one, any stored
-            // mounting value stays as it was.
+            // Inverter mounting is written when a value is supplied. Without one, any stored
+            // mounting value is removed.
             if (baseTypeInformation.InverterMounting.HasValue)
             {
                 persistence.SetInverterMountingOfProduct(SizerMotor,
                    MotorEnumPersistenceMapper.ToPersisted(baseTypeInformation.InverterMounting.Value));
+            }
+            else
+            {
+                persistence.DeleteInverterMountingOfProduct(SizerMotor);
             }
         }
 
