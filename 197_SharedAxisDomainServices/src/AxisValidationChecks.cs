@@ -33,9 +33,9 @@ public class AxisValidationChecks(IDBAdapterForSysConstr? dBAdapterForSysConstr 
       string motorOrderNumber,
       IOrderNumbersForOptionCombinationValidation converterOrderNumbers)
     {
-        // A missing converter order list is reported as a database error result rather than
-        // thrown.
-        if (converterOrderNumbers == null)
+        // A missing converter order list or database adapter is reported as a database error
+        // result rather than thrown.
+        if (converterOrderNumbers == null || this.DBAdapterForSysConstr == null)
             return ValidationResult.Error;
         // Splits the motor order number into the base number and its short options; only the first
         // two parts are passed to the query.
