@@ -27,9 +27,10 @@ public class AxisData : IAxisDataForConverters
         if (ReferenceEquals(this, axisData))
             return true;
 
-        // If either side has no settings, two AxisData objects compare as equal.
+        // If either side has no settings, two AxisData objects compare as equal only when both
+        // have none.
         if (_portfolioSelectionSettings is null || axisData._portfolioSelectionSettings is null)
-            return true;
+            return _portfolioSelectionSettings is null && axisData._portfolioSelectionSettings is null;
 
         return _portfolioSelectionSettings.Equals(axisData._portfolioSelectionSettings);
     }

@@ -27,7 +27,7 @@ public class AxisDataForFC : AxisData, IAxisDataForFC
         if (axisDataForFC == null)
             return false;
 
-        // Base equality also returns true when either settings object is null, so then only the
+        // Base equality also returns true when both settings objects are null, so then only the
         // supply system decides.
         return base.Equals(obj) &&
                _standardSupplySystem.Equals(axisDataForFC._standardSupplySystem);
