@@ -165,8 +165,8 @@ public sealed class AxisDataForCU : IEquatable<AxisDataForCU>, ICloneable<AxisDa
         hash.Add(ConnectedAxisId);
         hash.Add(AxisType);
         hash.Add(ControlMode);
-        // This adds the sequence object itself, not its elements.
-        hash.Add(SupportedControlModes);
+        // This adds the elements of the sequence, not the sequence object itself.
+        hash.Add(SupportedControlModes.GetEnumerableHashCode());
         hash.Add(ControlModeControlUnitError);
         hash.Add(ControlUnitId);
         hash.Add(StandardSupplySystem);
