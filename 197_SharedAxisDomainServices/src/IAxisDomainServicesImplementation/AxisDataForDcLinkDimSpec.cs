@@ -90,9 +90,9 @@ public sealed class AxisDataForDcLinkDimSpec : IAxisDataForDcLinkDimSpec, IClone
 			if (ConverterDataForAxis == null)
 				return double.NaN;
 
-			// With fluctuation switched on, the permanently divergent voltage is also passed as
+			// With fluctuation switched on, the fluctuation undervoltage is passed as
 			// the second argument; otherwise that argument is null.
-			return ConverterDataForAxis.GetDcLinkVoltage(PermanentlyDivergentSupplyVoltage, (ShortTermFluctuationEnabled ? PermanentlyDivergentSupplyVoltage : null));
+			return ConverterDataForAxis.GetDcLinkVoltage(PermanentlyDivergentSupplyVoltage, (ShortTermFluctuationEnabled ? CalculateMinUnderVoltage() : null));
 			
 		}
 
