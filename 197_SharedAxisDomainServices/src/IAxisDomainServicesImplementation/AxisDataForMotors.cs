@@ -10,6 +10,7 @@ public class AxisDataForMotors : EqualityComparerBase<AxisDataForMotors>, IAxisD
 {
     private readonly TimeBasedObjectCache<int, IList<ControlMode>>  _controlMethodCache;
     private readonly TimeBasedObjectCache<int, ManufacturerInfo>    _manufacturerCache;
+    private readonly TimeBasedObjectCache<int, ManufacturerInfo>    _gearboxManufacturerCache;
 
     public AxisDataForMotors( IDBAdapterForPortfolioSelection dbAdapterForPortfolio, IReadOnlyList<int> selectedMotorSeries )
     {
@@ -17,6 +18,7 @@ public class AxisDataForMotors : EqualityComparerBase<AxisDataForMotors>, IAxisD
         SelectedMotorSeries = selectedMotorSeries;
         _controlMethodCache = new TimeBasedObjectCache<int, IList<ControlMode>>();
         _manufacturerCache = new TimeBasedObjectCache<int, ManufacturerInfo>();
+        _gearboxManufacturerCache = new TimeBasedObjectCache<int, ManufacturerInfo>();
     }
 
     private IDBAdapterForPortfolioSelection DbAdapterForPortfolio { get; }
@@ -48,8 +50,7 @@ public class AxisDataForMotors : EqualityComparerBase<AxisDataForMotors>, IAxisD
 
     public ManufacturerInfo GetMotorSeriesManufacturerInfo( int seriesId )
     {
-        // Motor and gearbox lookups share this cache keyed only by series id, so a gearbox id
-        // equal to a motor id gets the entry cached first.
+        // Motor lookups use this cache keyed by series id; gearbox lookups are cached separately.
         if ( !_manufacturerCache.ContainsKey( seriesId ) )
         {
             //No data stored in cache -> Get value from database
@@ -63,16 +64,16 @@ public class AxisDataForMotors : EqualityComparerBase<AxisDataForMotors>, IAxisD
 
     public ManufacturerInfo GetGearboxSeriesManufacturerInfo( int seriesId )
     {
-        if ( !_manufacturerCache.ContainsKey( seriesId ) )
+        if ( !_gearboxManufacturerCache.ContainsKey( seriesId ) )
         {
             //No data stored in cache -> Get value from database
             var manufacturerInfo = DbAdapterForPortfolio.GetGearboxSeriesManufacturerInfo( seriesId );
 
             //Store current manufacturer value in cache object 
-            _manufacturerCache.AddOrUpdate( seriesId, manufacturerInfo );
+            _gearboxManufacturerCache.AddOrUpdate( seriesId, manufacturerInfo );
         }
 
-        return _manufacturerCache.Get(seriesId);
+        return _gearboxManufacturerCache.Get(seriesId);
     }
 
     public IAxisDataForMotors Clone( )
