@@ -4,11 +4,12 @@ using Shared.Axis.DomainModel.PortfolioStateMachine;
 namespace Shared.Axis.DomainServices.StateMachine
 {
     /// <summary>
-    /// Keeps the builder in a static field shared by every call, so concurrent Create calls can
-    /// overwrite each other's tiles.
+    /// Keeps the builder in a per-thread static field, so concurrent Create calls on separate
+    /// threads each build their own tiles.
     /// </summary>
     public static class EnabledTilesFactory
     {
+        [ThreadStatic]
         private static EnabledTilesBuilder _enabledTilesBuilder;
 
         /// <summary>
