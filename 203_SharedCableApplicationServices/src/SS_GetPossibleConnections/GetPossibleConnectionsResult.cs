@@ -110,10 +110,10 @@ public class GetPossibleConnectionsResult : EqualityComparerBase<GetPossibleConn
         if (this.IsMotorForceVentilated != other.IsMotorForceVentilated)
             return false;
 
-        if (!this.FirstMachineEncoderConnectionInfo.Equals(other.FirstMachineEncoderConnectionInfo))
+        if (!object.Equals(this.FirstMachineEncoderConnectionInfo, other.FirstMachineEncoderConnectionInfo))
             return false;
 
-        if (!this.SecondMachineEncoderConnectionInfo.Equals(other.SecondMachineEncoderConnectionInfo))
+        if (!object.Equals(this.SecondMachineEncoderConnectionInfo, other.SecondMachineEncoderConnectionInfo))
             return false;
 
         if (this.CanAddDirectMeasuringSystem != other.CanAddDirectMeasuringSystem)
