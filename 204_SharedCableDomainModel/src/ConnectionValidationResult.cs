@@ -187,7 +187,8 @@ public class ConnectionValidationResult : EqualityComparerBase<ConnectionValidat
 		OkDriveCliqEncoderAllowed = StateSerializer.Deserialize(info, context, "OkDriveCliqEncoderAllowed");  
 
 		// The overall signal result is read only when its key is present. When the key is absent,
-		// the property keeps its default and stays null, unlike in the public constructors.
+		// the property keeps a fresh OK instance, as in the parameterless constructor.
+		OverallSignalCheckResult = new OverallSignalConnValidationResult(ValidationResult.Ok);
 		var enumerator = info.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
