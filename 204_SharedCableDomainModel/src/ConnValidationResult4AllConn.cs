@@ -105,6 +105,9 @@ public class ConnValidationResult4AllConn : EqualityComparerBase<ConnValidationR
 				break;
 			}
 		}
+		// Older data without a safety encoder entry gets the same all-OK fallback.
+		if (DmsSafetyEncoderValidationResults == null)
+			DmsSafetyEncoderValidationResults = new DmsSafetyEncoderValidationResults(ValidationResult.Ok);
 	}
 
 	/// <inheritdoc />

@@ -139,9 +139,9 @@ namespace Shared.Cable.DomainModel
             OkMaxEncoderCountPerAxis =  StateSerializer.Deserialize(info, context, nameof(OkMaxEncoderCountPerAxis));
             OkMaxEncoderCountOnDqPort =  StateSerializer.Deserialize(info, context, nameof(OkMaxEncoderCountOnDqPort));
 
-            // If no DmsSafetyEncoderValidationResults entry is found, that property stays null.
-            // GetSumState, Clone and GetObjectData then need a value there, so keep the fallback
-            // below in mind when changing this loop.
+            // If no DmsSafetyEncoderValidationResults entry is found, the check after the loop sets
+            // an all-Ok result. GetSumState, Clone and GetObjectData need a value there, so keep
+            // that fallback in mind when changing this loop.
             var enumerator = info.GetEnumerator();
             while (enumerator.MoveNext())
             {
@@ -168,6 +168,9 @@ namespace Shared.Cable.DomainModel
                                                          new DmsSafetyEncoderValidationResults(ValidationResult.Ok);
                 }
             }
+
+            if (DmsSafetyEncoderValidationResults == null)
+                DmsSafetyEncoderValidationResults = new DmsSafetyEncoderValidationResults(ValidationResult.Ok);
 
             OkDqSupported =  StateSerializer.Deserialize(info, context, nameof(OkDqSupported));
             OkAnalogSignalInterfaceUsageOfCu =  StateSerializer.Deserialize(info, context, nameof(OkAnalogSignalInterfaceUsageOfCu));
