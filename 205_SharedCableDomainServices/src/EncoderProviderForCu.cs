@@ -66,7 +66,7 @@ public class EncoderProviderForCu : EqualityComparerBase<EncoderProviderForCu>, 
             return false;
         }
 
-        if (!SelectedMotorInfo.Equals(other.SelectedMotorInfo))
+        if (!object.Equals(SelectedMotorInfo, other.SelectedMotorInfo))
         {
             return false;
         }
