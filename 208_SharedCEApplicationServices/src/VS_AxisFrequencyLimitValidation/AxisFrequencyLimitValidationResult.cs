@@ -98,7 +98,7 @@ namespace Shared.CE.ApplicationServices.VS_AxisFrequencyLimitValidation
 			}
 
 			// The deserialization constructor casts this entry back to the same list type.
-			info.AddValue(nameof(AxisValidations), AxisValidations, typeof(List<AxisFrequencyLimitValidation>));
+			info.AddValue(nameof(AxisValidations), AxisValidations == null ? null : new List<AxisFrequencyLimitValidation>(AxisValidations), typeof(List<AxisFrequencyLimitValidation>));
 		}
 		#endregion
 	}
