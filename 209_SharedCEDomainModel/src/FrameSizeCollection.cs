@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.Linq;
 
 namespace Shared.CE.DomainModel;
 
@@ -29,11 +30,11 @@ internal class FrameSizeCollection : IReadOnlyCollection<string>
     {
         if(ReferenceEquals(this, obj)) return true;
 
-        // Compares the set contents in enumeration order.
-        return obj is FrameSizeCollection coll && Values.SequenceEqualSafe(coll.Values);
+        // Compares the set contents regardless of order.
+        return obj is FrameSizeCollection coll && Values.SetEquals(coll.Values);
     }
 
-    public override int GetHashCode() => Values.GetEnumerableHashCode();
+    public override int GetHashCode() => Values.Aggregate(0, (h, v) => h ^ (v?.GetHashCode() ?? 0));
 }
 
 /// <summary>
