@@ -25,7 +25,9 @@ public class QuerySensorModuleConsumption(ICable24VConsumptionProviderForCe cabl
         foreach (var smc in smcs)
         {
             // Modules not in the dictionary keep the default 0.
-            consumptions.TryGetValue(smc.OrderNumber, out var ownConsumption);
+            double ownConsumption = 0;
+            if (smc.OrderNumber is not null)
+                consumptions.TryGetValue(smc.OrderNumber, out ownConsumption);
             yield return smc with { OwnConsumption = ownConsumption };
         }
     }
