@@ -63,7 +63,7 @@ namespace Shared.CE.DomainServices
 
         public override int GetHashCode()
         {
-            return (_dbAdapter, _cncSoftware, _cpuOrdernumber).GetHashCode();
+            return (_cncSoftware, _cpuOrdernumber).GetHashCode();
         }
     }
 }
