@@ -71,9 +71,9 @@ public static class Extensions
     double? result = 0;
     foreach (TSource value in source)
     {
-      // A default element, such as null for reference types, counts as missing and makes the sum
-      // null without calling transform. For value types this means 0 also counts as missing.
-      double? change = EqualityComparer<TSource>.Default.Equals(value, default) ? null : transform(value);
+      // A null element counts as missing and makes the sum null without calling transform.
+      // Value-type elements, including 0, are always transformed.
+      double? change = value == null ? null : transform(value);
       if (!change.HasValue)
       {
         return change;
