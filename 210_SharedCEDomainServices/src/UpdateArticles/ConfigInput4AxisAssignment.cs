@@ -46,7 +46,7 @@ public sealed class ConfigInput4AxisAssignment : IConfigInputFromController, ICl
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(_controlUnitInternalId, _axisInfos);
+        return HashCode.Combine(_controlUnitInternalId, _axisInfos.GetEnumerableHashCode());
     }
 
     /// <summary>
