@@ -61,8 +61,8 @@ public sealed class ControlUnitEndpointFactory :
         endpoints.AddRange(GetTerminalModuleEndpoints(cu.Id));
         endpoints.AddRange(GetHubEndpoints(cu.Id));
         var result = endpoints;
-        // When the unit is itself an NxModule, the NX module list also contains this unit, so its
-        // own endpoint can appear twice in the result.
+        // When the unit is itself an NxModule, the other NX modules under the same parent are added
+        // as well; its own endpoint is listed only once.
         if (cu.GetControlUnitType().IsNxModule())
         {
             result.AddRange(GetNxModuleEndpoints(cu));
@@ -123,11 +123,11 @@ public sealed class ControlUnitEndpointFactory :
 
         if (maxNx > 0)
         {
-            // Includes every NxModule-type unit under the same parent, and null entries for those
-            // without an endpoint; Create filters the nulls out.
+            // Includes every other NxModule-type unit under the same parent, and null entries for
+            // those without an endpoint; Create filters the nulls out.
             endpoints = _project.ControlElectronics
                 .GetControlUnits(cuAdapter.ParentId)
-                .Where(cu => cu.GetControlUnitType().IsNxModule())
+                .Where(cu => cu.GetControlUnitType().IsNxModule() && cu.Id != cuAdapter.Id)
                 .Select(GetControlUnitEndpoint);
         }
 
