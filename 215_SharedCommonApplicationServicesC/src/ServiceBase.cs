@@ -79,29 +79,33 @@ public abstract class ServiceBase<TInputData, TOutputData> : ServiceBaseCommon, 
 
 		const bool isCachable = true;
 		// isCachable is a constant true, so the cache is always consulted first.
-		if (!_RequestCache.TryGetCachedOutputData(inputData, out outputData) || !isCachable)
+		try
 		{
-			//Optional step #3: initialize progress object with 0
-			progress?.Report(0, cancellationToken);
+			if (!_RequestCache.TryGetCachedOutputData(inputData, out outputData) || !isCachable)
+			{
+				//Optional step #3: initialize progress object with 0
+				progress?.Report(0, cancellationToken);
 
-            //Run ServiceJob on a worker thread since its CPU intensive rather than I/O intensive + keep track via 'await'
-            var prioritizedTask = new PrioritizedTask<TOutputData>(() => JobFunction(inputData, progress, cancellationToken), cancellationToken, _taskPriority);
-            // Runs on the given scheduler so the CPU-bound job leaves the caller's thread free;
-            // the token can cancel the task before it starts.
-            prioritizedTask.Start(_taskScheduler);
-            //more options: RunSynchronously; Start; ContinueWith; ...
-			outputData = await prioritizedTask;
+                //Run ServiceJob on a worker thread since its CPU intensive rather than I/O intensive + keep track via 'await'
+                var prioritizedTask = new PrioritizedTask<TOutputData>(() => JobFunction(inputData, progress, cancellationToken), cancellationToken, _taskPriority);
+                // Runs on the given scheduler so the CPU-bound job leaves the caller's thread free;
+                // the token can cancel the task before it starts.
+                prioritizedTask.Start(_taskScheduler);
+                //more options: RunSynchronously; Start; ContinueWith; ...
+				outputData = await prioritizedTask;
 
-			// Cancellation or a job exception surfaces from the await above, so only completed
-			// results reach the cache.
-			if (!Equals(outputData, default(TOutputData)))
-				_RequestCache.CacheOutputData(inputData, outputData);
-
+				// Cancellation or a job exception surfaces from the await above, so only completed
+				// results reach the cache.
+				if (!Equals(outputData, default(TOutputData)))
+					_RequestCache.CacheOutputData(inputData, outputData);
+			}
+		}
+		finally
+		{
 			//Set progress to 100% when execution is finished (progress is sometimes used for internal progress calculations => must be set to 100% in ANY case)
 			progress?.Report(100, cancellationToken);
 		}
-		// A cache hit skips both the scheduling and the progress reports, so the progress object
-		// never sees 0 or 100 then.
+		// A cache hit skips the scheduling and reports 100 without reporting 0 first.
 		LogAfterAsyncAwait(callerThreadId, localRequestAsyncCounter);
 
         return outputData;

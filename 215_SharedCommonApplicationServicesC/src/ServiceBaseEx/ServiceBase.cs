@@ -73,29 +73,34 @@ where TOutputData : ICloneable<TOutputData>
 
         const bool isCachable = true;
         // isCachable is a constant true, so the cache is always consulted first.
-        if (!_requestCache.TryGetCachedOutputData(inputData, out outputData) || !isCachable)
+        try
         {
-            //Optional step #3: initialize progress object with 0
-            progress?.Report(0, cancellationToken);
+            if (!_requestCache.TryGetCachedOutputData(inputData, out outputData) || !isCachable)
+            {
+                //Optional step #3: initialize progress object with 0
+                progress?.Report(0, cancellationToken);
 
-            //Run ServiceJob on a worker thread since its CPU intensive rather than I/O intensive + keep track via 'await'
-            var prioritizedTask = new PrioritizedTask<TOutputData>(() => _serviceJob.Execute(inputData, progress, cancellationToken), cancellationToken, _taskPriority);
-            // Runs the job on the scheduler at this service's priority; cancellation before start
-            // cancels the task.
-            prioritizedTask.Start(_taskScheduler);
-            //more options: RunSynchronously; Start; ContinueWith; ...
+                //Run ServiceJob on a worker thread since its CPU intensive rather than I/O intensive + keep track via 'await'
+                var prioritizedTask = new PrioritizedTask<TOutputData>(() => _serviceJob.Execute(inputData, progress, cancellationToken), cancellationToken, _taskPriority);
+                // Runs the job on the scheduler at this service's priority; cancellation before
+                // start cancels the task.
+                prioritizedTask.Start(_taskScheduler);
+                //more options: RunSynchronously; Start; ContinueWith; ...
 
-            outputData = await prioritizedTask;
+                outputData = await prioritizedTask;
 
-            // Only non-default results are cached; a fault or cancellation throws out of the await
-            // before this point.
-            if (!Equals(outputData, default(TOutputData)))
-                _requestCache.CacheOutputData(inputData, outputData);
-
+                // Only non-default results are cached; a fault or cancellation throws out of the
+                // await before this point.
+                if (!Equals(outputData, default(TOutputData)))
+                    _requestCache.CacheOutputData(inputData, outputData);
+            }
+        }
+        finally
+        {
             //Set progress to 100% when execution is finished (progress is sometimes used for internal progress calculations => must be set to 100% in ANY case)
             progress?.Report(100, cancellationToken);
         }
-        // A cache hit returns without reporting progress at all.
+        // A cache hit reports 100 without reporting 0 first.
         LogAfterAsyncAwait(callerThreadId, localRequestAsyncCounter);
 
         return outputData;
