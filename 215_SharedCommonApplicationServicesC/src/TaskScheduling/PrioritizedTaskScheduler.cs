@@ -165,20 +165,29 @@ public class PrioritizedTaskScheduler : TaskScheduler
     /// </summary>
     public void WaitUntilAllJobsAreExited()
     {
+        Task[] executed;
         lock (_tasksQueued)
         {
-            foreach (var task in _tasksExecuted)
-            {
-                try
-                {
-                    task.Wait();
-                }
-                catch (AggregateException)
-                {
-                }
-            }
+            executed = _tasksExecuted.ToArray();
+        }
 
-            _tasksExecuted.Clear();
+        foreach (var task in executed)
+        {
+            try
+            {
+                task.Wait();
+            }
+            catch (AggregateException)
+            {
+            }
+        }
+
+        lock (_tasksQueued)
+        {
+            foreach (var task in executed)
+            {
+                _tasksExecuted.Remove(task);
+            }
         }
     }
 }
