@@ -49,7 +49,8 @@ namespace Shared.Common.DomainModel.Commons
 
         public override int GetHashCode()
         {
-            return HashCode.Combine(TerminalVoltage, TerminalVoltageWithStf, DcLinkVoltage, ConverterSeriesInfo);
+            // Voltages are compared with a tolerance, so only the series info goes into the hash.
+            return HashCode.Combine(ConverterSeriesInfo);
         }
 
         /// <summary>
