@@ -84,9 +84,9 @@ namespace Shared.Common.DomainModel.Commons.Curves
         /// </summary>
         public static (double maximalValueOnXAxis, double maximalValueOnYAxis) GetXAndYLimit(CurveData3D curveData, double x, double y)
         {
-            // An empty or null point list gives NaN for both limits so callers can tell "no data"
-            // from a real limit of zero.
-            if (curveData?.CurvePoints?.Any() != true)
+            // An empty or null point list, or one without any point of positive Z, gives NaN for
+            // both limits so callers can tell "no data" from a real limit of zero.
+            if (curveData?.CurvePoints?.Any(c => c.Z > 0) != true)
             {
                 return (double.NaN, double.NaN);
             }
