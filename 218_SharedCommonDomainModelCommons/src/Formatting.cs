@@ -27,10 +27,9 @@ public class Formatting
         public static string Value2StringWithFixDecimalPlaces(double value, long decimalPlaces, CultureInfo cultureInfo)
         {
             // Fixed-point format with the given number of digits: 3.14159 with 2 gives "3.14".
-            // Output always uses the invariant culture, so the cultureInfo argument has no effect
-            // on the result.
+            // Output uses the given cultureInfo, which decides the decimal separator.
             string roundFormat = $"F{decimalPlaces}";
-            return value.ToString(roundFormat, CultureInfo.InvariantCulture);
+            return value.ToString(roundFormat, cultureInfo);
         }
 
         /// <summary>
