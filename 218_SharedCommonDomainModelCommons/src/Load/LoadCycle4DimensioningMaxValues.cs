@@ -158,8 +158,8 @@ public sealed class LoadCycle4DimensioningMaxValues : EqualityComparerBase<LoadC
 
     #region Members
     /// <summary>
-    /// Load points are copied one by one, but TorqueOff is always reset to false in the copies, and
-    /// the max torque and max speed points are shared with the original rather than copied.
+    /// Load points are copied one by one, and the max torque and max speed points are shared with
+    /// the original rather than copied.
     /// </summary>
     public LoadCycle4DimensioningMaxValues Clone()
     {
@@ -178,7 +178,7 @@ public sealed class LoadCycle4DimensioningMaxValues : EqualityComparerBase<LoadC
                     loadPoint.TorqueFrictionWithoutEfficiency,
                     loadPoint.TotalEfficiency,
                     loadPoint.Inertia,
-                    torqueOff: false,
+                    torqueOff: loadPoint.TorqueOff,
                     loadPoint.MovementIndex,
                     loadPoint.OperationMode));
             }
