@@ -114,8 +114,8 @@ public sealed class LoadCycle4DimensioningSegment : EqualityComparerBase<LoadCyc
             return false;
         }
 
-        // Doubles are compared with the tolerance of Compare.Double, but GetHashCode combines the
-        // exact values.
+        // Doubles are compared with the tolerance of Compare.Double, so GetHashCode leaves them
+        // out.
         if (!Compare.Double.IsEqual(this.AverageSpeed, other.AverageSpeed))
         {
             return false;
@@ -141,7 +141,7 @@ public sealed class LoadCycle4DimensioningSegment : EqualityComparerBase<LoadCyc
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(AverageSpeed, EffectiveTorque, AverageRotationalAcceleration, IsTorqueOff);
+        return IsTorqueOff.GetHashCode();
     }
     /// <summary>
     /// Populates a SerializationInfo with the data needed to serialize the target object.
