@@ -219,7 +219,7 @@ public sealed class LoadSegment : ICloneable<LoadSegment>, IEquatable<LoadSegmen
     public override int GetHashCode()
     {
         var hash = new HashCode();
-        hash.Add(_isValid);
+        hash.Add(IsValid);
         hash.Add(Duration);
         hash.Add(StartSpeed);
         hash.Add(EndSpeed);
