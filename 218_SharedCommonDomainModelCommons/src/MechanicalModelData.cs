@@ -69,7 +69,7 @@ public sealed class MechanicalModelData : ICloneable<MechanicalModelData>, IEqua
     /// </summary>
     public bool Equals(MechanicalModelData other) => other is not null && ModelType == other.ModelType && Compare.IsEqual(PayloadAntiSlipAccelerationLimit, other.PayloadAntiSlipAccelerationLimit) && IsTorqueSinusoidal == other.IsTorqueSinusoidal;
 
-    public override int GetHashCode() => HashCode.Combine((int)ModelType, IsTorqueSinusoidal, PayloadAntiSlipAccelerationLimit);
+    public override int GetHashCode() => HashCode.Combine((int)ModelType, IsTorqueSinusoidal);
 
     /// <summary>
     /// Only the entries actually present are read, and unknown names are ignored. A missing entry
