@@ -48,6 +48,9 @@ public class OrderNumberOperations
         {
           orderNumber = orderNumbersWithShortOptionsAndExtensionLines[..pos].Trim();
           shortOptionsText = orderNumbersWithShortOptionsAndExtensionLines[(pos + length)..];
+          var braceIdx = shortOptionsText.IndexOf( ExtensionLineDelimiter );
+          if (braceIdx >= 0)
+            shortOptionsText = shortOptionsText[..braceIdx];
         }
       }
       _extensionLines = [];
@@ -390,8 +393,8 @@ public class OrderNumberOperations
         return false;
       foreach (var it in shortOptionsList)
       {
-        // This is a substring test on the client text, so "M1" is found inside "MM13".
-        if (!client.Contains(it))
+        // Each db option must equal one of the client option codes.
+        if (!shortOptionsList4Action.Contains(it))
           return false;
       }
       // With "*", the client may carry options beyond the db list.
@@ -401,7 +404,7 @@ public class OrderNumberOperations
       // contain each other.
       foreach (var it in shortOptionsList4Action)
       {
-        if (!db.Contains(it))
+        if (!shortOptionsList.Contains(it))
           return false;
       }
       return true;

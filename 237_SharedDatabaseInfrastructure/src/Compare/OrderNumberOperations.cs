@@ -274,8 +274,8 @@ public static class OrderNumberOperations
 
         foreach (string shortOption in dbOptions1)
         {
-            // This is a substring test on the raw client string, so "A0" is found inside "A01".
-            if (!client.Contains(shortOption))
+            // Each db option must equal one of the client option codes.
+            if (!clientOptions.Contains(shortOption))
             {
                 return false;
             }
@@ -290,9 +290,8 @@ public static class OrderNumberOperations
 
         foreach (string shortOption in clientOptions)
         {
-            // Without "*" each client option must also occur in the db string, again as a
-            // substring.
-            if (!db.Contains(shortOption))
+            // Without "*" each client option must also be one of the db option codes.
+            if (!dbOptions1.Contains(shortOption))
             {
                 return false;
             }
