@@ -53,6 +53,7 @@ public sealed record Performance : ICloneable<Performance>
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(this.Level, this.FirstSampling, this.SecondSampling);
+        // Samplings are compared with a tolerance, so only the level can take part in the hash.
+        return HashCode.Combine(this.Level);
     }
 }
