@@ -148,7 +148,7 @@ namespace Shared.Common.DomainModel.Commons
         {
 
             if(obj is null)
-                return this.Equals(null);
+                return false;
 
             if(obj is not PinableDouble pinableDouble)
                 return false;
