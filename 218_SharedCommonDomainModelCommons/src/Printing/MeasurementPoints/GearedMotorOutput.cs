@@ -60,9 +60,9 @@ public class GearedMotorOutput : MeasurementPoint, IEquatable<GearedMotorOutput>
     ///<inherit-dox/>
     bool IEquatable<GearedMotorOutput>.Equals(GearedMotorOutput other)
     {
-        // Calls the protected Equals(GearedMotorOutput) overload, which compares only
-        // MomentOfInertia and not the base values.
-        return Equals(other);
+        // Compares the base values first and then the protected Equals(GearedMotorOutput)
+        // overload, which compares MomentOfInertia.
+        return base.Equals(other) && Equals(other);
     }
 
     /// <summary>

@@ -76,11 +76,11 @@ public class MotorOutput : MeasurementPoint, IEquatable<MotorOutput>, ICloneable
     }
 
     /// <summary>
-    /// The explicit interface member forwards to the protected overload, so IEquatable callers get
-    /// the same tolerant comparison.
+    /// The explicit interface member compares the base values and then the protected overload, so
+    /// IEquatable callers get the same tolerant comparison.
     /// </summary>
     bool IEquatable<MotorOutput>.Equals(MotorOutput other)
     {
-        return Equals(other);
+        return base.Equals(other) && Equals(other);
     }
 }
