@@ -193,7 +193,7 @@ namespace Shared.Common.DomainModel.Commons.Printing.MeasurementPoints
             hashCode = hashCode * 397 ^ MaxVelocity.GetHashCode();
             hashCode = hashCode * 397 ^ Acceleration.GetHashCode();
             hashCode = hashCode * 397 ^ Duration.GetHashCode();
-            hashCode = hashCode * 397 ^ (SubsectionDuration != null ? SubsectionDuration.GetHashCode() : 0);
+            hashCode = hashCode * 397 ^ (SubsectionDuration != null ? SubsectionDuration.Length : 0);
             hashCode = hashCode * 397 ^ CumulativeTime.GetHashCode();
             hashCode = hashCode * 397 ^ AdditionalTorque.GetHashCode();
             hashCode = hashCode * 397 ^ AdditionalMass.GetHashCode();
