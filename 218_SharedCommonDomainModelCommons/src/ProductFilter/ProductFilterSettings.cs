@@ -241,31 +241,36 @@ namespace Shared.Common.DomainModel.Commons.ProductFilter
         /// <copydoc cref="M:System.Object.GetHashCode" />
         public override int GetHashCode()
         {
-            // HashCode.Add combines items in sequence, so the result depends on list order. Equals
-            // ignores order, so two equal settings whose lists are ordered differently can hash
-            // differently.
+            // The item hashes of each list are summed, so the result does not depend on list
+            // order, matching Equals, which ignores order.
             HashCode filterCriteria = new HashCode();
+            int listHash = 0;
             if (SelectionFilter != null)
             {
                 foreach (var item in SelectionFilter)
                 {
-                    filterCriteria.Add(item);
+                    listHash = unchecked(listHash + (item?.GetHashCode() ?? 0));
                 }
             }
+            filterCriteria.Add(listHash);
+            listHash = 0;
             if (RangeFilter != null)
             {
                 foreach (var item in RangeFilter)
                 {
-                    filterCriteria.Add(item);
+                    listHash = unchecked(listHash + (item?.GetHashCode() ?? 0));
                 }
             }
+            filterCriteria.Add(listHash);
+            listHash = 0;
             if (PureTextFilter != null)
             {
                 foreach (var item in PureTextFilter)
                 {
-                    filterCriteria.Add(item);
+                    listHash = unchecked(listHash + (item?.GetHashCode() ?? 0));
                 }
             }
+            filterCriteria.Add(listHash);
 
             return filterCriteria.ToHashCode();
         }
