@@ -52,9 +52,9 @@ namespace Shared.Common.DomainModel.Commons.ProductFilter
         /// <returns> a clone of the current object instance. </returns>
         public new object Clone()
         {
-            // The clone gets the same list instance, not a copy, so adding to or removing from
-            // SelectedValues on either object changes both.
-            return new SelectionFilterCriteria(CriteriaId, SelectedValues);
+            // The clone gets its own copy of the list, so adding to or removing from
+            // SelectedValues on one object does not change the other.
+            return new SelectionFilterCriteria(CriteriaId, new List<string>(SelectedValues));
         }
 
         /// <copydoc cref="M:System.Object.GetHashCode" />
