@@ -551,11 +551,11 @@ public static class SZMath
     }
 
     // Converts
-    // (Force) N and (Velocity) mm/min to kW
+    // (Force) N and (Velocity) m/min to kW
     public static double PowerFromForce(double velocity, double force)  // force can also be negative
     {
-        // mm/min times N gives mN*m/min. Dividing by 60 gives mW, and dividing by 1000 gives W,
-        // not kW; for example 60000 mm/min at 1000 N gives 1000.
+        // m/min times N gives N*m/min. Dividing by 60 gives W, and dividing by 1000 gives kW; for
+        // example 60 m/min at 1000 N gives 1.
         return (force * velocity) / 60 / 1000;
     }
 }
