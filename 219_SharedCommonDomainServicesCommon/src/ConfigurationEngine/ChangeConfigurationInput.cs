@@ -118,12 +118,13 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
                 return false;
             }
 
-            // The context is compared only when this side has a dictionary; a missing context here
-            // matches any context on the other side.
-            if (Context?.ContextDictionary != null)
+            // The context is compared whenever either side has a dictionary; a missing dictionary
+            // matches only another missing one.
+            if (Context?.ContextDictionary != null || o.Context?.ContextDictionary != null)
             {
-                if (!((IDictionary<string, object>)Context.ContextDictionary).DictionariesEqual(
-                        (IDictionary<string, object>)o.Context?.ContextDictionary))
+                if (Context?.ContextDictionary == null || o.Context?.ContextDictionary == null ||
+                    !((IDictionary<string, object>)Context.ContextDictionary).DictionariesEqual(
+                        (IDictionary<string, object>)o.Context.ContextDictionary))
                 {
                     return false;
                 }
