@@ -44,15 +44,15 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
                 return false;
             }
 
-            // Throws NullReferenceException when this configuration is null.
-            return Configuration.Equals(o.Configuration);
+            // A null configuration equals only another null configuration.
+            return object.Equals(Configuration, o.Configuration);
         }
 
         public override int GetHashCode()
         {
             var ret = 0;
             // Hash follows the configuration only, matching Equals.
-            ret += Configuration.GetHashCode();
+            ret += Configuration?.GetHashCode() ?? 0;
 
             return ret;
         }
