@@ -53,9 +53,8 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
 
         public override int GetHashCode()
         {
-            // Throws NullReferenceException if either property is null, although Equals tolerates
-            // nulls.
-            int computedHashCode = unchecked((-513407466 * -1521134295) + ConfigContext.GetHashCode()) * -1521134295 + CultureInfo.GetHashCode();
+            // A null property contributes zero to the hash, since Equals tolerates nulls.
+            int computedHashCode = unchecked((-513407466 * -1521134295) + (ConfigContext?.GetHashCode() ?? 0)) * -1521134295 + (CultureInfo?.GetHashCode() ?? 0);
             return computedHashCode;
         }
     }
