@@ -51,9 +51,9 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
 
         public override int GetHashCode()
         {
-            // The aggregate discards its accumulator, so only the last pair enumerated
-            // contributes. A null Consequences dictionary or a null value throws.
-            int computedHashCode = unchecked((-513407466 * -1521134295) + Consequences.Aggregate(0, (i, pair) => (pair.Key.GetHashCode() + pair.Value.GetHashCode())));
+            // The hash is delegated to the comparer as well, so it agrees with Equals: pair order
+            // does not matter and a null Consequences dictionary hashes to zero.
+            int computedHashCode = unchecked((-513407466 * -1521134295) + Comparer.GetHashCode(Consequences));
             return computedHashCode;
         }
     }
