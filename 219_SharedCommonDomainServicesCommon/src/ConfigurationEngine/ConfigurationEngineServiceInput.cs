@@ -104,36 +104,36 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
             }
 
             // Each pair counts as equal when both are null. If only the left is null, ?. yields
-            // null rather than false, so that case passes as equal; if only the right is null, the
-            // left's Equals decides.
+            // null, which is not true, so that case counts as unequal; if only the right is null,
+            // the left's Equals decides.
             if (OrderNumbers4PrimaryProduct != null || input.OrderNumbers4PrimaryProduct != null)
             {
-                if (OrderNumbers4PrimaryProduct?.Equals(input.OrderNumbers4PrimaryProduct) == false)
+                if (OrderNumbers4PrimaryProduct?.Equals(input.OrderNumbers4PrimaryProduct) != true)
                     return false;
             }
             if (ConfigContext != null || input.ConfigContext != null)
             {
-                if (ConfigContext?.Equals(input.ConfigContext) == false) return false;
+                if (ConfigContext?.Equals(input.ConfigContext) != true) return false;
             }
             if (OrderNumbers4GearBox != null || input.OrderNumbers4GearBox != null)
             {
-                if (OrderNumbers4GearBox?.Equals(input.OrderNumbers4GearBox) == false) return false;
+                if (OrderNumbers4GearBox?.Equals(input.OrderNumbers4GearBox) != true) return false;
             }
             if (CultureInfo != null || input.CultureInfo != null)
             {
-                if (CultureInfo?.Equals(input.CultureInfo) == false) return false;
+                if (CultureInfo?.Equals(input.CultureInfo) != true) return false;
             }
             if (ConfigContext4GearBox != null || input.ConfigContext4GearBox != null)
             {
-                if (ConfigContext4GearBox?.Equals(input.ConfigContext4GearBox) == false) return false;
+                if (ConfigContext4GearBox?.Equals(input.ConfigContext4GearBox) != true) return false;
             }
             if (OrderNumbers4Inverter != null || input.OrderNumbers4Inverter != null)
             {
-                if (OrderNumbers4Inverter?.Equals(input.OrderNumbers4Inverter) == false) return false;
+                if (OrderNumbers4Inverter?.Equals(input.OrderNumbers4Inverter) != true) return false;
             }
             if (ConfigContext4Inverter != null || input.ConfigContext4Inverter != null)
             {
-                if (ConfigContext4Inverter?.Equals(input.ConfigContext4Inverter) == false) return false;
+                if (ConfigContext4Inverter?.Equals(input.ConfigContext4Inverter) != true) return false;
             }
 
             return true;
