@@ -89,9 +89,8 @@ namespace Shared.Common.DomainServices.Commons.ConfigurationEngine
         }
         public override int GetHashCode()
         {
-            // Only the last dictionary pair affects the hash, because the aggregate ignores its
-            // accumulator. A null value inside the dictionary throws.
-            return HashCode.Combine(Message, State, PrimaryConsequenceDictionary?.Aggregate(0, (i, pair) => (pair.Key.GetHashCode() + pair.Value.GetHashCode())) ?? 0);
+            // Only the dictionary keys affect the hash, summed so that pair order does not matter.
+            return HashCode.Combine(Message, State, PrimaryConsequenceDictionary?.Aggregate(0, (i, pair) => unchecked(i + pair.Key.GetHashCode())) ?? 0);
         }
     }
 }
