@@ -43,7 +43,9 @@ public class ConfigurationMerger
     }
 
     internal static string MergeMessages(string firstMessage, string secondMessage, string thirdMessage = null)
-        => string.Join(" ", [firstMessage, secondMessage]);
+        => thirdMessage == null
+            ? string.Join(" ", [firstMessage, secondMessage])
+            : string.Join(" ", [firstMessage, secondMessage, thirdMessage]);
 
     /// <summary>
     /// Precedence is Invalid, then Incomplete, then Valid. A null state counts as Valid, so
