@@ -65,7 +65,7 @@ public class PrimaryConsequenceDictionaryComparer : IEqualityComparer<IDictionar
             return 0;
         unchecked
         {
-            return -288911432 * -1521134295 + obj.Aggregate(0, (i, pair) => pair.GetHashCode());
+            return -288911432 * -1521134295 + obj.Aggregate(0, (i, pair) => i + pair.Key.GetHashCode());
         }
     }
 }

@@ -157,8 +157,8 @@ public class LinearMotorDataForMotionProfile : EqualityComparerBase<LinearMotorD
             return false;
         }
 
-        // Consequences are compared by content through the primary comparer, which matches the
-        // enumerable hash used in GetHashCode.
+        // Consequences are compared by content through the primary comparer, which also hashes
+        // them in GetHashCode.
         if (!new PrimaryConsequenceDictionaryComparer().Equals(ConfigConsequences,
                 other.ConfigConsequences))
         {
@@ -172,7 +172,7 @@ public class LinearMotorDataForMotionProfile : EqualityComparerBase<LinearMotorD
     public override int GetHashCode()
     {
         return HashCode.Combine(ConverterDataProvider, MotorProductDataId, MotorDimSpecs, MotorInertia,
-            ObjectExtensions.GetEnumerableHashCode(ConfigConsequences));
+            new PrimaryConsequenceDictionaryComparer().GetHashCode(ConfigConsequences));
     }
 
     #endregion

@@ -78,20 +78,8 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
 
         public override int GetHashCode()
         {
-            var dictionaryHashCode = 0;
-
-            // Key and value hashes are summed, so the result does not depend on the order in which
-            // the dictionary enumerates its entries.
-            foreach (var kvp in ConfigConsequences)
-            {
-                dictionaryHashCode += kvp.Key.GetHashCode(); 
-                // A null value adds nothing, so null and absent values hash alike for the same key
-                // set.
-                if (kvp.Value != null)
-                {
-                    dictionaryHashCode += kvp.Value.GetHashCode();
-                }
-            }
+            // The consequences are hashed by the comparer that Equals uses.
+            var dictionaryHashCode = new PrimaryConsequenceDictionaryComparer().GetHashCode(ConfigConsequences);
 
             var otherFieldsHashCode = HashCode.Combine(DimSpecs, GbMountingPosition, PortfolioSettings, IsGearedMotor, StandardSupplySystem);
 
