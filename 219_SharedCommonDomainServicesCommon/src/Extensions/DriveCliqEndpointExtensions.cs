@@ -25,12 +25,12 @@ namespace Shared.Common.DomainServices.Commons.Extensions
             // used.
             if (x.EndpointDevice.IsMotorModuleOrFrequencyConverter())
             {
-                return x.GetAxes().Contains(y.GroupingInfo.GroupId);
+                return x.GetAxes()?.Contains(y.GroupingInfo.GroupId) == true;
             }
 
             if (y.EndpointDevice.IsMotorModuleOrFrequencyConverter())
             {
-                return y.GetAxes().Contains(x.GroupingInfo.GroupId);
+                return y.GetAxes()?.Contains(x.GroupingInfo.GroupId) == true;
             }
 
             return x.GroupingInfo.GroupId == y.GroupingInfo.GroupId;

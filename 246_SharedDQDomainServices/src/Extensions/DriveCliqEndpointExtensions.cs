@@ -67,7 +67,7 @@ public static class DriveCliqEndpointExtensions
 
         relatedConverter ??= endpoints.FirstOrDefault(e =>
             e.EndpointDevice.IsMotorModuleOrFrequencyConverter() &&
-            e.GetAxes().Any(axis => axis.Id == referenceEndpoint.GroupingInfo.GroupId));
+            e.GetAxes()?.Any(axis => axis.Id == referenceEndpoint.GroupingInfo.GroupId) == true);
 
         return relatedConverter;
     }
