@@ -147,7 +147,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Base.Tracing
                     // longer than the width makes the count negative and throws.
                     sw.WriteLine(Indent(indent: indent, text: "{0} {1}", parameters: new object[] { exceptionHelper.ExceptionName, new string('_', DisplayWidth - indent - exceptionHelper.ExceptionName.Length - 1) }));
                     sw.WriteLine();
-                    sw.WriteLine(Indent(indent: indent, text: exceptionHelper.ExceptionMessage));
+                    sw.WriteLine(Indent(indent: indent, text: "{0}", parameters: new object[] { exceptionHelper.ExceptionMessage }));
                     sw.WriteLine();
                     sw.WriteLine(Indent(indent: indent, text: "Assembly: {0}", parameters: new object[] { exceptionHelper.AssemblyName }));
                     sw.WriteLine(Indent(indent: indent, text: "File    : {0} " + "(Line {1})", parameters: new object[] { exceptionHelper.FileName, exceptionHelper.LineNumber }));
