@@ -52,7 +52,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Algorit
                 {
                     // A sign change between neighbours means a crossing lies between them; two
                     // crossings inside one slice cancel out and are missed.
-                    if (thisSign != prevSign)
+                    if (thisSign != prevSign && thisSign != 0)
                     {
                         targetRanges.Add(new ValueRange(prev.X, current.X));
                     }
