@@ -136,9 +136,9 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Curve
         {
             for (int i = 0; i < this.Count; i++)
             {
-                // The bounds move by |dx| while the polynomial itself is given dx unchanged.
-                this.polynomialCollection[i].LowerBound += System.Math.Abs(dx);
-                this.polynomialCollection[i].UpperBound += System.Math.Abs(dx);
+                // The polynomial is given x + dx and so moves by -dx; the bounds move with it.
+                this.polynomialCollection[i].LowerBound -= dx;
+                this.polynomialCollection[i].UpperBound -= dx;
                 this.polynomialCollection[i].TranslateHorizontal(dx);
             }
         }
@@ -155,10 +155,11 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Curve
         {
             for (int i = 0; i < this.Count; i++)
             {
-                // The bounds are multiplied by |sx|, while the polynomial is scaled according to
-                // type.
-                this.polynomialCollection[i].LowerBound *= System.Math.Abs(sx);
-                this.polynomialCollection[i].UpperBound *= System.Math.Abs(sx);
+                // The bounds are multiplied by |sx| for stretch and divided by it for compress,
+                // while the polynomial is scaled according to type.
+                double boundFactor = type == ScaleType.Compress ? 1 / System.Math.Abs(sx) : System.Math.Abs(sx);
+                this.polynomialCollection[i].LowerBound *= boundFactor;
+                this.polynomialCollection[i].UpperBound *= boundFactor;
                 switch (type)
                 {
                     case ScaleType.Stretch:
