@@ -113,7 +113,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
 		{          
 			// The cache is hit only when the range is equal to the last one asked for this
 			// extremum type.
-			if (lastRangeExtremum[(int)extremaType] == rangeX)
+			if (lastPointExtremum[(int)extremaType] != null && lastRangeExtremum[(int)extremaType] == rangeX)
 				return lastPointExtremum[(int)extremaType];
 			
 			// Avoid trying to get a solution if the range is empty or undefined
