@@ -90,7 +90,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
         public override ValueRange GetInnerRange(ValueRange outer)
         {
             // A negative ScaleX gives a Minimum above the Maximum here, unlike CreateDefinedRange,
-            // which uses the absolute factor.
+            // which swaps the bounds for a negative factor.
             return new ValueRange(outer.Minimum / ScaleX, outer.Maximum / ScaleX);
         }
 
@@ -129,7 +129,12 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
 
         protected override ValueRange CreateDefinedRange(SteadyFunction function)
         {
-            double scaleX = System.Math.Abs(ScaleX);
+            double scaleX = ScaleX;
+
+            if (scaleX < 0)
+                return new ValueRange(
+                    ScaleXValue(function.DefinedRangeX.Maximum, scaleX),
+                    ScaleXValue(function.DefinedRangeX.Minimum, scaleX));
 
             return new ValueRange(
                 ScaleXValue(function.DefinedRangeX.Minimum, scaleX), 
