@@ -132,7 +132,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
             if (mey.IsVeryCloseTo(-1))
             {
                 var resolvedValues = new List<IDataPoint>();
-                var min = FindExtremumInRange(ExtremaType.Minimum, rangeX);
+                var min = FindExtremumInRange(inverted ? ExtremaType.Maximum : ExtremaType.Minimum, rangeX);
                 if (min == null)
                 {
                     return new IDataPoint[0];
@@ -150,7 +150,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
             if (mey.IsVeryCloseTo(1))
             {
                 var resolvedValues = new List<IDataPoint>();
-                var max = FindExtremumInRange(ExtremaType.Maximum, rangeX);
+                var max = FindExtremumInRange(inverted ? ExtremaType.Minimum : ExtremaType.Maximum, rangeX);
                 if (max == null)
                 {
                     return new IDataPoint[0];
@@ -334,13 +334,14 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Math.Functio
             // inital solution
             var acosMy = System.Math.Acos(my);
             // Cosine solutions lie at π ± delta per period, where delta is π minus acos. If the
-            // shifted range starts at π or above, the search starts on the second solution.
+            // shifted range starts past the first solution, the search starts on the second
+            // solution.
             var delta = System.Math.Abs(PI - acosMy);
-            var upStart = shiftedRange.Minimum < PI;
+            var upStart = shiftedRange.Minimum <= acosMy;
             var currentValue = upStart ? acosMy : PI + delta;
             var sign = upStart ? -1d : 1d;
             var peakCount = 0;
-            if (!upStart && my < 0.0)
+            if (!upStart && currentValue < shiftedRange.Minimum)
             {
                 // in this case we would get values smaller than the range, since we are going downwards first. So start the next local peak at first.
                 sign = -1;
