@@ -45,10 +45,13 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Dyna
                 EnsureSourceRange();
                 if (sourceData is IExtremaInfo extremaInfo)
                 {
-                    IDataPoint dataPoint = extremaInfo.MaxMaximum;
-                    // Only Y is converted; the time of the extremum stays the source's, which
-                    // holds only if the conversion keeps ordering.
-                    return new DataPoint(dataPoint.X, convert.GetValue(dataPoint.Y));
+                    IDataPoint maxPoint = extremaInfo.MaxMaximum;
+                    IDataPoint minPoint = extremaInfo.MinMinimum;
+                    // Only Y is converted; the time of the extremum stays the source's, taken from
+                    // whichever source extremum converts to the larger value.
+                    double yAtMax = convert.GetValue(maxPoint.Y);
+                    double yAtMin = convert.GetValue(minPoint.Y);
+                    return yAtMin > yAtMax ? new DataPoint(minPoint.X, yAtMin) : new DataPoint(maxPoint.X, yAtMax);
                 }
                 throw new InvalidOperationException("source has no extrema info");
             }
@@ -62,8 +65,11 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Dyna
                 // range may still be open here.
                 if (sourceData is IExtremaInfo extremaInfo)
                 {
-                    IDataPoint dataPoint = extremaInfo.MinMinimum;
-                    return new DataPoint(dataPoint.X, convert.GetValue(dataPoint.Y));
+                    IDataPoint minPoint = extremaInfo.MinMinimum;
+                    IDataPoint maxPoint = extremaInfo.MaxMaximum;
+                    double yAtMin = convert.GetValue(minPoint.Y);
+                    double yAtMax = convert.GetValue(maxPoint.Y);
+                    return yAtMax < yAtMin ? new DataPoint(maxPoint.X, yAtMax) : new DataPoint(minPoint.X, yAtMin);
                 }
                 throw new InvalidOperationException("source has no extrema info");
             }
