@@ -31,9 +31,11 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Dyna
             get
             {
                 ValueRange valueRange = sourceData.ValueRange;
-                // With a negative factor the bounds swap, e.g. range 1 to 4 times -2 gives -2 to
-                // -8, minimum above maximum.
-                return new ValueRange(factor * valueRange.Minimum, factor * valueRange.Maximum);
+                // With a negative factor the bounds swap, e.g. range 1 to 4 times -2 gives -8 to
+                // -2, so the scaled bounds are ordered.
+                double first = factor * valueRange.Minimum;
+                double second = factor * valueRange.Maximum;
+                return new ValueRange(System.Math.Min(first, second), System.Math.Max(first, second));
             }
         }
 
@@ -68,9 +70,9 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Dyna
                 {
                     throw new InvalidOperationException("source data has no extrema info");
                 }
-                IDataPoint dataPoint = extremaInfo.MaxMaximum;
-                // A negative factor turns the source maximum into the lowest value, yet it is
-                // still returned as the maximum.
+                IDataPoint dataPoint = factor < 0 ? extremaInfo.MinMinimum : extremaInfo.MaxMaximum;
+                // A negative factor turns the source minimum into the highest value, so it is
+                // returned as the maximum.
                 return new DataPoint(dataPoint.X, factor * dataPoint.Y);
             }
         }
@@ -83,7 +85,7 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Dyna
                 {
                     throw new InvalidOperationException("source data has no extrema info");
                 }
-                IDataPoint dataPoint = extremaInfo.MinMinimum;
+                IDataPoint dataPoint = factor < 0 ? extremaInfo.MaxMaximum : extremaInfo.MinMinimum;
                 return new DataPoint(dataPoint.X, factor * dataPoint.Y);
             }
         }
