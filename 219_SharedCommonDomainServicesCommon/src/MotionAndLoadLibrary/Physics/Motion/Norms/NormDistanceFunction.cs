@@ -107,10 +107,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Physics.Moti
             get
             {
                 // Defined as a triangular speed profile and integrated from 0; the area under it
-                // is 0.25, not 1.
+                // is 1, giving a distance of 0 to 1.
                 return new RangedFunction()
-                            .Define(0, new LinearFunction(1))
-                            .Define(0.5, new LinearFunction(-1).Translate(0, 1))
+                            .Define(0, new LinearFunction(4))
+                            .Define(0.5, new LinearFunction(-4).Translate(0, 4))
                             .Close(1)
                             .Integrate(0);
             }
