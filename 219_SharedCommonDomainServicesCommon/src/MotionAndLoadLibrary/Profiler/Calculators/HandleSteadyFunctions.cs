@@ -208,6 +208,10 @@ public class HandleSteadyFunctions
         var endLocation = distance.GetValue(endTime);
         var totalDistance = System.Math.Abs(endLocation - startLocation);
         var direction = System.Math.Sign(endLocation - startLocation);
+        if (direction == 0)
+        {
+            return new List<double> { endTime - startTime };
+        }
         var radianStep = CalculateResolution(totalDistance);
         var endLocationOfFirstSegment = CalculateEndLocationOfFirstSegment(direction,startLocation,endLocation,totalOffsetFromAngleZero,radianStep);
         // Segment count covers the distance left after the partial first step, plus one for that
