@@ -75,10 +75,10 @@ namespace Shared.Common.DomainServices.Commons.MotionAndLoadLibrary.Profiler.Cal
                             
                             
                             // Solves d = v0·t + a·t²/2 for t; with a = 0 the motion is pure
-                            // cruise, so t = d/v0. Otherwise the positive root is taken. Example:
-                            // v0 = 1, a = 2, d = 2 gives roots (-1 ± 3)/2, so -2 and 1, and the
-                            // duration is 1.
-                            duration = acceleration.Equals(0.0) ? distance / previousSpeed : acceleration1 < 0 ? acceleration2 : acceleration1;
+                            // cruise, so t = d/v0. Otherwise the smaller non-negative root is taken.
+                            // Example: v0 = 1, a = 2, d = 2 gives roots (-1 ± 3)/2, so -2 and 1, and
+                            // the duration is 1.
+                            duration = acceleration.Equals(0.0) ? distance / previousSpeed : acceleration1 < 0 ? acceleration2 : acceleration2 < 0 ? acceleration1 : System.Math.Min(acceleration1, acceleration2);
                             deltaSpeed = acceleration * duration;
                             break;
 
