@@ -62,7 +62,9 @@ public sealed class ParameterBag : IEnumerable<ParameterBag.ParameterItem>, ICom
         else
         {
             // add new item
-            items.Add(parameter.Clone());
+            var added = parameter.Clone();
+            added.Update(parameter);
+            items.Add(added);
         }
     }
 
@@ -168,7 +170,7 @@ public sealed class ParameterBag : IEnumerable<ParameterBag.ParameterItem>, ICom
     public override int GetHashCode()
     {
         if (items == null) return 0;
-        return items.GetHashCode();
+        return items.Count;
     }
 
     public void Remove(PhysicalParameter physicalParameter)
@@ -261,7 +263,7 @@ public sealed class ParameterBag : IEnumerable<ParameterBag.ParameterItem>, ICom
 
         public override int GetHashCode()
         {
-            return base.GetHashCode(); ;
+            return EqualityComparer<PhysicalParameter>.Default.GetHashCode(Parameter);
         }
 
         public ParameterItem Clone()
