@@ -99,7 +99,7 @@ public class Phase : TimedElement, IPhase
 
         foreach (var param in DefinitionParameter)
         {
-            var physical = param.Parameter.ToPhysical(ApplicationType.Undefined);
+            var physical = param.Parameter.ToPhysical(this.Profile.TypeOfApplication);
             var currentValue = param.PreciseValue;
             var curveType = param.ValueGain;
             switch (curveType)
