@@ -116,7 +116,7 @@ internal class ConstantAcceleration : Segment
                 // Both roots of the quadratic are computed; the smaller one is kept unless it is
                 // negative. Zero acceleration falls back to phi / v0, so v0 = 0 as well divides by
                 // zero.
-                t = alpha.Equals(0.0) ? phi / initialSpeed : (tl < 0 ? ts : tl);
+                t = alpha.Equals(0.0) ? phi / initialSpeed : (tl < 0 || (ts >= 0 && ts < tl) ? ts : tl);
                 n = alpha * t;
                 break;
 
