@@ -56,8 +56,9 @@ public static class SlidingWindow
         int count = inputValues.Count;
         // A window much wider than the whole series (count*deltaT/width below 0.001) is clamped to
         // the series length. Example: width 10 s, deltaT 0.1 s gives a window of 100 samples.
+        double ratio = windowWidthInSeconds.Value / deltaT.Value;
         int slidingWindow =
-            count * deltaT.Value / windowWidthInSeconds.Value < 0.001 ? count : (int)(windowWidthInSeconds.Value / deltaT.Value);
+            count * deltaT.Value / windowWidthInSeconds.Value < 0.001 ? count : (int)(Double.IsLowerOrEqual(Math.Ceiling(ratio), ratio) ? Math.Ceiling(ratio) : ratio);
 
         // A window narrower than one sample interval truncates to zero samples and yields 0.
         if (slidingWindow == 0) return 0.0;
