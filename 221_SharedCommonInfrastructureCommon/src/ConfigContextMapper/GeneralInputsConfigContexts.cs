@@ -232,7 +232,7 @@ namespace Shared.Common.Infrastructure.Commons.ConfigContextMapper
                         380 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz380,
                         400 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz400,
                         415 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz415,
-                        480 => (int)ConfigurationContexts.StandardSupplySystem.DC480,
+                        480 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz480,
                         500 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz500,
                         690 => (int)ConfigurationContexts.StandardSupplySystem.Volt3AC50Hz690,
                         _ => throw new NotSupportedException("The StandardSupplySystem input not supported by Configuration Engine"),
