@@ -12,7 +12,7 @@ public class PersistedProductFilterSettings
     [JsonConstructor]
     public PersistedProductFilterSettings(List<PersistedSelectionFilterCriteria> selectionFilter,
         List<PersistedRangeFilterCriteria> rangeFilter,
-        List<PersistedPureTextFilterCriteria> pureTextFilters)
+        [JsonProperty(nameof(PureTextFilter))] List<PersistedPureTextFilterCriteria> pureTextFilters)
     {
         // The lists are stored as given, without copying or null checks.
         SelectionFilter = selectionFilter;
