@@ -182,9 +182,9 @@ namespace Shared.Common.Infrastructure.Commons.Persistence
                 var postfix = $"_{filterIndex}";
                 PropertyPersistence.DeleteString(sizerDevice,
                     key + "PureTextFilterCriteriaId" + postfix);
-                // Text values are written as strings in the store method, but deleted here as
-                // SZDouble.
-                PropertyPersistence.DeleteSZDouble(sizerDevice,
+                // Text values are written as strings in the store method and deleted here as
+                // strings.
+                PropertyPersistence.DeleteString(sizerDevice,
                     key + "PureTextFilterTextValue" + postfix);
             }
         }
