@@ -70,8 +70,14 @@ namespace Shared.Common.Infrastructure.Commons
         {
             ArgumentNullException.ThrowIfNull(objectManager, nameof(objectManager));
 
-            // Removes every logical connection of the source, not only those of _connectionTypeId.
-            objectManager.DeleteAllLogicalConnections(_source);
+            // Removes only the logical connections of the source with _connectionTypeId.
+            foreach (var target in _navigator.GetLogicalConnections(_source, _connectionTypeId).Select(lc => lc.GetTarget()).ToList())
+            {
+                if (target != null)
+                {
+                    objectManager.DeleteLogicalConnection(_source, target, _connectionTypeId);
+                }
+            }
         }
 
         /// <summary>
