@@ -34,7 +34,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
 
             return new SizerConfiguration(new List<IOptionCollection> {optionCollection},
                 ConvertToConfigConsequence(),
-                OrderNumbers.ConvertToOrderNumbers(),
+                OrderNumbers?.ConvertToOrderNumbers(),
                 Status);
         }
 
@@ -92,8 +92,12 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                 {
                     var ordNumber = orderNumber.ConvertToOrderNumber();
                     // Keyed by the order-number string. Two order numbers with the same string
-                    // overwrite each other, and the last one wins.
-                    ordNumbers[ordNumber.OrderNumber] = orderNumber.Consequences;
+                    // overwrite each other, and the last one wins. One without digits converts to
+                    // null and is left out.
+                    if (ordNumber != null)
+                    {
+                        ordNumbers[ordNumber.OrderNumber] = orderNumber.Consequences;
+                    }
                 }
             }
 
