@@ -71,9 +71,9 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.DataObject
                 // The primary is reported separately and regardless of its quantity.
                 if (orderNumber.Key == PrimaryOrderNumberId)
                 {
-                    // If the primary has no digits, ConvertToOrderNumber returns null and reading
-                    // OrderNumber throws.
-                    primaryOrderNumber = orderNumber.Value.ConvertToOrderNumber().OrderNumber;
+                    // If the primary has no digits, ConvertToOrderNumber returns null and the
+                    // primary order number stays empty.
+                    primaryOrderNumber = orderNumber.Value.ConvertToOrderNumber()?.OrderNumber ?? string.Empty;
                 }
                 else if (orderNumber.Value.Quantity > 0 || orderNumber.Value.Quantity == -1)
                 {
