@@ -116,10 +116,10 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Extension.S220
 
             // If the selected choice was just disabled, pick the first enabled choice of the same
             // kind, order number or not.
-            if (!optionData.EnabledChoices().Any(x => x.Id == optionData.Selected?.Id))
+            if (optionData.Selected != null &&
+                !optionData.EnabledChoices().Any(x => x.Id == optionData.Selected.Id))
             {
-                // Selected may be null here, in which case IsOrderNumber would throw on
-                // choice.Value.
+                // Selected is not null here, so IsOrderNumber can read choice.Value.
                 var isOrderNumber = ControlUnitEcolLicense.IsOrderNumber(optionData.Selected);
 
                 optionData.Selected = isOrderNumber
