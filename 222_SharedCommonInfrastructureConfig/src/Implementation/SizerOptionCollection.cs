@@ -49,7 +49,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Implementation
 
         public override int GetHashCode()
         {
-            return System.HashCode.Combine(this.CollectionName.GetEnumerableHashCode(), this.OptionList, this.ConnectedOrderNumber);
+            return System.HashCode.Combine(this.CollectionName.GetEnumerableHashCode(), this.OptionList.GetEnumerableHashCode(), this.ConnectedOrderNumber);
         }
     }
 }
