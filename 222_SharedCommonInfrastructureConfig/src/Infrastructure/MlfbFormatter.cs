@@ -139,10 +139,11 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure
             // written.
             var mlfbBuilder = new StringBuilder(
                 oldOrderNumber.Split(GetSeparator(oldOrderNumber), StringSplitOptions.None).FirstOrDefault());
-            var shortOptionList = new List<string>();
+            var shortOptionList = ExtractShortOptionsFromOrderNumber(oldOrderNumber);
+            var shortOptionSeparator = GetSeparator(oldOrderNumber);
 
-            //Merge only needed if a change was done in the base type
-            if (newBaseTypeOrderNumber.Length > BaseMlfbLength && actualConfig != null)
+            //Without a config definition the old short options are kept unchanged
+            if (actualConfig != null)
             {
                 //Remove all non rendered options of the config definition to remove parameters from the default base type of the order number
                 var oldShortOptions = ExtractShortOptionsFromOrderNumber(oldOrderNumber);
@@ -153,6 +154,7 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure
 
                 //Remove all configured short optiones in the base part of the new ordernumber
                 shortOptionList = ExtractShortOptionsFromOrderNumber(newBaseTypeOrderNumber);
+                shortOptionSeparator = GetSeparator(newBaseTypeOrderNumber);
                 // Options already present in the new base type are removed from the old list to
                 // avoid writing them twice.
                 oldShortOptions.RemoveAll(shortOptionList.Contains);
@@ -180,9 +182,9 @@ namespace Shared.Common.Infrastructure.ConfigurationEngine.Infrastructure
                 }
             }
 
-            // The separator comes from the new base type, so a base type that contains "-Z "
-            // forces "-Z " in the merged result.
-            mlfbBuilder.Append(CreateShortOptionString(shortOptionList, GetSeparator(newBaseTypeOrderNumber)));
+            // When short options are merged, the separator comes from the new base type, so a base
+            // type that contains "-Z " forces "-Z " in the merged result.
+            mlfbBuilder.Append(CreateShortOptionString(shortOptionList, shortOptionSeparator));
 
             return mlfbBuilder.ToString();
         }
