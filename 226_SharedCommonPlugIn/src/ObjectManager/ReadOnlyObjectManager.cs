@@ -240,7 +240,7 @@ public sealed class ReadOnlyObjectManager : IReadOnlyObjectManager
                     .ToList() ?? [])
                 .Select(x => x.Id)
                 .ToList();
-        var containers = GetArticleContainersFromGroup(sizerDevice);
+        var containers = GetArticleContainersFromDevice(sizerDevice);
         return articles.Concat(GetArticlesFromContainers(containers)).ToList();
     }
     
