@@ -69,9 +69,9 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
             var hashCode = new HashCode();
 
             hashCode.Add(FreqConvOrderNumber);
-            // Short options are hashed as a sequence, and GetHashCode expects ShortOptions to be
-            // non-null.
-            hashCode.Add(ShortOptions.GetEnumerableHashCode());
+            // Short options are hashed regardless of order, and GetHashCode expects ShortOptions to
+            // be non-null.
+            hashCode.Add(ShortOptions.OrderBy(x => x).GetEnumerableHashCode());
             hashCode.Add(PortfolioSelectionSettings);
             hashCode.Add(RequiredPulseFrequency);
             hashCode.Add(ConfigInputBuilder);
