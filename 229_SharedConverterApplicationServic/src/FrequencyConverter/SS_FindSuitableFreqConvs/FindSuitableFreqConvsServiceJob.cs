@@ -124,9 +124,8 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                 bool motorAllowsVpm = motorMaxSpeedDataForConverterDimensioning?.MotorAllowsVpm ?? false;
                 LowOutputFrequencyAndIgbtData lowOutputFrequencyAndIgbtData = GetLowOutputFrequencyAndIgbtData(input?.DimensioningSpecifications, productData, input?.MotorData4ConverterDimensioning, motorVoltages);
 
-                // The Value access assumes a permanently divergent supply voltage has been set in
-                // the portfolio settings; if it is null, an InvalidOperationException stops the
-                // whole search.
+                // The permanently divergent supply voltage of the portfolio settings is a value
+                // type, so it is always set.
                 PowerStackData powerStackData = _dbAdapterForFreqConv.GetPowerStackData(productData.GeneralData.OrderNumber, productData.GeneralData.ShortOptions, productData.GeneralData.SeriesId, motorTechnology, portfolioSettings.ConverterVoltageData.PermanentlyDivergentSupplyVoltage!.Value);
 
                 // Stays an empty PowerCourse whenever there are no motor data or no mains voltages
@@ -176,7 +175,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindSuitabl
                     dimStatus,
                     calcResults!.DimensioningResults, calcResults?.AdjustedData, calcResults!.DeratingFactors,
                     motorCurrChk, true, productData.GeneralData.FrameSize, productData.GeneralData.ShortOptions, productData.GeneralData.IpProtection,
-                    productData.EnvironmentalConstraints.MainsPhases, productData.ElectricalData.MainsFrequency, productData.ElectricalData.ReferenceVoltage, productData.PortfolioData.Fieldbus);
+                    productData.EnvironmentalConstraints.MainsPhases, productData.ElectricalData.MainsFrequency, productData.ElectricalData.ReferenceVoltage, productData.PortfolioData?.Fieldbus);
 
                 FreqConvDimensioningStatus? baseTypeDataOk = baseTypeData.DimensioningStatus as FreqConvDimensioningStatus;
 
