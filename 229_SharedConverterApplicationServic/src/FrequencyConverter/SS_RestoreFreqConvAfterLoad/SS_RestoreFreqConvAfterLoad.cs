@@ -40,6 +40,10 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_RestoreFreq
                 {
                     var input4OneFreqConv = pair.Value;
                     var originalDataIdAndBaseType = input4OneFreqConv.DataIdAndBaseType;
+                    if (originalDataIdAndBaseType == null)
+                    {
+                        continue;
+                    }
 
                     // 1. Try to find a matching id
                     var productData = _dbAdapterForFreqConv.GetFrequencyConverterByID(originalDataIdAndBaseType.DataId);
