@@ -292,7 +292,7 @@ public sealed class LineModuleCalculationHelper : ILineModuleCalculationHelper
 
         CalculatedVoltages calculatedVoltages = input.MotorModuleData.GetCalculatedVoltages();
         
-        var motorPreAssignments = input.MotorData4ConverterDimensioning.GetMotorDataForConverterDimensioning(calculatedVoltages.TerminalVoltage, converterProductData.GeneralData.SeriesId, cancelToken);
+        var motorPreAssignments = input.MotorData4ConverterDimensioning?.GetMotorDataForConverterDimensioning(calculatedVoltages.TerminalVoltage, converterProductData.GeneralData.SeriesId, cancelToken);
         // The constraints are null when the motor data or config input is missing. They are passed
         // to the check in that state.
         var motorConverterConfigurationConstraints = GetConfigCombinationConstraints(input, input.ConfigInputBuilder?.CreateConfigInput(), cancelToken);
