@@ -99,15 +99,15 @@ namespace Shared.Converter.ApplicationServices.MotorModule.SS_FindSuitableMotorM
         }
 
         /// <summary>
-        /// Combines the member references rather than their contents. PossibleDMMs is hashed by
-        /// reference, while Equals compares it by sequence.
+        /// Combines the member hash codes. PossibleDMMs is hashed by its elements in order,
+        /// matching the sequence comparison in Equals.
         /// </summary>
         public override int GetHashCode()
         {
             return HashCode.Combine(
                 base.GetHashCode(),
                 MotorModuleData,
-                PossibleDMMs,
+                PossibleDMMs.GetEnumerableHashCode(),
                 PortfolioSelectionSettings,
                 FilterSettings,
                 ControlMode,
