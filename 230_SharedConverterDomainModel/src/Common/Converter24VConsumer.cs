@@ -86,9 +86,8 @@ namespace Shared.Converter.DomainModel.Common
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // The hash combines the raw OwnConsumption value, while Equals compares it with a
-            // tolerance.
-            return HashCode.Combine(Id, Name, OrderNumber, OwnConsumption);
+            // The hash leaves out OwnConsumption, since Equals compares it with a tolerance.
+            return HashCode.Combine(Id, Name, OrderNumber);
         }
     }
 }
