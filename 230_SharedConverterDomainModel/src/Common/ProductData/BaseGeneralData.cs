@@ -77,7 +77,7 @@ public abstract class BaseGeneralData : EqualityComparerBase<BaseGeneralData>
                && string.Equals(SeriesDescription, generalData.SeriesDescription, StringComparison.OrdinalIgnoreCase)
                && string.Equals(FrameSize, generalData.FrameSize, StringComparison.OrdinalIgnoreCase)
                && CoolingMethod.Equals(generalData.CoolingMethod)
-               && (ProductDimensions?.Equals(generalData.ProductDimensions) ?? false);
+               && (ProductDimensions?.Equals(generalData.ProductDimensions) ?? generalData.ProductDimensions is null);
     }
 
     /// <summary>

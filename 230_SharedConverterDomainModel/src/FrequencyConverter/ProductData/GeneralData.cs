@@ -103,7 +103,7 @@ namespace Shared.Converter.DomainModel.FrequencyConverter.ProductData
                     IpProtection.Equals(x.IpProtection) &&
                     IgbtType == x.IgbtType &&
 
-                    ProductDimensions.Equals(x.ProductDimensions);
+                    (ProductDimensions?.Equals(x.ProductDimensions) ?? x.ProductDimensions is null);
         }
 
         /// <summary>
