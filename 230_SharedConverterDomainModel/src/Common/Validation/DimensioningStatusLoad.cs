@@ -72,16 +72,16 @@ public class DimensioningStatusLoad : EqualityComparerBase<DimensioningStatusLoa
     }
 
     /// <summary>
-    /// Sets the seven main results to one value, for example marking the whole load as failed.
-    /// Ok_Converter_OutputFrequencyContinuous and both bool flags are not set, so they keep their
-    /// type defaults; Ok_Converter_OperatingAt0Hz is false here, whereas the parameterless
-    /// constructor makes it true.
+    /// Sets all eight results to one value, for example marking the whole load as failed. Both
+    /// bool flags are not set, so they keep their type defaults; Ok_Converter_OperatingAt0Hz is
+    /// false here, whereas the parameterless constructor makes it true.
     /// </summary>
     public DimensioningStatusLoad(ValidationResult validationResult)
     {
         Ok_Converter_Thermal_Utilization = validationResult;
         Ok_Converter_Current_Max_Utilization = validationResult;
         Ok_Converter_MaxOutputFrequency = validationResult;
+        Ok_Converter_OutputFrequencyContinuous = validationResult;
         Ok_Converter_Current_Continuous = validationResult;
         Ok_Converter_Current_Max = validationResult;
         Ok_Converter_Current_MaxRegenerative = validationResult;
