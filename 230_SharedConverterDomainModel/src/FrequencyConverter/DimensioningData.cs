@@ -84,9 +84,8 @@ public class DimensioningData : EqualityComparerBase<DimensioningData>, ISeriali
             switch (enumerator.Current.Name)
             {
                 case nameof(AdjustedRatedPower):
-                    // The requested type comes from the current value's runtime type. This works
-                    // for the value-type properties; for the SZDouble properties it needs the
-                    // property to be non-null when read.
+                    // The requested type comes from the current value's runtime type. All the
+                    // properties read here, SZDouble included, are value types.
                     AdjustedRatedPower = (double)info.GetValue(nameof(AdjustedRatedPower), AdjustedRatedPower.GetType());
                     break;
                 case nameof(AdjustedRatedCurrent):
@@ -172,7 +171,7 @@ public class DimensioningData : EqualityComparerBase<DimensioningData>, ISeriali
         hash.Add(AdjustedRatedCurrent);
         hash.Add(AdjustedMaxCurrent);
         hash.Add(MaxRegenerativeCurrent);
-        // Only the numeric Value of each SZDouble is hashed, and a null SZDouble here throws.
+        // Only the numeric Value of each SZDouble is hashed.
         hash.Add(MinLineVoltage.Value);
         hash.Add(MaxLineVoltage.Value);
         hash.Add(MainsPhases);
