@@ -54,6 +54,8 @@ namespace Shared.Converter.DomainModel.FrequencyConverter
                 Ok_EnergyDissipation,
                 // VPMs dimensioning status
                 DimensioningStatusVpm.SumState,
+                // Reluctance support
+                Ok_ReluctanceSupport,
                 // Installation
                 Ok_Installation
             });
