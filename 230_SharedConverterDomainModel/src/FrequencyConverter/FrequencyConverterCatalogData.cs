@@ -194,7 +194,7 @@ namespace Shared.Converter.DomainModel.FrequencyConverter
             hashCode.Add(MaxOutputFrequency);
             hashCode.Add(RegenerativeBrake);
             hashCode.Add(PulseFrequencyLimits);
-            hashCode.Add(FieldBus);
+            hashCode.Add(FieldBus.GetEnumerableHashCode());
             return hashCode.ToHashCode();
         }
     }
