@@ -66,18 +66,18 @@ namespace Shared.Converter.DomainModel.FrequencyConverter.ProductData
         }
 
         /// <summary>
-        /// The lists are hashed by reference here, while Equals compares their contents, so two
-        /// equal objects holding different list instances can hash differently.
+        /// The lists are hashed element by element and in order, matching how Equals compares
+        /// their contents.
         /// </summary>
         public override int GetHashCode()
         {
             HashCode hash = new();
 
-            hash.Add(Fieldbus);
+            hash.Add(Fieldbus.GetEnumerableHashCode());
             hash.Add(Installation);
-            hash.Add(MotionControl);
+            hash.Add(MotionControl.GetEnumerableHashCode());
             hash.Add(RegenerativeBrake);
-            hash.Add(SpeedControlMode);
+            hash.Add(SpeedControlMode.GetEnumerableHashCode());
             hash.Add(SafetyFunctions);
             hash.Add(Certificates);
             hash.Add(IsReluctanceSystem);
