@@ -89,7 +89,7 @@ public class CombiBaseTypeData : LineModuleBaseTypeData
                    CombinationsData.ObjectsEqual(data.CombinationsData) &&
                    ExpansionCombiMotorModule1.ObjectsEqual(data.ExpansionCombiMotorModule1) &&
                    ExpansionCombiMotorModule2.ObjectsEqual(data.ExpansionCombiMotorModule2) &&
-                   Equals(AxisValidationResult, data.AxisValidationResult);
+                   AxisValidationResult.SequenceEqualSafe(data.AxisValidationResult);
         }
 
         return false;
