@@ -119,8 +119,8 @@ namespace Shared.Converter.DomainServices.Common
         }
 
         /// <summary>
-        /// The cache key holds only the calculated voltages, so a shared cache returns the stored
-        /// result for equal voltages whatever the series id. New results are added only when a
+        /// The cache key holds the calculated voltages with the converter series, so a shared cache
+        /// returns the stored result only for the same series. New results are added only when a
         /// cache was passed in.
         /// </summary>
         public static MotorDataForDimensioning DetermineRequiredMotorData(
