@@ -258,12 +258,12 @@ namespace Shared.Converter.DomainServices.Common.CurrentCalculation
             // A zero adjusted rated current means no continuous requirement. It stays null through
             // the later division by the factor.
             double? requiredRmsCurrent = Double.IsEqual(0.0, adjustedRatedCurrent) ? null : motorCurrents?.EffectiveCurrent;
-            // The derating path also needs the required output frequency. The check reads
-            // LowOutputFrequencyDeratingData through lowOutputFrequencyAndIgbtData, so that object
-            // must not be null once the earlier conditions pass.
+            // The derating path also needs the required output frequency. A missing
+            // lowOutputFrequencyAndIgbtData also leaves the current underated.
             if (dimensioningSpecifications == null
                 || !dimensioningSpecifications.ConsiderLowOutputFrequencyForNotLoadCycle
                 || !maximumRequiredOutputFrequency.HasValue
+                || lowOutputFrequencyAndIgbtData == null
                 || lowOutputFrequencyAndIgbtData.LowOutputFrequencyDeratingData?.Count == 0)
             {
                 return (requiredRmsCurrent, null, 0, true);
@@ -400,6 +400,7 @@ namespace Shared.Converter.DomainServices.Common.CurrentCalculation
 
             if (dimensioningSpecifications == null
                 || !dimensioningSpecifications.ConsiderLowOutputFrequencyForNotLoadCycle
+                || lowOutputFrequencyAndIgbtData == null
                 || lowOutputFrequencyAndIgbtData.LowOutputFrequencyDeratingData?.Count == 0)
             {
                 return (derivedMaxCurrent, 0, true);
