@@ -81,7 +81,7 @@ public class BasePortfolioSelectionSettingsProvider : IEquatable<BasePortfolioSe
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(MotorSolution, AmbientConditions, Series, AxisVoltageCalculator,
+        return HashCode.Combine(MotorSolution, AmbientConditions, Series.GetEnumerableHashCode(), AxisVoltageCalculator,
             SpeedControlMode, StandardSupplySystem, PermanentlyDivergentSupplyVoltage, IsShortTermFluctuationEnabled);
     }
 
