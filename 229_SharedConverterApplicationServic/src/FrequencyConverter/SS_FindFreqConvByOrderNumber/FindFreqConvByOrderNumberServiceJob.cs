@@ -241,7 +241,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_FindFreqCon
                     freqConvProductData.EnvironmentalConstraints.MainsPhases,
                     freqConvProductData.ElectricalData.MainsFrequency,
                     freqConvProductData.ElectricalData.ReferenceVoltage,
-                    freqConvProductData.PortfolioData.Fieldbus);
+                    freqConvProductData.PortfolioData?.Fieldbus);
         }
     }
 }

@@ -218,7 +218,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
             // The fieldbus list stays empty unless auxiliary power is blocked, that is, unless the
             // product data gives zero mains phases.
             if (blockAuxiliaryPower)
-                fieldbus = productData.PortfolioData.Fieldbus;
+                fieldbus = productData.PortfolioData?.Fieldbus ?? fieldbus;
 
             var freqConvCatalogData = new FrequencyConverterCatalogData(
                 productData.ElectricalData.RatedPower,
@@ -237,7 +237,7 @@ namespace Shared.Converter.ApplicationServices.FrequencyConverter.SS_GetFreqConv
                 productData.GeneralData.PulseFrequencyFactorySetting,
                 pulseFrequency: pulseFrequencyData?.PulseFrequencyCatalogData?.PulseFrequency,
                 maxOutputFrequency,
-                productData.PortfolioData.RegenerativeBrake,
+                productData.PortfolioData?.RegenerativeBrake,
                 pulseFrequencyData.PulseFrequencyLimits,
                 fieldbus
                 );

@@ -195,7 +195,7 @@ public class FrequencyConverterComplexChecks : CommonComplexChecks
 
         // Only the BRAKING_ACTIVE portfolio value counts as a regenerative brake; every other
         // value means the energy must be dissipated by other means.
-        var isRegenerativeBrakeAvailable = _freqConvProductData.PortfolioData.RegenerativeBrake is TechnologyRegenerativeBrake.FeedbackMainSupply;
+        var isRegenerativeBrakeAvailable = _freqConvProductData.PortfolioData?.RegenerativeBrake is TechnologyRegenerativeBrake.FeedbackMainSupply;
         var energyDissipationRequirements = _validationChecks.CheckEnergyDissipationRequirements(regenerativeEnergyData, isRegenerativeBrakeAvailable, _brakingResistorDimensioningData?.IsBrakeResistorConfigured ?? false);
 
         var caseVpmSetting = VpmChecks.CheckMotorVpmAndMaxMotorSpeed(_freqConvProductData.ElectricalData?.MaxDCLinkVoltage, IsVpmSelected, MotorMaxSpeedData, ConsiderOptions);

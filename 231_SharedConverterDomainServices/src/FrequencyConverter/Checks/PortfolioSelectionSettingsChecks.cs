@@ -43,7 +43,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.Checks
 
 			var okProductCertificates = 
 				CheckProductCertificates(
-					freqConvProductData?.PortfolioData.Certificates, 
+					freqConvProductData?.PortfolioData?.Certificates, 
 					portfolioSelectionSettings.Certificates
 				);
 

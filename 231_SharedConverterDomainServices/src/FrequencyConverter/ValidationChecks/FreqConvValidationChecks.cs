@@ -63,7 +63,7 @@ namespace Shared.Converter.DomainServices.FrequencyConverter.ValidationChecks
         {
             if (is4ReluctanceSystem && frequencyConverter is not null)
             {
-                if (!frequencyConverter.PortfolioData.IsReluctanceSystem)
+                if (frequencyConverter.PortfolioData?.IsReluctanceSystem != true)
                     return ValidationResult.Error;
                 return ValidationResult.Ok;
             }
