@@ -186,11 +186,12 @@ public class FCData : BaseConverterData, IFreqConvData, IConverterDataForDclink,
             .PermanentlyDivergentSupplyVoltage;
         lineVoltageWithSTF ??= PortfolioSelectionSettings!.ConverterVoltageData.LineVoltageWithSTF;
 
-        // Unlike the series-id path, this path passes the STF line voltage through without
-        // checking the DC-link controller flag.
+        // Like the series-id path, the STF line voltage is ignored (NaN) unless the product's
+        // DC-link controller flag is true.
         return MotorVoltageCalculator.GetCalculatedMotorVoltages((SZDouble)permanentlyDivergentSupplyVoltage,
             fcData.ElectricalData.ReferenceVoltage, fcData.ElectricalData.OutputVoltageWithoutPulseEdgeModulation,
-            fcData.ElectricalData.DCLinkVoltage, (double)lineVoltageWithSTF,
+            fcData.ElectricalData.DCLinkVoltage,
+            fcData.ElectricalData.DCLinkControlled == true ? (double)lineVoltageWithSTF : double.NaN,
             new ConverterSeriesInfo(fcData.GeneralData.SeriesId, fcData.GeneralData.Series));
     }
 
@@ -212,7 +213,8 @@ public class FCData : BaseConverterData, IFreqConvData, IConverterDataForDclink,
             calculatedVoltages = MotorVoltageCalculator.GetCalculatedMotorVoltages(
                 vltPermanentlyDivergentSupplyVoltage,
                 fcData.ElectricalData.ReferenceVoltage, fcData.ElectricalData.OutputVoltageWithoutPulseEdgeModulation,
-                fcData.ElectricalData.DCLinkVoltage, lineVoltageWithSTF,
+                fcData.ElectricalData.DCLinkVoltage,
+                IsLineVoltageWithSTFEnabledAndDCLinkContorllerHasValue(fcData) ? lineVoltageWithSTF : double.NaN,
                 new ConverterSeriesInfo(fcData.GeneralData.SeriesId, fcData.GeneralData.Series));
         }
 
