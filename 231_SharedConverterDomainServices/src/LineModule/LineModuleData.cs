@@ -192,7 +192,7 @@ namespace Shared.Converter.DomainServices.LineModule
                 // matches, because comparisons with null are false.
                 return parallelProduct.ParallelLineModuleRelatedData.FirstOrDefault(x =>
                     x.TransformerWindings == _numberOfTransformerWinding &&
-                    x.MaxParallel <= _numberOfParallelConnections);
+                    x.MaxParallel >= _numberOfParallelConnections);
             }
 
             return null;
