@@ -263,6 +263,11 @@ public sealed class MMDataForMotor : BaseConverterData, IConverterDataProvider
             return false;
         }
 
+        if (!Equals(_controlUnitGeneration, other._controlUnitGeneration))
+        {
+            return false;
+        }
+
         if (!_portfolioSelectionSettingsProvider.ObjectsEqual(other._portfolioSelectionSettingsProvider))
         {
             return false;
@@ -276,6 +281,7 @@ public sealed class MMDataForMotor : BaseConverterData, IConverterDataProvider
         var hash = new HashCode();
         hash.Add(base.GetHashCode());
         hash.Add(_combiInfo);
+        hash.Add(_controlUnitGeneration);
         // The provider is hashed by its own hash code, which has to agree with ObjectsEqual used
         // in Equals.
         hash.Add(_portfolioSelectionSettingsProvider);
