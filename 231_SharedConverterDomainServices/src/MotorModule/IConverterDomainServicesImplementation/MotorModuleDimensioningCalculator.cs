@@ -255,8 +255,6 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
 
             var controlMode = _converterSettings?.SelectedControlMode;
 
-            var isServo = _converterSettings?.SelectedControlMode == ControlMode.Servo;
-
             var supportedControlModes = _dBAdapterForMotorModules.GetSupportedControlModes(productData.GeneralData!.OrderNumber, productData.GeneralData!.ShortOptions, productData.GeneralData!.SeriesId);
 
             // A missing or unsupported selected mode is replaced by the lowest supported mode in
@@ -267,6 +265,8 @@ namespace Shared.Converter.DomainServices.MotorModule.IConverterDomainServicesIm
                 // use default control mode
                 controlMode = supportedControlModes.OrderBy(x => x).FirstOrDefault();
             }
+
+            var isServo = controlMode == ControlMode.Servo;
 
             // When no configuration input is built, the requested pulse frequency is forced to 0
             // instead of the user's selection.
