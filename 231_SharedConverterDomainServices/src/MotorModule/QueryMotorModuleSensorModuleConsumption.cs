@@ -70,7 +70,7 @@ public class QueryMotorModuleSensorModuleConsumption
         {
             // An input whose order number is missing from the cache gets the default consumption,
             // 0, instead of failing.
-            consumptions.TryGetValue(sme.OrderNumber, out var consumption);
+            var consumption = sme.OrderNumber != null && consumptions.TryGetValue(sme.OrderNumber, out var value) ? value : 0;
             // Each record is copied with its consumption set; the input records are left
             // unchanged. The sequence is lazy, so nothing runs until it is enumerated.
             yield return sme with {OwnConsumption = consumption};
