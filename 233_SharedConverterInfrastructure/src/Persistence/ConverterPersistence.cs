@@ -174,8 +174,7 @@ public class ConverterPersistence : ReadOnlyConverterPersistence, IConverterPers
     }
 
     /// <summary>
-    /// Written as an SZDouble but deleted through DeleteDouble, unlike RMS current and mean power
-    /// which delete through DeleteSZDouble.
+    /// Written as an SZDouble and deleted through DeleteSZDouble, like RMS current and mean power.
     /// </summary>
     public void SetRequiredMaxCurrent(SizerConverter sizerConverter, SZDouble requiredMaxCurrent)
     {
@@ -184,7 +183,7 @@ public class ConverterPersistence : ReadOnlyConverterPersistence, IConverterPers
 
     public void DeleteRequiredMaxCurrent(SizerConverter sizerConverter)
     {
-        PropertyPersistence.DeleteDouble(sizerConverter, "RequiredMaxCurrent");
+        PropertyPersistence.DeleteSZDouble(sizerConverter, "RequiredMaxCurrent");
     }
 
     /// <summary>
@@ -197,7 +196,7 @@ public class ConverterPersistence : ReadOnlyConverterPersistence, IConverterPers
 
     public void DeleteRequiredMaxPower(SizerConverter sizerConverter)
     {
-        PropertyPersistence.DeleteDouble(sizerConverter, "RequiredMaxPower");
+        PropertyPersistence.DeleteSZDouble(sizerConverter, "RequiredMaxPower");
     }
 
     /// <summary>
