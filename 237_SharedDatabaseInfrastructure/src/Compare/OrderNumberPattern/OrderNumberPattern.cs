@@ -128,12 +128,12 @@ namespace Shared.Database.Infrastructure.Compare.OrderNumberPattern
                 return null;
             }
 
-            // The pattern must be at least as long as the order number, or indexing it throws.
+            // Characters beyond the end of the pattern are treated as specific characters.
             StringBuilder sb = new StringBuilder(orderNumber.Length);
 
             for (int i = 0; i < orderNumber.Length; i++)
             {
-                var patternChar = pattern[i];
+                var patternChar = i < pattern.Length ? pattern[i] : OrderNumberPattern.Specific;
                 var charToCompare = orderNumber[i];
 
                 if (patternChar == OrderNumberPattern.Any)
