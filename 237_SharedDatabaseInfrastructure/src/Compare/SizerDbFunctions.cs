@@ -103,7 +103,7 @@ namespace Shared.Database.Infrastructure.Compare
         {
             // The list matches if any single entry matches; an empty list yields one empty entry,
             // which matches only an empty db value.
-            string[] split = clientList.Split('|');
+            string[] split = (clientList ?? string.Empty).Split('|');
 
             foreach (string item in split)
             {
@@ -118,7 +118,7 @@ namespace Shared.Database.Infrastructure.Compare
 
         public static bool MatchOrderNumberListWithQuestionMark(string clientList, string db)
         {
-            string[] split = clientList.Split('|');
+            string[] split = (clientList ?? string.Empty).Split('|');
 
             foreach (string item in split)
             {
