@@ -25,7 +25,7 @@ namespace Shared.Database.Infrastructure.DbContext.Configurations.CableNew
             builder.HasMany(x => x.CabinetBushingMountingFlangeForSignalCables).WithOne(x => x.CabinetBushingMountingFlange).HasForeignKey(x => x.CabinetBushingMountingFlangeId).IsRequired(false);
             // Same relationship as the one set up from the join table; the two settings must stay
             // consistent.
-            builder.HasMany(x => x.PowerCablesBasicCombination).WithOne(x => x.AddArticle).HasForeignKey(x => x.AddArticleOrderNumber).IsRequired(false);
+            builder.HasMany(x => x.PowerCablesBasicCombination).WithOne(x => x.AddArticle).HasForeignKey(x => x.AddArticleOrderNumber).IsRequired();
         }
     }
 }
