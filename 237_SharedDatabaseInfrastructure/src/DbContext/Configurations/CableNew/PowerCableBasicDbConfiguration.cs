@@ -33,7 +33,7 @@ namespace Shared.Database.Infrastructure.DbContext.Configurations.CableNew
             // mind.
             builder.HasOne(x => x.CabinetBushingMountingFlange).WithMany(x => x.CabinetBushingMountingFlangeForBasicCables).HasForeignKey(x => x.CabinetBushingMountingFlangeId).IsRequired(false);
             // Mirrors the join-table mapping and must stay in step with it.
-            builder.HasMany(x => x.AddArticlesCombination).WithOne(x => x.PowerCableBasic).HasForeignKey(x => x.PowerCableBasicOrderNumber).IsRequired(false);
+            builder.HasMany(x => x.AddArticlesCombination).WithOne(x => x.PowerCableBasic).HasForeignKey(x => x.PowerCableBasicOrderNumber).IsRequired();
         }
 
         /// <summary>
