@@ -55,8 +55,13 @@ public abstract class CurveConverterBase<T>
     /// <param name="dbString">Der zu konvertierende String</param>
     public CurveDataDb<T> ConvertStringToCurve(string dbString)
     {
-        // A null or empty string always throws FormatException. A single malformed point also
-        // aborts the whole curve.
+        // A null string always throws FormatException, while an empty string gives a curve without
+        // points. A single malformed point also aborts the whole curve.
+        if (dbString == string.Empty)
+        {
+            return new CurveDataDb<T>() { CurvePoints = new List<T>() };
+        }
+
         if (!string.IsNullOrEmpty(dbString))
         {
             List<T> points = new();
