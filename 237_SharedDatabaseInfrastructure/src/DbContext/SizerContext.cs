@@ -334,6 +334,17 @@ namespace Shared.Database.Infrastructure.DbContext
             _sqliteConnectionPool.ReleaseConnection(conn as Microsoft.Data.Sqlite.SqliteConnection);
         }
 
+        /// <summary>
+        /// Asynchronous counterpart of Dispose; the connection is read before base.DisposeAsync and
+        /// then handed back to the pool in the same way.
+        /// </summary>
+        public override async System.Threading.Tasks.ValueTask DisposeAsync()
+        {
+            DbConnection conn = Database.GetDbConnection();
+            await base.DisposeAsync();
+            _sqliteConnectionPool.ReleaseConnection(conn as Microsoft.Data.Sqlite.SqliteConnection);
+        }
+
         #endregion
     }
 }

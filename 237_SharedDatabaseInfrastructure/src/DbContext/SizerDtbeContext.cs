@@ -75,6 +75,14 @@ namespace Shared.Database.Infrastructure.DbContext
             _sqliteConnectionPool.ReleaseConnection(conn as Microsoft.Data.Sqlite.SqliteConnection);
         }
 
+        public override async System.Threading.Tasks.ValueTask DisposeAsync()
+        {
+            // As Dispose, for an asynchronous dispose.
+            DbConnection conn = Database.GetDbConnection();
+            await base.DisposeAsync();
+            _sqliteConnectionPool.ReleaseConnection(conn as Microsoft.Data.Sqlite.SqliteConnection);
+        }
+
         #endregion
     }
 

@@ -47,4 +47,16 @@ public sealed class SizerDtbeContextWithoutEncryption : SizerDtbeContextBase
 
         _sqliteConnectionPool.ReleaseConnection(connection as SqliteConnection);
     }
+
+    /// <summary>
+    /// As Dispose, for an asynchronous dispose.
+    /// </summary>
+    public override async ValueTask DisposeAsync()
+    {
+        var connection = this.Database.GetDbConnection();
+
+        await base.DisposeAsync();
+
+        _sqliteConnectionPool.ReleaseConnection(connection as SqliteConnection);
+    }
 }
