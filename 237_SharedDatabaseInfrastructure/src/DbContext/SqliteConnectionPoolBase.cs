@@ -27,6 +27,8 @@ public abstract class SqliteConnectionPoolBase : ISqliteConnectionPool, IDisposa
 
     protected List<SqliteConnection> AdditionalConnections { get; set; }
 
+    private readonly Dictionary<SqliteConnection, (string DbPath, bool ReadOnly, string MainIngredient)> _connectionArgs = new();
+
     protected SqliteConnectionPoolBase()
     {
         this.ConnectionPool = new(_poolSize);
@@ -43,11 +45,13 @@ public abstract class SqliteConnectionPoolBase : ISqliteConnectionPool, IDisposa
 
         lock (_locker)
         {
-            // When no idle connection is available, a new one is opened with this caller's path,
-            // mode and ingredient.
-            if (ConnectionPool.Count == 0)
+            // When no idle connection opened with this caller's path, mode and ingredient is
+            // available, a new one is opened with them.
+            var index = ConnectionPool.FindIndex(c => _connectionArgs.TryGetValue(c, out var args) && args == (dbPath, readOnly, mainIngredient));
+            if (index < 0)
             {
                 var connection = CreateAndOpenConnection(dbPath, readOnly, mainIngredient);
+                _connectionArgs[connection] = (dbPath, readOnly, mainIngredient);
 
                 // Once ten connections exist, further ones are tracked as additional so that
                 // ReleaseConnection closes them instead of pooling them.
@@ -62,11 +66,11 @@ public abstract class SqliteConnectionPoolBase : ISqliteConnectionPool, IDisposa
                 return connection;
             }
 
-            // A reused connection keeps the path, mode and key it was first opened with. The
-            // arguments of this call do not apply to it.
-            var connectionFromPool = ConnectionPool[0];
+            // A reused connection was opened with the same path, mode and key as this call asks
+            // for.
+            var connectionFromPool = ConnectionPool[index];
 
-            ConnectionPool.RemoveAt(0);
+            ConnectionPool.RemoveAt(index);
 
             return connectionFromPool;
         }
@@ -89,6 +93,7 @@ public abstract class SqliteConnectionPoolBase : ISqliteConnectionPool, IDisposa
             if (AdditionalConnections.Contains(connection))
             {
                 AdditionalConnections.Remove(connection);
+                _connectionArgs.Remove(connection);
                 CloseAndDisposeConnection(connection);
                 return;
             }
