@@ -214,9 +214,8 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
 
                 // query standard motor product adding filters
                 IQueryable<StdMotorProductDb> stdMotorBaseTypeIdQuery = StandardMotorQueries.StdQueryMotorBaseTypeId(context.StdMotorProducts.AsNoTracking<StdMotorProductDb>(), motorBaseTypeId.ProductId.OrderNumber, motorBaseTypeId.ProductId.ShortOptions);
-                // With no standard match either, FirstOrDefault yields 0, not null, so 0 is
-                // returned as the series ID.
-                return stdMotorBaseTypeIdQuery.Select<StdMotorProductDb, int>(x => x.Basic.SeriesId).Distinct<int>().FirstOrDefault<int>();
+                // With no standard match either, FirstOrDefault yields null as the series ID.
+                return stdMotorBaseTypeIdQuery.Select<StdMotorProductDb, int?>(x => (int?)x.Basic.SeriesId).Distinct<int?>().FirstOrDefault<int?>();
             }
         }
 
@@ -243,7 +242,7 @@ namespace Shared.Database.Infrastructure.Adapters.Motor
                     // query standard motor product adding filters
                     IQueryable<StdMotorProductDb> stdMotorBaseTypeIdQuery = context.StdMotorProducts.AsNoTracking<StdMotorProductDb>();
                     stdMotorBaseTypeIdQuery = StandardMotorQueries.StdQueryMotorBaseTypeId(stdMotorBaseTypeIdQuery, motorBaseTypeId.ProductId.OrderNumber, motorBaseTypeId.ProductId.ShortOptions);
-                    technology = stdMotorBaseTypeIdQuery.Select<StdMotorProductDb, MotorTechnologyDb>(x => x.Basic.Technology).Distinct<MotorTechnologyDb>().FirstOrDefault<MotorTechnologyDb>();
+                    technology = stdMotorBaseTypeIdQuery.Select<StdMotorProductDb, MotorTechnologyDb?>(x => (MotorTechnologyDb?)x.Basic.Technology).Distinct<MotorTechnologyDb?>().FirstOrDefault<MotorTechnologyDb?>();
                 }
                 MotorTechnologyDb? technologyDb = technology;
                 // The database enum is mapped to the sizer enum only when a technology was found;
