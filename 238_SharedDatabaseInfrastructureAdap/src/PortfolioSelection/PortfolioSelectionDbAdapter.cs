@@ -461,6 +461,7 @@ public class PortfolioSelectionDbAdapter : IDBAdapterForPortfolioSelection
             .ThenInclude(x => x.PowerModule)
             .AsEnumerable()
             .Where(row => seriesIds!.Contains(row.Id))
+            .Where(row => row.Combinations.Any(combination => IsBetweenRange(lowestSupplyVoltage, combination)))
             .Select(x => new FrequencyConverterProperties()
             {
                 SeriesId = x.Id,
@@ -491,7 +492,7 @@ public class PortfolioSelectionDbAdapter : IDBAdapterForPortfolioSelection
             .ThenInclude(x => x.PowerModule)
             .AsEnumerable()
             .Where(row => seriesIds!.Contains(row.Id))
-            .Where(row => row.Combinations.Any(x => x.PowerModule.Description.Contains(lineModule)))
+            .Where(row => row.Combinations.Any(x => x.PowerModule.Description.Contains(lineModule) && IsBetweenRange(lowestSupplyVoltage, x)))
             .Select(x => new FrequencyConverterProperties()
             {
                 SeriesId = x.Id,
