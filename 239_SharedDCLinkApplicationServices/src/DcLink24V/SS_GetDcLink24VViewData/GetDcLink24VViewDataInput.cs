@@ -53,7 +53,8 @@ public sealed class GetDcLink24VViewDataInput :
                ArrangementItemInputs.SequenceEqual(other.ArrangementItemInputs) &&
                OrderInfo.SequenceEqual(other.OrderInfo) &&
                ShowPowerComponents == other.ShowPowerComponents &&
-               ConsumerGroups.SequenceEqual(other.ConsumerGroups);
+               ConsumerGroups.IsDefault == other.ConsumerGroups.IsDefault &&
+               (ConsumerGroups.IsDefault || ConsumerGroups.SequenceEqual(other.ConsumerGroups));
     }
 
     public override int GetHashCode()
@@ -62,7 +63,10 @@ public sealed class GetDcLink24VViewDataInput :
         h.Add(ArrangementItemInputs.GetEnumerableHashCode());
         h.Add(OrderInfo.GetEnumerableHashCode());
         h.Add(ShowPowerComponents);
-        h.Add(ConsumerGroups.GetEnumerableHashCode());
+        if (!ConsumerGroups.IsDefault)
+        {
+            h.Add(ConsumerGroups.GetEnumerableHashCode());
+        }
         return h.ToHashCode();
     }
 }

@@ -42,7 +42,7 @@ public sealed class GetDcLink24VViewDataServiceJob : ServiceJobExBase<GetDcLink2
         // are assigned.
         var items = _arranger.Arrange(input).Item1
             .UpdateSplitters()
-            .Select(row => row.Select(ToDcLink24VConsumer(input.ConsumerGroups)).ToImmutableArray())
+            .Select(row => row.Select(ToDcLink24VConsumer(input.ConsumerGroups.IsDefault ? [] : input.ConsumerGroups)).ToImmutableArray())
             .ToImmutableArray();
 
         // ToImmutableDictionary throws on duplicate keys, so each consumer id may appear in at
