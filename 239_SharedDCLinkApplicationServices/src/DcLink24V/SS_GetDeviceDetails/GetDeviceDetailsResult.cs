@@ -24,14 +24,14 @@ public sealed class GetDeviceDetailsResult : ICloneable<GetDeviceDetailsResult>,
 
     /// <inheritdoc />
     public GetDeviceDetailsResult Clone() => new()
-            { DeviceDetails = DeviceDetails with { }, CsmDeviceName = CsmDeviceName };
+            { DeviceDetails = DeviceDetails is null ? null! : DeviceDetails with { }, CsmDeviceName = CsmDeviceName };
 
     /// <inheritdoc />
     public override bool Equals(object? obj) => Equals(obj as GetDeviceDetailsResult);
 
     /// <inheritdoc />
     public bool Equals(GetDeviceDetailsResult? other) => other != null
-                                                      && DeviceDetails.Equals(other.DeviceDetails)
+                                                      && object.Equals(DeviceDetails, other.DeviceDetails)
                                                       && CsmDeviceName == other.CsmDeviceName;
 
     /// <inheritdoc />
