@@ -60,12 +60,15 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
             var progressReporter = new ProgressReporter(progress, cancelToken);
             progressReporter.StepForwardBy(1);
 
+            IEnumerable<string> continuousPowerSelection = input.ContinuousPowerSelection ?? Enumerable.Empty<string>();
+            IEnumerable<string> maxPowerSelection = input.MaxPowerSelection ?? Enumerable.Empty<string>();
+
             var commonDeltaT = PowerDataCalculations.CalculateDeltaT(input.AxisInfo.Select(x => x.PowerData));
             var isParaxialCalculable = PowerCurveCalculations.IsParaxialCalculable(input.AxisInfo.Select(x => x.PowerData).ToList());
-            // Only axes chosen for continuous or maximum power set the common cycle time; both
-            // selections must be non-null, or Contains throws.
+            // Only axes chosen for continuous or maximum power set the common cycle time; a null
+            // selection counts as empty.
             var commonCycleTime = PowerCurveCalculations.MaxCycleTime(input.AxisInfo
-                .Where(x => input.ContinuousPowerSelection.Contains(x.PowerData.AxisId) || input.MaxPowerSelection.Contains(x.PowerData.AxisId))
+                .Where(x => continuousPowerSelection.Contains(x.PowerData.AxisId) || maxPowerSelection.Contains(x.PowerData.AxisId))
                 .Select(x => x.PowerData).ToList());
 
             // Stays all zero for the common DC link method, because only the assigned method fills
@@ -81,8 +84,8 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
                 input.CalculationMethod,
                 commonCycleTime,
                 commonDeltaT,
-                input.ContinuousPowerSelection,
-                input.MaxPowerSelection);
+                continuousPowerSelection,
+                maxPowerSelection);
 
             axes.AddRange(response);
             cancelToken.ThrowIfCancellationRequested();
@@ -95,8 +98,8 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
             {
                 totalPowerValues = TotalPowerCalculations.GetTotalPowerValues(
                     input.AxisInfo.Select(x => x.PowerData).ToList(),
-                    input.ContinuousPowerSelection.ToList(),
-                    input.MaxPowerSelection.ToList(),
+                    continuousPowerSelection.ToList(),
+                    maxPowerSelection.ToList(),
                     input.PowerFactors,
                     false,
                     new List<AdditionalPower>());
@@ -105,7 +108,7 @@ namespace Shared.DCLink.ApplicationServices.SS_GetPowerGroupData
             {
                 // The paraxial total curve only takes axes selected for both continuous and
                 // maximum power, matching the per-axis curveIsEvaluated rule.
-                var intersection = input.ContinuousPowerSelection.Intersect(input.MaxPowerSelection).ToList();
+                var intersection = continuousPowerSelection.Intersect(maxPowerSelection).ToList();
                 List<PowerData> axisInfo = input.AxisInfo.Select(x => x.PowerData).ToList();
                 // The total curve is added to the list after the per-axis entries, so it is always
                 // the last element for this method.
