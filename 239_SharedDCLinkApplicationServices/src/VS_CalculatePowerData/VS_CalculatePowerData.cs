@@ -53,10 +53,10 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
             
             var isValidMechanicalSystemDataExists = mechanicalSystemDataForDcLink.ValidMechanicalSystemDataExists();
             var isValidLoadCycleDataExists = mechanicalSystemDataForDcLink.ValidLoadCycleDataExists();
-            // This dereferences MotorDataForDcLink, which CheckInputParameters does not require to
+            // MotorDataForDcLink may be null, since CheckInputParameters does not require it to
             // be non-null.
-            var isMotorSelected = input.MotorDataForDcLink.Values.Any(x => x != null && x.IsSimpleMotorSelection());
-            var isLoadCharacteristicLoadExists = input.MotorDataForDcLink.Values.Any(x => x != null && x.IsLoadCharacteristicLoad());
+            var isMotorSelected = input.MotorDataForDcLink?.Values.Any(x => x != null && x.IsSimpleMotorSelection()) == true;
+            var isLoadCharacteristicLoadExists = input.MotorDataForDcLink?.Values.Any(x => x != null && x.IsLoadCharacteristicLoad()) == true;
             
             // A calculation needs axes, converter data and at least one power source: a simple
             // motor selection, a load characteristic load, or valid mechanical plus load cycle
@@ -124,10 +124,10 @@ namespace Shared.DCLink.ApplicationServices.VS_CalculatePowerData
                                                 LoadDistribution loadDistribution,
                                                 CancellationToken cancellationToken)
         {
-            // The full calculation runs when the mechanical system is invalid for this axis or the
+            // The full calculation runs when the mechanical system is valid for this axis or the
             // motor is a simple selection or load characteristic load; otherwise the axis gets the
             // empty curve.
-            var shouldDoEmptyCalculation = !mechanicalSystemDataForDcLink.IsValidMechanicalSystem(axisId) || (motorDataForDcLink?.GetValueOrDefault(axisId)?.IsSimpleMotorSelection() == true) ||
+            var shouldDoEmptyCalculation = mechanicalSystemDataForDcLink.IsValidMechanicalSystem(axisId) || (motorDataForDcLink?.GetValueOrDefault(axisId)?.IsSimpleMotorSelection() == true) ||
                                             motorDataForDcLink?.GetValueOrDefault(axisId)?.IsLoadCharacteristicLoad() == true;
             if (!string.IsNullOrWhiteSpace(axisId) && converterDataForDcLink != null && shouldDoEmptyCalculation)
             {
