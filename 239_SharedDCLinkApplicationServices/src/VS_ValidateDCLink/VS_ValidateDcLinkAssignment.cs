@@ -46,8 +46,7 @@ public class VS_ValidateDcLinkAssignment :
         {
             var converterData = input.FreqConvDataForDclink;
             // Axes are ordered by the rated power of their converter, highest first. Axes with no
-            // converter entry have null power and sort last, but line 422 then throws
-            // KeyNotFoundException for them.
+            // converter entry have null power, sort last and are skipped in the loop below.
             var orderedList = input.AxisInformationList.OrderByDescending(x => converterData.GetValueOrDefault(x.Id)?.GetRatedPowerOfSelectedConverter());
             // Every axis receives this same count: its converters have a non-zero assignment limit
             // and appear in the axis list. A null limit also counts, because null != 0 is true.
@@ -65,7 +64,10 @@ public class VS_ValidateDcLinkAssignment :
             foreach (var axisInfo in orderedList)
             {
                 cancelToken.ThrowIfCancellationRequested();
-                var freqConvInfo = converterData[axisInfo.Id];
+                if (!converterData.TryGetValue(axisInfo.Id, out var freqConvInfo))
+                {
+                    continue;
+                }
                 var axisCompResult = ProductRuleValidationForDcLink.ValidateAxisToDcLink(axisInfo,
                     freqConvInfo.GetConverterDataForProductRuleValidation(), input.DcLinkInformationForInput, numberOfAssignedAxes, false,
                     string.IsNullOrEmpty(axisInfo.ConnectedAxisId) || configuredConnectedAxisIds.Contains(axisInfo.ConnectedAxisId));
