@@ -49,6 +49,7 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
         foreach (var brakingModule in input.BrakingModules)
         {
           cancelToken.ThrowIfCancellationRequested();
+          comparisonResult = new BrakingModuleValidationFlags();
 
           // A module without a resistor only raises a warning. A module with one overwrites
           // resistorId, so the last module that names a resistor decides which resistor is
@@ -80,8 +81,8 @@ namespace Shared.DCLink.ApplicationServices.VS_ValidateDcLinkBrakingResistor
             brakingModuleValidation = ValidationResult.Error;
           }
 
-          // The same flags object is passed for every module and is never reset. A flag set by one
-          // module therefore shows on every result added after it.
+          // Each module gets its own flags object. A flag set by one module shows only on that
+          // module's result.
           brakingModuleResultList.Add(new BrakingModuleValidationResult(brakingModule.ModuleContainerId, brakingModuleValidation, comparisonResult));
         }
       }
