@@ -75,6 +75,7 @@ public sealed record ArrangementItem : ICloneable<ArrangementItem>
             && ConnectableSide == other.ConnectableSide
             && FrameSize == other.FrameSize
             && TerminalAdapterPosition == other.TerminalAdapterPosition
+            && BrakingModuleOrderNumber == other.BrakingModuleOrderNumber
             && CreationTime == other.CreationTime;
     }
 
@@ -93,6 +94,7 @@ public sealed record ArrangementItem : ICloneable<ArrangementItem>
         hash.Add(ConnectableSide);
         hash.Add(FrameSize);
         hash.Add(TerminalAdapterPosition);
+        hash.Add(BrakingModuleOrderNumber);
         hash.Add(CreationTime);
         return hash.ToHashCode();
     }
