@@ -138,12 +138,12 @@ namespace Shared.DCLink.DomainModel
                 hashCode = (hashCode * -1521134275) + SupplySystem?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + FrameSize?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + LogicalGroup.GetHashCode();
-                hashCode = (hashCode * -1521134275) + DcLinkVoltage?.GetHashCode() ?? 0;
-                hashCode = (hashCode * -1521134275) + MinSupplyVoltage?.GetHashCode() ?? 0;
+                hashCode = (hashCode * -1521134275) + (DcLinkVoltage.HasValue ? 1 : 0);
+                hashCode = (hashCode * -1521134275) + (MinSupplyVoltage.HasValue ? 1 : 0);
                 hashCode = (hashCode * -1521134275) + AxisDriveType?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + Certificates?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + AmbientConditions?.GetHashCode() ?? 0;
-                hashCode = (hashCode * -1521134275) + CalculatedMinUndervoltage?.GetHashCode() ?? 0;
+                hashCode = (hashCode * -1521134275) + (CalculatedMinUndervoltage.HasValue ? 1 : 0);
                 hashCode = (hashCode * -1521134275) + FluctuationEnabled?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + LineModuleType?.GetHashCode() ?? 0;
                 hashCode = (hashCode * -1521134275) + CoolingMethod?.GetHashCode() ?? 0;

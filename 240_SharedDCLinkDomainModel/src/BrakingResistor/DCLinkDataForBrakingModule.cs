@@ -58,7 +58,7 @@ public sealed record DCLinkDataForBrakingModule : ICloneable<DCLinkDataForBrakin
 
   /// <inheritdoc />
   public override int GetHashCode()
-    => HashCode.Combine(MotorModuleOrderNumbers.GetEnumerableHashCode(), LineModuleOrderNumbers.GetEnumerableHashCode(), DcLinkLineVoltage);
+    => HashCode.Combine(MotorModuleOrderNumbers.GetEnumerableHashCode(), LineModuleOrderNumbers.GetEnumerableHashCode(), DcLinkLineVoltage.HasValue);
 
   /// <inheritdoc />
   bool IEquatable<DCLinkDataForBrakingModule>.Equals(DCLinkDataForBrakingModule? other)

@@ -11,7 +11,8 @@ namespace Shared.DCLink.DomainServices.ProductRule
     public class AxisInformationForInput : EqualityComparerBase<AxisInformationForInput>, ICloneable<AxisInformationForInput>
     {
         /// <summary>
-        /// Every property below is read by both Equals and GetHashCode; add new ones to both.
+        /// Every property below is read by Equals; GetHashCode reads all but the voltage values,
+        /// which Equals compares within a tolerance. Add new ones to both.
         /// </summary>
         public string Id { get; }
         public StandardSupplySystem SupplySystem { get; }
@@ -85,15 +86,13 @@ namespace Shared.DCLink.DomainServices.ProductRule
             return 1272663303 + (Id?.GetHashCode() ?? 0) +
                 (AxisName?.GetHashCode() ?? 0) +
                 SupplySystem.GetHashCode() +
-                MinLineVoltage.GetHashCode() +
-                CalculatedDcLinkVoltage.GetHashCode() +
                 (AssignedDcLinkId?.GetHashCode() ?? 0) +
                 AxisType.GetHashCode() +
                 ProductCertificates.GetHashCode() +
                 (AmbientConditions?.GetHashCode() ?? 0) +
                 IsUnderDcLinkGroup.GetHashCode() +
                 (ConnectedAxisId?.GetHashCode() ?? 0) +
-                (CalculatedMinUndervoltage?.GetHashCode() ?? 0) +
+                CalculatedMinUndervoltage.HasValue.GetHashCode() +
                 FluctuationEnabled.GetHashCode() +
                 LineModuleType.GetHashCode();
         }
