@@ -141,7 +141,7 @@ public sealed class ArrangementItemFactory : IArrangementItemFactory
             {
                 DCLinkCurrentCarryingCapacity = capacitorModuleData.DcLinkCurrentCarryingCapacity,
                 CurrentCarryingCapacity24V = capacitorModuleData.CurrentCarryingCapacity24V,
-                RatedCurrent = capacitorModuleData.CurrentConsumption24V
+                CurrentConsumption = capacitorModuleData.CurrentConsumption24V
             })
             .WithIsMoveable(true)
             .WithIsSelectable(true)
