@@ -89,9 +89,8 @@ namespace Shared.DCLink.DomainServices.Arrangement
             var result = new List<IReadOnlyList<ArrangementItem>>(maxRow);
             for (int i = 0; i < maxRow; i++)
             {
-                // With no entry for a row, Max on the empty sequence returns null for a nullable
-                // Row or throws for an int.
-                var maxColumn = orderInfo.Where(x => x.Row == i).Max(x => x.Column) + 1;
+                // With no entry for a row, the row gets no columns.
+                var maxColumn = orderInfo.Where(x => x.Row == i).Select(x => x.Column).DefaultIfEmpty(-1).Max() + 1;
                 var row = new List<ArrangementItem>(maxColumn);
                 var activeInfeedOrBraVonPresent = false;
                 var dcLinkSupplyOrConsumerPresent = false;
@@ -128,7 +127,7 @@ namespace Shared.DCLink.DomainServices.Arrangement
                     // An order entry matches an item by its Id, its ConnectedId or the item's
                     // BrakingModuleOrderNumber. Only the first match is added, and a cell with no
                     // entry or no match adds nothing.
-                    var itemToBeAdded = items.FirstOrDefault(d => d.Id == info?.Id || d.Id == info?.ConnectedId || d.BrakingModuleOrderNumber == info?.Id);
+                    var itemToBeAdded = info == null ? null : items.FirstOrDefault(d => d.Id == info?.Id || d.Id == info?.ConnectedId || d.BrakingModuleOrderNumber == info?.Id);
                     if (itemToBeAdded != null)
                     {
                         row.Add(itemToBeAdded);
