@@ -57,7 +57,7 @@ namespace Shared.DCLink.DomainServices.DcLink24V.ConsumerGroupPipes
             var consumers = smes.Select(x => new DcLink24VConsumer()
             {
                 Name = x.Name,
-                OwnConsumption = consumptions.GetValueOrDefault(x.OrderNumber, 0)
+                OwnConsumption = x.OrderNumber is null ? 0 : consumptions.GetValueOrDefault(x.OrderNumber, 0)
             });
             return item with
             {
