@@ -37,10 +37,10 @@ namespace Shared.DCLink.DomainServices
 
             var resultantPowers = CalculateResultantPowers(axes, maxSegmentCount);
 
-            // This takes the largest thermal time constant of all converters. It is null only when
+            // This takes the smallest thermal time constant of all converters. It is null only when
             // the dictionary is empty or every converter returns null, and in that case the plain
             // cycle average below is used instead.
-            var minThermalTimeConstant = converterDataForDcLink.Max(x => x.Value.GetThermalTimeConstant());
+            var minThermalTimeConstant = converterDataForDcLink.Min(x => x.Value.GetThermalTimeConstant());
 
             double averagePower;
             double averageRegenerativePower;
