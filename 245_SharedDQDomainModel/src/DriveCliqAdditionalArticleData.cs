@@ -103,7 +103,8 @@ public class DriveCliqAdditionalArticleData : ICloneable<DriveCliqAdditionalArti
 
     public override int GetHashCode()
     {
-        return HashCode.Combine(Description, CustomLength, ConfiguratorLength, Comment, IsCustom);
+        // Lengths are left out because Equals compares them within a tolerance.
+        return HashCode.Combine(Description, Comment, IsCustom);
     }
 
     /// <summary>
