@@ -120,9 +120,7 @@ public sealed record BundledCableQueryInput : ICloneable<BundledCableQueryInput>
         hash.Add(ObjectExtensions.GetEnumerableHashCode<DriveCliqConnector>(ModuleEndConnectors));
         hash.Add(MotorEndId);
         hash.Add(ObjectExtensions.GetEnumerableHashCode<DriveCliqConnector>(MotorEndConnectors));
-        // Length is hashed exactly while Equals uses a tolerant compare. Two lengths that differ
-        // only within that tolerance compare equal but can hash differently.
-        hash.Add(Length);
+        // Length is left out because Equals compares it within a tolerance.
         hash.Add(Has24VCore);
         return hash.ToHashCode();
     }

@@ -104,7 +104,6 @@ public sealed record CableQueryInput : ICloneable<CableQueryInput>
         hash.Add(ArticleType);
         hash.Add(ObjectExtensions.GetEnumerableHashCode<DriveCliqConnector>(ModuleEndConnectors));
         hash.Add(ObjectExtensions.GetEnumerableHashCode<DriveCliqConnector>(MotorEndConnectors));
-        hash.Add(Length);
         hash.Add(Has24VCore);
         hash.Add(IsTrailable);
         // The bundled input is added through its content-based hash, so it stays consistent with

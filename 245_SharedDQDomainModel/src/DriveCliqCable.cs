@@ -93,7 +93,8 @@ public class DriveCliqCable : ICloneable<DriveCliqCable>, IEquatable<DriveCliqCa
 
     public override int GetHashCode()
     {
-        // Adds the same thirteen values that Equals compares.
+        // Adds the same thirteen members that Equals compares; of the two lengths, which Equals
+        // compares within a tolerance, only whether each is set.
         var hash = new HashCode();
         hash.Add(OrderNumber);
         hash.Add(ShortOptions);
@@ -104,8 +105,8 @@ public class DriveCliqCable : ICloneable<DriveCliqCable>, IEquatable<DriveCliqCa
         hash.Add(ProviderEndpointId);
         hash.Add(ModuleEndConnector);
         hash.Add(MotorEndConnector);
-        hash.Add(FixedLength);
-        hash.Add(VarLengthMax);
+        hash.Add(FixedLength.HasValue);
+        hash.Add(VarLengthMax.HasValue);
         hash.Add(LengthStep);
         hash.Add(Speed);
         return hash.ToHashCode();

@@ -186,7 +186,7 @@ namespace Shared.DQ.DomainModel
             hashCode.Add(this.Comment);
             // The articles are hashed by content, matching the sequence comparison in Equals.
             hashCode.Add(this.Articles.GetEnumerableHashCode());
-            hashCode.Add(this.RecommendedCableLength);
+            hashCode.Add(this.RecommendedCableLength.HasValue);
             hashCode.Add(this.IsPredefined);
             return hashCode.ToHashCode();
         }

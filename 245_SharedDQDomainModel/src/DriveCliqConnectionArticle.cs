@@ -69,6 +69,6 @@ public sealed record DriveCliqConnectionArticle : ICloneable<DriveCliqConnection
     {
         // IsBundled is left out of the hash. This only adds collisions, because Equals still
         // compares it.
-        return HashCode.Combine(Id, OrderNumber, (int)Type, ProviderEndpointId, ConfiguratorLength, CableSpeed);
+        return HashCode.Combine(Id, OrderNumber, (int)Type, ProviderEndpointId, CableSpeed);
     }
 }
