@@ -73,9 +73,9 @@ namespace Shared.DQ.DomainModel
                 return;
             }
 
-            // CreationTime is not copied, so a copy and its source compare unequal whenever the
-            // source has a creation time set.
+            // Every member is copied, so a copy compares equal to its source.
             this.Id = other.Id;
+            this.CreationTime = other.CreationTime;
             this.Name = other.Name;
             this.OrderNumber = other.OrderNumber;
             this.Type = other.Type;
