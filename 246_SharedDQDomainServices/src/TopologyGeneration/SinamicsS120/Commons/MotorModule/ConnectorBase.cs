@@ -34,7 +34,8 @@ public abstract class ConnectorBase : IConnectorStrategy
         }
 
         // The motor module is chained behind the last converter on the line when its first
-        // downlink port is free; otherwise it takes the control unit's main port.
+        // downlink port is free; otherwise it takes the control unit's main port when that port
+        // is free.
         if (TryConnectToLastConverter(line, endpoint))
         {
             return; // power module already connected to converter or line module, nothing left to do
@@ -86,7 +87,12 @@ public abstract class ConnectorBase : IConnectorStrategy
     }
 
     private static void ConnectToCU(DriveCliqLine line, DriveCliqEndpoint endpoint)
-        => line.AddConnection(line.MainControlUnit, line.MainPort.Port, endpoint, endpoint.GetUplinkPort());
+    {
+        if (line.IsFreePort(line.MainControlUnit, line.MainPort.Port))
+        {
+            line.AddConnection(line.MainControlUnit, line.MainPort.Port, endpoint, endpoint.GetUplinkPort());
+        }
+    }
 
 
     private static bool IsLineCompatibleBasedOnSafety(DriveCliqLine line, DriveCliqEndpoint endpoint)
