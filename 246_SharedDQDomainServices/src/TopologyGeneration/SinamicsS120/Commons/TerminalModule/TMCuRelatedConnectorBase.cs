@@ -84,7 +84,7 @@ public abstract class TMCuRelatedConnectorBase : IConnectorStrategy
                                                             || (e.EndpointDevice.IsLineModule() && e.TypeOfConstruction.IsBooksize())))
         {
             //Connecting to LineModule can be only done on the last port because we do not support connecting to TMs on second and third port of a LineModule
-            var port = target.GetDownlinkPorts().LastOrDefault(port => line.IsFreePort(target, port), (Port)(-1));
+            var port = (target.EndpointDevice.IsLineModule() ? target.GetDownlinkPorts().TakeLast(1) : target.GetDownlinkPorts()).LastOrDefault(port => line.IsFreePort(target, port), (Port)(-1));
             // The port defaults to -1 when no downlink port is free; the unchecked cast keeps the
             // comparison valid because Port has no member for that value.
             if (port != unchecked((Port)(-1)))
