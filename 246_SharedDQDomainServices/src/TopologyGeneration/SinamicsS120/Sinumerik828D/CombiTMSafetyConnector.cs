@@ -51,9 +51,11 @@ public sealed class CombiTMSafetyConnector : IConnectorStrategy
 
     private static void ConnectToControlUnit(DriveCliqLine line, DriveCliqEndpoint tm54f)
     {
-        // Unlike the hub connector, this does not check that the main port is free before
-        // connecting to it.
-        line.AddConnection(line.MainControlUnit, line.MainPort.Port, tm54f, tm54f.GetUplinkPort());
+        // This connects to the main port only if it is free.
+        if (line.IsFreePort(line.MainControlUnit, line.MainPort.Port))
+        {
+            line.AddConnection(line.MainControlUnit, line.MainPort.Port, tm54f, tm54f.GetUplinkPort());
+        }
     }
     
     private static DriveCliqLine? SelectLine(DriveCliqEndpoint tm54f, TopologyState state)
