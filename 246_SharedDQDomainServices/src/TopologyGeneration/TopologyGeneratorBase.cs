@@ -74,7 +74,7 @@ public abstract class TopologyGeneratorBase : ITopologyGenerator
         return new TopologyGeneratorResult
         {
             Connections = GetConnections(),
-            CreatedHubs = _createdHubs
+            CreatedHubs = [.. _createdHubs]
         };
     }
 
