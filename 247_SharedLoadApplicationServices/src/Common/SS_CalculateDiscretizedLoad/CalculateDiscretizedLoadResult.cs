@@ -38,7 +38,7 @@ public class CalculateDiscretizedLoadResult : ICloneable<CalculateDiscretizedLoa
 
     public bool Equals(CalculateDiscretizedLoadResult other)
     {
-        // Throws when this DiscretizedLoad is null, because ObjectsEqual is called on it.
+        // ObjectsEqual is a null-safe extension, so a null load equals only another null load.
         return other != null && 
                this.DiscretizedLoad.ObjectsEqual(other.DiscretizedLoad);
     }
