@@ -60,6 +60,7 @@ public sealed class GantrySettings : IEquatable<GantrySettings>, global::Shared.
     
     public override int GetHashCode()
     {
-        return HashCode.Combine(LoadDistributionOfDrivetrainSpecificValues, LoadDistributionOfSymmetricLoad, LoadDistributionOfAsymmetricPayload);
+        // Shares compare with a tolerance, so the hash cannot depend on their exact values.
+        return typeof(GantrySettings).GetHashCode();
     }
 }

@@ -66,6 +66,8 @@ public sealed class MainSubSettings : IEquatable<MainSubSettings>, global::Share
     
     public override int GetHashCode()
     {
-        return HashCode.Combine(NumberOfSubDriveSystems, LoadDistributionOfDrivetrainSpecificValues, LoadDistributionOfMovingLoad, TensionTorque);
+        // The doubles compare with a tolerance, so only the whole number of sub drive systems is
+        // hashed.
+        return HashCode.Combine(NumberOfSubDriveSystems);
     }
 }
