@@ -17,7 +17,10 @@ namespace Shared.Load.DomainModel.LoadCycle.DomainObjects
         {
             return new LoadCycleData
             {
-                Load = Load.Clone()
+                Load = Load.Clone(),
+                LoadAtPayload = LoadAtPayload.Clone(),
+                LoadAtMechInput = LoadAtMechInput.Clone(),
+                LoadAtTransmissionInput = LoadAtTransmissionInput.Clone()
             };
         }
 
