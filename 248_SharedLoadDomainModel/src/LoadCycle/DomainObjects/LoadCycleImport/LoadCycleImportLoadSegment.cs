@@ -1,4 +1,5 @@
 using Shared.Common.DomainModel.Commons.Enums;
+using System;
 using System.Xml.Serialization;
 
 namespace Shared.Load.DomainModel.LoadCycle.DomainObjects.LoadCycleImport;
@@ -6,6 +7,7 @@ namespace Shared.Load.DomainModel.LoadCycle.DomainObjects.LoadCycleImport;
 /// <summary>
 /// Raw segment as read from XML, one element per time segment.
 /// </summary>
+[Serializable]
 [XmlType(TypeName = "LoadSegment")]
 public sealed class LoadCycleImportLoadSegment
 {
