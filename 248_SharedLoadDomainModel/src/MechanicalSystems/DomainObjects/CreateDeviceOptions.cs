@@ -12,5 +12,5 @@ public enum CreateDeviceOptions : byte
     MechanicsOnly = 1,
     TraversingOnly = 2,
     MechanicsAndTraversing = 4,
-    DeleteExisting = 254,
+    DeleteExisting = 8,
 }
