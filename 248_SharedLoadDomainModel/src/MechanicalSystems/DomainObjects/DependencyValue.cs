@@ -32,7 +32,7 @@ namespace Shared.Load.DomainModel.MechanicalSystems.DomainObjects
 
         public DependencyValue Clone()
         {
-            return new DependencyValue(Parameter, SelectionIds);
+            return new DependencyValue(Parameter, new List<string>(SelectionIds));
         }
 
         public bool Equals(DependencyValue? other)
