@@ -65,7 +65,7 @@ namespace Shared.Load.DomainModel.MechanicalSystems.DomainObjects.GeneralInertia
         private GeneralInertiaData(SerializationInfo info, StreamingContext context)
         {
             Mass                = (NullablePinnableDouble)info.GetValue(nameof(Mass),            typeof(NullablePinnableDouble));
-            OwnInertia          = new NullablePinnableDouble(null, true, false);
+            OwnInertia          = (NullablePinnableDouble)info.GetValue(nameof(OwnInertia),      typeof(NullablePinnableDouble));
             Geometry            = (InertiaObjectType)info.GetValue(nameof(Geometry),          typeof(InertiaObjectType));
             OuterRadius         = (NullablePinnableDouble)info.GetValue(nameof(OuterRadius),       typeof(NullablePinnableDouble));
             InnerRadius         = (NullablePinnableDouble)info.GetValue(nameof(InnerRadius),       typeof(NullablePinnableDouble));
