@@ -168,11 +168,11 @@ namespace Shared.Load.DomainModel.MotionProfile.ElectricalBrake
                 DistanceOfDeceleration = DistanceOfDeceleration.Clone(),
                 IsBackward = IsBackward.Clone(),
                 MaxVelocity = MaxVelocity.Clone(),
-                AdditionalMass = AdditionalMass,
-                AdditionalMomentOfInertia = AdditionalMomentOfInertia,
-                AdditionalForce = AdditionalForce,
-                AdditionalTorque = AdditionalTorque,
-                AdditionalAngleOfInclination = AdditionalAngleOfInclination
+                AdditionalMass = AdditionalMass.Clone(),
+                AdditionalMomentOfInertia = AdditionalMomentOfInertia.Clone(),
+                AdditionalForce = AdditionalForce.Clone(),
+                AdditionalTorque = AdditionalTorque.Clone(),
+                AdditionalAngleOfInclination = AdditionalAngleOfInclination.Clone()
             };
         }
 
