@@ -151,8 +151,8 @@ public class MotionProfileBrakingRequirementsUnits : ISerializable
     }
 
     /// <summary>
-    /// Unit groups are not read here; they keep their default value, and _unitGroupInfo is still
-    /// created by its field initializer.
+    /// Unit groups are not stored; they are set as in the other constructors, and _unitGroupInfo is
+    /// still created by its field initializer.
     /// </summary>
     public MotionProfileBrakingRequirementsUnits(SerializationInfo info, StreamingContext context)
     {
@@ -183,6 +183,9 @@ public class MotionProfileBrakingRequirementsUnits : ISerializable
         ForceRequiredForBrakingUnit = (UnitId)info.GetValue($"{nameof(ForceRequiredForBrakingUnit)}", typeof(UnitId))!;
 
         PeakPowerDissipatedUnit = (UnitId)info.GetValue($"{nameof(PeakPowerDissipatedUnit)}", typeof(UnitId))!;
+
+        MaximumDecelerationUnitGroup = UnitGroupId.Acceleration;
+        MaximumAngularDecelerationUnitGroup = UnitGroupId.AngularAcceleration;
     }
 
 }

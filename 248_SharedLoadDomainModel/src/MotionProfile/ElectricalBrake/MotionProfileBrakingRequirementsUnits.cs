@@ -112,6 +112,8 @@ namespace Shared.Load.DomainModel.MotionProfile.ElectricalBrake
             TorqueRequiredForBrakingUnit = (UnitId)info.GetValue(nameof(TorqueRequiredForBrakingUnit), typeof(UnitId));
             ForceRequiredForBrakingUnit = (UnitId)info.GetValue(nameof(ForceRequiredForBrakingUnit), typeof(UnitId));
             PeakPowerDissipatedUnit = (UnitId)info.GetValue(nameof(PeakPowerDissipatedUnit), typeof(UnitId));
+            MaximumDecelerationUnitGroup = UnitGroupId.Acceleration;
+            MaximumAngularDecelerationUnitGroup = UnitGroupId.AngularAcceleration;
         }
 
         public MotionProfileBrakingRequirementsUnits()
