@@ -45,7 +45,8 @@ namespace Shared.Load.DomainServices.Helpers
 			// Switching the movement type always counts as a change. The movement key is compared
 			// only for ActualMotorMovement. A null new selection never counts here.
 			bool driveCapabilityChanged = newData.SelectedMovement is not null &&
-										  (!oldData.SelectedMovement.Type.Equals(newData.SelectedMovement.Type) ||
+										  (oldData.SelectedMovement is null ||
+										   !oldData.SelectedMovement.Type.Equals(newData.SelectedMovement.Type) ||
 										   newData.SelectedMovement.Type.Equals(BrakeMovementType.Movement) &&
 										   !newData.SelectedMovement.MovementKey.Equals(oldData.SelectedMovement.MovementKey));
 
