@@ -195,7 +195,7 @@ internal static class AdditionalLoadPointValidation
                                && Compare.Double.IsLowerOrEqual(overload.Value.Value, overload.MaxValue ?? overload.ValidationProperty.MaxValue);
         }
 
-        overload.IsValid = baseLoad.IsValid && (baseLoad.Value is not null || overload.Value is not null);
+        overload.IsValid = (overload.Value is null || overload.IsValid) && baseLoad.IsValid && (baseLoad.Value is not null || overload.Value is not null);
 
         if (baseLoad.Value is not null)
         {
