@@ -28,9 +28,11 @@ public abstract class ConveyorCalculatorBase : LinearMechanicsCalculatorBase
 		// FrictionalMass starts as the base Mass and stays so unless a "FrictionalMass" parameter
 		// overrides it; the load-distribution factors below are applied after the loop either way.
 		FrictionalMass = Mass;
-		// Fallback used when no "DiameterDrive" parameter is present, but DistancePerRotation and
-		// RadiusDrive are only set inside that branch, so without the parameter both stay zero.
+		// Fallback used when no "DiameterDrive" parameter is present; DistancePerRotation and
+		// RadiusDrive are derived from it here and recomputed if the parameter is found.
 		DiameterDrive = 0.01;
+		DistancePerRotation = DiameterDrive * Math.PI;
+		RadiusDrive = DiameterDrive / 2.0;
 		if (parameterValues == null)
 		{
 			return;
