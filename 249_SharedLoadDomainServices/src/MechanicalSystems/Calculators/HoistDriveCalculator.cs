@@ -19,6 +19,7 @@ public class HoistDriveCalculator : ConveyorCalculatorBase
 		base.Angle = 90.0;
 		if (parameterValues == null)
 		{
+			Reeving = 1.0;
 			return;
 		}
 		// Missing reeving defaults to 1, which leaves all results undivided.
