@@ -14,7 +14,7 @@ public class RollerConveyorCalculator : ConveyorCalculatorBase
 
 	protected double RollerMomentOfInertia { get; init; }
 
-	protected double EfficiencyOfOneChainLoop { get; init; }
+	protected double EfficiencyOfOneChainLoop { get; init; } = 1.0;
 
 	protected double NumberOfChainLoops { get; init; }
 
@@ -25,6 +25,7 @@ public class RollerConveyorCalculator : ConveyorCalculatorBase
 	{
 		if (parameterValues == null)
 		{
+			EfficiencyMechanicalSystem = Efficiency;
 			return;
 		}
 		foreach (ParameterValue item in parameterValues)
