@@ -32,7 +32,7 @@ public static class TransmissionCalculator
 
         var gearDefinitions = mechanicalSystemDefinition.Gears;
         // The list position is passed to each gear as its index and later selects its entry in
-        // segment.Gears. It counts every non-None element, including ones that yield no gear.
+        // segment.Gears. It counts only the elements that yield a gear.
         var counter = 0;
         foreach (var transmissionElement in gearElements)
         {
@@ -56,8 +56,8 @@ public static class TransmissionCalculator
                 }
             }
 
-            var gear = CreateGear(gearDefinition, transmissionElement, counter++);
-            if(gear is not null) gearList.Add(gear);
+            var gear = CreateGear(gearDefinition, transmissionElement, counter);
+            if(gear is not null) { gearList.Add(gear); counter++; }
         }
 
         return gearList;
@@ -82,15 +82,14 @@ public static class TransmissionCalculator
             else
                 valueIsNull = true;
 
-            // A missing minimum or maximum becomes 0, so a definition with only a minimum of 1
-            // rejects a value of 5.
+            // A missing minimum becomes 0; a missing maximum leaves the value unbounded above.
             if (parameterDefinition.MinValue.HasValue)
                 minValue = parameterDefinition.MinValue.Value;
 
             if (parameterDefinition.MaxValue.HasValue)
                 maxValue = parameterDefinition.MaxValue.Value;
 
-            if (Siemens.Sizer.Significance.Compare.Double.IsLower(paramValue, minValue) || Siemens.Sizer.Significance.Compare.Double.IsGreater(paramValue, maxValue))
+            if (Siemens.Sizer.Significance.Compare.Double.IsLower(paramValue, minValue) || (parameterDefinition.MaxValue.HasValue && Siemens.Sizer.Significance.Compare.Double.IsGreater(paramValue, maxValue)))
             {
                 parameterValue.Value = parameterDefinition.DefaultValue;
                 return valueIsNull;
