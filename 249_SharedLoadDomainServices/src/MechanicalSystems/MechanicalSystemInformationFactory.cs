@@ -87,7 +87,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems
                        validationResults.MechanicalSystemValidationResult.TransmissionConsistencyResult
                    }.GetSumState() == ValidationResult.Ok
                    && validationResults.MotionProfileValidationResult.ProfileIsValid
-                   && validationResults.MotionProfileValidationResult.LoadCycle.Load.IsValid;
+                   && validationResults.MotionProfileValidationResult.LoadCycle?.Load.IsValid == true;
         }
 
         /// <summary>
