@@ -66,7 +66,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.PageCalculators
 
                 //calculate total mass
                 double? numberOfPinions = _mechanicalSystemParameters.FirstOrDefault(x => x.Name.Equals("NumberOfPinions"))?.Value;
-                double? singlePinionMass = _mechanicalSystemParameters.FirstOrDefault(x => x.Name.Equals("MassOfOnePinion"))?.Value;
+                double? singlePinionMass = parameterValues.FirstOrDefault(x => x.Name.Equals("MassOfOnePinion"))?.Value ?? _mechanicalSystemParameters.FirstOrDefault(x => x.Name.Equals("MassOfOnePinion"))?.Value;
                 double? diameterDrive = _mechanicalSystemParameters.FirstOrDefault(x => x.Name.Equals("DiameterDrive"))?.Value;
 
                 if (diameterDrive == null)
