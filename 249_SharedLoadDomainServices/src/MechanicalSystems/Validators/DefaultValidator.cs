@@ -116,7 +116,7 @@ namespace Shared.Load.DomainServices.MechanicalSystems.Validators
                 // meaningless without a value.
                 if (noValueFound)
                 {
-                    finalValid = !optional;
+                    finalValid = optional;
                 }
                 else if (!inRange && !parameter.IsReadOnly)
                 {
