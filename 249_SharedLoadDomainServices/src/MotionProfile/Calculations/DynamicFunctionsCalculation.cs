@@ -26,7 +26,7 @@ internal class DynamicFunctionsCalculation : FunctionsCalculationBase
         LastSegment = LoadSegments.LastOrDefault();
 
         // The first section is opened here, so HandleSegment never opens one at time 0;
-        // ShouldCalculateSection is false for the first segment.
+        // ShouldCalculateSection is false for the first segment unless it is also the last.
         CurrentSection = new LoadSection(firstSegment, GetTimeRangeForSegment(firstSegment, Time));
     }
 

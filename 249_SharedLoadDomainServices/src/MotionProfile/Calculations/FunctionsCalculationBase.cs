@@ -45,8 +45,9 @@ internal abstract class FunctionsCalculationBase
 
     protected bool ShouldCalculateSection(LoadSegment segment, double time)
     {
-        // Time zero means the first segment, whose section the constructor already opened.
-        return time > 0 && (segment.IsStartOfSection || segment.Equals(LastSegment));
+        // Time zero means the first segment, whose section the constructor already opened; it is
+        // handled here only when it is also the last segment, so that its section gets defined.
+        return time > 0 ? segment.IsStartOfSection || segment.Equals(LastSegment) : ReferenceEquals(segment, LastSegment);
     }
 
     protected ValueRange GetTimeRangeForSegment(LoadSegment segment, double time)
@@ -58,11 +59,13 @@ internal abstract class FunctionsCalculationBase
 
     protected bool IsLastSegmentWhatIsPartOfTheSection(LoadSegment currentSegment)
     {
-        return !currentSegment.IsStartOfSection && currentSegment.Equals(LastSegment);
+        // At time zero the last segment is also the first, and the open section is already its
+        // own.
+        return (!currentSegment.IsStartOfSection || Time <= 0) && currentSegment.Equals(LastSegment);
     }
 
     protected bool IsLastSegmentWhatIsANewSection(LoadSegment currentSegment)
     {
-        return currentSegment.IsStartOfSection && currentSegment.Equals(LastSegment);
+        return currentSegment.IsStartOfSection && Time > 0 && currentSegment.Equals(LastSegment);
     }
 }
