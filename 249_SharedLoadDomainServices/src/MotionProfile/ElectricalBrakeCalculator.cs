@@ -62,11 +62,19 @@ namespace Shared.Load.DomainServices.MotionProfile
             ElectricalBrakeCalculationInput input, LoadCycleData loadCycleToCheck)
         {
             var result = CreateNullResult(input);      
-            double maxSpeed = loadCycleToCheck.Load.LoadSegments.Max(x => x.StartSpeed);
-            var segment = loadCycleToCheck.Load.LoadSegments.FirstOrDefault(x => x.StartSpeed == maxSpeed);
+            double maxSpeed = loadCycleToCheck.Load.LoadSegments.Max(x => Math.Abs(x.StartSpeed));
+            var segment = loadCycleToCheck.Load.LoadSegments.FirstOrDefault(x => Math.Abs(x.StartSpeed) == maxSpeed);
+            result.MovementIndex = segment.MovementIndex;
+            result.IsBackward = segment.IsBackWard;
+            result.ResultingAngle = CalculateResultingAngle(input, result.MovementIndex);
+            result.MaxVelocity = Math.Abs(segment.StartSpeed);
             result.MaximumDeceleration = Math.Abs(segment.StartAcceleration);
             result.DurationOfDeceleration = segment.Duration;
             result.DistanceOfDeceleration = Math.Abs(segment.EndLocation);
+            if (input.MechanicalSystemDefinition?.ModelType == ModelType.RotaryModel)
+            {
+                result.DistanceOfDeceleration = result.DistanceOfDeceleration.RadianToAngle();
+            }
             return result;
         }
 
@@ -496,7 +504,7 @@ namespace Shared.Load.DomainServices.MotionProfile
             double result = 0;
             if (input.BrakingRampData.SelectedMovement.Type != BrakeMovementType.SpecificValue && input.MotionProfile != null)
             {
-                result = input.MotionProfile.Movements.FirstOrDefault(x => x.Index.Equals(movementIndex)).ResultingAngle;
+                result = input.MotionProfile.Movements?.FirstOrDefault(x => x.Index.Equals(movementIndex))?.ResultingAngle ?? 0;
             }
             else
             {
