@@ -152,8 +152,9 @@ namespace Shared.Load.DomainServices.MotionProfile
 
         public override int GetHashCode()
         {
-            // Hashes the selector dictionary by reference, while Equals compares its entries.
-            return System.HashCode.Combine(_loadsAtStageFactory, _mechanicalSystemValidator, _transmission, _mechSysDefinition, _mechanicalSelectorData, _brakingRampData, _loadDistribution);
+            // Hashes only the entry count of the selector dictionary, since Equals compares its
+            // entries.
+            return System.HashCode.Combine(_loadsAtStageFactory, _mechanicalSystemValidator, _transmission, _mechSysDefinition, _mechanicalSelectorData?.Count ?? 0, _brakingRampData, _loadDistribution);
         }
     }
 }
