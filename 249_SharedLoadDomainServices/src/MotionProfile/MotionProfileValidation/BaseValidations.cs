@@ -348,9 +348,10 @@ internal static class BaseValidations
                            double.IsNaN(movement.Acceleration.Value) &&
                            double.IsNaN(movement.Deceleration.Value);
 
-        // A dwell, with no motion values and only a pause, is valid on the range check alone, even
-        // if the movement itself failed.
-        var dwell = areValuesNaN && MinMaxConstraintValidators.ValidatePauseTime(movement);
+        // A dwell, with no motion values and only a pause, is valid on the range check and the
+        // combination rule, even if the movement itself failed.
+        var dwell = areValuesNaN && MinMaxConstraintValidators.ValidatePauseTime(movement) &&
+                    !isPauseTimeCombinationValid;
 
         // The non-short-circuit | evaluates both sides; with bools the result equals ||.
         var isPauseTimeValid = (isValidMovement && movement.PauseTime.IsValid) |
