@@ -335,10 +335,18 @@ namespace Shared.Load.DomainServices.ObjectsEditor
                     // Own inertia of a hollow cuboid is the full cuboid's inertia minus the
                     // hole's, using MassOfMissing for the hole.
                     double? massOfSolidCyl = CalculateInertiaOfSolidCylinder(obj.MassOfMissing, obj.OuterRadius);
-                    double? massOfCuboid = CalculateInertiaOfCuboid(obj.Mass, obj.Width, obj.Length);
+                    bool isNetMass = obj.CalculationMethod == InertiaCalculationMethod.ByDensity;
+                    NullablePinnableDouble fullCuboidMass = isNetMass
+                        ? new NullablePinnableDouble(obj.Mass.Value + obj.MassOfMissing.Value, false)
+                        : obj.Mass;
+                    double? massOfCuboid = CalculateInertiaOfCuboid(fullCuboidMass, obj.Width, obj.Length);
                     ownInertia = massOfCuboid - massOfSolidCyl;
-                    // Replaces the generic m*r^2 with (Mass - MassOfMissing)*r^2.
-                    paralell = CalculateParalelInertiaOfHollowCuboid(obj.Mass, obj.MassOfMissing, obj.Radius);
+                    // Unless the mass is already net of the hole (density method), replaces the
+                    // generic m*r^2 with (Mass - MassOfMissing)*r^2.
+                    if (!isNetMass)
+                    {
+                        paralell = CalculateParalelInertiaOfHollowCuboid(obj.Mass, obj.MassOfMissing, obj.Radius);
+                    }
                     break;
                 }
                 case ObjectType.HollowCylinder:
