@@ -33,8 +33,9 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                 case ObjectType.TransversalSolidCylinder:
                     HasValueValidation(obj.OuterRadius);
                     ValidateRange(obj.OuterRadius);
-                    // Length is only checked for presence here; no range check is applied to it.
+                    // Length is checked for presence and range.
                     HasValueValidation(obj.Length);
+                    ValidateRange(obj.Length);
                     break;
                 case ObjectType.Cuboid:
                     HasValueValidation(obj.Width);
@@ -112,6 +113,7 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                         obj.InnerRadius.IsValid = false;
                     }
                     ValidateRange(obj.OuterRadius);
+                    HasValueValidation(obj.Height);
                     ValidateRange(obj.Height);
                     break;
             }
