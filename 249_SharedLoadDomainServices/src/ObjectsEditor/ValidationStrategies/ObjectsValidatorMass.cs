@@ -35,8 +35,9 @@ namespace Shared.Load.DomainServices.ObjectsEditor.ValidationStrategies
                 case ObjectType.TransversalSolidCylinder:
                     HasValueValidation(obj.OuterRadius);
                     ValidateRange(obj.OuterRadius);
-                    // Length is checked for presence only, without a range check.
+                    // Length is checked for presence and range.
                     HasValueValidation(obj.Length);
+                    ValidateRange(obj.Length);
                     break;
                 case ObjectType.Cuboid:
                     HasValueValidation(obj.Width);
