@@ -102,7 +102,7 @@ namespace Shared.Load.DomainServices.Interfaces.DomainClasses
             var hashCode = new HashCode();
             hashCode.Add(AxisId);
             hashCode.Add(MechanicalSystemDefinition);
-            hashCode.Add(ParameterValues);
+            hashCode.Add(ParameterValues.GetEnumerableHashCode());
             hashCode.Add(Transmission);
             hashCode.Add(LoadCycleData);
             hashCode.Add(IsValid);
