@@ -155,7 +155,7 @@ public static class LoadCyclePersistenceMapper4Migration
             IsEdited = source.IsEdited,
             Significance = source.Significance,
             Description = source.Description,
-            ValidationProperty = source.ValidationProperty.ToPersisted()
+            ValidationProperty = source.ValidationProperty?.ToPersisted()
         };
     }
 

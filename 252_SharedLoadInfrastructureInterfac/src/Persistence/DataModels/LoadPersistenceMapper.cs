@@ -176,7 +176,7 @@ namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
                 IsValid = source.IsValid,
                 IsEdited = source.IsEdited,
                 Significance = source.Significance,
-                ValidationProperty = source.ValidationProperty.ToPersisted()
+                ValidationProperty = source.ValidationProperty?.ToPersisted()
             });
         }
 
@@ -226,7 +226,7 @@ namespace Shared.Load.Infrastructure.Interfaces.Persistence.DataModels
                 IsEdited = source.IsEdited,
                 Significance = source.Significance,
                 Description = source.Description,
-                ValidationProperty = source.ValidationProperty.ToPersisted()
+                ValidationProperty = source.ValidationProperty?.ToPersisted()
             });
         }
 
