@@ -50,9 +50,9 @@ public class AlienMotorDetailsAndValidateInput : EqualityComparerBase<AlienMotor
         // The converter provider is only exposed as an interface, so it is cast to ICloneable of
         // IConverterDataProvider to get a copy.
         return new AlienMotorDetailsAndValidateInput(ActiveFeatureInfo.Clone(), ProductData.Clone(), 
-                                                     ApplicationRequirements.Clone(),
-                                                     ((ICloneable<IConverterDataProvider>)ConverterDataProvider).Clone(), 
-                                                     SafetySettings.Clone());
+                                                     ApplicationRequirements?.Clone(),
+                                                     ((ICloneable<IConverterDataProvider>?)ConverterDataProvider)?.Clone(), 
+                                                     SafetySettings?.Clone());
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class AlienMotorDetailsAndValidateInput : EqualityComparerBase<AlienMotor
             return false;
         }
 
-        if (!ApplicationRequirements.Equals(o.ApplicationRequirements))
+        if (!Equals(ApplicationRequirements, o.ApplicationRequirements))
         {
             return false;
         }
@@ -94,7 +94,7 @@ public class AlienMotorDetailsAndValidateInput : EqualityComparerBase<AlienMotor
             return false;
         }
 
-        if (!SafetySettings.Equals(o.SafetySettings))
+        if (!Equals(SafetySettings, o.SafetySettings))
         {
             return false;
         }
