@@ -46,7 +46,7 @@ public class GetAlienMotorDetailsResult : EqualityComparerBase<GetAlienMotorDeta
         // Each part is cloned deeply, so the copy shares no mutable state with the original.
         return new(ActiveFeatureInfo.Clone(), OperatingPoints.Clone(),
                    AvailableValues.Clone(),
-                   DimensioningStatus.Clone(), Currents.Clone());
+                   DimensioningStatus?.Clone(), Currents.Clone());
     }
 
 
@@ -81,7 +81,7 @@ public class GetAlienMotorDetailsResult : EqualityComparerBase<GetAlienMotorDeta
             return false;
         }
 
-        if (!DimensioningStatus.Equals(o.DimensioningStatus))
+        if (!object.Equals(DimensioningStatus, o.DimensioningStatus))
         {
             return false;
         }
