@@ -33,7 +33,7 @@ public class ValidateAlienMotorResult : EqualityComparerBase<ValidateAlienMotorR
     /// </summary>
     public new ValidateAlienMotorResult Clone()
     {
-        return new ValidateAlienMotorResult(DimensioningStatus.Clone(), DefaultVpm);
+        return new ValidateAlienMotorResult(DimensioningStatus?.Clone(), DefaultVpm);
     }
 
 
@@ -52,7 +52,7 @@ public class ValidateAlienMotorResult : EqualityComparerBase<ValidateAlienMotorR
             return false;
         }
 
-        if (!DimensioningStatus.Equals(o.DimensioningStatus))
+        if (!EqualityComparer<AlienMotorDimensioningStatus?>.Default.Equals(DimensioningStatus, o.DimensioningStatus))
         {
             return false;
         }
