@@ -457,7 +457,7 @@ public class FindAdapterGearedMotorByOrderNumberServiceJob : ServiceJobExBase<Fi
             motorProductData.OperationalData.StallTorque,
             motorProductData.OperationalData.RatedSpeed,
             motorProductData.BasicData.ShaftHeight,
-            voltageData.AssumedOrSelectedFreqConvSeriesInfo.SeriesId);
+            voltageData?.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId ?? -1);
     }
 
     /// <summary>

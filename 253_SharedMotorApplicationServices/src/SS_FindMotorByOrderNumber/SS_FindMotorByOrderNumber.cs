@@ -347,8 +347,8 @@ namespace Shared.Motor.ApplicationServices.SS_FindMotorByOrderNumber
                 return new FindMotorByOrderNumberResult(null, null, true, false);
             }
 
-            // This is null when no voltage data set matches the chosen product's series.
-            // BuildMotorBaseTypeDataFromMotorProductData reads from it without a null check.
+            // This is null when no voltage data set matches the chosen product's series; the motor
+            // is then built without a converter series.
             var assumedMotorVoltageData = motorVoltageData.FirstOrDefault(v => v.MotorSeriesId == motorProductData2Use.BasicData.SeriesId);
             
             // Build ManufacturerInfo
@@ -492,7 +492,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindMotorByOrderNumber
             var dimensioningStat = new MotorDimensioningStatus(ValidationResult.Irrelevant);
             var mechDimensioningReults = new RotaryMotorDimensioningResults();
             var electricalBrakingChecks = new ElectricalBrakingChecksResult(ValidationResult.Irrelevant, ValidationResult.Irrelevant, null, null, ValidationResult.Irrelevant, ValidationResult.Irrelevant, ValidationResult.Irrelevant, null, null);
-            var freqConverterSeriesinfo = voltageData.AssumedOrSelectedFreqConvSeriesInfo;
+            var freqConverterSeriesinfo = voltageData?.AssumedOrSelectedFreqConvSeriesInfo;
             var motorCoolingRequired = true;
             return new MotorBaseTypeData(motorProductDataId,
                 motorSeriesName,
