@@ -493,7 +493,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableAdapterGearedMotors
                                productsTuple.mechanicalBrakes,
                                productsTuple.converterInfos,
                                HydraCalculator,
-                               input.LoadRelatedData.LoadDataProvider.IsMechanicalSystemAvailableForMechanicalBrake,
+                               input.LoadRelatedData.LoadDataProvider?.IsMechanicalSystemAvailableForMechanicalBrake ?? false,
                                brakeRequired,
                                input.PortfolioAndDimSpecSettings.DataToDetermineMotorVoltages.StandardSupplySystem,
                                progressReporter,
