@@ -114,7 +114,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
 
             cancelToken.ThrowIfCancellationRequested();
 
-            var requiredProductsTuple = GatherRequiredProducts(input, motorVoltageInfo, consequences4Motor, consequences4GearBox, cancelToken);
+            var requiredProductsTuple = GatherRequiredProducts(input, motorVoltageInfo, consequences4GearBox, consequences4Motor, cancelToken);
 
             // Voltage data depends on the converter series of the loaded motor, so it can only be
             // fixed after the products are gathered. With no motor the series id is null.
@@ -162,8 +162,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
             var gearboxChecks = GearboxChecksFactory.GetGearboxCheck(input.PortfolioAndDimSpecSettings.GearedSpecificDimSpecs, input.PortfolioAndDimSpecSettings.MotorPortfolioSelectionSettings, input.LoadRelatedData.LoadDataProvider);
 
             var gearedData = CalculateGearedMotorData(input, loadsOnMotorOutput,
-                requiredProductsTuple, motorVoltageData, configConsequencesTuple.ConfigurationResult4Motor,
-                configConsequencesTuple.Consequences4Motor, configConsequencesTuple.Consequences4GearBox, configConsequencesTuple.CompleteMotorOrderNumber, gearboxChecks, cancelToken);
+                requiredProductsTuple, motorVoltageData, configConsequencesTuple.ConfigurationResult4GearBox,
+                configConsequencesTuple.Consequences4GearBox, configConsequencesTuple.Consequences4Motor, configConsequencesTuple.CompleteMotorOrderNumber, gearboxChecks, cancelToken);
 
             cancelToken.ThrowIfCancellationRequested();
 
@@ -458,7 +458,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetAdapterGearedMotorDetails
                     gearBoxProduct.MechanicalData.RatioNumerator.Value, gearBoxProduct.MechanicalData.RatioDenominator.Value)),
                 MaxAvailableTorque = (motorProductDataWithThermalParams.MotorProductData.OperationalData.MaxTorque == null)
                 ? (SZDouble?)null
-                : new SZDouble(simogearData.CalculateMAxAvailableTorque(gearBoxProduct.MechanicalData.OutputTorqueContinuous.Value,
+                : new SZDouble(simogearData.CalculateStaticOutputTorqueCatalog(gearBoxProduct.MechanicalData.OutputTorqueContinuous.Value,
                     motorProductDataWithThermalParams.MotorProductData.OperationalData.MaxTorque.Value.Value,
                     gearBoxProduct.MechanicalData.RatioNumerator.Value, gearBoxProduct.MechanicalData.RatioDenominator.Value)),
                 MaxAvailableSpeed= new SZDouble( simogearData.CalculateMAxAvailableTorque(gearBoxProduct.MechanicalData.InputSpeedMax.Value,
