@@ -31,9 +31,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearboxSeriesFilter
         }
 
         /// <summary>
-        /// Only checks that each of this result's entries is in the other list. Order and
-        /// duplicates are ignored, and extra entries in the other list go unnoticed, so a.Equals(b)
-        /// can differ from b.Equals(a).
+        /// Checks that each of this result's entries is in the other list and each of the other
+        /// list's entries is in this one. Order and duplicates are ignored.
         /// </summary>
         public bool Equals(GetGearboxSeriesFilterResult? other)
         {
@@ -57,6 +56,14 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearboxSeriesFilter
                 foreach (var seriesId in SeriesIds4Motor)
                 {
                     if (!other.SeriesIds4Motor.Contains(seriesId))
+                    {
+                        return false;
+                    }
+                }
+
+                foreach (var seriesId in other.SeriesIds4Motor)
+                {
+                    if (!SeriesIds4Motor.Contains(seriesId))
                     {
                         return false;
                     }
