@@ -207,7 +207,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
                     requiredProductsTuple.MotorProductDataWithThermalParameter,
                     requiredProductsTuple.GearBoxProductData,
                     motorVoltageData,
-                    manufacturerInfo);
+                    manufacturerInfo,
+                    hasSuccessorProduct);
             }
 
             var ratedPointProvider = RatedPointProvider;
@@ -434,7 +435,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
                     motorProductDataWithThermalParameter,
                     gearBoxProductData,
                     motorVoltageData,
-                    manufacturerInfo);
+                    manufacturerInfo,
+                    hasSuccessorProduct);
                 return true;
             }
 
@@ -447,7 +449,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
                     motorProductDataWithThermalParameter,
                     gearBoxProductData,
                     motorVoltageData,
-                    manufacturerInfo);
+                    manufacturerInfo,
+                    hasSuccessorProduct);
                 return true;
             }
 
@@ -663,7 +666,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
                 MaxTorque = motorProductData.OperationalData.MaxTorque,
                 MaxSpeed = motorProductData.OperationalData.MaxSpeed,
                 MaxAvailableTorque = motorProductData.OperationalData.MaxTorque is { } maxTorque 
-                    ? new SZDouble(simoGearDataCalculatorForPrinting.CalculateMAxAvailableTorque(
+                    ? new SZDouble(simoGearDataCalculatorForPrinting.CalculateStaticOutputTorqueCatalog(
                         gearBoxProduct.MechanicalData.OutputTorqueContinuous.Value, maxTorque.Value,
                         gearBoxProduct.MechanicalData.RatioNumerator.Value,
                         gearBoxProduct.MechanicalData.RatioDenominator.Value))
@@ -771,7 +774,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
         /// </summary>
         private static GetGearedMotorDetailsResult ReturnWithOperationalDataNotAvailable(GearboxCategory gearboxCategory,
             MotorProductDataId motorProductDataId, MotorProductDataWithThermalParameter motorProductDataWithThermalParams, GearBoxProductData gearBoxProductData,
-            MotorVoltageData motorVoltageData, ManufacturerInfo manufacturerInfo) {
+            MotorVoltageData motorVoltageData, ManufacturerInfo manufacturerInfo, bool hasSuccessorProduct) {
             var gearedMotorOrDriveSystemData = GearedMotorQueryHelper.CreateGearedMotorOrDriveSystemDataFromProductData(
                 motorProductDataWithThermalParams.MotorProductData, gearBoxProductData, gearboxCategory,
                 motorVoltageData.AssumedOrSelectedFreqConvSeriesInfo,
@@ -785,7 +788,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
 
             var thermalModelIsUsed = DomainModel.ThermalModelSwitch.UseThermalModel(motorProductDataWithThermalParams, gearBoxProductData);
 
-            return new GetGearedMotorDetailsResult(motorOrderNumber, motorSeriesName, motorVoltageData, motorCatalogData, gearedMotorOrDriveSystemData, motorProductDataId, null, false, false, true, false, null, thermalModelIsUsed, null,
+            return new GetGearedMotorDetailsResult(motorOrderNumber, motorSeriesName, motorVoltageData, motorCatalogData, gearedMotorOrDriveSystemData, motorProductDataId, null, false, false, true, hasSuccessorProduct, null, thermalModelIsUsed, null,
                 true, default(LoadDistributionType), new IntegratedComponentsData(null, null), null);
         }
 
