@@ -47,8 +47,13 @@ namespace Shared.Motor.ApplicationServices.SS_GetProductSeriesFilter
                     return false;
                 }
 
-                // Only checks that every entry here is also in the other list, so a differing
-                // count or extra entries in the other list still compare equal.
+                // Checks that both lists have the same count and that every entry here is also
+                // in the other list.
+                if (SeriesIds4Motor.Count != other.SeriesIds4Motor.Count)
+                {
+                    return false;
+                }
+
                 foreach (var seriesId4Motor in SeriesIds4Motor)
                 {
                     if (!other.SeriesIds4Motor.Contains(seriesId4Motor))
