@@ -80,8 +80,8 @@ namespace Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType
         }
 
         /// <summary>
-        /// The linear dimensioning specifications take no part in equality, so two inputs that
-        /// differ only in those specs count as equal.
+        /// The linear dimensioning specifications take part in equality, so two inputs that
+        /// differ only in those specs count as different.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -116,17 +116,20 @@ namespace Shared.Motor.ApplicationServices.SS_GetUpdatedSelectedMotorBaseType
             if (!EqualityComparer<IAxisDataForMotors>.Default.Equals(AxisDataForMotors, objAsInput.AxisDataForMotors))
                 return false;
 
+            if (!EqualityComparer<LinearMotorDimSpecs>.Default.Equals(LinearMotorDimensioningSpecifications, objAsInput.LinearMotorDimensioningSpecifications))
+                return false;
+
             return true;
         }
 
         /// <summary>
-        /// Combines the same seven members that Equals compares; keep the two lists matching, or
+        /// Combines the same eight members that Equals compares; keep the two lists matching, or
         /// equal inputs could hash differently.
         /// </summary>
         public override int GetHashCode()
         {
             return HashCode.Combine(MotorProductDataId, AssumedOrSelectedFreqConvSeriesId, MotorDimensioningSpecifications, MotorPortfolioSettings,
-                StandardSupplySystem, ConverterDataProvider, AxisDataForMotors);
+                StandardSupplySystem, ConverterDataProvider, AxisDataForMotors, LinearMotorDimensioningSpecifications);
         }
     }
 }
