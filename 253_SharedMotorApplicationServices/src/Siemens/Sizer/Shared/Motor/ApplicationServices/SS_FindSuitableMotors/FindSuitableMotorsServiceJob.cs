@@ -566,7 +566,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
     {
       //> We re-sort the retrieved data as the processing can influence the order and the resulting list must be sorted in order to fulfill our requirements:
       return MotorListSortFactory.BuildMotorListSort(input.PortfolioAndDimSpecSettings?.MotorPortfolioSelectionSettings, isDriveSystem: false)
-        .Sort(input.FilterAndSortingSettings.SortingCriteria, calculatedResultingSolutions);
+        .Sort(input.FilterAndSortingSettings?.SortingCriteria ?? default, calculatedResultingSolutions);
     }
 
 
@@ -576,7 +576,7 @@ namespace Shared.Motor.ApplicationServices.SS_FindSuitableMotors
     /// </summary>
     private static bool IsSelectedConverterSeriesIdAvailable(FindSuitableMotorsInput input, out int convSeriesId)
     {
-      int? selectedConvSeriesId = input.AuxiliaryInterfaces.ConverterDataProvider.GetConverterSeriesIdForCombination();
+      int? selectedConvSeriesId = input.AuxiliaryInterfaces.ConverterDataProvider?.GetConverterSeriesIdForCombination();
       convSeriesId = selectedConvSeriesId ?? -1;
 
       return convSeriesId != -1;
