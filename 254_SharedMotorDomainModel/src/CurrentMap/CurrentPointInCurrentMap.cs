@@ -58,12 +58,9 @@ namespace Shared.Motor.DomainModel.CurrentMap
 
         public override int GetHashCode()
         {
-            // Multiplying by 397 before each XOR makes the hash depend on field order, not only on
-            // the set of values.
-            return (((Voltage.GetHashCode() * 397)
-                   ^ Speed.GetHashCode()) * 397
-                   ^ Torque.GetHashCode()) * 397
-                   ^ Current.GetHashCode();
+            // Equality is within the significance tolerance, so no exact field value can be hashed
+            // consistently; all points share one hash code and Equals decides.
+            return 397;
         }
     }
 }
