@@ -59,8 +59,8 @@ namespace Shared.Motor.DomainModel.GearedMotor
                 return false;
             if (this.OkGearTorqueMaxEmergencyOff != other.OkGearTorqueMaxEmergencyOff)
                 return false;
-            // Uses the tolerance comparison on nullable values, while the hash adds the raw
-            // double. Values equal within the tolerance may hash differently.
+            // Uses the tolerance comparison on nullable values, so the hash adds only whether
+            // a value is present.
             if (!Siemens.Sizer.Significance.Compare.Double.IsEqual(this.UtilizationOfMaxPossibleTorque, other.UtilizationOfMaxPossibleTorque))
                 return false;
             if (!EqualityComparer<CurvePoint<CurvePoint2D>>.Default.Equals(this.GearboxBrakingLoadPoint, other.GearboxBrakingLoadPoint))
@@ -79,7 +79,7 @@ namespace Shared.Motor.DomainModel.GearedMotor
             hash.Add(OkGearSpeedMax);
             hash.Add(OkGearTorqueMaxMechanic);
             hash.Add(OkGearTorqueMaxEmergencyOff);
-            hash.Add(UtilizationOfMaxPossibleTorque);
+            hash.Add(UtilizationOfMaxPossibleTorque.HasValue);
             hash.Add(EqualityComparer<CurvePoint2D>.Default.GetHashCode(GearboxBrakingLoadPoint));
             hash.Add(SumState);
             return hash.ToHashCode();
