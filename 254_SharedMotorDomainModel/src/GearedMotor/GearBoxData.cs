@@ -95,26 +95,23 @@ namespace Shared.Motor.DomainModel.GearedMotor
                 switch (value.Name)
                 {
                     case nameof(this.Id):
-                        // The second argument calls GetType() on the property being assigned.
-                        // While this constructor runs, every reference property is still null, so
-                        // this call throws a NullReferenceException. The same holds for the other
-                        // string and SZDouble reads below.
-                        this.Id = (string)info.GetValue(nameof(this.Id), this.Id.GetType());
+                        // The second argument names the declared type, because every string
+                        // property is still null while this constructor runs.
+                        this.Id = (string)info.GetValue(nameof(this.Id), typeof(string));
                         break;
                     case nameof(this.GearboxOrderNumber):
-                        this.GearboxOrderNumber = (string)info.GetValue(nameof(this.GearboxOrderNumber), this.GearboxOrderNumber.GetType());
+                        this.GearboxOrderNumber = (string)info.GetValue(nameof(this.GearboxOrderNumber), typeof(string));
                         break;
                     case nameof(this.TypeId):
-                        // The case label matches the name TypeId, but the value is read from an
-                        // entry named "GearboxType". Both names must be present in the stream for
-                        // this read to succeed.
-                        this.TypeId = (GearboxType)info.GetValue("GearboxType", this.TypeId.GetType());
+                        // The case label matches the name TypeId, and the value is read from the
+                        // same entry.
+                        this.TypeId = (GearboxType)info.GetValue(nameof(this.TypeId), this.TypeId.GetType());
                         break;
                     case nameof(this.Type):
-                        this.Type = (string)info.GetValue(nameof(this.Type), this.Type.GetType());
+                        this.Type = (string)info.GetValue(nameof(this.Type), typeof(string));
                         break;
                     case nameof(this.ShortType):
-                        this.ShortType = (string)info.GetValue(nameof(this.ShortType), this.ShortType.GetType());
+                        this.ShortType = (string)info.GetValue(nameof(this.ShortType), typeof(string));
                         break;
                     case nameof(this.Ratio):
                         this.Ratio = (double)info.GetValue(nameof(this.Ratio), this.Ratio.GetType());
@@ -123,10 +120,10 @@ namespace Shared.Motor.DomainModel.GearedMotor
                         this.OutputTorque = (double)info.GetValue(nameof(this.OutputTorque), this.OutputTorque.GetType());
                         break;
                     case nameof(this.ServiceFactor):
-                        // Calling GetType() on a nullable that holds no value throws. Calling it
-                        // on a nullable that holds a value gives the underlying type, not
-                        // Nullable<T>. This applies to every nullable field here.
-                        this.ServiceFactor = (double?)info.GetValue(nameof(this.ServiceFactor), this.ServiceFactor.GetType());
+                        // The declared nullable type is given, because calling GetType() on a
+                        // nullable that holds no value throws. This applies to every nullable
+                        // field here.
+                        this.ServiceFactor = (double?)info.GetValue(nameof(this.ServiceFactor), typeof(double?));
                         break;
                     case nameof(this.OutputSpeed):
                         this.OutputSpeed = (double)info.GetValue(nameof(this.OutputSpeed), this.OutputSpeed.GetType());
@@ -141,16 +138,16 @@ namespace Shared.Motor.DomainModel.GearedMotor
                         this.EmergencyOutputTorque = (SZDouble)info.GetValue(nameof(this.EmergencyOutputTorque), this.EmergencyOutputTorque.GetType());
                         break;
                     case nameof(this.StallOutputTorque):
-                        this.StallOutputTorque = (double?)info.GetValue(nameof(this.StallOutputTorque), this.StallOutputTorque.GetType());
+                        this.StallOutputTorque = (double?)info.GetValue(nameof(this.StallOutputTorque), typeof(double?));
                         break;
                     case nameof(this.MaxOutputTorque):
-                        this.MaxOutputTorque = (double?)info.GetValue(nameof(this.MaxOutputTorque), this.MaxOutputTorque.GetType());
+                        this.MaxOutputTorque = (double?)info.GetValue(nameof(this.MaxOutputTorque), typeof(double?));
                         break;
                     case nameof(this.MaxDynamicOutputTorque):
                         this.MaxDynamicOutputTorque = (double)info.GetValue(nameof(this.MaxDynamicOutputTorque), this.MaxDynamicOutputTorque.GetType());
                         break;
                     case nameof(this.SizeIndex):
-                        this.SizeIndex = (SZDouble?)info.GetValue(nameof(this.SizeIndex), this.SizeIndex.GetType());
+                        this.SizeIndex = (SZDouble?)info.GetValue(nameof(this.SizeIndex), typeof(SZDouble?));
                         break;
                     case nameof(this.MaxInputSpeed):
                         this.MaxInputSpeed = (SZDouble)info.GetValue(nameof(this.MaxInputSpeed), this.MaxInputSpeed.GetType());
@@ -159,16 +156,16 @@ namespace Shared.Motor.DomainModel.GearedMotor
                         this.Stages = (long)info.GetValue(nameof(this.Stages), this.Stages.GetType());
                         break;
                     case nameof(this.ShaftLength):
-                        this.ShaftLength = (double?)info.GetValue(nameof(this.ShaftLength), this.ShaftLength.GetType());
+                        this.ShaftLength = (double?)info.GetValue(nameof(this.ShaftLength), typeof(double?));
                         break;
                     case nameof(this.ShaftDiameter):
-                        this.ShaftDiameter = (double?)info.GetValue(nameof(this.ShaftDiameter), this.ShaftDiameter.GetType());
+                        this.ShaftDiameter = (double?)info.GetValue(nameof(this.ShaftDiameter), typeof(double?));
                         break;
                     case nameof(this.OutputType):
-                        this.OutputType = (GearboxOutputType?)info.GetValue(nameof(this.OutputType), this.OutputType.GetType());
+                        this.OutputType = (GearboxOutputType?)info.GetValue(nameof(this.OutputType), typeof(GearboxOutputType?));
                         break;
                     case nameof(this.MaxThermalInputSpeedTimeConstant):
-                        this.MaxThermalInputSpeedTimeConstant = (SZDouble?)info.GetValue(nameof(this.MaxThermalInputSpeedTimeConstant), this.MaxThermalInputSpeedTimeConstant.GetType());
+                        this.MaxThermalInputSpeedTimeConstant = (SZDouble?)info.GetValue(nameof(this.MaxThermalInputSpeedTimeConstant), typeof(SZDouble?));
                         break;
                     case nameof(this.OutputTorqueAdjusted):
                         this.OutputTorqueAdjusted = (double)info.GetValue(nameof(this.OutputTorqueAdjusted), this.OutputTorqueAdjusted.GetType());
@@ -177,13 +174,13 @@ namespace Shared.Motor.DomainModel.GearedMotor
                         this.OutputSpeedAdjusted = (double)info.GetValue(nameof(this.OutputSpeedAdjusted), this.OutputSpeedAdjusted.GetType());
                         break;
                     case nameof(this.ServiceFactorAdjusted):
-                        this.ServiceFactorAdjusted = (double?)info.GetValue(nameof(this.ServiceFactorAdjusted), this.ServiceFactorAdjusted.GetType());
+                        this.ServiceFactorAdjusted = (double?)info.GetValue(nameof(this.ServiceFactorAdjusted), typeof(double?));
                         break;
                     case nameof(this.MaxAltitude):
-                        this.MaxAltitude = (SZDouble?)info.GetValue(nameof(this.MaxAltitude), this.MaxAltitude.GetType());
+                        this.MaxAltitude = (SZDouble?)info.GetValue(nameof(this.MaxAltitude), typeof(SZDouble?));
                         break;
                     case nameof(this.MaxAmbientTemperature):
-                        this.MaxAmbientTemperature = (SZDouble?)info.GetValue(nameof(this.MaxAmbientTemperature), this.MaxAmbientTemperature.GetType());
+                        this.MaxAmbientTemperature = (SZDouble?)info.GetValue(nameof(this.MaxAmbientTemperature), typeof(SZDouble?));
                         break;
                 }
             }
@@ -586,7 +583,7 @@ namespace Shared.Motor.DomainModel.GearedMotor
 
         /// <summary>
         /// Writes each property under its own name. The deserializing constructor reads the same
-        /// names back, apart from TypeId, which it reads from a different entry.
+        /// names back.
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
@@ -597,37 +594,37 @@ namespace Shared.Motor.DomainModel.GearedMotor
                 throw new ArgumentNullException(nameof(info), "serialization info is null");
             }
 
-            // GetType() on a null string or SZDouble property, or on an empty nullable, throws
-            // here. So every such field must be set before serialization.
+            // GetType() on a null string property throws here. So every such field must be set
+            // before serialization.
             info.AddValue(nameof(this.Id), this.Id, this.Id.GetType());
             info.AddValue(nameof(this.GearboxOrderNumber), this.GearboxOrderNumber, this.GearboxOrderNumber.GetType());
-            // The enum is stored under the name TypeId, not under the name the deserializing
-            // constructor reads it from.
+            // The enum is stored under the name TypeId, the name the deserializing constructor
+            // reads it from.
             info.AddValue(nameof(this.TypeId), this.TypeId, this.TypeId.GetType());
             info.AddValue(nameof(this.Type), this.Type, this.Type.GetType());
             info.AddValue(nameof(this.ShortType), this.ShortType, this.ShortType.GetType());
             info.AddValue(nameof(this.Ratio), this.Ratio, this.Ratio.GetType());
             info.AddValue(nameof(this.OutputTorque), this.OutputTorque, this.OutputTorque.GetType());
-            info.AddValue(nameof(this.ServiceFactor), this.ServiceFactor, this.ServiceFactor.GetType());
+            info.AddValue(nameof(this.ServiceFactor), this.ServiceFactor, typeof(double?));
             info.AddValue(nameof(this.OutputSpeed), this.OutputSpeed, this.OutputSpeed.GetType());
             info.AddValue(nameof(this.MaxOutputSpeed), this.MaxOutputSpeed, this.MaxOutputSpeed.GetType());
             info.AddValue(nameof(this.RatedOutputTorque), this.RatedOutputTorque, this.RatedOutputTorque.GetType());
             info.AddValue(nameof(this.EmergencyOutputTorque), this.EmergencyOutputTorque, this.EmergencyOutputTorque.GetType());
-            info.AddValue(nameof(this.StallOutputTorque), this.StallOutputTorque, this.StallOutputTorque.GetType());
-            info.AddValue(nameof(this.MaxOutputTorque), this.MaxOutputTorque, this.MaxOutputTorque.GetType());
+            info.AddValue(nameof(this.StallOutputTorque), this.StallOutputTorque, typeof(double?));
+            info.AddValue(nameof(this.MaxOutputTorque), this.MaxOutputTorque, typeof(double?));
             info.AddValue(nameof(this.MaxDynamicOutputTorque), this.MaxDynamicOutputTorque, this.MaxDynamicOutputTorque.GetType());
-            info.AddValue(nameof(this.SizeIndex), this.SizeIndex, this.SizeIndex.GetType());
+            info.AddValue(nameof(this.SizeIndex), this.SizeIndex, typeof(SZDouble?));
             info.AddValue(nameof(this.MaxInputSpeed), this.MaxInputSpeed, this.MaxInputSpeed.GetType());
             info.AddValue(nameof(this.Stages), this.Stages, this.Stages.GetType());
-            info.AddValue(nameof(this.ShaftLength), this.ShaftLength, this.ShaftLength.GetType());
-            info.AddValue(nameof(this.ShaftDiameter), this.ShaftDiameter, this.ShaftDiameter.GetType());
-            info.AddValue(nameof(this.OutputType), this.OutputType, this.OutputType.GetType());
-            info.AddValue(nameof(this.MaxThermalInputSpeedTimeConstant), this.MaxThermalInputSpeedTimeConstant, this.MaxThermalInputSpeedTimeConstant.GetType());
+            info.AddValue(nameof(this.ShaftLength), this.ShaftLength, typeof(double?));
+            info.AddValue(nameof(this.ShaftDiameter), this.ShaftDiameter, typeof(double?));
+            info.AddValue(nameof(this.OutputType), this.OutputType, typeof(GearboxOutputType?));
+            info.AddValue(nameof(this.MaxThermalInputSpeedTimeConstant), this.MaxThermalInputSpeedTimeConstant, typeof(SZDouble?));
             info.AddValue(nameof(this.OutputSpeedAdjusted), this.OutputSpeedAdjusted, this.OutputSpeedAdjusted.GetType());
             info.AddValue(nameof(this.OutputTorqueAdjusted), this.OutputTorqueAdjusted, this.OutputTorqueAdjusted.GetType());
-            info.AddValue(nameof(this.ServiceFactorAdjusted), this.ServiceFactorAdjusted, this.ServiceFactorAdjusted.GetType());
-            info.AddValue(nameof(this.MaxAltitude), this.MaxAltitude, this.MaxAltitude.GetType());
-            info.AddValue(nameof(this.MaxAmbientTemperature), this.MaxAmbientTemperature, this.MaxAmbientTemperature.GetType());
+            info.AddValue(nameof(this.ServiceFactorAdjusted), this.ServiceFactorAdjusted, typeof(double?));
+            info.AddValue(nameof(this.MaxAltitude), this.MaxAltitude, typeof(SZDouble?));
+            info.AddValue(nameof(this.MaxAmbientTemperature), this.MaxAmbientTemperature, typeof(SZDouble?));
         }
     }
 }
