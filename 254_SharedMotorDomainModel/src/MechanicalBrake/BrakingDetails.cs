@@ -10,6 +10,7 @@ namespace Shared.Motor.DomainModel.MechanicalBrake
     /// Emergency-stop results for one movement, built either from explicit values or from a
     /// MechanicalBrakeCalculationResult. All members stay settable after construction.
     /// </summary>
+    [Serializable]
     public class BrakingDetails : ICloneable<BrakingDetails>, IEquatable<BrakingDetails>
     {
         public SZDouble RotorSpeedAtStartOfBrakeDelay { get; set; }

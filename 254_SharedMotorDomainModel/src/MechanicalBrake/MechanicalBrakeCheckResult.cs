@@ -12,7 +12,8 @@ namespace Shared.Motor.DomainModel.MechanicalBrake
     /// braking energy, the motor and load safety factors, and braking details. All values are set
     /// at construction and never change afterwards.
     /// </summary>
-    public class MechanicalBrakeCheckResult : ICloneable<MechanicalBrakeCheckResult>, IEquatable<MechanicalBrakeCheckResult>
+    [Serializable]
+    public class MechanicalBrakeCheckResult : ICloneable<MechanicalBrakeCheckResult>, IEquatable<MechanicalBrakeCheckResult>, System.Runtime.Serialization.ISerializable
     {
         public SZDouble GravitationalTorque { get; }
        
