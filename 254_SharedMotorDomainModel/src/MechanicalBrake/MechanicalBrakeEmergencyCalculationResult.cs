@@ -27,6 +27,7 @@ public class MechanicalBrakeEmergencyCalculationResult: ICloneable<MechanicalBra
         return new MechanicalBrakeEmergencyCalculationResult
         {
             SpeedDeratedBrakingTorque = this.SpeedDeratedBrakingTorque,
+            BrakingEnergy = this.BrakingEnergy,
             BrakingTorqueAtGearboxOutput = this.BrakingTorqueAtGearboxOutput,
             RpmAtBrakeSignal = this.RpmAtBrakeSignal,
             RpmWhenBrakingStarts = this.RpmWhenBrakingStarts,
