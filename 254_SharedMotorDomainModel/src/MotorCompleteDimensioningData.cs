@@ -182,8 +182,7 @@ namespace Shared.Motor.DomainModel
             {
                 return false;
             }
-            // Sequence comparison of the points, unlike the hash, which also adds the list's
-            // reference hash.
+            // Sequence comparison of the points, matching the enumerable hash of the points.
             if (!LoadEnvelopeCurve.SequenceEqualSafe(toCompare.LoadEnvelopeCurve))
             {
                 return false;
@@ -249,7 +248,7 @@ namespace Shared.Motor.DomainModel
             {
                 motorDataForDimensioningHashCode += FieldWeakeningFactor.Value.GetHashCode();
             }
-            // Enumerable hash of the points; part one separately adds the list's own GetHashCode.
+            // Enumerable hash of the points; part one adds the same enumerable hash again.
             motorDataForDimensioningHashCode += LoadEnvelopeCurve.GetEnumerableHashCode();
             if (LoadCharacteristics != null)
             {
@@ -297,11 +296,11 @@ namespace Shared.Motor.DomainModel
             {
                 motorDataForDimensioningHashCode += DimensioningStatus.GetHashCode();
             }
-            // List<T>.GetHashCode is reference-based, so two lists with equal points but different
-            // instances hash differently.
+            // Hash of the points, so two lists with equal points but different instances hash
+            // alike.
             if (LoadEnvelopeCurve != null)
             {
-                motorDataForDimensioningHashCode += LoadEnvelopeCurve.GetHashCode();
+                motorDataForDimensioningHashCode += LoadEnvelopeCurve.GetEnumerableHashCode();
             }
             // SumOfInternalInertia and MotorInertia are non-nullable and always contribute.
             motorDataForDimensioningHashCode += SumOfInternalInertia.GetHashCode();
