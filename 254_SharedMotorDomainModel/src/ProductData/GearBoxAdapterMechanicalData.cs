@@ -50,10 +50,9 @@ namespace Shared.Motor.DomainModel.ProductData
 
         public override int GetHashCode()
         {
-            // The field hashes are summed, so the order in which the fields are added does not
-            // change the result.
-            return this.Inertia.GetHashCode() + this.Eta.GetHashCode() + this.MaxInputSpeed.GetHashCode()
-                   + this.MaxEmergencyInputTorque.GetHashCode() + this.TorqueM1GbDependent.GetHashCode();
+            // Equals compares the fields with a tolerance, so no field value can feed the hash;
+            // all instances share one hash code so that equal instances always hash alike.
+            return 0;
         }
     }
 }

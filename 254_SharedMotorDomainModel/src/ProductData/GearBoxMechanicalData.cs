@@ -74,8 +74,9 @@ namespace Shared.Motor.DomainModel.ProductData
         public override int GetHashCode()
         {
             // Optional values contribute 0 when null via ?.; all contributions are summed, so
-            // field order does not matter.
-            return this.RatioNumerator.GetHashCode() + this.RatioDenominator.GetHashCode() + this.Ratio.GetHashCode() +
+            // field order does not matter. Ratio is a plain double compared with a tolerance, so it
+            // is left out.
+            return this.RatioNumerator.GetHashCode() + this.RatioDenominator.GetHashCode() +
                    this.Inertia.GetHashCode() + this.Eta.GetHashCode() + this.OutputTorqueEmergencyStop.GetHashCode() +
                    this.OutputTorqueContinuous.GetHashCode() + this.OutputTorqueMax.GetHashCode() +
                    this.InputSpeedMax.GetHashCode() + (this.ReferenceOutputSpeed?.GetHashCode() ?? 0) +
