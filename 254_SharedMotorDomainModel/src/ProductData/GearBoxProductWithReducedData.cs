@@ -63,8 +63,12 @@ namespace Shared.Motor.DomainModel.ProductData
                 return false;
             }
 
-            // Unlike the full record, this never checks for null: a null MatchingData on either
-            // side throws here.
+            // A null MatchingData is equal only to another null MatchingData.
+            if (MatchingData is null || other.MatchingData is null)
+            {
+                return MatchingData is null && other.MatchingData is null;
+            }
+
             if (MatchingData.Count != other.MatchingData.Count)
             {
                 return false;
