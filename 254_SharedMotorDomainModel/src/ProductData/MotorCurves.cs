@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Shared.Common.DomainModel;
 using Shared.Common.DomainModel.Commons;
 using Shared.Motor.DomainModel.Curves;
 using Shared.Motor.DomainModel.Enums;
@@ -168,7 +169,7 @@ public sealed class MotorCurves : EqualityComparerBase<MotorCurves>
         hash.Add(InterpolationContinuousAllowed);
         hash.Add(InterpolationDirectionContinuous);
         hash.Add(InterpolationDirectionMax);
-        hash.Add(MaxMotorCurves);
+        hash.Add(MaxMotorCurves.GetEnumerableHashCode());
         
         return hash.ToHashCode();
     }
