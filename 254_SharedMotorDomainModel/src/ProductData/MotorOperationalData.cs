@@ -72,7 +72,7 @@ namespace Shared.Motor.DomainModel.ProductData
         /// Parameters are positional and not in property order: operationalExtensionTexts comes
         /// before ident, and inverterMounting comes near the end. Callers must match this order.
         /// Many neighbours share a type, so a swap still compiles. No argument is validated, and
-        /// null strings, Brake and CurrentInterpolationData are stored as given.
+        /// null strings and a null CurrentInterpolationData are stored as given.
         /// </summary>
         public MotorOperationalData(int? freqConvSeriesId,
                                     Connection connection,
@@ -461,8 +461,7 @@ namespace Shared.Motor.DomainModel.ProductData
                 return false;
             }
 
-            // Uses whatever equality operator Brake defines. Without one, this is a reference
-            // comparison.
+            // Brake is an enum, so this compares its values.
             if (Brake != other.Brake)
             {
                 return false;
