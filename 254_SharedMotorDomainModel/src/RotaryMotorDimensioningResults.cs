@@ -365,8 +365,22 @@ namespace Shared.Motor.DomainModel
 
                         break;
 
-                    // AvailableThermalTorque and SumOfExternalInertia have no case here and are
-                    // never written by GetObjectData, so after a round trip they are always null.
+                    // AvailableThermalTorque and SumOfExternalInertia are read like the other
+                    // nullable doubles.
+                    case nameof(AvailableThermalTorque):
+                        AvailableThermalTorque = (double)info.GetValue(
+                            nameof(AvailableThermalTorque),
+                            typeof(double));
+
+                        break;
+
+                    case nameof(SumOfExternalInertia):
+                        SumOfExternalInertia = (double)info.GetValue(
+                            nameof(SumOfExternalInertia),
+                            typeof(double));
+
+                        break;
+
                     case nameof(MaxLoadTorque):
                         MaxLoadTorque = (double)info.GetValue(
                             nameof(MaxLoadTorque),
@@ -634,6 +648,22 @@ namespace Shared.Motor.DomainModel
                     nameof(this.AvailabeMaxPossibleTorque),
                     this.AvailabeMaxPossibleTorque,
                     this.AvailabeMaxPossibleTorque.GetType());
+            }
+
+            if (this.AvailableThermalTorque != null)
+            {
+                info.AddValue(
+                    nameof(this.AvailableThermalTorque),
+                    this.AvailableThermalTorque,
+                    this.AvailableThermalTorque.GetType());
+            }
+
+            if (this.SumOfExternalInertia != null)
+            {
+                info.AddValue(
+                    nameof(this.SumOfExternalInertia),
+                    this.SumOfExternalInertia,
+                    this.SumOfExternalInertia.GetType());
             }
 
             // HasValue is the same check as != null used above.
