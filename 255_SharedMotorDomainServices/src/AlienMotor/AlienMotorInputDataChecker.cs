@@ -45,15 +45,15 @@ namespace Shared.Motor.DomainServices.AlienMotor
 
         /// <summary>
         /// A null on either side passes, so a check only runs once both values are entered.
-        /// Equality fails: with rated 5.0 and max 5.0 the result is false, so the max must be
-        /// strictly greater than the value, not equal to it.
+        /// Equality passes: with rated 5.0 and max 5.0 the result is true, so the max may be
+        /// equal to the value or greater than it.
         /// </summary>
         private static bool IsMaxGreaterThanValue(double? value, double? max)
         {
             return
                 value == null ||
                 max == null ||
-                Double.IsGreater(max.Value, value.Value, 7);
+                Double.IsGreaterOrEqual(max.Value, value.Value, 7);
         }
 
         /// <summary>
@@ -453,13 +453,13 @@ namespace Shared.Motor.DomainServices.AlienMotor
                 // Line must contain ShortOption enclosed with '}'
                 if(eLine.Last() != '}')
                 {
-                    // E-lines not ending in '}' are collected, but the result is always reported
-                    // as valid, so they never make the order number fail.
+                    // E-lines not ending in '}' are collected, and any such line makes the
+                    // order number fail.
                     result.Add(eLine);
                 }
             }
 
-            return (true, result);
+            return (result.Count == 0, result);
         }
 
         private static (bool, List<string> invalidShortOptions) CheckShortOptions(List<string> shortOptions, bool shortOptionsExpected)
