@@ -270,10 +270,11 @@ namespace Shared.Motor.DomainServices.BrakeCalculations
 
             foreach (var result in calculationResults)
             {
-                var speedWhenBrakingStarts = Math.Abs(result.EmergencyCheckResults.RpmAtBrakeSignal);
-                // A zero rpm limit means the catalog gives no maximum speed, so the speed check is
-                // skipped.
-                if (result.RpmLimit > 0 && speedWhenBrakingStarts > result.RpmLimit)
+                var speedAtBrakeSignal = Math.Abs(result.EmergencyCheckResults.RpmAtBrakeSignal);
+                var speedWhenBrakingStarts = Math.Abs(result.EmergencyCheckResults.RpmWhenBrakingStarts);
+                // A zero rpm limit means the catalog gives no maximum speed, so the speed checks
+                // are skipped.
+                if (result.RpmLimit > 0 && (speedAtBrakeSignal > result.RpmLimit || speedWhenBrakingStarts > result.RpmLimit))
                 {
 
                     return result;
