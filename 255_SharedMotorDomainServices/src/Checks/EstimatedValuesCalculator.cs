@@ -142,13 +142,14 @@ public static class EstimatedValuesCalculator
         bool reductionInPause = motorProductData.BasicData.IsPauseReduced;
         var maxCurveAccessor = motorDataAdjusted.MotorCurvesAdjusted.MaxCurveAccessor;
 
-        if (EstimatedValuesCalculator.TryCalculateEstimatedValueForThermalUtilizationUnadjusted(maxContinuousTorqueDerated, effectiveTorqueOnMotorOutput, out double estimatedValueForThermalUtilizationUnadjusted))
+        bool unadjustedCalculated = EstimatedValuesCalculator.TryCalculateEstimatedValueForThermalUtilizationUnadjusted(maxContinuousTorqueDerated, effectiveTorqueOnMotorOutput, out double estimatedValueForThermalUtilizationUnadjusted);
+        if (unadjustedCalculated)
         {
             result.ThermalUtilizationUnadjusted = estimatedValueForThermalUtilizationUnadjusted;
         }
-        // The unadjusted value is passed on even when its calculation failed, in which case it is
-        // 0 and the adjusted check decides on the speeds alone.
-        if (EstimatedValuesCalculator.TryCalculateEstimatedValueForThermalUtilizationAdjusted(averageSpeedOnMotorOutput, ratedSpeed, estimatedValueForThermalUtilizationUnadjusted, reductionInPause, out double estimatedValueForThermalUtilizationAdjusted))
+        // The adjusted value is only calculated when the unadjusted calculation succeeded;
+        // otherwise thermal utilization is reported as not ok.
+        if (unadjustedCalculated && EstimatedValuesCalculator.TryCalculateEstimatedValueForThermalUtilizationAdjusted(averageSpeedOnMotorOutput, ratedSpeed, estimatedValueForThermalUtilizationUnadjusted, reductionInPause, out double estimatedValueForThermalUtilizationAdjusted))
         {
             result.ThermalUtilizationAdjusted = estimatedValueForThermalUtilizationAdjusted;
 
