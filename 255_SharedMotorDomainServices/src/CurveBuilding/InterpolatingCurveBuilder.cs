@@ -374,8 +374,8 @@ namespace Shared.Motor.DomainServices.CurveBuilding
                     }
                     else if (Double.IsGreater(absoluteX, ratedXAdapted))
                     {
-                        getYFromXResult = InterpolateOnePointY(1, curveValues_i, curveValues_k, refValY, fU, out var relativeYAtRatedX);
-                        if (getYFromXResult)
+                        var getRatedYResult = InterpolateOnePointY(1, curveValues_i, curveValues_k, refValY, fU, out var relativeYAtRatedX);
+                        if (getRatedYResult)
                         {
                             derivedCurve.AddPoint(ratedXAdapted, relativeYAtRatedX, lowerBoundX, upperBoundX, 1, 1);
                         }
@@ -383,8 +383,7 @@ namespace Shared.Motor.DomainServices.CurveBuilding
                     }
                 }
 
-                // This also skips the current sample when the inserted rated point could not be
-                // resolved, because getYFromXResult was overwritten.
+                // This skips the current sample when it cannot be resolved on both curves.
                 if (!getYFromXResult)
                 {
                     continue;
