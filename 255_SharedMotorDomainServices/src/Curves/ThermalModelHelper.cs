@@ -87,8 +87,8 @@ namespace Shared.Motor.DomainServices.Curves
                 ? motorProductDataWithThermalParam.MotorProductData.OperationalData.StallCurrent.Value.Value : 0;
             // Torque constant as stall torque divided by stall current. For example, 10 Nm / 4 A
             // gives 2.5 Nm/A.
-            double kt = motorProductDataWithThermalParam.MotorProductData.OperationalData.StallTorque.Value.Value
-                / motorProductDataWithThermalParam.MotorProductData.OperationalData.StallCurrent.Value.Value;
+            double kt = motorProductDataWithThermalParam.MotorProductData.OperationalData.StallCurrent != null
+                ? motorProductDataWithThermalParam.MotorProductData.OperationalData.StallTorque.Value.Value / stallCurrent : 0;
             double maxTorque = motorProductDataWithThermalParam.MotorProductData.OperationalData.MaxTorque != null
                 ? motorProductDataWithThermalParam.MotorProductData.OperationalData.MaxTorque.Value.Value : 0;
             double maxTorqueCurrent = maxTorque / motorProductDataWithThermalParam.MotorProductData.OperationalData.MaxCurrent.Value;
