@@ -164,9 +164,9 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
         internal static double CalculateP2(GearBoxWormEtaData wormEtaData, double totalGearboxRatio, double outputSpeed, double inputSpeed, double wormSpeed, double etaTotal)
         {
             double wormToothingValue2 = WormToothingFunction(wormSpeed, wormEtaData.FactorA2.Value.Value, wormEtaData.FactorB2.Value.Value, wormEtaData.FactorC2.Value.Value, "F2");
-            // Uses the F1 form with the third coefficient set even though the value is treated as
+            // Uses the F3 form with the third coefficient set; the value is treated as
             // a torque limit alongside the others.
-            double wormToothingValue1 = WormToothingFunction(wormSpeed, wormEtaData.FactorA3.Value.Value, wormEtaData.FactorB3.Value.Value, wormEtaData.FactorC3.Value.Value, "F1");
+            double wormToothingValue1 = WormToothingFunction(wormSpeed, wormEtaData.FactorA3.Value.Value, wormEtaData.FactorB3.Value.Value, wormEtaData.FactorC3.Value.Value, "F3");
             double wormToothingValue4 = WormToothingFunction(wormSpeed, wormEtaData.FactorA4.Value.Value, wormEtaData.FactorB4.Value.Value, wormEtaData.FactorC4.Value.Value, "F4");
             // Long-term torque scales with the cube root of 1450 over input speed; e.g. at 1450
             // rpm the factor is 1.
@@ -296,7 +296,7 @@ namespace Shared.Motor.DomainServices.GearBoxCalculations
                 _gearboxType,
                 _totalGearboxRatio,
                 _nominalEta,
-                _gearBoxWormEtaData.Clone(),
+                _gearBoxWormEtaData?.Clone(),
                 _suppressGearboxThermalLosses);
         }
     }
