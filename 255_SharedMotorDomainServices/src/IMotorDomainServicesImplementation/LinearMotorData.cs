@@ -406,9 +406,10 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
     {
         if (loads == null) { return new List<double>(); } // Can't do anything here without a load
 
-        // The secondary part is dereferenced inside the loops without a null check, so a load with
-        // points and an unknown secondary section throws here. Other callers check it first.
+        // Without a known secondary section no frequencies can be calculated, so an empty list is
+        // returned.
         var secondaryProductData = DbAdapter.GetSecondaryPartByOrderNumber(productData.BasicData.SecondarySection);
+        if (secondaryProductData == null) { return new List<double>(); }
         var outputFrequencies = new List<double>();
         // A load cycle with segments takes precedence. Load characteristics are only used when
         // there is no such cycle.
@@ -708,7 +709,7 @@ public class LinearMotorData : EqualityComparerBase<LinearMotorData>, IMotorData
                                                                             loadForDcLink.DistributedLoad.MaxValues.MaximumStaticWorkLoad,
                                                                             loadForDcLink.DistributedLoad.DeltaT,
                                                                             loadForDcLink.DistributedLoad.DistancePerRotation,
-                                                                            loadForDcLink.DistributedLoad.FrictionAtStandStill == 1,
+                                                                            loadForDcLink.DistributedLoad.FrictionAtStandStill != 0,
                                                                             new MechanicalModelData(ModelType.LinearModel)),
                                              _loads.ElectricalBrakingRamp,
                                              loadForDcLink.DistributedLoad.MaxValues.SumOfInertiaLoadSide,
