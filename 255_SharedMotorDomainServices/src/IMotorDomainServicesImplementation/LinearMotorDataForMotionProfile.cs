@@ -241,12 +241,12 @@ public class LinearMotorDataForMotionProfile : EqualityComparerBase<LinearMotorD
     private double? GetTerminalVoltage()
     {
         IReadOnlyList<ConverterSeriesInfo> relevantConverterSeriesInfos =
-            ConverterDataProvider.GetRelevantConverterSeriesInfos();
+            ConverterDataProvider?.GetRelevantConverterSeriesInfos();
         // Only the first relevant converter series is used; with an empty list the series id is
         // null and the voltage lookup receives null.
-        int? converterSeriesId = relevantConverterSeriesInfos.FirstOrDefault()?.SeriesId;
+        int? converterSeriesId = relevantConverterSeriesInfos?.FirstOrDefault()?.SeriesId;
         var converterVoltageInfo =
-            ConverterDataProvider.GetVoltagesForConverterSeriesId(converterSeriesId);
+            ConverterDataProvider?.GetVoltagesForConverterSeriesId(converterSeriesId);
 
         return converterVoltageInfo?.TerminalVoltage;
     }
