@@ -223,6 +223,10 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation
                 otherObject.MotorCurveDataProvider))
                 return false;
 
+            if (!EqualityComparer<IDeraterFactoryProvider>.Default.Equals(DeraterFactoryProvider,
+                otherObject.DeraterFactoryProvider))
+                return false;
+
             if (!EqualityComparer<IRatedPointProvider>.Default.Equals(RatedPointProvider,
                 otherObject.RatedPointProvider))
                 return false;
