@@ -338,6 +338,8 @@ namespace Shared.Motor.DomainServices.IMotorDomainServicesImplementation.RampUp
       if (OperatingConditionsData?.MotorPortfolioSelectionSettings?.GearboxPortfolio?.MotorTypeIsAdapterGearBoxMotor !=
         true)
         return null;
+      if (gearboxId == null)
+        return null;
 
       var result = DbAdapterForMotors.GetGearboxAdaptersMatchingToGearboxIDs(new List<string>() { gearboxId }, cancelToken);
       if (!result.TryGetValue(gearboxId, out var adaptersFound))
