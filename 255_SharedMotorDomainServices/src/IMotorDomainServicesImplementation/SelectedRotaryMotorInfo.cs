@@ -203,6 +203,13 @@ public class SelectedRotaryMotorInfo : SelectedCommonMotorInfo, ISelectedMotorIn
     /// <inheritdoc />
     public Connection GetMotorConnection()
     {
+        // Without a selected motor or a product data id, nothing is loaded and the id's connection,
+        // if any, is returned.
+        if (!IsMotorSelected() || MotorProductDataId == null)
+        {
+            return MotorProductDataId?.MotorConnection ?? default;
+        }
+
         LoadMotorProductData();
 
         // Without loaded product data or operational data, the connection stored in the id is the
@@ -252,7 +259,7 @@ public class SelectedRotaryMotorInfo : SelectedCommonMotorInfo, ISelectedMotorIn
     {
         // Loads at most once; a null result is not cached, so each later call queries the database
         // again.
-        if (_motorProductData == null)
+        if (_motorProductData == null && MotorProductDataId != null)
         {
             var motorVoltageInformation =
                 MotorVoltageDeterminator.GetRelevantMotorVoltageInformation(MotorProductDataId.MotorBaseTypeId,
