@@ -51,9 +51,9 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             electricalBrakingRamp = LoadAtStageCalculatorForElectricalBrakingRamp.CalculateBrakingRampWithTensionOnGearboxOutput(loadOnGearboxOutput.ElectricalBrakingRamp, link, loadOnGearboxOutput.TensionTorqueMotor);
          }
 
-         // Load characteristics pass through without tension, and the ratio argument is omitted,
-         // unlike the other stages, so the result does not carry the input's GearboxRatio forward.
-         return new AllLoadsAtStage(loadOnGearboxOutput.LoadCharacteristics, loadCycle, electricalBrakingRamp, null, loadOnGearboxOutput.LoadInertia, loadOnGearboxOutput.ExternalInertia, loadOnGearboxOutput.InternalInertia, loadOnGearboxOutput.TensionTorqueMotor)
+         // Load characteristics pass through without tension, and the input's GearboxRatio is
+         // carried forward as in the other stages.
+         return new AllLoadsAtStage(loadOnGearboxOutput.LoadCharacteristics, loadCycle, electricalBrakingRamp, null, loadOnGearboxOutput.LoadInertia, loadOnGearboxOutput.ExternalInertia, loadOnGearboxOutput.InternalInertia, loadOnGearboxOutput.GearboxRatio, loadOnGearboxOutput.TensionTorqueMotor)
          { TransmissionChain = loadOnGearboxOutput.TransmissionChain?.Clone() };
       }
 
