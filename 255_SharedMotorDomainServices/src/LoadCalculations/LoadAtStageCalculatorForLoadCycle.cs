@@ -101,6 +101,11 @@ namespace Shared.Motor.DomainServices.LoadCalculations
             ITransmissionLink transmissionLink,
             double tensionTorqueGearboxOutput)
         {
+            if (loadMaxValuesOnGearboxOutput.LoadPoints4MaxValues.Count == 0)
+            {
+                return loadMaxValuesOnGearboxOutput;
+            }
+
             LoadPoint4MaxValues previousPoint = null;
 
             List<LoadPoint4MaxValues> loadPointsWithTorqueOnGearboxOutput =
