@@ -21,7 +21,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
                 segments.Add(segment);
             }
 
-            // FrictionAtStandStill is read as a flag, where only the value 1 means true. Max
+            // FrictionAtStandStill is read as a flag, where any non-zero value means true. Max
             // values use the toothbelt variant only when the model type is Toothbelt, and a null
             // model counts as not toothbelt.
             return CreateLoadCycle4Dimensioning(
@@ -29,7 +29,7 @@ namespace Shared.Common.DomainServices.Commons.LoadCalculations
                 discretizedLoad.DeltaT,
                 discretizedLoad.MaxValues.MaximumStaticWorkLoad,
                 discretizedLoad.MaxValues.MinimumConstantWorkSpeed,
-                discretizedLoad.FrictionAtStandStill == 1,
+                discretizedLoad.FrictionAtStandStill != 0,
                 discretizedLoad.MaxValues.AdditionalInertiaMotorSide,
                 discretizedLoad.MaxValues.SumOfInertiaLoadSide,
                 discretizedLoad.DistancePerRotation,

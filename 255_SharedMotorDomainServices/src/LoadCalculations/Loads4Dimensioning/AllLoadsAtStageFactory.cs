@@ -41,8 +41,8 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning
             // SumOfSquares there already holds the root mean square of the load.
             var (linearLoadCycleSegments, sumOfSquares, averageSpeed) = CreateLinearLoadCycleSegments(discretizedLoad);
 
-            // Standstill friction counts only when FrictionAtStandStill is exactly 1, whereas the
-            // rotary path accepts any non-zero value.
+            // Standstill friction counts when FrictionAtStandStill is non-zero, as in the rotary
+            // path.
             var linearLoadCycleAtStage = new LinearLoadCycleAtStage(linearLoadCycleSegments,
                 linearLoadCycle4MaxValues,
                 sumOfSquares,
@@ -51,7 +51,7 @@ namespace Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning
                 discretizedLoad.MaxValues.MaximumStaticWorkLoad,
                 discretizedLoad.DeltaT,
                 discretizedLoad.TraversingDistance,
-                discretizedLoad.FrictionAtStandStill == 1,
+                discretizedLoad.FrictionAtStandStill != 0,
                 mechanicalModelData);
             // Without braking data no ramp is built and null is handed on to AllLoadsAtStage.
             var electricalBrakingRamp = electricalBrakingData != null ? 
