@@ -230,6 +230,7 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             {
                 return false;
             }
+            selectedOrAssumedFcSeriesId = selectedFcSeriesId ?? -1;
             // Determine dimensioning specs validity flag
             if (!CheckDimSpecs(input, out statusDimSpecs))
             {
