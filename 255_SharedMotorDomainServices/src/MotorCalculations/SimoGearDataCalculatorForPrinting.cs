@@ -74,13 +74,13 @@ namespace Shared.Motor.DomainServices.MotorCalculations
             return Math.Min(M2Continous, M0_StallTorque * (I_Numerator / I_Denominator));
         }
         /// <summary>
-        /// A zero denominator gives an infinite ratio, and a zero numerator divides by zero in the
-        /// first term.
+        /// A zero denominator gives an infinite ratio, and a zero numerator divides by zero in both
+        /// terms.
         /// </summary>
         public double CalculateMAxAvailableTorque(double NmaxSpeedGearbox, double MaxSpeed, double I_Numerator, double I_Denominator)
         {
             double gearboxRatio = I_Numerator / I_Denominator;
-            return Math.Min(NmaxSpeedGearbox / gearboxRatio, MaxSpeed * gearboxRatio);
+            return Math.Min(NmaxSpeedGearbox / gearboxRatio, MaxSpeed / gearboxRatio);
         }
         public double? CalculateAvailableStaticTorque()
         {
