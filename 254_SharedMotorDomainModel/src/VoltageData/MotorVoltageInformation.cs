@@ -29,7 +29,7 @@ namespace Shared.Motor.DomainModel.VoltageData
                 {
                     if (selectedFcSeriesInPortfolio.Any(x => x.SeriesId == this.FreqConvSeriesId))
                     {
-                        selectedMotorVoltageData = this.PossibleMotorVoltageData.FirstOrDefault(x => x.AssumedOrSelectedFreqConvSeriesInfo.SeriesId == this.FreqConvSeriesId);
+                        selectedMotorVoltageData = this.PossibleMotorVoltageData.FirstOrDefault(x => x.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId == this.FreqConvSeriesId);
                     }
                 }
             }
@@ -40,7 +40,7 @@ namespace Shared.Motor.DomainModel.VoltageData
                 // SeriesId is null.
                 if (selectedFcSeriesInPortfolio.Any(x => x.SeriesId == operationalDataFreqConvSeriesId))
                 {
-                    selectedMotorVoltageData = this.PossibleMotorVoltageData.FirstOrDefault(x => x.AssumedOrSelectedFreqConvSeriesInfo.SeriesId == operationalDataFreqConvSeriesId);
+                    selectedMotorVoltageData = this.PossibleMotorVoltageData.FirstOrDefault(x => x.AssumedOrSelectedFreqConvSeriesInfo?.SeriesId == operationalDataFreqConvSeriesId);
                 }
             }
 

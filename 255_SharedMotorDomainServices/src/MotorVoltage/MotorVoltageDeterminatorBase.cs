@@ -235,7 +235,7 @@ public abstract class MotorVoltageDeterminatorBase : EqualityComparerBase<MotorV
 		// If no converter series is selected, take the calculated one.
 		// 1) The searched VoltageData WITH selected fcSeriesId
 		return motorVoltageData.FirstOrDefault(x => x.AssumedOrSelectedFreqConvSeriesInfo
-			.SeriesId == freqConvSeriesId || freqConvSeriesId == -1)
+			?.SeriesId == freqConvSeriesId || freqConvSeriesId == -1)
 			 // 2) No search for a voltage data is performed, the first one is taken.
 			 ?? motorVoltageData.FirstOrDefault();
 	}
