@@ -172,13 +172,13 @@ public abstract class PowerCalculatorBase
         // presentable load distribution mode
         var baseLoadPoint =
             loadCharacteristics.RelevantBaseloadCurvePoints?
-                .Union(loadCharacteristics.AdditionalBaseloadPoints)
+                .Union(loadCharacteristics.AdditionalBaseloadPoints ?? Enumerable.Empty<CurvePoint2D>())
                 .OrderBy(p => p.X * p.Y)
                 .LastOrDefault();
 
         var overLoadPoint =
             loadCharacteristics.RelevantOverloadCurvePoints?
-                .Union(loadCharacteristics.AdditionalOverloadPoints)
+                .Union(loadCharacteristics.AdditionalOverloadPoints ?? Enumerable.Empty<CurvePoint2D>())
                 .OrderBy(p => p.X * p.Y)
                 .LastOrDefault();
 
@@ -205,8 +205,7 @@ public abstract class PowerCalculatorBase
 
     private static double GetContinuousMechanicalPower(IEnumerable<double> mechanicalPowers)
     {
-        // Throws on an empty sequence. Callers with no segments reach this only through the list
-        // of 2048 points or an empty load-cycle list.
+        // Throws on an empty sequence, so the caller gives 0 for an empty list instead.
         return mechanicalPowers.Average(x => Math.Abs(x));
     }
 
@@ -331,9 +330,9 @@ public abstract class PowerCalculatorBase
         }
         else
         {
-            // With no load segments but with load points for max values, this averages an empty
-            // list and throws.
-            continuousMechanicalPower = GetContinuousMechanicalPower(mechanicalPowers);
+            // With no load segments but with load points for max values, there are no mechanical
+            // powers and the continuous power is 0.
+            continuousMechanicalPower = mechanicalPowers.Any() ? GetContinuousMechanicalPower(mechanicalPowers) : 0.0;
         }
 
         return new PowerDataOnMotor(
@@ -355,7 +354,7 @@ public abstract class PowerCalculatorBase
 
         // The segment index is also used to pick the matching entry of currentCourse, so both
         // lists must stay in the same order.
-        for (var i = 0; i < loadsOnMotor.LoadCycleAtStage.LoadSegments.Count; i++)
+        for (var i = 0; i < (loadsOnMotor.LoadCycleAtStage.LoadSegments?.Count ?? 0); i++)
         {
             var segment = loadsOnMotor.LoadCycleAtStage.LoadSegments[i];
 
@@ -416,7 +415,7 @@ public abstract class PowerCalculatorBase
         double maxRegenerativeCurrent)
     {
         var powerOnMotorLoadPoints = new List<double>();
-        for (var i = 0; i < loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.LoadPoints4MaxValues.Count; i++)
+        for (var i = 0; i < (loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues?.LoadPoints4MaxValues?.Count ?? 0); i++)
         {
             var loadPoint = loadsOnMotor.LoadCycleAtStage.LoadCycle4MaxValues.LoadPoints4MaxValues[i];
 
