@@ -120,6 +120,10 @@ namespace Shared.Motor.DomainServices.RampUp
                     lastPointX = currentX;
                 }
 
+                if (curveStep <= 0)
+                {
+                    break;
+                }
                 currentX += curveStep;
             }
 
