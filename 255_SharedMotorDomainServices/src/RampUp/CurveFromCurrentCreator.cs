@@ -123,10 +123,11 @@ namespace Shared.Motor.DomainServices.RampUp
                 }
             }
             
-            // After the iteration cap this returns the last current value, not a torque.
+            // After the iteration cap this returns the lower torque bound, so the current stays on
+            // the low side.
             if (inOutCurrent.HasValue)
             {
-                result = inOutCurrent.Value;
+                result = lowerY;
                 return true;
             }
 
