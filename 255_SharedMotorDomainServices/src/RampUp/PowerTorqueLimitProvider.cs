@@ -70,6 +70,11 @@ namespace Shared.Motor.DomainServices.RampUp
                     curve.AddPoint(currentX, torque.Value);
                 }
 
+                if (curveStep <= 0.0)
+                {
+                    break;
+                }
+
                 currentX += curveStep;
             }
 
