@@ -77,7 +77,7 @@ internal class RampUpProfileCalculator
         RampUpOrDownSingleCurveSet curveSet = new(new Curve2D(), new Curve2D(), new Curve2D(),
             new Curve2D(), new Curve2D(), new Curve2D(), new Curve2D());
 
-        // A max speed of 0 makes the step 0 and the loop below never advances; a negative max
+        // A max speed of 0 makes the step 0 and the loop below runs only once; a negative max
         // speed skips the loop entirely.
         double speedDiff = maxRampUpSpeed / SpeedResolution;
         var rampUpTimeCumulated = 0.0;
@@ -109,6 +109,10 @@ internal class RampUpProfileCalculator
 
             lastSpeed = currentSpeed;
             currentSpeed += speedDiff;
+            if (Compare.Double.IsEqual(speedDiff, 0))
+            {
+                break;
+            }
         }
 
         // Adds a final, shorter step so the curves always end exactly at maxRampUpSpeed; its step
@@ -191,6 +195,10 @@ internal class RampUpProfileCalculator
                 maxAvailableRampDownTorque.Value, counterTorque, gearboxPointsSet);
             lastSpeed = currentSpeed;
             currentSpeed -= speedDiff;
+            if (Compare.Double.IsEqual(speedDiff, 0))
+            {
+                break;
+            }
         }
 
 
@@ -283,10 +291,11 @@ internal class RampUpProfileCalculator
         curveSet.AccelerationTorqueCurve?.AddPoint(new CurvePoint2D(lastSpeed, decelTorque));
         curveSet.AccelerationTorqueCurve?.AddPoint(new CurvePoint2D(currentSpeed, decelTorque));
 
-        if (hasGearbox)
+        if (hasGearbox && curveSet.TimeCurveGearbox?.GetPointCount() >= 2)
         {
             // hasGearbox is false on the first, zero time step, so from the second step on the
-            // gearbox time curve already holds the current and previous points.
+            // gearbox time curve holds the current and previous points, unless a step gave no
+            // gearbox output.
             var oldPointsGearbox = curveSet.TimeCurveGearbox!.GetPoints();
             var lastSpeedGearbox = oldPointsGearbox[oldPointsGearbox.Count - 2].X;
 
@@ -362,7 +371,7 @@ internal class RampUpProfileCalculator
         {
             // The previous gearbox speed is read from the second to last entry, which exists once
             // the first zero time step has passed.
-            if (pointsSet.TimePointsGearbox?.Count >= 1)
+            if (pointsSet.TimePointsGearbox?.Count >= 2)
             {
                 var oldPointsGearbox = pointsSet.TimePointsGearbox;
                 var lastSpeedGearbox = oldPointsGearbox[oldPointsGearbox.Count - 2].X;
