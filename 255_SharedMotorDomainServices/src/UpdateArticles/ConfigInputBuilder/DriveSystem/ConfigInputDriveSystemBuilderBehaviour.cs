@@ -283,9 +283,9 @@ public class ConfigInputDriveSystemBuilderBehaviour :
         hash += ConverterDataProvider?.GetHashCode() ?? 0;
         hash += ConverterOrderNumbers?.GetHashCode() ?? 0;
         hash += MotorProductDataId?.GetHashCode() ?? 0;
-        hash += PortfolioSettings?.Aggregate(hash, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+        hash += PortfolioSettings?.Aggregate(hash, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
         hash += DimensioningSpecifications?.GetHashCode() ?? 0;
-        hash += DimSpecs?.Aggregate(hash, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+        hash += DimSpecs?.Aggregate(hash, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
         hash += ControllerInput?.Aggregate(hash, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
         return hash;
     }
