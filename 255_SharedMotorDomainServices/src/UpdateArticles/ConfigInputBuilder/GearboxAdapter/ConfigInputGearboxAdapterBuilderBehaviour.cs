@@ -66,6 +66,7 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxA
 
             // Sequence comparison means controller inputs must match in the same order.
             if (!ConfigInputFromController.SequenceEqualSafe(toCompare.ConfigInputFromController)) return false;
+            if (!EqualityComparer<IDBAdapterForMotors>.Default.Equals(DbAdapterForMotors, toCompare.DbAdapterForMotors)) return false;
             if (!EqualityComparer<IMotorVoltageDeterminator>.Default.Equals(MotorVoltageDeterminator, toCompare.MotorVoltageDeterminator)) return false;
             if (!EqualityComparer<IConverterDataProvider>.Default.Equals(ConverterDataProvider, toCompare.ConverterDataProvider)) return false;
             if (IgnoreSelectedFcIfMotorNotAvailableFor != toCompare.IgnoreSelectedFcIfMotorNotAvailableFor) return false;
@@ -102,12 +103,12 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxA
                 hashCode += MotorVoltageDeterminator?.GetHashCode() ?? 0;
                 hashCode += ConverterDataProvider?.GetHashCode() ?? 0;
                 hashCode += IgnoreSelectedFcIfMotorNotAvailableFor.GetHashCode();
-                // The fold is seeded with the running hash, so dictionary entries contribute in
-                // enumeration order.
+                // The fold is seeded with the running hash, and dictionary entries are combined by
+                // XOR, so their enumeration order does not matter, as in Equals.
                 hashCode += PortfolioSettings?.Aggregate(hashCode,
-                    (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+                    (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
                 hashCode += DimSpecs?.Aggregate(hashCode,
-                    (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+                    (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
                 hashCode += (GearboxOrderNumbers)?.GetHashCode() ?? 0;
                 hashCode += (MotorProductDataId)?.GetHashCode() ?? 0;
                 hashCode += MotorBaseTypeOrderNumber?.GetHashCode() ?? 0;
@@ -241,7 +242,7 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxA
                 // and the flag allows ignoring the selected converter, the lookup is repeated with
                 // voltage information derived from the supply voltage. A missing series id is
                 // passed as 0.
-                if (!MotorProductData.IsOperationalDataAvailable && IgnoreSelectedFcIfMotorNotAvailableFor)
+                if (MotorProductData?.IsOperationalDataAvailable == false && IgnoreSelectedFcIfMotorNotAvailableFor)
                 {
                     motorVoltageInformation =
                         MotorVoltageDeterminator.GetMotorVoltageInformationFromSupplyVoltage(
@@ -265,7 +266,7 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.GearboxA
                     DimensioningSpecifications,
                     MotorPortfolioSelectionSettings.MotorSolution);
 
-                if (!MotorProductData.IsOperationalDataAvailable && IgnoreSelectedFcIfMotorNotAvailableFor)
+                if (MotorProductData?.IsOperationalDataAvailable == false && IgnoreSelectedFcIfMotorNotAvailableFor)
                 {
                     motorVoltageInformation =
                         MotorVoltageDeterminator.GetMotorVoltageInformationFromSupplyVoltage(

@@ -123,7 +123,7 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
             // allows dropping the converter choice. Voltage information is then taken from the
             // supply voltage for the motor's own series (0 when the first result has no series),
             // and the motor is read again with it.
-            if (!MotorProductData.IsOperationalDataAvailable && IgnoreSelectedFcIfMotorNotAvailableFor)
+            if (MotorProductData?.IsOperationalDataAvailable == false && IgnoreSelectedFcIfMotorNotAvailableFor)
             {
                 motorVoltageInformation = MotorVoltageDeterminator.GetMotorVoltageInformationFromSupplyVoltage(MotorProductData?.BasicData?.SeriesId ?? 0, ConverterDataProvider);
                 MotorProductData = DbAdapterForMotors.GetMotorByConditions(MotorProductDataId.MotorBaseTypeId, motorVoltageInformation, DimensioningSpecifications, MotorSolution, CancellationToken.None);
@@ -286,6 +286,11 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
                 return false;
             }
 
+            if (!EqualityComparer<IDBAdapterForMotors>.Default.Equals(DbAdapterForMotors, otherConfigInputGearedMotorBuilderBehaviour.DbAdapterForMotors))
+            {
+                return false;
+            }
+
             if (!EqualityComparer<IMotorVoltageDeterminator>.Default.Equals(MotorVoltageDeterminator, otherConfigInputGearedMotorBuilderBehaviour.MotorVoltageDeterminator))
             {
                 return false;
@@ -370,9 +375,9 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
         }
 
         /// <summary>
-        /// The field hashes are summed. Each dictionary and the controller list are folded with
-        /// HashCode.Combine, seeded with the running total, so their element order affects the
-        /// result.
+        /// The field hashes are summed. Each dictionary and the controller list are folded, seeded
+        /// with the running total. Dictionary entries are combined by XOR, so their order does not
+        /// affect the result, as in Equals; the controller list's order does.
         /// </summary>
         public override int GetHashCode()
         {
@@ -382,8 +387,8 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
             hashCode += ConverterDataProvider?.GetHashCode() ?? 0;
             hashCode += ConverterSeriesIdToBeSelected?.GetHashCode() ?? 0; 
             hashCode += IgnoreSelectedFcIfMotorNotAvailableFor.GetHashCode();
-            hashCode += PortfolioSettings?.Aggregate(hashCode, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
-            hashCode += DimSpecs?.Aggregate(hashCode, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+            hashCode += PortfolioSettings?.Aggregate(hashCode, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
+            hashCode += DimSpecs?.Aggregate(hashCode, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
             hashCode += OrderNumbers?.GetHashCode() ?? 0;
             hashCode += MotorProductDataId?.GetHashCode() ?? 0;
             hashCode += DimensioningSpecifications?.GetHashCode() ?? 0;
