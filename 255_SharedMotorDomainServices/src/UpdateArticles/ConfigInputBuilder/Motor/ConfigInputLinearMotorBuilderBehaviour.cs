@@ -402,6 +402,11 @@ using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
                 return false;
             }
 
+            if (!EqualityComparer<IDBAdapterForLinearMotors>.Default.Equals(this.DbAdapterForLinearMotors, other.DbAdapterForLinearMotors))
+            {
+                return false;
+            }
+
             if (!EqualityComparer<IMotorVoltageDeterminator>.Default.Equals(this.MotorVoltageDeterminator, other.MotorVoltageDeterminator))
             {
                 return false;
@@ -469,10 +474,9 @@ using Siemens.Sizer.ConfigurationEngineInterface.Implementation;
             hashCode += this.MotorVoltageDeterminator?.GetHashCode() ?? 0;
             hashCode += this.ConverterDataProvider?.GetHashCode() ?? 0;
             hashCode += this.ConverterSeriesIdToBeSelected?.GetHashCode() ?? 0;
-            // The aggregate is seeded with the running hash and combines entries in enumeration
-            // order. The result therefore depends on the order in which the dictionary yields its
-            // entries.
-            hashCode += this.PortfolioSettings?.Aggregate(hashCode, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+            // The aggregate is seeded with the running hash and combines entries by XOR, so the
+            // order in which the dictionary yields its entries does not matter, as in Equals.
+            hashCode += this.PortfolioSettings?.Aggregate(hashCode, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
             hashCode += this.OrderNumbers?.GetHashCode() ?? 0;
             hashCode += this.LinearMotorProductDataId?.GetHashCode() ?? 0;
             hashCode += this.LinearMotorDimSpecs?.GetHashCode() ?? 0;

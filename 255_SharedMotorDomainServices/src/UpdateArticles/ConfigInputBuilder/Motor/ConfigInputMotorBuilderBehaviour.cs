@@ -352,6 +352,11 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
             }
 
             // 2. Default Equality comparison
+            if (!EqualityComparer<IDBAdapterForMotors>.Default.Equals(DbAdapterForMotors, other.DbAdapterForMotors))
+            {
+                return false;
+            }
+
             if (!EqualityComparer<IMotorVoltageDeterminator>.Default.Equals(MotorVoltageDeterminator, other.MotorVoltageDeterminator))
             {
                 return false;
@@ -440,10 +445,11 @@ namespace Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder.Motor
             hash += ConverterSeriesIdToBeSelected?.GetHashCode() ?? 0;
             hash += IgnoreSelectedFcIfMotorNotAvailableFor.GetHashCode();
 
-            // Collections are folded with HashCode.Combine seeded by the running hash, so their
-            // enumeration order affects the result.
-            hash += this.PortfolioSettings?.Aggregate(hash, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
-            hash += this.DimSpecs?.Aggregate(hash, (prev, cur) => HashCode.Combine(prev, cur)) ?? 0;
+            // Collections are folded seeded by the running hash. Dictionary entries are combined by
+            // XOR, so their enumeration order does not affect the result, as in Equals; the
+            // controller inputs are combined in order.
+            hash += this.PortfolioSettings?.Aggregate(hash, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
+            hash += this.DimSpecs?.Aggregate(hash, (prev, cur) => prev ^ HashCode.Combine(cur.Key, cur.Value)) ?? 0;
             hash += this.OrderNumbers?.GetHashCode() ?? 0;
             hash += this.MotorProductDataId?.GetHashCode() ?? 0;
             hash += this.DimensioningSpecifications?.GetHashCode() ?? 0;
