@@ -124,7 +124,7 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
                     motorArticles.NewPrimaryOrderNumber,
                     motorArticles.OldSecondaryOrderNumber, motorArticles.NewSecondaryOrderNumber,
                     Configuration!.ConfigConsequence, oldConverterPrimaryOrderNumber, newConverterPrimaryOrderNumber!,
-                    oldConverterSecondaryOrderNumbers, newConverterSecondaryOrderNumberList!, ConverterConfiguration!.ConfigConsequence)), new List<string>());
+                    oldConverterSecondaryOrderNumbers, newConverterSecondaryOrderNumberList!, ConverterConfiguration?.ConfigConsequence)), new List<string>());
         }
 
         // Not wall mounted: converter primary numbers and converter consequences are left empty.
@@ -157,8 +157,14 @@ public class UpdateableDriveSystemArticle : UpdateableArticle
     {
         var primaryOrderNumberType = ArticleType.PrimaryProduct;
         var secondaryOrderNumberType = ArticleType.AdditionalProduct;
-        // Requires ConverterConfiguration to have been started by CallKeepConfiguration.
-        var newConverterOrderNumbers = ConverterConfiguration!.OrderNumbers;
+        // Without a ConverterConfiguration started by CallKeepConfiguration the converter is not
+        // configured again, so its old order numbers stay the new ones.
+        if (ConverterConfiguration == null)
+        {
+            return OldConverterOrderNumber();
+        }
+
+        var newConverterOrderNumbers = ConverterConfiguration.OrderNumbers;
         var newConverterPrimaryOrderNumbers =
             new ArticleWithQuantity(newConverterOrderNumbers.PrimaryOrderNumber, primaryOrderNumberType, 1);
 
