@@ -232,7 +232,8 @@ namespace Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning
         {
             // Shallow copy. The interface-typed members are passed by reference, so the clone
             // shares them with this instance. The nine-argument constructor is used because it is
-            // the only one that takes every stored value.
+            // the only one that takes every constructor value; TransmissionChain is set by the
+            // initializer.
             return new AllLoadsAtStage(
                 this.LoadCharacteristics,
                 this.LoadCycleAtStage,
@@ -242,7 +243,10 @@ namespace Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning
                 this.ExternalInertia,
                 this.InternalInertia,
                 this.GearboxRatio,
-                this.TensionTorqueMotor);
+                this.TensionTorqueMotor)
+            {
+                TransmissionChain = this.TransmissionChain,
+            };
         }
 
         /// <inheritdoc/>
@@ -273,6 +277,16 @@ namespace Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning
             }
 
             if (!EqualityComparer<IElectricalBrakingRamp?>.Default.Equals(this.ElectricalBrakingRamp, other.ElectricalBrakingRamp))
+            {
+                return false;
+            }
+
+            if (!EqualityComparer<ILoadCycleAtStage?>.Default.Equals(this.LoadCycleForThermalCalculations, other.LoadCycleForThermalCalculations))
+            {
+                return false;
+            }
+
+            if (!EqualityComparer<ITransmissionChain?>.Default.Equals(this.TransmissionChain, other.TransmissionChain))
             {
                 return false;
             }
