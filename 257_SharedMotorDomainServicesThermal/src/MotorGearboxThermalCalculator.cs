@@ -385,6 +385,11 @@ namespace Shared.Motor.DomainServices.ThermalModel
 
             var torquePoints = s1CurveCalc.CalculateS1Curve(speedPoints);
 
+            if (torquePoints.Count < 2)
+            {
+                throw new InvalidOperationException("The continuous-duty calculation stopped before the requested speed point.");
+            }
+
             // The middle entry corresponds to the requested index.
             return torquePoints[1];
         }
