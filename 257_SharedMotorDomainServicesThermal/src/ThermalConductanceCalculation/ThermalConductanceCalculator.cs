@@ -86,11 +86,11 @@ namespace Shared.Motor.DomainServices.ThermalModel.ThermalConductanceCalculation
         public static double CalculateTransitionCoefficient(double emissionCoeffMotor, double housingTemp,
             double ambientTemp, double corrAlphaK)
         {
-            // With equal temperatures the radiation term would divide by zero. A small positive
-            // value is returned instead, so conductance never reaches zero.
+            // With equal temperatures the radiation term would divide by zero. Its limit value
+            // is returned instead, and convection is zero there.
             if (CompareDouble.IsEqual(housingTemp, ambientTemp))
             {
-                return 1e-6;
+                return emissionCoeffMotor * RhoConstant * 4.0 * Math.Pow(TransformTempCelsiusToKelvin(ambientTemp), 3.0);
             }
 
             // Clamping caps the coefficient at its value for 200 degrees Celsius.
