@@ -99,7 +99,7 @@ namespace Desktop.Motor.PlugIn.Types.GraphChangeHandlers
                 var defaultGearLubricants = _dimSpecDataProvider.GetDefaultGearLubricants(graphChange.GearBoxSeries);
                 // GearBoxSeries is passed here rather than MotorSeries, because lubricants depend
                 // on the gearbox range.
-                SetReGearLubricantsInTransaction(motorPersistence, motor, defaultGearLubricants.FirstOrDefault(), gearLubricant);
+                SetReGearLubricantsInTransaction(motorPersistence, motor, defaultGearLubricants.Select(x => (GearLubricant?)x).FirstOrDefault(), gearLubricant);
             }
         }
 

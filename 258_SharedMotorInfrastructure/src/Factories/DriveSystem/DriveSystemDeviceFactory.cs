@@ -240,7 +240,7 @@ namespace Shared.Motor.Infrastructure.Factories.DriveSystem
                     IReadOnlyList<int> pospSeries = MotorDeviceFactoryHelper.GetSelectedGearboxSeries(axis, PortfolioPersistence);
                     // The first default lubricant for the selected gearbox series is used; a null
                     // or empty result leaves the required lubricant unset.
-                    GearLubricant? defaultGearLubricant = DimSpecDataProvider.GetDefaultGearLubricants(pospSeries)?.FirstOrDefault();
+                    GearLubricant? defaultGearLubricant = DimSpecDataProvider.GetDefaultGearLubricants(pospSeries)?.Select(x => (GearLubricant?)x).FirstOrDefault();
                     if (defaultGearLubricant.HasValue)
                     {
                         MotorPersistence.SetRequiredGearLubricant(motor, MotorEnumPersistenceMapper.ToPersisted(defaultGearLubricant.Value));
