@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace Shared.Plugin.Mediator
 {
@@ -27,11 +29,26 @@ namespace Shared.Plugin.Mediator
 
             foreach (var handler in handlerArray)
             {
-                // Handlers that do not implement the interface for TGraphChange are skipped
-                // without error.
+                // Handlers that implement the interface neither for TGraphChange nor for the
+                // runtime type are skipped without error.
                 if (handler is IGraphChangeHandler<TGraphChange> typed)
                 {
                     typed.Handle(graphChange);
+                }
+                else
+                {
+                    var handlerInterface = typeof(IGraphChangeHandler<>).MakeGenericType(graphChangeType);
+                    if (handlerInterface.IsInstanceOfType(handler))
+                    {
+                        try
+                        {
+                            handlerInterface.GetMethod("Handle", new[] { graphChangeType }).Invoke(handler, new object[] { graphChange });
+                        }
+                        catch (TargetInvocationException ex) when (ex.InnerException != null)
+                        {
+                            ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                        }
+                    }
                 }
             }
         }
