@@ -182,10 +182,9 @@ public struct SZDouble : IComparable<SZDouble>, IComparable<double>, IEquatable<
 	public override string ToString() => ToString(info: null);
 
 	#region Implements IEquatable
-	public override int GetHashCode() => HashCode.Combine(
-		Value,
-		SigDigits
-		);
+	// Equality is tolerance-based at the smaller SigDigits, so no value-derived hash can stay
+	// consistent with it.
+	public override int GetHashCode() => 0;
 
 	public override bool Equals(object obj) 
 	{
