@@ -58,11 +58,11 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.Core
         /// </summary>
         private IEnumerable<Tuple<string, int>> ExecuteArticleActions(IGraph model)
         {
-            _model.ObjectChanged += ForbidChanges;
+            model.ObjectChanged += ForbidChanges;
 
-            var articles = _articleActions.SelectMany(action => action.GetArticles(model));
+            var articles = _articleActions.SelectMany(action => action.GetArticles(model)).ToList();
 
-            _model.ObjectChanged -= ForbidChanges;
+            model.ObjectChanged -= ForbidChanges;
 
             return articles;
         }
