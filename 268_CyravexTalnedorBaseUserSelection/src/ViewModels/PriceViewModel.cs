@@ -116,8 +116,10 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
 
             if (!conditions.PriceFound)
             {
-                // The not-found text is non-empty, so PriceAvailable becomes true here while Price
-                // and Currency keep their earlier values.
+                // The not-found text is non-empty, so PriceAvailable becomes true here, and Price
+                // and Currency are cleared so no earlier values remain.
+                Price = 0;
+                Currency = null;
                 TotalPrice = _core.TextAppComponent.GetText("Order.MasterView.PriceNotFound");
                 return;
             }
