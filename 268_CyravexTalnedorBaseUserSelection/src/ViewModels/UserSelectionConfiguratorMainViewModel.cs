@@ -253,8 +253,11 @@ namespace Cyravex.Talnedor.Base.UserSelection.Engine.ViewModels
         {
             base.Reset();
 
-            // Closes only the topmost popup; any popups below it stay on the stack.
-            ClosePopup();
+            // Closes every open popup, from the topmost down.
+            while (PopupAreaStack.Count > 0)
+            {
+                ClosePopup();
+            }
 
             // Passing null unsubscribes from and resets the old core without attaching a new one.
             ResetCore(null);
