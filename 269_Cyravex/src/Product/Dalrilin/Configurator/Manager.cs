@@ -1556,6 +1556,7 @@ public class Manager :
         slotFact.Name = name;
         _baseLibrary.Add(slotFact);
 
+        _accessoryProcessor.RemoveDependentFacts<SelectedSlotFact>();
         ForwardChain(_accessoryProcessor);
         RaiseChanged();
     }
