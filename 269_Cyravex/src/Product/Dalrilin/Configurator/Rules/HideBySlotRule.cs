@@ -72,7 +72,8 @@ namespace Cyravex.Product.Dalrilin.Configurator.Rules
                     // slot A with composite B leaves B unusable for later accessories.
                     usedSlots[existingSlot] = true;
 
-                    var compositeSlots = Data.GetCompositeSlots(existingSlot).ToList();
+                    var compositeSlots = Data.GetCompositeSlots(existingSlot)
+                        .Where(c => !(usedSlots.TryGetValue(c, out var used) && used)).ToList();
                     foreach (var composite in compositeSlots)
                     {
                         usedSlots[composite] = true;
