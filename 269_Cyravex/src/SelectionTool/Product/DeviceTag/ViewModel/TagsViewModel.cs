@@ -81,12 +81,12 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
 
             if (moveDirection == MoveDirection.Up)
             {
-                // Walking top to bottom lets a selected row at index 0 stay put while the rows
-                // below it each step up one place, so a selected block keeps its order.
+                // Walking top to bottom lets a selected row at index 0 stay put, and a selected row
+                // never swaps with a selected neighbour, so a selected block keeps its order.
                 for (var i = 0; i < ItemsList.Count; i++)
                 {
                     var item = ItemsList[i];
-                    if (itemsToMoveList.Any(t => t.Guid == item.Tag.Guid) && i > 0)
+                    if (itemsToMoveList.Any(t => t.Guid == item.Tag.Guid) && i > 0 && itemsToMoveList.All(t => t.Guid != ItemsList[i - 1].Tag.Guid))
                         SwapItems(i, i - 1);
                 }
             }
@@ -97,7 +97,7 @@ namespace Cyravex.SelectionTool.Product.DeviceTag.ViewModel
                 for (var i = ItemsList.Count - 1; i >= 0; i--)
                 {
                     var item = ItemsList[i];
-                    if (itemsToMoveList.Any(t => t.Guid == item.Tag.Guid) && i < ItemsList.Count - 1)
+                    if (itemsToMoveList.Any(t => t.Guid == item.Tag.Guid) && i < ItemsList.Count - 1 && itemsToMoveList.All(t => t.Guid != ItemsList[i + 1].Tag.Guid))
                         SwapItems(i, i + 1);
                 }
             }
