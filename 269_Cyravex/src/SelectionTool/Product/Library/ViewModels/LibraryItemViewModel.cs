@@ -91,8 +91,9 @@ namespace Cyravex.SelectionTool.Product.Library.ViewModels
 
                     Name = Item.Name;
 
-                    // Raises a change for SortName because Name changes made during editing skip
-                    // RefreshSortName.
+                    // Refreshes SortName and raises a change for it because Name changes made during
+                    // editing skip RefreshSortName.
+                    RefreshSortName();
                     RaisePropertyChanged(() => SortName);
                 }
 
