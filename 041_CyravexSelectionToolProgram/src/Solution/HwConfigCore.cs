@@ -620,10 +620,10 @@ namespace Cyravex.SelectionTool.Program.Solution
 
             if (device == null && network == null && selectionState != null)
             {
-                // Falls back to the parent device of the first selected object. First() throws if
-                // the selection is empty.
+                // Falls back to the parent device of the first selected object; an empty selection
+                // gives none.
                 device = selectionState.SelectedObjects.OfType<Device>().FirstOrDefault() ??
-                         _graph.GetParent<Device>(selectionState.SelectedObjects.First());
+                         _graph.GetParent<Device>(selectionState.SelectedObjects.FirstOrDefault());
             }
 
             // Returns an empty pair instead of throwing, so callers must handle both values being
@@ -636,7 +636,7 @@ namespace Cyravex.SelectionTool.Program.Solution
             if (device == null && selectionState != null)
             {
                 device = selectionState.SelectedObjects.OfType<Device>().FirstOrDefault() ??
-                         _graph.GetParent<Device>(selectionState.SelectedObjects.First());
+                         _graph.GetParent<Device>(selectionState.SelectedObjects.FirstOrDefault());
             }
 
             // device can still be null here when only a network was resolved.

@@ -98,8 +98,8 @@ namespace Cyravex.SelectionTool.Program.Modules.ContainerModule.ViewModels
                 return devicesSelectedState.Device;
             }
 
-            // First() throws if a selection state has no selected objects.
-            var identifiable = selectionState.SelectedObjects.First();
+            // Without selected objects there is no parent device, so null is returned.
+            var identifiable = selectionState.SelectedObjects.FirstOrDefault();
             return SolutionGraph.GetParent<Device>(identifiable);
         }
 

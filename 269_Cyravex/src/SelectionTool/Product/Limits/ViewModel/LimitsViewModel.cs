@@ -236,7 +236,7 @@ public class LimitsViewModel : ModuleViewModelBase, IObserver
 		Device device = currentState?.SelectedObjects.OfType<Device>().FirstOrDefault();
 		if (device == null)
 		{
-			device = _solutionGraph.GetParent<Device>(currentState?.SelectedObjects.First());
+			device = _solutionGraph.GetParent<Device>(currentState?.SelectedObjects.FirstOrDefault());
 		}
 		if (device != null)
 		{

@@ -133,9 +133,9 @@ public class MasterViewModel : ModuleViewModelBase
             return stateDevices.Device;
         }
 
-        // First() throws when SelectedObjects is empty and none of them is a Device.
+        // With no selected objects there is no parent, and null is returned.
         return state.SelectedObjects.OfType<Device>().FirstOrDefault()
-            ?? _solutionGraph.GetParent<Device>(state.SelectedObjects.First());
+            ?? _solutionGraph.GetParent<Device>(state.SelectedObjects.FirstOrDefault());
     }
 
     private IList<PropertyGridItem> GetFilteredPropertyItems()
