@@ -249,6 +249,8 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
         private void InitializeMigrationRulesEngine()
         {
             _infoManager = new InfoManager();
+            _calculationServiceLocator = _calculationServiceLocator
+                ?? ServiceLocator.Current.GetInstance<ICalculationServiceLocator>();
 
             _migrationRulesEngine = MigrationWizardHelper.GetRulesEngine(_model.ProductService,
                     _model.SolutionGraph,
