@@ -146,6 +146,7 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
                 RaisePropertyChanged(nameof(SelectedMigrationName));
                 RaisePropertyChanged(nameof(RuleConstraintViolations));
                 RaisePropertyChanged(nameof(SelectedMigrationWidth));
+                RaisePropertyChanged(nameof(TargetDeviceType));
             }
         }
 
@@ -271,8 +272,8 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
         }
 
         /// <summary>
-        /// Runs when the asynchronous price query answers. The total may belong to a candidate that
-        /// was selected earlier if the selection changed meanwhile.
+        /// Runs when the asynchronous price query answers, only while the candidate it was requested
+        /// for is still selected.
         /// </summary>
         private void OnCommercialDataCallback(IEnumerable<CommercialData> commercialData, IEnumerable<Article> articles)
         {
@@ -345,7 +346,14 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.ViewModels
 
                 if (articles.Any())
                 {
-                    _commercialService.GetCommercialDataAsync(articles.Select(art => art.Mlfb), commercialData => OnCommercialDataCallback(commercialData, articles), null, null);
+                    var candidate = SelectedMigrationResult;
+                    _commercialService.GetCommercialDataAsync(articles.Select(art => art.Mlfb), commercialData =>
+                    {
+                        if (ReferenceEquals(candidate, _selectedMigrationResult))
+                        {
+                            OnCommercialDataCallback(commercialData, articles);
+                        }
+                    }, null, null);
                 }
             }
 
