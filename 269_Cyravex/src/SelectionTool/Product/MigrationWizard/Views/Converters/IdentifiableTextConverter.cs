@@ -173,10 +173,10 @@ namespace Cyravex.SelectionTool.Product.MigrationWizard.Views.Converters
             switch (parameter?.ToString() ?? string.Empty)
             {
                 case "MLFB":
-                    return GetSingleMlfb(identifiable);
+                    return identifiable == null ? string.Empty : GetSingleMlfb(identifiable);
 
                 case "Text":
-                    return GetArticleTextWithInvolvedObjects(identifiable);
+                    return identifiable == null ? string.Empty : GetArticleTextWithInvolvedObjects(identifiable);
 
                 case "Description":
                     if (value is ISelectionOption selectionOption)
