@@ -27,6 +27,9 @@ public class C1GridViewRowRightClickBehavior
 
 		// The parameter is the data item present when the row loaded.
 		var mouseBinding = new MouseBinding { Command = rightClickCommand, CommandParameter = rowItem, MouseAction = MouseAction.RightClick };
+		for (var i = gridViewRow.InputBindings.Count - 1; i >= 0; i--)
+			if (gridViewRow.InputBindings[i] is MouseBinding { MouseAction: MouseAction.RightClick })
+				gridViewRow.InputBindings.RemoveAt(i);
 		gridViewRow.InputBindings.Add(mouseBinding);
 	}
 
