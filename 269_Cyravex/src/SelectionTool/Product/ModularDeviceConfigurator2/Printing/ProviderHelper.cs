@@ -80,8 +80,8 @@ public static class ProviderHelper
 
     private static Tuple<int, int> GetDesiredSize(GraphicObject graphicObject, int scaleMaxWidth, int scaleMaxHeight)
     {
-        // These are overhangs beyond the bounds, not ratios; the larger overhang chooses the side
-        // the graphic is scaled by.
+        // These are overhangs beyond the bounds, not ratios, and only tell whether the graphic
+        // fits; the smaller bound ratio chooses the side the graphic is scaled by.
         var heightScaleFactor = graphicObject.Height - scaleMaxHeight;
         var widthScaleFactor = graphicObject.Width - scaleMaxWidth;
 
@@ -90,9 +90,9 @@ public static class ProviderHelper
             return null;
         }
 
-        // E.g. 300x500 with bounds 200x400: overhangs 100 and 100, so height is chosen and the
-        // factor 0.8 gives 240x400.
-        if (heightScaleFactor >= widthScaleFactor)
+        // E.g. 300x500 with bounds 200x400: ratios 0.667 and 0.8, so width is chosen and the
+        // factor 0.667 gives 200x333.
+        if (scaleMaxHeight / graphicObject.Height <= scaleMaxWidth / graphicObject.Width)
         {
             var scaleFactorByHeight = scaleMaxHeight / graphicObject.Height;
             return Tuple.Create((int)(scaleFactorByHeight * graphicObject.Width), (int)(scaleFactorByHeight * graphicObject.Height));
