@@ -161,9 +161,11 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
 
         private bool OnPinAssignmentCommandCanExecute()
         {
-            // Unlike GetArticles, this does not filter null entries first, so a null entry in the
-            // selection throws here.
-            if (_selectedCatalogItems?.Count(item => item.IsArticle) != 1)
+            // Like GetArticles, null entries in the selection are skipped when counting articles.
+            if (_selectedCatalogItems?.Count(item => null != item && item.IsArticle) != 1)
+                return false;
+
+            if (null == _selectedCatalogItems.First())
                 return false;
 
             // Uses the first selected item, which is only the article when the selection holds a
