@@ -256,11 +256,11 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Ca
                 // is left the selection falls back to the unmapped flat list.
                 mappedAccessoryMlfbs = ServiceHelper.AccessoryTypeService.MapAccessoryMlfbs(accSelection.AccessoryType, catalogInfoObject.ArticleMlfb, allMlfbs, _core.CurrentDevice, _core.SelectedSlots.FirstOrDefault(), ServiceHelper.SolutionGraph).Where(mlfb => !string.IsNullOrEmpty(mlfb)).ToList();
             }
-            accSelection.AccessoryMlfbs = mappedAccessoryMlfbs.Any() ? mappedAccessoryMlfbs : allMlfbs;
-            // The returned entries are built from the mapped list only, so with no slot, or an
-            // empty mapping, the result is empty even though the selection holds the unmapped
-            // list.
-            return UpdateIdentityAccessoryMlfbCount(mappedAccessoryMlfbs);
+            var selectedAccessoryMlfbs = mappedAccessoryMlfbs.Any() ? mappedAccessoryMlfbs : allMlfbs;
+            accSelection.AccessoryMlfbs = selectedAccessoryMlfbs;
+            // The returned entries are built from the same list that the selection holds, so with
+            // no slot, or an empty mapping, they follow the unmapped list.
+            return UpdateIdentityAccessoryMlfbCount(selectedAccessoryMlfbs);
         }
 
         public void RefreshAccessories(AccessoriesSelectionItem accessoriesSelection, IEnumerable<InformationValueObject> informationValueObjects)
