@@ -140,6 +140,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Co
     /// <param name="popupService">Der PopupService.</param>
     public SlotViewModel(ConfiguratorCore core, Slot slot, IGraphicPresenterArea graphicArea, IDialogService dialogService, IPopupService popupService, IPluginModuleIconProvider iconProvider, IPluginGraphAccessorFactory accessorFactory) : this(core, slot, dialogService, popupService, iconProvider, accessorFactory, true)
     {
+      ArticleImage?.Dispose();
       ArticleImage = graphicArea;
       _popupService = popupService;
 
