@@ -326,8 +326,8 @@ public class MasterConfiguratorViewModel : MdcBaseViewModel, IObserver
     }
 
     /// <summary>
-    /// Merges the catalog article's properties with the item-specific ones. Dictionary.Add throws
-    /// on a key present in both sources, so item properties cannot override article properties.
+    /// Merges the catalog article's properties with the item-specific ones. On a key present in
+    /// both sources, the item property overrides the article property.
     /// </summary>
     private static ArticleMetaInfo CreateArticleMetaInfo(PlaceCatalogItemValueObject placeCatalogItem)
     {
@@ -339,7 +339,7 @@ public class MasterConfiguratorViewModel : MdcBaseViewModel, IObserver
 
         foreach (var property in placeCatalogItem.Properties)
         {
-            properties.Add(property.Key, property.Value);
+            properties[property.Key] = property.Value;
         }
 
         var articleMetaInfo = new ArticleMetaInfo
@@ -553,6 +553,14 @@ public class MasterConfiguratorViewModel : MdcBaseViewModel, IObserver
     public override void Dispose()
     {
         ServiceHelper.ChangeTracking.Manager.Detach(this);
+        if (_core != null)
+        {
+            _core.SelectedRackChanged -= OnSelectedRackChanged;
+            _core.SelectedSlotChanged -= OnSelectedSlotChanged;
+            _core.PlaceCatalogItems -= OnPlaceCatalogItems;
+            _core.RuleInfoChanged -= OnRuleInfoChanged;
+        }
+
         _core = null;
         _ruleMetaInfos = null;
         _lastSelectedRacks = null;
