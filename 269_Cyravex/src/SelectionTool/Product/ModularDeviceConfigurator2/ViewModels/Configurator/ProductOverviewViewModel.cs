@@ -408,12 +408,12 @@ public class ProductOverviewViewModel : MdcBaseViewModel, IDataReceiver
     }
 
     /// <summary>
-    /// Matches by slot Id instead of by reference, and returns -1 when the slot is null, the list
-    /// is empty, or no match is found.
+    /// Matches by slot Id instead of by reference, and returns -1 when the slot area or its slot
+    /// is null (a disposed area), the list is empty, or no match is found.
     /// </summary>
     private int GetSlotAreaIndex(List<SlotViewModel> slotAreas, SlotViewModel slotArea)
     {
-        if (slotArea == null) return -1;
+        if (slotArea?.Slot == null) return -1;
         if (slotAreas == null || !slotAreas.Any()) return -1;
 
         var item = slotAreas.FirstOrDefault(area => area.Slot.Id == slotArea.Slot.Id);
@@ -978,6 +978,7 @@ public class ProductOverviewViewModel : MdcBaseViewModel, IDataReceiver
             // sub-slots.
             var selectedIndex = GetSlotAreaIndex(allSlots, alreadySelectedSlot);
             var selectItemIndex = GetSlotAreaIndex(allSlots, selectedItem);
+            if (selectedIndex < 0) selectedIndex = selectItemIndex;
             if (selectedIndex < selectItemIndex) {
                 for (var i = selectedIndex; i <= selectItemIndex; i++) {
                     if (!allSlots[i].SlotVisibility) continue;
