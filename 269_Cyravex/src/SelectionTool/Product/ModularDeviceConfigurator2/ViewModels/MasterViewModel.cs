@@ -288,8 +288,9 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels
 
 			if(device == null)
 			{
-				// First() throws if the selection state holds no selected objects at all.
-				device = ServiceHelper.SolutionGraph.GetParent<Device>(selectionState.SelectedObjects.First());
+				// With no selected objects there is no parent, so the devices-selected state
+				// is used below.
+				device = ServiceHelper.SolutionGraph.GetParent<Device>(selectionState.SelectedObjects.FirstOrDefault());
 			}
 
 			if(device == null)
@@ -517,8 +518,9 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels
 
 			// Rebuilds only when the article change switches whether control elements are
 			// configurable, avoiding a full refresh on every change.
-			if(ControlElementsEnabled != CheckControlElementsConfigurability())
+			if(ControlElementsEnabled != (CheckControlElementsConfigurability() || CheckConfigurableDeviceType() || IsExtensionUnit()))
 			{
+				Reset();
 				Refresh();
 			}
 		}
