@@ -226,11 +226,10 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
         private void CopyBusinessObjectToClipboard()
         {
-            // The image may still be rendering when this returns, so the copy below can use the
-            // previous ExportContent.
-            RefreshExportContentAsync(SelectedResolution);
-
-            ConfiguratorLayoutHelper.CopyToClipboard(ExportContent, SelectedResolution, _clipboard);
+            // The image may still be rendering when this returns, so the copy runs once the
+            // render has completed.
+            var resolution = SelectedResolution;
+            RefreshExportContentAsync(resolution, content => ConfiguratorLayoutHelper.CopyToClipboard(content, resolution, _clipboard));
         }
 
         public override void Dispose()
@@ -350,7 +349,7 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             RefreshExportContentAsync(_selectedResolutions);
         }
 
-        private void RefreshExportContent(Resolutions resolution)
+        private void RefreshExportContent(Resolutions resolution, Action<object> exportAction = null)
         {
             var exportMetaInfo = new GraphicMetaInfos(ServiceHelper.SolutionGraph, ServiceHelper.ProductService, ImageTypes.Mdc)
             {
@@ -417,14 +416,20 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
 
             // The enum value is used directly as the numeric resolution argument, so the
             // Resolutions values must hold the intended numbers.
-            graphicPresenter.ExportImageAsync(OnExportCompletedCallback, Cyravex.Windows.ImageEncoders.Normal, Cyravex.Windows.ImageExportFormats.Normal, Convert.ToDouble((int)resolution));
+            // A waiting export runs with this render's picture, not with one that an earlier
+            // render delivers first.
+            graphicPresenter.ExportImageAsync(exportGraphic =>
+            {
+                OnExportCompletedCallback(exportGraphic);
+                exportAction?.Invoke(exportGraphic);
+            }, Cyravex.Windows.ImageEncoders.Normal, Cyravex.Windows.ImageExportFormats.Normal, Convert.ToDouble((int)resolution));
         }
 
-        private void RefreshExportContentAsync(Resolutions resolution)
+        private void RefreshExportContentAsync(Resolutions resolution, Action<object> exportAction = null)
         {
             // Set before rendering starts; only OnExportCompletedCallback clears it again.
             IsGraphicGenerating = true;
-            RefreshExportContent(resolution);
+            RefreshExportContent(resolution, exportAction);
         }
 
         #endregion Methods
@@ -466,11 +471,8 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
                 return false;
             }
 
-            // A render is started again before saving; if it does not finish at once, the earlier
-            // ExportContent is written.
-            RefreshExportContentAsync(SelectedResolution);
-
-            ConfiguratorLayoutHelper.SaveAsNormalImage(filePath, ExportContent);
+            // A render is started again before saving; the file is written once it has finished.
+            RefreshExportContentAsync(SelectedResolution, content => ConfiguratorLayoutHelper.SaveAsNormalImage(filePath, content));
 
             return true;
         }
