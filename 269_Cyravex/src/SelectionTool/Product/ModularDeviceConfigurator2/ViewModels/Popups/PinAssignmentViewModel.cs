@@ -145,6 +145,8 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
       }
 
       CreatePinAssignmentRunning = true;
+      UndefinedMlfbs.Clear();
+      UndefinedMlfbsByEmptyAccessorieSelection.Clear();
       foreach (var mlfb in mlfbs)
       {
         var definingTags = ServiceHelper.ProductService.GetArticlePropertyValues(mlfb, "AdditionalInfo");
@@ -169,10 +171,14 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
         return talnedor;
       }).ContinueWith((taskResult) =>
       {
-        // If the helper returns null, the running flag stays true. Reading Result on a faulted
-        // task rethrows its exception here.
-        if (taskResult?.Result == null)
+        // If the helper fails or returns null, the error is logged and the running flag is reset.
+        if (taskResult.IsFaulted || taskResult.Result == null)
         {
+          if (taskResult.Exception != null)
+          {
+            GLog.Error(this, taskResult.Exception);
+          }
+          CreatePinAssignmentRunning = false;
           return;
         }
         PinAssignmentTables = taskResult.Result;
