@@ -425,6 +425,9 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             if (popupInstance == null || popupInstance.CloseAgain)
             {
                 popupInstance?.Dispose();
+                _currentPopupArea = null;
+                _currentPopupType = null;
+                RaisePropertyChanged(nameof(IsPopupActiv));
                 return;
             }
 
@@ -476,12 +479,12 @@ namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Po
             DisposeAreas();
             RaisePropertyChanged(nameof(IsPopupActiv));
 
-            ConfiguratorLayoutHelper.RaiseCloseInfoPopup(popupTypes, additionalInfos);
-
-            // State is cleared after the close is forwarded, so a listener that opens the same
+            // State is cleared before the close is forwarded, so a listener that opens the same
             // popup again is not skipped by the duplicate check.
             _currentPopupArea = null;
             _currentPopupType = null;
+
+            ConfiguratorLayoutHelper.RaiseCloseInfoPopup(popupTypes, additionalInfos);
         }
 
         #endregion
