@@ -27,7 +27,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
     {
         /// <summary>
         /// Holds the plugged modules in plug order; RemoveNecessaryLeftModule relies on the last
-        /// entry being the most recently added module.
+        /// entry other than the power supply being the most recently added module.
         /// </summary>
         private readonly IList<Module> _modules = new List<Module>();
         private ICalculationService _calculationService;
@@ -144,7 +144,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             // Properties are set before the power check, which may depend on them.
             SetModuleProperties(module);
 
-            if (LoadPowerExceeded())
+            while (LoadPowerExceeded())
             {
                 // CanUpgradePowerSupply is checked first so the upgrade is never tried when a
                 // subclass forbids it.
@@ -396,12 +396,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         }
 
         /// <summary>
-        /// Removes whatever module was appended last; only correct when called before the failing
-        /// module was added to the list.
+        /// Removes the module other than the power supply that was appended last; only correct
+        /// when the failing module is not in the list.
         /// </summary>
         private void RemoveNecessaryLeftModule()
         {
-            var lastModule = _modules.LastOrDefault();
+            var lastModule = _modules.LastOrDefault(m => m != _powerSupply);
             if (lastModule == null)
             {
                 return;
@@ -461,8 +461,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             }
 
             CreateNetworkInterfaces(powerModule);
+            _modules.Remove(_powerSupply);
             _powerSupply = powerModule;
-            // The old supply is not removed from _modules here.
+            // The old supply has been removed from _modules above.
             _modules.Add(_powerSupply);
             return true;
         }
