@@ -412,7 +412,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 				                                                                asiUnit);
 				if (!asiMasterOption.HasValue)
 				{
-					break;
+					continue;
 				}
 
 				yield return new KeyValuePair<string, List<string>>(asiMasterOption.Value,
