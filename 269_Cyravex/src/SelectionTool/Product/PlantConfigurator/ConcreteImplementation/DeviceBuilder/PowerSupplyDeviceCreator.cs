@@ -197,6 +197,12 @@ internal class PowerSupplyDeviceCreator : DeviceCreator
     /// </summary>
     private void CreatePowerSuppliesForDevice_2L(Project project, Device device)
     {
+        if (!GetConformPowerSupplies(Dc24VoltUpdatePsPropertiesHelper.GetAllConcretePowerSupplyData(this.ServiceWrapper.ProductService), GetPredicates(0)).Any())
+        {
+            this.AddErrorMessage("PlantConfigurator.ErrorMessage.NoSufficientPowerSupplyFound");
+            return;
+        }
+
         // Interfaces are sized using the strongest unit that fits the current selection, so each
         // 2L interface stays within what a single supply can deliver.
         _dc24VoltCalcService.CreateNetworkInterfaces(this.SolutionGraph, device, GetMaxPossibleCurrent());
