@@ -29,6 +29,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
         private IResultWorker? _worker;
 
+        // Shared by all calculators: the result page starts a new calculator while a cancelled one
+        // may still run, and both fill the host's composition to project mapping.
+        private static readonly object _calculationLock = new object();
+
         public ResultCalculator(ServiceWrapper serviceWrapper, IGraph model, AsiConfiguratorHost host) : base(serviceWrapper, model) {
             _host = host;
         }
@@ -249,8 +253,11 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             var plotInformations
                 = collector.AllDevices.Select(NetworkingGroupHelper.GetPlacementInfo).ToList();
 
-            // Max throws on an empty sequence, so this method expects the collector to hold at
-            // least one device.
+            // Max throws on an empty sequence, so an empty collector has nothing to group.
+            if (!plotInformations.Any()) {
+                return;
+            }
+
             var maxGroup = plotInformations.Max(info => info.Group);
             var maxSort = plotInformations.Max(info => info.DeviceSort);
 
@@ -427,7 +434,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
         private PlantConfiguratorResult CreateSuccessfulResult() {
             var successfulResult = new PlantConfiguratorResult {
-                SubGraphRoots = GetSubGraphRoots(),
+                SubGraphRoots = GetSubGraphRoots().ToList(),
                 ResultGraph = SolutionGraph,
                 Successful = true,
                 PreviewDevices = _previewDevices!.ToList(),
@@ -528,6 +535,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             var worker = (IResultWorker) sender!;
             worker.DoWork -= OnDoWork;
 
+            lock (_calculationLock)
             try {
                 CreateAllDevices(worker);
 
@@ -657,8 +665,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         }
 
         public void StartAsync() {
-            // A running calculation is only asked to cancel; the new worker starts at once, and
-            // the old one still raises RunWorkerCompleted.
+            // A running calculation is only asked to cancel; the new worker starts at once but
+            // waits in OnDoWork until the old one has finished, and the old one still raises
+            // RunWorkerCompleted.
             if (_worker != null && _worker.IsBusy) {
                 _worker.CancelAsync();
             }
