@@ -86,14 +86,14 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             UserSelectionConfiguratorOptionalString compositionToConnectToOption =
                 StructureHelper.GetAsiCompositionToConnectToOption(model, unit);
 
-            // An option that is already hidden is neither refilled nor made visible here.
-            if (!compositionToConnectToOption.Visible)
+            List<UserSelectionConfiguratorComposition> compositionsToConnectTo =
+                GetAllCompositionsToConnectTo(model).ToList();
+
+            // An option that is already hidden is left alone while there is still nothing to offer.
+            if (!compositionToConnectToOption.Visible && !compositionsToConnectTo.Any())
             {
                 return;
             }
-
-            List<UserSelectionConfiguratorComposition> compositionsToConnectTo =
-                GetAllCompositionsToConnectTo(model).ToList();
 
             // The offered values are tree ids, while the display names are stored separately in
             // the same order, so index i of the names belongs to index i of the values.
@@ -109,8 +109,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             compositionToConnectToOption["AvailableUnitToConnectToNames"] =
                 new ScalarTypeList<string>(availableUnitToConnectToNames);
 
-            // With no composition to connect to, the option is hidden; once hidden, later runs
-            // skip it until something else shows it again.
+            // With no composition to connect to, the option is hidden; a later run shows it again
+            // once a composition to connect to exists.
             compositionToConnectToOption.Visible =
                 compositionsToConnectTo.Any();
         }
