@@ -151,11 +151,11 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 
             var availableMlfbs = RemoveModules(ioModuleFiltered, redundantMlfbs);
 
-            // For the S7-1200 the I/O module count filter runs on the list before redundant CPUs
-            // are removed, so redundant members stay in that family's result.
+            // For the S7-1200 the I/O module count filter runs on the list after redundant CPUs
+            // are removed.
             return deviceType != "S7_1200"
                 ? availableMlfbs
-                : this.FilterByIoModuleCount(ioModuleFiltered, model);
+                : this.FilterByIoModuleCount(availableMlfbs, model);
         }
 
         private bool PluggedRightOfCpu(ModuleRowData row)
