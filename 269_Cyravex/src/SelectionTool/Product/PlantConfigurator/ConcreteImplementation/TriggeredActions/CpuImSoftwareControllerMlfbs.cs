@@ -38,8 +38,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             var typeOption = StructureHelper.GetTypeOfSoftwareControllerOption(model);
             var deliveryTypeOption = StructureHelper.GetSoftwareControllerDeliveryTypeOption(model);
 
-            // Throws if the control option has no value.
-            var isS71500Controller = StructureHelper.GetControlOption(model).Value.Equals("PlantConfigurator.System.S71500SoftwareController");
+            // False if the control option has no value.
+            var isS71500Controller = StructureHelper.GetControlOption(model).ValueIsEqualTo("PlantConfigurator.System.S71500SoftwareController");
             // Both lists are emptied unless an S7-1500 software controller with a device type has
             // been chosen.
             if (!StructureHelper.HasControlDeviceType(model) || !isS71500Controller) {
