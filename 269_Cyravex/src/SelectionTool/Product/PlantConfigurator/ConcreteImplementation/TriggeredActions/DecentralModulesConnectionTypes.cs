@@ -78,10 +78,9 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
             }
 
             var connectorsMax = ServiceWrapper.GetIntPropertyValue(mlfb, "ConductorConnectionsMax");
-            // Takes at most connectorsMax types in list order and stops at the first unsupported
-            // one, so later supported types are never offered; e.g. max 3 with the second
-            // unsupported yields only the first.
-            return ConstantLists.Modules.ConductorConnectionTypes.Take(connectorsMax).TakeWhile(connectionType => IsSupported(connectionType, mlfb));
+            // Takes at most connectorsMax types in list order and keeps every supported one;
+            // e.g. max 3 with the second unsupported yields the first and the third.
+            return ConstantLists.Modules.ConductorConnectionTypes.Take(connectorsMax).Where(connectionType => IsSupported(connectionType, mlfb));
         }
 
         /// <summary>
