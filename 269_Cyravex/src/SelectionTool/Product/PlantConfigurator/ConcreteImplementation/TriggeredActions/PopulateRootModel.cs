@@ -152,8 +152,8 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 				ConstantLists.System.AvailablePeripheryOutside);
 
 			var disclaimer = StructureHelper.GetInformationDisclaimerOption(model);
-			disclaimer.Header = "Disclaimer.NEC2.Title";
-			disclaimer.Description = "Disclaimer.NEC2.Content";
+			disclaimer.Header = this.ServiceWrapper.TextAppComponent.GetText("Disclaimer.NEC2.Title");
+			disclaimer.Description = this.ServiceWrapper.TextAppComponent.GetText("Disclaimer.NEC2.Content");
 		}
 	}
 }
