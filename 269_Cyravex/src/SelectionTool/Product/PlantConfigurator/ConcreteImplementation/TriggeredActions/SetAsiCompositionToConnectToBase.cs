@@ -45,7 +45,7 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
 			}
 
 			var hasPeripheryOutsideDeviceType = StructureHelper.HasPeripheryOutsideDeviceType(model);
-			var peripheryOut = UserSelectionStructureHelper.GetPage(model, "DecentralModules");
+			var peripheryOut = UserSelectionStructureHelper.GetPage(model, "DecentralModulesOutside");
 			if (hasPeripheryOutsideDeviceType && peripheryOut.Visible)
 			{
 				foreach (var list in StructureHelper.GetAllUnits(model, "DecentralModulesOutside"))
