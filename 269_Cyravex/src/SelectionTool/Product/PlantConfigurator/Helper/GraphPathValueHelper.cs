@@ -161,9 +161,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.Helper
 		private static IEnumerable<KeyValuePair<string, IScalarTypeDictionary<string, object>>> GetGraphPathValuesForStep7Safety( IGraph model )
 		{
 			var graphPathValues = new Dictionary<string, IScalarTypeDictionary<string, object>>();
-			// ValueIsEqualTo(true) treats an unset option the same as false, so the "not present"
-			// branch is the default.
-			bool alreadyInUseSafety = SoftwareStructureHelper.GetAlreadyInUseOptionStep7Safety( model ).ValueIsEqualTo( true );
+			// ValueIsEqualTo(true) treats an unset option the same as false, and a hidden option
+			// counts as unset, so the "not present" branch is the default.
+			var alreadyInUseSafetyOption = SoftwareStructureHelper.GetAlreadyInUseOptionStep7Safety( model );
+			bool alreadyInUseSafety = alreadyInUseSafetyOption.Visible && alreadyInUseSafetyOption.ValueIsEqualTo( true );
 			if ( alreadyInUseSafety )
 			{
 				graphPathValues.Add( CreateGraphPathValueForListOptionValue( "ConfigurationWizard.Software.STEP7V20.Safety.Safetyvorhanden.Ja" ) );

@@ -116,10 +116,11 @@ internal class SoftwareStep7Safety : TriggeredAction
     }
 
     /// <summary>
-    /// Counts as an upgrade from the already-in-use value alone, even when that option is hidden.
+    /// Counts as an upgrade only while the already-in-use option is visible and set.
     /// </summary>
     private static bool IsUpgrade(IGraph model)
     {
-        return model.GetAlreadyInUseOptionStep7Safety().ValueIsEqualTo(true);
+        var alreadyInUseOption = model.GetAlreadyInUseOptionStep7Safety();
+        return alreadyInUseOption.Visible && alreadyInUseOption.ValueIsEqualTo(true);
     }
 }
