@@ -115,9 +115,10 @@ internal static class ModuleRowDataHelper
         moduleSignalCnt3 = System.Math.Max(moduleSignalCnt3, 0);
         // Calculate the required module count by increasing the count until no more than mixedSignalCnt for the 2 counts are missing
         var moduleCnt = 0;
-        // With no channels of any kind the loop condition would stay true whenever a count is
-        // above zero, so zero channels leave the module count at 0 instead of looping forever.
-        if (moduleSignalCnt1 + moduleSignalCnt3 + mixedSignalCnt != 0)
+        // With no channels able to serve a direction whose count is above zero the loop condition
+        // would stay true, so that case leaves the module count at 0 instead of looping forever.
+        if ((countWithReserve1 == 0 || moduleSignalCnt1 + mixedSignalCnt != 0) &&
+            (countWithReserve2 == 0 || moduleSignalCnt3 + mixedSignalCnt != 0))
         {
             // Finds the smallest module count for which the signals the dedicated input and output
             // channels cannot cover fit into the shared mixed channels. Example: 20 inputs and 10
