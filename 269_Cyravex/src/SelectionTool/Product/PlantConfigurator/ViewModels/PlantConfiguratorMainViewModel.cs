@@ -156,6 +156,12 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
             if (sender != null)
                 ((BackgroundWorker) sender).RunWorkerCompleted -= OnCoreCreated;
 
+            if (e.Error != null)
+            {
+                Loaded = true;
+                return;
+            }
+
             if (!(e.Result is IUserSelectionConfiguratorCore newCore))
                 return;
 
