@@ -173,12 +173,11 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ViewModels
             ArticleChooserViewModel vm = new ArticleChooserViewModel(module, type, _textProvider);
             PopupResult result = _popupService?.ShowModal<ArticleChooserPopupView>(vm);
 
-            // Both a missing result and OkDisabled return before CloseTransaction, leaving the
-            // transaction open and a new row in place.
-            if (result == null || result.ResultState == PopupCloseStates.OkDisabled) { return; }
+            // A missing result and OkDisabled are handled like a cancel.
             // On cancel, a new row is removed and an existing row gets its backup back before the
             // transaction closes.
-            if (result.ResultState == PopupCloseStates.CancelClicked)
+            if (result == null || result.ResultState == PopupCloseStates.OkDisabled
+                || result.ResultState == PopupCloseStates.CancelClicked)
             {
                 if (createListElement)
                 {
