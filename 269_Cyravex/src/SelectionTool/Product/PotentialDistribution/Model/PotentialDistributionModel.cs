@@ -191,9 +191,9 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution.Model
         {
             if (null == device)
             {
-                // The field is written instead of the property, here and below, so no
-                // PropertyChanged is raised; bound views only see it on a later notification.
-                _sliderZoomValue = DefaultSliderZoomValue;
+                // The property is written, here and below, so PropertyChanged is raised when the
+                // value changes and bound views update.
+                SliderZoomValue = DefaultSliderZoomValue;
 
                 return;
             }
@@ -203,7 +203,7 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution.Model
             var sliderValue = ProductService.GetArticlePropertyValue(device.DeviceTypeId, "PotentialDistributionScaleFactor");
 
             // Example: a stored factor of 0.5 gives 0.5; no stored factor gives 1.
-            _sliderZoomValue = sliderValue.IsNull ? DefaultSliderZoomValue : sliderValue.AsDouble();
+            SliderZoomValue = sliderValue.IsNull ? DefaultSliderZoomValue : sliderValue.AsDouble();
         }
     }
 }
