@@ -110,9 +110,11 @@ namespace Cyravex.SelectionTool.Product.PotentialDistribution.ViewModel
             }
 
             // A selected device is used first. Otherwise the parent device of the first selected
-            // object is used, and First throws when nothing is selected.
+            // object is used, when any object is selected.
             var device = stateSelection.SelectedObjects.OfType<Device>().FirstOrDefault() ??
-                         _potentialDistributionModel.SolutionGraph.GetParent<Device>(stateSelection.SelectedObjects.First());
+                         (stateSelection.SelectedObjects.Any()
+                              ? _potentialDistributionModel.SolutionGraph.GetParent<Device>(stateSelection.SelectedObjects.First())
+                              : null);
 
             if (null == device)
             {
