@@ -92,6 +92,10 @@ internal class MainViewModel : ModuleViewModelBase
 
 	private bool _searchIsRunning;
 
+	private int _searchVersion;
+
+	private int _loadedItemCount;
+
 	private readonly ITrackingService _trackingService;
 
 	private readonly IPopupService _popupService;
@@ -270,12 +274,12 @@ internal class MainViewModel : ModuleViewModelBase
 		}
 		set
 		{
-			// The first assignment only seeds the field with the all-families selector and raises
+			// The first assignment only seeds the field with the given value and raises
 			// no change, so device types are not refreshed by that call; Refresh calls
 			// RefreshDeviceTypes itself for this reason.
 			if (SelectedDeviceFamily == null)
 			{
-				_selectedDeviceFamily = "DeviceFamiliesAll";
+				_selectedDeviceFamily = value;
 				return;
 			}
 			if (value != null)
@@ -372,6 +376,7 @@ internal class MainViewModel : ModuleViewModelBase
 
 	private async void OnLoadMoreResultsCommandExecute()
 	{
+		int version = _searchVersion;
 		try
 		{
 			if (!SearchIsRunning)
@@ -379,17 +384,25 @@ internal class MainViewModel : ModuleViewModelBase
 				// The "all" selectors map to an empty filter string.
 				string familyFilter = ((SelectedDeviceFamily != "DeviceFamiliesAll") ? SelectedDeviceFamily : string.Empty);
 				string deviceTypeFilter = ((SelectedDeviceType != "DeviceTypesAll") ? SelectedDeviceType : string.Empty);
-				// Page numbers are 1-based and assume every earlier page added exactly 15 items,
-				// e.g. 30 loaded results request page 3. Items dropped by the hide filter shift
-				// this count.
-				int page = SearchResults.Count / ResultItemCountPerBlock + 1;
+				// Page numbers are 1-based and assume every earlier page returned exactly 15 items,
+				// e.g. 30 received results request page 3. Items dropped by the hide filter are
+				// still counted.
+				int page = _loadedItemCount / ResultItemCountPerBlock + 1;
 				SearchIsRunning = true;
-				RefreshSearchResults((await GetAdvancedSearchResults(familyFilter, deviceTypeFilter, page)).SearchResult, familyFilter, deviceTypeFilter);
+				SearchContext ctx = await GetAdvancedSearchResults(familyFilter, deviceTypeFilter, page);
+				if (version == _searchVersion)
+				{
+					RefreshSearchResults(ctx.SearchResult, familyFilter, deviceTypeFilter);
+				}
 			}
 		}
 		catch (Exception ex)
 		{
 			GLog.Error(ex);
+			if (version == _searchVersion)
+			{
+				SearchIsRunning = false;
+			}
 		}
 	}
 
@@ -403,20 +416,25 @@ internal class MainViewModel : ModuleViewModelBase
 
 	private async void OnPerformSearchExecute()
 	{
+		int version = ++_searchVersion;
 		try
 		{
 			string familyFilter = ((SelectedDeviceFamily != "DeviceFamiliesAll") ? SelectedDeviceFamily : string.Empty);
 			string deviceTypeFilter = ((SelectedDeviceType != "DeviceTypesAll") ? SelectedDeviceType : string.Empty);
 			if (SearchIsRunning)
 			{
-				// A second search request while one is running only cancels the conversion of the
-				// current results and returns; it does not start a new search.
+				// A second search request while one is running cancels the conversion of the
+				// current results and then starts the new search.
 				_tokenSource?.Cancel();
-				return;
 			}
 			SearchIsRunning = true;
+			_loadedItemCount = 0;
 			NoResultText = string.Format(base.TextProvider.GetText("AdvancedSearch.NoSearchResult"), _searchTerm);
 			SearchContext ctx = await GetAdvancedSearchResults(familyFilter, deviceTypeFilter).ConfigureAwait(continueOnCapturedContext: true);
+			if (version != _searchVersion)
+			{
+				return;
+			}
 			TrackPageReadyEvent(ctx);
 			UpdateSearchCountText(ctx);
 			RefreshSearchResults(ctx.SearchResult, familyFilter, deviceTypeFilter);
@@ -424,6 +442,10 @@ internal class MainViewModel : ModuleViewModelBase
 		catch (Exception ex)
 		{
 			GLog.Error(ex);
+			if (version == _searchVersion)
+			{
+				SearchIsRunning = false;
+			}
 		}
 	}
 
@@ -534,7 +556,7 @@ internal class MainViewModel : ModuleViewModelBase
 	{
 		// The button shows while the total reported count exceeds the loaded items, e.g. 40 total
 		// with 30 loaded.
-		Application.Current.Dispatcher.Invoke(() => HasMoreResults = totalSearchCount > SearchResults.Count);
+		Application.Current.Dispatcher.Invoke(() => HasMoreResults = totalSearchCount > _loadedItemCount);
 	}
 
 	private void RefreshSearchResults(AdvancedSearchResult searchResult, string familyFilter, string deviceTypeFilter)
@@ -612,6 +634,7 @@ internal class MainViewModel : ModuleViewModelBase
 			// On cancellation the new items are discarded and the collection is left unchanged.
 			return SearchResults;
 		}
+		_loadedItemCount += advancedSearchResult.SearchResultItems.Count();
 		// New items are appended to the existing collection, so loading more pages adds to the
 		// earlier results. The collection is replaced rather than modified so that
 		// EmptySearchResults is raised too.
@@ -672,9 +695,8 @@ internal class MainViewModel : ModuleViewModelBase
 	private void UpdateSearchResults(string resultSearchString, Task<IEnumerable<SearchResultViewModel>> newSearchResults, CancellationToken token)
 	{
 		// SearchIsRunning is reset only when the results still match the current term and the task
-		// was neither cancelled nor faulted. Otherwise it stays true until some later search
-		// completes.
-		if (!(resultSearchString != _searchTerm) && !token.IsCancellationRequested && !newSearchResults.IsCanceled && !newSearchResults.IsFaulted)
+		// was not cancelled. Otherwise it stays true until some later search completes.
+		if (!(resultSearchString != _searchTerm) && !token.IsCancellationRequested && !newSearchResults.IsCanceled)
 		{
 			Application.Current.Dispatcher.Invoke(delegate
 			{
