@@ -86,9 +86,8 @@ namespace Cyravex.SelectionTool.Product.SoftwareConnections.ViewModel.Master
 
                 if (null != connection.Source && connection.Target.Id == device.Id && sourceDevice != null)
                 {
-                    // Here the connection's Source is passed as a Device directly, unlike the
-                    // outgoing case above, which uses the resolved targetDevice.
-                    yield return new SoftwareConnection(connection, connection.Source as Device, new List<Device>(), true);
+                    // As in the outgoing case above, the resolved sourceDevice is passed.
+                    yield return new SoftwareConnection(connection, sourceDevice, new List<Device>(), true);
                 }
             }
 
