@@ -225,7 +225,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core
             }
 
             // The length is appended through default double formatting, so only lengths that give
-            // whole numbers here produce a clean code; 0.3 * 100 has to format as "30".
+            // whole numbers here produce a clean code; 0.3 * 100 is exactly 30 as a double, so it
+            // formats as "30".
             if (cableLength < 1)
             {
                 cableMlfbResult += "E" + (cableLength * 100);
