@@ -165,7 +165,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.Core.TriggeredA
 
 		private void SetCableValues(UserSelectionConfiguratorOptionalString cableOption)
 		{
-			// The option is hidden here; the caller's later steps do not set it visible again.
+			// The option is hidden here; GetCableList shows it again when it belongs to the current
+			// panel feedthrough and lightning protection choice.
 			cableOption.Visible = false;
 
 			// Only the first part of the helper's result, the list of lengths, is used.
