@@ -49,10 +49,11 @@ internal class InitializeDataRate : WlanDistanceConfiguratorTriggeredAction
         var device1Internal = deviceMlfbOption1.HasValue && WlanDistanceConfigurationHelper.IsAntennaInternal(_wlanDistanceConfiguratorMetaInfos.ProductService, deviceMlfbOption1.Value);
         var device2Internal = deviceMlfbOption2.HasValue && WlanDistanceConfigurationHelper.IsAntennaInternal(_wlanDistanceConfiguratorMetaInfos.ProductService, deviceMlfbOption2.Value);
         // An internal antenna on device 1 counts the same as a chosen antenna amount. Likewise an
-        // internal antenna on device 2 stands in for a chosen standard in hasDevices.
+        // internal antenna on device 2 stands in for a chosen standard in hasDevices, but the
+        // rates are looked up by the standard, so they stay disabled until one is chosen.
         var hasAntennas = antennaAmountOption1.HasValue || device1Internal;
         var hasDevices = ieeeOption.HasValue || device2Internal;
-        var disableDataRate = !hasAntennas || !hasDevices;
+        var disableDataRate = !hasAntennas || !hasDevices || !ieeeOption.HasValue;
 
         var streamsOption1 = WlanDistanceStructureHelper.GetStreamsOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant1);
         var streamsOption2 = WlanDistanceStructureHelper.GetStreamsOption(model, WlanDistanceConfigurator.WlanDistanceStructureNames.DevicePage.NameParticipant2);
