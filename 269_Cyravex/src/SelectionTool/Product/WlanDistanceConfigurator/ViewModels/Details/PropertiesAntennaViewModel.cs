@@ -406,8 +406,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
 
             #endregion
             
-            // The old presenter is disposed before it is cleared; SetArticleImage replaces
-            // presenters without disposing them.
+            // The old presenter is disposed before it is cleared.
             ArticleImage?.Dispose();
             ArticleImage = null;
             base.Reset();
@@ -415,6 +414,7 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
 
         private void SetArticleImage()
         {
+            IGraphicPresenterArea oldImage = ArticleImage;
             // Same test as string.IsNullOrEmpty; with no antenna selected the image is cleared.
             if (AntennaMlfbOption.SelectedValue != null && AntennaMlfbOption.SelectedValue != string.Empty)
             {
@@ -423,6 +423,11 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
             else
             {
                 ArticleImage = null;
+            }
+
+            if (!ReferenceEquals(oldImage, ArticleImage))
+            {
+                oldImage?.Dispose();
             }
         }
         #endregion

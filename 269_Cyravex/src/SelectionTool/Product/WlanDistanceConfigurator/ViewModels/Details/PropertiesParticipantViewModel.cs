@@ -167,6 +167,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Deta
 
         private void SetArticleImage()
         {
+            // Each call creates a new presenter, so the one it replaces is disposed first.
+            ArticleImage?.Dispose();
             if (!string.IsNullOrEmpty(DeviceMlfbOption.SelectedValue))
             {
                 ArticleImage = CreateImage(DeviceMlfbOption.SelectedValue);
