@@ -307,12 +307,11 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels.Resu
 
             List<ResultObjectViewModel> listResults = new List<ResultObjectViewModel>();
             listResults.AddRange(new List<ResultObjectViewModel> { ResultEirpParticipant1, ResultEirpParticipant2, ResultRecievedSignalParticipant1, ResultRecievedSignalParticipant2 });
-            if (WlanDistanceConfigurationHelper.HasProfiNet(Core.Model))
+            if (!WlanDistanceConfigurationHelper.HasProfiNet(Core.Model))
             {
-                // Reserve results are added only here, but
-                // CalculateAndCreateTransmissionReserveViewModel builds them only when there is no
-                // PROFINET. So with PROFINET both entries are null and get filtered out, and
-                // without PROFINET they are never listed.
+                // Reserve results are added only here, matching
+                // CalculateAndCreateTransmissionReserveViewModel, which builds them only when there
+                // is no PROFINET.
                 listResults.AddRange(new List<ResultObjectViewModel> { ResultTransmitPowerReserveParticipant1, ResultTransmitPowerReserveParticipant2 });
             }
 
