@@ -143,10 +143,8 @@ namespace Cyravex.SelectionTool.Product.WlanDistanceConfigurator.ViewModels
             {
                 if (Equals(value, _resultViewModel)) return;
                 _resultViewModel = value;
-                // This refreshes the graphic page, not the new result page, so it throws if
-                // GraphicViewModel has not been set yet. GetPages sets the graphic page first for
-                // this reason.
-                _graphicViewModel.Refresh();
+                // This refreshes the new result page.
+                _resultViewModel.Refresh();
                 RaisePropertyChanged("ResultViewModel");
             }
         }
