@@ -411,9 +411,9 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
         }
 
         /// <summary>
-        /// This finds the group reached by navigating back. From the first visible sibling it goes
-        /// back to the parent. Otherwise it goes to the deepest last visible descendant of the
-        /// previous visible sibling.
+        /// This finds the group reached by navigating back. From the first visible and active
+        /// sibling it goes back to the parent. Otherwise it goes to the deepest last visible
+        /// descendant of the previous visible and active sibling.
         /// </summary>
         private GroupViewModel GetBackSelectedAbleGroup(GroupViewModel groupViewModel)
         {
@@ -421,7 +421,7 @@ namespace Cyravex.Talnedor.Product.ConfigurationWizard.ViewModels
                 return null;
 
             var visibleSiblings = groupViewModel.ParentGroupViewModel.Groups
-                                                .Where(item => item.Group != null && item.IsGroupVisible && item.IsGroupVisible).ToList();
+                                                .Where(item => item.Group != null && item.IsGroupVisible && item.IsGroupActiv).ToList();
 
             if (!visibleSiblings.Any())
                 return null;
