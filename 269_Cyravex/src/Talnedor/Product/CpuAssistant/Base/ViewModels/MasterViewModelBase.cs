@@ -76,10 +76,13 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels
             if (Core.CurrentDevice == null)
                 return;
 
+            CatalogArea?.Reset();
+            PropertiesArea?.Reset();
+
             Core.Initialize();
 
             // Fresh areas are created on every refresh with a device; the previous instances are
-            // replaced without being reset here.
+            // reset above before being replaced.
             CatalogArea = new CatalogViewModel(Core, _dialogService, _textProvider, _commercialService, _technicalCompareService);
             OnPropertyChanged(nameof(CatalogArea));
 
