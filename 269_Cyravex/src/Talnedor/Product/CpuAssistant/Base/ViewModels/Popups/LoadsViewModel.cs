@@ -113,7 +113,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
 
         protected override bool OnCreateCommandCanExecute() => !_core.IsPlacedInRack(_catalogItem);
 
-        private void OnExportCommandExecute()
+        private async void OnExportCommandExecute()
         {
             var fileDialog = _core.DialogService?.CreateSaveFileDialog("pdf", string.Empty);
             // Without a dialog service or dialog, export does nothing.
@@ -151,8 +151,14 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Base.ViewModels.Popups
                 PrintPageNumbers = true
             };
 
-            _core.PrintManager.PrintAsync(printOptions, new[] { motionControlPrintProvider }, new System.Threading.CancellationToken());
-            _core.InfoWaitingPopUpService.StopWaitingPopUp();
+            try
+            {
+                await _core.PrintManager.PrintAsync(printOptions, new[] { motionControlPrintProvider }, new System.Threading.CancellationToken());
+            }
+            finally
+            {
+                _core.InfoWaitingPopUpService.StopWaitingPopUp();
+            }
         }
 
         /// <summary>

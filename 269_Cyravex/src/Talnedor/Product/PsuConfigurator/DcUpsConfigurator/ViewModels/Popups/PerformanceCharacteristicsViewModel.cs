@@ -120,7 +120,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.
         /// Exports the details and the comparison table into one PDF. It returns silently when
         /// there is no dialog service or the user cancels.
         /// </summary>
-        private void OnPdfExportCommandExecute()
+        private async void OnPdfExportCommandExecute()
         {
             var saveFileDialog = _serviceWrapper.DialogService?.CreateSaveFileDialog("pdf", string.Empty);
             if (saveFileDialog == null)
@@ -173,11 +173,15 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.DcUpsConfigurator.ViewModels.
             printProviders.Add(printProvider);
             printProviders.Add(comparePrintProvider);
 
-            // The task is not awaited. The waiting popup is therefore stopped right after the
-            // print is started, not when it finishes.
-            _serviceWrapper.PrintManager.PrintAsync(printOptions, printProviders, new CancellationToken());
-
-            infoWaitingPopUpService.StopWaitingPopUp();
+            // The waiting popup stays open until the print has finished or failed.
+            try
+            {
+                await _serviceWrapper.PrintManager.PrintAsync(printOptions, printProviders, new CancellationToken());
+            }
+            finally
+            {
+                infoWaitingPopUpService.StopWaitingPopUp();
+            }
         }
         /// <summary>
         /// Removes every character outside letters, digits, space, dash, underscore and the German
