@@ -184,6 +184,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Views.Behaviors
                 },
                 Margin = new Thickness(startX, startY, 0, 0)
             };
+            AddVisualChild(_contentPresenter);
         }
 
         /// <summary>

@@ -28,6 +28,7 @@ internal class LoadToolTip : Adorner
             Content = content,
             ContentTemplate = toolTipTemplate
         };
+        AddVisualChild(_contentPresenter);
     }
 
     /// <summary>
