@@ -41,6 +41,7 @@ public partial class LoadsChart
         Chart_Loads.ActionEnter += OnActionsEnter;
         Chart_Loads.ActionLeave += OnActionLeave;
         Unloaded += OnUnloaded;
+        Loaded += OnLoaded;
         // The Y axis is fixed at full scale and centred, so zooming and panning act on the time
         // axis alone.
         InitZoom();
@@ -133,6 +134,16 @@ public partial class LoadsChart
             loadsChart.ZoomSliderStackPanel.Visibility =
                 e.NewValue.Equals(true) ? Visibility.Visible : Visibility.Collapsed;
         }
+    }
+
+    private void OnLoaded(object sender, RoutedEventArgs e)
+    {
+        Chart_Loads.ActionEnter -= OnActionsEnter;
+        Chart_Loads.ActionLeave -= OnActionLeave;
+        Unloaded -= OnUnloaded;
+        Chart_Loads.ActionEnter += OnActionsEnter;
+        Chart_Loads.ActionLeave += OnActionLeave;
+        Unloaded += OnUnloaded;
     }
 
     private void OnUnloaded(object sender, RoutedEventArgs e)
