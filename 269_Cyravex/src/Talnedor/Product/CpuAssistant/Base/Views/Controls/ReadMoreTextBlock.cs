@@ -152,6 +152,8 @@ public class ReadMoreTextBlock : Control
 	{
 		base.OnApplyTemplate();
 		base.Unloaded += OnUnloaded;
+		base.Loaded -= OnLoaded;
+		base.Loaded += OnLoaded;
 		_linkControl = GetTemplateChild<ContentControl>("Part_Link");
 		_linkControl.MouseLeftButtonUp += OnLinkControlClick;
 		_textBlock = GetTemplateChild<TextBlock>("Part_Text");
@@ -179,6 +181,22 @@ public class ReadMoreTextBlock : Control
 	{
 		// Link visibility is recomputed only when the block's size changes.
 		_linkControl.Visibility = ((!IsTrimmed(_textBlock)) ? Visibility.Collapsed : Visibility.Visible);
+	}
+
+	private void OnLoaded(object sender, RoutedEventArgs e)
+	{
+		base.Unloaded -= OnUnloaded;
+		base.Unloaded += OnUnloaded;
+		if (_linkControl != null)
+		{
+			_linkControl.MouseLeftButtonUp -= OnLinkControlClick;
+			_linkControl.MouseLeftButtonUp += OnLinkControlClick;
+		}
+		if (_textBlock != null)
+		{
+			_textBlock.SizeChanged -= OnTextBlockSizeChanged;
+			_textBlock.SizeChanged += OnTextBlockSizeChanged;
+		}
 	}
 
 	private void OnUnloaded(object sender, RoutedEventArgs e)
