@@ -51,6 +51,8 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation.Schedule
                     yield break;
                 }
 
+                slicesOfType = slicesOfType.SkipWhile(slice => slice != taskStarter).ToList();
+
                 // If no finishing slice remains, the result runs to the last slice, so a cut-off
                 // execution yields a partial time.
                 var             taskFinisher = slicesOfType.FirstOrDefault(slice => slice.FinishesAssociatedTask && slice.TaskType == toEndOfTaskType) 
