@@ -31,7 +31,7 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Calculation.Schedule
 
         public override int GetHashCode()
         {
-            return 14689 + Tasks.Sum(t => t.GetHashCode()) + MaxRunTime.GetHashCode();
+            return unchecked(14689 + Tasks.Aggregate(0, (sum, t) => unchecked(sum + t.GetHashCode())) + MaxRunTime.GetHashCode());
         }
 
         public ValueWithUnit MaxRunTime { get; }
