@@ -29,8 +29,8 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.Core.Rules.GeneralFinal
         var cpu = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, "Cpu", SolutionGraph, ProductService)
           .FirstOrDefault();
 
-        // This exits the whole loop, so devices after the first CPU-less one are not evaluated.
-        if (null == cpu) return;
+        // Devices without a plugged CPU are skipped; the remaining devices are still evaluated.
+        if (null == cpu) continue;
 
         var multiCarrierFeatureAvailable = ProductService.GetArticlePropertyValue(cpu.Mlfb, "MotionControlFcsMultiCarrierSystems").AsBool();
         // An unset carrier count becomes 0 and never triggers the warning.
