@@ -77,8 +77,12 @@ namespace Cyravex.Talnedor.Product.CpuAssistant.data.Printing
             }
 
             // Only the first section carries the report title, logo and chart, so it heads the
-            // printed report; this throws if there are no load items, because no section is
-            // created then.
+            // printed report; an empty section is created when there are no load items.
+            if (printData.Count == 0)
+            {
+                printData.Add(new MotionControlDetailsPopupData());
+            }
+
             printData[0].IdentifiableText = _textProvider.GetText(DefaultReportNameTextId);
             printData[0].HeaderLogoBytes = PrintObjectWithSiemensHeader.GetSiemensHeaderBytes();
             printData[0].GraphBytes = ChartImageAsBytes(_loads);
