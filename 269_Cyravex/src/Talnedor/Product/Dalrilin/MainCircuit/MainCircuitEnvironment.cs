@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Product.ElectricalSettings;
 using Cyravex.Base.Prism.SelectionTool.Plugin.Product.LoadFeeder;
@@ -94,11 +95,12 @@ public class MainCircuitEnvironment : IInternalMainCircuitEnvironment, IMainCirc
 
     /// <summary>
     /// Returns null for a missing, empty or non-numeric value, so each fuse rating stays
-    /// independent; parsing uses the current culture, so "63.5" and "63,5" depend on the locale.
+    /// independent; parsing uses the invariant culture, so a point is the decimal separator on
+    /// every locale.
     /// </summary>
     private static double? ParseProtectionFuseProperty(string fuseProperty)
     {
-        if (double.TryParse(fuseProperty, out double value))
+        if (double.TryParse(fuseProperty, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double value))
         {
             return value;
         }
