@@ -213,7 +213,7 @@ internal abstract class ChooseArticleViewModelBase : BasePopupViewModel
             // is inserted and the old one moves down. The surplus at the tail is dropped after the
             // loop. Example: old ids A,B,C and new ids A,C give A,C,B,C, and the one trailing
             // entry is then removed.
-            if (Options[i].Definition.Id != definition.Id)
+            if (Options[i]?.Definition.Id != definition.Id)
             {
                 FilterViewModelBase? wpfFilterViewModel = ConstructFilterViewModel(definition);
                 Options.Insert(i, wpfFilterViewModel);
@@ -318,6 +318,7 @@ internal abstract class ChooseArticleViewModelBase : BasePopupViewModel
                     // Undo the main module just selected so a cancelled or empty add-on choice
                     // leaves the configuration as it was. Keep nothing if there was no main module
                     // before; restore the old one only when it differs from this pick.
+                    mlfb.IsSelected = false;
                     if (previouslySelectedMainModuleMlfb == null)
                     {
                         Manager.RemoveMainModule();
