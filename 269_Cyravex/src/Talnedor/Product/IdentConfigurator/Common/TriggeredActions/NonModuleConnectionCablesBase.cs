@@ -62,16 +62,17 @@ internal abstract class NonModuleConnectionCablesBase : UpdateCableGroupBase
 
         var usePreassembledCableOption = CommonStructureHelper.GetUsePreassembledCableOption(model, cableGroup);
 
-        // This returns before the lists are hidden, so with no connection type or reader, whatever
-        // the group showed before is left as it was.
-        if (nonModuleConnectionType is null || readerMlfb is null)
-        {
-            return;
-        }
-
         // All lists are hidden first. If the preassembled choice has no value yet, nothing is
         // filled, and only the no-cables information is updated.
         HideAllListsOfCableGroup(model, cableGroup);
+
+        // With no connection type or reader, the lists stay hidden and only the no-cables
+        // information is updated.
+        if (nonModuleConnectionType is null || readerMlfb is null)
+        {
+            UpdateNoCablesInformation(model, cableGroup);
+            return;
+        }
 
         if (usePreassembledCableOption.HasValue)
         {
