@@ -35,8 +35,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Common.TriggeredActions
             UserSelectionConfiguratorComposition cableGroup)
         {
             var manualAssemblyVisible = CommonStructureHelper.GetOrderedCableAccessoryList(model, cableGroup).Visible;
-            var orderedPlugsVisible = CommonStructureHelper.GetPreassembledCablesOption(model, cableGroup).Visible;
-            var selectCableTypeVisible = CommonStructureHelper.GetExtensionCablesOption(model, cableGroup).Visible;
+            var orderedPlugsVisible = CommonStructureHelper.GetOrderedPlugsList(model, cableGroup).Visible;
+            var selectCableTypeVisible = CommonStructureHelper.GetPreassembledCablesOption(model, cableGroup).Visible;
             var extensionCablesVisible = CommonStructureHelper.GetExtensionCablesOption(model, cableGroup).Visible;
 
             return !manualAssemblyVisible && !orderedPlugsVisible && !selectCableTypeVisible && !extensionCablesVisible;
