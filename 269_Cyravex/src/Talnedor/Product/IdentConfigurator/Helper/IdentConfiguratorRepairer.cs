@@ -41,9 +41,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 					keys.Add("RfidConfigurator.CommunicationPage.ReaderCommunicationType");
 				}
 
-				// An action is queued for every device with stored selections, even when no key is
-				// missing.
-				repairActions.Add(() => AddUserSelections(device, userSelectionsPairs, keys));
+				// An action is queued only for devices with stored selections that miss a key.
+				if (keys.Any())
+				{
+					repairActions.Add(() => AddUserSelections(device, UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList(), keys));
+				}
 			}
 		}
 
@@ -86,8 +88,8 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 
 			var repairActions = new List<Action>();
 
-			// Each step captures the selections it parsed at this point, so later actions
-			// overwrite the property written by earlier ones instead of building on it.
+			// Each action re-reads the selections when it runs, so later actions build on the
+			// property written by earlier ones.
 			AddNewKeys(identDevices, repairActions);
 			RemoveOldKeys(identDevices, repairActions);
 			ReplaceKey(identDevices, repairActions);
@@ -118,7 +120,7 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 				if (ServiceLocator.Current.GetInstance<IProductService>().IsMemberOfArticleGroup(oldSystemsValue, "ReaderRf1000") &&
 					oldSystemCommunicationType == "RfidConfigurator.PropertiesPage.System.RF200")
 				{
-					repairActions.Add(() => ReplaceUserSelection(device, userSelections));
+					repairActions.Add(() => ReplaceUserSelection(device, UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList()));
 				}
 			}
 		}
@@ -164,10 +166,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 				}
 
 				var userSelectionsPairs = UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList();
-				// Substring match on these fragments decides whether a removal is queued.
-				if (userSelectionsPairs.Any(pair => pair.Key.Contains("CommunicationType") || pair.Key.Contains("IoLinkMasterModuleMlfb") || pair.Key.Contains("DirectSwitchConnection")))
+				// A removal is queued only when a key ends with a whole old key segment, so the new
+				// ReaderCommunicationType key does not count as the old CommunicationType key.
+				if (userSelectionsPairs.Any(pair => All.Any(key => pair.Key.EndsWith("." + key))))
 				{
-					repairActions.Add(() => RemoveUserSelections(device, userSelectionsPairs));
+					repairActions.Add(() => RemoveUserSelections(device, UserSelectionPersistenceHelper.GetUserSelections(device, null).ToList()));
 				}
 			}
 		}
@@ -181,11 +184,11 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 				return;
 			}
 
-			// Removes the first entry ending with each old key; a key with no match removes
-			// nothing since the default pair is not in the list.
+			// Removes the first entry ending with each old key as a whole segment; a key with no
+			// match removes nothing since the default pair is not in the list.
 			foreach (var key in All)
 			{
-				var selectedItem = selectionsList.FirstOrDefault(item => item.Key.EndsWith(key));
+				var selectedItem = selectionsList.FirstOrDefault(item => item.Key.EndsWith("." + key));
 				selectionsList.Remove(selectedItem);
 			}
 
