@@ -51,8 +51,10 @@ internal class IdentPlantPersistenceManager : UserSelectionPersistenceManager
     public override bool Load(IGraph model, IModelInitializer modelInitializer)
     {
         var userSelections = UserSelectionPersistenceHelper.GetUserSelections(Identifiable, ConvertOldDevice, "UserSelections");
+        var modelSelections = GetUserSelectionsForModel(model, userSelections).ToList();
+        _orderedLastSavedPairsPerRootName[GetRootNodeName(model)] = modelSelections.OrderBy(x => x.Key).ToList();
 
-        return LoadSaveHelper.UpdateUserSelections(GetUserSelectionsForModel(model, userSelections), model, modelInitializer);
+        return LoadSaveHelper.UpdateUserSelections(modelSelections, model, modelInitializer);
     }
 
     public override void Save(IGraph model, IEnumerable<Tuple<string, int>> mlfbs)
@@ -86,7 +88,7 @@ internal class IdentPlantPersistenceManager : UserSelectionPersistenceManager
             .Where(u => u.Key.StartsWith(rootNodeName))
             .OrderBy(x => x.Key).ToList();
 
-        // With no snapshot for this root yet (no Save or Update has happened), no reload is done.
+        // With no snapshot for this root yet (no Load or Save has happened), no reload is done.
         // With an equal snapshot, nothing changed since the last save.
         if (!_orderedLastSavedPairsPerRootName.ContainsKey(rootNodeName)
             || _orderedLastSavedPairsPerRootName[rootNodeName].SequenceEqual(newUserSelections))
