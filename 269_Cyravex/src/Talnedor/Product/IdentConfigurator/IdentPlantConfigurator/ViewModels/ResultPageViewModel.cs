@@ -219,12 +219,10 @@ internal partial class ResultPageViewModel : ResultPageViewModelBase
     public ResultCalculator StartAndGetCalculationResult()
     {
         CalculationFinished = false;
+        // The previous calculator is cancelled before a new one is created, and CalculationFinished
+        // is set to true once the calculation has run.
+        CancelCalculation();
         _calculator = new ResultCalculator(_serviceWrapper, Core.Model, _rfidCore.Model, _codeReaderCore.Model, _serviceWrapper.AccessoryTypeService, _deviceFactoryService);
-        // Cancel is called before CreateAllDevices, and CalculationFinished is already true before
-        // the calculation runs.
-        _calculator.Cancel();
-
-        CalculationFinished = true;
 
         try
         {
@@ -235,6 +233,8 @@ internal partial class ResultPageViewModel : ResultPageViewModelBase
             GLog.Error(this, e);
             _calculator.ErrorMessages.Add("IdentPlantConfigurator.CalculationError");
         }
+
+        CalculationFinished = true;
 
         return _calculator;
     }
