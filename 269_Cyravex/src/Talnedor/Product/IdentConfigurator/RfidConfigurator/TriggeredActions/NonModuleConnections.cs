@@ -54,9 +54,9 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.RfidConfigurator.TriggeredA
             IEnumerable<string> nonModuleConnectionTypes = ServiceWrapper.GetNonModuleConnectionTypes(readerMlfb);
             IEnumerable<string> valuesFromConstrain = GetValuesFromContext(model, "NonModuleConnection");
 
-            // Reader-specific types come first, then the values from the context. Concat keeps
-            // duplicates, so a value present in both appears twice.
-            return nonModuleConnectionTypes.Concat(valuesFromConstrain);
+            // Reader-specific types come first, then the values from the context. Union offers a
+            // value present in both only once.
+            return nonModuleConnectionTypes.Union(valuesFromConstrain);
         }
 
         /// <inheritdoc />
