@@ -245,7 +245,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Core
             // "ABC(D)EFG".
             var mlfbFront = master.CurrentMlfb.Substring(0, changedDigits.Min());
             var mlfbChanged = master.CurrentMlfb.Substring(changedDigits.Min(), changedDigits.Count);
-            var mlfbRest = master.CurrentMlfb.Substring(changedDigits.Min() + 1);
+            var mlfbRest = master.CurrentMlfb.Substring(changedDigits.Min() + changedDigits.Count);
             var mlfbPositionString = ipcMetaInfos.IpcService.GetLocaleText("Export.Header.MlfbPosition") + " " + string.Format("{0}({1}){2}", mlfbFront, mlfbChanged, mlfbRest);
             ipcGroupObject.MlfbPositionsText = mlfbPositionString;
         }
