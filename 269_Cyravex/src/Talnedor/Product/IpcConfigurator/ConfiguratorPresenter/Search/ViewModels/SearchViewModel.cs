@@ -236,7 +236,7 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Search.
 		/// </summary>
 		private void InitFilter()
 		{
-			if (!SearchMetaInfo.ShowIpcFilterPopUp)
+			if (SearchMetaInfo == null || !SearchMetaInfo.ShowIpcFilterPopUp)
 			{
 				return;
 			}
