@@ -715,12 +715,12 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		}
 
 		var collectedGroupIds = IpcMetaInfos.CollapsedIpcGroupsIds.ToList();
-		// Groups without a recorded collapsed id start expanded. Add throws if the print metainfo
-		// is rebuilt while the dictionary already holds the group, as on a second export.
+		// Groups without a recorded collapsed id start expanded. A group that already has an entry,
+		// as when the print metainfo is rebuilt for a second export, keeps its current state.
 		foreach (var ipcGroup in IpcOptions.DistinctBy(option => option.ParentOption).Select(viewModel => viewModel.ParentOption).ToList())
 		{
 			string matchingId = collectedGroupIds.FirstOrDefault(optionId => optionId == ipcGroup.Id);
-			ExpandIpcGroupsStatus.Add(ipcGroup, matchingId == null);
+			ExpandIpcGroupsStatus.TryAdd(ipcGroup, matchingId == null);
 		}
 	}
 
@@ -940,9 +940,9 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		{
 			return;
 		}
-		// First throws rather than returning null, so the null check after it never stops the
-		// call.
-		Group ipField = IpcMetaInfos.IpcTypeStructure.Nodes.OfType<Group>().First(nd => nd.Name == IpcMetaInfos.IpcType);
+		// FirstOrDefault returns null when no group carries the type name, which ends the call.
+		string ipcTypeName = !string.IsNullOrEmpty(IpcMetaInfos.IpcType) ? IpcMetaInfos.IpcType : IpcMetaInfos.Device?.DeviceTypeId;
+		Group ipField = IpcMetaInfos.IpcTypeStructure.Nodes.OfType<Group>().FirstOrDefault(nd => nd.Name == ipcTypeName);
 		if (null == ipField)
 		{
 			return;
@@ -983,8 +983,8 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 	/// <summary>
 	/// Price results for the whole request arrive here. The first entry whose order number equals
 	/// the current one sets the reference price, and each option's delta is taken against it. An
-	/// empty list leaves everything unchanged; that is the case when callers pass one only to raise
-	/// notifications.
+	/// empty list, which callers pass only to raise notifications, changes no price and only raises
+	/// the price notifications.
 	/// </summary>
 	private void OnPossibleMlfbsPriceCallback(IEnumerable<CommercialData> commercialDatas)
 	{
@@ -994,6 +994,12 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		}
 
 		var datas = commercialDatas.ToList();
+		if (!datas.Any())
+		{
+			RaisePropertyChanged("EditIpcPrice");
+			RaisePropertyChanged("OriginalIpcPrice");
+			return;
+		}
 		// With no price for the current order number the callback returns early, so
 		// IsCalculationRunning stays true until a later result does contain it.
 		CommercialData optionRootNode = datas?.FirstOrDefault(d => d.Mlfb == CurrentMlfb);
@@ -1134,8 +1140,6 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		// Every option shows its busy state until the callback recalculates its delta.
 		IpcOptions.ForEach(option => option.IsCalculatingRunning = true);
 
-		IsCalculationRunning = true;
-		RaisePropertyChanged("IsCalculationRunning");
 		var nextPossibleMlfbs = IpcOptions.Where(item => !string.IsNullOrEmpty(item.TempModifiedMlfb)).Select(option => option.TempModifiedMlfb).ToList();
 		if (!nextPossibleMlfbs.Any())
 		{
@@ -1149,6 +1153,8 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 		{
 			return;
 		}
+		IsCalculationRunning = true;
+		RaisePropertyChanged("IsCalculationRunning");
 		_priceCancellationToken?.Cancel();
 		_priceCancellationToken = new CancellationTokenSource();
 		CancellationToken cancellationToken = _priceCancellationToken.Token;
