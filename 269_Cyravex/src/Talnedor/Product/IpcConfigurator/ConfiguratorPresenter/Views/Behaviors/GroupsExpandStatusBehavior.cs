@@ -53,7 +53,17 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.B
             rows.ForEach(row => row.GroupRowsVisibilityChanged += OnGroupRowsVisibilityChanged);
 
             // expand/collapse the state to fit what we want
-            rows.ForEach(row => OnGroupRowsVisibilityChanged(row, new PropertyChangedEventArgs<Visibility> { NewValue = Visibility.Visible }));
+            rows.ForEach(row =>
+            {
+                var status = GetGroupsStatus(row.DataGrid);
+                bool expanded;
+                if (row.DataItem != null && status != null && status.TryGetValue(row.DataItem, out expanded))
+                {
+                    row.GroupRowsVisibility = expanded ? Visibility.Visible : Visibility.Collapsed;
+                }
+
+                OnGroupRowsVisibilityChanged(row, new PropertyChangedEventArgs<Visibility> { NewValue = Visibility.Visible });
+            });
         }
 
         /// <summary>
