@@ -32,6 +32,10 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.B
             DependencyProperty.RegisterAttached("UpdateProperties", typeof(string[]), typeof(UpdateByItemsBehavior),
                 new PropertyMetadata((o, args) => { }));
 
+        private static readonly DependencyProperty ItemHandlersProperty =
+            DependencyProperty.RegisterAttached("ItemHandlers", typeof(List<Action>), typeof(UpdateByItemsBehavior),
+                new PropertyMetadata(null));
+
         public static IEnumerable<object> GetItems(DependencyObject obj)
         {
             return (IEnumerable<object>)obj.GetValue(ItemsProperty);
@@ -146,6 +150,8 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.B
                 return;
             }
 
+            UnhookItems(frameworkElement);
+
             var items = GetItems(frameworkElement);
             if (items == null)
             {
@@ -155,10 +161,31 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.B
             // Only items implementing INotifyPropertyChanged are watched, and ToList takes a
             // snapshot before hooking. Each handler captures the element, so the items hold a
             // reference to it.
+            var unhooks = new List<Action>();
             foreach (var item in items.OfType<INotifyPropertyChanged>().ToList())
             {
-                item.PropertyChanged += (sender, args) => OnItemDataContextChanged(frameworkElement, args);
+                PropertyChangedEventHandler handler = (sender, args) => OnItemDataContextChanged(frameworkElement, args);
+                item.PropertyChanged += handler;
+                unhooks.Add(() => item.PropertyChanged -= handler);
             }
+
+            frameworkElement.SetValue(ItemHandlersProperty, unhooks);
+        }
+
+        private static void UnhookItems(FrameworkElement frameworkElement)
+        {
+            var unhooks = (List<Action>)frameworkElement.GetValue(ItemHandlersProperty);
+            if (unhooks == null)
+            {
+                return;
+            }
+
+            foreach (var unhook in unhooks)
+            {
+                unhook();
+            }
+
+            frameworkElement.ClearValue(ItemHandlersProperty);
         }
 
         public static void SetItems(DependencyObject obj, IEnumerable<object> value)
@@ -180,6 +207,8 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.B
         {
             ArgumentNullException.ThrowIfNull(sender as FrameworkElement, nameof(sender));
             var frameworkElement = sender as FrameworkElement;
+
+            UnhookItems(frameworkElement);
 
             frameworkElement.Unloaded -= UnregistEvents;
         }
