@@ -17,8 +17,8 @@ namespace Cyravex.Talnedor.Product.IpcConfigurator.ConfiguratorPresenter.Views.C
     public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
     {
       if (values == null || values.Length != 3) return null;
-      // A null first value throws here before the empty check is reached.
-      var value = values[0].ToString();
+      // A null first value yields null and is caught by the empty check.
+      var value = values[0]?.ToString();
       if (string.IsNullOrEmpty(value)) return null;
       if (!(values[1] is IEnumerable<IpcOptionViewModel> options)) return null;
 
