@@ -920,9 +920,10 @@ namespace Cyravex.Talnedor.Product.ModularDeviceConfigurator2.ViewModels.Catalog
                 return;
             }
 
-            // Clicking the single selected item again (same MLFB) does nothing. This avoids
-            // setting the core selection again, which would raise its change handling.
-            if (_internalSelectedCatalogItems?.Count == 1 && _internalSelectedCatalogItems?.First()?.CatalogItem?.Mlfb == selectedItem.CatalogItem.Mlfb)
+            // Clicking the single selected article again (same MLFB) does nothing. This avoids
+            // setting the core selection again, which would raise its change handling. Folders have
+            // no MLFB, so one folder is never taken for another.
+            if (_internalSelectedCatalogItems?.Count == 1 && selectedItem.CatalogItem.Mlfb != null && _internalSelectedCatalogItems?.First()?.CatalogItem?.Mlfb == selectedItem.CatalogItem.Mlfb)
             {
                 return;
             }
