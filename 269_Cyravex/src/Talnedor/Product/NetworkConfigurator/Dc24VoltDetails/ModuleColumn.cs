@@ -24,9 +24,9 @@ internal class ModuleColumn : ModuleColumnBase
         ISolutionGraph solutionGraph, Device device, Module module)
         : base(productService, calculationService, localeAppComponent, solutionGraph, device, module)
     {
-        // The recursive walk already returns every nested level, and each sub-column walks its own
-        // subtree again, so deeper modules show up in several columns' lists; the base constructor
-        // has already run, so Graph is set.
+        // The recursive walk returns every nested level, because the layouts read only a top
+        // column's list and it has to hold the whole subtree. Each sub-column builds its own list
+        // too, which they don't read. The base constructor has already run, so Graph is set.
         SubModules = GetPluggedModulesRecursively(module)
             .Select(m => new ModuleColumn(productService, calculationService, localeAppComponent, solutionGraph, device, m))
             .ToList();
