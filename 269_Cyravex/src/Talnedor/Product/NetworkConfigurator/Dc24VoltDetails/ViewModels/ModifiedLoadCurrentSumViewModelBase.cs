@@ -64,9 +64,10 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.Dc24VoltDetails.ViewModel
                 }
                 else
                 {
-                    // Switching on starts the override from the displayed rounded sum, which also
-                    // writes it to the module through ModifiedValue.
+                    // Switching on starts the override from the displayed rounded sum and always
+                    // writes it to the module, even when it equals the kept value.
                     ModifiedValue = RoundTo1Digit();
+                    Module.SetProperty(_modifiedSumPropertyKey, ModifiedValue.ToString(CultureInfo.InvariantCulture), true);
                 }
 
                 RaisePropertyChanged(nameof(HasModified));
