@@ -30,7 +30,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
             if (parentCatalogItem.IsArticle)
                 yield break;
 
-            var possibleArticles = _productService.GetArticlesForDeviceType(parentCatalogItem.Id).Where(mlfb =>
+            var possibleArticles = _productService.GetArticlesForDeviceType(_siplusDeviceTypeId ?? parentCatalogItem.Id).Where(mlfb =>
                 _availablePowerSupplies.Contains(mlfb)
                 ).ToList();
 
@@ -80,12 +80,15 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                     IsEnabled = true
                 };
 
-                yield return new PowerSupplyCatalogItemViewModel(siplusFolder, _availablePowerSupplies, _productService, _culture);
+                var siplusFolderViewModel = new PowerSupplyCatalogItemViewModel(siplusFolder, _availablePowerSupplies, _productService, _culture);
+                siplusFolderViewModel._siplusDeviceTypeId = parentCatalogItem.Id;
+                yield return siplusFolderViewModel;
             }
         }
 
         private readonly System.Globalization.CultureInfo _culture;
         private readonly IEnumerable<string> _availablePowerSupplies;
         private readonly IProductService _productService;
+        private string _siplusDeviceTypeId;
     }
 }
