@@ -60,7 +60,8 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                 // and is reported as not correct.
                 if (string.IsNullOrWhiteSpace(value))
                 {
-                    Article.RemoveProperty("CurrentConsumption");
+                    if (null != Article)
+                        Article.RemoveProperty("CurrentConsumption");
                     IsValueCorrect = false;
                 }
                 else
@@ -116,7 +117,8 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
 
                 if (string.IsNullOrWhiteSpace(value))
                 {
-                    Article.RemoveProperty("CurrentConsumptionMax");
+                    if (null != Article)
+                        Article.RemoveProperty("CurrentConsumptionMax");
                     IsValueCorrect = false;
                 }
                 else
