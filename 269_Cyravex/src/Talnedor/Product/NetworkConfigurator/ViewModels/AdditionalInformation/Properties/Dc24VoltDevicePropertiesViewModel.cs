@@ -296,9 +296,10 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
 
         private void UpdateProperties()
         {
-            // CurrentConsumptionMax is not raised here, so its binding updates only when the whole
-            // view refreshes.
+            // CurrentConsumptionMax is raised together with the other values, so its binding
+            // updates whenever they do.
             RaisePropertyChanged(nameof(CurrentConsumption));
+            RaisePropertyChanged(nameof(CurrentConsumptionMax));
             RaisePropertyChanged(nameof(DeviceTypeId));
             RaisePropertyChanged(nameof(IsEditable));
             RaisePropertyChanged(nameof(ErrorStatus));
