@@ -79,7 +79,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
 
             // The held device is swapped only when the id differs; an object with the same id
             // keeps the current instance.
-            if (newObject is Device && ((Device) newObject).Id != _device.Id)
+            if (newObject is Device && ((Device) newObject).Id != _device?.Id)
             {
                 _device = newObject as Device;
             }

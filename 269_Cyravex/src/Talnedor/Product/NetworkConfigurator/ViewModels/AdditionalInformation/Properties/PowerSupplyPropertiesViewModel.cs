@@ -374,9 +374,12 @@ internal class PowerSupplyPropertiesViewModel : InformationBaseViewModel
 
         // Resubscribes only when a different device is passed; the same device keeps its single
         // handler, so it is never attached twice.
-        if (newObject is Device device && device.Id != _device.Id)
+        if (newObject is Device device && device.Id != _device?.Id)
         {
-            _device.ObjectChanged -= OnDeviceChanged;
+            if (_device != null)
+            {
+                _device.ObjectChanged -= OnDeviceChanged;
+            }
             _device = device;
             _device.ObjectChanged += OnDeviceChanged;
         }
