@@ -62,7 +62,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
             base.Refresh(newObject);
 
             // Swapped only for a different id; a same-id object keeps the held instance.
-            if (newObject is Network && ((Network) newObject).Id != _network.Id)
+            if (newObject is Network && ((Network) newObject).Id != _network?.Id)
             {
                 _network = newObject as Network;
             }

@@ -85,7 +85,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.AdditionalInfo
                 var medium = newObject as ITransmissionMedium;
                 // The stored medium is replaced only when the id differs; an object with the same
                 // id keeps the current instance and only raises the notifications.
-                if (medium.Id != _transmissionMedium.Id)
+                if (_transmissionMedium == null || medium.Id != _transmissionMedium.Id)
                     _transmissionMedium = (ITransmissionMedium)newObject;
             }
             RaisePropertyChanged("MediumType");
