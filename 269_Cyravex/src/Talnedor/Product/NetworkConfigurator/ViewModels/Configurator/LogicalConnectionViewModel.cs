@@ -257,6 +257,11 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
             {
                 this.Y = iif + 2;
                 this.Height = netY - this.Y + 6;
+                if (netY < this.Y)
+                {
+                    this.Height = this.Y - netY;
+                    this.Y = netY;
+                }
             }
             //Set X postion to the middle
             this.X = ConfiguratorLayoutHelper.GetAbsoluteXPosition(nwInterface) + (ConfiguratorLayoutHelper.GetWidth(nwInterface) / 2);

@@ -178,11 +178,16 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
                             }
                             else
                             {
-                                // When the medium lies above the port, the height comes out
-                                // negative; for example a port at 100 and a medium at 40 give Y =
-                                // 102 and Height = -56.
+                                // When the medium lies above the port, the cable runs up from the
+                                // port to the medium; for example a port at 100 and a medium at 40
+                                // give Y = 40 and Height = 62.
                                 Y = sourceFirstLevelPortPosition + 2;
                                 Height = (transmissionMediaPosition - Y) + 6;
+                                if (transmissionMediaPosition < Y)
+                                {
+                                    Height = Y - transmissionMediaPosition;
+                                    Y = transmissionMediaPosition;
+                                }
                             }
                         }
 
