@@ -116,7 +116,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Configurator
 		{
 			get
 			{
-				if (NetworkInterface == null || !IsConnected)
+				if (NetworkInterface == null || !IsConnected || LogicalConnection == null)
 					return null;
 
 				return $@"{ConfiguratorCore.LocaleText.GetText(@"NetworkViewer.Properties.Network")}: {LogicalConnection.Network.Name}";
