@@ -873,9 +873,9 @@ public class CableMangerViewModel : ViewModelBase
                 var existingbasisMlfb = GetCableBaseMlfb(existingCable.Mlfb);
                 var cable = PossibleCables.Where(possibleCable => existingbasisMlfb == GetCableBaseMlfb(possibleCable.Mlfb)).FirstOrDefault();
 
-                // First() is safe here because the list was checked for entries above and the
-                // filter is not re-applied. If FilterCables removed everything, it throws.
-                SelectedCable = cable ?? PossibleCables.First();
+                // Falls back to the first entry. If FilterCables removed everything, the selection
+                // stays null.
+                SelectedCable = cable ?? PossibleCables.FirstOrDefault();
             }
 
             if (existingCable != null || SelectedCable != null)
