@@ -228,14 +228,15 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
                     DefineManagerAreasForNewConnection();
                     break;
                 case ConnectionConfigTypes.EditConnection:
+                    PhysicalConnectionChooserArea.RefreshCommands = RefreshCommands;
                     PhysicalConnectionChooserArea.DefineManagerAreasForExistingConnection(_portConnection.TransmissionMedium);
                     break;
             }
         }
 
         /// <summary>
-        /// Note that this path never calls RegisterEvents, so plug and cable changes here refresh
-        /// commands only through whatever the areas raise themselves.
+        /// Note that this path never calls RegisterEvents; the plug and cable change handlers are
+        /// attached in UpdatePhysicalConnectionChooserArea instead.
         /// </summary>
         private void DefineManagerAreasForNewConnection()
         {
@@ -273,6 +274,9 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
             // Hands the popup's own refresh delegate to the area so its change handlers can
             // re-query the accept command.
             PhysicalConnectionChooserArea.RefreshCommands = RefreshCommands;
+            cableArea.CableChanged += (useAssembleCable, cable) => RefreshCommands();
+            leftPortArea.PlugChanged += plug => RefreshCommands();
+            rightPortArea.PlugChanged += plug => RefreshCommands();
         }
 
         private static bool IsPortAreaIncomplete(PortManagerViewModel portArea)
@@ -297,8 +301,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
         {
             const double lastCabelLengthConstrain = 0.0;
             // A cable area without a selected cable, or with a length of zero or less, blocks
-            // accept; when no cable area is set at all this check is skipped and the next line
-            // dereferences it anyway.
+            // accept; when no cable area is set at all this check is skipped.
             if (PhysicalConnectionChooserArea?.CableArea != null &&
                     (null == PhysicalConnectionChooserArea?.CableArea.SelectedCable
                     || PhysicalConnectionChooserArea?.CableArea.CableLength <= lastCabelLengthConstrain))
@@ -307,7 +310,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
             }
             // An assembled cable brings its own plugs, so the port sides are not checked in that
             // case.
-            if (PhysicalConnectionChooserArea.CableArea.UseAssembleCable)
+            if (PhysicalConnectionChooserArea.CableArea?.UseAssembleCable == true)
             {
                 return true;
             }
