@@ -138,7 +138,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
             SetPredefinedPlug(preconfigured, cable);
             // The match is by Mlfb and not by reference, because the list holds new Plug instances
             // from the product data.
-            SelectedPlug = PossiblePlugs.FirstOrDefault(plug => plug.Mlfb == ((Plug)connectorTuple.Item1).Mlfb);
+            SelectedPlug = PossiblePlugs?.FirstOrDefault(plug => plug.Mlfb == ((Plug)connectorTuple.Item1).Mlfb);
             // Both are set, because changing the plug here always means placing a different plug
             // on the port.
             CanUseNewPlug = UseNewPlug = true;
