@@ -264,11 +264,11 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Core
                 mlfbs.AddRange(_groupService.GetIntersectGroupMembers(leftPort.PlugTypeGroup, "Plug"));
             }
 
-            if (IsBlocked(rightPort))
+            if (rightPort != null && IsBlocked(rightPort))
             {
                 mlfbs = mlfbs.Union(new[] {(rightPort.Connector as Plug)?.Mlfb}).ToList();
             }
-            else
+            else if (rightPort != null)
             {
                 mlfbs = mlfbs.Union(_groupService.GetIntersectGroupMembers(rightPort.PlugTypeGroup, "Plug")).ToList();
             }
@@ -362,7 +362,7 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator2.Core
             {
                 "Cable",
                 leftPort.PlugTypeGroup,
-                rightPort.PlugTypeGroup
+                rightPort?.PlugTypeGroup ?? leftPort.PlugTypeGroup
             };
             plugTypeGroups = plugTypeGroups.Distinct().ToList();
 
