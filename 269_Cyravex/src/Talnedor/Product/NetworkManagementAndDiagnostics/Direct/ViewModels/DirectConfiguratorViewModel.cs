@@ -166,9 +166,9 @@ namespace Cyravex.Talnedor.Product.NetworkManagementAndDiagnostics.Direct.ViewMo
     /// </summary>
     private void ChangeArticle(PopupServiceWrapperViewModel popupWrapper)
     {
-      // Picking the same Mlfb that is already selected leaves the device untouched, which avoids
-      // dropping and re-adding an identical article.
-      if (popupWrapper.CatalogResult.FinalCatalogItem?.Mlfb == this.SelectedArticle.Mlfb)
+      // Closing without a final item, or picking the same Mlfb that is already selected, leaves the
+      // device untouched, so the article is neither lost nor dropped and re-added unchanged.
+      if (popupWrapper.CatalogResult.FinalCatalogItem?.Mlfb == null || popupWrapper.CatalogResult.FinalCatalogItem.Mlfb == this.SelectedArticle.Mlfb)
       {
         return;
       }
