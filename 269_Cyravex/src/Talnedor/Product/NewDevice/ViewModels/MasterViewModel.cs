@@ -92,6 +92,11 @@ namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
             SelectionOrNavigation?.Invoke(this, EventArgs.Empty);
         }
 
+        private void OnSelectionOrNavigationState<TState>(TState state)
+        {
+            InvokeSelectionOrNavigation();
+        }
+
         #endregion Private Methods
 
         #region Public Constructors
@@ -318,10 +323,10 @@ namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
         public override void Refresh()
         {
             base.Refresh();
-            _business.Subscribe<DevicesSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _business.Subscribe<ProjectsSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _application.Subscribe<ModuleInProjectSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _application.Subscribe<ModuleInPortalSelectedState>(d => { InvokeSelectionOrNavigation(); });
+            _business.Subscribe<DevicesSelectedState>(OnSelectionOrNavigationState);
+            _business.Subscribe<ProjectsSelectedState>(OnSelectionOrNavigationState);
+            _application.Subscribe<ModuleInProjectSelectedState>(OnSelectionOrNavigationState);
+            _application.Subscribe<ModuleInPortalSelectedState>(OnSelectionOrNavigationState);
 
             CatalogInvalied = false;
 
@@ -384,10 +389,10 @@ namespace Cyravex.Talnedor.Product.NewDevice.ViewModels
                 CatalogPresenter.Dispose();
             }
             CatalogPresenter = null;
-            _business.Unsubscribe<DevicesSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _business.Unsubscribe<ProjectsSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _application.Unsubscribe<ModuleInProjectSelectedState>(d => { InvokeSelectionOrNavigation(); });
-            _application.Unsubscribe<ModuleInPortalSelectedState>(d => { InvokeSelectionOrNavigation(); });
+            _business.Unsubscribe<DevicesSelectedState>(OnSelectionOrNavigationState);
+            _business.Unsubscribe<ProjectsSelectedState>(OnSelectionOrNavigationState);
+            _application.Unsubscribe<ModuleInProjectSelectedState>(OnSelectionOrNavigationState);
+            _application.Unsubscribe<ModuleInPortalSelectedState>(OnSelectionOrNavigationState);
         }
 
         #endregion Public Methods
