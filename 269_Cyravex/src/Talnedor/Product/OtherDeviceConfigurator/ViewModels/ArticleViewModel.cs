@@ -99,6 +99,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
                 RaisePropertyChanged(nameof(Name));
                 RaisePropertyChanged(nameof(Maker));
                 RaisePropertyChanged(nameof(IsKnownArticle));
+                RaisePropertyChanged(nameof(IsKnownEnabled));
             }
         }
 
