@@ -684,6 +684,7 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
             // Placeholder rows exist only for the selected interface, so the port is created on
             // that interface. Passing true marks the port as coming from an undefined slot.
             CreateNewPort(SelectedNetworkInterface.NetworkInterface, portType, true);
+            LoadPorts();
         }
 
         private bool OnRemoveArticleCommandCanExecute()
