@@ -271,12 +271,12 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
     }
 
     /// <summary>
-    /// Returns the lowest zero-based position not held by any interface, searching 0 to Count-1;
+    /// Returns the lowest zero-based position not held by any interface, searching 0 to Count;
     /// with positions 0, 1, 3 among four interfaces it returns 2.
     /// </summary>
     private static int GetUniquePositionNumber(IReadOnlyCollection<NetworkInterface> networkInterfaces)
     {
-      for (int counter = 0; counter < networkInterfaces.Count; counter++)
+      for (int counter = 0; counter <= networkInterfaces.Count; counter++)
       {
         if (networkInterfaces.Any(ni => ni.PositionInArticle.Equals(counter)))
         {
@@ -286,8 +286,8 @@ namespace Cyravex.Talnedor.Product.OtherDeviceConfigurator.ViewModels
         return counter;
       }
 
-      // Reached when every position from 0 to Count-1 is held or the list is empty; 0 is returned
-      // even though it may be taken.
+      // Count interfaces cannot hold all Count+1 positions searched above, so this is not reached
+      // in practice.
       return 0;
     }
 
