@@ -166,7 +166,6 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
             var currentCultureInfo = LocaleAppComponent.CurrentCulture;
             var deviceTypeIds = ProductService.GetAllDeviceTypeIds(EditionsFilterMode.All).ToHashSet();
             var deviceFamilyNames = ProductService.GetAllDeviceFamilies().Select<DeviceFamily, string>(df => df.Name).ToHashSet();
-            var devices = new List<string>();
 
             foreach (var result in offlineResult.Select(sr => sr))
             {
@@ -174,6 +173,7 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
                 var name = ProductService.GetArticleText(id, currentCultureInfo);
                 var type = "Article";
                 List<string>? deviceTypeNamesList = null;
+                var devices = new List<string>();
 
                 // Family names are checked before device type ids, so an id found in both sets is
                 // typed as a device family.
@@ -198,8 +198,8 @@ namespace Cyravex.Talnedor.Product.ProductSearch.ValueObjects
                     deviceTypeNamesList = devices.Select(deviceType => ProductService.GetDeviceTypeText(deviceType, currentCultureInfo)).ToList();
                 }
 
-                // Families and device types reuse the device list from the last article processed,
-                // since the list is only reassigned in the article branch.
+                // Families and device types carry an empty device list, since the list is only
+                // filled in the article branch.
                 var searchResultItem = new AdvancedSearchResultItem
                 {
                     Id = id,
