@@ -9,8 +9,8 @@ using Cyravex.Talnedor.Product.ProductsConfigurator.ValueObjects;
 namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfigurator.TriggeredActions
 {
   /// <summary>
-  /// Recomputes the existing IPC choices whenever the controller type changes, since the offered
-  /// IPCs depend on the controller article number.
+  /// Recomputes the existing IPC choices whenever the controller type or delivery type changes,
+  /// since the offered IPCs depend on the controller article number.
   /// </summary>
   internal class ExistingIpcChanged : ProductsConfiguratorTriggeredAction
   {
@@ -24,6 +24,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
       get
       {
         yield return "Type";
+        yield return "DeliveryType";
       }
     }
 
