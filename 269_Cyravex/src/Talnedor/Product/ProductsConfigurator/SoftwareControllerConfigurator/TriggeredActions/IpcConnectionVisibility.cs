@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
     {
       get
       {
-        return new[] { "Type" };
+        return new[] { "Type", "DeliveryType" };
       }
     }
 

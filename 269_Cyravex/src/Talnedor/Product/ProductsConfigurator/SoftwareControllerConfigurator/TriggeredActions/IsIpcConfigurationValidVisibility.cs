@@ -28,6 +28,7 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
       get
       {
         yield return "Type";
+        yield return "DeliveryType";
         yield return "AssociateWithIpc";
         yield return "ExistingIpc";
       }
