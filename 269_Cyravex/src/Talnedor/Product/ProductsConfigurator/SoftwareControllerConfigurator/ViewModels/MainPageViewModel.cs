@@ -192,9 +192,9 @@ namespace Cyravex.Talnedor.Product.ProductsConfigurator.SoftwareControllerConfig
                 && !string.IsNullOrEmpty(CurrentExistingDeviceTypeId()) 
                 && ((IBaseProductService) _metaInfos.ProductService).GetPropertyValueById(CurrentExistingDeviceTypeId(), "IpcPackageAvailable", false).IsTruthy();
 
-            // Looks the device up again on each call; an id with no matching device would fail
-            // here on a null result.
-            string CurrentExistingDeviceTypeId() => _metaInfos.SolutionGraph.GetIdentifiable<Device>(ExistingIpcOptionOption.SelectedValue).DeviceTypeId;
+            // Looks the device up again on each call; an id with no matching device yields
+            // a null type id.
+            string CurrentExistingDeviceTypeId() => _metaInfos.SolutionGraph.GetIdentifiable<Device>(ExistingIpcOptionOption.SelectedValue)?.DeviceTypeId;
         }
 
         private Project GetCurrentProject()
