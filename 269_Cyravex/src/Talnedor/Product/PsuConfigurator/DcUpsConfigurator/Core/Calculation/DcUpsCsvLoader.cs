@@ -95,13 +95,13 @@ internal class DcUpsCsvLoader : IBatteryConfigurationLoader
     }
 
     /// <summary>
-    /// Compares the sets with SequenceEqual, which depends on HashSet enumeration order; sets equal
-    /// in content but built in a different order count as different configurations.
+    /// Compares the sets with SetEquals, so sets equal in content count as the same configuration
+    /// regardless of the order in which they were built.
     /// </summary>
     private static bool IsDataForDifferentConfiguration(BatteryConfigurationData dataSet, EditableBatteryConfiguration configuration)
     {
         return dataSet.Mlfb != configuration.Mlfb ||
-               !dataSet.SuitableForMainModuleMlfbs.SequenceEqual(configuration.SuitableForMainModuleMlfbs) ||
+               !dataSet.SuitableForMainModuleMlfbs.SetEquals(configuration.SuitableForMainModuleMlfbs) ||
                dataSet.Category != configuration.Category ||
                dataSet.Count != configuration.Count ||
                dataSet.BufferVoltage.As(Unit.Volt) != configuration.MinimumBufferVoltage;
