@@ -55,7 +55,7 @@ class ApplyUpsConfigurationCommand : BusinessCommand
 	{
         //completely replace old DC device with new DC device
         Model.Device selectedDevice = StateMachineClientBusiness.GetSelectedDevice();
-        if (selectedDevice != null || selectedDevice.DeviceTypeId != "SitopSystem")
+        if (selectedDevice != null && selectedDevice.DeviceTypeId != "SitopSystem")
         {				
 			Device.GetArticlesUnplugged<Model.Module>(SolutionGraph).ToList().ForEach(article =>
 			{
