@@ -240,11 +240,16 @@ internal class PopupMainViewModel : BasePopupViewModel
             TargetFormat = PrintFormats.Pdf
         };
 
-        // The waiting popup stays open for the whole print; if Print throws, StopWaitingPopUp is
-        // not reached.
+        // The waiting popup stays open for the whole print and is closed even if Print throws.
         _infoWaitingPopUpService.StartWaitingPopUp("ArticleComparer.Titel", _programTextProvider);
-        await Print(options, comparePresenterState);
-        _infoWaitingPopUpService.StopWaitingPopUp();
+        try
+        {
+            await Print(options, comparePresenterState);
+        }
+        finally
+        {
+            _infoWaitingPopUpService.StopWaitingPopUp();
+        }
     }
 
     private async Task Print(
@@ -271,7 +276,7 @@ internal class PopupMainViewModel : BasePopupViewModel
 
         var comparePresenter = ComparePresenterFactory.GetComparePresenter(compareVm, _dialogService);
         comparePresenter.SelectedCompareState = comparePresenterState;
-        _compareWrapper = new CompareWrapperViewModel(comparePresenter);
+        var compareWrapper = new CompareWrapperViewModel(comparePresenter);
         // The grid can only be turned into a table after the compared properties have loaded.
         await compareVm.WaitUntilPropertiesAreLoaded();
 
@@ -282,6 +287,7 @@ internal class PopupMainViewModel : BasePopupViewModel
         compareView.CompareGrid.UpdateCompare(true);
         var comparePrintProvider = new ComparePrintProvider(compareView.CompareGrid.ToTable(), _configuration,
             _programTextProvider);
+        compareWrapper.Dispose();
 
         printProvider.Add(comparePrintProvider);
         return printProvider;
