@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Cyravex.Graph;
 using Cyravex.Text;
@@ -128,9 +129,9 @@ public class BufferModuleConfigurationPopupViewModel : BasePopupViewModel
         var timeTreeId = options.FirstOrDefault(s => s.Contains(timeOption.TreeId));
         if (!string.IsNullOrEmpty(timeTreeId))
         {
-            // A '.' is swapped for ',' before parsing, so "0.5" becomes "0,5"; this parses as 0.5
-            // only under a culture that uses a comma decimal separator.
-            timeOption.Value = double.Parse(timeTreeId.Split(':')[^1].Replace('.', ','));
+            // A ',' is swapped for '.' before parsing with the invariant culture, so "0,5" and "0.5"
+            // both parse as 0.5 whatever the current culture.
+            timeOption.Value = double.Parse(timeTreeId.Split(':')[^1].Replace(',', '.'), CultureInfo.InvariantCulture);
         }
     }
 }
