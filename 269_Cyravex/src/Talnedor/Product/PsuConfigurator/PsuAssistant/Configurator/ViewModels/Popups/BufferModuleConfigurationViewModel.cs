@@ -15,7 +15,7 @@ public class BufferModuleConfigurationViewModel : AccessorySelectorPageViewModel
     private ObservableUserSelectionList? _bufferModuleList;
     private BufferModuleListItemViewModel? _selectedConfiguration;
     /// <summary>
-    /// Raised when the module list is reset to exactly one item, letting the popup re-evaluate
+    /// Raised when the module list changes, letting the popup re-evaluate
     /// whether Accept is enabled.
     /// </summary>
     public Action? BufferModuleListItemsChanged;
@@ -52,12 +52,9 @@ public class BufferModuleConfigurationViewModel : AccessorySelectorPageViewModel
     private void OnBufferModuleListListChanged(object? sender, NotifyCollectionChangedEventArgs e)
     {
         // Only Reset notifications with exactly one resulting item select that item automatically;
-        // other changes are ignored.
-        if (e.Action != NotifyCollectionChangedAction.Reset) return;
-
-        if (BufferModuleList?.Count != 1) return;
-
-        SelectedConfiguration = BufferModuleList.First() as BufferModuleListItemViewModel;
+        // every change notifies listeners.
+        if (e.Action == NotifyCollectionChangedAction.Reset && BufferModuleList?.Count == 1)
+            SelectedConfiguration = BufferModuleList.First() as BufferModuleListItemViewModel;
 
         BufferModuleListItemsChanged?.Invoke();
     }
