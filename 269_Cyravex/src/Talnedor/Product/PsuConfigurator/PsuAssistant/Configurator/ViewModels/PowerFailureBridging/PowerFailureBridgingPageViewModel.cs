@@ -264,8 +264,8 @@ internal class PowerFailureBridgingPageViewModel : PsuPageViewModel
         IEnumerable<IUpsArticle> bufferModules, ObservableUserSelectionList bufferModulesList,
         bool onlyFirstEntryIsAllowedToBeEdited)
     {
-        // If the chooser returns an empty sequence, the method returns early and CloseTransaction
-        // is not reached for the transaction opened here.
+        // If the chooser returns an empty sequence, the transaction opened here is closed and the
+        // method returns early.
         _core.OpenTransaction();
 
         // Only the first article of the sequence is used. Its Count decides how many list entries
@@ -273,6 +273,7 @@ internal class PowerFailureBridgingPageViewModel : PsuPageViewModel
         var bufferModulesList1 = bufferModules.FirstOrDefault();
         if (bufferModulesList1 == null)
         {
+            _core.CloseTransaction();
             return;
         }
 
