@@ -206,10 +206,10 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
 
       var popupWrapper = new PopupServiceWrapperViewModel("PsuAssistant.SelectivityChooser.Header", catalogPresenter, _textAppComponent);
 
-      // If the popup service is missing, popupResult is null and the method returns without
-      // changing the module.
+      // 016's wrapper closes with Undefined once the catalog finished; a missing popup service or
+      // a popup the user closed returns without changing the module.
       PopupResult popupResult = _popupService?.ShowModal<PopupServiceWrapperView>(popupWrapper);
-      if (popupResult == null || popupResult.ResultState != PopupCloseStates.Confirmed)
+      if (popupResult?.ResultState != PopupCloseStates.Undefined || popupWrapper.CatalogResult == null)
         return;
 
       // A confirmed popup with no final catalog item yields null, which is written to ModuleOption
@@ -228,10 +228,10 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Configurator.Vie
 
       var consumersChooserPopupResult = ShowConsumersChooser();
 
-      // The module is kept only if the chooser closes with the Deleted state. Any other outcome,
-      // including a null result, clears the module again, so a new module does not remain without
-      // consumers.
-      if (consumersChooserPopupResult == null || consumersChooserPopupResult.ResultState != PopupCloseStates.Deleted)
+      // The module is kept only if the chooser closes with the Accept state of its accept command.
+      // Any other outcome, including a null result, clears the module again, so a new module does
+      // not remain without consumers.
+      if (consumersChooserPopupResult == null || consumersChooserPopupResult.ResultState != PopupCloseStates.Accept)
       {
         ModuleOption.ClearValue();
         Refresh();
