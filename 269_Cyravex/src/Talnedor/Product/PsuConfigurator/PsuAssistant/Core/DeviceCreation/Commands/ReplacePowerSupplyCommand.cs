@@ -435,7 +435,8 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.DeviceCreat
             
             // The filter keeps the interfaces that are not power-supplying, so the name
             // "supplyingInterfaces" covers the input side that was fed by an upstream network.
-            var supplyingInterfaces = outputInterfaces.Where(ni => !Dc24VoltNetworkInterfaceHelper.IsPowerSupplyingInterface(ProductService, SolutionGraph, ni));
+            var supplyingInterfaces = outputInterfaces.Where(ni => !Dc24VoltNetworkInterfaceHelper.IsPowerSupplyingInterface(ProductService, SolutionGraph, ni))
+                .OrderByDescending(ni => ni.PositionInArticle);
             
             _supplyingNetworks = supplyingInterfaces.Select(ni => NetworkHelper.GetNetwork(SolutionGraph, ni)).ToList();
         }
