@@ -34,7 +34,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
 
         private IEnumerable<IUpsArticle> CreateArticles(IEnumerable<configInstance> instances)
         {
-            return instances.Select(CreateArticle);
+            return instances.Select(CreateArticle).Where(article => article != null);
         }
 
         private config Deserialize(string xmlString)
@@ -83,7 +83,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
                 return null;
 
             // Accessories are built lazily on enumeration, and an instance without a usable order
-            // number shows up as a null entry.
+            // number is skipped.
             upsArticle.Accessories = CreateArticles(_config.instance.Skip(1));
 
             return upsArticle;
