@@ -195,7 +195,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
         public override void InitializeListElement(IGraph model, UserSelectionConfiguratorList list, UserSelectionConfiguratorListElement element)
         {
             // Every list name handled here needs a matching case in CreateNewListElementViewModel.
-            // "BufferModuleItems" is the one name that appears here and not there.
+            // "BufferModuleItems" is the one exception: PsuAssistantFactory creates its view model.
             switch (list.Name)
             {
                 case "SelectivityModules.Units":
