@@ -42,6 +42,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
         /// </summary>
         public IAutoConnectResult AutoConnect()
         {
+            var transactionOpened = false;
             try
             {
                 if(CanAutoConnect(out var messageId) == false)
@@ -52,6 +53,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
                 // The transaction is opened only after the checks, so a refused auto connect
                 // leaves the model untouched.
                 _core.OpenTransaction();
+                transactionOpened = true;
 
                 var unconnectedConsumers = GetNotSelectivelyHedgedConsumers();
                 // Existing modules go first so that new modules are requested only for the
@@ -59,6 +61,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
                 unconnectedConsumers = ConnectExistingSelectivityModulesWith(unconnectedConsumers);
                 ConnectNewlyCreatedSelectivityModulesWith(unconnectedConsumers);
 
+                transactionOpened = false;
                 _core.CloseTransaction();
 
                 return new AutoConnectSuccess();
@@ -66,6 +69,10 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
             catch(Exception ex)
             {
                 GLog.Error(this, new PsuAssistantException("Auto connection with Selectivity modules failed.", ex));
+                if(transactionOpened)
+                {
+                    _core.CloseTransaction();
+                }
                 return new AutoConnectFailed("PsuAssistant.Selectivity.AutoConnectionFailed");
             }
         }
@@ -91,13 +98,14 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
             var consumers = unconnectedConsumers.ToList();
 
             var connectedConsumerList = new List<IConsumer>();
+            var usedChannels = new int[modules.Count];
 
             foreach(var consumer in consumers)
             {
-                // The connected count acts as a channel cursor. With modules of 4 and 2 channels
-                // and 5 consumers already connected, the first module (sum 4) is passed over and
-                // the second (sum 6) is chosen.
-                var target = GetTargetSelectivityModule(modules, connectedConsumerList.Count, consumer);
+                // Only modules whose own channels are not yet used up are offered, so each
+                // module receives at most as many consumers as it has free channels.
+                var freeModules = modules.Where((module, index) => usedChannels[index] < module.OutputsCount.AsInt());
+                var target = GetTargetSelectivityModule(freeModules, 0, consumer);
                 if(target == null)
                 {
                     continue;
@@ -109,6 +117,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core
                 // id.
                 consumerOption.Value = _useTreeId ? GetTreeId(target) : target.Option.Id;
                 connectedConsumerList.Add(consumer);
+                usedChannels[modules.FindIndex(module => ReferenceEquals(module, target))]++;
             }
 
             // Deferred query over a fully built list. It is evaluated after the loop, so it
