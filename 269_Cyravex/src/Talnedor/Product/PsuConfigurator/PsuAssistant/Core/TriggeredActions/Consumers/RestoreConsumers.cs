@@ -140,9 +140,6 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 		private bool IsInLevelOrUnAssigned(Device device)
 		{
 			var currentDevice = _serviceWrapper.CurrentDevice;
-			// Power supply devices are never listed at top level.
-			if (Dc24VoltNetworkHelper.IsPowerSupply(device))
-				return false;
 			// A null LevelId counts as unassigned and is always accepted. Otherwise the level must
 			// equal the current device's level.
 			return currentDevice.Dc24VoltProperties.LevelId == device.Dc24VoltProperties.LevelId ||
@@ -159,6 +156,9 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 
 			var dc24VArticles =
 				Dc24VoltNetworkHelper.GetPowerSupplyArticle(device, _serviceWrapper.GlobalSolutionGraph);
+			// A power supply device without a power supply article has no input to offer.
+			if (dc24VArticles == null)
+				return false;
 			var dc24VNetInterfaces =
 				NetworkHelper.GetNetworkInterfaces(_serviceWrapper.GlobalSolutionGraph, dc24VArticles,
 					"Dc24Volt".Yield(), false).ToList();
