@@ -25,6 +25,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 			// never blocked for them.
 			if (!ShouldTriggerRun(model))
 			{
+				SetErrorText(null, model);
 				return ConfigurationConstraint.None;
 			}
 
@@ -32,6 +33,7 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.PsuAssistant.Core.TriggeredAc
 			// is allowed again.
 			if (!IsRuleViolated(model))
 			{
+				SetErrorText(null, model);
 				return ConfigurationConstraint.None;
 			}
 			ConfigurationConstraint constraint = new ConfigurationConstraint();
