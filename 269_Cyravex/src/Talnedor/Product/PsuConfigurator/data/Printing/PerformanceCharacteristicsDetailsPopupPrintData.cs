@@ -141,8 +141,8 @@ namespace Cyravex.Talnedor.Product.PsuConfigurator.data.Printing
 
                 performanceCharacteristicsDetailsPopupDatas.Add(data);
             }
-            // Index 0 needs at least one load characteristic. With no groups this throws an
-            // out-of-range exception.
+            // RefreshCharacteristicsDetails always adds the performance rows, so there is at least
+            // one page here.
             performanceCharacteristicsDetailsPopupDatas[0].IdentifiableText = _textProvider.GetText($"DcUsvConfigurator.Loads.Header.Lifetime");
             performanceCharacteristicsDetailsPopupDatas[0].HeaderLogoBytes = PrintObjectWithSiemensHeader.GetSiemensHeaderBytes();
             performanceCharacteristicsDetailsPopupDatas[0].GraphBytes = ChartImageAsBytes(_characteristics);
