@@ -109,7 +109,7 @@ public class BraridexRemoteConnectItemViewModel : TileNumericListElementBaseView
     public override bool ShowRemoveButton => true;
 
     /// <summary>
-    /// The presenter is made once and cached; later changes to MlfbsOption do not rebuild it.
+    /// The presenter is made once and cached; swapping the product clears the cache.
     /// </summary>
     public override object ImagePresenter
     {
@@ -156,7 +156,9 @@ public class BraridexRemoteConnectItemViewModel : TileNumericListElementBaseView
             return;
         }
 
-        // Only the product number changes; the count and the cached picture stay as they are.
+        // The product number changes and the picture is built again for it; the count stays as it is.
+        _imagePresenter = null;
         MlfbsOption.SelectedValue = mlfb;
+        RaisePropertyChanged(nameof(ImagePresenter));
     }
 }
