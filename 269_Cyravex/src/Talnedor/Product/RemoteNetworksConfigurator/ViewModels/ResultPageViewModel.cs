@@ -199,8 +199,8 @@ public class ResultPageViewModel : ResultPageViewModelBase
         // CalculationFinished is set true before CreateAllDevices runs, so it is already true
         // while devices are built.
         CalculationFinished = false;
+        CancelCalculation();
         _calculator = new ResultCalculator(ServiceWrapper, Core.Model);
-        _calculator.Cancel();
         CalculationFinished = true;
 
         return _calculator.CreateAllDevices();
