@@ -23,15 +23,14 @@ internal class CncSoftwareItem : ArticleListItem {
 
             return Model.SelectedCncSoftwareWithCount[Mlfb];
         }
-        // Setting 0 on an entry holding a different value stores 0 and keeps the key, so
-        // IsSelected stays true. The entry is removed only when 0 is set on an entry that already
-        // holds 0.
+        // Setting 0 on an existing entry removes the key, so IsSelected becomes false, whatever
+        // value the entry held before.
         set {
             if (!Model.SelectedCncSoftwareWithCount.ContainsKey(Mlfb)) {
                 Model.SelectedCncSoftwareWithCount.Add(Mlfb, value);
             } else {
                 if (Model.SelectedCncSoftwareWithCount.ContainsKey(Mlfb) &&
-                    Model.SelectedCncSoftwareWithCount[Mlfb] != value) {
+                    Model.SelectedCncSoftwareWithCount[Mlfb] != value && value != 0) {
                     Model.SelectedCncSoftwareWithCount[Mlfb] = value;
                 } else {
                     if (Model.SelectedCncSoftwareWithCount.ContainsKey(Mlfb) && value == 0) {
