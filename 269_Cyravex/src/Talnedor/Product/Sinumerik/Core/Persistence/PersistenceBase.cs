@@ -44,9 +44,9 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
             MotionControlAccessorProvider    = motionControlAccessProvider;
             ProductService                   = productService ?? ServiceLocator.Current.GetInstance<IProductService>();
             Messenger                        = messenger ?? ServiceLocator.Current.GetInstance<IMessenger>();
-            // This gets the raw productService argument, not the resolved ProductService property,
-            // so the data provider factory can receive null when the caller omitted it.
-            var sinumerikDataProviderFactory = new SinumerikDataProviderFactory(productService, motionControlAccessProvider, localizationService);
+            // This gets the resolved ProductService property, not the raw productService argument,
+            // so the data provider factory receives a service even when the caller omitted it.
+            var sinumerikDataProviderFactory = new SinumerikDataProviderFactory(ProductService, motionControlAccessProvider, localizationService);
             var sinumerikDeviceFactory       = new SinumerikDeviceFactory(solutionGraph, sinumerikDataProviderFactory, ProductService);
             // The wrapped device is built once here, so it reflects the graph as it was at
             // construction and is not rebuilt after a save.
