@@ -66,12 +66,13 @@ internal class Update828DIpcCommand : UpdateCommandBase
         foreach (var ipc in ipcs)
         {
             var mlfb = ipc.Mlfb;
+            var ipcItemId = ipc.GetProperty("IpcItemId")?.ToString();
             var ipcAccessories = SolutionGraph.GetDirectChildren<Article>(ipc, false)
                 .Select(x => x.Mlfb);
 
-            // First takes the first model entry with this Mlfb, so two IPCs of the same type are
-            // both checked against that entry's accessories.
-            if (!_model.Ipcs.First(i => i.Mlfb == mlfb).Accessories.OrderBy(k => k)
+            // Prefers the model entry with this Mlfb whose Id matches the stored IpcItemId;
+            // otherwise takes the first model entry with this Mlfb.
+            if (!_model.Ipcs.Where(i => i.Mlfb == mlfb).OrderBy(i => i.Id.ToString() == ipcItemId ? 0 : 1).First().Accessories.OrderBy(k => k)
                     .SequenceEqual(ipcAccessories.OrderBy(k => k)))
             {
                 return true;

@@ -58,11 +58,12 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
             foreach (var ipc in ipcs)
             {
                 var ipcMlfb = ipc.Mlfb;
+                var ipcItemId = ipc.GetProperty("IpcItemId")?.ToString();
                 var ipcAccessories = SolutionGraph.GetDirectChildren<Article>(ipc).Select(x => x.Mlfb);
 
-                // Takes the first model IPC with this MLFB; with duplicate MLFBs every graph IPC
-                // is checked against the same accessory list.
-                var modelIpcAccessories = _model.Ipcs.First(i => i.Mlfb == ipcMlfb).Accessories;
+                // Prefers the model IPC with this MLFB whose Id matches the stored IpcItemId;
+                // otherwise takes the first model IPC with this MLFB.
+                var modelIpcAccessories = _model.Ipcs.Where(i => i.Mlfb == ipcMlfb).OrderBy(i => i.Id.ToString() == ipcItemId ? 0 : 1).First().Accessories;
                 if (!modelIpcAccessories.OrderBy(k => k).SequenceEqual(ipcAccessories.OrderBy(k => k))) return true;
             }
 
