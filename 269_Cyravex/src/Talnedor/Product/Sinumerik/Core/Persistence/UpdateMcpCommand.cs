@@ -76,10 +76,13 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
                     .Select(g => new KeyValuePair<string, int>(g.Key, g.Sum(a => a.ProposedOrderQuantity)))
                     .OrderBy(k => k.Key);
 
-                // First throws if no item's Id matches the article's stored id. That can happen
-                // when the codes match but the ids differ, for example after an item is replaced
-                // by another item with the same code.
-                var compareAccessoryList = _model.Items.First(i => i.Id.ToString() == mcp.GetProperty("ControlPanelItemId")?.ToString()).Accessories
+                // If no item's Id matches the article's stored id, that counts as a difference. That
+                // can happen when the codes match but the ids differ, for example after an item is
+                // replaced by another item with the same code.
+                var panelItem = _model.Items.FirstOrDefault(i => i.Id.ToString() == mcp.GetProperty("ControlPanelItemId")?.ToString());
+                if (panelItem == null) return true;
+
+                var compareAccessoryList = panelItem.Accessories
                     .GroupBy(a => a.Mlfb)
                     .Select(g => new KeyValuePair<string, int>(g.Key, g.Sum(a => a.Count)))
                     .OrderBy(k => k.Key);
