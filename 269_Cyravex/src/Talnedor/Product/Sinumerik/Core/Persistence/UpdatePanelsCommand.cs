@@ -71,9 +71,11 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
             foreach (var article in articles)
             {
                 var articleMlfbs = SolutionGraph.GetDirectChildren<Article>(article).Select(x => x.Mlfb);
-                // First cannot throw here, because the sequence check above has shown that every
-                // article Mlfb also occurs among the panels.
-                var model = _model.Panels.First(i => i.Mlfb == article.Mlfb);
+                // Articles are matched to panels by the ControlPanelItemId property; an article
+                // without a matching panel counts as a difference.
+                var model = _model.Panels.FirstOrDefault(i => i.Id.ToString() == article.GetProperty("ControlPanelItemId")?.ToString());
+                if (model == null)
+                    return true;
 
                 // Only the accessory Mlfbs are compared, not their quantities; each accessory is
                 // created with quantity 1.
