@@ -70,9 +70,12 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Persistence
                 // Children with the same Mlfb are summed, so two children with quantity 1 match
                 // one accessory entry with quantity 2.
                 var accssoriesDictionary = SolutionGraph.GetDirectChildren<Article>(periphery).GroupBy(x => x.Mlfb).Select(g => new { Mlfb = g.Key, Quantity = g.Sum(a => a.ProposedOrderQuantity) });
-                // Articles are matched by PeripheryItemId here, so First throws when an article's
-                // Id is not in the selection, even though its Mlfb is.
-                var model = _model.SelectedPeripheryAndAccessories.First(i => i.Id.ToString() == periphery.GetProperty("PeripheryItemId")?.ToString()).Accessories.GroupBy(a => a.Key).Select(g => new { Mlfb = g.Key, Quantity = g.Sum(a => a.Value) });
+                // Articles are matched by PeripheryItemId here, so an article whose Id is not in
+                // the selection needs an update, even though its Mlfb is.
+                var selectedItem = _model.SelectedPeripheryAndAccessories.FirstOrDefault(i => i.Id.ToString() == periphery.GetProperty("PeripheryItemId")?.ToString());
+                if (selectedItem == null)
+                    return true;
+                var model = selectedItem.Accessories.GroupBy(a => a.Key).Select(g => new { Mlfb = g.Key, Quantity = g.Sum(a => a.Value) });
 
                 // Anonymous types compare by value, so both Mlfb and summed quantity must match.
                 if (!model.OrderBy(k => k.Mlfb).SequenceEqual(accssoriesDictionary.OrderBy(k => k.Mlfb)))
