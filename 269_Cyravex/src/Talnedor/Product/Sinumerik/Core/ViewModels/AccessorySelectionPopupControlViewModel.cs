@@ -85,9 +85,9 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.ViewModels
 
         public Dictionary<string, int> GetSelectedAccessories()
         {
-            // Only the rows currently shown are read, so counts set on accessories hidden by the
-            // search are left out; a duplicate Mlfb among them makes ToDictionary throw.
-            return AvailableAccessories.Where(pa => pa.Count > 0).ToDictionary(pa => pa.Mlfb, pa => pa.Count);
+            // All accessories are read, including those hidden by the search; a duplicate Mlfb
+            // among them makes ToDictionary throw.
+            return _allAccessories.Where(pa => pa.Count > 0).ToDictionary(pa => pa.Mlfb, pa => pa.Count);
         }
     }
 }
