@@ -28,8 +28,8 @@ internal class ResultItemViewModel : ViewModelBase
 
 
     /// <summary>
-    /// Every item starts its own price request on construction, before the factory's initializer
-    /// has set the order number.
+    /// Every item starts its own price request once the factory's initializer has set the order
+    /// number.
     /// </summary>
     public ResultItemViewModel(IPriceService priceService, Cyravex.Base.Windows.Prism.Dialogs.IDialogService dialogService, IPopupService popupService)
     {
@@ -38,8 +38,6 @@ internal class ResultItemViewModel : ViewModelBase
         _popupService  = popupService;
 
         ShowInfoCommand = new DelegateCommand(ShowSoftwareInfo);
-
-        TryReceivePrice();
     }
 
     public ICommand ShowInfoCommand { get; set; }
@@ -122,6 +120,7 @@ internal class ResultItemViewModel : ViewModelBase
 
             _mlfb = value;
             OnPropertyChanged(nameof(Mlfb));
+            _ = TryReceivePrice();
         }
     }
 
@@ -188,9 +187,9 @@ internal class ResultItemViewModel : ViewModelBase
 
     private async Task TryReceivePrice()
     {
-        if(_mlfb == null)
+        if(string.IsNullOrEmpty(_mlfb))
         {
-            await Task.FromResult(0);
+            return;
         }
 
         var price = await _priceService.GetPriceInformation(_mlfb);
