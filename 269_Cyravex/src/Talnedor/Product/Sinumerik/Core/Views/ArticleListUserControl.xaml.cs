@@ -25,8 +25,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public IEnumerable<ArticleListItemViewModel> Articles
         {
-            get;
-            set;
+            get { return (IEnumerable<ArticleListItemViewModel>)GetValue(ArticlesProperty); }
+            set { SetValue(ArticlesProperty, value); }
         }
 
         public static readonly System.Windows.DependencyProperty ArticleListModeProperty =
@@ -36,8 +36,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public ArticleListMode ArticleListMode
         {
-            get;
-            set;
+            get { return (ArticleListMode)GetValue(ArticleListModeProperty); }
+            set { SetValue(ArticleListModeProperty, value); }
         }
 
         public static readonly System.Windows.DependencyProperty CompareSelectedArticlesCommandProperty =
@@ -47,8 +47,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public ICommand CompareSelectedArticlesCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(CompareSelectedArticlesCommandProperty); }
+            set { SetValue(CompareSelectedArticlesCommandProperty, value); }
         }
 
         public static readonly System.Windows.DependencyProperty OpenCatalogCommandProperty =
@@ -58,8 +58,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public ICommand OpenCatalogCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(OpenCatalogCommandProperty); }
+            set { SetValue(OpenCatalogCommandProperty, value); }
         }
 
         public static readonly System.Windows.DependencyProperty SelectArticleCommandProperty =
@@ -69,8 +69,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public ICommand SelectArticleCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(SelectArticleCommandProperty); }
+            set { SetValue(SelectArticleCommandProperty, value); }
         }
 
         public static readonly System.Windows.DependencyProperty ShowInfoCommandProperty =
@@ -80,8 +80,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public ICommand ShowInfoCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(ShowInfoCommandProperty); }
+            set { SetValue(ShowInfoCommandProperty, value); }
         }
         /// <summary>
         /// These two commands are created in the constructor rather than supplied from outside,
@@ -98,8 +98,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(ArticleListUserControl));
         public string EmptyArticlesText
         {
-            get;
-            set;
+            get { return (string)GetValue(EmptyArticlesTextProperty); }
+            set { SetValue(EmptyArticlesTextProperty, value); }
         }
 
         public ArticleListUserControl()
