@@ -23,8 +23,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public string HeaderText
         {
-            get;
-            set;
+            get { return (string)GetValue(HeaderTextProperty); }
+            set { SetValue(HeaderTextProperty, value); }
         }
 
         /// <summary>
@@ -38,8 +38,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public IEnumerable Articles
         {
-            get;
-            set;
+            get { return (IEnumerable)GetValue(ArticlesProperty); }
+            set { SetValue(ArticlesProperty, value); }
         }
 
         public static readonly DependencyProperty DuplicateSelectedArticleCommandProperty =
@@ -49,8 +49,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public ICommand DuplicateSelectedArticleCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(DuplicateSelectedArticleCommandProperty); }
+            set { SetValue(DuplicateSelectedArticleCommandProperty, value); }
         }
 
         /// <summary>
@@ -64,8 +64,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public Visibility DuplicateButtonVisibility
         {
-            get;
-            set;
+            get { return (Visibility)GetValue(DuplicateButtonVisibilityProperty); }
+            set { SetValue(DuplicateButtonVisibilityProperty, value); }
         }
 
         public static readonly DependencyProperty EditSelectedArticleCommandProperty =
@@ -75,8 +75,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public ICommand EditSelectedArticleCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(EditSelectedArticleCommandProperty); }
+            set { SetValue(EditSelectedArticleCommandProperty, value); }
         }
 
         /// <summary>
@@ -89,8 +89,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Core.Views
                 typeof(SelectedArticlesUserControl));
         public ICommand DeleteSelectedArticleCommand
         {
-            get;
-            set;
+            get { return (ICommand)GetValue(DeleteSelectedArticleCommandProperty); }
+            set { SetValue(DeleteSelectedArticleCommandProperty, value); }
         }
 
         public SelectedArticlesUserControl()
