@@ -43,12 +43,12 @@ internal class MaximumExceededInvestigator : IInvestigator
                                                                    ConfigurationLimits.CncRam];
 
     /// <summary>
-    /// MaximumAxes and non-axis limits always show. Other axis limits show only when
-    /// AllAxesAndSpindles is not in the list; AllAxesAndSpindles itself therefore shows.
+    /// MaximumAxes, AllAxesAndSpindles and non-axis limits always show. Other axis limits show only
+    /// when AllAxesAndSpindles is not in the list.
     /// </summary>
     private static bool Show(ConfigurationLimits toShow, List<ConfigurationLimits> all)
     {
-        if (ConfigurationLimits.MaximumAxes == toShow)
+        if (ConfigurationLimits.MaximumAxes == toShow || ConfigurationLimits.AllAxesAndSpindles == toShow)
         {
             return true;
         }
