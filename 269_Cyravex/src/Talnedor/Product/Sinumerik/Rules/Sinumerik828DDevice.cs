@@ -254,9 +254,12 @@ internal class Sinumerik828DDevice : SinumerikBaseDevice, ISinumerik828DDevice, 
         }
         var allArticles = _device.GetArticlesAll<Article>(_graph);
         var cncSoftwareFilterList = new CncSoftwareFilterLoader();
-        // This is null when the container's article is not in the loaded filter list. The next
-        // line then dereferences it.
+        // This is null when the container's article is not in the loaded filter list, in which
+        // case no count is available.
         var cncSoftware = cncSoftwareFilterList.LoadItems().ToList().FirstOrDefault(n => n.Mlfb == existing.First().Mlfb);
+        if(cncSoftware is null) {
+            return 0;
+        }
 
         return allArticles.Where(a => a.Mlfb == cncSoftware.AdditionalAxis).Sum(a => a.ProposedOrderQuantity);
     }
@@ -306,6 +309,9 @@ internal class Sinumerik828DDevice : SinumerikBaseDevice, ISinumerik828DDevice, 
         var allArticles = _device.GetArticlesAll<Article>(_graph);
         var cncSoftwareFilterList = new CncSoftwareFilterLoader();
         var cncSoftware = cncSoftwareFilterList.LoadItems().ToList().FirstOrDefault(n => n.Mlfb == existing.First().Mlfb);
+        if(cncSoftware is null) {
+            return 0;
+        }
 
         return allArticles.Where(a => a.Mlfb == cncSoftware.AdditionalPosAxis).Sum(a => a.ProposedOrderQuantity);
     }
