@@ -214,12 +214,11 @@ internal class DocumentationMasterViewModel : MasterViewModelBase, IUpdatingView
         Groupings.Add(new GroupingViewModel(null));
         Groupings.AddRange(GetGroupings().Distinct().OrderBy(g => g.Text));
 
-        // A null selection can only occur before the first selection, when oldSelectedGrouping is
-        // also null. The all-articles entry is picked then, and the setter fills the article list.
-        if (SelectedGrouping == null)
-        {
-            var newGrouping = oldSelectedGrouping ?? Groupings.First();
-            SelectedGrouping = newGrouping;
-        }
+        // The previous selection is mapped to the matching new entry, or to the all-articles entry
+        // when none matches, and the article list is rebuilt for the current filter.
+        var newGrouping = Groupings.FirstOrDefault(g => g.Grouping?.Title == oldSelectedGrouping?.Grouping?.Title) ?? Groupings.First();
+        _selectedGrouping = newGrouping;
+        OnPropertyChanged(nameof(SelectedGrouping));
+        UpdateArticles();
     }
 }
