@@ -128,18 +128,17 @@ internal class IpcMasterViewModel : Core.ViewModels.MasterViewModelBase
 
     public override void UpdatedExternally()
     {
-        // Runs before the configured list is rebuilt because the loop below looks up accessory
-        // availability in AvailableIpcs.
+        // Rebuilds the catalog list for the current search text and MCU; the loop below does not
+        // depend on it.
         UpdateAvailableIpcs();
 
         ConfiguredIpcs.Clear();
         foreach (var ipc in _updateHandler.GetIpcModel().Ipcs)
         {
             var ipcListItem = new IpcListItem(ipc.Mlfb);
-            // Matches by MLFB against the search-filtered AvailableIpcs just rebuilt above, so
-            // First throws if a configured IPC is hidden by the search text or the current MCU, or
-            // if no MCU is selected and the list was never filled.
-            var accessoriesAvailable = AvailableIpcs.First(availableIpc => availableIpc.Mlfb == ipc.Mlfb).AccessoriesAvailable;
+            // Matches by MLFB against the full loaded catalog, so the search text and the current
+            // MCU do not hide a configured IPC.
+            var accessoriesAvailable = _availableIpcs.First(availableIpc => availableIpc.Mlfb == ipc.Mlfb).Accessories.Count > 0;
             var ipcViewModel = new IpcViewModel(_localization, ipcListItem, ipc.Id, 
                 ipc.Accessories.Select(a => new IpcAccessoryItem(a)), 
                 accessoriesAvailable, ipc.HasIntegratedPanel); 
