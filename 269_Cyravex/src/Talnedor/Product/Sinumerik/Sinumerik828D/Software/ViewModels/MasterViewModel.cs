@@ -239,14 +239,14 @@ namespace Cyravex.Talnedor.Product.Sinumerik.Sinumerik828D.Software.ViewModels
             var oldValue = _selectedGrouping;
 
             // Clearing Groupings can make the bound selection reset to null, so the old value is
-            // captured first and restored below.
+            // captured first and used below to pick the matching entry.
             Groupings.Clear();
             // The null grouping is the "all" entry and always sits at index 0.
             Groupings.Add(new SoftwareGroupingViewModel(null));
             Groupings.AddRange(GetSelectedSoftwareGroupings().Select(g => new SoftwareGroupingViewModel(g)));
 
-            if (SelectedGrouping == null)
-                SelectedGrouping = oldValue ?? Groupings.First();
+            // The entries are new objects, so the setter always runs and rebuilds the articles.
+            SelectedGrouping = Groupings.FirstOrDefault(g => g.Grouping != null && g.Grouping.Title == oldValue?.Grouping?.Title) ?? Groupings.First();
         }
 
         private List<SoftwareGrouping> GetSelectedSoftwareGroupings()
