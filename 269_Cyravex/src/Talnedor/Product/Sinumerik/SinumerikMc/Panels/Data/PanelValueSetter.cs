@@ -26,8 +26,8 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.Data
             if (ResetOtherCables(catalogArticle))
                 return 0;
 
-            // With no panel stored, or the same panel again, the JSON default applies.
-            if (_model.Mlfb == null || _model.Mlfb == catalogArticle.Mlfb)
+            // With the same panel again, the JSON default applies.
+            if (_model.Mlfb != null && _model.Mlfb == catalogArticle.Mlfb)
                 return catalogArticle.DefaultValue;
 
             // Sums the counts of all model accessories with this Mlfb, e.g. two entries of 2 and 3
