@@ -21,9 +21,11 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikMc.Panels.Data
             if (!catalogArticles.Any())
                 return null;
 
-            // Returns a max of 0 while any cable set in the list has a value above 0. Otherwise
-            // null keeps each article's own max.
-            return catalogArticles.Any(c => _dataProvider.CableSets.Any(cableSet => cableSet.Mlfb.Equals(c.Mlfb)) && c.Value > 0)
+            // Returns a max of 0 for an other cable while any cable set in the list has a value above
+            // 0. Otherwise null keeps each article's own max.
+            var article = (PanelConfiguratorArticle)catalog;
+            return _dataProvider.OtherCables.Any(otherCable => otherCable.Mlfb.Equals(article.Mlfb))
+                && catalogArticles.Any(c => _dataProvider.CableSets.Any(cableSet => cableSet.Mlfb.Equals(c.Mlfb)) && c.Value > 0)
                 ? 0
                 : null;
         }
