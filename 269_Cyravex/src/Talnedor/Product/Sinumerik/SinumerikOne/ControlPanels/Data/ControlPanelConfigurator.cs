@@ -31,9 +31,9 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.ControlPanels.Data
             foreach (var machineControlPanelFilter in _dataProvider.GetMachineControlPanels())
             {
                 // Each panel starts at 0, takes its maximum from the data provider, and receives
-                // the filter passed to this configurator.
+                // its own filter.
                 var configuratorArticle =
-                    new ControlPanelConfiguratorArticle(machineControlPanelFilter.MachineControlPanel, new ControlPanelAccessoriesConfigurator(_dataProvider, _device, _machineControlPanelFilter),
+                    new ControlPanelConfiguratorArticle(machineControlPanelFilter.MachineControlPanel, new ControlPanelAccessoriesConfigurator(_dataProvider, _device, machineControlPanelFilter),
                         0, 0, _dataProvider.MaximumAccessoryAmount(machineControlPanelFilter.MachineControlPanel));
                 // A maximum of 1 makes the panel a checkbox choice instead of a quantity.
                 configuratorArticle.IsCheckBox = configuratorArticle.Max == 1;
