@@ -141,17 +141,16 @@ namespace Cyravex.Talnedor.Product.Sinumerik.SinumerikOne.IPC.ViewModels
 
 		public override void UpdatedExternally()
 		{
-			// Must run before the loop below, which looks up each configured IPC in AvailableIpcs
-			// to learn whether accessories can be chosen.
+			// Rebuilds the catalog list for the current control unit and search text; the loop
+			// below does not depend on it.
 			UpdateAvailableIpcs();
 			ConfiguredIpcs.Clear();
 			foreach (var ipc in _updateHandler.GetIpcModel().Ipcs)
 			{
 				var ipcListItem = new IpcListItem(ipc.Mlfb);
-				// First throws if a configured IPC's Mlfb is not in AvailableIpcs, which after
-				// UpdateAvailableIpcs holds only IPCs matching the current control unit and search
-				// text.
-				var isAccsAvailable = AvailableIpcs.First(availableIpc => availableIpc.Mlfb == ipc.Mlfb).AccessoriesAvailable;
+				// Looked up in the full catalog, because AvailableIpcs holds only IPCs matching the
+				// current control unit and search text.
+				var isAccsAvailable = _availableIpcs.First(availableIpc => availableIpc.Mlfb == ipc.Mlfb).Accessories.Count > 0;
 
 				var ipcViewModel = new IpcViewModel(
 					_localization,
