@@ -219,15 +219,10 @@ internal class MasterViewModel : MasterViewModelBase, IUpdatingRelatedSoftwareAr
         Groupings.Add(new SoftwareGroupingViewModel(null));
         Groupings.AddRange(GetSoftwareGroupings().Select(g => new SoftwareGroupingViewModel(g)));
 
-        // Clearing Groupings leaves _selectedGrouping untouched. A grouping that is already
-        // selected is kept, the setter does not run again, and articles are not rebuilt here.
-        if (SelectedGrouping == null)
-        {
-            // This is reached only when nothing is selected, so previouslySelected is null and the
-            // "all" entry is chosen, which rebuilds the articles.
-            SoftwareGroupingViewModel? first = previouslySelected ?? Groupings.First();
-            SelectedGrouping = first;
-        }
+        // The entries are new objects, so the setter always runs and rebuilds the articles. The
+        // entry with the previous title is chosen again if there is one; otherwise the "all" entry
+        // is chosen.
+        SelectedGrouping = Groupings.FirstOrDefault(g => g.Grouping != null && g.Grouping.Title == previouslySelected?.Grouping?.Title) ?? Groupings.First();
     }
     #region IUpdatingRelatedSoftwareArticlesViewModel
 
