@@ -31,11 +31,11 @@ internal class CreateSelectivityModules : IArticleAction
                 UserSelectionConfiguratorOptionalString articleNumber = StructureHelper.GetModuleMlfbOption(model, selectivityModule);
                 UserSelectionConfiguratorOptionalInt count = StructureHelper.GetModuleCountOption(model, selectivityModule);
 
-                // The first element without a count ends the whole list, so later elements are
-                // skipped even if they have counts.
+                // An element without a count is skipped; later elements with counts are still
+                // processed.
                 if (!count.HasValue)
                 {
-                    break;
+                    continue;
                 }
 
                 // Example: a count of 3 produces three separate entries for the same article, each
