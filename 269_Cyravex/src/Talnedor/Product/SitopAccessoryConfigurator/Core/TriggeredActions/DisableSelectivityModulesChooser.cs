@@ -43,12 +43,16 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core.TriggeredActi
             
             var connectedDistributions = GetConnectedModulesByConsumers(model, _serviceWrapper);
 
-            // With nothing connected, the info text is cleared and hidden. The options are not
-            // reactivated here, so whatever state they already have is kept.
+            // With nothing connected, the info text is cleared and hidden. The options are
+            // reactivated, since no module is wired any more.
             if (!connectedDistributions.Any())
             {
                 disableOption.ClearValue();
                 disableOption.Visible = false;
+                SetActivState(StructureHelper.GetCurrentDistributionOption(model), true);
+                SetActivState(StructureHelper.GetCurrentDistributionCountOption(model), true);
+                SetActivState(StructureHelper.GetMonitoringOption(model), true);
+                SetActivState(StructureHelper.GetSelectivityModulesListOption(model), true);
                 return;
             }
 
