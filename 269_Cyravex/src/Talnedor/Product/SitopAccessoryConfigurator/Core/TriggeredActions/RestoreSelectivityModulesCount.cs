@@ -40,7 +40,7 @@ namespace Cyravex.Talnedor.Product.SitopAccessoryConfigurator.Core.TriggeredActi
             foreach (UserSelectionConfiguratorListElement element in UserSelectionConfiguratorListHelper.GetOrderedChildren(model, modulesListOption))
             {
                 UserSelectionConfiguratorOptionalString moduleMlfbOption = StructureHelper.GetModuleMlfbOption(model, element);
-                if (null == moduleMlfbOption)
+                if (null == moduleMlfbOption || null == moduleMlfbOption.Value)
                 {
                     continue;
                 }
