@@ -175,7 +175,8 @@ public static class SitopAccessoryRepairer
     }
 
     /// <summary>
-    /// Throws when the device has no power supply article, which aborts the repair of that device.
+    /// Throws when the device has no power supply article; RepairSitopAccessories skips such a
+    /// device before it gets here.
     /// </summary>
     static bool IsSiplusPowerSupply(Device device, ISolutionGraph solutionGraph, IGroupService groupService)
     {
@@ -260,6 +261,12 @@ public static class SitopAccessoryRepairer
     static void RepairSitopAccessories(ISolutionGraph graph, Device device, List<Article> accessories)
     {
         ArgumentNullException.ThrowIfNull(graph);
+
+        // Without a power supply article the selectivity repair cannot run, so this device is skipped whole.
+        if (accessories.Any(IsSelectivityModule) && Dc24VoltNetworkHelper.GetPowerSupplyArticle(device, graph) == null)
+        {
+            return;
+        }
 
         List<Article> redundancyModules = accessories.Where(IsRedundancyModule).ToList();
         // Redundancy modules stay on devices that have the auto-redundancy property.
