@@ -293,9 +293,9 @@ internal static class SizerHelper
 
     public static double GetSizerVersion(string productVersion)
     {
-        // InvariantCulture with NumberStyles.Any: "3.13" gives 3.13. A plain integer like "313"
+        // InvariantCulture with NumberStyles.Float: "3.13" gives 3.13. A plain integer like "313"
         // would also parse, as 313.
-        if (double.TryParse(productVersion, NumberStyles.Any, CultureInfo.InvariantCulture, out double sizerVersion))
+        if (double.TryParse(productVersion, NumberStyles.Float, CultureInfo.InvariantCulture, out double sizerVersion))
             return sizerVersion;
 
         // Takes the first number with at most one separator, e.g. "V3,13 SP1" gives "3,13", then
