@@ -73,7 +73,7 @@ namespace Cyravex.Talnedor.Product.SizerConfigurator.ViewModels
         }
         public bool IsSizerInstalled
         {
-            get { return string.IsNullOrEmpty(_sizerPath) || !File.Exists(_sizerPath); }
+            get { return !string.IsNullOrEmpty(_sizerPath) && File.Exists(_sizerPath); }
         }
         public bool SizerWithNetworkConnection
         {
