@@ -73,7 +73,7 @@ namespace Cyravex.Talnedor.Product.SoftwareConnections.ViewModel.Master
                 return;
             }
 
-            // Reads only the first added connection, which is non-empty here because a SiplusRic
+            // Reads the added SiplusRic connection, which exists here because a SiplusRic
             // entry was found.
             if (AlreadyConnectedToOtherDevice(addedConnections))
             {
@@ -105,7 +105,7 @@ namespace Cyravex.Talnedor.Product.SoftwareConnections.ViewModel.Master
 
         private bool AlreadyConnectedToOtherDevice(List<SoftwareConnectionViewModel> connections)
         {
-            var engineeringSoftwareConnection = connections.First().SoftwareConnection;
+            var engineeringSoftwareConnection = connections.First(IsSiplusRicSoftware).SoftwareConnection;
             return engineeringSoftwareConnection.OtherConnectedDevices.Any();
         }
 
