@@ -126,6 +126,8 @@ public sealed class AntennaItemTileViewModel : TileNumericListElementBaseViewMod
         Core.OpenTransaction();
 
         MlfbsOption.SelectedValue = catalogResult.FinalCatalogItem.Mlfb;
+        _imagePresenter = null;
+        RaisePropertyChanged(nameof(ImagePresenter));
 
         // Accessories stay null when the catalog result has none. That null is passed on to
         // SetAntennaAccessories as it is.
@@ -150,8 +152,8 @@ public sealed class AntennaItemTileViewModel : TileNumericListElementBaseViewMod
     public override NumberOptionViewModel FactorOption { get; set; }
 
     /// <summary>
-    /// The presenter is built once, for the first order number seen, and then cached. After a
-    /// change of antenna this keeps returning the presenter for the earlier order number.
+    /// The presenter is built once, for the first order number seen, and then cached. A change
+    /// of antenna clears the cache, so the presenter is built again for the new order number.
     /// </summary>
     public override object ImagePresenter
     {
