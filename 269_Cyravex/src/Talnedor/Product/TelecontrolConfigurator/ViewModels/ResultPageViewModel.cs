@@ -210,8 +210,8 @@ namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels
         {
             CalculationFinished = false;
 
+            CancelCalculation();
             _calculator = new ResultCalculator(_serviceWrapper, Core.Model);
-            _calculator.Cancel();
 
             CalculationFinished = true;
 
