@@ -791,9 +791,8 @@ public readonly partial struct TextIds
         public readonly partial struct StartTypeIec
         {
             /// <summary>
-            /// Every constant here except ReversingWithSemiconductor is composed with this prefix.
-            /// That constant is the bare name "ReversingWithSemiconductor", while FromValue for the
-            /// same value returns the prefixed form, so the two are not interchangeable.
+            /// Every constant here is composed with this prefix.
+            /// FromValue returns the same prefixed form for each value.
             /// </summary>
             private const string InnerPath = $"{Self}.StartTypeIec.";
 
@@ -815,7 +814,7 @@ public readonly partial struct TextIds
             /// <summary>
             /// Gets the text id for reversing with semiconductor.
             /// </summary>
-            public const string ReversingWithSemiconductor = $"{nameof(ReversingWithSemiconductor)}";
+            public const string ReversingWithSemiconductor = $"{InnerPath}{nameof(ReversingWithSemiconductor)}";
 
             /// <summary>
             /// Gets the text id for star-delta.
