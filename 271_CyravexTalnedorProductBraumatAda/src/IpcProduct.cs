@@ -41,6 +41,12 @@ public class IpcProduct
             var trunkMlfb = productService.GetPropertyValueById(deviceTypeId, "TrunkMlfb")
                 .AsString(null);
 
+            // A type without a trunk number reads as empty, a prefix of every article number.
+            if (string.IsNullOrEmpty(trunkMlfb))
+            {
+                continue;
+            }
+
             // TryAdd keeps the first device type for a duplicate trunk number.
             newCache.TryAdd(trunkMlfb, deviceTypeId);
         }
