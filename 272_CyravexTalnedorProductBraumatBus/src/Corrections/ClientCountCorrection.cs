@@ -20,16 +20,15 @@ internal static class ClientCountCorrection
                 // The calculator depends only on the area, so every client in an area gets the
                 // same bounds.
                 var calculator = new ClientsValuesCalculator(area);
-                var calculatedCount = calculator.GetCount();
                 var minCount = calculator.GetMinCount();
 
                 // The minimum is applied first. If the minimum is above the maximum, the maximum
                 // wins.
-                if (minCount > calculatedCount) client.Count = minCount;
+                if (minCount > client.Count) client.Count = minCount;
 
                 var maxCount = calculator.GetMaxCount();
 
-                if (maxCount < calculatedCount) client.Count = maxCount;
+                if (maxCount < client.Count) client.Count = maxCount;
             }
         }
     }
