@@ -43,7 +43,7 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Software
       if( selection.Item is not SoftwareConfiguratorArticle selectedItem )
         return;
 
-      DeviceSoftware? existingArticle = _model.SoftwareList.FirstOrDefault( x => x.Mlfb == selectedItem.Mlfb );
+      DeviceSoftware? existingArticle = _model.SoftwareList.FirstOrDefault( x => x.Mlfb == selectedItem.Mlfb && x != device );
       if( existingArticle != null )
       {
         if( device != null )
@@ -52,7 +52,13 @@ namespace Cyravex.Talnedor.Product.Braumat.Business.Data.Software
           ChangeQuantity( existingArticle, selection );
         return;
       }
-      // No entry with this Mlfb exists yet, so a new one is added with the bounds 0 to 99.
+      // No other entry has this Mlfb: an edited entry takes it in place, keeping its quantity;
+      // otherwise a new one is added with the bounds 0 to 99.
+      if( device != null )
+      {
+        device.Mlfb = selectedItem.Mlfb;
+        return;
+      }
       device = new DeviceSoftware
       {
         Maximum = 99,
