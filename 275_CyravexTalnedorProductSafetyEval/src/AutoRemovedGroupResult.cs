@@ -63,10 +63,11 @@ public class AutoRemovedGroupResult : CalculationResult
     {
         _statusCalculationService?.UpdateResult(_module.ModuleId, _module, _changeId, new OkResult());
 
-        // Collects entries whose guid matches; because Except compares by Id, every entry sharing
-        // those Ids is removed, not just the matched ones.
+        // The guid is that of the group's first entry; every entry of that group (same Id, article
+        // name and order number, as Update groups them) is removed, all other entries are kept.
         var listToRemove = _root.AutoRemoveChanges.Where(x => x.CalculationGuid == _changeId).ToList();
-        _root.AutoRemoveChanges = _root.AutoRemoveChanges.Except(listToRemove).ToList();
+        _root.AutoRemoveChanges = _root.AutoRemoveChanges.Where(x => !listToRemove.Any(r =>
+            r.Id == x.Id && r.ArticleName == x.ArticleName && r.OrderNumber == x.OrderNumber)).ToList();
         // Persists the trimmed list via the root registered with the saver in the constructor.
         _pluginSaver.Save();
     }
