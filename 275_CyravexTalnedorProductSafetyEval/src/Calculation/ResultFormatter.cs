@@ -23,7 +23,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation
             if (double.IsInfinity(value)) throw new ArgumentException(nameof(value));
 
             var exp = Math.Pow(10, decimalPlaces);
-            value = Math.Floor(value * exp) / exp;
+            value = Math.Floor(double.Parse((value * exp).ToString("G15", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture)) / exp;
             return value.ToString($"F{decimalPlaces}", _cultureProvider.GetCurrentCulture());
         }
 
@@ -53,7 +53,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Calculation
 
             // Convert.ToDecimal throws OverflowException for values beyond the decimal range.
             var valueDecimal = Convert.ToDecimal(value);
-            var exponent = Math.Floor(Math.Log10(value));
+            var exponent = Math.Floor(Math.Log10(Math.Abs(value)));
             var shiftedDecimal = Convert.ToDecimal(Math.Pow(10, exponent - precision));
 
             // A shift too small for decimal becomes zero; dividing by it would throw, so the value
