@@ -68,8 +68,8 @@ public class SiemensVdma : Vdma
             return cachedResult;
         }
 
-        // The part number is matched as given, spaces included.
-        var result = _deviceTypeRegex.IsMatch(mlfb);
+        // The part number is matched with spaces removed, as the patterns are.
+        var result = _deviceTypeRegex.IsMatch(mlfb.Replace(" ", ""));
         _deviceTypeCache.TryAdd(mlfb, result);
 
         return result;
