@@ -142,7 +142,9 @@ public class Channel : SafetyValuesModelBase
         return new Channel
         {
             Groups = Groups.Select(x => x?.Clone()).Cast<Group>()
-                .ToList()
+                .ToList(),
+            T2 = T2,
+            T2Frequency = T2Frequency
         };
     }
 
