@@ -252,6 +252,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business.Model
             {
                 Description = Description,
                 Name = Name,
+                FunctionType = FunctionType,
                 RequiredPerformanceLevel = RequiredPerformanceLevel,
                 RequiredSafetyIntegrityLevel = RequiredSafetyIntegrityLevel,
                 IsExpanded = IsExpanded,
