@@ -487,6 +487,7 @@ public static class SafetyValuesMigrationHelper
 
         var safetyArticles = graph.GetArticles()
             .Where(a => a.GetProperty("SafetyArticle").IsTruthy() || (!OtherDeviceAdapter.IsOtherDevice(a.GetDevice())));
+        var migratedArticles = new List<IArticle>();
 
         foreach (var safetyArticle in safetyArticles)
         {
@@ -510,10 +511,16 @@ public static class SafetyValuesMigrationHelper
             }
 
             // The legacy keys are removed from both the article and its device, so this migration
-            // does not run on them again.
+            // does not run on them again. The device keys are removed once all articles are done.
             safetyArticle.RemoveProperty(LegacySafetyValuesKey);
-            legacyDevice.RemoveProperty(LegacySafetyValuesKey);
-            legacyDevice.RemoveProperty("SafetyEvaluation.UseCase");
+            migratedArticles.Add(safetyArticle);
+        }
+
+        foreach (var migratedArticle in migratedArticles)
+        {
+            var migratedDevice = migratedArticle.GetDevice();
+            migratedDevice.RemoveProperty(LegacySafetyValuesKey);
+            migratedDevice.RemoveProperty("SafetyEvaluation.UseCase");
         }
     }
 
@@ -528,7 +535,7 @@ public static class SafetyValuesMigrationHelper
         }
 
         var functions = root.Areas.SelectMany(x => x.Functions).ToList();
-        var groups = functions.SelectMany(x => x.AllGroups).ToList();
+        var groups = functions.SelectMany(x => x.AllGroups).Where(g => g is Group group && group.ArticleId == safetyArticle.Id).ToList();
 
         var articleName = "";
         var autoRemoveChanges = new List<AutoRemoveChange>();
