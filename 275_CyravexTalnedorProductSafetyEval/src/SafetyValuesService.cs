@@ -73,7 +73,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 		{
 			var safetyValues = new SafetyValues
 			{
-				Norm = ExtractSafetyValueFromChannelGroups(channel, x => x.Norm).FirstOrDefault()
+				Norm = ExtractSafetyValuesFromChannelGroups(channel).Select(x => x.Norm)
+					.FirstOrDefault(x => !Equals(x, default(SafetyStandard)))
 			};
 
             var t1 = _kernel.T1FromT1s(
@@ -84,7 +85,8 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Business
 			if (safetyValues.Norm == SafetyStandard.Iec62061)
 			{
 				var pfhd = _kernel.PfhdFromPfhds(
-					ExtractSafetyValueFromChannelGroups(channel, x => x.Pfhd).ToArray()
+					ExtractSafetyValuesFromChannelGroups(channel).Select(x => x.Pfhd)
+						.Where(x => !IsZeroOrNaN(x.Value)).ToArray()
 				);
 				safetyValues.Pfhd = pfhd.ValueOr(Pfhd.None);
 				var lambdaD = _kernel.LambdaDFromLambdaDs(ExtractLambdaDsFromChannelGroups(channel).ToArray());
