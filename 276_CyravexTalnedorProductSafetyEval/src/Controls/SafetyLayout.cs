@@ -320,6 +320,11 @@ public class SafetyLayout : Control
 
         area.Items.Clear();
 
+        if (newItems == null)
+        {
+            return;
+        }
+
         foreach (var newItem in newItems)
         {
             area.Items.Add(newItem);

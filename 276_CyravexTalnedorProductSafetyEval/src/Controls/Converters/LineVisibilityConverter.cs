@@ -37,9 +37,10 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Controls.Converters
             var safetyLayout = (SafetyLayout)values[0];
             var subject = values[1];
 
-            var area1List = safetyLayout.Area1ItemsSource;
-            var area2List = safetyLayout.Area2ItemsSource;
-            var area3List = safetyLayout.Area3ItemsSource;
+            // An area whose items source is null counts as empty.
+            var area1List = safetyLayout.Area1ItemsSource ?? new List<object>();
+            var area2List = safetyLayout.Area2ItemsSource ?? new List<object>();
+            var area3List = safetyLayout.Area3ItemsSource ?? new List<object>();
 
             // helper - we can index over this
             var areas = new List<IList>
