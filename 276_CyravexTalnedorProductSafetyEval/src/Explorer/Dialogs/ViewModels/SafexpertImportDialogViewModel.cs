@@ -122,7 +122,7 @@ internal class SafexpertImportDialogViewModel : ViewModelWithDisclaimer
 				UpdateArea(localArea, area);
 			}
 
-			foreach (var function in area.Functions)
+			foreach (var function in area.Functions.ToList())
 			{
 				// Functions are looked up across all areas, so a function already held by another
 				// area is updated rather than duplicated.
@@ -139,6 +139,8 @@ internal class SafexpertImportDialogViewModel : ViewModelWithDisclaimer
 					// belongs to at most one area.
 					if (!localArea.Functions.Contains(findFunction))
 					{
+						// A new area still holds the imported copy, which the local function replaces.
+						localArea.Functions.Remove(function);
 						localArea.Functions.Add(findFunction);
 
 						var existingFunctionArea = _explorer.Root.Areas.FirstOrDefault(a => a != localArea && a.Functions.Contains(findFunction));
