@@ -253,7 +253,7 @@ class DeleteVisitor : ModelBaseVisitor
     {
         // Two groups match only when both the article id and the use case identifier are equal.
         // For example, article 7 with use cases A and B is two separate entries.
-        return groups.Any(g => g.ArticleId == removedGroup.ArticleId && g.UseCase.Identifier == removedGroup.UseCase.Identifier);
+        return groups.Any(g => g.ArticleId == removedGroup.ArticleId && g.UseCase != null && g.UseCase.Identifier == removedGroup.UseCase.Identifier);
     }
 
     private static IEnumerable<Group> GetSingleGroups(GroupBase groupBase)
