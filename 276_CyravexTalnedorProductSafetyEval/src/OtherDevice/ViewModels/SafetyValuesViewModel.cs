@@ -39,7 +39,7 @@ internal class SafetyValuesViewModel : ViewModelBase
     /// <summary>
     ///     Contains SafetyValues.
     /// </summary>
-    private readonly Talnedor.Product.SafetyEvaluation.Business.Calculation.SafetyValues _safetyValues;
+    private Talnedor.Product.SafetyEvaluation.Business.Calculation.SafetyValues _safetyValues;
 
     /// <summary>
     ///     States if the Safety Values should be visible in the OtherDeviceSettingsView.
@@ -443,10 +443,15 @@ internal class SafetyValuesViewModel : ViewModelBase
             SafetyStandard.None);
 
         if (!added) return;
+
+        var reloaded = new Persistence()
+            .LoadSafetyValues(new OtherDeviceAdapter().GetSafetyArticles(_device).FirstOrDefault()).ToList();
+        if (reloaded.Any()) _safetyValues = reloaded.First();
         
-        // If HasSafetyValues is already true, the setter returns early and UpdateFields is not
-        // called again here.
+        // If HasSafetyValues is already true, the setter returns early, so UpdateFields is
+        // called here to show the reloaded values.
         HasSafetyValues = true;
+        UpdateFields();
         // A null property name tells WPF bindings that every property of this view model may have
         // changed.
         OnPropertyChanged(null);
