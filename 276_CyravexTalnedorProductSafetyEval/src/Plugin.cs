@@ -178,6 +178,7 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin
       // updater registers on it.
       _migrationAutoViolationsUpdater?.Register(_explorer.Root);
       _migrationAutoViolationsUpdater?.Update();
+      _migrationAutoViolationsUpdater = null;
     }
 
     /// <summary>
