@@ -63,12 +63,16 @@ namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.SafetyValues.ViewMode
       PfhdDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.Pfh", CalculationField.Pfhd, cultureProvider, translator);
       DcDisplayOption = new DisplayOptionViewModel("SafetyEvaluation.SafetyValues.DC", CalculationField.Dc, cultureProvider, translator);
 
-      // Only the options listed in InputOptionViewModels trigger a recalculation when their value
-      // changes. Display options are written by the calculation and are not subscribed.
+      // The options listed in InputOptionViewModels and the two editable test interval options
+      // trigger a recalculation when their value changes. Other display options are written by the
+      // calculation and are not subscribed.
       foreach (var option in InputOptionViewModels)
       {
         option.ValueChanged += InputOptionViewModel_ValueChanged;
       }
+
+      TestIntervalT2Channel1Option.ValueChanged += InputOptionViewModel_ValueChanged;
+      TestIntervalT2Channel2Option.ValueChanged += InputOptionViewModel_ValueChanged;
     }
 
     public ListOptionViewModel<ArchitecturalConstraints> ArchitecturalConstraintsOption { get; }
