@@ -119,6 +119,10 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.Core.TriggeredActions
                 // adapters, so only a bus adapter that fits every ET200SP in the solution is
                 // offered. Example: {A,B,C} then {B,C,D} leaves {B,C}.
                 list = !list.Any() ? busAdapters.ToList() : list.Intersect(busAdapters).ToList();
+
+                // No adapter is shared by the devices so far, so none can fit all devices.
+                if (!list.Any())
+                    return Enumerable.Empty<string>();
             }
 
             var articlesList = list.Select(mlfb => new Article(mlfb));
