@@ -119,7 +119,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
             // The child is cast with "as", so if the composition lacks
             // "AccessoryPage_ET200SPAccessory_BaseUnitsOption" a null composition reaches the
             // presenter.
-            _baseUnitPresenter = new BaseUnitViewModel(Core, Core.GetCompositionChild(CompositionModel, "AccessoryPage_ET200SPAccessory_BaseUnitsOption") as UserSelectionConfiguratorComposition);
+            Et200SpBaseUnitOption = new BaseUnitViewModel(Core, Core.GetCompositionChild(CompositionModel, "AccessoryPage_ET200SPAccessory_BaseUnitsOption") as UserSelectionConfiguratorComposition);
             _baseUnitPresenter.Refresh();
         }
         /// <summary>
