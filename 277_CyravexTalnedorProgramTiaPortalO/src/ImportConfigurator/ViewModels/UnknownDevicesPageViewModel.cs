@@ -29,11 +29,11 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
         public override bool DisableIfInvisible => false;
 
         /// <summary>
-        /// Appends without clearing, so every Refresh after the first adds the same devices again
-        /// unless Reset ran in between.
+        /// Clears the list and fills it again, so every Refresh shows each device once.
         /// </summary>
         private void Init()
         {
+            UnknownDevices.Clear();
             foreach (var unknownPlc in _serviceWrapper.GetUnknownDevices())
             {
                 UnknownDevices.Add(unknownPlc);
@@ -49,9 +49,7 @@ namespace Cyravex.Talnedor.Program.TiaPortalOpenness.ImportConfigurator.ViewMode
         public override void Reset()
         {
             UnknownDevices.Clear();
-            // After Reset the collection is null, and Refresh fails on it until a new collection
-            // is assigned.
-            UnknownDevices = null;
+            // After Reset the collection is empty and stays bound, so Refresh can fill it again.
 
             base.Reset();
         }
