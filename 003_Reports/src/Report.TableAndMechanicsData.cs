@@ -395,7 +395,7 @@ namespace Reports
                 /// These fields are assigned only in the constructor. Replacing them later would
                 /// not replace the instances already added to BusinessObjects.
                 /// </summary>
-                // Headers and Rows are declared in Report.5.cs.
+                // Headers and Rows are declared in Report.BusinessObjects.cs.
             }
             #endregion
 

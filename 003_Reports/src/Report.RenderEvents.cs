@@ -21,7 +21,7 @@ namespace Reports
             if (((LoadCycleDevicePropertiesData.OptionalValues.Rows.Value == "True") 
                         || (LoadCycleDevicePropertiesData.OptionalValues.Rows.Value == "False")))
             {
-                ((Stimulsoft.Report.Components.StiSimpleText)(((Stimulsoft.Report.Components.StiText)(sender)))).TextValue = ((string)(this.ToString(sender, "", true)));
+                ((Stimulsoft.Report.Components.StiSimpleText)(((Stimulsoft.Report.Components.StiText)(sender)))).TextValue = this.ToString(sender, "", true);
             }
         }
         
