@@ -1,4 +1,4 @@
-// The rest of MotorModuleDevicePropertiesDataBusinessObject.UtilizationBusinessObject, which Report.3.cs declares as
+// The rest of MotorModuleDevicePropertiesDataBusinessObject.UtilizationBusinessObject, which Report.BusinessObjects.cs declares as
 // partial and which the first commit does not hold: its name, its DataList and DataRows lists with their columns and
 // the typed getters. DataBand3 binds the DataRows GUID e5ea729293f147f6a4f633b14a337cf8, the Utilization list of the
 // same template family in 006_Reports (FreqConvDeviceProperties), from which this part is taken.
