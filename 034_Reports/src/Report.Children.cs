@@ -1,6 +1,6 @@
 // The children of LoadFeederPropertiesBusinessObject that Reportvorlage.cs creates and registers (Devices, Infobox and
 // FeederProperties.FeederSettingsTable) and that the first commit does not hold in this part. They are taken from the
-// same CPD template family in 035_Reports/src/Report.4.cs (same names and GUIDs); FeederProperties is partial here
+// same CPD template family in 035_Reports/src/Report.Children.cs (same names and GUIDs); FeederProperties is partial here
 // because Reportvorlage.cs declares its FeederSettingsTable field.
 namespace Reports
 {

@@ -37,7 +37,7 @@ namespace Reports
 			this.StyleHeadlineStyle.NegativeTextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Red));
 			// The Argb order is alpha, red, green, blue, so 255 alpha makes this colour fully
 			// opaque.
-			this.StyleHeadlineStyle.TextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(((int)(255)), ((int)(0)), ((int)(95)), ((int)(135)))));
+			this.StyleHeadlineStyle.TextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(255, 0, 95, 135)));
 			this.StyleGrayHeaderStyle = new Stimulsoft.Report.StiStyle();
 			this.StyleGrayHeaderStyle.AllowUseHorAlignment = true;
 			this.StyleGrayHeaderStyle.AllowUseVertAlignment = true;
@@ -48,10 +48,10 @@ namespace Reports
 			// cell.
 			this.StyleGrayHeaderStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((((Stimulsoft.Base.Drawing.StiBorderSides.Left | Stimulsoft.Base.Drawing.StiBorderSides.Right) 
 							| Stimulsoft.Base.Drawing.StiBorderSides.Top) 
-							| Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(((int)(255)), ((int)(60)), ((int)(70)), ((int)(75))), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
+							| Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(255, 60, 70, 75), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
 			// Fill and border share one colour, so the 2 pt frame blends into the background
 			// instead of showing as a separate outline.
-			this.StyleGrayHeaderStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(((int)(255)), ((int)(60)), ((int)(70)), ((int)(75)))));
+			this.StyleGrayHeaderStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(255, 60, 70, 75)));
 			this.StyleGrayHeaderStyle.Font = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Bold);
 			this.StyleGrayHeaderStyle.Image = null;
 			this.StyleGrayHeaderStyle.NegativeTextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Red));
@@ -68,8 +68,8 @@ namespace Reports
 			// the two header levels differ only by shade.
 			this.StyleStoneLightHeaderStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((((Stimulsoft.Base.Drawing.StiBorderSides.Left | Stimulsoft.Base.Drawing.StiBorderSides.Right) 
 							| Stimulsoft.Base.Drawing.StiBorderSides.Top) 
-							| Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(((int)(255)), ((int)(135)), ((int)(155)), ((int)(170))), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
-			this.StyleStoneLightHeaderStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(((int)(255)), ((int)(135)), ((int)(155)), ((int)(170)))));
+							| Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(255, 135, 155, 170), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
+			this.StyleStoneLightHeaderStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(255, 135, 155, 170)));
 			this.StyleStoneLightHeaderStyle.Font = new System.Drawing.Font("Arial", 8F);
 			this.StyleStoneLightHeaderStyle.Image = null;
 			this.StyleStoneLightHeaderStyle.NegativeTextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Red));
@@ -80,7 +80,7 @@ namespace Reports
 			// Unlike the other styles, no Description is set for this one.
 			this.StyleTopLeftCellStyle.Name = "TopLeftCellStyle";
 			this.StyleTopLeftCellStyle.VertAlignment = Stimulsoft.Base.Drawing.StiVertAlignment.Center;
-			this.StyleTopLeftCellStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(Stimulsoft.Base.Drawing.StiBorderSides.None, System.Drawing.Color.FromArgb(((int)(255)), ((int)(215)), ((int)(225)), ((int)(229))), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
+			this.StyleTopLeftCellStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(Stimulsoft.Base.Drawing.StiBorderSides.None, System.Drawing.Color.FromArgb(255, 215, 225, 229), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
 			this.StyleTopLeftCellStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent));
 			this.StyleTopLeftCellStyle.Font = new System.Drawing.Font("Arial", 8F);
 			this.StyleTopLeftCellStyle.Image = null;
@@ -95,7 +95,7 @@ namespace Reports
 			// A white bottom border on a coloured fill acts as a gap between stacked rows rather
 			// than a visible line.
 			this.StyleLeftCellStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(Stimulsoft.Base.Drawing.StiBorderSides.Bottom, System.Drawing.Color.White, 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
-			this.StyleLeftCellStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(((int)(255)), ((int)(215)), ((int)(225)), ((int)(229)))));
+			this.StyleLeftCellStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(255, 215, 225, 229)));
 			this.StyleLeftCellStyle.Font = new System.Drawing.Font("Arial", 8F);
 			this.StyleLeftCellStyle.Image = null;
 			this.StyleLeftCellStyle.NegativeTextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Red));
@@ -107,7 +107,7 @@ namespace Reports
 			this.StyleRightCellStyle.VertAlignment = Stimulsoft.Base.Drawing.StiVertAlignment.Center;
 			// Top and left borders in the row fill colour pair with the left cell style to draw
 			// the grid lines of the right-hand column.
-			this.StyleRightCellStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((Stimulsoft.Base.Drawing.StiBorderSides.Top | Stimulsoft.Base.Drawing.StiBorderSides.Left))), System.Drawing.Color.FromArgb(((int)(255)), ((int)(215)), ((int)(225)), ((int)(229))), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
+			this.StyleRightCellStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((Stimulsoft.Base.Drawing.StiBorderSides.Top | Stimulsoft.Base.Drawing.StiBorderSides.Left))), System.Drawing.Color.FromArgb(255, 215, 225, 229), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
 			this.StyleRightCellStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent));
 			this.StyleRightCellStyle.Font = new System.Drawing.Font("Arial", 8F);
 			this.StyleRightCellStyle.Image = null;
@@ -121,7 +121,7 @@ namespace Reports
 			// Page header text sits on the bottom edge, unlike the other styles, which centre
 			// vertically.
 			this.StylePageHeaderStyle.VertAlignment = Stimulsoft.Base.Drawing.StiVertAlignment.Bottom;
-			this.StylePageHeaderStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(Stimulsoft.Base.Drawing.StiBorderSides.None, System.Drawing.Color.FromArgb(((int)(255)), ((int)(77)), ((int)(184)), ((int)(211))), 1D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
+			this.StylePageHeaderStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(Stimulsoft.Base.Drawing.StiBorderSides.None, System.Drawing.Color.FromArgb(255, 77, 184, 211), 1D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), false);
 			this.StylePageHeaderStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Transparent));
 			this.StylePageHeaderStyle.Font = new System.Drawing.Font("Arial", 11F);
 			this.StylePageHeaderStyle.Image = null;
@@ -148,8 +148,8 @@ namespace Reports
 			this.StyleHierarchicalOrderGroupStyle.VertAlignment = Stimulsoft.Base.Drawing.StiVertAlignment.Center;
 			// Top and bottom borders only, so group rows are separated without vertical lines at
 			// their ends.
-			this.StyleHierarchicalOrderGroupStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((Stimulsoft.Base.Drawing.StiBorderSides.Top | Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(((int)(255)), ((int)(215)), ((int)(225)), ((int)(229))), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
-			this.StyleHierarchicalOrderGroupStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(((int)(255)), ((int)(135)), ((int)(155)), ((int)(170)))));
+			this.StyleHierarchicalOrderGroupStyle.Border = new Stimulsoft.Base.Drawing.StiBorder(((Stimulsoft.Base.Drawing.StiBorderSides)((Stimulsoft.Base.Drawing.StiBorderSides.Top | Stimulsoft.Base.Drawing.StiBorderSides.Bottom))), System.Drawing.Color.FromArgb(255, 215, 225, 229), 2D, Stimulsoft.Base.Drawing.StiPenStyle.Solid, false, 4, (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Black)), true);
+			this.StyleHierarchicalOrderGroupStyle.Brush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.FromArgb(255, 135, 155, 170)));
 			this.StyleHierarchicalOrderGroupStyle.Font = new System.Drawing.Font("Arial", 8F);
 			this.StyleHierarchicalOrderGroupStyle.Image = null;
 			this.StyleHierarchicalOrderGroupStyle.NegativeTextBrush = (Stimulsoft.Base.Drawing.StiBrush)(new Stimulsoft.Base.Drawing.StiSolidBrush(System.Drawing.Color.Red));
