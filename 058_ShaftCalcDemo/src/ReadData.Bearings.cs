@@ -14,9 +14,9 @@ namespace ShaftCalcDemo
         public bool ds_ft4(data_all alldata, int ishaft, int bearingnumber)
         {
             string bsql;
-            string lag = null;
-            string lag2 = null;
-            string lag3 = null;
+            string bearingType = null;
+            string bearingDesignation = null;
+            string bearingSuffix = null;
             // Each shaft holds three bearing positions (0 to 2), so shaft 2, position 1 gives
             // index 7.
             int ind = ishaft * 3 + bearingnumber;
@@ -30,26 +30,26 @@ namespace ShaftCalcDemo
             switch (bearingnumber)
             {
                 case 0:
-                    lag = alldata.lrg.ElementAt(ishaft).A_art;
-                    lag2 = alldata.lrg.ElementAt(ishaft).A_bez;
-                    lag3 = alldata.lrg.ElementAt(ishaft).A_nachs;
+                    bearingType = alldata.lrg.ElementAt(ishaft).A_art;
+                    bearingDesignation = alldata.lrg.ElementAt(ishaft).A_bez;
+                    bearingSuffix = alldata.lrg.ElementAt(ishaft).A_nachs;
                     break;
                 case 1:
-                    lag = alldata.lrg.ElementAt(ishaft).B_art;
-                    lag2 = alldata.lrg.ElementAt(ishaft).B_bez;
-                    lag3 = alldata.lrg.ElementAt(ishaft).B_nachs;
+                    bearingType = alldata.lrg.ElementAt(ishaft).B_art;
+                    bearingDesignation = alldata.lrg.ElementAt(ishaft).B_bez;
+                    bearingSuffix = alldata.lrg.ElementAt(ishaft).B_nachs;
                     break;
                 case 2:
-                    lag = alldata.lrg.ElementAt(ishaft).C_art;
-                    lag2 = alldata.lrg.ElementAt(ishaft).C_bez;
-                    lag3 = alldata.lrg.ElementAt(ishaft).C_nachs;
+                    bearingType = alldata.lrg.ElementAt(ishaft).C_art;
+                    bearingDesignation = alldata.lrg.ElementAt(ishaft).C_bez;
+                    bearingSuffix = alldata.lrg.ElementAt(ishaft).C_nachs;
                     break;
             }
-            if (lag != null)
+            if (bearingType != null)
             {
                 // Only the first character of the type is used for the query. An empty string here
                 // makes Substring throw.
-                lag = lag.Substring(0, 1);
+                bearingType = bearingType.Substring(0, 1);
             }
             alldata.lag.ElementAt(ind).wellennummer = ishaft;
             alldata.lag.ElementAt(ind).lagernummer = bearingnumber;
@@ -59,18 +59,18 @@ namespace ShaftCalcDemo
             string AZE = alldata.lrg.ElementAt(ishaft).AZE;
             // A missing designation means the position is unused. This returns true with
             // dataset_found still false.
-            if (lag2 == null)
+            if (bearingDesignation == null)
             {
                 return true;
             }
             // Types W and U are looked up under the catalogue rows of K and S.
-            if (lag == "W") { lag = "K"; }
-            if (lag == "U") { lag = "S"; }
+            if (bearingType == "W") { bearingType = "K"; }
+            if (bearingType == "U") { bearingType = "S"; }
 
             bsql = "Select lg_kurzz, lg_nachs, lg_reihe, lg_art, lg_d, lg_da, lg_b, lg_a, lg_r, lg_c, lg_e, lg_y1, lg_y2, lg_c0, lg_y0, lg_nkin, lg_ntrm, lg_mass, lg_steif_c, lg_steif_d, lg_Fv, lg_Tw, lg_min_CN, lg_max_CN, lg_min_C3, lg_max_C3, lg_xGaGr, lg_f0, lg_kurzz_wtp from Lager where lg_art=@lg_art AND lg_kurzz=@lg_kurzz";
             // With no suffix, only rows whose suffix is NULL or empty match, not every suffix of
             // that designation.
-            if (lag3 == null)
+            if (bearingSuffix == null)
             {
                 bsql += " AND (lg_nachs IS NULL OR lg_nachs = '')";
             }
@@ -83,9 +83,9 @@ namespace ShaftCalcDemo
             Command.Parameters.Add("@lg_kurzz", System.Data.DbType.String);
             // @lg_nachs is always added. It is ignored when the query has no suffix clause.
             Command.Parameters.Add("@lg_nachs", System.Data.DbType.String);
-            Command.Parameters["@lg_art"].Value = lag;
-            Command.Parameters["@lg_kurzz"].Value = lag2;
-            Command.Parameters["@lg_nachs"].Value = lag3;
+            Command.Parameters["@lg_art"].Value = bearingType;
+            Command.Parameters["@lg_kurzz"].Value = bearingDesignation;
+            Command.Parameters["@lg_nachs"].Value = bearingSuffix;
 
             SQLiteDataReader Reader = Command.ExecuteReader();
             // Without a matching row, nothing is filled and the method throws.

@@ -199,12 +199,12 @@ namespace ShaftCalcDemo
         {
             try
             {
-                string temp = null;
-                int j = 0;
+                string shaftType = null;
+                int shaftRole = 0;
                 // This maps the shaft index to a role: 0 is input, 1 and 2 are intermediate, 3 is
                 // output. With one stage, shaft 1 is the output. With two stages, shaft 1 is the
                 // "Z" shaft. With three stages the index is used directly, so an index above 3
-                // gives null. For any other stage count j stays 0 and every shaft is treated as
+                // gives null. For any other stage count shaftRole stays 0 and every shaft is treated as
                 // the input shaft.
                 switch (imd_anz_stufen)
                 {
@@ -212,13 +212,13 @@ namespace ShaftCalcDemo
                         switch (ishaft)
                         {
                             case 0:
-                                j = 0;
+                                shaftRole = 0;
                                 break;
                             case  1:
-                                j = 3;
+                                shaftRole = 3;
                                 break;
                             default:
-                                j = -1;
+                                shaftRole = -1;
                             break;
                         }
                         break;
@@ -226,51 +226,51 @@ namespace ShaftCalcDemo
                         switch (ishaft)
                         {
                             case 0:
-                                j = 0;
+                                shaftRole = 0;
                                 break;
                             case 1:
-                                j = 2;
+                                shaftRole = 2;
                                 break;
                             case 2:
-                                j = 3;
+                                shaftRole = 3;
                                 break;
                             default:
-                                j = -1;
+                                shaftRole = -1;
                                 break;
                         }
                        break;
                     case 3:
-                        j = ishaft;
+                        shaftRole = ishaft;
                         break;
                 }
-                switch (j)
+                switch (shaftRole)
                 {
                     case 3:
-                        temp = drv_art_abtrieb;
+                        shaftType = drv_art_abtrieb;
                         // A missing output type defaults to "V".
-                        if (temp == null)
+                        if (shaftType == null)
                         {
-                            temp = "V";
+                            shaftType = "V";
                         }
                         // Output type "A" is reported as "H".
-                        if (temp == "A") { temp = "H"; }
+                        if (shaftType == "A") { shaftType = "H"; }
                         break;
                     case 2:
-                        temp = "Z";
+                        shaftType = "Z";
                         break;
                     case 1:
-                        temp = "D";
+                        shaftType = "D";
                         break;
                     case 0:
                         // A missing input type defaults to "E".
                         if (drv_art_antrieb == null)
                         {
-                            temp = "E";
+                            shaftType = "E";
                         }
-                        else { temp = drv_art_antrieb; }
+                        else { shaftType = drv_art_antrieb; }
                         break;
                 }
-                return temp;
+                return shaftType;
             }
             catch
             {
@@ -348,7 +348,7 @@ namespace ShaftCalcDemo
         {
             double div_b;
             double div_a;
-            double temp = 0;
+            double pitchAngle = 0;
             // The pinion uses atan(z1/z2) and the wheel uses atan(z2/z1), so the two angles add up
             // to 90°. For example, z1 15 and z2 45 give 18.43° and 71.57°.
             if (is_pinion)
@@ -364,9 +364,9 @@ namespace ShaftCalcDemo
             // A zero denominator leaves the angle at 0 degrees.
             if (div_a != 0)
             {
-              temp = Math.Atan(div_b / div_a);
+              pitchAngle = Math.Atan(div_b / div_a);
             }
-            return temp / Math.PI * 180;
+            return pitchAngle / Math.PI * 180;
         }
     
         /// <summary>
@@ -377,12 +377,12 @@ namespace ShaftCalcDemo
 
             // Non-bevel gearing gives rm = 0, so the mean diameter is also 0.
             double rm = mean_cone_dist(verz_art, re1, re2, b1, b2, is_pinion);
-            double temp;
-            if (is_pinion) { temp = delta1; } else { temp = delta2; }
-            temp = temp * Math.PI / 180;
+            double delta;
+            if (is_pinion) { delta = delta1; } else { delta = delta2; }
+            delta = delta * Math.PI / 180;
             // The mean diameter is dm = 2·rm·sin δ. For example, rm 90 at δ 18.43° gives about
             // 56.9.
-            return rm * 2 * Math.Sin(temp);
+            return rm * 2 * Math.Sin(delta);
         }
         /// <summary>
         /// Converts an SQLite database value to a double.
@@ -436,66 +436,66 @@ namespace ShaftCalcDemo
         /// </summary>
         public void WriteToTextLagerungData(data_all alldata, int ishaft)
         {
-            CultureInfo ciXXX = CultureInfo.InvariantCulture;
+            CultureInfo culture = CultureInfo.InvariantCulture;
             // The ratio is rounded to two decimals and formatted with the current culture, not the
             // invariant culture. On some locales the file name can therefore contain a comma, for
             // example "12,5".
-            string temp = Convert.ToString(Math.Round(alldata.drv.uebersetzung, 2));
+            string ratioText = Convert.ToString(Math.Round(alldata.drv.uebersetzung, 2));
             // The file name is the type, stage count and size, followed by the ratio and the shaft
             // index. Passing false overwrites any earlier report for the same shaft.
-            using (StreamWriter outputFile = new StreamWriter(Path.Combine(@"C:\Users\user\Desktop\Test\", alldata.drv.getriebetyp + alldata.drv.stufenzahl + alldata.drv.getriebebaugroesse + "_" + temp + "_Lagerung_shaft_" + Convert.ToString(ishaft) + ".txt"), false))
+            using (StreamWriter outputFile = new StreamWriter(Path.Combine(@"C:\Users\user\Desktop\Test\", alldata.drv.getriebetyp + alldata.drv.stufenzahl + alldata.drv.getriebebaugroesse + "_" + ratioText + "_Lagerung_shaft_" + Convert.ToString(ishaft) + ".txt"), false))
             {
                 outputFile.WriteLine("Hydra - shaft:                                        {0}", ishaft);
                 // Boolean flags are written as 1 or 0 instead of True or False.
-                outputFile.WriteLine("dataset_found:                                        {0}", Convert.ToInt32(alldata.lrg.ElementAt(ishaft).dataset_found,ciXXX));
-                outputFile.WriteLine("Getriebetyp (gtyp):                                   {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).gtyp, ciXXX));
-                outputFile.WriteLine("Stufenzahl (gstufen):                                 {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).gstufen, ciXXX));
-                outputFile.WriteLine("Baugroesse (bgr):                                     {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).bgr, ciXXX));
-                outputFile.WriteLine("Montagevariante (montage):                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).montage, ciXXX));
-                outputFile.WriteLine("Lagerung (nrm):                                       {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).nrm, ciXXX));
-                outputFile.WriteLine("Lagerung freigeschalten (frei):                       {0}", Convert.ToInt32(alldata.lrg.ElementAt(ishaft).frei, ciXXX));
-                outputFile.WriteLine("Mass i2 (i2):                                         {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i2, ciXXX));
-                outputFile.WriteLine("Flanschdurchmesser (fl):                              {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).fl, ciXXX));
-                outputFile.WriteLine("Uebersetzung abtreibende Stufe (i_ab):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i_ab, ciXXX));
-                outputFile.WriteLine("Uebersetzung antreibende Stufe (i_an):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i_an, ciXXX));
-                outputFile.WriteLine("Funktion der Welle (AZE):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).AZE, ciXXX));
-                outputFile.WriteLine("Definitionsrichtung (richtung):                       {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).richtung, ciXXX));
-                outputFile.WriteLine("Abst.Koord.-ursprung - Beginn 1. Lager (WBL):         {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).WBL, ciXXX));
-                outputFile.WriteLine("Nr. linkes Lager (A_nr):                              {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_nr, ciXXX));
-                outputFile.WriteLine("Bezeichnung Lager links (A_bez):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_bez, ciXXX));
-                outputFile.WriteLine("Nachsetzzeichen Lager links (A_nachs):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_nachs, ciXXX));
-                outputFile.WriteLine("Art d. Lagerstelle (A_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_art, ciXXX));
-                outputFile.WriteLine("Abstand der Lageraussenkanten (LLA):                  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLA, ciXXX));
-                outputFile.WriteLine("Nr. rechtes Lager (B_nr):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_nr, ciXXX));
-                outputFile.WriteLine("Bezeichnung Lager rechts (B_bez):                     {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_bez, ciXXX));
-                outputFile.WriteLine("Nachsetzzeichen Lager rechts (B_nachs):               {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_nachs, ciXXX));
-                outputFile.WriteLine("Art d. Lagerstelle (B_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_art, ciXXX));
-                outputFile.WriteLine("Abst.Koord.-ursprung - Beginn Zusatzlager (WBL_Z):    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).WBL_Z, ciXXX));
-                outputFile.WriteLine("Nr. Zusatzlager (C_nr):                               {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_nr, ciXXX));
-                outputFile.WriteLine("Bezeichnung Zusatzlager (C_bez):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_bez, ciXXX));
-                outputFile.WriteLine("Nachsetzzeichen Zusatzlager (C_nachs):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_nachs, ciXXX));
-                outputFile.WriteLine("Art d. Lagerstelle (C_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_art, ciXXX));
-                outputFile.WriteLine("Pos. Kraft abtreibendes Zahnrad (Rab_pos):            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Rab_pos, ciXXX));
-                outputFile.WriteLine("Pos. Krafteinleitung abtreibendes Zahnrad (Fab_pos):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fab_pos, ciXXX));
-                outputFile.WriteLine("Angriffswinkel der abtreibenden Verzahnung (Phi_ab):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Phi_ab, ciXXX));
-                outputFile.WriteLine("Art abtreibendes Zahnrad (art_ab):                    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).art_ab, ciXXX));
-                outputFile.WriteLine("Lage Kegelradspitze (KRicht_ab):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).KRicht_ab, ciXXX));
-                outputFile.WriteLine("Pos. Kraft antreibendes Zahnrad (Ran_pos):            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Ran_pos, ciXXX));
-                outputFile.WriteLine("Pos. Krafteinleitung antreibendes Zahnrad (Fan_pos):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fan_pos, ciXXX));
-                outputFile.WriteLine("Angriffswinkel der antreibenden Verzahnung (Phi_an):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Phi_an, ciXXX));
-                outputFile.WriteLine("Art abtreibendes Zahnrad (art_an):                    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).art_an, ciXXX));
-                outputFile.WriteLine("Lage Kegelradspitze (KRicht_an):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).KRicht_an, ciXXX));
-                outputFile.WriteLine("Pos. Dichtung 1 (pos_D1):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).pos_D1, ciXXX));
-                outputFile.WriteLine("Pos. Dichtung 2 (pos_D2):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).pos_D2, ciXXX));
-                outputFile.WriteLine("Lagervorspannung (Fv):                                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fv, ciXXX));
-                outputFile.WriteLine("Lagervorspannung (Tw):                                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Tw, ciXXX));
-                outputFile.WriteLine("Drehwiderstand (Fv):                                  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fv, ciXXX));
-                outputFile.WriteLine(" (LLuft1):                                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLuft1, ciXXX));
-                outputFile.WriteLine(" (delx1):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).delx1, ciXXX));
-                outputFile.WriteLine(" (dely1):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).dely1, ciXXX));
-                outputFile.WriteLine(" (LLuft2):                                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLuft2, ciXXX));
-                outputFile.WriteLine(" (delx2):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).delx2, ciXXX));
-                outputFile.WriteLine(" (dely2):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).dely2, ciXXX));
+                outputFile.WriteLine("dataset_found:                                        {0}", Convert.ToInt32(alldata.lrg.ElementAt(ishaft).dataset_found,culture));
+                outputFile.WriteLine("Getriebetyp (gtyp):                                   {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).gtyp, culture));
+                outputFile.WriteLine("Stufenzahl (gstufen):                                 {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).gstufen, culture));
+                outputFile.WriteLine("Baugroesse (bgr):                                     {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).bgr, culture));
+                outputFile.WriteLine("Montagevariante (montage):                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).montage, culture));
+                outputFile.WriteLine("Lagerung (nrm):                                       {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).nrm, culture));
+                outputFile.WriteLine("Lagerung freigeschalten (frei):                       {0}", Convert.ToInt32(alldata.lrg.ElementAt(ishaft).frei, culture));
+                outputFile.WriteLine("Mass i2 (i2):                                         {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i2, culture));
+                outputFile.WriteLine("Flanschdurchmesser (fl):                              {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).fl, culture));
+                outputFile.WriteLine("Uebersetzung abtreibende Stufe (i_ab):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i_ab, culture));
+                outputFile.WriteLine("Uebersetzung antreibende Stufe (i_an):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).i_an, culture));
+                outputFile.WriteLine("Funktion der Welle (AZE):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).AZE, culture));
+                outputFile.WriteLine("Definitionsrichtung (richtung):                       {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).richtung, culture));
+                outputFile.WriteLine("Abst.Koord.-ursprung - Beginn 1. Lager (WBL):         {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).WBL, culture));
+                outputFile.WriteLine("Nr. linkes Lager (A_nr):                              {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_nr, culture));
+                outputFile.WriteLine("Bezeichnung Lager links (A_bez):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_bez, culture));
+                outputFile.WriteLine("Nachsetzzeichen Lager links (A_nachs):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_nachs, culture));
+                outputFile.WriteLine("Art d. Lagerstelle (A_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).A_art, culture));
+                outputFile.WriteLine("Abstand der Lageraussenkanten (LLA):                  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLA, culture));
+                outputFile.WriteLine("Nr. rechtes Lager (B_nr):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_nr, culture));
+                outputFile.WriteLine("Bezeichnung Lager rechts (B_bez):                     {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_bez, culture));
+                outputFile.WriteLine("Nachsetzzeichen Lager rechts (B_nachs):               {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_nachs, culture));
+                outputFile.WriteLine("Art d. Lagerstelle (B_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).B_art, culture));
+                outputFile.WriteLine("Abst.Koord.-ursprung - Beginn Zusatzlager (WBL_Z):    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).WBL_Z, culture));
+                outputFile.WriteLine("Nr. Zusatzlager (C_nr):                               {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_nr, culture));
+                outputFile.WriteLine("Bezeichnung Zusatzlager (C_bez):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_bez, culture));
+                outputFile.WriteLine("Nachsetzzeichen Zusatzlager (C_nachs):                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_nachs, culture));
+                outputFile.WriteLine("Art d. Lagerstelle (C_art):                           {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).C_art, culture));
+                outputFile.WriteLine("Pos. Kraft abtreibendes Zahnrad (Rab_pos):            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Rab_pos, culture));
+                outputFile.WriteLine("Pos. Krafteinleitung abtreibendes Zahnrad (Fab_pos):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fab_pos, culture));
+                outputFile.WriteLine("Angriffswinkel der abtreibenden Verzahnung (Phi_ab):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Phi_ab, culture));
+                outputFile.WriteLine("Art abtreibendes Zahnrad (art_ab):                    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).art_ab, culture));
+                outputFile.WriteLine("Lage Kegelradspitze (KRicht_ab):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).KRicht_ab, culture));
+                outputFile.WriteLine("Pos. Kraft antreibendes Zahnrad (Ran_pos):            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Ran_pos, culture));
+                outputFile.WriteLine("Pos. Krafteinleitung antreibendes Zahnrad (Fan_pos):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fan_pos, culture));
+                outputFile.WriteLine("Angriffswinkel der antreibenden Verzahnung (Phi_an):  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Phi_an, culture));
+                outputFile.WriteLine("Art abtreibendes Zahnrad (art_an):                    {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).art_an, culture));
+                outputFile.WriteLine("Lage Kegelradspitze (KRicht_an):                      {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).KRicht_an, culture));
+                outputFile.WriteLine("Pos. Dichtung 1 (pos_D1):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).pos_D1, culture));
+                outputFile.WriteLine("Pos. Dichtung 2 (pos_D2):                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).pos_D2, culture));
+                outputFile.WriteLine("Lagervorspannung (Fv):                                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fv, culture));
+                outputFile.WriteLine("Lagervorspannung (Tw):                                {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Tw, culture));
+                outputFile.WriteLine("Drehwiderstand (Fv):                                  {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).Fv, culture));
+                outputFile.WriteLine(" (LLuft1):                                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLuft1, culture));
+                outputFile.WriteLine(" (delx1):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).delx1, culture));
+                outputFile.WriteLine(" (dely1):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).dely1, culture));
+                outputFile.WriteLine(" (LLuft2):                                            {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).LLuft2, culture));
+                outputFile.WriteLine(" (delx2):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).delx2, culture));
+                outputFile.WriteLine(" (dely2):                                             {0}", Convert.ToString(alldata.lrg.ElementAt(ishaft).dely2, culture));
             }
         }
     }
