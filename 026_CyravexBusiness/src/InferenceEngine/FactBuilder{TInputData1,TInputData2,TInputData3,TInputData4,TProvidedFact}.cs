@@ -20,7 +20,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TInputData3, TInputData4, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -34,15 +34,14 @@ namespace Cyravex.Business.InferenceEngine
                 // reused once returned.
                 ObjectPool.GiveObjectBack(tuple);
 
-                foreach (TProvidedFact fact in data2)
+                foreach (TProvidedFact fact in facts)
                 {
                     // A null predicate keeps every pair; otherwise the predicate decides for each
                     // fact in turn.
                     if (predicate == null ||
                         predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, (TInputData4) d3, fact))
                     {
-                        object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, fact);
-                        yield return newTuple;
+                        yield return ObjectPool.GetObject(d0, d1, d2, d3, fact);
                     }
                 }
             }
@@ -57,8 +56,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // Taking the list once keeps the join stable while later steps add facts to the
             // library.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -29,13 +29,12 @@ namespace Cyravex.Business.InferenceEngine
                 // The values must be copied before this call, because a returned array can be
                 // reused.
                 ObjectPool.GiveObjectBack(tuple);
-                foreach (TProvidedFact fact in data2)
+                foreach (TProvidedFact fact in facts)
                 {
                     // A null predicate accepts every pair.
                     if (predicate == null || predicate((TInputData1) d0, (TInputData2) d1, fact))
                     {
-                        object[] newTuple = ObjectPool.GetObject(d0, d1, fact);
-                        yield return newTuple;
+                        yield return ObjectPool.GetObject(d0, d1, fact);
                     }
                 }
             }
@@ -50,8 +49,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // The list is read once, so changes made to the store during the run do not affect
             // this join.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }

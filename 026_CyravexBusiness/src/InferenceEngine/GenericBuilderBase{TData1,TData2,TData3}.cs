@@ -12,9 +12,9 @@ namespace Cyravex.Business.InferenceEngine {
     /// Adds a fourth fact type, matched against every combination already bound by this stage.
     /// </summary>
     public IBuilder<TData1, TData2, TData3, TData4> AndFor<TData4>() where TData4 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4>(Root);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4>(Root);
+      Child = builder;
+      return builder;
     }
 
     /// <summary>
@@ -22,9 +22,9 @@ namespace Cyravex.Business.InferenceEngine {
     /// across facts.
     /// </summary>
     public IBuilder<TData1, TData2, TData3, TData4> AndFor<TData4>(Func<TData1, TData2, TData3, TData4, bool> predicate) where TData4 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     /// <summary>
@@ -32,15 +32,15 @@ namespace Cyravex.Business.InferenceEngine {
     /// per fact; an empty store still gives a sequence rather than dropping the row.
     /// </summary>
     public IBuilder<TData1, TData2, TData3, IEnumerable<TData4>> AndForAll<TData4>() where TData4 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4>(Root);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, IEnumerable<TData4>> AndForAll<TData4>(Func<TData1, TData2, TData3, TData4, bool> predicate) where TData4 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     /// <summary>
@@ -107,27 +107,27 @@ namespace Cyravex.Business.InferenceEngine {
     protected GenericBuilderBase(BuilderBase root) : base(root) { }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5> AndFor<TData5>() where TData5 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5>(Root);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5> AndFor<TData5>(Func<TData1, TData2, TData3, TData4, TData5, bool> predicate) where TData5 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, IEnumerable<TData5>> AndForAll<TData5>() where TData5 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5>(Root);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, IEnumerable<TData5>> AndForAll<TData5>(Func<TData1, TData2, TData3, TData4, TData5, bool> predicate) where TData5 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     /// <summary>
@@ -173,27 +173,27 @@ namespace Cyravex.Business.InferenceEngine {
     protected GenericBuilderBase(BuilderBase root) : base(root) { }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6> AndFor<TData6>() where TData6 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6> AndFor<TData6>(Func<TData1, TData2, TData3, TData4, TData5, TData6, bool> predicate) where TData6 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, IEnumerable<TData6>> AndForAll<TData6>() where TData6 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, IEnumerable<TData6>> AndForAll<TData6>(Func<TData1, TData2, TData3, TData4, TData5, TData6, bool> predicate) where TData6 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     public Evaluator Assert<TAssertedFact>(Action<TAssertedFact, TData1, TData2, TData3, TData4, TData5> selector) where TAssertedFact : Fact, new() {
@@ -236,27 +236,27 @@ namespace Cyravex.Business.InferenceEngine {
     protected GenericBuilderBase(BuilderBase root) : base(root) { }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7> AndFor<TData7>() where TData7 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7> AndFor<TData7>(Func<TData1, TData2, TData3, TData4, TData5, TData6, TData7, bool> predicate) where TData7 : Fact {
-      var fact = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new FactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6, IEnumerable<TData7>> AndForAll<TData7>() where TData7 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root);
+      Child = builder;
+      return builder;
     }
 
     public IBuilder<TData1, TData2, TData3, TData4, TData5, TData6, IEnumerable<TData7>> AndForAll<TData7>(Func<TData1, TData2, TData3, TData4, TData5, TData6, TData7, bool> predicate) where TData7 : Fact {
-      var fact = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root, predicate);
-      Child = fact;
-      return fact;
+      var builder = new AllFactBuilder<TData1, TData2, TData3, TData4, TData5, TData6, TData7>(Root, predicate);
+      Child = builder;
+      return builder;
     }
 
     public Evaluator Assert<TAssertedFact>(Action<TAssertedFact, TData1, TData2, TData3, TData4, TData5, TData6> selector) where TAssertedFact : Fact, new() {

@@ -19,7 +19,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TInputData3, TInputData4, TInputData5, TInputData6, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -37,16 +37,14 @@ namespace Cyravex.Business.InferenceEngine
 
                 if (predicate == null)
                 {
-                    object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, d4, d5, data2.AsEnumerable());
-                    yield return newTuple;
+                    yield return ObjectPool.GetObject(d0, d1, d2, d3, d4, d5, facts.AsEnumerable());
                 }
                 else
                 {
                     // Where is deferred, so the predicate runs on enumeration using the captured
                     // values; enumerating the sequence twice evaluates it twice.
-                    object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, d4, d5,
-                        data2.Where(d6 => predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, (TInputData4) d3, (TInputData5) d4, (TInputData6) d5, d6)));
-                    yield return newTuple;
+                    yield return ObjectPool.GetObject(d0, d1, d2, d3, d4, d5,
+                        facts.Where(d6 => predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, (TInputData4) d3, (TInputData5) d4, (TInputData6) d5, d6)));
                 }
             }
         }
@@ -60,8 +58,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // The list is taken once per run, so all tuples are joined against the same facts, and
             // facts asserted during this run are not seen.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TInputData3, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -30,13 +30,12 @@ namespace Cyravex.Business.InferenceEngine
                 // The three values are copied before this, since the pooled array may be handed
                 // out again.
                 ObjectPool.GiveObjectBack(tuple);
-                foreach (TProvidedFact fact in data2)
+                foreach (TProvidedFact fact in facts)
                 {
                     // A null predicate accepts every pair.
                     if (predicate == null || predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, fact))
                     {
-                        object[] newTuple = ObjectPool.GetObject(d0, d1, d2, fact);
-                        yield return newTuple;
+                        yield return ObjectPool.GetObject(d0, d1, d2, fact);
                     }
                 }
             }
@@ -51,8 +50,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // The list is read once per run, so facts added downstream do not change the set being
             // joined.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TInputData3, TInputData4, TInputData5, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -34,14 +34,13 @@ namespace Cyravex.Business.InferenceEngine
                 // array may be reused.
                 ObjectPool.GiveObjectBack(tuple);
 
-                foreach (TProvidedFact fact in data2)
+                foreach (TProvidedFact fact in facts)
                 {
                     // A null predicate accepts every pair.
                     if (predicate == null || predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2,
                             (TInputData4) d3, (TInputData5) d4, fact))
                     {
-                        object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, d4, fact);
-                        yield return newTuple;
+                        yield return ObjectPool.GetObject(d0, d1, d2, d3, d4, fact);
                     }
                 }
             }
@@ -55,8 +54,8 @@ namespace Cyravex.Business.InferenceEngine
         protected internal override void Run(ILibrary library, IEnumerable<object[]> data)
         {
             // The list is read once, so facts asserted later in this run are not joined.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }

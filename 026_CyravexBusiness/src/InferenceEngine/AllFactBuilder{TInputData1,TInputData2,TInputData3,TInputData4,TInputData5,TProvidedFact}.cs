@@ -20,7 +20,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TInputData2, TInputData3, TInputData4, TInputData5, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -37,16 +37,14 @@ namespace Cyravex.Business.InferenceEngine
 
                 if (predicate == null)
                 {
-                    object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, d4, data2.AsEnumerable());
-                    yield return newTuple;
+                    yield return ObjectPool.GetObject(d0, d1, d2, d3, d4, facts.AsEnumerable());
                 }
                 else
                 {
                     // The filter is lazy: it runs only when the sequence is enumerated downstream,
                     // and it captures the copied values rather than the returned array.
-                    object[] newTuple = ObjectPool.GetObject(d0, d1, d2, d3, d4,
-                        data2.Where(d5 => predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, (TInputData4) d3, (TInputData5) d4, d5)));
-                    yield return newTuple;
+                    yield return ObjectPool.GetObject(d0, d1, d2, d3, d4,
+                        facts.Where(d5 => predicate((TInputData1) d0, (TInputData2) d1, (TInputData3) d2, (TInputData4) d3, (TInputData5) d4, d5)));
                 }
             }
         }
@@ -60,8 +58,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // The facts are read into a list once per run, so every input tuple sees the same set
             // and facts added later in the chain are not joined in.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }
