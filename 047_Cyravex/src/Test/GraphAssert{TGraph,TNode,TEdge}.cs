@@ -19,12 +19,12 @@ namespace Cyravex.Test
                 throw new GraphAssertException(message);
             }
 
-            using (var enumerator = expected.Nodes.GetEnumerator())
+            using (var nodeEnumerator = expected.Nodes.GetEnumerator())
             {
                 var aNodes = actual.Nodes.ToList();
-                while (enumerator.MoveNext())
+                while (nodeEnumerator.MoveNext())
                 {
-                    var expectedNode = enumerator.Current;
+                    var expectedNode = nodeEnumerator.Current;
                     var actualNode=aNodes.FirstOrDefault(n => n.Equals(expectedNode));
 
                     // A node not found gives default(TNode); for reference types that is null.
@@ -43,12 +43,12 @@ namespace Cyravex.Test
                     throw new GraphAssertException(message);
                 }
             }
-            using (var enumerator = expected.Edges.GetEnumerator())
+            using (var edgeEnumerator = expected.Edges.GetEnumerator())
             {
                 var aEdges = actual.Edges.ToList();
-                while (enumerator.MoveNext())
+                while (edgeEnumerator.MoveNext())
                 {
-                    var expectedEdge = enumerator.Current;
+                    var expectedEdge = edgeEnumerator.Current;
                     // Edges are only checked for presence; their properties are not compared.
                     var actualEdge = aEdges.FirstOrDefault(n => n.Equals(expectedEdge));
                     
