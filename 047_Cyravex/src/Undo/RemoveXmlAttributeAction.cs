@@ -1,44 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Linq;
+using System.Xml.XPath;
+
 namespace Cyravex.Undo
 {
-	using System;
-	using System.Xml.Linq;
-	using System.Xml.XPath;
-
-	public class RemoveXmlAttributeAction: IPatchRemoveAction<XElement, string, string, string>
+  public class RemoveXmlAttributeAction : IPatchRemoveAction<XElement, string, string, IEnumerable<Tuple<XElement,XAttribute>>>
   {
-    public XElement Execute(AbstractPatch<XElement> patch, string location, string attribute, out string attributeValue)
+    /// <summary>
+    /// Removes the named attribute from every element matched by the XPath in location and reports
+    /// each removed (element, attribute) pair.
+    /// </summary>
+    public XElement Execute(AbstractPatch<XElement> patch, string location, string attribute, out IEnumerable<Tuple<XElement, XAttribute>> removed)
     {
       if (patch == null)
         throw new ArgumentNullException("patch");
-
       if (string.IsNullOrEmpty(location))
         throw new ArgumentNullException("location");
-      
-			if (string.IsNullOrEmpty(attribute))
+      if (string.IsNullOrEmpty(attribute))
         throw new ArgumentNullException("attribute");
 
-			// The text after '=' is ignored; only the name selects the attribute.
-			var attributStrings = attribute.Split('=');
-			
-			var attributeName = attributStrings[0];
+      // attribute is "name" or "name=value"; with no value, or an empty one, the attribute is
+      // removed whatever it holds.
+      var parts = attribute.Split(new[] { '=' });
+      var name = parts[0];
+      var value = 1 < parts.Length ? parts[1] : string.Empty;
 
-			attributeValue = null;
-			
-			var nodesToAddAttribute = patch.Value.XPathSelectElements(location);
-			// Every matched element must carry the attribute or the call throws part way, after
-			// earlier removals are already done.
-			foreach (var nodeToAddAttribute in nodesToAddAttribute)
-			{
-    	  var attributeToRemove = nodeToAddAttribute.Attribute(attributeName);
-    	  if (attributeToRemove == null)
- 					throw new ArgumentOutOfRangeException("No attribute match for " + attributeName);
-					
-				// With several matches only the last removed value is returned.
-				attributeValue = attributeToRemove.Value;
-    	  attributeToRemove.Remove();
-			}
-			
-			return patch.Value;
-		}
-	}
+      var removedAttributes = new List<Tuple<XElement, XAttribute>>();
+      foreach (var element in patch.Value.XPathSelectElements(location))
+      {
+        var attr = element.Attribute(name);
+        if (attr != null && (string.IsNullOrEmpty(value) || value == attr.Value))
+        {
+          attr.Remove();
+          removedAttributes.Add(new Tuple<XElement, XAttribute>(element, attr));
+        }
+      }
+
+      removed = removedAttributes;
+      return patch.Value;
+    }
+  }
 }

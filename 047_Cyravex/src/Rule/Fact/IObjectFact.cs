@@ -1,13 +1,17 @@
 namespace Cyravex.Rule.Fact
 {
     /// <summary>
-    /// A fact type that stores a single object.
+    /// Defines a fact that reports using the context of an object of type <see
+    /// cref="T" /> .
     /// </summary>
-    /// <typeparam name="T">The fact object type.</typeparam>
-    public interface IObjectFact<T> : IFact
+    /// <typeparam name="T">
+    /// The generic type of an object from which the context is derived.
+    /// </typeparam>
+    public interface IObjectFact<out T> : IFact
     {
         /// <summary>
-        /// Read-only on the interface; implementations decide whether it can be set.
+        /// The object of generic type <see cref="T" /> reporting this
+        /// fact.
         /// </summary>
         T Object { get; }
     }

@@ -1,16 +1,19 @@
+using System.Collections.Generic;
+
 namespace Cyravex.Rule.Fact
 {
-    using System.Collections;
-    using System.Collections.Generic;
-
     /// <summary>
-    /// A fact type that stores a collection of objects.
+    /// Defines a fact that reports using the context of a list of objects of type
+    /// <see cref="T" /> .
     /// </summary>
-    /// <typeparam name="T">The fact object type.</typeparam>
-    public interface IObjectsFact<T> : IFact
+    /// <typeparam name="T">
+    /// The generic type of an object from which the context is derived.
+    /// </typeparam>
+    public interface IObjectsFact<out T> : IFact
     {
         /// <summary>
-        /// Read-only sequence; implementations decide whether it can ever be null.
+        /// The objects of generic type <see cref="T" /> reporting this
+        /// fact.
         /// </summary>
         IEnumerable<T> Objects { get; }
     }
