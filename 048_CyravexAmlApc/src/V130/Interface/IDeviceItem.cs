@@ -1,16 +1,15 @@
 using System;
-using Cyravex.Aml.Apc.Common;
-using Cyravex.Aml.Apc.Common.Interface;
-using Cyravex.Aml.Common.Schema;
 
-namespace Cyravex.Aml.Apc.V130.Interface;
-
-/// <summary>
-/// Version 1.3.0 device item contract; both values are null when the attribute is absent.
-/// </summary>
-public interface IDeviceItem : V100.Interface.IDeviceItem
+namespace Cyravex.Aml.Apc.V130.Interface
 {
-    DateTime? InstallationDate { get; set; }
-
-    bool? DeviceItemTypeCustomized { get; set; }
+    /// <summary>
+    /// Same members as V120, declared separately so each version keeps its own contract.
+    /// </summary>
+    public interface IDeviceItem : V100.Interface.IDeviceItem
+    {
+        bool? DeviceItemTypeCustomized { get; set; }
+        DateTime? InstallationDate { get; set; }
+        string Manufacturer { get; set; }
+        string ProductDesignationIec { get; set; }
+    }
 }
