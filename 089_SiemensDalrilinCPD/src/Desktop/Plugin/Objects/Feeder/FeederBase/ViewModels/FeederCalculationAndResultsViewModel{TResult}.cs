@@ -212,7 +212,7 @@ namespace Siemens.Dalrilin.CPD.Desktop.Plugin.Objects.Feeder.FeederBase.ViewMode
             // The additional reason is shown only when the list is empty and the log reports a
             // failure; in every other case any earlier info message is hidden.
             this.ShowNoResultsMessage = iecResults.IsEmpty();
-            // Bug 243774: Add additional info for "No starter found" message for default infeed current per VA
+            // Add additional info for "No starter found" message for default infeed current per VA
             if (iecResults.IsEmpty() && filterLog?.FailureReasons.HasFailureReason == true)
             {
                 SetNoCalcResultAdditionalInfo(filterLog);
