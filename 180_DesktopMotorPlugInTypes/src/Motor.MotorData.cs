@@ -30,7 +30,7 @@ namespace Desktop.Motor.PlugIn.Types
         {
             // The status is stored as an int and cast to the enum without a range check; a missing
             // entry gives null rather than a default status.
-            return Storage.TryGetValue(ReadOnlyMotor, "DimensioningStatusGearBoxFitsMotor", out int validationResult) ? (ValidationResult)validationResult : (ValidationResult?)null;
+            return Storage.TryGetValue(ReadOnlyMotor, "DimensioningStatusGearBoxFitsMotor", out int validationResult) ? (ValidationResult)validationResult : null;
         }
 
         public ValidationResult? GetDimensioningStatusServiceFactor()
@@ -40,19 +40,19 @@ namespace Desktop.Motor.PlugIn.Types
             return Storage.TryGetValue(ReadOnlyMotor, "DimensionStatusServiceFactor",
                 out int validationResult)
                 ? (ValidationResult)validationResult
-                : (ValidationResult?)null;
+                : null;
         }
 
         private bool? GetIsLinearMotor()
         {
-            return Storage.TryGetValue(ReadOnlyMotor, "IsLinearMotor", out bool? linearMotor) ? linearMotor : (bool?)null;
+            return Storage.TryGetValue(ReadOnlyMotor, "IsLinearMotor", out bool? linearMotor) ? linearMotor : null;
         }
 
         public double? GetSumOfMotorInertia()
         {
             return Storage.TryGetValue(ReadOnlyMotor, "SumOfMotorInertia", out double? sumOfMotorInertia)
                 ? sumOfMotorInertia
-                : (double?)null;
+                : null;
         }
 
         public double? GetRequiredOutputFrequency()
@@ -62,7 +62,7 @@ namespace Desktop.Motor.PlugIn.Types
             if (!Storage.TryGetValue(ReadOnlyMotor, "RequiredOutputFrequency",
                     out double requiredOutputFrequency) || double.IsNaN(requiredOutputFrequency))
             {
-                return (double?)null;
+                return null;
             }
 
             return requiredOutputFrequency;
@@ -82,7 +82,7 @@ namespace Desktop.Motor.PlugIn.Types
             // value can be derived and null is returned.
             if (isBrakeRequired.HasValue == false || dynamicBrakeCheckSelected.HasValue == false)
             {
-                return (BrakeRequired?)null;
+                return null;
             }
 
             return BrakeRequiredExtensionMethods.GetBrakeRequiredEnumFromFlags(isBrakeRequired.Value, dynamicBrakeCheckSelected.Value);
@@ -361,7 +361,7 @@ namespace Desktop.Motor.PlugIn.Types
             // is returned.
             if (!poleSpeedFrequencySelection.HasValue)
             {
-                return (int?)null;
+                return null;
             }
 
             return poleSpeedFrequencySelection.Value.GetMotorFrequencySelection();

@@ -92,36 +92,36 @@ namespace Desktop.Motor.PlugIn.Types
                 return true;
             }
 
-            var newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusProductAvailableInDataBase();
+            var newValidationResult = this.GetDimensioningStatusProductAvailableInDataBase();
             // ValidationResult? compares by value with lifted ==. Null equals null, and null
             // differs from any value, so a status appearing or disappearing counts as a change.
-            if (!(newDimensioningStatusProductAvailableInDataBase == dimensioningStatusProductAvailableInDataBase))
+            if (!(newValidationResult == dimensioningStatusProductAvailableInDataBase))
             {
                 return true;
             }
 
             // The same local is reused for several nullable statuses. Each assignment replaces the
             // previous value before its comparison.
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusOperatingConditions();
-            if (newDimensioningStatusProductAvailableInDataBase != dimensioningStatusOperatingConditions)
+            newValidationResult = this.GetDimensioningStatusOperatingConditions();
+            if (newValidationResult != dimensioningStatusOperatingConditions)
             {
                 return true;
             }
 
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusSelectedFreqConv();
-            if (!(newDimensioningStatusProductAvailableInDataBase == dimensioningStatusSelectedFreqConv))
+            newValidationResult = this.GetDimensioningStatusSelectedFreqConv();
+            if (!(newValidationResult == dimensioningStatusSelectedFreqConv))
             {
                 return true;
             }
 
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusGearBoxFitsMotor();
-            if (newDimensioningStatusProductAvailableInDataBase != dimensioningStatusGearBoxFitsMotor)
+            newValidationResult = this.GetDimensioningStatusGearBoxFitsMotor();
+            if (newValidationResult != dimensioningStatusGearBoxFitsMotor)
             {
                 return true;
             }
 
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusServiceFactor();
-            if (!(newDimensioningStatusProductAvailableInDataBase == dimensioningStatusServiceFactor))
+            newValidationResult = this.GetDimensioningStatusServiceFactor();
+            if (!(newValidationResult == dimensioningStatusServiceFactor))
             {
                 return true;
             }
@@ -243,8 +243,8 @@ namespace Desktop.Motor.PlugIn.Types
                 }
             }
 
-            var newelectricalBrakingChecksResult = this.GetElectricalBrakingChecksResult();
-            if (!EqualityComparer<ElectricalBrakingChecksResult>.Default.Equals(newelectricalBrakingChecksResult, electricalBrakingChecksResult))
+            var newElectricalBrakingChecksResult = this.GetElectricalBrakingChecksResult();
+            if (!EqualityComparer<ElectricalBrakingChecksResult>.Default.Equals(newElectricalBrakingChecksResult, electricalBrakingChecksResult))
             {
                 return true;
             }
@@ -316,20 +316,20 @@ namespace Desktop.Motor.PlugIn.Types
                 return true;
             }
 
-            var newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusProductAvailableInDataBase();
-            if (!(newDimensioningStatusProductAvailableInDataBase == statusProductAvailableInDataBase))
+            var newValidationResult = this.GetDimensioningStatusProductAvailableInDataBase();
+            if (!(newValidationResult == statusProductAvailableInDataBase))
             {
                 return true;
             }
 
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusOperatingConditions();
-            if (!(newDimensioningStatusProductAvailableInDataBase == statusOperatingConditions))
+            newValidationResult = this.GetDimensioningStatusOperatingConditions();
+            if (!(newValidationResult == statusOperatingConditions))
             {
                 return true;
             }
 
-            newDimensioningStatusProductAvailableInDataBase = this.GetDimensioningStatusSelectedFreqConv();
-            if (!(newDimensioningStatusProductAvailableInDataBase == statusSelectedFreqConv))
+            newValidationResult = this.GetDimensioningStatusSelectedFreqConv();
+            if (!(newValidationResult == statusSelectedFreqConv))
             {
                 return true;
             }
@@ -405,8 +405,8 @@ namespace Desktop.Motor.PlugIn.Types
 
             // The linear braking result is stored under its own key. It is unrelated to the rotary
             // electrical braking result.
-            var newelectricalBrakingChecksResult = this.GetLinearMotorElectricalBrakingChecksResult();
-            if (!EqualityComparer<LinearMotorElectricalBrakingChecksResult>.Default.Equals(newelectricalBrakingChecksResult, electricalBrakingChecksResult))
+            var newElectricalBrakingChecksResult = this.GetLinearMotorElectricalBrakingChecksResult();
+            if (!EqualityComparer<LinearMotorElectricalBrakingChecksResult>.Default.Equals(newElectricalBrakingChecksResult, electricalBrakingChecksResult))
             {
                 return true;
             }
@@ -434,7 +434,7 @@ namespace Desktop.Motor.PlugIn.Types
             {
                 // The stored value is a serialized string. It is turned back into a dictionary on
                 // every call, so each call returns a new instance.
-                configConsequences = (Dictionary<string, object>)ConfigDataSerializationHelper.DeserializeConfigEngineConsequences(configDataConsequences);
+                configConsequences = ConfigDataSerializationHelper.DeserializeConfigEngineConsequences(configDataConsequences);
                 return true;
             }
 

@@ -40,15 +40,14 @@ public partial class Motor : IReadOnlyMotor, IMotor
       IGraph graph,
       PoleSpeedFrequencySelection? poleSpeedFrequencySelection)
     {
-      PoleSpeedFrequencySelection? frequencySelection = this.GetPoleSpeedFrequencySelection();
-      PoleSpeedFrequencySelection? nullable = poleSpeedFrequencySelection;
+      PoleSpeedFrequencySelection? currentSelection = this.GetPoleSpeedFrequencySelection();
       // The nullable comparison is equal only when both are null or both hold the same value;
       // anything else falls through and writes, so calling with the current value is a no-op and
       // adds no persistence change.
-      if ((nullable.GetValueOrDefault() != frequencySelection.GetValueOrDefault() ? 1 : (nullable.HasValue != frequencySelection.HasValue ? 1 : 0)) == 0)
+      if ((poleSpeedFrequencySelection.GetValueOrDefault() != currentSelection.GetValueOrDefault() ? 1 : (poleSpeedFrequencySelection.HasValue != currentSelection.HasValue ? 1 : 0)) == 0)
         return;
-      Precondition.IsNotNull((object) graph, nameof (graph));
-      MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graph));
+      Precondition.IsNotNull(graph, nameof (graph));
+      MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graph));
       
       if (poleSpeedFrequencySelection.HasValue)
         motorPersistence.SetPoleSpeedFrequencySelection(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(poleSpeedFrequencySelection.Value));
@@ -59,13 +58,12 @@ public partial class Motor : IReadOnlyMotor, IMotor
       WindingsSelection? windingsSelection,
       IReadOnlyList<UpdatedDeviceArticles> updatedArticles)
     {
-      WindingsSelection? nullable1 = windingsSelection;
-      WindingsSelection? windingsSelection1 = this.GetWindingsSelection();
-      if ((nullable1.GetValueOrDefault() != windingsSelection1.GetValueOrDefault() ? 1 : (nullable1.HasValue != windingsSelection1.HasValue ? 1 : 0)) != 0)
+      WindingsSelection? currentWindingsSelection = this.GetWindingsSelection();
+      if ((windingsSelection.GetValueOrDefault() != currentWindingsSelection.GetValueOrDefault() ? 1 : (windingsSelection.HasValue != currentWindingsSelection.HasValue ? 1 : 0)) != 0)
       {
         // Winding change and the matching article update run in one command, so a single undo
         // reverts both together.
-        new SizerCommand("ID_Command_ChangedPolesReferenceSpeed", (Action<IGraph>) (graphAccessor =>
+        new SizerCommand("ID_Command_ChangedPolesReferenceSpeed", graphAccessor =>
         {
           this.SetWindingsSelection_InTransaction(graphAccessor, windingsSelection);
           // A null or empty article list only skips the article update; the winding change has
@@ -75,44 +73,42 @@ public partial class Motor : IReadOnlyMotor, IMotor
           // Only the entry whose DeviceId matches this motor is applied. If none matches,
           // FirstOrDefault yields null and the precondition in SetUpdatedArticlesInTransaction
           // rejects it.
-          this.SetUpdatedArticlesInTransaction(updatedArticles.FirstOrDefault<UpdatedDeviceArticles>((Func<UpdatedDeviceArticles, bool>) (x => x.DeviceId == this.Id)), graphAccessor);
-        })).Execute();
+          this.SetUpdatedArticlesInTransaction(updatedArticles.FirstOrDefault<UpdatedDeviceArticles>(x => x.DeviceId == this.Id), graphAccessor);
+        }).Execute();
       }
     }
 
     public void SetTemperatureClass(TemperatureClass? temperatureClass)
     {
-      TemperatureClass? nullable1 = temperatureClass;
-      TemperatureClass? temperatureClass1 = this.GetTemperatureClass();
-      if ((nullable1.GetValueOrDefault() != temperatureClass1.GetValueOrDefault() ? 1 : (nullable1.HasValue != temperatureClass1.HasValue ? 1 : 0)) != 0)
+      TemperatureClass? currentTemperatureClass = this.GetTemperatureClass();
+      if ((temperatureClass.GetValueOrDefault() != currentTemperatureClass.GetValueOrDefault() ? 1 : (temperatureClass.HasValue != currentTemperatureClass.HasValue ? 1 : 0)) != 0)
       {
-        new SizerCommand("ID_Command_ChangedTemperatureRiseClass", (Action<IGraph>) (graphAccessor =>
+        new SizerCommand("ID_Command_ChangedTemperatureRiseClass", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           if (temperatureClass.HasValue)
             motorPersistence.SetTemperatureClass(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(temperatureClass.Value));
           else
             motorPersistence.DeleteTemperatureClass(this.SizerMotor);
-        })).Execute();
+        }).Execute();
       }
     }
 
     public void SetRequiredSpeedRange(SpeedRange? speedRange)
     {
-      SpeedRange? nullable1 = speedRange;
       SpeedRange? requiredSpeedRange = this.GetRequiredSpeedRange();
-      if ((nullable1.GetValueOrDefault() != requiredSpeedRange.GetValueOrDefault() ? 1 : (nullable1.HasValue != requiredSpeedRange.HasValue ? 1 : 0)) != 0)
+      if ((speedRange.GetValueOrDefault() != requiredSpeedRange.GetValueOrDefault() ? 1 : (speedRange.HasValue != requiredSpeedRange.HasValue ? 1 : 0)) != 0)
       {
-        new SizerCommand("ID_Command_ChangedSpeedRange", (Action<IGraph>) (graphAccessor =>
+        new SizerCommand("ID_Command_ChangedSpeedRange", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           if (speedRange.HasValue)
             motorPersistence.SetRequiredSpeedRange(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(speedRange.Value));
           else
             motorPersistence.DeleteRequiredSpeedRange(this.SizerMotor);
-        })).Execute();
+        }).Execute();
       }
     }
         public void SetInverterMounting(InverterMounting? inverterMounting, bool resetDaisyChain = false)
@@ -126,7 +122,7 @@ public partial class Motor : IReadOnlyMotor, IMotor
             new SizerCommand("ID_Command_ChangedInverterMounting", graphAccessor =>
             {
                 
-                MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+                MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
                 // With resetDaisyChain the daisy-chain supply is removed together with the new
                 // mounting in the same command, but only when a mounting is set; clearing the
                 // mounting leaves the daisy chain untouched.
@@ -155,38 +151,36 @@ public partial class Motor : IReadOnlyMotor, IMotor
         }
     public void SetPulseFrequency(PulseFrequency? pulseFrequency)
     {
-      PulseFrequency? nullable1 = pulseFrequency;
-      PulseFrequency? pulseFrequency1 = this.GetPulseFrequency();
-      if ((nullable1.GetValueOrDefault() != pulseFrequency1.GetValueOrDefault() ? 1 : (nullable1.HasValue != pulseFrequency1.HasValue ? 1 : 0)) != 0)
+      PulseFrequency? currentPulseFrequency = this.GetPulseFrequency();
+      if ((pulseFrequency.GetValueOrDefault() != currentPulseFrequency.GetValueOrDefault() ? 1 : (pulseFrequency.HasValue != currentPulseFrequency.HasValue ? 1 : 0)) != 0)
       {
-        new SizerCommand("ID_Command_ChangedPulseFrequency", (Action<IGraph>) (graphAccessor =>
+        new SizerCommand("ID_Command_ChangedPulseFrequency", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           if (pulseFrequency.HasValue)
             motorPersistence.SetPulseFrequency(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(pulseFrequency.Value));
           else
             motorPersistence.DeletePulseFrequency(this.SizerMotor);
-        })).Execute();
+        }).Execute();
       }
     }
     
     ///<inheritdoc cref="Shared.Motor.Infrastructure.Adapter.Interfaces.IMotor"/>
     public void SetDaisyChainSupply(DaisyChain? daisyChain)
     {
-      DaisyChain? nullable1 = daisyChain;
       DaisyChain? daisyChainSupply = this.GetDaisyChainSupply();
-      if ((nullable1.GetValueOrDefault() != daisyChainSupply.GetValueOrDefault() ? 1 : (nullable1.HasValue != daisyChainSupply.HasValue ? 1 : 0)) != 0)
+      if ((daisyChain.GetValueOrDefault() != daisyChainSupply.GetValueOrDefault() ? 1 : (daisyChain.HasValue != daisyChainSupply.HasValue ? 1 : 0)) != 0)
       {
-        new SizerCommand("ID_Command_ChangedDaisyChainSupply", (Action<IGraph>) (graphAccessor =>
+        new SizerCommand("ID_Command_ChangedDaisyChainSupply", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           if (daisyChain.HasValue)
             motorPersistence.SetDaisyChainSupply(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(daisyChain.Value));
           else
             motorPersistence.DeleteDaisyChainSupply(this.SizerMotor);
-        })).Execute();
+        }).Execute();
       }
     }
 
@@ -196,26 +190,26 @@ public partial class Motor : IReadOnlyMotor, IMotor
       LoadFactorsForSimpleSelection factorsForSimpleSelection = this.GetLoadFactorsForSimpleSelection();
       // object.Equals treats two nulls as equal and uses the type's own Equals otherwise, so an
       // unchanged set of load factors creates no command.
-      if (object.Equals((object) loadFactorsForSimpleSelection, (object) factorsForSimpleSelection))
+      if (object.Equals(loadFactorsForSimpleSelection, factorsForSimpleSelection))
         return;
-      new SizerCommand("ID_Command_ChangedLoadFactorsForSimpleSelection", (Action<IGraph>) (graphAccessor =>
+      new SizerCommand("ID_Command_ChangedLoadFactorsForSimpleSelection", graphAccessor =>
       {
         this.SetLoadFactorsForSimpleSelectionInTransaction(graphAccessor, loadFactorsForSimpleSelection);
-      })).Execute();
+      }).Execute();
     }
 
     public void SetLoadFactorsForSimpleSelectionInTransaction(
       IGraph writableGraph,
       LoadFactorsForSimpleSelection? loadFactorsForSimpleSelection)
     {
-      Precondition.IsNotNull((object) writableGraph, nameof (writableGraph));
+      Precondition.IsNotNull(writableGraph, nameof (writableGraph));
       // Null is rejected here, so this setter cannot clear the load factors; passing null through
       // SetLoadFactorsForSimpleSelection fails inside the command when the stored value is not
       // null.
-      Precondition.IsNotNull((object) (object) loadFactorsForSimpleSelection, nameof (loadFactorsForSimpleSelection));
-      MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(writableGraph));
+      Precondition.IsNotNull(loadFactorsForSimpleSelection, nameof (loadFactorsForSimpleSelection));
+      MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(writableGraph));
       
-      motorPersistence.SetLoadFactorsForSimpleSelection(this.SizerMotor, LoadFactorsPersistenceMapper.ToPersisted((LoadFactorsForSimpleSelection) loadFactorsForSimpleSelection));
+      motorPersistence.SetLoadFactorsForSimpleSelection(this.SizerMotor, LoadFactorsPersistenceMapper.ToPersisted(loadFactorsForSimpleSelection));
     }
 
     /// <summary>
@@ -224,12 +218,11 @@ public partial class Motor : IReadOnlyMotor, IMotor
     /// </summary>
     public void SetWindingsSelection_InTransaction(IGraph graph, WindingsSelection? windingsSelection)
     {
-      WindingsSelection? nullable1 = windingsSelection;
-      WindingsSelection? windingsSelection1 = this.GetWindingsSelection();
-      if ((nullable1.GetValueOrDefault() != windingsSelection1.GetValueOrDefault() ? 1 : (nullable1.HasValue != windingsSelection1.HasValue ? 1 : 0)) == 0)
+      WindingsSelection? currentWindingsSelection = this.GetWindingsSelection();
+      if ((windingsSelection.GetValueOrDefault() != currentWindingsSelection.GetValueOrDefault() ? 1 : (windingsSelection.HasValue != currentWindingsSelection.HasValue ? 1 : 0)) == 0)
         return;
-      ArgumentNullException.ThrowIfNull((object) graph, nameof (graph));
-      MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graph));
+      ArgumentNullException.ThrowIfNull(graph, nameof (graph));
+      MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graph));
       
       if (windingsSelection.HasValue)
         motorPersistence.SetWindingsSelection(SizerMotor, MotorEnumPersistenceMapper.ToPersisted(windingsSelection.Value));
@@ -239,16 +232,15 @@ public partial class Motor : IReadOnlyMotor, IMotor
 
     public void SetOptimizedFor(OptimizedFor optimizing)
     {
-      OptimizedFor optimizedFor = optimizing;
-      OptimizedFor? nullable1 = this.GetOptimizedFor();
+      OptimizedFor? currentOptimizedFor = this.GetOptimizedFor();
       // Returns only when a stored value exists and matches; when nothing is stored yet, the value
       // is always written.
-      if ((OptimizedFor) optimizedFor == (OptimizedFor) nullable1.GetValueOrDefault() && nullable1.HasValue)
+      if (optimizing == currentOptimizedFor.GetValueOrDefault() && currentOptimizedFor.HasValue)
         return;
-      new SizerCommand("ID_Command_ChangedReluctanceOptimizedFor", (Action<IGraph>) (graphAccessor =>
+      new SizerCommand("ID_Command_ChangedReluctanceOptimizedFor", graphAccessor =>
       {
-        new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor)).SetOptimizedFor(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(optimizing));
-      })).Execute();
+        new MotorPersistence(new TstPropertyPersistence(graphAccessor)).SetOptimizedFor(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(optimizing));
+      }).Execute();
     }
 
     public void SetGearboxProperties(
@@ -269,65 +261,63 @@ public partial class Motor : IReadOnlyMotor, IMotor
       // entries.
       if (!this.IsTransactionRequired(selectedGearbox, designAccordingToVdi, dailyOperatingTime, operatingFrequencyValue, serviceFactor, operatingFrequencyOverride, serviceFactorOverride, optimizing, coupling, mountingPosition, outputSide))
         return;
-      new SizerCommand("ID_Command_ChangedGearboxProperties", (Action<IGraph>) (graphAccessor =>
+      new SizerCommand("ID_Command_ChangedGearboxProperties", graphAccessor =>
       {
         this.SetGearboxPropertiesInTransaction(selectedGearbox, designAccordingToVdi, dailyOperatingTime, operatingFrequencyValue, serviceFactor, operatingFrequencyOverride, serviceFactorOverride, optimizing, coupling, mountingPosition, outputSide, graphAccessor);
         if (updatedArticles == null)
           return;
-        foreach (UpdatedDeviceArticles updatedArticles1 in updatedArticles)
+        foreach (UpdatedDeviceArticles deviceArticles in updatedArticles)
         {
           // Every entry for this motor's Id is applied, unlike SetWindingsSelection, which applies
           // only the first match.
-          if (!(updatedArticles1.DeviceId != this.Id))
-            this.SetUpdatedArticlesInTransaction(updatedArticles1, graphAccessor);
+          if (!(deviceArticles.DeviceId != this.Id))
+            this.SetUpdatedArticlesInTransaction(deviceArticles, graphAccessor);
         }
-      })).Execute();
+      }).Execute();
     }
 
     private bool IsTransactionRequired(GearboxType selectedGearbox, bool designAccordingToVdi, int dailyOperatingTime, SZDouble? operatingFrequencyValue, SZDouble? serviceFactor, bool operatingFrequencyOverride, bool serviceFactorOverride, OptimizedFor? optimizing, GearboxCoupling coupling, MountingPositions mountingPosition, OutputSide outputSide)
     {
-      GearboxType gearboxType1 = selectedGearbox;
-        bool flag1 = gearboxType1 != (this.GetGearboxType());
-        bool flag2 = false;
-      GearboxCoupling coupling1 = coupling;
-        bool flag3 = coupling1 != (this.GetGearboxCoupling());
-        bool flag4 = designAccordingToVdi != (this.GetDesignAccordingToVDI());
-        bool flag5 = dailyOperatingTime != (this.GetDailyOperatingTime());
-        bool flag6 = false;
-      bool flag7 = false;
-      bool flag8 = mountingPosition != this.GetMountingPosition();
-      bool flag9 = outputSide != this.GetOutputSide();
-      OptimizedFor? nullable1 = this.GetOptimizedFor();
+        bool gearboxTypeChanged = selectedGearbox != (this.GetGearboxType());
+        bool optimizedForChanged = false;
+        bool couplingChanged = coupling != (this.GetGearboxCoupling());
+        bool designAccordingToVdiChanged = designAccordingToVdi != (this.GetDesignAccordingToVDI());
+        bool dailyOperatingTimeChanged = dailyOperatingTime != (this.GetDailyOperatingTime());
+        bool operatingFrequencyValueChanged = false;
+      bool serviceFactorChanged = false;
+      bool mountingPositionChanged = mountingPosition != this.GetMountingPosition();
+      bool outputSideChanged = outputSide != this.GetOutputSide();
+      OptimizedFor? currentOptimizedFor = this.GetOptimizedFor();
       // A nullable value only counts as changed when both the new and the stored value are
       // present; going from a value to null or from null to a value does not by itself start a
       // transaction here.
-      if (optimizing.HasValue && nullable1.HasValue && !object.Equals((object) optimizing.Value, (object) nullable1.Value))
-        flag2 = true;
-      SZDouble? operatingFrequencyValue1 = this.GetOperatingFrequencyValue();
+      if (optimizing.HasValue && currentOptimizedFor.HasValue && !object.Equals(optimizing.Value, currentOptimizedFor.Value))
+        optimizedForChanged = true;
+      SZDouble? currentOperatingFrequencyValue = this.GetOperatingFrequencyValue();
       // Doubles are compared through the significance comparer rather than with ==, so tiny
       // differences below its tolerance are not treated as a change.
-      if (operatingFrequencyValue.HasValue && operatingFrequencyValue1.HasValue && !Siemens.Sizer.Significance.Compare.Double.IsEqual(operatingFrequencyValue.Value.Value, operatingFrequencyValue1.Value.Value))
-        flag6 = true;
+      if (operatingFrequencyValue.HasValue && currentOperatingFrequencyValue.HasValue && !Siemens.Sizer.Significance.Compare.Double.IsEqual(operatingFrequencyValue.Value.Value, currentOperatingFrequencyValue.Value.Value))
+        operatingFrequencyValueChanged = true;
       SZDouble? requiredServiceFactor = this.GetRequiredServiceFactor();
       if (serviceFactor.HasValue && requiredServiceFactor.HasValue && !Siemens.Sizer.Significance.Compare.Double.IsEqual(serviceFactor.Value.Value, requiredServiceFactor.Value.Value))
-        flag7 = true;
-      bool operatingFrequencyOverride1 = this.GetOperatingFrequencyOverride();
+        serviceFactorChanged = true;
+      bool currentOperatingFrequencyOverride = this.GetOperatingFrequencyOverride();
       // The override flag counts as a change whenever it differs from the stored flag or both are
       // set, so an active override always rewrites the gearbox data. Example: true/true gives a
       // transaction, false/false does not.
-      bool flag10 = operatingFrequencyOverride != operatingFrequencyOverride1 || operatingFrequencyOverride & operatingFrequencyOverride1;
-      bool serviceFactorOverride1 = this.GetServiceFactorOverride();
-      bool flag11 = serviceFactorOverride != serviceFactorOverride1 || serviceFactorOverride & serviceFactorOverride1;
-      return flag1 | flag4 | flag5 | flag10 | flag6 | flag2 | flag3 | flag7 | flag11 | flag8 | flag9;
+      bool operatingFrequencyOverrideChanged = operatingFrequencyOverride != currentOperatingFrequencyOverride || operatingFrequencyOverride & currentOperatingFrequencyOverride;
+      bool currentServiceFactorOverride = this.GetServiceFactorOverride();
+      bool serviceFactorOverrideChanged = serviceFactorOverride != currentServiceFactorOverride || serviceFactorOverride & currentServiceFactorOverride;
+      return gearboxTypeChanged | designAccordingToVdiChanged | dailyOperatingTimeChanged | operatingFrequencyOverrideChanged | operatingFrequencyValueChanged | optimizedForChanged | couplingChanged | serviceFactorChanged | serviceFactorOverrideChanged | mountingPositionChanged | outputSideChanged;
     }
 
     public void SetUpdatedArticlesInTransaction(
       UpdatedDeviceArticles updatedDeviceArticles,
       IGraph graphAccessor)
     {
-      Precondition.IsNotNull((object) (object) updatedDeviceArticles, nameof (updatedDeviceArticles));
-      Precondition.IsNotNull((object) graphAccessor, nameof (graphAccessor));
-      this.UpdateArticleTransactionCode.SetUpdatedArticlesInTransaction(updatedDeviceArticles, (IReadOnlyDevice) this.ReadOnlyMotor, graphAccessor);
+      Precondition.IsNotNull(updatedDeviceArticles, nameof (updatedDeviceArticles));
+      Precondition.IsNotNull(graphAccessor, nameof (graphAccessor));
+      this.UpdateArticleTransactionCode.SetUpdatedArticlesInTransaction(updatedDeviceArticles, this.ReadOnlyMotor, graphAccessor);
     }
 
     private void SetGearboxPropertiesInTransaction(
@@ -346,7 +336,7 @@ public partial class Motor : IReadOnlyMotor, IMotor
     {
       // All scalar gearbox fields are written unconditionally; only the optional values depend on
       // HasValue.
-      MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+      MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
       
       motorPersistence.SetGearboxType(this.SizerMotor, MotorEnumPersistenceMapper.ToPersisted(selectedGearbox));
       motorPersistence.SetDesignAccordingToVdi(this.SizerMotor, designAccordingToVdi);
@@ -420,18 +410,18 @@ public partial class Motor : IReadOnlyMotor, IMotor
     public void SetInertiaRatioLimit(SZDouble? inertiaRatioLimit)
     {
       SZDouble? ratioLimit = GetInertiaRatioLimit();
-      var val1 = ratioLimit?.Value;
-      var val2 = inertiaRatioLimit?.Value;
+      var currentLimitValue = ratioLimit?.Value;
+      var newLimitValue = inertiaRatioLimit?.Value;
       // Compared on the raw doubles so that null and null are equal and a difference below the
       // significance tolerance is ignored.
-      if (Siemens.Sizer.Significance.Compare.Double.IsEqual(val1, val2))
+      if (Siemens.Sizer.Significance.Compare.Double.IsEqual(currentLimitValue, newLimitValue))
         return;
       
       new SizerCommand("ID_Dimensioning_Inertia_Ratio_Limit", graphAccessor =>
       {
         // The writer is requested for this motor before persisting; its result is not used.
         graphAccessor.GetWriter(ReadOnlyMotor);
-        MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+        MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
         
         if (inertiaRatioLimit != null)
           motorPersistence.SetInertiaRatioLimit(this.SizerMotor, (SZDouble) inertiaRatioLimit);
@@ -444,14 +434,14 @@ public partial class Motor : IReadOnlyMotor, IMotor
     {
       // Same tolerance-based comparison as the inertia ratio limit, with null on both sides
       // counting as unchanged.
-      SZDouble? nullable = (SZDouble?) this.GetAssumedMotorCableLength();
-      var val1 = nullable.HasValue ? new double?(((SZDouble) nullable).Value) : new double?();
-      var val2 = assumedMotorCableLength.HasValue ? new double?(((SZDouble) assumedMotorCableLength).Value) : new double?();
-      if (Siemens.Sizer.Significance.Compare.Double.IsEqual(val1, val2))
+      SZDouble? currentCableLength = this.GetAssumedMotorCableLength();
+      var currentLengthValue = currentCableLength.HasValue ? new double?(((SZDouble) currentCableLength).Value) : new double?();
+      var newLengthValue = assumedMotorCableLength.HasValue ? new double?(((SZDouble) assumedMotorCableLength).Value) : new double?();
+      if (Siemens.Sizer.Significance.Compare.Double.IsEqual(currentLengthValue, newLengthValue))
         return;
       new SizerCommand("Sizer_ID_Command_ChangedAssumedMotorCableLength", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           if (assumedMotorCableLength.HasValue)
             motorPersistence.SetAssumedMotorCableLength(this.SizerMotor, (SZDouble) assumedMotorCableLength);
@@ -468,7 +458,7 @@ public partial class Motor : IReadOnlyMotor, IMotor
       {
         new SizerCommand("ID_Command_ChangedInertiaClasses", graphAccessor =>
         {
-          MotorPersistence motorPersistence = new MotorPersistence((IPropertyPersistence) new TstPropertyPersistence(graphAccessor));
+          MotorPersistence motorPersistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
           
           // Null and an empty list both delete the stored classes rather than storing an empty
           // list.
@@ -476,7 +466,7 @@ public partial class Motor : IReadOnlyMotor, IMotor
           {
             List<PersistedInertiaClass>
               persistedClasses = inertiaClasses.Select(x => Mapper.ToPersisted(x)).ToList();
-            motorPersistence.SetInertiaClasses(SizerMotor, (IReadOnlyList<PersistedInertiaClass>) persistedClasses);
+            motorPersistence.SetInertiaClasses(SizerMotor, persistedClasses);
           }
           else
           {

@@ -32,8 +32,8 @@ namespace Desktop.Motor.PlugIn.Types
         {
             // The current values are read before the command is built, and the lambda compares
             // against these captured values rather than reading them again inside the command.
-            var cur = GetOverloadChangeable();
-            var simple = GetLoadFactorsForSimpleSelection();
+            var currentOverloadChangeable = GetOverloadChangeable();
+            var currentLoadFactors = GetLoadFactorsForSimpleSelection();
             new SizerCommand(
                 "ID_Command_ChangedOverloadChangeable",
                 graphAccessor =>
@@ -41,14 +41,14 @@ namespace Desktop.Motor.PlugIn.Types
                     var persistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
                     // The flag is written only when nothing is stored yet (null) or the stored
                     // value differs, so setting the same value again writes nothing.
-                    if (cur == null || cur.Value != state)
+                    if (currentOverloadChangeable == null || currentOverloadChangeable.Value != state)
                     {
                         persistence.SetOverloadChangeable(SizerMotor, state);
                     }
 
                     // Load factors are written only when they differ from the values read before
                     // the command, by Equals.
-                    if (!simple.Equals(loadFactors))
+                    if (!currentLoadFactors.Equals(loadFactors))
                     {
                         // Runs on the command's graphAccessor, so the load-factor write and the
                         // overload flag belong to the same command.
@@ -63,13 +63,13 @@ namespace Desktop.Motor.PlugIn.Types
         /// </summary>
         public void SetOptimalGearRatioOnly(bool state)
         {
-            var cur = GetOptimalGearRatioOnly();
+            var currentOptimalGearRatioOnly = GetOptimalGearRatioOnly();
             new SizerCommand(
                 "ID_Command_SetOptimalGearRatioOnly",
                 graphAccessor =>
                 {
                     var persistence = new MotorPersistence(new TstPropertyPersistence(graphAccessor));
-                    if (cur == null || cur.Value != state)
+                    if (currentOptimalGearRatioOnly == null || currentOptimalGearRatioOnly.Value != state)
                     {
                         persistence.SetOptimalGearRatioOnly(SizerMotor, state);
                     }

@@ -35,35 +35,35 @@ public partial class Motor : IMotor, IExpanderStateStoreDevice, IExpanderStateSt
 
         // Capacity 33 covers the 24 per-check entries plus the three configuration engine entries,
         // with room to spare.
-        List<PersistentStorageChange> list = new List<PersistentStorageChange>(33);
-        AddStorageChangeToList("MotorCurrentsForLoads", motorCurrentsForLoads, list);
+        List<PersistentStorageChange> changes = new List<PersistentStorageChange>(33);
+        AddStorageChangeToList("MotorCurrentsForLoads", motorCurrentsForLoads, changes);
         // A null defaultVpm removes both VPM entries, because the null-conditional access yields
         // null for each.
-        AddStorageChangeToList("Default_VPM410", defaultVpm?.VPM410, list);
-        AddStorageChangeToList("Default_VPM820", defaultVpm?.VPM820, list);
-        AddStorageChangeToList("SumOfMotorInertia", sumOfMotorInertia, list);
-        AddStorageChangeToList("RequiredOutputFrequency", requiredOutputFrequency, list);
-        AddStorageChangeToList("ShowHint4MotorThermalBehaviour", showHint4MotorThermalBehaviour, list);
-        AddStorageChangeToList("DimensioningStatusConstraints", dimensioningStatusConstraints, list);
-        AddStorageChangeToList("DimensioningStatusEnvironment", dimensioningStatusEnvironment, list);
-        AddStorageChangeToList("DimensioningStatusLoadMotor", dimensioningStatusLoadMotor, list);
-        AddStorageChangeToList("DimensioningStatusMains", dimensioningStatusMains, list);
-        AddStorageChangeToList("DimensioningStatusPortfolioSettings", dimensioningStatusPortfolioSettings, list);
-        AddStorageChangeToList("DimensioningStatusDimensioningSpecs", dimensioningStatusDimensioningSpecs, list);
+        AddStorageChangeToList("Default_VPM410", defaultVpm?.VPM410, changes);
+        AddStorageChangeToList("Default_VPM820", defaultVpm?.VPM820, changes);
+        AddStorageChangeToList("SumOfMotorInertia", sumOfMotorInertia, changes);
+        AddStorageChangeToList("RequiredOutputFrequency", requiredOutputFrequency, changes);
+        AddStorageChangeToList("ShowHint4MotorThermalBehaviour", showHint4MotorThermalBehaviour, changes);
+        AddStorageChangeToList("DimensioningStatusConstraints", dimensioningStatusConstraints, changes);
+        AddStorageChangeToList("DimensioningStatusEnvironment", dimensioningStatusEnvironment, changes);
+        AddStorageChangeToList("DimensioningStatusLoadMotor", dimensioningStatusLoadMotor, changes);
+        AddStorageChangeToList("DimensioningStatusMains", dimensioningStatusMains, changes);
+        AddStorageChangeToList("DimensioningStatusPortfolioSettings", dimensioningStatusPortfolioSettings, changes);
+        AddStorageChangeToList("DimensioningStatusDimensioningSpecs", dimensioningStatusDimensioningSpecs, changes);
         // The nullable enum is cast to int? so the int overload stores its number, and a null
         // result removes the entry.
-        AddStorageChangeToList("DimensioningStatusProductAvailableInDataBase", (int?)dimensioningStatusProductAvailableInDataBase, list);
-        AddStorageChangeToList("DimensioningStatusOperatingConditions", (int?)dimensioningStatusOperatingConditions, list);
-        AddStorageChangeToList("DimensioningStatusSelectedFreqConv", (int?)dimensioningStatusSelectedFreqConv, list);
-        AddStorageChangeToList("GearboxCategory", (int?)gearboxCategory, list);
-        AddStorageChangeToList("DimensioningStatusGearBox", dimensioningStatusGearBox, list);
-        AddStorageChangeToList("DimensioningStatusAdapter", dimensioningStatusAdapter, list);
-        AddStorageChangeToList("PlanetaryGearboxDetailsResults", planetaryGearboxDetailsResults, list);
-        AddStorageChangeToList("DimensioningStatusGearBoxFitsMotor", (int?)dimensioningStatusGearBoxFitsMotor, list);
-        AddStorageChangeToList("DimensionStatusServiceFactor", (int?)dimensioningStatusServiceFactor, list);
-        AddStorageChangeToList("ElectricalBrakingChecksResult", electricalBrakingChecksResult, list);
-        AddStorageChangeToList("MechanicalBrakeCheckStatus", mechanicalBrakeCheckStatus, list);
-        AddStorageChangeToList("BrakingResistorCheckStatus", brakingResistorCheckStatus, list);
+        AddStorageChangeToList("DimensioningStatusProductAvailableInDataBase", (int?)dimensioningStatusProductAvailableInDataBase, changes);
+        AddStorageChangeToList("DimensioningStatusOperatingConditions", (int?)dimensioningStatusOperatingConditions, changes);
+        AddStorageChangeToList("DimensioningStatusSelectedFreqConv", (int?)dimensioningStatusSelectedFreqConv, changes);
+        AddStorageChangeToList("GearboxCategory", (int?)gearboxCategory, changes);
+        AddStorageChangeToList("DimensioningStatusGearBox", dimensioningStatusGearBox, changes);
+        AddStorageChangeToList("DimensioningStatusAdapter", dimensioningStatusAdapter, changes);
+        AddStorageChangeToList("PlanetaryGearboxDetailsResults", planetaryGearboxDetailsResults, changes);
+        AddStorageChangeToList("DimensioningStatusGearBoxFitsMotor", (int?)dimensioningStatusGearBoxFitsMotor, changes);
+        AddStorageChangeToList("DimensionStatusServiceFactor", (int?)dimensioningStatusServiceFactor, changes);
+        AddStorageChangeToList("ElectricalBrakingChecksResult", electricalBrakingChecksResult, changes);
+        AddStorageChangeToList("MechanicalBrakeCheckStatus", mechanicalBrakeCheckStatus, changes);
+        AddStorageChangeToList("BrakingResistorCheckStatus", brakingResistorCheckStatus, changes);
         // The merged configuration state is written only when a motor result exists; the
         // adapter/gearbox and inverter results alone never produce one.
         if (configServiceResultMotor != null)
@@ -74,24 +74,24 @@ public partial class Motor : IMotor, IExpanderStateStoreDevice, IExpanderStateSt
             var mergedMessage = configurationMerger.MergedMessage;
             var mergedState = configurationMerger.MergedState;
             var mergedConsequences = configurationMerger.MergedConsequences;
-            list.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineStatus", (int)mergedState));
-            list.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineStatusMessage", mergedMessage));
+            changes.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineStatus", (int)mergedState));
+            changes.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineStatusMessage", mergedMessage));
             // Consequences are stored as a serialized value, so reading them back needs the
             // matching deserialization from ConfigDataSerializationHelper.
-            list.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineConsequences", ConfigDataSerializationHelper.SerializeConfigEngineConsequences(mergedConsequences)));
+            changes.Add(PersistentStorageChange.SetValue(ReadOnlyMotor, "ConfigurationEngineConsequences", ConfigDataSerializationHelper.SerializeConfigEngineConsequences(mergedConsequences)));
         }
         else
         {
             // Without a motor result all three configuration entries are removed together, so no
             // older merged status outlives the validation that produced it.
-            list.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatus"));
-            list.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatusMessage"));
-            list.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineConsequences"));
+            changes.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatus"));
+            changes.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineStatusMessage"));
+            changes.Add(PersistentStorageChange.Remove(ReadOnlyMotor, "ConfigurationEngineConsequences"));
         }
 
         // All changes go to storage in one batch, so the stored checks and the configuration
         // status are updated together.
-        Storage.MakeBatchChanges(list);
+        Storage.MakeBatchChanges(changes);
     }
 
     /// <summary>
