@@ -302,9 +302,6 @@ using Shared.Motor.Infrastructure.UpdateArticles;
 using Siemens.Sizer.Logging.Interfaces;
 using Siemens.Sizer.UnitHandling.Interfaces;
 using System;
-using Desktop.DQ.UI.Backend.Controllers;
-using Desktop.DQ.UI.Backend.CreateMyConfig;
-using Shared.CE.Infrastructure.Factories;
 
 namespace Desktop.Plugin.SizerCore
 {
