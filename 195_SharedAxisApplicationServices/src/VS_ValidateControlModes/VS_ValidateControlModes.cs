@@ -1,135 +1,130 @@
 using System;
 using System.Collections.Generic;
-using Shared.Common.DomainModel;
-using Shared.Common.DomainModel.Commons.Axis;
-using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.DomainModel.Commons.Validation.ControlModeValidation;
-using Shared.Common.DomainServices.Interfaces;
-using Shared.Axis.DomainServices.Interfaces;
+using System.Linq;
 
-using Siemens.Sizer.Significance;
+using Shared.Axis.DomainServices.Interfaces;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.Progress;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
+using Shared.Common.DomainModel.Commons;
+using Shared.Common.DomainModel.Commons.Axis;
+using Shared.Common.DomainModel.Commons.Validation.ControlModeValidation;
+using Shared.Common.DomainModel.Commons.Enums;
+using Shared.Converter.DomainServices.Interfaces;
+using Shared.Motor.DomainServices.Interfaces;
 
 namespace Shared.Axis.ApplicationServices.VS_ValidateControlModes
 {
     /// <summary>
-    /// Information for <see cref="IValidateControlModes"/> application service call
+    /// This service job validates the control modes for all the components of the axis. consists of:
+    /// - the motor
+    /// - the converter
+    /// - the control unit
     /// </summary>
-    public sealed class ValidateControlModesInput : ICloneable<ValidateControlModesInput>, IEquatable<ValidateControlModesInput>
+    public class VS_ValidateControlModes : ServiceBase<ValidateControlModesInput, ValidateControlModesResult>, IVS_ValidateControlModes
     {
         /// <summary>
-        /// If true, it indicates that we are dealing with an extra low voltage supply system
+        /// The maximum size of the request table.
         /// </summary>
-        public bool IsExtraLowVoltageSupplySystem { get; init; }
+        private const int MaxRequestTableSize = 25;
 
         /// <summary>
-        /// The selected control mode during sizing
+        /// Initializes a new instance of the <see cref="Shared.Axis.ApplicationServices.VS_ValidateControlModes.VS_ValidateControlModes" /> class.
         /// </summary>
-        public ControlMode SelectedControlMode { get; init; }
-
-        /// <summary>
-        /// Needed to get some required information from motor
-        /// </summary>
-        public IControlModeProviderForAxis MotorControlModeProvider { get; init; }
-
-        /// <summary>
-        /// Needed to get some required information from converter
-        /// </summary>
-        public IControlModeProviderForAxis ConverterControlModeProvider { get; init; }
-
-        /// <summary>
-        /// Needed to get some required information from control unit
-        /// </summary>
-        public IControlModeProviderForAxis ControlUnitControlModeProvider { get; init; }
-
-        /// <inheritdoc />
-        public ValidateControlModesInput Clone()
+        /// <param name="serviceInfrastructure">The service infrastructure instance that provides generic functions needed by this service.</param>
+        public VS_ValidateControlModes(IServiceInfrastructure serviceInfrastructure)
+            : base(serviceInfrastructure, TaskPriority.Normal, MaxRequestTableSize)
         {
-            // The flag and the mode are copied as they stand. Each provider goes through
-            // CloneSafe, so the copy does not share provider instances with this input.
-            return new()
+        }
+
+        /// <summary>
+        /// Checks the selected control mode against each component that is present and gives the modes all of them
+        /// support. A missing provider (no motor, converter or control unit yet) raises no error. In an extra-low-voltage
+        /// supply system the drive carries its own control, so no control unit is checked.
+        /// </summary>
+        protected override ValidateControlModesResult JobFunction(ValidateControlModesInput input, CancelableProgress<int>? progress, CancellationToken cancelToken)
+        {
+            IEnumerable<ControlMode> supported = Enum.GetValues<ControlMode>();
+            bool motorError = false, converterError = false, controlUnitError = false;
+
+            if (input.MotorControlModeProvider != null)
             {
-                IsExtraLowVoltageSupplySystem = this.IsExtraLowVoltageSupplySystem,
-                SelectedControlMode = this.SelectedControlMode,
-                MotorControlModeProvider = this.MotorControlModeProvider.CloneSafe(),
-                ConverterControlModeProvider = this.ConverterControlModeProvider.CloneSafe(),
-                ControlUnitControlModeProvider = this.ControlUnitControlModeProvider.CloneSafe()
-            };
-        }
+                var modes = input.MotorControlModeProvider.GetSupportedControlModes().ToArray();
+                motorError = ValidateMotorControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
 
-        /// <inheritdoc />
-        public bool Equals(ValidateControlModesInput other)
-        {
-            // EqualityComparer<T>.Default treats two null providers as equal and otherwise calls
-            // the provider's own Equals. A clone therefore equals its source only if the providers
-            // compare by value.
-            return other != null &&
-                   IsExtraLowVoltageSupplySystem == other.IsExtraLowVoltageSupplySystem &&
-                   SelectedControlMode == other.SelectedControlMode &&
-                   EqualityComparer<IControlModeProviderForAxis>.Default.Equals(MotorControlModeProvider, other.MotorControlModeProvider) &&
-                   EqualityComparer<IControlModeProviderForAxis>.Default.Equals(ConverterControlModeProvider, other.ConverterControlModeProvider) &&
-                   EqualityComparer<IControlModeProviderForAxis>.Default.Equals(ControlUnitControlModeProvider, other.ControlUnitControlModeProvider);
-        }
+            cancelToken.ThrowIfCancellationRequested();
+            if (input.ConverterControlModeProvider != null)
+            {
+                var modes = input.ConverterControlModeProvider.GetSupportedControlModes().ToArray();
+                converterError = ValidateConverterControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
 
-        /// <inheritdoc />
-        public override bool Equals(object obj)
-        {
-            // Any other type, or null, becomes null here, so the typed Equals returns false.
-            return this.Equals(obj as ValidateControlModesInput);
-        }
+            if (!input.IsExtraLowVoltageSupplySystem && input.ControlUnitControlModeProvider != null)
+            {
+                var modes = input.ControlUnitControlModeProvider.GetSupportedControlModes().ToArray();
+                controlUnitError = ValidateControlUnitControlMode(input.SelectedControlMode, modes);
+                supported = supported.Intersect(modes);
+            }
 
-        /// <inheritdoc />
-        public override int GetHashCode()
-        {
-            // Hashes the same five members that Equals compares. HashCode.Combine gives a null
-            // provider a hash of 0, matching how Equals accepts two nulls.
-            return HashCode.Combine(this.IsExtraLowVoltageSupplySystem, this.SelectedControlMode, this.MotorControlModeProvider, this.ConverterControlModeProvider, this.ControlUnitControlModeProvider);
-        }
-    }
-
-    /// <summary>
-    /// This class represents the output data from <see cref="IValidateControlModes.Invoke"/>
-    /// </summary>
-    public sealed class ValidateControlModesResult : ICloneable<ValidateControlModesResult>, IEquatable<ValidateControlModesResult>
-    {
-        /// <summary>
-        /// The info is stored without a null check. Clone and the typed Equals call members on it,
-        /// so callers must pass a non-null value.
-        /// </summary>
-        public ValidateControlModesResult(ControlModeValidationInfo controlModeValidationInfo)
-        {
-            this.ControlModeValidationInfo = controlModeValidationInfo;
+            return new ValidateControlModesResult(new ControlModeValidationInfo(motorError, converterError, controlUnitError, supported.ToArray()));
         }
 
         /// <summary>
-        /// The component control mode
+        /// Validates the motor control mode.
         /// </summary>
-        public ControlModeValidationInfo ControlModeValidationInfo { get; }
-
-        /// <inheritdoc />
-        public ValidateControlModesResult Clone()
+        /// <param name="selectedControlMode">The selected control mode.</param>
+        /// <param name="motorControlModes">The motor control modes.</param>
+        /// <returns>
+        ///  true or false.
+        /// </returns>
+        private bool ValidateMotorControlMode(ControlMode selectedControlMode, IEnumerable<ControlMode> motorControlModes)
         {
-            return new ValidateControlModesResult(ControlModeValidationInfo.Clone());
+            // The result is inverted: true means the selected mode is not in the motor's list, so
+            // true flags a mismatch rather than a pass. An empty list therefore always yields
+            // true.
+            var contains = motorControlModes.Contains(selectedControlMode);
+            // Callers must read true as "not supported by the motor"; swapping the sense here
+            // would flip every motor check that uses this method.
+            return !contains;
         }
 
-        /// <inheritdoc />
-        public override bool Equals(object obj)
+        /// <summary>
+        /// Validates the converter control mode.
+        /// </summary>
+        /// <param name="selectedControlMode">The selected control mode.</param>
+        /// <param name="converterControlModes">The converter control modes.</param>
+        /// <returns>
+        ///  true or false.
+        /// </returns>
+        private bool ValidateConverterControlMode(ControlMode selectedControlMode, IEnumerable<ControlMode> converterControlModes)
         {
-            return this.Equals(obj as ValidateControlModesResult);
+            // As with the motor check, true means the converter does not offer the selected mode,
+            // and an empty converter list always yields true.
+            var contains = converterControlModes.Contains(selectedControlMode);
+            // Keep this sense the same as the motor and control unit checks so their results can
+            // be combined the same way.
+            return !contains;
         }
 
-        /// <inheritdoc />
-        public bool Equals(ValidateControlModesResult other)
+        /// <summary>
+        /// Validates the controlunit control mode.
+        /// </summary>
+        /// <param name="selectedControlMode">The selected control mode.</param>
+        /// <param name="controlUnitControlModes">The controlunit control modes.</param>
+        /// <returns>
+        ///  true or false.
+        /// </returns>
+        private bool ValidateControlUnitControlMode(ControlMode selectedControlMode, IEnumerable<ControlMode> controlUnitControlModes)
         {
-            // Equality is delegated to ControlModeValidationInfo.Equals, so this is only as
-            // value-based as that type makes it.
-            return other != null &&
-                   ControlModeValidationInfo.Equals(other.ControlModeValidationInfo);
-        }
-
-        /// <inheritdoc />
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(this.ControlModeValidationInfo);
+            // True means the control unit lacks the selected mode; Contains uses the enum's value
+            // equality, so only an exact mode match counts.
+            var contains = controlUnitControlModes.Contains(selectedControlMode);
+            // A null list would throw from Contains, so callers must pass an empty sequence when
+            // no modes are known.
+            return !contains;
         }
     }
 }
