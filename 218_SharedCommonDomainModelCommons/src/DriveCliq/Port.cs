@@ -1,56 +1,66 @@
-using System;
-using System.Runtime.CompilerServices;
-
-namespace Shared.Common.DomainModel.Commons.DriveCliq;
-
-// The enum Port itself is declared (with its port numbers as values) in Port.2.cs.
-
-public static class PortExtensions
+namespace Shared.Common.DomainModel.Commons.DriveCliq
 {
     /// <summary>
-    /// Every port except None counts as an uplink; a new enum member stays a non-uplink until added
-    /// to this switch.
+    /// Ports of an endpoint.
     /// </summary>
-    public static bool IsUplinkPort(this Port port)
+    /// <remarks>
+    /// Let's not add "NA" because all usages and datastream indicate to not use "NA".
+    /// Old UNKNOWN in Web was replaced by None. The value has import in SAP material parameter which is not transferred at the moment.
+    /// </remarks>
+    public enum Port
     {
-        switch (port)
-        {
-            case Port.X200:
-            case Port.X400:
-            case Port.X500:
-            case Port.X500_1:
-            case Port.X500_2:
-                return true;
+        /// <summary>
+        /// -1 means no port. Real ports use their X number as the value.
+        /// </summary>
+        None = -1,
 
-            default:
-                return false;
-        }
-    }
-}
+        /// <summary>
+        /// The numbers equal the port labels, so X100 is 100.
+        /// </summary>
+        X100 = 100,
+        X101 = 101,
+        X102 = 102,
+        X103 = 103,
+        X104 = 104,
+        X105 = 105,
 
-public static class PortConverter
-{
-    public static string ToPortText(this Port port)
-    {
-        if (port == Port.None)
-        {
-            return string.Empty;
-        }
+        X200 = 200,
+        X201 = 201,
+        X202 = 202,
+        X203 = 203,
+        X204 = 204,
+        X205 = 205,
 
-        // Member names use an underscore where the port label has a slash, so X500_1 becomes
-        // "X500/1".
-        return port.ToString().Replace('_', '/');
-    }
+        X400 = 400,
+        X401 = 401,
+        X402 = 402,
 
-    public static Port ToPort(this string? portText)
-    {
-        // Reverses ToPortText; null, empty or unknown text gives None. Enum.TryParse also accepts
-        // numeric text, so "2" parses to X400.
-        if (Enum.TryParse<Port>(portText?.Replace('/', '_') , out var port))
-        {
-            return port;
-        }
+        X500 = 500,
+        X501 = 501,
+        X502 = 502,
+        X503 = 503,
+        X504 = 504,
+        X505 = 505,
 
-        return Port.None;
+        // split x500 into 2 different endpoints
+        // these 2 enums are introduced only for case when there is a DriveCliqAxisConnection
+        // between x500, which will make 2 different endpoint on x500 and all other DriveCliq connections
+        // remains at x500
+        X500_1 = 5001,
+        /// <summary>
+        /// 5001 and 5002 are the two halves of X500. They are used only for an axis connection on
+        /// X500.
+        /// </summary>
+        X500_2 = 5002,
+
+        // Names of the Create-My-Config export (158's CmcExport, which reads the cliq index as value % 100); the database holds none.
+        Cliq1 = 1,
+        LmCliq3_Out = 9003,
+        SmiMm1Cliq3_Out = 9103,
+        MmMm1Cliq3_Out = 9203,
+        Mm2Mm3Cliq3_Out = 9303,
+        Mm4Mm5Cliq3_Out = 9403,
+        NxLinkX140_01 = 14001,
+        NxLinkX140_02 = 14002
     }
 }
