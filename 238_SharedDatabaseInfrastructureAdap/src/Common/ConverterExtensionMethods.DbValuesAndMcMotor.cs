@@ -249,7 +249,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
         public static MotorBasicData ConvertToMotorBasicData(
             this McMotorBasicDb motorBasicDb, ProductCertificateDb? certificates)
         {
-            var seriesId = (int)motorBasicDb.SeriesId;
+            var seriesId = motorBasicDb.SeriesId;
             var seriesName = motorBasicDb.SeriesName;
             var technology = motorBasicDb.Technology.ToSizerEnum();
             // If the record stores no calculation method, reluctance motors fall back to Vector
@@ -270,7 +270,7 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             var shaftHeight = (SZDouble)motorBasicDb.ShaftHeight!;
             var shaftHeightString = motorBasicDb.ShaftHeightString;
 
-            var numberOfPoles = (int)motorBasicDb.NumberOfPoles!;
+            var numberOfPoles = motorBasicDb.NumberOfPoles!;
             var inertia = (SZDouble)motorBasicDb.MotorInertia!;
             var thermalTimeConstant = (SZDouble)motorBasicDb.ThermalTimeConstant!;
             // A missing factor defaults to 1, which leaves the thermal time constant unscaled.
@@ -301,9 +301,9 @@ namespace Shared.Database.Infrastructure.Adapters.Common
             var ironLoss = motorBasicDb.IronPowerLoss == null
                 ? (SZDouble?)null
                 : (SZDouble)motorBasicDb.IronPowerLoss;
-            var intertiaClass = motorBasicDb.InertiaClass.ToSizerEnum();
+            var inertiaClass = motorBasicDb.InertiaClass.ToSizerEnum();
             var brake = motorBasicDb.Brake.ToSizerEnum();
-            var reference = (SZDouble)motorBasicDb.MaxAltitude!;
+            var maxAltitude = (SZDouble)motorBasicDb.MaxAltitude!;
             var maxAmbientTemperature = (SZDouble)motorBasicDb.MaxAmbientTemperature!;
             var coolantTempRated = motorBasicDb.CoolantTempRated == null
                 ? (SZDouble?)null
@@ -333,8 +333,8 @@ namespace Shared.Database.Infrastructure.Adapters.Common
                 temperature, shaftHeight, shaftHeightString, numberOfPoles, inertia, thermalTimeConstant,
                 thermalTimeConstantFactor, windingTimeConstant, windingErrorLimit, voltageConstant,
                 strandResistanceCold, rotatingFieldInductanceTransverse,
-                rotatingFieldInductanceLongitudinal, inductanceOfSeriesReactor, ironLoss, intertiaClass, brake,
-                reference, maxAmbientTemperature, coolantTempRated, explosionProtectionGasPortfolio,
+                rotatingFieldInductanceLongitudinal, inductanceOfSeriesReactor, ironLoss, inertiaClass, brake,
+                maxAltitude, maxAmbientTemperature, coolantTempRated, explosionProtectionGasPortfolio,
                 explosionProtectionDustPortfolio,
                 deratingCurveTorque, deratingCurveSpeed, deratingType, isAMMotorFamily,
                 internalMotorType, deviceVersion, probatedCertificates);
