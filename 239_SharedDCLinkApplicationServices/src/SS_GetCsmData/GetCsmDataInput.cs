@@ -1,42 +1,48 @@
+using Shared.Common.DomainModel;
+using System;
+
 namespace Shared.DCLink.ApplicationServices.SS_GetCsmData
 {
-    /// <summary>
-    /// Input-parameters for service <see cref="SS_GetCsmData"/>.
-    /// </summary>
-    public sealed class GetCsmDataInput
-    {
-        /// <summary>
-        /// Order number of the CSM.
-        /// </summary>
-        public string CsmOrderNumber { get; }
+	/// <summary>
+	/// Request for the altitude-derated current of one converter, keyed by installation altitude
+	/// and order number.
+	/// </summary>
+	public sealed class GetCsmDataInput : ICloneable<GetCsmDataInput>, IEquatable<GetCsmDataInput>
+	{
+		public int InstallationAltitude { get; }
 
-        /// <summary>
-        /// Installation altitude
-        /// </summary>
-        public double InstallationAltitude { get; }
+		public string CsmOrderNumber { get; }
 
-        /// <summary>
-        /// Constructor for <see cref="GetCsmDataInput"/>.
-        /// </summary>
-        /// <param name="csmOrderNumber">Order number of the CSM.</param>
-        /// <param name="installationAltitude">Installation altitude.</param>
-        public GetCsmDataInput(string csmOrderNumber, double installationAltitude)
-        {
-            // The order number is not validated here. An empty or null value is passed on to the
-            // data provider as it is.
-            CsmOrderNumber = csmOrderNumber;
-            InstallationAltitude = installationAltitude;
-        }
+		public GetCsmDataInput(int installationAltitude, string csmOrderNumber)
+		{
+			InstallationAltitude = installationAltitude;
+			CsmOrderNumber = csmOrderNumber;
+		}
 
-        /// <summary>
-        /// Constructor for <see cref="GetCsmDataInput"/>.
-        /// </summary>
-        /// <param name="csmOrderNumber">Order number of the CSM.</param>
-        /// <remarks>
-        /// Installation altitude is initialized to 0.
-        /// </remarks>
-        public GetCsmDataInput(string csmOrderNumber)
-            : this(csmOrderNumber, 0)
-        { }
-    }
+		public GetCsmDataInput Clone()
+		{
+			return new GetCsmDataInput(InstallationAltitude, CsmOrderNumber);
+		}
+
+		public override bool Equals(object? obj)
+		{
+			return Equals(obj as GetCsmDataInput);
+		}
+
+		public bool Equals(GetCsmDataInput? other)
+		{
+			if (ReferenceEquals(this, other))
+			{
+				return true;
+			}
+
+			// String == is ordinal and case-sensitive, and two null order numbers count as equal.
+			return other != null && InstallationAltitude == other.InstallationAltitude && CsmOrderNumber == other.CsmOrderNumber;
+		}
+
+		public override int GetHashCode()
+		{
+			return HashCode.Combine(InstallationAltitude, CsmOrderNumber);
+		}
+	}
 }
