@@ -1,93 +1,84 @@
-using System;
-using System.Collections.Generic;
-
-using Shared.Load.ApplicationServices.MotionProfile.Commons;
-using Shared.Load.DomainModel;
 using Shared.Load.DomainModel.LoadCycle.DomainObjects;
 using Shared.Load.DomainModel.MechanicalSystems.DomainObjects;
-using Shared.Load.DomainModel.MechanicalSystems.DomainObjects.Transmissions;
 using Shared.Load.DomainModel.MotionProfile;
-using Shared.Load.DomainServices.Interfaces;
+using Shared.Load.DomainServices.MotionProfile;
+using Shared.Common.ApplicationServices.Commons;
+using Shared.Common.ApplicationServices.Commons.Progress;
+using Shared.Common.ApplicationServices.Commons.TaskScheduling;
+using Shared.Common.DomainModel.Commons.Load;
 using Shared.Common.DomainModel.Commons.Printing.MeasurementPoints;
-using Shared.Common.DomainModel;
-using Shared.Common.DomainModel.Commons;
+using System.Collections.Generic;
+using System.Threading;
 
-namespace Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataOnMotorOutputDetails;
-
-/// <summary>
-/// Input for reading load data at the motor output. It adds no state of its own, so equality comes
-/// entirely from the base class fields.
-/// </summary>
-public sealed class GetLoadDataOnMotorOutputDetailsInput : GetLoadDataBaseInputs, ICloneable<GetLoadDataOnMotorOutputDetailsInput>, IEquatable<GetLoadDataOnMotorOutputDetailsInput>
+namespace Shared.Load.ApplicationServices.MotionProfile.SS_GetLoadDataOnMotorOutputDetails
 {
-    public GetLoadDataOnMotorOutputDetailsInput(
-        IMechanicalSystemCalculator mechanicalSystemCalculator,
-        LoadCycleData loadCycleDataFromMotionProfile,
-        Transmission transmission,
-        MechanicalSystemDefinition mechanicalSystemDefinition,
-        IMotorDataForMotionProfile motorData) : base(mechanicalSystemCalculator,
-                                                     loadCycleDataFromMotionProfile,
-                                                     transmission,
-                                                     mechanicalSystemDefinition,
-                                                     motorData) { }
-
-    public bool Equals(GetLoadDataOnMotorOutputDetailsInput other)
-    {
-        return base.Equals(other);
-    }
-
     /// <summary>
-    /// Every member is cloned, and a null member stays null instead of throwing.
+    /// Computes the per-segment load at the motor output from the motion profile load cycle and the
+    /// mechanical system. Any input it cannot use yields a result holding null rather than an
+    /// exception.
     /// </summary>
-    public GetLoadDataOnMotorOutputDetailsInput Clone()
+    public class SS_GetLoadDataOnMotorOutputDetails : ServiceBase<GetLoadDataOnMotorOutputDetailsInput, GetLoadDataOnMotorOutputDetailsResult>, ISS_GetLoadDataOnMotorOutputDetails
     {
-        return new GetLoadDataOnMotorOutputDetailsInput(
-                                                        MechanicalSystemCalculator?.Clone(),
-                                                        LoadCycleDataFromMotionProfile?.Clone(),
-                                                        Transmission?.Clone(),
-                                                        MechanicalSystemDefinition?.Clone(),
-                                                        MotorData?.Clone()
-        );
-    }
-}
+        private const int MaxRequestTableSize = 5;
 
-/// <summary>
-/// Holds the per-segment load data. The list passed in is stored without copying, so later changes
-/// to the caller's list show through this result.
-/// </summary>
-public sealed class GetLoadDataOnMotorOutputDetailsResult : EqualityComparerBase<GetLoadDataOnMotorOutputDetailsResult>, ICloneable<GetLoadDataOnMotorOutputDetailsResult>, IEquatable<GetLoadDataOnMotorOutputDetailsResult>
-{
-    public List<SegmentLoadDataOnMotorOutput> LoadDataOnMotorOutputSegments { get; }
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        /// <param name="serviceInfrastructure">Reference to service infrastructure.</param>
+        public SS_GetLoadDataOnMotorOutputDetails(IServiceInfrastructure serviceInfrastructure)
+            : base(serviceInfrastructure, TaskPriority.Low, MaxRequestTableSize)
+        {
+        }
 
-    public GetLoadDataOnMotorOutputDetailsResult(List<SegmentLoadDataOnMotorOutput> loadDataOnMotorOutputSegments)
-    {
-        LoadDataOnMotorOutputSegments = loadDataOnMotorOutputSegments;
-    }
+        /// <summary>
+        /// The job function to calculate segment loads on motor output.
+        /// </summary>
+        /// <param name="input">Input parameters of service.</param>
+        /// <param name="progress">Progress handling.</param>
+        /// <param name="cancelToken">Cancellation handling.</param>
+        /// <returns>Result of service.</returns>
+        protected override GetLoadDataOnMotorOutputDetailsResult JobFunction(GetLoadDataOnMotorOutputDetailsInput input, CancelableProgress<int> progress, CancellationToken cancelToken)
+        {
+            // Default result with null data, returned from every early exit.
+            var result = new GetLoadDataOnMotorOutputDetailsResult(null);
+            var mechanicalValidationResult = input.MechanicalSystemCalculator?.Calculate();
+            // The null-conditional chain makes the check null-safe when the mechanical system
+            // calculator is absent.
+            if (!(CheckInputParameters(input, mechanicalValidationResult?.Parameters) == true))
+            {
+                return result;
+            }
 
-    /// <summary>
-    /// A null list stays null. Otherwise the copy gets a new list from CloneList.
-    /// </summary>
-    public GetLoadDataOnMotorOutputDetailsResult Clone()
-    {
-        List<SegmentLoadDataOnMotorOutput> loadDataOnMotorOutputSegments = null;
-        if (LoadDataOnMotorOutputSegments != null) { loadDataOnMotorOutputSegments = LoadDataOnMotorOutputSegments.CloneList(); }
-        return new GetLoadDataOnMotorOutputDetailsResult(loadDataOnMotorOutputSegments);
-    }
+            // Checked before the mechanical calculation, the costly step, so a cancelled job does
+            // not start it.
+            cancelToken.ThrowIfCancellationRequested();
+            var calculatedLoadCycleData = LoadCycleDataCalculator.CalculateMechanicalSystem(mechanicalValidationResult.Parameters, input.LoadCycleDataFromMotionProfile, input.Transmission, input.MechanicalSystemDefinition, null);
+            // When no load can be derived, the caller gets the same null-data result as for bad
+            // input.
+            if (calculatedLoadCycleData?.Load == null)
+            {
+                return result;
+            }
 
-    public override bool Equals(object obj)
-    {
-        return Equals(obj as GetLoadDataOnMotorOutputDetailsResult);
-    }
+            // The motor data turns the tool-side load segments into motor output segments, taking
+            // the extra inertia on the motor side into account.
+            result = new GetLoadDataOnMotorOutputDetailsResult(new List<SegmentLoadDataOnMotorOutput>(input.MotorData.CalculateMotorOutputSegments(calculatedLoadCycleData.Load.LoadSegments, calculatedLoadCycleData.Load.AdditionalInertiaMotorSide)));
 
-    public bool Equals(GetLoadDataOnMotorOutputDetailsResult other)
-    {
-        // Equality rests only on the segment list, compared through SequenceEqualSafe. GetHashCode
-        // hashes the same list.
-        return LoadDataOnMotorOutputSegments.SequenceEqualSafe(other?.LoadDataOnMotorOutputSegments);
-    }
+            return result;
+        }
 
-    public override int GetHashCode()
-    {
-        return HashCode.Combine(LoadDataOnMotorOutputSegments.GetEnumerableHashCode());
+        /// <summary>
+        /// Only presence is checked here, not whether each parameter holds a value. The
+        /// measurement-points service checks more strictly.
+        /// </summary>
+        private static bool CheckInputParameters(GetLoadDataOnMotorOutputDetailsInput input, IList<ParameterValue> mechanicalParameters)
+        {
+            if (mechanicalParameters == null || input.MechanicalSystemDefinition == null)
+            {
+                return false;
+            }
+
+            return true;
+        }
     }
 }
