@@ -1,61 +1,66 @@
+using Cyravex.Plugin;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
+using Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Data;
+using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
-using Cyravex.Plugin;
-using Cyravex.Shared;
-using Cyravex.Talnedor.Product.SafetyEvaluation.Business.Data;
 
-namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Catalog
+namespace Cyravex.Talnedor.Product.SafetyEvaluation.Plugin.Catalog;
+
+internal class VdmaCatalogModel
 {
-    /// <summary>
-    /// GroupFilter.
-    /// </summary>
-    internal class GroupFilter : ISingleSelectionFilter
+    private readonly ILocalization _localization;
+    private readonly IVdma _vdma;
+    private readonly IVdmaCollection _vdmaCollection;
+    private readonly ITranslatorFactory _translatorFactory;
+    private readonly IFileExchange _fileExchange;
+
+    public VdmaCatalogModel(
+        ILocalization localization,
+        IVdma vdma,
+        IVdmaCollection vdmaCollection,
+        ITranslatorFactory translatorFactory,
+        IFileExchange fileExchange)
     {
-        private readonly VdmaCatalogModel _model;
-
-        public GroupFilter(VdmaCatalogModel model)
-        {
-            _model = model;
-            // Use cases with the group key "none" get no filter entry.
-            var keys = _model.UseCases
-                .Select(u => u.GroupKey)
-                .Where(k => k != "none");
-            // Values are built once here, so use cases added later do not appear. Sorting uses the
-            // default string comparer.
-            Values = keys
-                .Distinct()
-                .OrderBy(x => x)
-                .Select(x => new GroupFilterValue(model, x))
-                .ToList();
-        }
-
-        public bool IsMatch(PluginCatalogArticle article, IFilterValue? selection)
-        {
-            // No selection, or a value from another filter, matches every article.
-            if (selection is not GroupFilterValue v) return true;
-            // With a group selected, only use-case articles that have at least one use case in
-            // that group match.
-            return article is UseCaseCatalogArticle c
-                   && c.UseCases.Any(u => u.GroupKey == v.GroupKey);
-        }
-
-        public string Id => "group";
-        public string GetText(CultureInfo culture) => _model.ProgramText("SafetyEvaluation.CatalogFilter.ProductGroup");
-        public IEnumerable<IFilterValue> Values { get; }
+        _localization = localization;
+        _vdma = vdma;
+        _vdmaCollection = vdmaCollection;
+        _translatorFactory = translatorFactory;
+        _fileExchange = fileExchange;
     }
 
-    internal class GroupFilterValue : IFilterValue
+    public string AdditionalInfoUrl => _vdma.Info.Url;
+
+    public string DbFileName => _vdma.Info.DbFileName;
+
+    public bool IsBuiltIn => _vdma.IsBuiltIn;
+
+    public IEnumerable<UseCase> UseCases => _vdma.UseCases;
+
+    public string Description()
     {
-        private readonly VdmaCatalogModel _model;
+        // The description text is formatted with the library version.
+        return _translatorFactory.ForText("SafetyEvaluation.VdmaDescription", _vdma.Info.Version).Text;
+    }
 
-        public GroupFilterValue(VdmaCatalogModel model, string groupKey)
-        {
-            this._model = model;
-            this.GroupKey = groupKey;
-        }
+    public string ProgramText(string id)
+    {
+        return _localization.GetText(id);
+    }
 
-        public string GroupKey { get; }
-        public string GetText(CultureInfo culture) => _model.VdmaText(this.GroupKey, culture);
+    /// <summary>
+    /// Both the sanitized and the broken file names are deleted from user storage before the
+    /// collection reloads, so no copy of the library is picked up again.
+    /// </summary>
+    public void RemoveVdma()
+    {
+        _fileExchange.RemoveFromUserStorage(_vdma.Info.SanitizedDbFileName);
+        _fileExchange.RemoveFromUserStorage(_vdma.Info.BrokenDbFileName);
+        _vdmaCollection.Reload();
+    }
+
+    public string VdmaText(string id, CultureInfo culture)
+    {
+        return _vdma.LocalizeText(id, culture);
     }
 }
