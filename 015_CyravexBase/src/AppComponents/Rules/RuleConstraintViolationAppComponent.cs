@@ -248,23 +248,23 @@ namespace Cyravex.Base.AppComponents.Rules
 		private IEnumerable<string> RemoveCorrectedRuleConstraintViolations(IEnumerable<RuleConformity> conformities)
 		{
 			List<Tuple<string, RuleConformity>> conformitiesEntries = conformities.Where((RuleConformity conformity) => GetTestedObject(conformity) != null).Select((RuleConformity conformity) => Tuple.Create(GetTestedObject(conformity)?.Id, conformity)).ToList();
-			List<ViolationEntry> list = new List<ViolationEntry>();
-			using (IEnumerator<ViolationEntry> enumerator = AllViolationsEntries.GetEnumerator())
+			List<ViolationEntry> correctedEntries = new List<ViolationEntry>();
+			using (IEnumerator<ViolationEntry> entryEnumerator = AllViolationsEntries.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (entryEnumerator.MoveNext())
 				{
-					ViolationEntry tuple2 = enumerator.Current;
-					if (conformitiesEntries.Any((Tuple<string, RuleConformity> c) => c.Item1 == tuple2.Id && c.Item2.Rule.Name == tuple2.Rule.Name))
+					ViolationEntry entry = entryEnumerator.Current;
+					if (conformitiesEntries.Any((Tuple<string, RuleConformity> c) => c.Item1 == entry.Id && c.Item2.Rule.Name == entry.Rule.Name))
 					{
-						list.Add(tuple2);
+						correctedEntries.Add(entry);
 					}
 				}
 			}
-			foreach (ViolationEntry item in list)
+			foreach (ViolationEntry correctedEntry in correctedEntries)
 			{
-				Remove(item);
+				Remove(correctedEntry);
 			}
-			return list.Select((ViolationEntry v) => v.Id);
+			return correctedEntries.Select((ViolationEntry v) => v.Id);
 		}
 
 		private IEnumerable<string> RemoveRuleConstraintViolationsForRemovedIdentifiables()
@@ -293,31 +293,31 @@ namespace Cyravex.Base.AppComponents.Rules
 		{
 			// Violations whose tested object resolves to null are ignored. The item key is the
 			// Parent when it is an IIdentifiable<string>, otherwise the violated Object.
-			List<ViolationEntry> list = ruleConstraintViolations.Where((RuleConstraintViolation violation) => GetTestedObject(violation) != null).Select((RuleConstraintViolation violation) => new ViolationEntry(GetTestedObject(violation).Id, violation)).ToList();
-			List<ViolationEntry> list2 = new List<ViolationEntry>();
-			using (IEnumerator<ViolationEntry> enumerator = AllViolationsEntries.GetEnumerator())
+			List<ViolationEntry> incomingEntries = ruleConstraintViolations.Where((RuleConstraintViolation violation) => GetTestedObject(violation) != null).Select((RuleConstraintViolation violation) => new ViolationEntry(GetTestedObject(violation).Id, violation)).ToList();
+			List<ViolationEntry> replacedEntries = new List<ViolationEntry>();
+			using (IEnumerator<ViolationEntry> entryEnumerator = AllViolationsEntries.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (entryEnumerator.MoveNext())
 				{
-					ViolationEntry tuple2 = enumerator.Current;
+					ViolationEntry entry = entryEnumerator.Current;
 					// Matching is by item Id plus rule name. An old entry with the same pair is
 					// replaced, not duplicated. Two incoming violations with the same pair are
 					// both added.
-					if (list.FirstOrDefault((ViolationEntry c) => c.Id == tuple2.Id && c.Rule.Name == tuple2.Rule.Name) != null)
+					if (incomingEntries.FirstOrDefault((ViolationEntry c) => c.Id == entry.Id && c.Rule.Name == entry.Rule.Name) != null)
 					{
-						list2.Add(tuple2);
+						replacedEntries.Add(entry);
 					}
 				}
 			}
-			foreach (ViolationEntry item in list2)
+			foreach (ViolationEntry replacedEntry in replacedEntries)
 			{
-				Remove(item);
+				Remove(replacedEntry);
 			}
-			foreach (ViolationEntry item2 in list)
+			foreach (ViolationEntry incomingEntry in incomingEntries)
 			{
-				Add(item2);
+				Add(incomingEntry);
 			}
-			return list.Select((ViolationEntry v) => v.Id);
+			return incomingEntries.Select((ViolationEntry v) => v.Id);
 		}
 
 		private IEnumerable<string> SyncWithUnhandledRuleConstraintViolations(IEnumerable<ViolationEntry> unhandled)
@@ -414,9 +414,9 @@ namespace Cyravex.Base.AppComponents.Rules
 
 		public IEnumerable<RuleConstraintViolation> UpdateRuleConstraintViolations(IEnumerable<IIdentifiable<string>> facts, IEnumerable<RuleConstraintViolation> ruleConstraintViolations, IEnumerable<RuleConformity> conformities)
 		{
-			HashSet<string> hashSet = new HashSet<string>();
-			List<RuleConstraintViolation> value;
-			List<RuleConstraintViolation> value2;
+			HashSet<string> changedIds = new HashSet<string>();
+			List<RuleConstraintViolation> violations;
+			List<RuleConstraintViolation> allViolations;
 			lock (_violations)
 			{
 				// The unhandled entries are captured before any removal.
@@ -431,25 +431,25 @@ namespace Cyravex.Base.AppComponents.Rules
 					// again by this check is removed, then re-added.
 					RemoveNewEngineViolations();
 				}
-				hashSet.UnionWith(RemoveCorrectedRuleConstraintViolations(facts));
-				hashSet.UnionWith(RemoveCorrectedRuleConstraintViolations(conformities));
-				hashSet.UnionWith(RemoveRuleConstraintViolationsForRemovedIdentifiables());
+				changedIds.UnionWith(RemoveCorrectedRuleConstraintViolations(facts));
+				changedIds.UnionWith(RemoveCorrectedRuleConstraintViolations(conformities));
+				changedIds.UnionWith(RemoveRuleConstraintViolationsForRemovedIdentifiables());
 
                 // The incoming sequence is materialized once. The same list is stored, sent with
                 // the event, and not re-enumerated.
-                value = ruleConstraintViolations.ToList();
-                hashSet.UnionWith(SyncExistingRuleConstraintViolations(value));
-				hashSet.UnionWith(SyncWithUnhandledRuleConstraintViolations(unhandled));
+                violations = ruleConstraintViolations.ToList();
+                changedIds.UnionWith(SyncExistingRuleConstraintViolations(violations));
+				changedIds.UnionWith(SyncWithUnhandledRuleConstraintViolations(unhandled));
 
 				// Events are raised after the lock is released, so handlers that call back into
 				// this component will not block while holding _violations.
-				value2 = AllViolationsEntries.Select((ViolationEntry v) => v.Violation).ToList();
+				allViolations = AllViolationsEntries.Select((ViolationEntry v) => v.Violation).ToList();
             }
-			RaiseRuleConstraintViolationsChanged(value);
+			RaiseRuleConstraintViolationsChanged(violations);
 			// Every item Id touched by a removal, sync or unhandled re-flag is reported once. The
 			// HashSet removes duplicates across these steps.
-			RuleStateChanged?.Invoke(this, new RuleStateChangedEventArgs(hashSet));
-			return value2;
+			RuleStateChanged?.Invoke(this, new RuleStateChangedEventArgs(changedIds));
+			return allViolations;
 		}
 
 		public void DeserializeState(string serializedData)
