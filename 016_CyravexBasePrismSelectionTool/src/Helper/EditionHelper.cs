@@ -146,9 +146,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 				{
 					// The localized message is a format string whose {0} receives the edition
 					// name. The exception message follows after a blank line.
-					string text = string.Format(TextProvider.GetText("Editions.SaveError.Message"), editionName) + Environment.NewLine + Environment.NewLine + ex.Message;
-					string text2 = TextProvider.GetText("Editions.SaveError.Title");
-					dialogService.ShowMessageBox(text, text2, MessageBoxButton.OK, MessageBoxImage.Hand);
+					string message = string.Format(TextProvider.GetText("Editions.SaveError.Message"), editionName) + Environment.NewLine + Environment.NewLine + ex.Message;
+					string title = TextProvider.GetText("Editions.SaveError.Title");
+					dialogService.ShowMessageBox(message, title, MessageBoxButton.OK, MessageBoxImage.Hand);
 				}
 			}
 			return false;
@@ -220,24 +220,24 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 		{
 			try
 			{
-				string text = string.IsNullOrEmpty(editionRootPath) ? GetActualEditionFilePath() : editionRootPath;
-				if (!File.Exists(text))
+				string editionFilePath = string.IsNullOrEmpty(editionRootPath) ? GetActualEditionFilePath() : editionRootPath;
+				if (!File.Exists(editionFilePath))
 				{
-					throw new FileNotFoundException(text);
+					throw new FileNotFoundException(editionFilePath);
 				}
 				// The file holds a single element whose text is the edition name.
-				return XElement.Load(text).Value;
+				return XElement.Load(editionFilePath).Value;
 			}
 			catch (Exception ex)
 			{
 				// Any failure clears the stored active edition and returns an empty string, so
 				// callers fall back to no edition instead of handling an exception.
 				AppSettings.ActualEdition = "";
-				string text2 = TextProvider.GetText("Editions.LoadActualEditionError.Message") + Environment.NewLine + Environment.NewLine + ex.Message;
-				string text3 = TextProvider.GetText("Editions.LoadActualEditionError.Title");
+				string message = TextProvider.GetText("Editions.LoadActualEditionError.Message") + Environment.NewLine + Environment.NewLine + ex.Message;
+				string title = TextProvider.GetText("Editions.LoadActualEditionError.Title");
 				if (dialogService != null)
 				{
-					dialogService.ShowMessageBox(text2, text3, MessageBoxButton.OK, MessageBoxImage.Hand);
+					dialogService.ShowMessageBox(message, title, MessageBoxButton.OK, MessageBoxImage.Hand);
 				}
 			}
 			return "";
@@ -347,26 +347,26 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 		public static Edition LoadEditionFromFile(Stream editionStream, bool loadOnlyConfig = false)
 		{
 			Edition edition = new Edition();
-			XElement xelement = XElement.Load(editionStream);
-			edition.Name = xelement.GetAttributeValue("Name", null);
-			edition.Author = xelement.GetAttributeValue("Author", null);
-			edition.Description = xelement.GetAttributeValue("Description", null);
-			edition.Version = xelement.GetAttributeValue("Version", null);
-			edition.InternalVersion = xelement.GetAttributeValue("InternalVersion", null);
-			edition.ModifiedDateTime = xelement.GetAttributeValue("ModifiedDateTime", null);
-			edition.IsMlfbHiddenDefault = GetBoolValue(xelement, "IsMlfbHiddenDefault", true);
-			edition.IsDeviceTypeHiddenDefault = GetBoolValue(xelement, "IsDeviceTypeHiddenDefault", true);
-			edition.IsEditable = GetBoolValue(xelement, "IsEditable", true);
-			edition.SplashScreenHeaderColor = xelement.GetAttributeValue("SplashScreenHeaderColor", null);
-			edition.HasExclusiveSettings = GetBoolValue(xelement, "HasExclusiveSettings", false);
-			edition.UseDevicePlaceholders = GetBoolValue(xelement, "UseDevicePlaceholders", false);
-			edition.UpdateVersionXmlUrl = xelement.GetAttributeValue("UpdateVersionXmlUrl", null);
-			edition.IsEghEdition = GetBoolValue(xelement, "IsEghEdition", false);
+			XElement editionElement = XElement.Load(editionStream);
+			edition.Name = editionElement.GetAttributeValue("Name", null);
+			edition.Author = editionElement.GetAttributeValue("Author", null);
+			edition.Description = editionElement.GetAttributeValue("Description", null);
+			edition.Version = editionElement.GetAttributeValue("Version", null);
+			edition.InternalVersion = editionElement.GetAttributeValue("InternalVersion", null);
+			edition.ModifiedDateTime = editionElement.GetAttributeValue("ModifiedDateTime", null);
+			edition.IsMlfbHiddenDefault = GetBoolValue(editionElement, "IsMlfbHiddenDefault", true);
+			edition.IsDeviceTypeHiddenDefault = GetBoolValue(editionElement, "IsDeviceTypeHiddenDefault", true);
+			edition.IsEditable = GetBoolValue(editionElement, "IsEditable", true);
+			edition.SplashScreenHeaderColor = editionElement.GetAttributeValue("SplashScreenHeaderColor", null);
+			edition.HasExclusiveSettings = GetBoolValue(editionElement, "HasExclusiveSettings", false);
+			edition.UseDevicePlaceholders = GetBoolValue(editionElement, "UseDevicePlaceholders", false);
+			edition.UpdateVersionXmlUrl = editionElement.GetAttributeValue("UpdateVersionXmlUrl", null);
+			edition.IsEghEdition = GetBoolValue(editionElement, "IsEghEdition", false);
 			// Export template names and the statistic prefix default to an empty string instead of
 			// null when absent.
-			edition.ExportTemplateFileName = xelement.GetAttributeValue("ExportTemplateFileName", string.Empty);
-			edition.ExportPortraitTemplateFileName = xelement.GetAttributeValue("ExportPortraitTemplateFileName", string.Empty);
-			edition.StatisticPrefix = xelement.GetAttributeValue("StatisticPrefix", string.Empty);
+			edition.ExportTemplateFileName = editionElement.GetAttributeValue("ExportTemplateFileName", string.Empty);
+			edition.ExportPortraitTemplateFileName = editionElement.GetAttributeValue("ExportPortraitTemplateFileName", string.Empty);
+			edition.StatisticPrefix = editionElement.GetAttributeValue("StatisticPrefix", string.Empty);
 			// The lists are cleared before filling so a freshly built Edition starts empty
 			// regardless of what its constructor adds.
 			edition.AppModules.Clear();
@@ -382,32 +382,31 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 			{
 				return edition;
 			}
-			foreach (XElement xelement2 in xelement.Elements())
+			foreach (XElement sectionElement in editionElement.Elements())
 			{
-				string text = xelement2.Name.ToString();
 				// Unknown child elements are ignored. A section appearing twice is appended to,
 				// not replaced.
-				switch (text)
+				switch (sectionElement.Name.ToString())
 				{
 				case "DeviceTypes":
-					AddElements(xelement2.Elements(), edition.DeviceTypes);
+					AddElements(sectionElement.Elements(), edition.DeviceTypes);
 					break;
 				case "Mlfbs":
-					AddElements(xelement2.Elements(), edition.Mlfbs);
+					AddElements(sectionElement.Elements(), edition.Mlfbs);
 					break;
 				case "AppModules":
-					AddElements(xelement2.Elements(), edition.AppModules);
+					AddElements(sectionElement.Elements(), edition.AppModules);
 					break;
 				case "Graphics":
-					foreach (XElement xelement3 in xelement2.Elements())
+					foreach (XElement graphicElement in sectionElement.Elements())
 					{
-						string attributeValue = xelement3.GetAttributeValue("GraphicTextId", null);
-						string attributeValue2 = xelement3.GetAttributeValue("ChangedGraphicFileName", null);
-						edition.Graphics.Add(new ReplaceGraphic(attributeValue, attributeValue2));
+						string graphicTextId = graphicElement.GetAttributeValue("GraphicTextId", null);
+						string changedGraphicFileName = graphicElement.GetAttributeValue("ChangedGraphicFileName", null);
+						edition.Graphics.Add(new ReplaceGraphic(graphicTextId, changedGraphicFileName));
 					}
 					break;
 				case "Contacts":
-					foreach (XElement element in xelement2.Elements())
+					foreach (XElement element in sectionElement.Elements())
 					{
 						Person.Person person = new Person.Person
 						{
@@ -419,16 +418,16 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 					}
 					break;
 				case "Texts":
-					AddTexts(xelement2.Elements(), edition.Texts);
+					AddTexts(sectionElement.Elements(), edition.Texts);
 					break;
 				case "FeedbackTexts":
-					AddTexts(xelement2.Elements(), edition.FeedbackTexts);
+					AddTexts(sectionElement.Elements(), edition.FeedbackTexts);
 					break;
 				case "PlugIns":
-					AddPlugIns(xelement2.Elements(), edition);
+					AddPlugIns(sectionElement.Elements(), edition);
 					break;
 				case "FeedbackUrls":
-					AddFeedbackUrls(xelement2.Elements(), edition);
+					AddFeedbackUrls(sectionElement.Elements(), edition);
 					break;
 				}
 			}
@@ -462,10 +461,10 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 			}
 			catch (Exception ex)
 			{
-				string text = TextProvider.GetText("Editions.SaveActualEditionError.Message") + Environment.NewLine + Environment.NewLine + ex.Message;
-				string text2 = TextProvider.GetText("Editions.SaveActualEditionError.Title");
+				string message = TextProvider.GetText("Editions.SaveActualEditionError.Message") + Environment.NewLine + Environment.NewLine + ex.Message;
+				string title = TextProvider.GetText("Editions.SaveActualEditionError.Title");
 				// Unlike the other methods, dialogService is used without a null check here.
-				dialogService.ShowMessageBox(text, text2, MessageBoxButton.OK, MessageBoxImage.Hand);
+				dialogService.ShowMessageBox(message, title, MessageBoxButton.OK, MessageBoxImage.Hand);
 			}
 		}
 
@@ -476,160 +475,160 @@ namespace Cyravex.Base.Prism.SelectionTool.Helper
 		/// </summary>
 		public static void SaveEditionInFile(Edition edition)
 		{
-			XElement xelement = new XElement("Edition");
-			xelement.SetAttributeValue("Name", edition.Name);
-			xelement.SetAttributeValue("Author", edition.Author);
-			xelement.SetAttributeValue("Description", edition.Description);
-			xelement.SetAttributeValue("Version", edition.Version);
-			xelement.SetAttributeValue("InternalVersion", edition.InternalVersion);
-			xelement.SetAttributeValue("ModifiedDateTime", edition.ModifiedDateTime);
-			xelement.SetAttributeValue("IsMlfbHiddenDefault", edition.IsMlfbHiddenDefault);
-			xelement.SetAttributeValue("IsDeviceTypeHiddenDefault", edition.IsDeviceTypeHiddenDefault);
-			xelement.SetAttributeValue("IsEditable", edition.IsEditable);
-			xelement.SetAttributeValue("SplashScreenHeaderColor", edition.SplashScreenHeaderColor);
-			xelement.SetAttributeValue("HasExclusiveSettings", edition.HasExclusiveSettings);
-			xelement.SetAttributeValue("UseDevicePlaceholders", edition.UseDevicePlaceholders);
-			xelement.SetAttributeValue("UpdateVersionXmlUrl", edition.UpdateVersionXmlUrl);
-			xelement.SetAttributeValue("IsEghEdition", edition.IsEghEdition);
-			xelement.SetAttributeValue("ExportTemplateFileName", edition.ExportTemplateFileName);
-			xelement.SetAttributeValue("ExportPortraitTemplateFileName", edition.ExportPortraitTemplateFileName);
-			xelement.SetAttributeValue("StatisticPrefix", edition.StatisticPrefix);
-			XElement xelement2 = new XElement("DeviceTypes");
-			using (IEnumerator<HideableBusinessObject> enumerator = edition.DeviceTypes.GetEnumerator())
+			XElement editionElement = new XElement("Edition");
+			editionElement.SetAttributeValue("Name", edition.Name);
+			editionElement.SetAttributeValue("Author", edition.Author);
+			editionElement.SetAttributeValue("Description", edition.Description);
+			editionElement.SetAttributeValue("Version", edition.Version);
+			editionElement.SetAttributeValue("InternalVersion", edition.InternalVersion);
+			editionElement.SetAttributeValue("ModifiedDateTime", edition.ModifiedDateTime);
+			editionElement.SetAttributeValue("IsMlfbHiddenDefault", edition.IsMlfbHiddenDefault);
+			editionElement.SetAttributeValue("IsDeviceTypeHiddenDefault", edition.IsDeviceTypeHiddenDefault);
+			editionElement.SetAttributeValue("IsEditable", edition.IsEditable);
+			editionElement.SetAttributeValue("SplashScreenHeaderColor", edition.SplashScreenHeaderColor);
+			editionElement.SetAttributeValue("HasExclusiveSettings", edition.HasExclusiveSettings);
+			editionElement.SetAttributeValue("UseDevicePlaceholders", edition.UseDevicePlaceholders);
+			editionElement.SetAttributeValue("UpdateVersionXmlUrl", edition.UpdateVersionXmlUrl);
+			editionElement.SetAttributeValue("IsEghEdition", edition.IsEghEdition);
+			editionElement.SetAttributeValue("ExportTemplateFileName", edition.ExportTemplateFileName);
+			editionElement.SetAttributeValue("ExportPortraitTemplateFileName", edition.ExportPortraitTemplateFileName);
+			editionElement.SetAttributeValue("StatisticPrefix", edition.StatisticPrefix);
+			XElement deviceTypesElement = new XElement("DeviceTypes");
+			using (IEnumerator<HideableBusinessObject> deviceTypeEnumerator = edition.DeviceTypes.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (deviceTypeEnumerator.MoveNext())
 				{
-					HideableBusinessObject deviceType = enumerator.Current;
+					HideableBusinessObject deviceType = deviceTypeEnumerator.Current;
 					// Entries with an unknown hidden state are not written, so on reload the
 					// edition-wide defaults apply to them.
 					if (deviceType.IsHidden != null)
 					{
-						XElement content = new XElement("DeviceType", deviceType.Object);
-						content.SetAttributeValue("IsHidden", deviceType.IsHidden.Value);
-						xelement2.Add(content);
+						XElement deviceTypeElement = new XElement("DeviceType", deviceType.Object);
+						deviceTypeElement.SetAttributeValue("IsHidden", deviceType.IsHidden.Value);
+						deviceTypesElement.Add(deviceTypeElement);
 					}
 				}
 			}
-			xelement.Add(xelement2);
-			XElement xelement3 = new XElement("Mlfbs");
-			using (IEnumerator<HideableBusinessObject> enumerator = edition.Mlfbs.GetEnumerator())
+			editionElement.Add(deviceTypesElement);
+			XElement mlfbsElement = new XElement("Mlfbs");
+			using (IEnumerator<HideableBusinessObject> mlfbEnumerator = edition.Mlfbs.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (mlfbEnumerator.MoveNext())
 				{
-					HideableBusinessObject mlfb = enumerator.Current;
+					HideableBusinessObject mlfb = mlfbEnumerator.Current;
 					if (mlfb.IsHidden != null)
 					{
-						XElement content2 = new XElement("Mlfb", mlfb.Object);
-						content2.SetAttributeValue("IsHidden", mlfb.IsHidden.Value);
-						xelement3.Add(content2);
+						XElement mlfbElement = new XElement("Mlfb", mlfb.Object);
+						mlfbElement.SetAttributeValue("IsHidden", mlfb.IsHidden.Value);
+						mlfbsElement.Add(mlfbElement);
 					}
 				}
 			}
-			xelement.Add(xelement3);
-			XElement xelement4 = new XElement("Graphics");
-			using (IEnumerator<ReplaceGraphic> enumerator3 = edition.Graphics.GetEnumerator())
+			editionElement.Add(mlfbsElement);
+			XElement graphicsElement = new XElement("Graphics");
+			using (IEnumerator<ReplaceGraphic> graphicEnumerator = edition.Graphics.GetEnumerator())
 			{
-				while (enumerator3.MoveNext())
+				while (graphicEnumerator.MoveNext())
 				{
-					ReplaceGraphic rg = enumerator3.Current;
-					XElement xelement5 = new XElement("Graphic");
-					xelement5.SetAttributeValue("GraphicTextId", rg.GraphicTextId);
-					xelement5.SetAttributeValue("ChangedGraphicFileName", rg.ChangedGraphicFileName);
-					xelement4.Add(xelement5);
+					ReplaceGraphic rg = graphicEnumerator.Current;
+					XElement graphicElement = new XElement("Graphic");
+					graphicElement.SetAttributeValue("GraphicTextId", rg.GraphicTextId);
+					graphicElement.SetAttributeValue("ChangedGraphicFileName", rg.ChangedGraphicFileName);
+					graphicsElement.Add(graphicElement);
 				}
 			}
-			xelement.Add(xelement4);
-			XElement xelement6 = new XElement("Texts");
-			using (IEnumerator<Translation> enumerator4 = edition.Texts.GetEnumerator())
+			editionElement.Add(graphicsElement);
+			XElement textsElement = new XElement("Texts");
+			using (IEnumerator<Translation> textEnumerator = edition.Texts.GetEnumerator())
 			{
-				while (enumerator4.MoveNext())
+				while (textEnumerator.MoveNext())
 				{
-					Translation t = enumerator4.Current;
-					XElement xelement7 = new XElement("Text");
-					xelement7.SetAttributeValue("TextId", t.TextId);
-					xelement7.SetAttributeValue("Language", t.Language);
-					xelement7.SetAttributeValue("TextValue", t.TextValue);
-					xelement6.Add(xelement7);
+					Translation t = textEnumerator.Current;
+					XElement textElement = new XElement("Text");
+					textElement.SetAttributeValue("TextId", t.TextId);
+					textElement.SetAttributeValue("Language", t.Language);
+					textElement.SetAttributeValue("TextValue", t.TextValue);
+					textsElement.Add(textElement);
 				}
 			}
-			xelement.Add(xelement6);
-			XElement xelement8 = new XElement("AppModules");
-			using (IEnumerator<HideableBusinessObject> enumerator = edition.AppModules.GetEnumerator())
+			editionElement.Add(textsElement);
+			XElement appModulesElement = new XElement("AppModules");
+			using (IEnumerator<HideableBusinessObject> appModuleEnumerator = edition.AppModules.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (appModuleEnumerator.MoveNext())
 				{
-					HideableBusinessObject appModule = enumerator.Current;
+					HideableBusinessObject appModule = appModuleEnumerator.Current;
 					if (appModule.IsHidden != null)
 					{
-						XElement content3 = new XElement("AppModule", appModule.Object);
-						content3.SetAttributeValue("IsHidden", appModule.IsHidden.Value);
-						xelement8.Add(content3);
+						XElement appModuleElement = new XElement("AppModule", appModule.Object);
+						appModuleElement.SetAttributeValue("IsHidden", appModule.IsHidden.Value);
+						appModulesElement.Add(appModuleElement);
 					}
 				}
 			}
-			xelement.Add(xelement8);
-			XElement xelement9 = new XElement("Contacts");
-			using (IEnumerator<Person.Person> enumerator5 = edition.Contacts.GetEnumerator())
+			editionElement.Add(appModulesElement);
+			XElement contactsElement = new XElement("Contacts");
+			using (IEnumerator<Person.Person> contactEnumerator = edition.Contacts.GetEnumerator())
 			{
-				while (enumerator5.MoveNext())
+				while (contactEnumerator.MoveNext())
 				{
-					Person.Person c = enumerator5.Current;
-					XElement xelement10 = new XElement("Contact");
-					xelement10.SetAttributeValue("ContactName", c.Name);
-					xelement10.SetAttributeValue("ContactEmail", c.EmailAddress);
-					xelement10.SetAttributeValue("ContactDescription", c.Description);
-					xelement9.Add(xelement10);
+					Person.Person c = contactEnumerator.Current;
+					XElement contactElement = new XElement("Contact");
+					contactElement.SetAttributeValue("ContactName", c.Name);
+					contactElement.SetAttributeValue("ContactEmail", c.EmailAddress);
+					contactElement.SetAttributeValue("ContactDescription", c.Description);
+					contactsElement.Add(contactElement);
 				}
 			}
-			xelement.Add(xelement9);
-			XElement xelement11 = new XElement("FeedbackTexts");
-			using (IEnumerator<Translation> enumerator4 = edition.FeedbackTexts.GetEnumerator())
+			editionElement.Add(contactsElement);
+			XElement feedbackTextsElement = new XElement("FeedbackTexts");
+			using (IEnumerator<Translation> feedbackTextEnumerator = edition.FeedbackTexts.GetEnumerator())
 			{
-				while (enumerator4.MoveNext())
+				while (feedbackTextEnumerator.MoveNext())
 				{
-					Translation ft = enumerator4.Current;
-					XElement xelement12 = new XElement("Text");
-					xelement12.SetAttributeValue("TextId", ft.TextId);
-					xelement12.SetAttributeValue("Language", ft.Language);
-					xelement12.SetAttributeValue("TextValue", ft.TextValue);
-					xelement11.Add(xelement12);
+					Translation ft = feedbackTextEnumerator.Current;
+					XElement feedbackTextElement = new XElement("Text");
+					feedbackTextElement.SetAttributeValue("TextId", ft.TextId);
+					feedbackTextElement.SetAttributeValue("Language", ft.Language);
+					feedbackTextElement.SetAttributeValue("TextValue", ft.TextValue);
+					feedbackTextsElement.Add(feedbackTextElement);
 				}
 			}
-			xelement.Add(xelement11);
-			XElement xelement13 = new XElement("PlugIns");
-			using (IEnumerator<PlugIn> enumerator6 = edition.PlugIns.GetEnumerator())
+			editionElement.Add(feedbackTextsElement);
+			XElement plugInsElement = new XElement("PlugIns");
+			using (IEnumerator<PlugIn> plugInEnumerator = edition.PlugIns.GetEnumerator())
 			{
-				while (enumerator6.MoveNext())
+				while (plugInEnumerator.MoveNext())
 				{
-					PlugIn p = enumerator6.Current;
-					XElement xelement14 = new XElement("PlugIn");
-					xelement14.SetAttributeValue("PlugInName", p.Name);
+					PlugIn p = plugInEnumerator.Current;
+					XElement plugInElement = new XElement("PlugIn");
+					plugInElement.SetAttributeValue("PlugInName", p.Name);
 					// Only the file name is stored; LoadEditionFromFile rebuilds the full path
 					// from the edition folder.
 					System.IO.FileInfo fileInfo = new System.IO.FileInfo(p.DllPath);
-					xelement14.SetAttributeValue("PlugInDll", fileInfo.Name);
-					xelement14.SetAttributeValue("PlugInType", p.Type);
-					xelement13.Add(xelement14);
+					plugInElement.SetAttributeValue("PlugInDll", fileInfo.Name);
+					plugInElement.SetAttributeValue("PlugInType", p.Type);
+					plugInsElement.Add(plugInElement);
 				}
 			}
-			xelement.Add(xelement13);
-			XElement xelement15 = new XElement("FeedbackUrls");
-			using (IEnumerator<string> enumerator8 = edition.FeedbackUrls.GetEnumerator())
+			editionElement.Add(plugInsElement);
+			XElement feedbackUrlsElement = new XElement("FeedbackUrls");
+			using (IEnumerator<string> feedbackUrlEnumerator = edition.FeedbackUrls.GetEnumerator())
 			{
-				while (enumerator8.MoveNext())
+				while (feedbackUrlEnumerator.MoveNext())
 				{
-					string url = enumerator8.Current;
-					XElement content4 = new XElement("FeedbackUrl")
+					string url = feedbackUrlEnumerator.Current;
+					XElement feedbackUrlElement = new XElement("FeedbackUrl")
 					{
 						Value = url
 					};
-					xelement15.Add(content4);
+					feedbackUrlsElement.Add(feedbackUrlElement);
 				}
 			}
-			xelement.Add(xelement15);
+			editionElement.Add(feedbackUrlsElement);
 			XDocument xdocument = new XDocument(new object[]
 			{
-				xelement
+				editionElement
 			});
 			string editionFilePath = GetEditionFilePath(edition.Name);
 			xdocument.Save(editionFilePath);

@@ -21,15 +21,15 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
 		public override void Execute(object parameter)
 		{
 			IEnumerable<string> possibleOldRuleIds = _ruleEngineService.PossibleOldRuleIds;
-			IEnumerable<string> collection = _rulesEngine.Rules.Select((IRule r) => r.Name).Except(possibleOldRuleIds);
+			IEnumerable<string> unconvertedRuleNames = _rulesEngine.Rules.Select((IRule r) => r.Name).Except(possibleOldRuleIds);
 			// The temp file is renamed to .txt so it opens with the text handler; the file is left
 			// behind afterwards.
-			string text = Path.GetTempFileName();
-			string text2 = Path.ChangeExtension(text, "txt");
-			File.Move(text, text2);
+			string tempFileName = Path.GetTempFileName();
+			string textFileName = Path.ChangeExtension(tempFileName, "txt");
+			File.Move(tempFileName, textFileName);
 			// An empty set still produces an empty file that is opened.
-			File.WriteAllLines(text2, collection);
-			ProcessHelper.StartProcess(text2);
+			File.WriteAllLines(textFileName, unconvertedRuleNames);
+			ProcessHelper.StartProcess(textFileName);
 		}
 	}
 }

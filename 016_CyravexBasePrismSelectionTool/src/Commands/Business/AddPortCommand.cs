@@ -48,9 +48,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 				// one and is clamped at zero, e.g. 0 becomes 0 and 3 becomes 2.
 				int? keyValueAsInt = NetworkInterface.GetKeyValueAsInt("UndefinedPortsCount");
 				keyValueAsInt = ((!keyValueAsInt.HasValue) ? null : new int?(keyValueAsInt.GetValueOrDefault() - 1));
-				int? num = keyValueAsInt;
-				int num2 = 0;
-				if (num.GetValueOrDefault() < num2 && num.HasValue)
+				if (keyValueAsInt.GetValueOrDefault() < 0 && keyValueAsInt.HasValue)
 				{
 					keyValueAsInt = 0;
 				}

@@ -122,9 +122,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Business
 				IExtensibleGroupPermission extensibleGroupPermission = GetExtensibleGroupPermission(extensibleGroup);
 				IProjectTreeExecuteHandler treeModifierForProject = GetTreeModifierForProject(extensibleGroup);
 				List<IProjectTreeItem> items = CommandHelper.ConvertProjectTreeItemsFromCommandParameter(rootNode, ProjectTreeItemConverter).ToList();
-				bool flag = treeModifierForProject.CanMoveInside(items) && treeModifierForProject.CanPaste(items);
-				bool flag2 = !(items.FirstOrDefault() is IProjectTreeGroup projectTreeGroup) || ((IIdentifiablePermission)extensibleGroupPermission).CanMoveInside(projectTreeGroup);
-				if (flag && flag2)
+				bool treeAllowsMove = treeModifierForProject.CanMoveInside(items) && treeModifierForProject.CanPaste(items);
+				bool groupAllowsMove = !(items.FirstOrDefault() is IProjectTreeGroup projectTreeGroup) || ((IIdentifiablePermission)extensibleGroupPermission).CanMoveInside(projectTreeGroup);
+				if (treeAllowsMove && groupAllowsMove)
 				{
 					return item;
 				}

@@ -158,12 +158,12 @@ public class ConfigurationWizardAssistantFilter : IConfigurationWizardAssistantF
         }
 
         // A value that does not parse as a number puts no limit on the group, so it passes.
-        if (!double.TryParse(filterItem.Value, out double result))
+        if (!double.TryParse(filterItem.Value, out double selectedValue))
         {
             return true;
         }
 
-        if (!double.TryParse(groupAssistantProperty, out double result2))
+        if (!double.TryParse(groupAssistantProperty, out double groupValue))
         {
             return true;
         }
@@ -174,15 +174,15 @@ public class ConfigurationWizardAssistantFilter : IConfigurationWizardAssistantF
             // LessThanOrEqual with 8 and group 16 passes.
             case CompareOperators.Equal:
                 // The tolerance absorbs floating-point noise from parsing.
-                return Math.Abs(result - result2) < 0.001;
+                return Math.Abs(selectedValue - groupValue) < 0.001;
             case CompareOperators.LessThanOrEqual:
-                return result <= result2;
+                return selectedValue <= groupValue;
             case CompareOperators.LessThan:
-                return result < result2;
+                return selectedValue < groupValue;
             case CompareOperators.GreaterThanOrEqual:
-                return result >= result2;
+                return selectedValue >= groupValue;
             case CompareOperators.GreaterThan:
-                return result > result2;
+                return selectedValue > groupValue;
             default:
                 throw new ArgumentException("Invalid comparison operator for assistant option");
         }

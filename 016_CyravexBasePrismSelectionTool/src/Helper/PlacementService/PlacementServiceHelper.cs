@@ -18,24 +18,24 @@ internal static class PlacementServiceHelper
     public static Point FindFreePositionForRect(IEnumerable<Rect> occupiedAreas, Size size, Point startLocation,
         ImageTypes imageType)
     {
-        IList<Rect> list = occupiedAreas as IList<Rect> ?? occupiedAreas.ToList();
+        IList<Rect> occupiedAreaList = occupiedAreas as IList<Rect> ?? occupiedAreas.ToList();
         Rect rect = new Rect(startLocation, size);
-        Rect intersection = new Rect(0.0, 0.0, 0.0, 0.0);
-        bool flag;
+        Rect noIntersection = new Rect(0.0, 0.0, 0.0, 0.0);
+        bool isFree;
         do
         {
             // Relies on an empty rect meaning "no overlap"; the loop ends only once no occupied
             // area touches the shrunken candidate.
-            Rect intersectedArea = list.IntersectsWith(rect);
-            flag = intersectedArea.Equals(intersection);
-            if (!flag)
+            Rect intersectedArea = occupiedAreaList.IntersectsWith(rect);
+            isFree = intersectedArea.Equals(noIntersection);
+            if (!isFree)
             {
                 // Each retry moves right past the blocking area, so the search advances and wraps
                 // to a new row instead of repeating the same spot.
                 rect.Location = GetNextDesiredLocationForRect(rect, intersectedArea, startLocation.X, imageType);
             }
         }
-        while (!flag);
+        while (!isFree);
 
         return rect.Location;
     }
@@ -80,9 +80,9 @@ internal static class PlacementServiceHelper
         var placementInfo = PlaceGroupOnBlankArea(objectInfo);
         // The block size is the far right and bottom edge of the local layout, so any empty margin
         // from the origin is counted too.
-        double num = (placementInfo.OccupiedAreas.Any() ? placementInfo.OccupiedAreas.Max((Rect rect) => rect.Right) : 0.0);
-        double num2 = (placementInfo.OccupiedAreas.Any() ? placementInfo.OccupiedAreas.Max((Rect rect) => rect.Bottom) : 0.0);
-        Size size = new Size(num, num2);
+        double blockWidth = (placementInfo.OccupiedAreas.Any() ? placementInfo.OccupiedAreas.Max((Rect rect) => rect.Right) : 0.0);
+        double blockHeight = (placementInfo.OccupiedAreas.Any() ? placementInfo.OccupiedAreas.Max((Rect rect) => rect.Bottom) : 0.0);
+        Size size = new Size(blockWidth, blockHeight);
         Point point = FindFreePositionForRect(objectInfo.OccupiedAreas, size,
             new Point(objectInfo.CurrentX, objectInfo.CurrentY), objectInfo.ImageType);
         foreach (var item in placementInfo.PlacementData)
@@ -95,8 +95,8 @@ internal static class PlacementServiceHelper
         }
 
         // Reserves an extra 60 units of width so the next group keeps a gap to this one.
-        Size size2 = new Size(size.Width + 60.0, size.Height);
-        objectInfo.OccupiedAreas.Add(new Rect(point, size2));
+        Size reservedSize = new Size(size.Width + 60.0, size.Height);
+        objectInfo.OccupiedAreas.Add(new Rect(point, reservedSize));
         return objectInfo;
     }
 

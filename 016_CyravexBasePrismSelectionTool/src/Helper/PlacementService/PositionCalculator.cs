@@ -57,10 +57,10 @@ internal class PositionCalculator
 
     private double GetRightPosition(Device d)
     {
-        double num = (d != null ? _placementSelector(d).X.GetValueOrDefault() : 0.0);
-        double num2 = (d != null ? _placementSelector(d).Width.GetValueOrDefault() : 0.0);
+        double x = (d != null ? _placementSelector(d).X.GetValueOrDefault() : 0.0);
+        double width = (d != null ? _placementSelector(d).Width.GetValueOrDefault() : 0.0);
         // Example: X 100 and width 200 give a right edge of 280.
-        return num + num2 - 20.0;
+        return x + width - 20.0;
     }
 
     /// <summary>

@@ -30,9 +30,9 @@ internal class TechnicalCompareCell
     {
         // The range form keeps both ends, e.g. "1 .. 10" and display "1 .. 10 mm" for unit mm.
         CellValue = $"{value1} .. {value2}";
-        string text1 = GetLanguageSpecificText(value1, technicalCompareType);
-        string text2 = GetLanguageSpecificText(value2, technicalCompareType);
-        CompareValue = $"{text1} .. {text2} {unit}";
+        string fromText = GetLanguageSpecificText(value1, technicalCompareType);
+        string toText = GetLanguageSpecificText(value2, technicalCompareType);
+        CompareValue = $"{fromText} .. {toText} {unit}";
     }
 
     public string CellValue { get; set; }

@@ -128,15 +128,15 @@ internal class LoginWebBrowser : WebBrowser
 
 	protected override void OnPost(string url, string postData)
 	{
-		Dictionary<string, string> dictionary = MakePostDataDictionary(postData);
+		Dictionary<string, string> postFields = MakePostDataDictionary(postData);
 		// The username field is read by its literal name; the constants above hold the same
 		// strings.
-		if (dictionary.TryGetValue("ctl00$ContentPlaceHolder1$TextSiemensLogin", out var value))
+		if (postFields.TryGetValue("ctl00$ContentPlaceHolder1$TextSiemensLogin", out var userName))
 		{
-			_userName = value;
+			_userName = userName;
 			// Fails early only when both fields are present and one of them is empty; the post is
 			// then not passed on.
-			if (dictionary.TryGetValue("ctl00$ContentPlaceHolder1$TextPassword", out var value2) && (string.IsNullOrEmpty(_userName) || string.IsNullOrEmpty(value2)))
+			if (postFields.TryGetValue("ctl00$ContentPlaceHolder1$TextPassword", out var password) && (string.IsNullOrEmpty(_userName) || string.IsNullOrEmpty(password)))
 			{
 				RaiseStatusChangedOnUiThread(LoginStatus.Failed, null, null);
 				return;

@@ -96,31 +96,31 @@ internal static class EnergyTransformerCalculator
     double userSecondaryCableDiameter, double userPrimaryCableDiameter)
   {
     var productService = ServiceLocator.Current.GetInstance<IProductService>();
-    var value = GetDoubleProperty(productService, mlfb, "EnergyTransformerPrimaryCurrent");
-    var value2 = GetDoubleProperty(productService, mlfb, "EnergyTransformerSecondaryCurrent");
-    var propertyValueById =
+    var primaryCurrent = GetDoubleProperty(productService, mlfb, "EnergyTransformerPrimaryCurrent");
+    var secondaryCurrent = GetDoubleProperty(productService, mlfb, "EnergyTransformerSecondaryCurrent");
+    var connectionType =
       productService.GetPropertyValueById(mlfb, "EnergyTransformerConnectionType");
-    var value3 = GetDoubleProperty(productService, mlfb, "EnergyTransformerMeasurementAccuracy");
-    var value4 = GetDoubleProperty(productService, mlfb, "EnergyTransformerPrimaryCableDiameter");
-    var value5 = GetDoubleProperty(productService, mlfb, "EnergyTransformerRatedLoad");
+    var measurementAccuracy = GetDoubleProperty(productService, mlfb, "EnergyTransformerMeasurementAccuracy");
+    var primaryCableDiameter = GetDoubleProperty(productService, mlfb, "EnergyTransformerPrimaryCableDiameter");
+    var ratedLoad = GetDoubleProperty(productService, mlfb, "EnergyTransformerRatedLoad");
 
     // A transformer missing any of these properties is never offered.
-    if (value == null || value2 == null || propertyValueById.IsNull
-        || value3 == null || value4 == null || value5 == null)
+    if (primaryCurrent == null || secondaryCurrent == null || connectionType.IsNull
+        || measurementAccuracy == null || primaryCableDiameter == null || ratedLoad == null)
       return false;
 
     // A null secondary current means any secondary current is accepted. The accuracy class must
     // not exceed the user's value, and the primary conductor must fit the device's opening.
-    if (userSecondaryCurrent != null && userSecondaryCurrent != value2
+    if (userSecondaryCurrent != null && userSecondaryCurrent != secondaryCurrent
                                      || !IsConnectionTypeCompatible(userConnectionType,
-                                       propertyValueById.AsString()) ||
-                                     userMeasurementAccuracy < value3 ||
-                                     userPrimaryCableDiameter > value4)
+                                       connectionType.AsString()) ||
+                                     userMeasurementAccuracy < measurementAccuracy ||
+                                     userPrimaryCableDiameter > primaryCableDiameter)
       return false;
 
-    var maxSecondaryCurrent = CalculateMaxSecondaryCurrent(userPrimaryCurrent, value.Value, value2.Value);
+    var maxSecondaryCurrent = CalculateMaxSecondaryCurrent(userPrimaryCurrent, primaryCurrent.Value, secondaryCurrent.Value);
     var energyMeterRatedLoad = GetEnergyMeterRatedLoad();
-    var resistance = CalculateResistance(value5.Value, maxSecondaryCurrent, energyMeterRatedLoad);
+    var resistance = CalculateResistance(ratedLoad.Value, maxSecondaryCurrent, energyMeterRatedLoad);
 
     var userTransformerMaxPermittedResistance = GetMaxPermittedResistance(userCableLength, userSecondaryCableDiameter);
 

@@ -52,14 +52,14 @@ internal class EnergyTransformerArticleAction : IArticleAction
     /// </summary>
     private static string MapConnectionType(IProductService productService, string mlfb)
     {
-        var value1 = productService.GetPropertyValueById(mlfb, "EnergyTransformerConnectionType");
+        var connectionTypeValue = productService.GetPropertyValueById(mlfb, "EnergyTransformerConnectionType");
 
-        if (value1.IsNull)
+        if (connectionTypeValue.IsNull)
         {
             return null;
         }
 
-        switch (value1.AsString())
+        switch (connectionTypeValue.AsString())
         {
             case "OnePhase":
                 return "EnergyTransformerSelector.ConnectionType.OnePhase";

@@ -42,7 +42,7 @@ internal class PluginFilterViewModel : FilterPresenterViewModel
 
     private IEnumerable<CatalogFilterItem> CalculateFilterItems()
     {
-        List<CatalogFilterItem> list = new List<CatalogFilterItem>();
+        List<CatalogFilterItem> matchingItems = new List<CatalogFilterItem>();
         foreach (CatalogFilterItem item in _allItems)
         {
             PluginCatalogArticle pluginItem = null;
@@ -62,7 +62,7 @@ internal class PluginFilterViewModel : FilterPresenterViewModel
                 continue;
             }
 
-            bool flag = true;
+            bool allOptionsMatch = true;
             // All active options must match, which ANDs them even inside one filter. An item
             // passes if either the article overload or the entry overload of IsMatch accepts it.
             foreach (FilterOptionViewModel filterOptionViewModel in FilterOptions.Where(o => o.Value != null))
@@ -74,35 +74,35 @@ internal class PluginFilterViewModel : FilterPresenterViewModel
                 IFilterValue filterValue = _optionIdToFilterValue[filter.Id + "|" + ((BooleanOption)filterOptionViewModel.Option).SelectionTypeId];
                 if (!filter.IsMatch(pluginItem, filterValue) && !filter.IsMatch((PluginCatalogEntry)pluginItem, filterValue))
                 {
-                    flag = false;
+                    allOptionsMatch = false;
                 }
             }
 
-            if (flag)
+            if (allOptionsMatch)
             {
-                list.Add(item);
+                matchingItems.Add(item);
             }
         }
 
-        return list;
+        return matchingItems;
     }
 
     private void AddFilterOptions(ISingleSelectionFilter single, ICultureProvider cultureProvider)
     {
-        int num = 0;
-        string text = single.GetText(cultureProvider.GetCurrentCulture());
+        int optionIndex = 0;
+        string categoryName = single.GetText(cultureProvider.GetCurrentCulture());
         SelectionCategory selectionCategory = new SelectionCategory(((ICatalogFilter)single).Id, "Single", null)
         {
-            Name = text
+            Name = categoryName
         };
         foreach (IFilterValue filterValue in single.Values)
         {
-            string str = num.ToString();
-            ++num;
-            _optionIdToFilterValue[((ICatalogFilter)single).Id + "|" + str] = filterValue;
+            string optionId = optionIndex.ToString();
+            ++optionIndex;
+            _optionIdToFilterValue[((ICatalogFilter)single).Id + "|" + optionId] = filterValue;
             // Every plugin value becomes a boolean option in its filter's category, and its text
             // is read again in the current culture on each access.
-            var viewModel = new PluginFilterOptionViewModel(new BooleanOption(str), selectionCategory, () => filterValue.GetText(cultureProvider.GetCurrentCulture()));
+            var viewModel = new PluginFilterOptionViewModel(new BooleanOption(optionId), selectionCategory, () => filterValue.GetText(cultureProvider.GetCurrentCulture()));
             viewModel.OptionChanged += OnOptionChanged;
             FilterOptions.Add(viewModel);
             _viewModelToFilter.Add(viewModel, single);
