@@ -83,16 +83,16 @@ namespace Cyravex.Base.Windows.SelectionTool.Controls.Rating
             // Example: Current 1, Maximum 2, RatingCount 5 gives 0.5 / 0.2 = 2.5, rounded up to 3
             // filled icons. Maximum must not be 0: the division yields infinity or NaN, which
             // Convert.ToInt32 rejects with an OverflowException.
-            double num1 = (double)rating.Current / (double)rating.Maximum;
-            double num2 = 1.0 / (double)rating.RatingCount;
+            double share = (double)rating.Current / rating.Maximum;
+            double sharePerIcon = 1.0 / rating.RatingCount;
             // A share below 5 percent fills no icon, and any larger share rounds up, so a small
             // positive share fills one. Current above Maximum fills every icon, and RatingCount 0
             // gives an empty list.
-            int num3 = num1 < 0.05 ? 0 : System.Convert.ToInt32(System.Math.Ceiling(num1 / num2));
+            int filledCount = share < 0.05 ? 0 : System.Convert.ToInt32(System.Math.Ceiling(share / sharePerIcon));
             List<RatingItem> ratingItemList = new List<RatingItem>();
             for (int index = 0; index < rating.RatingCount; ++index)
             {
-                ratingItemList.Add(index >= num3 ? new RatingItem() : new RatingItem()
+                ratingItemList.Add(index >= filledCount ? new RatingItem() : new RatingItem()
                 {
                     IsFilled = true
                 });
