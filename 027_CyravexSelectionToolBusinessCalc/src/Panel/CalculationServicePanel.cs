@@ -22,9 +22,7 @@ internal class CalculationServicePanel : CalculationServiceBase
 
 	public override CalculationResult CalculateAsResult(string valueName, Device device, ISolutionGraph solutionGraph)
 	{
-		string text = valueName;
-		string text2 = text;
-		switch (text2)
+		switch (valueName)
 		{
 		case "Limits.DeviceDimension.Width":
 		// The sketch names reuse the device dimension calculations, so both always give the same

@@ -21,27 +21,25 @@ internal class CalculationServiceSentron : CalculationServiceBase
 
 	public override CalculationResult CalculateAsResult(string valueName, Device device, ISolutionGraph solutionGraph)
 	{
-		string text = valueName;
-		string text2 = text;
 		// Value names must match exactly, since the comparison is ordinal and case-sensitive. A
 		// null name matches nothing and ends at the exception below.
-		if (!(text2 == "Limits.DeviceDimension.Width"))
+		if (!(valueName == "Limits.DeviceDimension.Width"))
 		{
 			// The module width is a separate calculation from the device width, not an alias of
 			// it.
-			if (text2 == "Limits.DeviceDimensionModules.Width")
+			if (valueName == "Limits.DeviceDimensionModules.Width")
 			{
 				return CalculateDeviceDimensionModuleWidth(device, solutionGraph);
 			}
-			if (text2 == "Limits.DeviceDimension.Height")
+			if (valueName == "Limits.DeviceDimension.Height")
 			{
 				return CalculateDeviceDimensionHeight(device, solutionGraph);
 			}
-			if (text2 == "Limits.DeviceDimension.Depth")
+			if (valueName == "Limits.DeviceDimension.Depth")
 			{
 				return CalculateDeviceDimensionDepth(device, solutionGraph);
 			}
-			if (text2 == "Limits.Weight.Current")
+			if (valueName == "Limits.Weight.Current")
 			{
 				return CalculateDeviceWeight(device, solutionGraph);
 			}
@@ -62,13 +60,11 @@ internal class CalculationServiceSentron : CalculationServiceBase
 
 	public override DataTable CalculateDetails(string valueName, Device device, ISolutionGraph solutionGraph)
 	{
-		string text = valueName;
-		string text2 = text;
 		// Detail tables use the group names without the ".Width" or ".Current" suffix. Any other
 		// name yields an empty table instead of an exception.
-		if (!(text2 == "Limits.DeviceDimension"))
+		if (!(valueName == "Limits.DeviceDimension"))
 		{
-			if (text2 == "Limits.Weight")
+			if (valueName == "Limits.Weight")
 			{
 				return DetailedCalculationHelper.CalculateDetailedModuleWeight(device, solutionGraph, ProductService);
 			}

@@ -22,11 +22,9 @@ internal class CalculationServiceSentronCircuitBreaker : CalculationServiceBase
 
 	public override CalculationResult CalculateAsResult(string valueName, Device device, ISolutionGraph solutionGraph)
 	{
-		string text = valueName;
-		string text2 = text;
-		if (!(text2 == "Limits.Sketch.Width"))
+		if (!(valueName == "Limits.Sketch.Width"))
 		{
-			if (text2 == "Limits.Sketch.Height")
+			if (valueName == "Limits.Sketch.Height")
 			{
 				return CalculateModuleHeight(device, solutionGraph, ProductService);
 			}

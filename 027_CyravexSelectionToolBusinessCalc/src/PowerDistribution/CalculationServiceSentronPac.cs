@@ -22,9 +22,7 @@ internal class CalculationServiceSentronPac : CalculationServiceBase
 
 	public override CalculationResult CalculateAsResult(string valueName, Device device, ISolutionGraph solutionGraph)
 	{
-		string text = valueName;
-		string text2 = text;
-		switch (text2)
+		switch (valueName)
 		{
 		case "Limits.DeviceDimension.Width":
 		// Both width names give the rack width. There is no separate per-module width here.
