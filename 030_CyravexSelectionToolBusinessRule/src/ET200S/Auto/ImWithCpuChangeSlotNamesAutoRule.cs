@@ -74,7 +74,7 @@ public class ImWithCpuChangeSlotNamesAutoRule : BaseDeviceAutoRule
     {
         // Named slots are numbered consecutively from 0; unnamed slots keep their empty name and
         // take no number.
-        var num = 0;
+        var slotNumber = 0;
         foreach (var slot in slots)
         {
             if (string.IsNullOrEmpty(slot.Name))
@@ -82,8 +82,8 @@ public class ImWithCpuChangeSlotNamesAutoRule : BaseDeviceAutoRule
                 continue;
             }
 
-            slot.Name = $"{Convert.ToInt32(num)}";
-            num++;
+            slot.Name = $"{Convert.ToInt32(slotNumber)}";
+            slotNumber++;
         }
     }
 
@@ -93,7 +93,7 @@ public class ImWithCpuChangeSlotNamesAutoRule : BaseDeviceAutoRule
         // named PN slots become 4 and 5.
         imSlots[0].Name = ImSlotNameCpu;
 
-        var num = 4; //e.g. 4 & 5 before
+        var slotNumber = 4; //e.g. 4 & 5 before
 
 
         //Get all PN-slots
@@ -105,8 +105,8 @@ public class ImWithCpuChangeSlotNamesAutoRule : BaseDeviceAutoRule
                 continue;
             }
 
-            pnSlot.Name = $"{Convert.ToInt32(num)}";
-            num++;
+            pnSlot.Name = $"{Convert.ToInt32(slotNumber)}";
+            slotNumber++;
         }
     }
 

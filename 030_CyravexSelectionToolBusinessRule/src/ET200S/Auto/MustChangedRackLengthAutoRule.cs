@@ -47,15 +47,15 @@ public class MustChangedRackLengthAutoRule : BaseDeviceAutoRule
             // A missing or unparsable flag counts as false, which leads to length-based rack
             // selection.
             var insertInto19InchCabinet = device["InsertInto19InchCabinet"] as string;
-            var flag = false;
+            var isIn19InchCabinet = false;
             if (!string.IsNullOrEmpty(insertInto19InchCabinet))
             {
-                bool.TryParse(insertInto19InchCabinet, out flag);
+                bool.TryParse(insertInto19InchCabinet, out isIn19InchCabinet);
             }
 
             // In a 19-inch cabinet every rack is forced to the single article used there, whatever
             // length is set.
-            if (flag)
+            if (isIn19InchCabinet)
             {
                 var racks = device.GetArticlesUnplugged<Rack>(solutionGraph);
                 foreach (var rack in racks)

@@ -21,11 +21,11 @@ internal sealed class LoadGroupRule : IRule<IEt200SpDevice>
         foreach (var pluggedModule in device.PluggedModules.OrderBy(m => m.SlotPositionInRack))
         {
             var baseUnit = GetBaseUnit(pluggedModule);
-            var flag = baseUnit != null && baseUnit.IsInfeed;
+            var isInfeed = baseUnit != null && baseUnit.IsInfeed;
 
             // A module without a base unit or an infeed base unit closes the open group; an infeed
             // one then starts the next group below.
-            if ((baseUnit == null || flag) && lastLoadGroup != null)
+            if ((baseUnit == null || isInfeed) && lastLoadGroup != null)
             {
                 yield return new LoadGroupResult(device, lastLoadGroup.Value, baseUnitsCurrentLoadGroup);
                 
