@@ -49,18 +49,18 @@ namespace Cyravex.Business.SelectionTool.Services
         /// </summary>
         private static double AdditionSelectionOption(IDecisionGraph decisionGraph, double value, string targetSelectionOptionId, SelectionOption selectionOption)
         {
-            var n2 = decisionGraph.GetSelectionCategory(selectionOption);
-            var n3 = decisionGraph.GetNodesFromOutgoingEdges(n2).FirstOrDefault(o =>
+            var selectionCategory = decisionGraph.GetSelectionCategory(selectionOption);
+            var siblingOption = decisionGraph.GetNodesFromOutgoingEdges(selectionCategory).FirstOrDefault(o =>
             {
-                var nso = (SelectionOption)o;
-                return nso.SelectionTypeId == targetSelectionOptionId;
+                var candidate = (SelectionOption)o;
+                return candidate.SelectionTypeId == targetSelectionOptionId;
             });
-            if (n3 == null)
+            if (siblingOption == null)
                 return value;
             // The sibling Value is parsed with the invariant culture, so "2.5" is read with a dot
             // no matter the user culture.
-            var result = Convert.ToDouble(n3[Value], CultureInfo.InvariantCulture);
-            value += result;
+            var siblingValue = Convert.ToDouble(siblingOption[Value], CultureInfo.InvariantCulture);
+            value += siblingValue;
             return value;
         }
 
@@ -68,35 +68,35 @@ namespace Cyravex.Business.SelectionTool.Services
         /// Two empty or null values count as equal; one empty value never matches. "Equal" compares
         /// ignoring case; other conditions need both values to parse as invariant-culture numbers.
         /// </summary>
-        private static bool AreValueEquals(string value1, string value2, string condition = "Equal")
+        private static bool AreValueEquals(string propertyValue, string optionValue, string condition = "Equal")
         {
-            if (string.IsNullOrEmpty(value1) && string.IsNullOrEmpty(value2))
+            if (string.IsNullOrEmpty(propertyValue) && string.IsNullOrEmpty(optionValue))
                 return true;
 
-            if (string.IsNullOrEmpty(value1) || string.IsNullOrEmpty(value2))
+            if (string.IsNullOrEmpty(propertyValue) || string.IsNullOrEmpty(optionValue))
                 return false;
 
             if (condition == "Equal")
-                return value1.ToUpper() == value2.ToUpper();
+                return propertyValue.ToUpper() == optionValue.ToUpper();
 
-            double val1;
-            double val2;
+            double propertyNumber;
+            double optionNumber;
 
             // Unparsable text fails every numeric condition, e.g. "abc" against "5" with "Bigger"
             // gives false.
-            if (!(double.TryParse(value1, NumberStyles.Any, CultureInfo.InvariantCulture, out val1) && double.TryParse(value2, NumberStyles.Any, CultureInfo.InvariantCulture, out val2)))
+            if (!(double.TryParse(propertyValue, NumberStyles.Any, CultureInfo.InvariantCulture, out propertyNumber) && double.TryParse(optionValue, NumberStyles.Any, CultureInfo.InvariantCulture, out optionNumber)))
                 return false;
 
             switch (condition)
             {
                 case "BiggerOrEqual":
-                    return val1 >= val2;
+                    return propertyNumber >= optionNumber;
                 case "Bigger":
-                    return val1 > val2;
+                    return propertyNumber > optionNumber;
                 case "Smaller":
-                    return val1 < val2;
+                    return propertyNumber < optionNumber;
                 case "SmallerOrEqual":
-                    return val1 <= val2;
+                    return propertyNumber <= optionNumber;
             }
 
             // An unknown condition name matches nothing.
