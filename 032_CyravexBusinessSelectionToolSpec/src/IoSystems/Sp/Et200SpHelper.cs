@@ -39,15 +39,15 @@ public static class Et200SpHelper
     ArgumentNullException.ThrowIfNull(device, nameof(device));
     ArgumentNullException.ThrowIfNull(mlfb, nameof(mlfb));
     ArgumentNullException.ThrowIfNull(productService, nameof(productService));
-    ValueWithUnit valueWithUnit1 = ( device.GetProperty("TemperatureMax") as string ).As(Unit.DegreeCentiGrade);
-    string str = device.GetProperty("InstallationPosition") as string;
-    bool flag = "vertical" == str;
+    ValueWithUnit maxTemperature = ( device.GetProperty("TemperatureMax") as string ).As(Unit.DegreeCentiGrade);
+    string installationPosition = device.GetProperty("InstallationPosition") as string;
+    bool isVertical = "vertical" == installationPosition;
     // The order of checks sets precedence: a valid sum current definition wins, then the 4 A
     // group, then the specific group, and only then the article's own MaxSumCurrent with
     // temperature derating.
     SumCurrentDefinition sumCurrentDefinition = SumCurrentDefinition.ForMlfb(productService, mlfb);
     if ( sumCurrentDefinition.IsValid )
-      return sumCurrentDefinition.GetMaxSumCurrent( str, valueWithUnit1 );
+      return sumCurrentDefinition.GetMaxSumCurrent( installationPosition, maxTemperature );
     if ( productService.IsMemberOfArticleGroup(mlfb, "SumCurrentSpecific4A") )
       return 4.As(Unit.Ampere);
     if ( productService.IsMemberOfArticleGroup(mlfb, "SumCurrentSpecific") )
@@ -61,26 +61,26 @@ public static class Et200SpHelper
       return articlePropertyValue;
     // Without a known maximum temperature no derating is applied and the rated value is returned
     // unchanged.
-    if ( valueWithUnit1.IsNull )
+    if ( maxTemperature.IsNull )
       return articlePropertyValue;
-    if ( flag )
+    if ( isVertical )
     {
-      ValueWithUnit valueWithUnit2 = 30.As(Unit.DegreeCentiGrade);
-      if ( valueWithUnit1 <= valueWithUnit2 )
+      ValueWithUnit verticalThreshold = 30.As(Unit.DegreeCentiGrade);
+      if ( maxTemperature <= verticalThreshold )
         return articlePropertyValue;
       // Linear derating above the threshold: the limit loses half its value for every 20 degrees
       // over it. Example, vertical with a 10 A rating at 40 °C: 10 / 2 * (10 / 20) = 2.5 A, so 7.5
       // A remain. At 50 °C the result is exactly half the rating.
-      ValueWithUnit valueWithUnit3 = articlePropertyValue / 2.0.As(Unit.Number) * ( ( valueWithUnit1 - valueWithUnit2 ) / 20.As(Unit.DegreeCentiGrade) );
-      return articlePropertyValue - valueWithUnit3;
+      ValueWithUnit verticalDerating = articlePropertyValue / 2.0.As(Unit.Number) * ( ( maxTemperature - verticalThreshold ) / 20.As(Unit.DegreeCentiGrade) );
+      return articlePropertyValue - verticalDerating;
     }
-    ValueWithUnit valueWithUnit4 = 40.As(Unit.DegreeCentiGrade);
-    if ( valueWithUnit1 <= valueWithUnit4 )
+    ValueWithUnit threshold = 40.As(Unit.DegreeCentiGrade);
+    if ( maxTemperature <= threshold )
       return articlePropertyValue;
     // Same derating with a 40 °C threshold for any position other than vertical. Example: 10 A at
     // 60 °C gives 10 / 2 * (20 / 20) = 5 A removed, so 5 A remain.
-    ValueWithUnit valueWithUnit5 = articlePropertyValue / 2.0.As(Unit.Number) * ( ( valueWithUnit1 - valueWithUnit4 ) / 20.As(Unit.DegreeCentiGrade) );
-    return articlePropertyValue - valueWithUnit5;
+    ValueWithUnit derating = articlePropertyValue / 2.0.As(Unit.Number) * ( ( maxTemperature - threshold ) / 20.As(Unit.DegreeCentiGrade) );
+    return articlePropertyValue - derating;
   }
 
   public static Rack CreateEt200AlRackAndSlots( ISolutionGraph solutionGraph, Device device )
@@ -231,11 +231,11 @@ public static class Et200SpHelper
 
   public static bool IsImplausibleAccessorySelection(IProductService productService, Slot slot, IEnumerable<string> accessoryMlfbs)
   {
-    bool flag1 = IsFirstSlotAfterIm(slot);
-    bool flag2 = accessoryMlfbs.Any<string>(( Func<string, bool> ) ( mlfb => productService.GetArticlePropertyValue(mlfb, "Einspeisung").AsString() == "Mit"));
+    bool isFirstSlotAfterIm = IsFirstSlotAfterIm(slot);
+    bool hasInfeedAccessory = accessoryMlfbs.Any<string>(mlfb => productService.GetArticlePropertyValue(mlfb, "Einspeisung").AsString() == "Mit");
     // Exclusive or: the selection is implausible when an infeed accessory sits anywhere except the
     // first slot after the interface module, or when that first slot has no infeed accessory.
-    return flag1 && !flag2 || !flag1 && flag2;
+    return isFirstSlotAfterIm && !hasInfeedAccessory || !isFirstSlotAfterIm && hasInfeedAccessory;
   }
 
   private static ValueWithUnit CalculateMaxSumCurrentWithSpecifications( Device fromDevice)
@@ -244,12 +244,12 @@ public static class Et200SpHelper
       return 4.As(Unit.Ampere);
     // Throws if TemperatureMax cannot be converted to an integer. The invariant culture keeps
     // decimal separators independent of the user's locale.
-    int int32 = Convert.ToInt32(fromDevice.GetProperty("TemperatureMax"), (IFormatProvider) CultureInfo.InvariantCulture);
+    int maxTemperature = Convert.ToInt32(fromDevice.GetProperty("TemperatureMax"), CultureInfo.InvariantCulture);
     // Step table for horizontal mounting: up to 40 gives 6 A, up to 50 gives 5 A, above that 4 A.
     // Vertical mounting is always 4 A.
-    if ( int32 <= 40 )
+    if ( maxTemperature <= 40 )
       return 6.As(Unit.Ampere);
-    return int32 <= 50 ? 5.As(Unit.Ampere) : 4.As(Unit.Ampere);
+    return maxTemperature <= 50 ? 5.As(Unit.Ampere) : 4.As(Unit.Ampere);
   }
 
   private static Rack CreateEt200AlRack( ISolutionGraph solutionGraph, Device device )
