@@ -55,12 +55,12 @@ internal class LegendItemTemplateSelector: DataTemplateSelector
 
         // Wraps the series' own template in a ContentControl whose content is a new LegendItem
         // carrying the label as SeriesId, so that template binds to the label.
-        var dateTemplate =  new DataTemplate(typeof(C1.WPF.C1Chart.LegendItem));
+        var legendTemplate =  new DataTemplate(typeof(C1.WPF.C1Chart.LegendItem));
         var textFactory = new FrameworkElementFactory(typeof(ContentControl));
-        var item2 = new LegendItem() { SeriesId = legendItem.Label };
-        textFactory.SetValue(ContentControl.ContentProperty, item2);
+        var labelItem = new LegendItem() { SeriesId = legendItem.Label };
+        textFactory.SetValue(ContentControl.ContentProperty, labelItem);
         textFactory.SetValue(ContentControl.ContentTemplateProperty, displayDefinition.LegendItemTemplate);
-        dateTemplate.VisualTree = textFactory;
-        return dateTemplate;
+        legendTemplate.VisualTree = textFactory;
+        return legendTemplate;
     }
 }
