@@ -178,7 +178,7 @@ public partial class CustomSplashScreen : Window
     /// </summary>
     private string GetResourceIdFromUri(Uri baseUri, Uri sourceUri)
     {
-        string empty = string.Empty;
+        string resourceId = string.Empty;
 
         if (!baseUri.IsAbsoluteUri
            || !sourceUri.IsAbsoluteUri
@@ -186,24 +186,24 @@ public partial class CustomSplashScreen : Window
            || baseUri.Host != sourceUri.Host
            )
         {
-            return empty;
+            return resourceId;
         }
 
-        string text = baseUri.GetComponents(UriComponents.Path, UriFormat.UriEscaped);
+        string basePath = baseUri.GetComponents(UriComponents.Path, UriFormat.UriEscaped);
 
-        string text2 = sourceUri.GetComponents(UriComponents.Path, UriFormat.UriEscaped);
+        string sourcePath = sourceUri.GetComponents(UriComponents.Path, UriFormat.UriEscaped);
 
-        string text3 = text.ToLower(CultureInfo.InvariantCulture);
+        string lowerBasePath = basePath.ToLower(CultureInfo.InvariantCulture);
 
-        string text4 = text2.ToLower(CultureInfo.InvariantCulture);
+        string lowerSourcePath = sourcePath.ToLower(CultureInfo.InvariantCulture);
 
 
-        if (text4.StartsWith(text3, StringComparison.OrdinalIgnoreCase))
+        if (lowerSourcePath.StartsWith(lowerBasePath, StringComparison.OrdinalIgnoreCase))
         {
-            empty = text4[text3.Length..];
+            resourceId = lowerSourcePath[lowerBasePath.Length..];
         }
 
-        return empty;
+        return resourceId;
     }
 
     private UnmanagedMemoryStream GetResourceStream(ResourceManager resourceManager, string resourceName)
