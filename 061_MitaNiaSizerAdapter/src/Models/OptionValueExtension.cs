@@ -42,30 +42,30 @@ namespace MitaNia.SizerAdapter.Models
                 {
                     switch (contextDependency.Value)
                     {
-                        case int value2:
+                        case int intValue:
                             // Equals on the boxed context value is type-sensitive: an int
                             // dependency does not match a long 5 in the context.
-                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(value2))
+                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(intValue))
                                 return false;
                             break;
-                        case long value3:
+                        case long longValue:
                             // Long dependencies are compared after converting the context value,
                             // so an int 5 in the context matches a long 5.
-                            if (Convert.ToInt64(((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key]) != value3)
+                            if (Convert.ToInt64(((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key]) != longValue)
                                 return false;
                             break;
-                        case string value4:
-                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(value4))
+                        case string stringValue:
+                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(stringValue))
                                 return false;
                             break;
-                        case Newtonsoft.Json.Linq.JArray value5:
+                        case Newtonsoft.Json.Linq.JArray jsonArray:
                             // A JSON array matches when any of its elements equals the context
                             // value.
-                            if (!value5.Any(x => AreEqual(x, ((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key])))
+                            if (!jsonArray.Any(x => AreEqual(x, ((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key])))
                                 return false;
                             break;
-                        case bool value6:
-                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(value6))
+                        case bool boolValue:
+                            if (!((Dictionary<string, object>)context.ContextDictionary)[contextDependency.Key].Equals(boolValue))
                                 return false;
                             break;
                         default:
