@@ -41,8 +41,8 @@ class ConfigurationStatusBuilder
             case "ECSI_STATUS_MESSAGE":
                 // Only the first selected value becomes the message; no selection gives an empty
                 // message.
-                var item1 = attribute.Values.FirstOrDefault(x => x.IsSelected);
-                message = Convert.ToString(item1?.Value, CultureInfo.InvariantCulture) ?? "";
+                var selectedValue = attribute.Values.FirstOrDefault(x => x.IsSelected);
+                message = Convert.ToString(selectedValue?.Value, CultureInfo.InvariantCulture) ?? "";
                 break;
         }
 
