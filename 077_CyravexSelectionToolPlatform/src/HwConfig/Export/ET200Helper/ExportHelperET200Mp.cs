@@ -31,36 +31,36 @@ public static class ExportHelperET200Mp
             return;
         // Only the first interface of each network type counts; further ones on the same device
         // are ignored.
-        NetworkInterface networkInterface1 = device.GetNetworkInterfaces(solutionGraph, "Profinet").FirstOrDefault();
-        NetworkInterface networkInterface2 = device.GetNetworkInterfaces(solutionGraph, "Profibus").FirstOrDefault();
+        NetworkInterface profinetInterface = device.GetNetworkInterfaces(solutionGraph, "Profinet").FirstOrDefault();
+        NetworkInterface profibusInterface = device.GetNetworkInterfaces(solutionGraph, "Profibus").FirstOrDefault();
         // A device without a bus interface gets "0" here, which Convert.ToInt32 then reads as bus
         // address 0.
-        string str1 = null == networkInterface2 ? "0" : networkInterface2.Address;
+        string dpAddress = null == profibusInterface ? "0" : profibusInterface.Address;
         string subSlot = "1";
-        string str2 = "0.0.0.0";
-        if (null != networkInterface1)
+        string ipAddress = "0.0.0.0";
+        if (null != profinetInterface)
         {
-            str2 = networkInterface1.Address;
+            ipAddress = profinetInterface.Address;
             // Subslot defaults to 1 and is replaced by the interface's own HwConfig subslot when
             // one exists.
-            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface1).Mlfb, networkInterface1, device.DeviceTypeId).HwConfigSubSlot.ToString();
+            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, profinetInterface).Mlfb, profinetInterface, device.DeviceTypeId).HwConfigSubSlot.ToString();
         }
-        System.Net.IPAddress address = System.Net.IPAddress.Parse(str2);
-        if (null != networkInterface1)
+        System.Net.IPAddress address = System.Net.IPAddress.Parse(ipAddress);
+        if (null != profinetInterface)
         {
-            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface1).Mlfb, networkInterface1, device.DeviceTypeId).HwConfigSubSlot.ToString();
+            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, profinetInterface).Mlfb, profinetInterface, device.DeviceTypeId).HwConfigSubSlot.ToString();
         }
         // Checked after the IO interface, so on a device with both interfaces the bus interface's
         // subslot is kept.
-        if (null != networkInterface2)
+        if (null != profibusInterface)
         {
-            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, networkInterface2).Mlfb, networkInterface2, device.DeviceTypeId).HwConfigSubSlot.ToString();
+            subSlot = productService.GetNetworkInterfaceProperties(NetworkHelper.GetArticleForNetworkInterface(solutionGraph, profibusInterface).Mlfb, profibusInterface, device.DeviceTypeId).HwConfigSubSlot.ToString();
         }
         // The bus interface wins: a device with both interfaces is written as a bus slave only,
         // with master system 1.
-        if (null != networkInterface2)
-            ExportHelperET200Mp.WriteSlaveProfibus(stringBuilder, device, pluggedModuleInRack, 1, Convert.ToInt32(str1), productService);
-        else if (null != networkInterface1)
+        if (null != profibusInterface)
+            ExportHelperET200Mp.WriteSlaveProfibus(stringBuilder, device, pluggedModuleInRack, 1, Convert.ToInt32(dpAddress), productService);
+        else if (null != profinetInterface)
             ExportHelperET200Mp.WriteSlaveProfinet(stringBuilder, device, pluggedModuleInRack, 100, ioAddress, address.ToString("{0:x2}", null).ToUpper(), subSlot);
         // Interface and power modules are left out of this loop, since the station header already
         // covers the interface module.
@@ -68,15 +68,15 @@ public static class ExportHelperET200Mp
         {
             if (!(null == module) && !productService.IsMemberOfArticleGroup(module.Mlfb, "Interfacemodule") && !productService.IsMemberOfArticleGroup(module.Mlfb, "Powermodule"))
             {
-                string str3 = module.GetSlotIncoming(solutionGraph).Name;
-                if (null != networkInterface1)
+                string slotName = module.GetSlotIncoming(solutionGraph).Name;
+                if (null != profinetInterface)
                 {
                     // Modules are written once per interface present, so a device with both gets a
                     // bus entry and an IO entry per slot.
-                    HwConfigWriter.WriteEt200ArticleInRackProfinet(stringBuilder, module, ioAddress, str3, device, (string) null, false);
+                    HwConfigWriter.WriteEt200ArticleInRackProfinet(stringBuilder, module, ioAddress, slotName, device, (string) null, false);
                 }
-                if (null != networkInterface2)
-                    ExportHelperET200Mp.WriteEt200MpArticleInRackProfibus(stringBuilder, module.Mlfb, Convert.ToInt32(str1), str3, device, productService);
+                if (null != profibusInterface)
+                    ExportHelperET200Mp.WriteEt200MpArticleInRackProfibus(stringBuilder, module.Mlfb, Convert.ToInt32(dpAddress), slotName, device, productService);
             }
         }
     }
@@ -136,15 +136,15 @@ public static class ExportHelperET200Mp
         HwConfigWriter.WriteLineBreak(stringBuilder);
         stringBuilder.Append(Environment.NewLine + "DPSUBSYSTEM " + subSystemCount.ToString() + ", ");
         stringBuilder.Append("DPADDRESS " + dpAddress.ToString() + ", ");
-        string str1 = productService.GetGsdFile(device.DeviceTypeId, true).Trim();
-        HwConfigWriter.WriteInQuoteSign(stringBuilder, str1);
+        string gsdFile = productService.GetGsdFile(device.DeviceTypeId, true).Trim();
+        HwConfigWriter.WriteInQuoteSign(stringBuilder, gsdFile);
         stringBuilder.Append(", ");
         bool isSafety;
         // Only the safety flag is used from this call; safety modules keep their raw article
         // number.
         HwConfigExportHelper.GetHwConfigMlfb(interfaceModule.Mlfb, productService, out isSafety);
-        string str2 = isSafety ? interfaceModule.Mlfb : HwConfigWriter.GetMlfbToWrite(interfaceModule.Mlfb, device.DeviceTypeId, true, false, false);
-        HwConfigWriter.WriteInQuoteSign(stringBuilder, str2);
+        string interfaceModuleMlfb = isSafety ? interfaceModule.Mlfb : HwConfigWriter.GetMlfbToWrite(interfaceModule.Mlfb, device.DeviceTypeId, true, false, false);
+        HwConfigWriter.WriteInQuoteSign(stringBuilder, interfaceModuleMlfb);
         HwConfigWriter.WriteBegin(stringBuilder);
         HwConfigWriter.WriteEnd(stringBuilder);
         HwConfigWriter.WriteLineBreak(stringBuilder);

@@ -26,28 +26,28 @@ public static class ExportHelperET200S
       ISolutionGraph solutionGraph,
       IProductService productService)
     {
-        string str1 = IPAddress.Parse(device.GetNetworkInterfaces(solutionGraph).ToList().Where<NetworkInterface>(p => p.NetworkType == "Profinet").Select<NetworkInterface, string>((Func<NetworkInterface, string>) (i => i.Address)).FirstOrDefault<string>() ?? "0.0.0.0").ToString("{0:x2}", null).ToUpper();
-        bool flag1 = device.GetNetworkInterfaces(solutionGraph).ToList().Any<NetworkInterface>((Func<NetworkInterface, bool>) (p => p.NetworkType == "Profinet"));
-        bool flag2 = device.GetNetworkInterfaces(solutionGraph).ToList().Any<NetworkInterface>((Func<NetworkInterface, bool>) (p => p.NetworkType == "Profibus"));
-        IEnumerable<Module> source1 = device.GetArticlesPluggedInRacks<Module>(solutionGraph);
+        string hexIp = IPAddress.Parse(device.GetNetworkInterfaces(solutionGraph).ToList().Where<NetworkInterface>(p => p.NetworkType == "Profinet").Select<NetworkInterface, string>(i => i.Address).FirstOrDefault<string>() ?? "0.0.0.0").ToString("{0:x2}", null).ToUpper();
+        bool hasProfinet = device.GetNetworkInterfaces(solutionGraph).ToList().Any<NetworkInterface>(p => p.NetworkType == "Profinet");
+        bool hasProfibus = device.GetNetworkInterfaces(solutionGraph).ToList().Any<NetworkInterface>(p => p.NetworkType == "Profibus");
+        IEnumerable<Module> rackModules = device.GetArticlesPluggedInRacks<Module>(solutionGraph);
         if (solutionGraph == null)
             return;
         // Works on a clone so removing spacer modules does not change the caller's graph.
-        SolutionGraph solutionGraph1 = (SolutionGraph) solutionGraph.Clone();
+        SolutionGraph clonedGraph = (SolutionGraph) solutionGraph.Clone();
         // Spacer modules are taken out of the cloned graph only, so no later write from this
         // device sees them.
-        if (source1 != null)
-            solutionGraph1.Remove((IEnumerable<Identifiable>) source1.Where<Module>((Func<Module, bool>) (module => productService.GetArticleGroupNames(module.Mlfb).Contains<string>("DistanceModule"))));
+        if (rackModules != null)
+            clonedGraph.Remove((IEnumerable<Identifiable>) rackModules.Where<Module>(module => productService.GetArticleGroupNames(module.Mlfb).Contains<string>("DistanceModule")));
         if (null == hwConfigNetwork || hwConfigNetwork.Masters.Contains<Device>(device))
         {
             // The interface module is looked up in the cloned graph; without one, a master device
             // writes nothing.
-            Module pluggedModuleInRack = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, "Interfacemodule", (ISolutionGraph) solutionGraph1, productService).FirstOrDefault<Module>();
+            Module pluggedModuleInRack = SolutionProductHelper.GetPluggedModulesInRacksByArticleGroup(device, "Interfacemodule", clonedGraph, productService).FirstOrDefault<Module>();
             if (null == pluggedModuleInRack)
                 return;
-            HwConfigExportHelper.WriteDeviceAsS7Master(stringBuilder, device, 0, flag1, flag2, (ISolutionGraph) solutionGraph1, productService, str1, pluggedModuleInRack.Mlfb);
+            HwConfigExportHelper.WriteDeviceAsS7Master(stringBuilder, device, 0, hasProfinet, hasProfibus, clonedGraph, productService, hexIp, pluggedModuleInRack.Mlfb);
         }
         else
-            HwConfigExportHelper.WriteDevice(stringBuilder, device, ioAdress, (ISolutionGraph) solutionGraph1, productService);
+            HwConfigExportHelper.WriteDevice(stringBuilder, device, ioAdress, clonedGraph, productService);
     }
 }
