@@ -264,9 +264,9 @@ public class ContentViewModel : ViewModelBase
 			// CheckInternetConnection may raise MallConnectionChanged; detaching around the call
 			// keeps a plain property read from clearing and reloading the cloud list.
 			_commercialService.MallConnectionChanged -= DetermineCloudProjectsAsync;
-			bool flag = !_commercialService.CheckInternetConnection();
+			bool noInternet = !_commercialService.CheckInternetConnection();
 			_commercialService.MallConnectionChanged += DetermineCloudProjectsAsync;
-			return flag;
+			return noInternet;
 		}
 	}
 
@@ -384,8 +384,7 @@ public class ContentViewModel : ViewModelBase
 				SelectedFileItem = null;
 				return;
 			}
-			int num = source.IndexOf(SelectedFileItem);
-			if (-1 == num)
+			if (-1 == source.IndexOf(SelectedFileItem))
 			{
 				SelectedFileItem = source.FirstOrDefault();
 			}
@@ -1101,10 +1100,10 @@ public class ContentViewModel : ViewModelBase
 			return;
 		}
 		List<ItemViewModel> list = SearchItems(SearchText).ToList();
-		int num = list.IndexOf(SelectedFileItem);
+		int selectedIndex = list.IndexOf(SelectedFileItem);
 		// Steps back through the matches with wrap-around: from the first match it goes to the
 		// last one, and an unmatched selection (index -1) also goes to the last one.
-		SelectedFileItem = ((num - 1 < 0) ? list.LastOrDefault() : list[num - 1]);
+		SelectedFileItem = ((selectedIndex - 1 < 0) ? list.LastOrDefault() : list[selectedIndex - 1]);
 	}
 
 	private bool OnSearchNextCommandCanExecute()
@@ -1123,10 +1122,10 @@ public class ContentViewModel : ViewModelBase
 			return;
 		}
 		List<ItemViewModel> list = SearchItems(SearchText).ToList();
-		int num = list.IndexOf(SelectedFileItem);
+		int selectedIndex = list.IndexOf(SelectedFileItem);
 		// Steps forward with wrap-around: from the last match it goes to the first one; an
 		// unmatched selection (index -1) goes to the first match.
-		SelectedFileItem = ((num + 1 >= list.Count) ? list.FirstOrDefault() : list[num + 1]);
+		SelectedFileItem = ((selectedIndex + 1 >= list.Count) ? list.FirstOrDefault() : list[selectedIndex + 1]);
 	}
 
 	private void OnShareLinkApplied()
