@@ -140,7 +140,7 @@ internal class ProjectViewModel : ItemViewModel
 		// One-based position among siblings, taken from the parent's child count at construction
 		// time. If the parent already holds two children, this node gets "<parentId>.3"; a parent
 		// at the root gives "Group_0.3".
-		int num = parent.Children.Count + 1;
-		_groupAutomationId = $"{parent.AutomationId}.{num}";
+		int position = parent.Children.Count + 1;
+		_groupAutomationId = $"{parent.AutomationId}.{position}";
 	}
 }
