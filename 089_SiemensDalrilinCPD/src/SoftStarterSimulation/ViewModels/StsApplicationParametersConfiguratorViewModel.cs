@@ -180,9 +180,9 @@ namespace Siemens.Dalrilin.CPD.SoftStarterSimulation.ViewModels
                 {
                     // The input is normalised before storing. The configurator and the simulation
                     // state receive the normalised value, never the raw input.
-                    var value2 = StsConfigHelper.GetAbsoluteStartingCurrentLimit(value, ElectricalLoadModel);
-                    ApplicationParametersConfigurator.AbsoluteStartingCurrentLimit.Value = value2;
-                    StsSimulationState.ApplicationParameters.CurrentLimiting.AbsoluteStartingCurrentLimit = value2;
+                    var normalisedLimit = StsConfigHelper.GetAbsoluteStartingCurrentLimit(value, ElectricalLoadModel);
+                    ApplicationParametersConfigurator.AbsoluteStartingCurrentLimit.Value = normalisedLimit;
+                    StsSimulationState.ApplicationParameters.CurrentLimiting.AbsoluteStartingCurrentLimit = normalisedLimit;
                     OnPropertyChanged();
                     // The relative limit is re-raised because it is derived from the same
                     // configurator state as the absolute one.

@@ -469,7 +469,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
 
     private void AddLinkModule()
     {
-        bool flag2 = true;
+        bool createLinkModule = true;
         // A wiring kit that is already placed and cannot coexist with a link module needs the
         // user's consent before it is deleted. If the user answers No, nothing is created, but the
         // link module view is still rebuilt.
@@ -488,10 +488,10 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
             }
             else
             {
-                flag2 = false;
+                createLinkModule = false;
             }
         }
-        if (flag2)
+        if (createLinkModule)
         {
             // Standalone support is added in the same command as the link module when it is only
             // offered, not placed, and the feeder allows it.
@@ -509,7 +509,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
 
     private void AddWiringKit()
     {
-        bool flag = true;
+        bool createWiringKit = true;
         // If the user declines, the existing link module stays and no wiring kit is added.
         if (LinkModule is AccessoryViewModel && !m_WiringKitCreator.AreAccessoriesCompatibleWith(m_Feeder, AccessoryType.LinkModule))
         {
@@ -526,10 +526,10 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
             }
             else
             {
-                flag = false;
+                createWiringKit = false;
             }
         }
-        if (flag)
+        if (createWiringKit)
         {
             CreateAccessories(m_WiringKitCreator);
         }
@@ -663,8 +663,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
     {
         m_PluginCommandFactory.CreateDelegateCommand(delegate (IGraph graph, object? _)
         {
-            IAccessoryCreator[] array = accessoryCreators;
-            foreach (IAccessoryCreator accessoryCreator in array)
+            foreach (IAccessoryCreator accessoryCreator in accessoryCreators)
             {
                 // Only the articles this call actually created are recorded, keyed by their Mlfb.
                 AccessoryCreationResult accessoryCreationResult = accessoryCreator.CreateAccessories(m_Feeder, graph);
@@ -682,8 +681,7 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
     {
         m_PluginCommandFactory.CreateDelegateCommand(delegate (IGraph graph, object? _)
         {
-            IAccessoryCreator[] array = accessoryCreators;
-            foreach (IAccessoryCreator accessoryCreator in array)
+            foreach (IAccessoryCreator accessoryCreator in accessoryCreators)
             {
                 accessoryCreator.DeleteAccessories(m_Feeder, graph);
                 m_Statistics?.RecordUserRemovedAccessories(accessoryCreator.AccessoryType);
@@ -808,38 +806,38 @@ public class AccessoriesConfigureViewModel : ConfigPageViewModel, IChangeTrackin
 
     private void CreateContactorsViews()
     {
-        List<ICpdFeederDeviceProperties> list = m_Feeder.SwitchingDevices.ToList();
-        List<ArticleBaseViewModel> list2 = new List<ArticleBaseViewModel>();
+        List<ICpdFeederDeviceProperties> switchingDevices = m_Feeder.SwitchingDevices.ToList();
+        List<ArticleBaseViewModel> contactorViews = new List<ArticleBaseViewModel>();
         // Only 1 to 3 switching devices produce views. Any other count leaves the list empty, and
         // all three flags below end up false.
-        switch (list.Count)
+        switch (switchingDevices.Count)
         {
             case 1:
             {
-                ICpdFeederDeviceProperties contactor = list[0];
-                list2.Add(CreateContactorView(contactor, 0));
+                ICpdFeederDeviceProperties contactor = switchingDevices[0];
+                contactorViews.Add(CreateContactorView(contactor, 0));
                 break;
             }
             case 2:
             {
-                ICpdFeederDeviceProperties contactor3 = list[0];
-                list2.Add(CreateContactorView(contactor3, 0));
-                ICpdFeederDeviceProperties contactor4 = list[1];
-                list2.Add(CreateContactorView(contactor4, 1));
+                ICpdFeederDeviceProperties firstContactor = switchingDevices[0];
+                contactorViews.Add(CreateContactorView(firstContactor, 0));
+                ICpdFeederDeviceProperties secondContactor = switchingDevices[1];
+                contactorViews.Add(CreateContactorView(secondContactor, 1));
                 break;
             }
             case 3:
             {
-                ICpdFeederDeviceProperties contactor5 = list[0];
-                list2.Add(CreateContactorView(contactor5, 0));
-                ICpdFeederDeviceProperties contactor6 = list[1];
-                list2.Add(CreateContactorView(contactor6, 1));
-                ICpdFeederDeviceProperties contactor7 = list[2];
-                list2.Add(CreateContactorView(contactor7, 2));
+                ICpdFeederDeviceProperties firstContactor = switchingDevices[0];
+                contactorViews.Add(CreateContactorView(firstContactor, 0));
+                ICpdFeederDeviceProperties secondContactor = switchingDevices[1];
+                contactorViews.Add(CreateContactorView(secondContactor, 1));
+                ICpdFeederDeviceProperties thirdContactor = switchingDevices[2];
+                contactorViews.Add(CreateContactorView(thirdContactor, 2));
                 break;
             }
         }
-        Contactors = list2;
+        Contactors = contactorViews;
         HasMultipleContactors = Contactors.Count > 1;
         // Two contactors mark a reversing starter. For example, 2 devices give
         // HasMultipleContactors true, IsReversingStarter true and HasThreeContactors false.
