@@ -53,8 +53,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             // Both the plain value and the value with the special character prefixed go into one
             // criteria, so a device matches with or without the sign. Example: "5" with "<" yields
             // the values "5" and "<5".
-            var value2 = new PmdValue(specialCharacter + compareValue);
-            this.AddFilter(pmdName, compareCondition, new List<PmdValue> { value, value2 });
+            var prefixedValue = new PmdValue(specialCharacter + compareValue);
+            this.AddFilter(pmdName, compareCondition, new List<PmdValue> { value, prefixedValue });
         }
 
         /// <summary>

@@ -89,49 +89,49 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
 
             // The base check runs first and supplies all three flags, using the shared map.
-            // Everything after this call can only lower flag and flag2, never raise them, and
-            // flag3 reaches the result unchanged.
+            // Everything after this call can only lower deviceExpected and hasExpectedProperties, never raise them, and
+            // hasResults reaches the result unchanged.
             HasExpectedDeviceProperties(sinamicsProtectionFilterInputArgs, m_IecVfdTo3RVs, result, failureReasons,
-                expectedResults, out var flag, out var flag2, out var flag3);
+                expectedResults, out var deviceExpected, out var hasExpectedProperties, out var hasResults);
             if (failureReasons != null && failureReasons.HasFailureReason)
             {
                 // Only the first failure reason is examined. If it is ConnectionTypeNotSupported,
-                // flag becomes false whatever the base call set. Any other first reason leaves
-                // flag as it was, and later reasons in the list are ignored. A null
+                // deviceExpected becomes false whatever the base call set. Any other first reason leaves
+                // deviceExpected as it was, and later reasons in the list are ignored. A null
                 // failureReasons, or one without a failure reason, skips this step.
-                flag = (failureReasons.Reasons[0].ReasonNoResult != ReasonNoResult.ConnectionTypeNotSupported) && flag;
+                deviceExpected = (failureReasons.Reasons[0].ReasonNoResult != ReasonNoResult.ConnectionTypeNotSupported) && deviceExpected;
             }
 
             // A result that is not a Base3RVFilterResult, including null, skips every property
-            // check below. In that case flag2 keeps the value the base call gave it.
+            // check below. In that case hasExpectedProperties keeps the value the base call gave it.
             Base3RVFilterResult base3RVFilterResult = result as Base3RVFilterResult;
             if (base3RVFilterResult != null)
             {
                 // A new catalogue lookup object is created on each call. Each expected property
                 // below is read from it by the result's Mlfb, not taken from the result itself.
                 DeviceData3RV deviceData3RV = new DeviceData3RV();
-                // Either of two conditions clears flag2: the catalogue voltage for the Mlfb
+                // Either of two conditions clears hasExpectedProperties: the catalogue voltage for the Mlfb
                 // differs from the voltage the result reports, or the reported voltage is below
                 // the int conversion of the input voltage. Equal values pass, so a breaker whose
                 // voltage exactly matches the input is accepted.
                 if (deviceData3RV.GetVoltage(base3RVFilterResult.Mlfb) != base3RVFilterResult.Voltage ||
                     base3RVFilterResult.Voltage < (int)sinamicsProtectionFilterInputArgs.Voltage)
                 {
-                    // Once cleared, flag2 stays false. The later checks still run but cannot
+                    // Once cleared, hasExpectedProperties stays false. The later checks still run but cannot
                     // restore it, so one mismatch is enough to fail the property part of the
                     // result.
-                    flag2 = false;
+                    hasExpectedProperties = false;
                 }
 
                 // The catalogue rated current and the reported one must match through Equals, with
                 // no tolerance applied here. The reported current must also be at least the input
                 // RatedCurrent. For an input of 6.76, a reported 6.76 passes and any lower value
-                // clears flag2.
+                // clears hasExpectedProperties.
                 if (!deviceData3RV.GetRatedCurrent(base3RVFilterResult.Mlfb)
                         .Equals(base3RVFilterResult.RatedCurrent) ||
                     base3RVFilterResult.RatedCurrent < sinamicsProtectionFilterInputArgs.RatedCurrent)
                 {
-                    flag2 = false;
+                    hasExpectedProperties = false;
                 }
 
                 // Breaking capacity is looked up at the input voltage and the input poles, not at
@@ -147,7 +147,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     base3RVFilterResult.BreakingCapacityIcu ||
                     base3RVFilterResult.BreakingCapacityIcu < sinamicsProtectionFilterInputArgs.Ikmax3Pole)
                 {
-                    flag2 = false;
+                    hasExpectedProperties = false;
                 }
 
                 // The expected terminal type comes from the input alone. Only PRO_VFD_THW_ID_5000
@@ -167,13 +167,13 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     base3RVFilterResult.ConnectionTypeMainCircuit ||
                     base3RVFilterResult.ConnectionTypeMainCircuit != connectionTypeMainCircuit3Va)
                 {
-                    flag2 = false;
+                    hasExpectedProperties = false;
                 }
             }
 
-            // Flags are passed in the order flag, flag2, flag3, the same order the base call
+            // Flags are passed in the order deviceExpected, hasExpectedProperties, hasResults, the same order the base call
             // filled them.
-            return MapToFilterTestResult(flag, flag2, flag3);
+            return MapToFilterTestResult(deviceExpected, hasExpectedProperties, hasResults);
         }
 
         /// <summary>

@@ -52,17 +52,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             boundaryFail = 0;
             if (failTestData != null)
             {
-                testDataList.AddRange((IEnumerable<TestData>)failTestData);
+                testDataList.AddRange(failTestData);
                 boundaryFail = failTestData.Count;
             }
             boundaryOk = 0;
             if (okTestData != null)
             {
-                testDataList.AddRange((IEnumerable<TestData>)okTestData);
+                testDataList.AddRange(okTestData);
                 boundaryOk = okTestData.Count;
             }
             if (inputArgsTemplate == null)
-                inputArgsTemplate = (BaseInputArgs)new SinamicsProtectionFilterInputArgs();
+                inputArgsTemplate = new SinamicsProtectionFilterInputArgs();
             EnsureDictVfdtoProDevs(ref vfdtoProDevs, requestedProtDevs, NetStandard.IEC);
             DeviceDataSinamics deviceDataSinamics = new DeviceDataSinamics();
             if (inputArgsTemplate is SinamicsProtectionFilterInputArgs argsTemplate && vfdtoProDevs != null)
@@ -74,43 +74,43 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     string key = keyValuePair.Key.Trim(new char[2] { '^', '$' });
                     foreach (VoltagePhaseCountPair supportedVoltagesAndPhaseCount in deviceDataSinamics.GetSupportedVoltagesAndPhaseCounts((MlfbRegex)key, NetStandard.IEC))
                     {
-                        int num1;
+                        int derivedVoltage;
                         // Maps the drive's maximum supply voltage to a nominal IEC net voltage,
                         // for example 480 to 400 and 600 to 500; any other maximum gives 0.
                         switch (supportedVoltagesAndPhaseCount.MaxVoltage)
                         {
                             case 240:
-                                num1 = 230;
+                                derivedVoltage = 230;
                                 break;
                             case 480:
-                                num1 = 400;
+                                derivedVoltage = 400;
                                 break;
                             case 600:
-                                num1 = 500;
+                                derivedVoltage = 500;
                                 break;
                             case 690:
-                                num1 = 690;
+                                derivedVoltage = 690;
                                 break;
                             default:
-                                num1 = 0;
+                                derivedVoltage = 0;
                                 break;
                         }
                         // A positive template value overrides the derived voltage; otherwise only
                         // the derived one is used.
-                        foreach (int num2 in (int)argsTemplate.Voltage <= 0 ? new int[1]
+                        foreach (int nominalVoltage in (int)argsTemplate.Voltage <= 0 ? new int[1]
                         {
-              num1
+              derivedVoltage
                         } : new int[1]
                         {
               (int) argsTemplate.Voltage
                         })
                         {
-                            int voltage = num2;
-                            if (num2 == 230)
+                            int voltage = nominalVoltage;
+                            if (nominalVoltage == 230)
                                 voltage = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? 400 : 230;
-                            IList<SinamicsProperties> supportedEntries = deviceDataSinamics.GetSupportedEntries((MlfbRegex)key, NetStandard.IEC, (BaseNetVoltage)new IecNetVoltage(voltage));
+                            IList<SinamicsProperties> supportedEntries = deviceDataSinamics.GetSupportedEntries((MlfbRegex)key, NetStandard.IEC, new IecNetVoltage(voltage));
                             // A panel temperature of 40 is used when the template gives none.
-                            foreach (int num3 in argsTemplate.TemperatureInsidePanel <= 0 ? new int[1]
+                            foreach (int panelTemperature in argsTemplate.TemperatureInsidePanel <= 0 ? new int[1]
                             {
                 40
                             } : new int[1]
@@ -118,35 +118,35 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 argsTemplate.TemperatureInsidePanel
                             })
                             {
-                                List<int> intList;
+                                List<int> ikmax3PoleValues;
                                 // A three-pole short-circuit current of 2000 is used when the
                                 // template gives none.
                                 if (argsTemplate.Ikmax3Pole <= 0.0)
-                                    intList = new List<int>()
+                                    ikmax3PoleValues = new List<int>()
                                     {
                     2000
                                     };
                                 else
-                                    intList = new List<int>()
+                                    ikmax3PoleValues = new List<int>()
                                     {
                     (int) argsTemplate.Ikmax3Pole
                                     };
-                                foreach (int num4 in intList)
+                                foreach (int ikmax3Pole in ikmax3PoleValues)
                                 {
-                                    IList<ConnectionType> connectionTypeList = (IList<ConnectionType>)new List<ConnectionType>()
+                                    IList<ConnectionType> defaultConnectionTypes = new List<ConnectionType>()
                   {
                     ConnectionType.ScrewTerminal,
                     ConnectionType.SpringTypeTerminal
                   };
-                                    IList<ConnectionType> connectionTypeList1;
+                                    IList<ConnectionType> connectionTypes;
                                     if (argsTemplate.ConnectionType != ConnectionType.None)
-                                        connectionTypeList1 = (IList<ConnectionType>)new ConnectionType[1]
+                                        connectionTypes = new ConnectionType[1]
                                         {
                       argsTemplate.ConnectionType
                                         };
                                     else
-                                        connectionTypeList1 = connectionTypeList;
-                                    foreach (ConnectionType connectionType in (IEnumerable<ConnectionType>)connectionTypeList1)
+                                        connectionTypes = defaultConnectionTypes;
+                                    foreach (ConnectionType connectionType in connectionTypes)
                                     {
                                         // Single-phase drives use Poles.Two and three-phase
                                         // drives Poles.One; this mapping applies only when the
@@ -164,7 +164,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                             double lineSideCurrent = 0.0;
                                             if (supportedEntries.Count > 0)
                                             {
-                                                lineSideCurrent = supportedEntries[0].GetLineSideCurrent((BaseNetVoltage)new IecNetVoltage(voltage), polarity);
+                                                lineSideCurrent = supportedEntries[0].GetLineSideCurrent(new IecNetVoltage(voltage), polarity);
                                                 electricalPower = supportedEntries[0].Power;
                                             }
                                             // Cases without a table entry or without line-side
@@ -177,7 +177,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                                 // Records the derived nominal voltage, not the
                                                 // corrected one, so a single-phase 230 V drive keeps
                                                 // 230 here while the net is 400.
-                                                givenInputArgs.SinamicsVoltage = num2;
+                                                givenInputArgs.SinamicsVoltage = nominalVoltage;
                                                 givenInputArgs.SinamicsFrequency = 50;
                                                 givenInputArgs.SinamicsAltitude = 1000;
                                                 givenInputArgs.SinamicsTemperature = 40;
@@ -186,23 +186,21 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                                 givenInputArgs.ControlCircuitVoltageType = ControlSupplyVoltageType.AC;
                                                 givenInputArgs.ControlCircuitVoltage = 0.0;
                                                 givenInputArgs.ConnectionType = connectionType;
-                                                givenInputArgs.TrippingClass = (Enum)TrippingCharacteristicClass.None;
+                                                givenInputArgs.TrippingClass = TrippingCharacteristicClass.None;
                                                 givenInputArgs.Standard = NetStandard.IEC;
-                                                givenInputArgs.Voltage = (BaseNetVoltage)new IecNetVoltage(voltage);
+                                                givenInputArgs.Voltage = new IecNetVoltage(voltage);
                                                 givenInputArgs.Poles = polarity;
-                                                givenInputArgs.Ikmax3Pole = num4;
+                                                givenInputArgs.Ikmax3Pole = ikmax3Pole;
                                                 double Ik1 = 0.0;
                                                 double Ik2 = 0.0;
-                                                ref double local1 = ref Ik1;
-                                                ref double local2 = ref Ik2;
                                                 // The single-pole short-circuit current is derived
                                                 // from the three-pole value at the infeed, so the
                                                 // two stay consistent.
-                                                IkIec.CalculateIksAtInfeed((int)givenInputArgs.Voltage, givenInputArgs.Ikmax3Pole, ref local1, ref local2, out double _, out double _, null);
+                                                IkIec.CalculateIksAtInfeed((int)givenInputArgs.Voltage, givenInputArgs.Ikmax3Pole, ref Ik1, ref Ik2, out double _, out double _, null);
                                                 givenInputArgs.Ikmax1Pole = Ik1;
                                                 givenInputArgs.RatedCurrent = lineSideCurrent;
                                                 givenInputArgs.ElectricalPower = electricalPower;
-                                                givenInputArgs.TemperatureInsidePanel = num3;
+                                                givenInputArgs.TemperatureInsidePanel = panelTemperature;
                                                 givenInputArgs.InstallationAltitude = 1000;
                                                 givenInputArgs.Frequency = 50;
                                                 TestData testData;
@@ -217,7 +215,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     }
                 }
             }
-            return (IList<TestData>)testDataList;
+            return testDataList;
         }
 
         /// <summary>
@@ -249,53 +247,53 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             }
             else
             {
-                bool flag = false;
+                bool matchFound = false;
                 if (expectedResults != null && expectedResults.Count > 0)
                 {
                     MlfbRegex other = new MlfbRegex(result.Mlfb);
-                    foreach (string expectedResult in (IEnumerable<string>)expectedResults)
+                    foreach (string expectedResult in expectedResults)
                     {
                         if (new MlfbRegex(expectedResult).IsMatchDashed(other.DashedWithoutTerminals))
                         {
-                            flag = true;
+                            matchFound = true;
                             break;
                         }
                     }
                 }
                 else
                 {
-                    IList<string> stringList;
+                    IList<string> protDevPatterns;
                     // An exact key lookup comes first; otherwise the first key whose regex matches
                     // the drive MLFB is used, in dictionary order.
-                    if (!vfdtoProDevs.TryGetValue(inArgs.SinamicsMlfb, out stringList))
+                    if (!vfdtoProDevs.TryGetValue(inArgs.SinamicsMlfb, out protDevPatterns))
                     {
                         foreach (KeyValuePair<string, IList<string>> vfdtoProDev in vfdtoProDevs)
                         {
                             if (Regex.IsMatch(inArgs.SinamicsMlfb, vfdtoProDev.Key))
                             {
-                                stringList = vfdtoProDev.Value;
+                                protDevPatterns = vfdtoProDev.Value;
                                 break;
                             }
                         }
                     }
-                    if (stringList != null && stringList.Count > 0)
+                    if (protDevPatterns != null && protDevPatterns.Count > 0)
                     {
-                        foreach (string str1 in (IEnumerable<string>)stringList)
+                        foreach (string protDevPattern in protDevPatterns)
                         {
-                            MlfbRegex mlfbRegex = new MlfbRegex(str1);
+                            MlfbRegex mlfbRegex = new MlfbRegex(protDevPattern);
                             // A 3VA entry becomes a prefix pattern so that any ordering suffix on
                             // the result still matches.
                             if (mlfbRegex.DashedWithoutTerminals.StartsWith("3VA"))
                                 mlfbRegex = new MlfbRegex("^" + mlfbRegex.DashedWithoutTerminals + ".*$");
                             if (Regex.IsMatch(result.Mlfb, mlfbRegex.UndashedWithTerminals))
                             {
-                                flag = true;
+                                matchFound = true;
                                 break;
                             }
                         }
                     }
                 }
-                hasExpectedProperties = flag && hasExpectedProperties;
+                hasExpectedProperties = matchFound && hasExpectedProperties;
             }
         }
 
