@@ -27,7 +27,7 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
                 // Strips one trailing "(digits)", with an optional leading space, so copies of
                 // copies do not collect suffixes.
                 name = Regex.Replace(name, " ?\\([0-9]+\\)$", "");
-                int num = 2;
+                int nextIndex = 2;
                 foreach (var group in groupsInInfeed)
                 {
                     // The match is anchored only at the start, so a name with text after the
@@ -36,13 +36,13 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Infeed
                     var match = Regex.Match(group.GetName(), "^" + Regex.Escape(name) + " ?\\(([0-9]+)\\)");
                     if (match is { Success: true, Groups.Count: > 1 }
                         && Int32.TryParse(match.Groups[1]?.Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out int nameIndex)
-                        && nameIndex >= num)
+                        && nameIndex >= nextIndex)
                     {
-                        num = nameIndex + 1;
+                        nextIndex = nameIndex + 1;
                     }
                 }
 
-                return $"{name} ({num})";
+                return $"{name} ({nextIndex})";
             }
             catch (SystemException ex)
             {
