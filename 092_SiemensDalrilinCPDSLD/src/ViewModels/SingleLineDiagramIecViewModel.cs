@@ -76,21 +76,19 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
                 SldVisibilityInputs = GetSldVisibilityInputs(ElectricalStandard.IEC, m_IsFromLoadGroup)
             };
             m_SldComponentStrategy = sldComponentStrategyHelper.GetSldComponentStrategy(m_LoadFeederIecModel);
-            bool flag2 = m_SldComponentStrategy != null;
             // With no strategy for this model, the diagram stays empty and Height, separation and
             // separator position keep their previous values.
-            if (flag2)
+            if (m_SldComponentStrategy != null)
             {
                 // Components and connections are appended without clearing, so calling this twice
                 // on the same collections would duplicate them.
-                m_SldComponentStrategy.Components.ToList().ForEach(new Action<SldViewModelBase>(ComponentCollection.Add));
-                m_SldComponentStrategy.Connections.ToList().ForEach(new Action<ConnectionViewModel>(ConnectionCollection.Add));
+                m_SldComponentStrategy.Components.ToList().ForEach(ComponentCollection.Add);
+                m_SldComponentStrategy.Connections.ToList().ForEach(ConnectionCollection.Add);
                 Height = m_SldComponentStrategy.CanvasHeight;
                 SeparationViewModel = m_SldComponentStrategy.SeparationViewModel;
-                SeparationViewModel separationViewModel = SeparationViewModel;
                 // The separator line is drawn at the top of the separation view that the strategy
                 // places.
-                SeparatorPositionTop = separationViewModel.Top;
+                SeparatorPositionTop = SeparationViewModel.Top;
             }
         }
 
@@ -126,16 +124,13 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         {
             // Without a data provider, the load status, calculation result and cable property flag
             // all keep their defaults.
-            bool flag = m_CpdService?.CpdDataProvider != null;
-            if (flag)
+            if (m_CpdService?.CpdDataProvider != null)
             {
                 LoadStatus = m_CpdService.CpdDataProvider.GetStatusForLoad(m_ElectricalLoad);
-                bool flag2 = m_FeederIec != null;
-                if (flag2)
+                if (m_FeederIec != null)
                 {
                     m_CalculationResult = m_CpdService.CpdDataProvider.GetCalculationResult(m_FeederIec);
-                    bool flag3 = m_CalculationResult != null;
-                    if (flag3)
+                    if (m_CalculationResult != null)
                     {
                         m_OutsideCalculationStatus = m_CalculationResult.OutsideCalculationStatus;
                         m_InsideCalculationStatus = m_CalculationResult.InsideCalculationStatus;
@@ -155,15 +150,13 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
             INavigable element = null;
             // The header is matched against display names with the current culture, so a header
             // that matches neither name navigates with a null element.
-            bool flag = NavigateHeader.Equals(ControlDevicesDisplayName, StringComparison.CurrentCulture);
-            if (flag)
+            if (NavigateHeader.Equals(ControlDevicesDisplayName, StringComparison.CurrentCulture))
             {
                 element = m_FeederIec;
             }
             else
             {
-                bool flag2 = NavigateHeader.Equals(ElectricalLoadDisplayName, StringComparison.CurrentCulture);
-                if (flag2)
+                if (NavigateHeader.Equals(ElectricalLoadDisplayName, StringComparison.CurrentCulture))
                 {
                     element = m_ElectricalLoad;
                 }
@@ -183,9 +176,8 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         {
             // Footnotes appear only outside the main circuit view and only when properties are
             // shown; otherwise the comment is empty.
-            bool flag = !m_IsFromMainCircuitView && m_ShowProperties;
             string compleFootnoteString;
-            if (flag)
+            if (!m_IsFromMainCircuitView && m_ShowProperties)
             {
                 compleFootnoteString = CommentFootnoteHelper.GetCompleteCommentAndFootnoteString(m_FeederIec, m_CpdService?.TextProvider);
             }
@@ -203,8 +195,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         private string GetWarningMessage()
         {
             string warningMessage = string.Empty;
-            bool flag = !IsFeederConfiguredCorrectly();
-            if (flag)
+            if (!IsFeederConfiguredCorrectly())
             {
                 warningMessage = SldUtility.GetWarningMessage(m_CpdService?.TextProvider, m_OutsideCalculationStatus);
             }
@@ -269,8 +260,7 @@ namespace Siemens.Dalrilin.CPD.SLD.ViewModels
         /// <param name="disposing"></param>
         protected override void Dispose(bool disposing)
         {
-            bool flag = disposing;
-            if (flag)
+            if (disposing)
             {
                 ((SldComponentStrategy)m_SldComponentStrategy)?.Dispose();
             }
