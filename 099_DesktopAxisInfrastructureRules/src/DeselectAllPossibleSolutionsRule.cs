@@ -21,26 +21,26 @@ namespace Desktop.Axis.Infrastructure.Rules
 		public override void Then(IStatusCalculationService statusCalculationService, IReadOnlyGraph graph, GraphChangeSet changeSet)
 		{
 			IEnumerable<string> axisIds = PossibleSolutionRuleBase.GetAxisIds(changeSet);
-			foreach (string item in axisIds)
+			foreach (string axisId in axisIds)
 			{
 				// Ids that no longer resolve to an extensible group, such as deleted axes, are
 				// skipped.
-				if (!(graph.GetExtensibleGroup(item) is IReadOnlyExtensibleGroup readOnlyExtensibleGroup))
+				if (!(graph.GetExtensibleGroup(axisId) is IReadOnlyExtensibleGroup readOnlyExtensibleGroup))
 				{
 					continue;
 				}
-				bool value2 = PossibleSolutionRuleBase.TryGetAllPossibleOptions(readOnlyExtensibleGroup, out var allMechanicalOptions, out var allMotorOptions, out var allFcOptions);
-				List<PossibleOptionBase> source = allMechanicalOptions.Where((PossibleOptionBase gb) => gb.IsChecked).ToList();
-				List<PossibleOptionBase> source2 = allMotorOptions.Where((PossibleOptionBase mo) => mo.IsChecked).ToList();
-				List<PossibleOptionBase> source3 = allFcOptions.Where((PossibleOptionBase fco) => fco.IsChecked).ToList();
+				bool hasAllOptions = PossibleSolutionRuleBase.TryGetAllPossibleOptions(readOnlyExtensibleGroup, out var allMechanicalOptions, out var allMotorOptions, out var allFcOptions);
+				List<PossibleOptionBase> checkedMechanicalOptions = allMechanicalOptions.Where((PossibleOptionBase gb) => gb.IsChecked).ToList();
+				List<PossibleOptionBase> checkedMotorOptions = allMotorOptions.Where((PossibleOptionBase mo) => mo.IsChecked).ToList();
+				List<PossibleOptionBase> checkedFcOptions = allFcOptions.Where((PossibleOptionBase fco) => fco.IsChecked).ToList();
 				// Throws if the axis has no stored GearboxRequired value, because .Value is read
 				// on a nullable.
-				bool value = readOnlyExtensibleGroup.RestoreBool("GearboxRequired").Value;
+				bool gearboxRequired = readOnlyExtensibleGroup.RestoreBool("GearboxRequired").Value;
 				string text = string.Empty;
 				CalculationResultType calculationResultType = CalculationResultType.None;
 				// The mechanical options count only when a gearbox is required. For example, with
 				// motor options checked but no converter option checked, the result is a warning.
-				if (value2 && ((value && source.Count == 0) || source2.Count == 0 || source3.Count == 0))
+				if (hasAllOptions && ((gearboxRequired && checkedMechanicalOptions.Count == 0) || checkedMotorOptions.Count == 0 || checkedFcOptions.Count == 0))
 				{
 					text = "ID_ToolTip_NoPossibleSolutionSelected";
 					calculationResultType = CalculationResultType.Warning;
