@@ -138,9 +138,9 @@ public sealed class SafetyViewModel : BindableBase, IViewModel
             SafetyActualValueSensingsIdAndText = _safetyController.PossibleSafetyActualValueSensingsSil3;
         }
 
-        foreach ((_, var item2) in SafetyActualValueSensingsIdAndText)
+        foreach ((_, var sensingText) in SafetyActualValueSensingsIdAndText)
         {
-            SafetyActualValueSensings.Add(item2);
+            SafetyActualValueSensings.Add(sensingText);
         }
 
         // Row 0 is assumed to exist; an empty list would make UpdateSafetyFunctions and saving
