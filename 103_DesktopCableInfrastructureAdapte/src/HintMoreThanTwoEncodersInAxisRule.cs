@@ -61,20 +61,20 @@ namespace Desktop.Cable.Infrastructure.Adapter.Rules
             {
                 // With null storage or no stored result, a validated group stays OK with empty
                 // texts.
-                if (storage != null && storage.TryGetValue<ConnValidationResult4AllConn>(businessObjectId, "CableConnections_VR", out var value))
+                if (storage != null && storage.TryGetValue<ConnValidationResult4AllConn>(businessObjectId, "CableConnections_VR", out var storedResult))
                 {
-                    bool flag = false;
+                    bool hasMoreThanTwoEncoders = false;
                     // One flagged connection is enough, so the loop stops at the first.
-                    foreach (ConnValidationResult4OneConn validationResult in value.ValidationResults)
+                    foreach (ConnValidationResult4OneConn validationResult in storedResult.ValidationResults)
                     {
                         if (validationResult.ConnValidationResult.OverallSignalCheckResult.MoreThanTwoEncodersInAxis)
                         {
-                            flag = true;
+                            hasMoreThanTwoEncoders = true;
                             break;
                         }
                     }
 
-                    if (flag)
+                    if (hasMoreThanTwoEncoders)
                     {
                         mainMsg = "ID_CableHint_MaxEncoderPerAxis";
                         title = "ID_ValidationCableTitle";
