@@ -529,25 +529,25 @@ namespace Desktop.Common.Infrastructure.Commons.NumericValue
             // is shown, or the fallback if that value is missing or NaN.
             if (DomainValue != null && DomainValueEx != null && !double.IsNaN(DomainValue.Value.Value) && !double.IsNaN(DomainValueEx.Value.Value))
             {
-                var value1 = DomainValue.Value;
-                var value2 = DomainValueEx.Value;
+                var firstValue = DomainValue.Value;
+                var secondValue = DomainValueEx.Value;
 
                 // For a Minus range the smaller value comes first. For example, 10 and 5 are shown
                 // as 5 then 10.
                 if (Separator == Separator.Hyphen)
                 {
-                    if (Double.IsGreater(value1, value2))
+                    if (Double.IsGreater(firstValue, secondValue))
                     {
-                        value2 = DomainValue.Value;
-                        value1 = DomainValueEx.Value;
+                        secondValue = DomainValue.Value;
+                        firstValue = DomainValueEx.Value;
                     }
                 }
 
                 // The unit is chosen from the second value (the upper bound of a Minus range) and
                 // reused for both, so both numbers share one unit.
-                unitIdToUse = UnitGlobalization.GetOptimalUnitForOneValue(value2.Value, UnitGroupId);
-                var firstText = UnitGlobalization.ConvertValueToUnit(value1, UnitGroupId, unitIdToUse).Item1;
-                (var secondText, unitAsString) = UnitGlobalization.ConvertValueToUnit(value2, UnitGroupId, unitIdToUse);
+                unitIdToUse = UnitGlobalization.GetOptimalUnitForOneValue(secondValue.Value, UnitGroupId);
+                var firstText = UnitGlobalization.ConvertValueToUnit(firstValue, UnitGroupId, unitIdToUse).Item1;
+                (var secondText, unitAsString) = UnitGlobalization.ConvertValueToUnit(secondValue, UnitGroupId, unitIdToUse);
                 // Converted texts are parsed and reformatted so that both numbers use the
                 // requested culture.
                 formattedValue = SetNumberCultureTo(firstText, culture) + SeparatorExtension.GetSeparatorText(Separator) + SetNumberCultureTo(secondText, culture);
