@@ -313,18 +313,18 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                 return list;
             }
 
-            // flag is set once sourceVersion has been passed. flag2 is set once targetVersion has
+            // sourcePassed is set once sourceVersion has been passed. targetReached is set once targetVersion has
             // been reached.
-            bool flag = false;
-            bool flag2 = false;
+            bool sourcePassed = false;
+            bool targetReached = false;
             foreach (var item in versionList)
             {
                 // The source itself is never added; the file is already at that release.
                 if (sourceVersion == item)
                 {
-                    flag = true;
+                    sourcePassed = true;
                 }
-                else if (flag)
+                else if (sourcePassed)
                 {
                     list.Add(item);
                     // Stops at the target, so later releases are left out. If the target comes
@@ -332,7 +332,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                     // source is kept.
                     if (targetVersion == item)
                     {
-                        flag2 = true;
+                        targetReached = true;
                         break;
                     }
                 }
@@ -342,7 +342,7 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
             // runs to the end of the list and then goes to it. Example: list [A, B, C] with source
             // B and target E gives [C, E]. If sourceVersion is not in the list, only this append
             // can add anything: the result is [target], or empty when the target is listed.
-            if (!flag2 && !versionList.Contains(targetVersion))
+            if (!targetReached && !versionList.Contains(targetVersion))
             {
                 list.Add(targetVersion);
             }

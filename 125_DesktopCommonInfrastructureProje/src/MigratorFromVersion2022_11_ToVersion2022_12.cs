@@ -71,20 +71,20 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 
 	private void Migrate1FW3BaseType(IDevice device)
 	{
-		string text = SerializationHelperCommons.RestoreString(device, "DataIdOrderNumberBaseType");
-		if (!string.IsNullOrEmpty(text) && text.StartsWith("1FW3") && text.Length > 14 && text[14] == '_')
+		string baseType = SerializationHelperCommons.RestoreString(device, "DataIdOrderNumberBaseType");
+		if (!string.IsNullOrEmpty(baseType) && baseType.StartsWith("1FW3") && baseType.Length > 14 && baseType[14] == '_')
 		{
 			// Only the character at index 14 is replaced by '.', and only when it is a '_'.
-			string text2 = text.Remove(14, 1).Insert(14, ".");
-			SerializationHelperCommons.StoreString(device, "DataIdOrderNumberBaseType", text2);
+			string migratedBaseType = baseType.Remove(14, 1).Insert(14, ".");
+			SerializationHelperCommons.StoreString(device, "DataIdOrderNumberBaseType", migratedBaseType);
 		}
-		string text3 = SerializationHelperCommons.RestoreString(device, "OrdNmb_Basetype");
-		if (!string.IsNullOrEmpty(text3) && text3.StartsWith("1FW3") && text3.Length > 14 && text3[14] == '_')
+		string ordNmbBaseType = SerializationHelperCommons.RestoreString(device, "OrdNmb_Basetype");
+		if (!string.IsNullOrEmpty(ordNmbBaseType) && ordNmbBaseType.StartsWith("1FW3") && ordNmbBaseType.Length > 14 && ordNmbBaseType[14] == '_')
 		{
 			// The same index-14 replacement applies to the second order-number property, which is
 			// checked on its own.
-			string text4 = text3.Remove(14, 1).Insert(14, ".");
-			SerializationHelperCommons.StoreString(device, "OrdNmb_Basetype", text4);
+			string migratedOrdNmbBaseType = ordNmbBaseType.Remove(14, 1).Insert(14, ".");
+			SerializationHelperCommons.StoreString(device, "OrdNmb_Basetype", migratedOrdNmbBaseType);
 		}
 	}
 
@@ -111,11 +111,11 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 			ParalellInertia = obj.ParalellInertia,
 			SumInertia = (new Func<NullablePinnableDouble>(delegate
 			{
-				double? value = obj.OwnInertia.Value;
-				double? value2 = obj.ParalellInertia.Value;
+				double? ownInertia = obj.OwnInertia.Value;
+				double? parallelInertia = obj.ParalellInertia.Value;
 				// The sum is null if either own or parallel inertia is null. For example, 2.0 and
 				// 0.5 give 2.5.
-				double? sum = value.HasValue && value2.HasValue ? new double?(value.GetValueOrDefault() + value2.GetValueOrDefault()) : ((double?)null);
+				double? sum = ownInertia.HasValue && parallelInertia.HasValue ? new double?(ownInertia.GetValueOrDefault() + parallelInertia.GetValueOrDefault()) : ((double?)null);
 				if (obj.Geometry != ObjectType.MassPoint)
 				{
 					// Non-sphere objects keep a possibly null sum with both flags false.
@@ -141,11 +141,11 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 		{
 			// The second '_'-separated segment becomes the tier part. For example, "A_1_B" gives
 			// "1".
-			string text = SerializationHelperCommons.RestoreString(logicalConnection, "DcLinkTierId").Split('_')[1];
+			string tierSegment = SerializationHelperCommons.RestoreString(logicalConnection, "DcLinkTierId").Split('_')[1];
 			// The stored value changes from a plain string to a serialized GraphId that pairs the
 			// connection target id with that segment.
-			string text2 = JsonConvert.SerializeObject(new GraphId(logicalConnection.Target.Id, text));
-			SerializationHelperCommons.StoreString(logicalConnection, "DcLinkTierId", text2);
+			string tierIdJson = JsonConvert.SerializeObject(new GraphId(logicalConnection.Target.Id, tierSegment));
+			SerializationHelperCommons.StoreString(logicalConnection, "DcLinkTierId", tierIdJson);
 		}
 	}
 
@@ -192,18 +192,16 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 		List<IExtensibleGroup> chassi = Enumerable.ToList<IExtensibleGroup>(graph.GetExtensibleGroups(ControlElectronicsGroupType.GetInstance()));
 		foreach (IExtensibleGroup item in axes)
 		{
-			AxisDriveType? num = SerializationHelperCommons.RestoreEnum<AxisDriveType>(item, "AxisDriveType");
-			AxisDriveType axisDriveType = AxisDriveType.None;
+			AxisDriveType? storedDriveType = SerializationHelperCommons.RestoreEnum<AxisDriveType>(item, "AxisDriveType");
 			// Only an axis whose stored drive type is exactly None is skipped. An axis with no
 			// stored drive type is still checked.
-			if (num.GetValueOrDefault() == axisDriveType && num.HasValue)
+			if (storedDriveType.GetValueOrDefault() == AxisDriveType.None && storedDriveType.HasValue)
 			{
 				continue;
 			}
 			// All() is true on an empty list, so with no control units in the graph every axis
 			// whose drive type is not None is disconnected.
-			bool num2 = Enumerable.All<IDevice>(controlUnits, (IDevice x) => !Enumerable.Any<ILogicalConnection>(x.GetLogicalConnections(LogicalConnectionGuids.ControlUnitAxisConnection), (ILogicalConnection a) => a.Target.Id == item.Id));
-			if (num2)
+			if (Enumerable.All<IDevice>(controlUnits, (IDevice x) => !Enumerable.Any<ILogicalConnection>(x.GetLogicalConnections(LogicalConnectionGuids.ControlUnitAxisConnection), (ILogicalConnection a) => a.Target.Id == item.Id)))
 			{
 				INetwork network = Enumerable.FirstOrDefault<INetwork>(networks, (INetwork x) => Enumerable.Any(x.GetConnectedExtensibleGroups(), (IReadOnlyExtensibleGroup a) => a.Id == item.Id));
 				// Only the first motion-control network that contains the axis is disconnected. An
@@ -222,20 +220,20 @@ public class MigratorFromVersion2022_11_ToVersion2022_12 : IMigrationStep
 				continue;
 			}
 			IEnumerable<INetwork> networksWithAxisIdsAssignedToCu = Enumerable.Where<INetwork>(networks, (INetwork x) => HasAnyAxisAssignedToNetwork(x, axisIdsAssignedToCUs));
-			bool num3 = Enumerable.Any<INetwork>(networksWithAxisIdsAssignedToCu, (INetwork x) => !HasAnyAxisAssignedToNetwork(x, axisIdsAssignedToCUs));
+			bool anyNetworkWithoutAssignedAxis = Enumerable.Any<INetwork>(networksWithAxisIdsAssignedToCu, (INetwork x) => !HasAnyAxisAssignedToNetwork(x, axisIdsAssignedToCUs));
 			// Axes assigned to this group's control units are left alone when they sit on at most
 			// one motion-control network. Only when they are spread over several networks are all
 			// of them disconnected.
-			if (Enumerable.Count<INetwork>(networksWithAxisIdsAssignedToCu) <= 1 && (!num3 || !Enumerable.Any(networksWithAxisIdsAssignedToCu)))
+			if (Enumerable.Count<INetwork>(networksWithAxisIdsAssignedToCu) <= 1 && (!anyNetworkWithoutAssignedAxis || !Enumerable.Any(networksWithAxisIdsAssignedToCu)))
 			{
 				continue;
 			}
-			foreach (string item2 in axisIdsAssignedToCUs)
+			foreach (string axisId in axisIdsAssignedToCUs)
 			{
-				IExtensibleGroup axis = Enumerable.FirstOrDefault<IExtensibleGroup>(axes, (IExtensibleGroup x) => x.Id == item2);
+				IExtensibleGroup axis = Enumerable.FirstOrDefault<IExtensibleGroup>(axes, (IExtensibleGroup x) => x.Id == axisId);
 				// As above, the axis is removed from the first network found that contains it.
-				INetwork network2 = Enumerable.FirstOrDefault<INetwork>(networks, (INetwork x) => Enumerable.Any(x.GetConnectedExtensibleGroups(), (IReadOnlyExtensibleGroup a) => a.Id == axis.Id));
-				network2?.Disconnect(axis);
+				INetwork network = Enumerable.FirstOrDefault<INetwork>(networks, (INetwork x) => Enumerable.Any(x.GetConnectedExtensibleGroups(), (IReadOnlyExtensibleGroup a) => a.Id == axis.Id));
+				network?.Disconnect(axis);
 			}
 		}
 	}
