@@ -357,11 +357,11 @@ namespace Desktop.Common.UI.Frontend.Controls
         {
             if (!(this.ItemsSource is IEnumerable<ISelectableCableFilter> itemsSource) || !(this.ItemsSource4FilteredCables is IEnumerable<ISelectableCableFilter> source))
                 return;
-            ISelectableCableFilter[] array1 = itemsSource.ToArray<ISelectableCableFilter>();
-            if (array1.Length == 0)
+            ISelectableCableFilter[] allCables = itemsSource.ToArray<ISelectableCableFilter>();
+            if (allCables.Length == 0)
                 return;
             ISelectableCableFilter cable = source.ToArray<ISelectableCableFilter>()[this.SelectedIndex4FilteredCables];
-            int indexOf = FilteredCableSelectionControl.GetIndexOf(array1, cable);
+            int indexOf = FilteredCableSelectionControl.GetIndexOf(allCables, cable);
             // Skipping an unchanged value avoids a redundant write. A cable missing from the full
             // list yields -1.
             if (indexOf == this.SelectedIndex)
@@ -427,15 +427,15 @@ namespace Desktop.Common.UI.Frontend.Controls
             if (!(this.ItemsSource4FilteredCables is IEnumerable<ISelectableCableFilter> source))
                 return;
             ISelectableCableFilter[] array = source.ToArray<ISelectableCableFilter>();
-            int num = 0;
+            int selectedIndex = 0;
             // A null pick or a cable no longer in the filtered list falls back to the first entry.
             if (selectedCable != null)
             {
-                num = FilteredCableSelectionControl.GetIndexOf(array, selectedCable);
-                if (num == -1)
-                    num = 0;
+                selectedIndex = FilteredCableSelectionControl.GetIndexOf(array, selectedCable);
+                if (selectedIndex == -1)
+                    selectedIndex = 0;
             }
-            this.SelectedIndex4FilteredCables = num;
+            this.SelectedIndex4FilteredCables = selectedIndex;
         }
 
         private void UpdateFilteredCables()
@@ -484,15 +484,15 @@ namespace Desktop.Common.UI.Frontend.Controls
                     source.Add(availableCable.PreAssemblingTypeText);
             }
             List<string> list = source.ToList<string>();
-            this.ItemsSource4Assemblies = (object) list;
-            int num = list.IndexOf(defaultAssembly);
-            if (num == -1)
-                num = 0;
-            this.SelectedIndex4Assemblies = num;
+            this.ItemsSource4Assemblies = list;
+            int assemblyIndex = list.IndexOf(defaultAssembly);
+            if (assemblyIndex == -1)
+                assemblyIndex = 0;
+            this.SelectedIndex4Assemblies = assemblyIndex;
             // list[0] exists only when some cable has this trailing flag and connector. Both
             // callers pass a connector taken from a cable with that flag, so the list is never
             // empty.
-            return list[num];
+            return list[assemblyIndex];
         }
 
         private string SetFilterConnector(
@@ -507,15 +507,15 @@ namespace Desktop.Common.UI.Frontend.Controls
                     source.Add(availableCable.ConnectorText);
             }
             List<string> list = source.ToList<string>();
-            this.ItemsSource4Connectors = (object) list;
+            this.ItemsSource4Connectors = list;
             // Set order follows HashSet enumeration, so indices are meaningful only against this
             // rebuilt list. A default that is missing, including an empty string, falls back to
             // the first entry.
-            int num = list.IndexOf(defaultConnector);
-            if (num == -1)
-                num = 0;
-            this.SelectedIndex4Connectors = num;
-            return list[num];
+            int connectorIndex = list.IndexOf(defaultConnector);
+            if (connectorIndex == -1)
+                connectorIndex = 0;
+            this.SelectedIndex4Connectors = connectorIndex;
+            return list[connectorIndex];
         }
 
         public void HandleVisibility(bool anyCableAvailable)
