@@ -37,22 +37,22 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             throw new ArgumentNullException("items");
         }
 
-        var num = 0;
-        var num2 = 0;
+        var maxColumn = 0;
+        var maxRow = 0;
         foreach (var item in items)
         {
-            if (item.Column > num)
+            if (item.Column > maxColumn)
             {
-                num = item.Column;
+                maxColumn = item.Column;
             }
 
-            if (item.Row > num2)
+            if (item.Row > maxRow)
             {
-                num2 = item.Row;
+                maxRow = item.Row;
             }
         }
 
-        return (num, num2);
+        return (maxColumn, maxRow);
     }
 
     private static List<ArrangementOrderData> GetClearances(IReadOnlyExtensibleGroup dcLink)
@@ -62,18 +62,18 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
 
     private static IReadOnlyDevice[] GetCsmDevices(IReadOnlyGroup dcLink)
     {
-        var readOnlyGroup = dcLink.GetGroups().FirstOrDefault((IReadOnlyGroup x) => x.IsCsmGroup());
+        var csmGroup = dcLink.GetGroups().FirstOrDefault((IReadOnlyGroup x) => x.IsCsmGroup());
 
-        return readOnlyGroup?.GetDevices()
+        return csmGroup?.GetDevices()
             .Where(d => d.DeviceType.DeviceTypeId == Guids4Plugin.CsmDeviceTypeId.ToString()).ToArray()
          ?? [];
     }    
     
     private static IDevice[] GetCsmDevices(IGroup dcLink)
     {
-        var readOnlyGroup = dcLink.GetGroups().FirstOrDefault((IGroup x) => x.IsCsmGroup());
+        var csmGroup = dcLink.GetGroups().FirstOrDefault((IGroup x) => x.IsCsmGroup());
 
-        return readOnlyGroup?.GetDevices()
+        return csmGroup?.GetDevices()
             .Where(d => d.DeviceType.DeviceTypeId == Guids4Plugin.CsmDeviceTypeId.ToString()).ToArray()
             ?? [];
     }
@@ -102,18 +102,18 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
 
     private IEnumerable<ArrangementOrderData> GetLineModules(IReadOnlyGroup dcLink)
     {
-        foreach (var item in GetLineModuleDevices(dcLink))
+        foreach (var lineModule in GetLineModuleDevices(dcLink))
         {
-            var primaryContainers = ParallelLineModuleArticleHelper.GetPrimaryContainers(item);
-            foreach (var item2 in primaryContainers)
+            var primaryContainers = ParallelLineModuleArticleHelper.GetPrimaryContainers(lineModule);
+            foreach (var primaryContainer in primaryContainers)
             {
-                var num = item2.RestoreInt("DcLinkArrangementColumn");
-                var num2 = item2.RestoreInt("DcLinkArrangementRow");
+                var column = primaryContainer.RestoreInt("DcLinkArrangementColumn");
+                var row = primaryContainer.RestoreInt("DcLinkArrangementRow");
                 // Containers with only one of column and row stored are left out; the same rule
                 // applies to every source read here.
-                if (num2.HasValue && num.HasValue)
+                if (row.HasValue && column.HasValue)
                 {
-                    yield return new ArrangementOrderData(num.Value, num2.Value, item2.Id);
+                    yield return new ArrangementOrderData(column.Value, row.Value, primaryContainer.Id);
                 }
             }
         }
@@ -121,12 +121,12 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
 
     private void RemoveLineModule(IGroup dcLink)
     {
-        foreach (var item in GetLineModuleDevices(dcLink))
+        foreach (var lineModule in GetLineModuleDevices(dcLink))
         {
-            foreach (var item2 in ParallelLineModuleArticleHelper.GetPrimaryContainers(item))
+            foreach (var primaryContainer in ParallelLineModuleArticleHelper.GetPrimaryContainers(lineModule))
             {
-                item2.DeleteInt("DcLinkArrangementColumn");
-                item2.DeleteInt("DcLinkArrangementRow");
+                primaryContainer.DeleteInt("DcLinkArrangementColumn");
+                primaryContainer.DeleteInt("DcLinkArrangementRow");
             }
         }
     }
@@ -135,11 +135,11 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
     {
         foreach (var device in GetCsmDevices(dcLink))
         {
-            var num = device.RestoreInt("DcLinkArrangementColumn");
-            var num2 = device.RestoreInt("DcLinkArrangementRow");
-            if (num2.HasValue && num.HasValue)
+            var column = device.RestoreInt("DcLinkArrangementColumn");
+            var row = device.RestoreInt("DcLinkArrangementRow");
+            if (row.HasValue && column.HasValue)
             {
-                yield return new ArrangementOrderData(num.Value, num2.Value, device.Id);
+                yield return new ArrangementOrderData(column.Value, row.Value, device.Id);
             }
         }
     }
@@ -149,11 +149,11 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
     {
         foreach (var capacitorModule in GetCapacitorModules(dcLink))
         {
-            var num = capacitorModule.RestoreInt("DcLinkArrangementColumn");
-            var num2 = capacitorModule.RestoreInt("DcLinkArrangementRow");
-            if (num2.HasValue && num.HasValue)
+            var column = capacitorModule.RestoreInt("DcLinkArrangementColumn");
+            var row = capacitorModule.RestoreInt("DcLinkArrangementRow");
+            if (row.HasValue && column.HasValue)
             {
-                yield return new ArrangementOrderData(num.Value, num2.Value, capacitorModule.Id);
+                yield return new ArrangementOrderData(column.Value, row.Value, capacitorModule.Id);
             }
         }
     }
@@ -175,14 +175,14 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             return null;
         }
 
-        var num = readOnlyArticleContainer.RestoreInt("DcLinkArrangementColumn");
-        var num2 = readOnlyArticleContainer.RestoreInt("DcLinkArrangementRow");
-        var text = readOnlyArticleContainer.RestoreString("BrakingModuleId");
+        var column = readOnlyArticleContainer.RestoreInt("DcLinkArrangementColumn");
+        var row = readOnlyArticleContainer.RestoreInt("DcLinkArrangementRow");
+        var brakingModuleId = readOnlyArticleContainer.RestoreString("BrakingModuleId");
         // The braking module is keyed by its stored BrakingModuleId, not by the container id, and
         // is skipped when that id is missing or empty.
-        if (num2.HasValue && num.HasValue && !string.IsNullOrEmpty(text))
+        if (row.HasValue && column.HasValue && !string.IsNullOrEmpty(brakingModuleId))
         {
-            return new ArrangementOrderData(num.Value, num2.Value, text);
+            return new ArrangementOrderData(column.Value, row.Value, brakingModuleId);
         }
 
         return null;
@@ -241,12 +241,12 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
         // target id; only connections with both column and row stored are included.
         foreach (var connection in new LogicalConnectionWrapper(dcLink, LogicalConnectionGuids.DcLinkAxisConnection).GetConnections())
         {
-            var num = connection.RestoreInt("DcLinkArrangementColumn");
-            var num2 = connection.RestoreInt("DcLinkArrangementRow");
-            var text = connection.RestoreString("DcLinkArrangementConnectedDeviceId");
-            if (num2.HasValue && num.HasValue)
+            var column = connection.RestoreInt("DcLinkArrangementColumn");
+            var row = connection.RestoreInt("DcLinkArrangementRow");
+            var connectedDeviceId = connection.RestoreString("DcLinkArrangementConnectedDeviceId");
+            if (row.HasValue && column.HasValue)
             {
-                list.Add(new ArrangementOrderData(num.Value, num2.Value, connection.Target.Id, text));
+                list.Add(new ArrangementOrderData(column.Value, row.Value, connection.Target.Id, connectedDeviceId));
             }
         }
 
@@ -323,20 +323,20 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             WriteArrangementInfo(connection, orderData);
             data.Remove(orderData);
         }
-        foreach (var device3 in dcLink.GetDevices())
+        foreach (var lineModule in dcLink.GetDevices())
         {
-            if (device3.DeviceType.DeviceTypeId != Guids4Plugin.LineModuleDeviceTypeId.ToString())
+            if (lineModule.DeviceType.DeviceTypeId != Guids4Plugin.LineModuleDeviceTypeId.ToString())
             {
                 continue;
             }
 
-            foreach (var primaryContainer in ParallelLineModuleArticleHelper.GetPrimaryContainers(device3))
+            foreach (var primaryContainer in ParallelLineModuleArticleHelper.GetPrimaryContainers(lineModule))
             {
-                var orderData2 = data.FirstOrDefault((ArrangementOrderData x) => x.Id == ((IReadOnlyAccessor)primaryContainer).Id);
-                if (orderData2 != null)
+                var orderData = data.FirstOrDefault((ArrangementOrderData x) => x.Id == ((IReadOnlyAccessor)primaryContainer).Id);
+                if (orderData != null)
                 {
-                    WriteArrangementInfo(primaryContainer, orderData2);
-                    data.Remove(orderData2);
+                    WriteArrangementInfo(primaryContainer, orderData);
+                    data.Remove(orderData);
                 }
             }
         }
@@ -345,43 +345,43 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
         if (brakingModuleContainer != null)
         {
             var brakingModuleId = brakingModuleContainer.RestoreString("BrakingModuleId");
-            var orderData3 = data.FirstOrDefault((ArrangementOrderData x) => x.Id == brakingModuleId);
-            if (orderData3 != null)
+            var orderData = data.FirstOrDefault((ArrangementOrderData x) => x.Id == brakingModuleId);
+            if (orderData != null)
             {
-                WriteArrangementInfo(brakingModuleContainer, orderData3);
-                data.Remove(orderData3);
+                WriteArrangementInfo(brakingModuleContainer, orderData);
+                data.Remove(orderData);
             }
         }
 
         // SingleOrDefault throws if the DC link has more than one control supply module group,
         // while the readers use FirstOrDefault.
-        var readOnlyGroup = dcLink.GetGroups().SingleOrDefault((IGroup x) => x.IsCsmGroup());
+        var csmGroup = dcLink.GetGroups().SingleOrDefault((IGroup x) => x.IsCsmGroup());
 
-        if (readOnlyGroup != null)
+        if (csmGroup != null)
         {
-            foreach (var device2 in readOnlyGroup.GetDevices())
+            foreach (var csmDevice in csmGroup.GetDevices())
             {
-                if (device2.DeviceType.DeviceTypeId != Guids4Plugin.CsmDeviceTypeId.ToString())
+                if (csmDevice.DeviceType.DeviceTypeId != Guids4Plugin.CsmDeviceTypeId.ToString())
                 {
                     continue;
                 }
 
-                var orderData4 = data.FirstOrDefault((ArrangementOrderData x) => x.Id == device2.Id);
-                if (orderData4 != null)
+                var orderData = data.FirstOrDefault((ArrangementOrderData x) => x.Id == csmDevice.Id);
+                if (orderData != null)
                 {
-                    WriteArrangementInfo(device2, orderData4);
-                    data.Remove(orderData4);
+                    WriteArrangementInfo(csmDevice, orderData);
+                    data.Remove(orderData);
                 }
             }
         }
 
         foreach (var capacitorModule in GetCapacitorModules(dcLink))
         {
-            var orderData5 = data.FirstOrDefault((ArrangementOrderData x) => x.Id == capacitorModule.Id);
-            if (orderData5 != null)
+            var orderData = data.FirstOrDefault((ArrangementOrderData x) => x.Id == capacitorModule.Id);
+            if (orderData != null)
             {
-                WriteArrangementInfo(capacitorModule, orderData5);
-                data.Remove(orderData5);
+                WriteArrangementInfo(capacitorModule, orderData);
+                data.Remove(orderData);
             }
         }
             
@@ -406,11 +406,11 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
         var orderData = arrangementOrder.First((ArrangementOrderData x) => x.Id == changedAxisId);
         // The previous partner of the changed axis has its link cleared before any new link is
         // set, so a pair broken by this change no longer points back.
-        var arrangementOrderData = arrangementOrder.FirstOrDefault((ArrangementOrderData x) => x.Id == orderData.ConnectedId);
-        if (arrangementOrderData != null)
+        var previousPartnerData = arrangementOrder.FirstOrDefault((ArrangementOrderData x) => x.Id == orderData.ConnectedId);
+        if (previousPartnerData != null)
         {
-            arrangementOrderData.ConnectedId = null;
-            SaveArrangementInfo(arrangementOrderData, dcLink, null, null);
+            previousPartnerData.ConnectedId = null;
+            SaveArrangementInfo(previousPartnerData, dcLink, null, null);
         }
 
         var logicalConnection =
@@ -422,11 +422,11 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             // The target of the double-motor connection is a device; its group id is the axis id
             // stored in the arrangement.
             var axisId = graph.GetDevice(logicalConnection.Target.Id).GetGroup().Id;
-            var arrangementOrderData2 = arrangementOrder.FirstOrDefault((ArrangementOrderData x) => x.Id == axisId);
-            if (arrangementOrderData2 != null)
+            var newPartnerData = arrangementOrder.FirstOrDefault((ArrangementOrderData x) => x.Id == axisId);
+            if (newPartnerData != null)
             {
-                arrangementOrderData2.ConnectedId = orderData.Id;
-                SaveArrangementInfo(arrangementOrderData2, dcLink, null, null);
+                newPartnerData.ConnectedId = orderData.Id;
+                SaveArrangementInfo(newPartnerData, dcLink, null, null);
             }
         }
         else
@@ -446,19 +446,19 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             return;
         }
 
-        var list = GetLineModuleDevices(dcLink);
-        foreach (var item in list)
+        var lineModules = GetLineModuleDevices(dcLink);
+        foreach (var lineModule in lineModules)
         {
             // A supply module with no stored base type loses its positions on all of its primary
             // containers, so it drops out of the arrangement.
-            if (item.RestoreString("OrdNmb_Basetype") != null)
+            if (lineModule.RestoreString("OrdNmb_Basetype") != null)
             {
                 continue;
             }
 
-            foreach (var item2 in ParallelLineModuleArticleHelper.GetPrimaryContainers(item))
+            foreach (var primaryContainer in ParallelLineModuleArticleHelper.GetPrimaryContainers(lineModule))
             {
-                DeleteArrangementInfo(item2);
+                DeleteArrangementInfo(primaryContainer);
             }
         }
     }
@@ -472,15 +472,15 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
             return;
         }
 
-        var text = articleContainer.RestoreString("BrakingModuleId");
-        var num = articleContainer.RestoreInt("DcLinkArrangementColumn");
-        var num2 = articleContainer.RestoreInt("DcLinkArrangementRow");
+        var brakingModuleId = articleContainer.RestoreString("BrakingModuleId");
+        var column = articleContainer.RestoreInt("DcLinkArrangementColumn");
+        var row = articleContainer.RestoreInt("DcLinkArrangementRow");
         // Only a braking module without a stored position is placed. Existing issues are repaired
         // first so the new slot is computed from a consistent order.
-        if (!num.HasValue || !num2.HasValue)
+        if (!column.HasValue || !row.HasValue)
         {
             FixArrangementIfItHasIssues(dclink);
-            AddArrangementOrderInformation(dclink, text);
+            AddArrangementOrderInformation(dclink, brakingModuleId);
         }
     }    
     
@@ -488,11 +488,11 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
     {
         foreach (var capacitorModule in GetCapacitorModules(dclink))
         {
-            var num = capacitorModule.RestoreInt("DcLinkArrangementColumn");
-            var num2 = capacitorModule.RestoreInt("DcLinkArrangementRow");
+            var column = capacitorModule.RestoreInt("DcLinkArrangementColumn");
+            var row = capacitorModule.RestoreInt("DcLinkArrangementRow");
             // Each capacitor module without a position is placed in turn; each later module sees
             // the positions saved for the earlier ones.
-            if (!num.HasValue || !num2.HasValue)
+            if (!column.HasValue || !row.HasValue)
             {
                 FixArrangementIfItHasIssues(dclink);
                 AddArrangementOrderInformation(dclink, capacitorModule.Id);
@@ -530,29 +530,29 @@ public sealed class DcLinkArrangementAdapter : IDcLinkArrangementAdapter
 
         // Max column and max row are taken separately, so the max column can come from an item on
         // a row other than newRow.
-        var (num, newRow) = GetMaxColumnAndRow(arrangementOrder);
-        var num2 = num + 1;
+        var (maxColumn, newRow) = GetMaxColumnAndRow(arrangementOrder);
+        var newColumn = maxColumn + 1;
         // Even rows grow to the right: the new item goes one column past the largest column of any
         // item. Example: max column 4 on row 2 gives column 5.
         if (newRow % 2 == 0)
         {
-            var order2 = new ArrangementOrderData(num2, newRow, deviceId, connectedDeviceId);
-            SaveArrangementInfo(order2, dcLink, null, null);
+            var rightmostOrder = new ArrangementOrderData(newColumn, newRow, deviceId, connectedDeviceId);
+            SaveArrangementInfo(rightmostOrder, dcLink, null, null);
             return;
         }
 
         // Odd rows grow to the left: every item already on that row shifts one column right and
         // the new item takes column 0. The order is read again so that the shifted positions are
         // written back from fresh data.
-        num2 = 0;
+        newColumn = 0;
         foreach (var item in GetArrangementOrder(dcLink).Where((ArrangementOrderData x) => x.Row == newRow))
         {
             item.Column++;
             SaveArrangementInfo(item, dcLink, null, null);
         }
 
-        var order3 = new ArrangementOrderData(num2, newRow, deviceId, connectedDeviceId);
-        SaveArrangementInfo(order3, dcLink, null, null);
+        var leftmostOrder = new ArrangementOrderData(newColumn, newRow, deviceId, connectedDeviceId);
+        SaveArrangementInfo(leftmostOrder, dcLink, null, null);
     }
 
     public void SaveArrangementInfo(ArrangementOrderData arrangementOrder, IExtensibleGroup dcLink, IGraphChangeDispatcher dispatcher, IGraph graph)
