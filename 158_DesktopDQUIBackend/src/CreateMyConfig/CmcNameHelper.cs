@@ -84,8 +84,8 @@ public partial class CmcNameHelper
 		{
 			return cmcDeviceName.Name;
 		}
-		string str = GetTypePrefix(device.EndpointDevice);
-		string str2 = device.EndpointDevice switch
+		string typePrefix = GetTypePrefix(device.EndpointDevice);
+		string endpointName = device.EndpointDevice switch
 		{
 			EndpointDevice.DMC20 or EndpointDevice.DME20 => string.Empty, 
 			EndpointDevice.VSM10 => string.Empty, 
@@ -94,16 +94,16 @@ public partial class CmcNameHelper
 		// Indexed devices drop the endpoint name and end in their type index; the others end in
 		// the axis topology name. For example, "HUB_3", or "MM_X1" for a motor module whose axis
 		// has topology name "X1".
-		bool flag = UseIndex4Name(device);
-		if (!flag)
+		bool useIndex = UseIndex4Name(device);
+		if (!useIndex)
 		{
-			str2 = string.Empty;
+			endpointName = string.Empty;
 		}
-		string text = (flag ? GetTypeIndexForDevice(device).ToString() : GetTopoNameForAxis(device.GroupingInfo?.GroupId));
+		string suffix = (useIndex ? GetTypeIndexForDevice(device).ToString() : GetTopoNameForAxis(device.GroupingInfo?.GroupId));
 		// Without a middle part the name has only one underscore, such as "VSM_2".
-		string text2 = ((!string.IsNullOrEmpty(str2)) ? $"{str}_{str2}_{text}" : (str + "_" + text));
-		UsedDeviceNames.Add(new CmcDeviceName(device.EndpointDevice, device, text2));
-		return text2;
+		string deviceName = ((!string.IsNullOrEmpty(endpointName)) ? $"{typePrefix}_{endpointName}_{suffix}" : (typePrefix + "_" + suffix));
+		UsedDeviceNames.Add(new CmcDeviceName(device.EndpointDevice, device, deviceName));
+		return deviceName;
 	}
 
 	public string GetGroupName(EndpointDevice deviceType)
@@ -111,8 +111,8 @@ public partial class CmcNameHelper
 		string groupPrefix = GetGroupPrefix(deviceType);
 		// Line modules share one combined counter across their types; other types count
 		// separately. The number is padded to two digits, so the third DMM group becomes "DMM_03".
-		int num = (deviceType.IsLineModule() ? GetNextIndexForCombi() : GetNextIndexForType(deviceType));
-		return $"{groupPrefix}_{num:D2}";
+		int groupIndex = (deviceType.IsLineModule() ? GetNextIndexForCombi() : GetNextIndexForType(deviceType));
+		return $"{groupPrefix}_{groupIndex:D2}";
 	}
 
 	public string GetMmNameFromAxisName(string axisId)

@@ -31,27 +31,27 @@ public static class CmcSmHelper
 		{
 			return 0;
 		}
-		DriveCliqEndpoint driveCliqEndpoint = endpoints.FirstOrDefault((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsMotorEncoder());
-		List<DriveCliqEndpoint> list = endpoints.Where((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsDms()).ToList();
-		if (device == driveCliqEndpoint)
+		DriveCliqEndpoint motorEncoder = endpoints.FirstOrDefault((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsMotorEncoder());
+		List<DriveCliqEndpoint> dmsEndpoints = endpoints.Where((DriveCliqEndpoint ep) => ep.AreInSameGroup(device) && ep.IsDms()).ToList();
+		if (device == motorEncoder)
 		{
 			return 1;
 		}
-		int num = list.FindIndex((DriveCliqEndpoint dms) => dms == device);
-		if (num == -1)
+		int dmsIndex = dmsEndpoints.FindIndex((DriveCliqEndpoint dms) => dms == device);
+		if (dmsIndex == -1)
 		{
 			return 0;
 		}
-		int num2 = 0;
-		if (driveCliqEndpoint != null)
+		int precedingCount = 0;
+		if (motorEncoder != null)
 		{
-			num2++;
+			precedingCount++;
 		}
 		if (isIntegratedSmc30Used)
 		{
-			num2++;
+			precedingCount++;
 		}
-		return num2 + num + 1;
+		return precedingCount + dmsIndex + 1;
 	}
 
 	/// <summary>
