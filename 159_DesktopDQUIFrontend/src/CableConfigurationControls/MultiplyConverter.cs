@@ -12,16 +12,14 @@ namespace Desktop.DQ.UI.Frontend.CableConfigurationControls
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Starts at 1.0, so no doubles gives 1.0; e.g. 2.0, "x", 3.5 gives 7.0.
-            double result = values.Aggregate(1.0, (total, next) =>
+            return values.Aggregate(1.0, (total, next) =>
             {
-                if (next is double num)
+                if (next is double factor)
                 {
-                    total *= num;
+                    total *= factor;
                 }
                 return total;
             });
-
-            return result;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
