@@ -215,12 +215,11 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
             {
                 // When no characteristic has been loaded, the null field makes this throw and the
                 // catch returns no table.
-                PrintableTable<ParameterRow> printableTable = new PrintableTable<ParameterRow>
+                PrintableTable<ParameterRow> data = new PrintableTable<ParameterRow>
                 {
                     HeaderText = FormatHelper.GetTranslatedText((_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints) ? "Sizer_ID_LoadCharacteristic_LoadPoints_Label" : "ID_LoadCharacteristic_LoadParameters_Label", culture),
                     Rows = new List<ParameterRow>()
                 };
-                PrintableTable<ParameterRow> data = printableTable;
                 if (_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints)
                 {
                     List<AdditionalLoadPoint> list = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
@@ -229,8 +228,8 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     // takes the rest. With 5 points this table shows indices 0..2 (ceil(5/2) = 3)
                     // and the other shows 3..4; with 0 points neither shows any. Both methods must
                     // use the same split expression or points get dropped or printed twice.
-                    int num = list.Count / 2 + list.Count % 2;
-                    for (int i = 0; i < num; i++)
+                    int firstHalfCount = list.Count / 2 + list.Count % 2;
+                    for (int i = 0; i < firstHalfCount; i++)
                     {
                         AdditionalLoadPoint additionalLoadPoint = list[i];
                         // The printed number is the point's own Index plus one, not its position
@@ -325,8 +324,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     string text = "\t";
                     if (loadPointIndex.HasValue)
                     {
-                        int? num2 = loadPointIndex;
-                        text = "       " + num2.ToString() + " \t";
+                        text = "       " + loadPointIndex.ToString() + " \t";
                     }
 
                     ParameterRow parameterRow = new ParameterRow
@@ -358,15 +356,14 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     HeaderText = FormatHelper.GetTranslatedText((_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints) ? "Sizer_ID_LoadCharacteristic_LoadPoints_Label" : "ID_LoadCharacteristic_FurtherLoadPoints_Label", culture),
                     Rows = new List<FurtherLoadRow>()
                 };
-                PrintableTable<FurtherLoadRow> printableTable2 = printableTable;
                 if (_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints)
                 {
                     List<AdditionalLoadPoint> list = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
                     // Starts where GetInputParameterTableData stopped (count/2 + count%2), so with
                     // 5 non-empty points this prints list positions 3 and 4 only.
-                    for (int num = list.Count / 2 + list.Count % 2; num < list.Count; num++)
+                    for (int index = list.Count / 2 + list.Count % 2; index < list.Count; index++)
                     {
-                        AdditionalLoadPoint additionalLoadPoint = list[num];
+                        AdditionalLoadPoint additionalLoadPoint = list[index];
                         FurtherLoadRow furtherLoadRow = new FurtherLoadRow
                         {
                             Index = additionalLoadPoint.Index + 1,
@@ -391,7 +388,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                         }
 
                         InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed", additionalLoadPoint.LoadSpeed, UnitGroupId.Rotation, _loadCharacteristicUnits.FurtherLoadPointsLoadSpeedUnit);
-                        printableTable2.Rows.Add(furtherLoadRow);
+                        printableTable.Rows.Add(furtherLoadRow);
                     }
                 }
                 else
@@ -400,35 +397,35 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     // by its own Index plus one.
                     foreach (AdditionalLoadPoint item in _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty))
                     {
-                        FurtherLoadRow furtherLoadRow2 = new FurtherLoadRow
+                        FurtherLoadRow furtherLoadRow = new FurtherLoadRow
                         {
                             Index = item.Index + 1,
                             Rows = new List<ParameterRow>()
                         };
                         if (_loadCharacteristicData.BaseLoadPower.IsEditable)
                         {
-                            InsertRow(furtherLoadRow2.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsBasePowerUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsBasePowerUnit);
                         }
                         else
                         {
-                            InsertRow(furtherLoadRow2.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsBaseTorqueUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsBaseTorqueUnit);
                         }
 
                         if (_loadCharacteristicData.OverloadPowerAtMaxLoadSpeed.IsEditable)
                         {
-                            InsertRow(furtherLoadRow2.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsOverloadPowerUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsOverloadPowerUnit);
                         }
                         else
                         {
-                            InsertRow(furtherLoadRow2.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsOverloadTorqueUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsOverloadTorqueUnit);
                         }
 
-                        InsertRow(furtherLoadRow2.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed", item.LoadSpeed, UnitGroupId.Rotation, _loadCharacteristicUnits.FurtherLoadPointsLoadSpeedUnit);
-                        printableTable2.Rows.Add(furtherLoadRow2);
+                        InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed", item.LoadSpeed, UnitGroupId.Rotation, _loadCharacteristicUnits.FurtherLoadPointsLoadSpeedUnit);
+                        printableTable.Rows.Add(furtherLoadRow);
                     }
                 }
 
-                return printableTable2;
+                return printableTable;
 
                 void InsertRow(List<ParameterRow> list, string name, NullablePinnableDouble value, UnitGroupId unitGroupId, UnitId targetUnit)
                 {
