@@ -1185,13 +1185,13 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 	{
 		return CreateModel(true, "ID_ThermalUtilization", () =>
 		{
-			var val = ConnectedMotorDimResults?.ThermalUtilization;
-			if (val != null)
+			var thermalUtilization = ConnectedMotorDimResults?.ThermalUtilization;
+			if (thermalUtilization != null)
 			{
-				var value1 = new SZDouble(100);
+				var utilizationLimit = new SZDouble(100);
 				// Utilization is shown against a fixed limit of 100 in the Request unit group, so
 				// 85 reads 85 with a limit of 100.
-				var (value, limit, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(val.Value), value1, UnitGroupId.Request);
+				var (value, limit, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(thermalUtilization.Value), utilizationLimit, UnitGroupId.Request);
 				return (value, limit, unit, new ImageProvider(_globalization).GetDimensioningIcon4Result(DimensioningStatus.LoadMotor.Ok_Mot_thermal_Utilization), true);
 			}
 
@@ -1234,17 +1234,17 @@ public sealed class GearedMotorDetailFactory : DetailFactory, IGearedDetailFacto
 
         return CreateModel(showDetails, "Sizer_ID_SpeedUtilization", () =>
 		{
-			var val = ConnectedMotorDimResults?.SpeedUtilization;
+			var speedUtilization = ConnectedMotorDimResults?.SpeedUtilization;
 
 			var validationResult = DimensioningStatus.LoadMotor.Ok_Mot_Speed_Utilization;
 			var current = string.Empty;
 			var limit = string.Empty;
 			var unit = string.Empty;
 
-			if (val != null)
+			if (speedUtilization != null)
 			{
-				var value1 = new SZDouble(100);
-				(current, limit, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(val.Value), value1, UnitGroupId.Request);
+				var utilizationLimit = new SZDouble(100);
+				(current, limit, unit) = UnitGlobalization.ConvertValuesToOptimalUnit(new SZDouble(speedUtilization.Value), utilizationLimit, UnitGroupId.Request);
 			}
 
 			// The row is forced visible only when the speed check fails.

@@ -382,19 +382,19 @@ public class LinearMotorDetailsViewModel : BindableBase, IViewModel
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMin),
             new SZDouble(getMotorDetailsResult.CompleteDimensioningData.ProductData.OpData.VoltageMax),
             UnitGroupId.Voltage);
-        string value1 = result.Item1;
-        string value2 = result.Item2;
+        string minVoltage = result.Item1;
+        string maxVoltage = result.Item2;
         string unit = result.Item3;
         // Shown as "min-max" in the unit chosen for the range. The terminal voltage uses that same
         // unit string.
-        string valuesFromTo = value1 + "-" + value2;
+        string valuesFromTo = minVoltage + "-" + maxVoltage;
 
-        string value3 = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(getMotorDetailsResult.MotorVoltageData.MotorTerminalVoltage, 3), UnitGroupId.Voltage).Item1;
+        string terminalVoltage = UnitGlobalization.ConvertValueToOptimalUnit(new SZDouble(getMotorDetailsResult.MotorVoltageData.MotorTerminalVoltage, 3), UnitGroupId.Voltage).Item1;
 
         var icon = new ImageProvider(Globalization).GetDimensioningIcon4Result(sumResult);
         if (showDetails || sumResult == ValidationResult.Error)
         {
-            detailModels.Add(new SuitabilityDetailModel("ID_MotorTerminalVoltage", value3, valuesFromTo, unit, icon, false, true));
+            detailModels.Add(new SuitabilityDetailModel("ID_MotorTerminalVoltage", terminalVoltage, valuesFromTo, unit, icon, false, true));
         }
     }
 
