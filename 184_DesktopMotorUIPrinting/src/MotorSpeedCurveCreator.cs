@@ -1012,7 +1012,7 @@ namespace Desktop.Motor.UI.Printing
             double? limitSpeed = null;
             double? limitTorque = null;
             
-            var flag = IsLinearMotor;
+            var wasLinearMotor = IsLinearMotor;
             // GetCurveInfo above has already captured the flag as it stood on entry. The override
             // here covers only the series creation, where the linear flag picks the load-curve id
             // and the Fmax curve ids.
@@ -1020,7 +1020,7 @@ namespace Desktop.Motor.UI.Printing
             var list = CreatePointSeriesWithLimits(oldCurves, boundaries, curveInfos, limitSpeed, limitTorque);
             // The caller's flag is restored so one call for a linear motor does not turn later
             // rotary charts from this instance into force charts.
-            IsLinearMotor = flag;
+            IsLinearMotor = wasLinearMotor;
 
             return list;
         }

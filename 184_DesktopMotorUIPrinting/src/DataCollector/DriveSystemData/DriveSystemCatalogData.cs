@@ -159,7 +159,7 @@ public class DriveSystemCatalogData : DriveSystemDataInitializer, ICatalogData
         // GearedSpecificDimSpecs directly.
         if (gearData == null || result?.MotorDimSpecs == null || result?.GearedSpecificDimSpecs == null)
             return data;
-        var list1 = data.DataRows;
+        var dataRows = data.DataRows;
         var dataToAdd = new List<CatalogDataRow>
         {
             CatalogDataRowBuilder.BuildCatalogDataRow(TranslationsIds.ID_Gearbox, gearData.ShortType, string.Empty, FormatHelper.GetCurrentCulture()),
@@ -182,7 +182,7 @@ public class DriveSystemCatalogData : DriveSystemDataInitializer, ICatalogData
             CatalogDataRowBuilder.BuildCatalogDataRow("ID_MechanicalUtilization_ShaftDiameter", new SZDouble(gearData.ShaftDiameter ?? -1),
                 null, GeneralGroupIds.LengthGroup, FormatHelper.GetCurrentCulture()),
         };
-        list1.AddRange(dataToAdd);
+        dataRows.AddRange(dataToAdd);
         return data;
     }
 
