@@ -20,10 +20,10 @@ internal sealed class CuaInfoRule : IGraphTriggeredRule, IStatusRuleBase, IRuleB
   {
     // Groups that were changed take priority; created groups are only checked when no group
     // changed, which covers a project that is loading.
-    var array1 = changeSet.GetChangedExtensibleGroups<MultiAxisGroupType>().ToArray();
-    if (!array1.Any<IReadOnlyExtensibleGroup>())
-      array1 = changeSet.GetCreatedExtensibleGroups<MultiAxisGroupType>().ToArray();
-    foreach (var readOnlyExtensibleGroup in array1)
+    var multiAxisGroups = changeSet.GetChangedExtensibleGroups<MultiAxisGroupType>().ToArray();
+    if (!multiAxisGroups.Any<IReadOnlyExtensibleGroup>())
+      multiAxisGroups = changeSet.GetCreatedExtensibleGroups<MultiAxisGroupType>().ToArray();
+    foreach (var readOnlyExtensibleGroup in multiAxisGroups)
     {
       foreach (var readOnlyGroup in readOnlyExtensibleGroup.GetGroups())
       {
@@ -36,7 +36,7 @@ internal sealed class CuaInfoRule : IGraphTriggeredRule, IStatusRuleBase, IRuleB
           var tstCalculationResult = new TstCalculationResult("Sizer_ID_MultiAxis_CuaInfo_Title", "Sizer_ID_MultiAxis_CuaInfo_Message", CalculationResultType.Warning);
           // The result is keyed by this rule's id, so a later update for the same device replaces
           // this warning.
-          statusCalculationService.UpdateResult(readOnlyDevice.Id, this.RuleId, (CalculationResult) tstCalculationResult);
+          statusCalculationService.UpdateResult(readOnlyDevice.Id, this.RuleId, tstCalculationResult);
         }
       }
     }
@@ -54,16 +54,15 @@ internal sealed class CuaInfoRule : IGraphTriggeredRule, IStatusRuleBase, IRuleB
     IReadOnlyList<IReadOnlyArticleContainer> containers)
   {
     if (axis == null)
-      return (IReadOnlyDevice) null;
+      return null;
     // Only the first frequency converter on the axis is checked; an axis without one yields null.
-    var readOnlyDevice = axis.GetDevices().FirstOrDefault<IReadOnlyDevice>((Func<IReadOnlyDevice, bool>) (d => d.DeviceType.DeviceTypeId == Guids4Plugin.FrequencyConverterDeviceTypeId.ToString()));
+    var readOnlyDevice = axis.GetDevices().FirstOrDefault<IReadOnlyDevice>(d => d.DeviceType.DeviceTypeId == Guids4Plugin.FrequencyConverterDeviceTypeId.ToString());
     if (readOnlyDevice != null)
     {
       // The property is stored as text, so it is compared with bool.ToString(), which is "True".
-      var flag = readOnlyDevice.GetContainers().Any<IReadOnlyArticleContainer>((Func<IReadOnlyArticleContainer, bool>) (x => ((IReadOnlyPropertyContainer) x).GetProperty("HasConfiguredCuaAdapter") == true.ToString()));
-      if (flag)
+      if (readOnlyDevice.GetContainers().Any<IReadOnlyArticleContainer>(x => x.GetProperty("HasConfiguredCuaAdapter") == true.ToString()))
         return readOnlyDevice;
     }
-    return (IReadOnlyDevice) null;
+    return null;
   }
 }
