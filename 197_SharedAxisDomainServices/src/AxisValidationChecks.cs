@@ -39,9 +39,9 @@ public class AxisValidationChecks(IDBAdapterForSysConstr? dBAdapterForSysConstr 
             return ValidationResult.Error;
         // Splits the motor order number into the base number and its short options; only the first
         // two parts are passed to the query.
-        var (orderNumber, str, str2) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(motorOrderNumber);
+        var (orderNumber, shortOptions, extensionTexts) = ArticleWithQuantity.SplitOrderNumberAndShortOptions(motorOrderNumber);
         List<string> orderNumbers = converterOrderNumbers.OrderNumbers.ToList();
-        return MotorFreqConvCombinationConstraints.CheckMotorFreqConvCombinationConstraints(this.DBAdapterForSysConstr.GetMotorFreqConvConfigurationCombinations(orderNumber, str, orderNumbers));
+        return MotorFreqConvCombinationConstraints.CheckMotorFreqConvCombinationConstraints(this.DBAdapterForSysConstr.GetMotorFreqConvConfigurationCombinations(orderNumber, shortOptions, orderNumbers));
     }
 
     /// <summary>
@@ -59,18 +59,18 @@ public class AxisValidationChecks(IDBAdapterForSysConstr? dBAdapterForSysConstr 
     {
         if (combinations == null || combinations.Count == 0)
             return false;
-        bool flag = false;
+        bool matchFound = false;
         foreach (var combination in combinations)
         {
             // The checks are combined with short-circuit evaluation, so the cheap series
             // comparison filters out rows first.
             if (MotorAndConverterSeriesArePartOfCombinationData(seriesIdMotor, seriesIdFrequencyConverter, combination) && MotorRatedPowerFitsCombinationData(motorRatedPower, combination) && MotorShaftHeightFitsCombinationData(rotaryMotorShaftHeight, combination) && ConverterFrameSizeFitCombinationData(frequencyConverterFrameSize, combination) && ConverterRatedPowerFitCombinationData(frequencyConverterRatedPower, combination))
             {
-                flag = true;
+                matchFound = true;
                 break;
             }
         }
-        return flag;
+        return matchFound;
     }
 
     private bool ConverterRatedPowerFitCombinationData(

@@ -36,10 +36,10 @@ public static class QueryHelper
 
     private static int? GetDcLinkVoltage(PortfolioSelectionData portfolio)
     {
-        double num = new DcLinkVoltageCalculator(portfolio.StandardVoltageOfSupplySystem.Value, portfolio.PermanentlyDivergentSupplyVoltage.Value).CalculateDcLinkVoltage(portfolio.AxisDriveType, portfolio.LineModule, portfolio.AlmRegulationMode);
+        double dcLinkVoltage = new DcLinkVoltageCalculator(portfolio.StandardVoltageOfSupplySystem.Value, portfolio.PermanentlyDivergentSupplyVoltage.Value).CalculateDcLinkVoltage(portfolio.AxisDriveType, portfolio.LineModule, portfolio.AlmRegulationMode);
         // NaN means no DC-link value applies, so it is sent as null. Other values are truncated
         // toward zero, e.g. 540.9 becomes 540.
-        return !double.IsNaN(num) ? new int?((int)num) : new int?();
+        return !double.IsNaN(dcLinkVoltage) ? new int?((int)dcLinkVoltage) : new int?();
     }
 
     public static FrequencyConverterQueryValues GetFrequencyConverterQueryValues(

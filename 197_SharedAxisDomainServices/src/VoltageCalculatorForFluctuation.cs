@@ -13,8 +13,8 @@ public static class VoltageCalculatorForFluctuation
             percent = 0;
         else if (percent > 15)
             percent = 15;
-        double num = (double)(100 - percent) / 100.0;
-        return undervoltage * num;
+        double voltageFactor = (100 - percent) / 100.0;
+        return undervoltage * voltageFactor;
     }
 
     public static double? CalculateDcLinkFluctuationVoltage(
