@@ -50,15 +50,15 @@ public class ConnValidationResult4OneConn : EqualityComparerBase<ConnValidationR
 				case "Type":
 					// The value is cast to a nullable enum so that a null entry can be caught and
 					// rejected instead of failing inside the cast.
-					var entry2 = (CableConnectionType?) info.GetValue("Type", typeof(CableConnectionType));
-					Type = entry2 ?? throw new SerializationException("Type");
+					var storedType = (CableConnectionType?) info.GetValue("Type", typeof(CableConnectionType));
+					Type = storedType ?? throw new SerializationException("Type");
 					break;
 					
 				case "ConnValidationResult":
-					var entry3 = (ConnectionValidationResult)info.GetValue("ConnValidationResult", typeof(ConnectionValidationResult));
+					var storedResult = (ConnectionValidationResult)info.GetValue("ConnValidationResult", typeof(ConnectionValidationResult));
 					// Keys that are absent are never checked, so a stream without a
 					// "ConnValidationResult" entry leaves the member null without any error.
-					ConnValidationResult = entry3 ?? throw new SerializationException("ConnValidationResult");
+					ConnValidationResult = storedResult ?? throw new SerializationException("ConnValidationResult");
 					break;
 			}
 		}
