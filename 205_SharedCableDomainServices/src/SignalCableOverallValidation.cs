@@ -249,122 +249,122 @@ namespace Shared.Cable.DomainServices
         /// </summary>
         internal static (int count, IEnumerable<CableConnectionType> indices) CountUsageM12Htl(SignalConnectionsTypeProperties connProps)
         {
-            int num = 0;
+            int count = 0;
             var indices = new List<CableConnectionType>();
 
             if (connProps.MotorEncoderConnectionType.UsesInterfaceM12Htl())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceM12Htl())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceM12Htl())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
-            return (num, indices);
+            return (count, indices);
         }
 
         internal static (int count, IEnumerable<CableConnectionType> indices) CountUsageM12Ssi(SignalConnectionsTypeProperties connProps)
         {
-            int num = 0;
+            int count = 0;
             var indices = new List<CableConnectionType>();
 
             if (connProps.MotorEncoderConnectionType.UsesInterfaceM12Ssi())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceM12Ssi())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceM12Ssi())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
-            return (num, indices);
+            return (count, indices);
         }
 
         internal static (int count, IEnumerable<CableConnectionType> indices) CountUsageTerminals(SignalConnectionsTypeProperties connProps)
         {
-            int num = 0;
+            int count = 0;
             var indices = new List<CableConnectionType>();
 
             if (connProps.MotorEncoderConnectionType.UsesInterfaceTerminals())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceTerminals())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceTerminals())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
-            return (num, indices);
+            return (count, indices);
         }
 
         internal static (int count, IEnumerable<CableConnectionType> indices) CountUsageSubD(SignalConnectionsTypeProperties connProps)
         {
-            int num = 0;
+            int count = 0;
             var indices = new List<CableConnectionType>();
 
             if (connProps.MotorEncoderConnectionType.UsesInterfaceSubD())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceSubD())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceSubD())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
-            return (num, indices);
+            return (count, indices);
         }
 
         internal static (int count, IEnumerable<CableConnectionType> indices) CountUsageDq(SignalConnectionsTypeProperties connProps)
         {
-            int num = 0;
+            int count = 0;
             var indices = new List<CableConnectionType>();
 
             if (connProps.MotorEncoderConnectionType.UsesInterfaceDq())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.Power);
             }
             if (connProps.Dms1ConnectionType.UsesInterfaceDq())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem1);
             }
             if (connProps.Dms2ConnectionType.UsesInterfaceDq())
             {
-                ++num;
+                ++count;
                 indices.Add(CableConnectionType.DirectMeasurementSystem2);
             }
 
-            return (num, indices);
+            return (count, indices);
         }
 
         /// <summary>
