@@ -32,12 +32,12 @@ public sealed record ConsumerGroupForCe24V : ICloneable<ConsumerGroupForCe24V>
     {
         get
         {
-            double value = AdditionalConsumption.Value;
-            double num = ControlUnits.Sum((ControlUnit24V cu) => cu.OwnConsumption + cu.GetCummulatedSubConsumption());
-            double num2 = TerminalModules.Sum((TerminalModule24V tm) => tm.OwnConsumption + tm.GetCummulatedSubConsumption());
-            double num3 = Smcs.Sum((Smx24V smc) => smc.OwnConsumption);
-            double num4 = DriveCliqHubs.Sum((DriveCliqHub24V hub) => hub.OwnConsumption + hub.GetCummulatedSubConsumption());
-            return value + num + num2 + num3 + num4;
+            double additionalConsumption = AdditionalConsumption.Value;
+            double controlUnitsConsumption = ControlUnits.Sum((ControlUnit24V cu) => cu.OwnConsumption + cu.GetCummulatedSubConsumption());
+            double terminalModulesConsumption = TerminalModules.Sum((TerminalModule24V tm) => tm.OwnConsumption + tm.GetCummulatedSubConsumption());
+            double smcsConsumption = Smcs.Sum((Smx24V smc) => smc.OwnConsumption);
+            double hubsConsumption = DriveCliqHubs.Sum((DriveCliqHub24V hub) => hub.OwnConsumption + hub.GetCummulatedSubConsumption());
+            return additionalConsumption + controlUnitsConsumption + terminalModulesConsumption + smcsConsumption + hubsConsumption;
         }
     }
 
