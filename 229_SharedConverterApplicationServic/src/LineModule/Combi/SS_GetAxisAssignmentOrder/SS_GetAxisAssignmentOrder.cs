@@ -101,21 +101,21 @@ public class SS_GetAxisAssignmentOrder : ServiceBase<AxisAssignmentOrderInput, A
 
         // Up to two further axes whose current exceeds the threshold are held back for the last
         // two positions; null values never pass this test.
-        var result = remainedAxes.Where(x => x.Value > largestFeed1RatedCurrent.Value).Take(2);
-        var leftAxes = remainedAxes.Except(result);
+        var largeAxes = remainedAxes.Where(x => x.Value > largestFeed1RatedCurrent.Value).Take(2);
+        var leftAxes = remainedAxes.Except(largeAxes);
 
         // The result always has six entries; positions with no axis left hold null.
-        var result2 = position1Feed.ElementAtOrDefault(0).Key;
-        var result3 = leftAxes.ElementAtOrDefault(0).Key;
-        var result4 = leftAxes.ElementAtOrDefault(1).Key;
-        var result5 = leftAxes.ElementAtOrDefault(2).Key;
+        var position1Axis = position1Feed.ElementAtOrDefault(0).Key;
+        var position2Axis = leftAxes.ElementAtOrDefault(0).Key;
+        var position3Axis = leftAxes.ElementAtOrDefault(1).Key;
+        var position4Axis = leftAxes.ElementAtOrDefault(2).Key;
 
         // With no large axis, the fourth remaining axis fills this position instead.
-        var result6 = result.ElementAtOrDefault(0).Key ?? leftAxes.ElementAtOrDefault(3).Key;
+        var position5Axis = largeAxes.ElementAtOrDefault(0).Key ?? leftAxes.ElementAtOrDefault(3).Key;
         // Avoids repeating the axis just used for the previous position; for example, with no
         // large axes and five remaining axes, this position takes the fifth.
-        var result7 = result.ElementAtOrDefault(1).Key ?? (result6 == leftAxes.ElementAtOrDefault(3).Key ? leftAxes.ElementAtOrDefault(4).Key : leftAxes.ElementAtOrDefault(3).Key);
-        return [result2, result3, result4, result5, result6, result7];
+        var position6Axis = largeAxes.ElementAtOrDefault(1).Key ?? (position5Axis == leftAxes.ElementAtOrDefault(3).Key ? leftAxes.ElementAtOrDefault(4).Key : leftAxes.ElementAtOrDefault(3).Key);
+        return [position1Axis, position2Axis, position3Axis, position4Axis, position5Axis, position6Axis];
     }
 
     /// <summary>
