@@ -211,9 +211,9 @@ namespace Shared.Database.Infrastructure.Adapters.LineModule
 
                 // First throws when no combination row with all three motor modules exists for
                 // this combi order number.
-                var result2 = motorModul4TypeOfConstructionData.First();
+                var combiRow = motorModul4TypeOfConstructionData.First();
 
-                baseLineModuleProductData = BuildCombiProductData(dbObject, result2.CombiCombinationsDb, result2.MotorModule1Db, result2.MotorModule2Db, result2.MotorModule3Db, result2.MotorModule4Db);
+                baseLineModuleProductData = BuildCombiProductData(dbObject, combiRow.CombiCombinationsDb, combiRow.MotorModule1Db, combiRow.MotorModule2Db, combiRow.MotorModule3Db, combiRow.MotorModule4Db);
             }
             return baseLineModuleProductData;
         }
