@@ -233,14 +233,14 @@ namespace Shared.Load.DomainServices.LoadCycle
             }
         }
 
-        private static double Ratio(double value1, double value2)
+        private static double Ratio(double numerator, double denominator)
         {
             // A zero on either side gives a ratio of 0 instead of dividing by zero or reporting an
             // infinite ratio.
-            if (Compare.Double.IsEqual(value1, 0) || Compare.Double.IsEqual(value2, 0))
+            if (Compare.Double.IsEqual(numerator, 0) || Compare.Double.IsEqual(denominator, 0))
                 return 0;
 
-            return Math.Abs(value1) / Math.Abs(value2);
+            return Math.Abs(numerator) / Math.Abs(denominator);
         }
 
         /// <summary>

@@ -134,10 +134,10 @@ public abstract class ConveyorCalculatorBase : LinearMechanicsCalculatorBase
 		}
 		// Linear mass reflected to the shaft as m·r², e.g. 100 kg on a 0.05 m radius gives 0.25
 		// kg·m².
-		double num = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
-		double num2 = NumberOfWheels * InertiaWheel;
-		double num3 = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
-		return num + num2 + num3;
+		double linearMassInertia = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
+		double wheelsInertia = NumberOfWheels * InertiaWheel;
+		double loadSideInertia = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
+		return linearMassInertia + wheelsInertia + loadSideInertia;
 	}
 
 	protected override double GetFrictionalMasses()

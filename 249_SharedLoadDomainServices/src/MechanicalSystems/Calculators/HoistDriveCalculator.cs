@@ -50,11 +50,11 @@ public class HoistDriveCalculator : ConveyorCalculatorBase
 
 	protected override double GetInertiaOfMechanicsAtInput(LoadSegment? loadSegment, double? motorWeight = null)
 	{
-		double num = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
-		double num2 = NumberOfWheels * InertiaWheel;
-		double num3 = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
+		double linearMassInertia = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
+		double wheelsInertia = NumberOfWheels * InertiaWheel;
+		double loadSideInertia = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
 		// Inertia reflects through the reeving squared, e.g. r = 2 gives a quarter.
-		return (num + num2 + num3) / Math.Pow(Reeving, 2.0);
+		return (linearMassInertia + wheelsInertia + loadSideInertia) / Math.Pow(Reeving, 2.0);
 	}
 
 	protected override double GetGravitationalMasses()

@@ -66,8 +66,8 @@ public class LinearFeederCalculator : LinearMechanicsCalculatorBase
 			return 0.0;
 		}
 		// A moving motor mass adds to the moving mass; it is taken as zero when not given.
-		double valueOrDefault = motorWeight.GetValueOrDefault();
-		return GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + valueOrDefault;
+		double motorWeightValue = motorWeight.GetValueOrDefault();
+		return GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + motorWeightValue;
 	}
 
 	protected override double CalculateFrictionForceByMasses(LoadSegment? loadSegment, double angle, double? motorWeight = null, double? attractionForce = null)
@@ -76,11 +76,11 @@ public class LinearFeederCalculator : LinearMechanicsCalculatorBase
 		{
 			return 0.0;
 		}
-		double valueOrDefault = motorWeight.GetValueOrDefault();
-		double valueOrDefault2 = attractionForce.GetValueOrDefault();
+		double motorWeightValue = motorWeight.GetValueOrDefault();
+		double attractionForceValue = attractionForce.GetValueOrDefault();
 		// Normal force is the weight component cos(angle) plus any attraction force, times the
 		// friction coefficient, plus the fixed counter and friction forces.
-		return ((GetFrictionalMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + valueOrDefault) * GravitationalAcceleration * Math.Cos(angle.AngleToRadian()) + valueOrDefault2) * FrictionCoefficient + AdditionalCounterForce + FrictionForce;
+		return ((GetFrictionalMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + motorWeightValue) * GravitationalAcceleration * Math.Cos(angle.AngleToRadian()) + attractionForceValue) * FrictionCoefficient + AdditionalCounterForce + FrictionForce;
 	}
 
 	protected override double CalculateGravitationalForce(LoadSegment? loadSegment, double angle, double? motorWeight = null)
@@ -89,12 +89,12 @@ public class LinearFeederCalculator : LinearMechanicsCalculatorBase
 		{
 			return 0.0;
 		}
-		double valueOrDefault = motorWeight.GetValueOrDefault();
-		double num = (GetGravitationalMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + valueOrDefault) * Math.Sin(angle.AngleToRadian()) * GravitationalAcceleration;
-		double num2 = CounterWeight * Math.Sin(AngleCounterWeight.AngleToRadian()) * GravitationalAcceleration;
+		double motorWeightValue = motorWeight.GetValueOrDefault();
+		double loadGravitationalForce = (GetGravitationalMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad + motorWeightValue) * Math.Sin(angle.AngleToRadian()) * GravitationalAcceleration;
+		double counterWeightForce = CounterWeight * Math.Sin(AngleCounterWeight.AngleToRadian()) * GravitationalAcceleration;
 		// Counterweight pull along its own angle and the weight compensation both reduce the
 		// gravitational force.
-		return num - num2 - WeightCompensation;
+		return loadGravitationalForce - counterWeightForce - WeightCompensation;
 	}
 
 	protected override double GetGravitationalMasses()

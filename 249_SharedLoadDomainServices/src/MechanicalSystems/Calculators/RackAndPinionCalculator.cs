@@ -55,10 +55,10 @@ public class RackAndPinionCalculator : ConveyorCalculatorBase
 		{
 			return 0.0;
 		}
-		double num = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
-		double num2 = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
+		double linearMassInertia = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
+		double loadSideInertia = AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
 		// InertiaWheel is added once, not multiplied by NumberOfWheels.
-		return num + InertiaWheel + num2;
+		return linearMassInertia + InertiaWheel + loadSideInertia;
 	}
 
 	protected override double GetGravitationalMasses()

@@ -72,9 +72,9 @@ public class TravellingTrolleyCalculator : ConveyorCalculatorBase
 		{
 			return 0.0;
 		}
-		double num = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
-		double num2 = NumberOfWheels * InertiaWheel;
-		return num + num2 + AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
+		double linearMassInertia = (GetLinearMovingMasses() + loadSegment.AddMass * GantrySettings.LoadDistributionOfAsymmetricPayload * MainSubSettings.LoadDistributionOfMovingLoad) * Math.Pow(RadiusDrive, 2.0);
+		double wheelsInertia = NumberOfWheels * InertiaWheel;
+		return linearMassInertia + wheelsInertia + AdditionalInertiaLoadSide + loadSegment.AddInertia * GantrySettings.LoadDistributionOfSymmetricLoad * MainSubSettings.LoadDistributionOfMovingLoad;
 	}
 
 	protected override double GetLinearMovingMasses()
