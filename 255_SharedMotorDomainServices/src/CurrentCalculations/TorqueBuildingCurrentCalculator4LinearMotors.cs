@@ -28,9 +28,9 @@ namespace Shared.Motor.DomainServices.CurrentCalculations
         protected override double CalculateIronLoss(double ratedSpeed, double ironPowerLoss, double loadSpeedAbsolute)
         {
             // The factor is the speed ratio, capped at 1 above the rated speed.
-            var flag = Double.IsLowerOrEqual(loadSpeedAbsolute, ratedSpeed) ? loadSpeedAbsolute / ratedSpeed : 1.0;
+            var speedFactor = Double.IsLowerOrEqual(loadSpeedAbsolute, ratedSpeed) ? loadSpeedAbsolute / ratedSpeed : 1.0;
             // The factor 60 relates to the speed units used by the base class.
-            return ironPowerLoss / ratedSpeed * flag * 60;
+            return ironPowerLoss / ratedSpeed * speedFactor * 60;
         }
     }
 }

@@ -48,19 +48,19 @@ public class CrossSectionComparer : IComparer<string>
         crossSection2 = crossSection2.Replace(",", ".").Trim();
 
         // Parse the cross-section values as doubles
-        if (double.TryParse(crossSection1, NumberStyles.Any, CultureInfo.InvariantCulture, out var num1) &&
-            double.TryParse(crossSection2, NumberStyles.Any, CultureInfo.InvariantCulture, out var num2))
+        if (double.TryParse(crossSection1, NumberStyles.Any, CultureInfo.InvariantCulture, out var crossSectionValue1) &&
+            double.TryParse(crossSection2, NumberStyles.Any, CultureInfo.InvariantCulture, out var crossSectionValue2))
         {
             // Perform numeric comparison of the parsed doubles
-            if (Siemens.Sizer.Significance.Compare.Double.IsEqual(num1, num2)) 
+            if (Siemens.Sizer.Significance.Compare.Double.IsEqual(crossSectionValue1, crossSectionValue2)) 
                 return 0;
             
             // Equality and ordering use the tolerance-based comparison of the Compare library, not
             // exact double equality.
-            if (Siemens.Sizer.Significance.Compare.Double.IsGreater(num1, num2)) 
+            if (Siemens.Sizer.Significance.Compare.Double.IsGreater(crossSectionValue1, crossSectionValue2)) 
                 return 1;
 
-            // Reached when num1 is smaller beyond the tolerance.
+            // Reached when crossSectionValue1 is smaller beyond the tolerance.
             return -1;
         }
 
