@@ -81,19 +81,19 @@ namespace Cyravex.Talnedor.Product.SiplusRic
 
 		private void InitializeMemoryCard(ITstServiceWrapper services)
 		{
-			List<string> list = GetPossibleMemoryCards(services.ProductService, services).ToList();
+			List<string> memoryCards = GetPossibleMemoryCards(services.ProductService, services).ToList();
 			// Cards not valid for this device type are not offered unless the controller already
 			// has a card, but are always marked as conflicting.
-			List<string> list2 = list.Where((string x) => !services.ProductService.IsMemberOfDeviceType(x, "SiplusRic")).ToList();
-			IEnumerable<string> possibleValues = list.Except(list2);
-			MlfbSelectionOption mlfbSelectionOption = ((LinkedController != null && ControllerSelectedMemoryCard() != null) ? new MlfbSelectionOption(services, list)
+			List<string> conflictingMemoryCards = memoryCards.Where((string x) => !services.ProductService.IsMemberOfDeviceType(x, "SiplusRic")).ToList();
+			IEnumerable<string> possibleValues = memoryCards.Except(conflictingMemoryCards);
+			MlfbSelectionOption mlfbSelectionOption = ((LinkedController != null && ControllerSelectedMemoryCard() != null) ? new MlfbSelectionOption(services, memoryCards)
 			{
 				DisplayName = "SiplusRic.MemoryCardSelection.Title"
 			} : new MlfbSelectionOption(services, possibleValues)
 			{
 				DisplayName = "SiplusRic.MemoryCardSelection.Title"
 			});
-			mlfbSelectionOption.SetConflictingMlfbs(list2);
+			mlfbSelectionOption.SetConflictingMlfbs(conflictingMemoryCards);
 			PredefinedValue<ConflictingMlfbWrapper> predefinedValue = new PredefinedValue<ConflictingMlfbWrapper>(services.ProgramTextProvider.GetText("SiplusRic.MemoryCardSelection.None"), new ConflictingMlfbWrapper("SiplusRic.MemoryCardSelection.None", false));
 			// The "none" entry is always first, and it is also the fallback when the controller's
 			// card is not in the list.

@@ -60,21 +60,21 @@ public class LimitsViewModel : ModuleViewModelBase, IObserver
 	{
 		get
 		{
-			string text = base.TextProvider.GetText("Limits.ConfigurationOptions.Warning");
-			string text2 = string.Empty;
-			string text3 = string.Empty;
-			List<ConfigurationOption> list = (from opt in ConfigurationOptionHelper.GetConfigurationOptions(_solutionGraph)
+			string warningText = base.TextProvider.GetText("Limits.ConfigurationOptions.Warning");
+			string selectedLabel = string.Empty;
+			string selectedNames = string.Empty;
+			List<ConfigurationOption> selectedOptions = (from opt in ConfigurationOptionHelper.GetConfigurationOptions(_solutionGraph)
 				where opt.Selected
 				select opt).ToList();
-			if (!list.Any())
+			if (!selectedOptions.Any())
 			{
 				// With no selected options, only the warning text remains; Trim removes the
 				// trailing spaces left by the empty parts.
-				return $"{text} {text2} {text3}".Trim();
+				return $"{warningText} {selectedLabel} {selectedNames}".Trim();
 			}
-			text2 = base.TextProvider.GetText("Limits.ConfigurationOptionsSelected");
-			text3 = string.Join(", ", list.Select((ConfigurationOption opt) => opt.Name));
-			return $"{text} {text2} {text3}".Trim();
+			selectedLabel = base.TextProvider.GetText("Limits.ConfigurationOptionsSelected");
+			selectedNames = string.Join(", ", selectedOptions.Select((ConfigurationOption opt) => opt.Name));
+			return $"{warningText} {selectedLabel} {selectedNames}".Trim();
 		}
 	}
 
@@ -340,11 +340,11 @@ public class LimitsViewModel : ModuleViewModelBase, IObserver
 	private List<LimitItemData> RemoveUtilization(IEnumerable<LimitItemData> deviceSettings, Device device)
 	{
 		List<LimitItemData> list = deviceSettings.ToList();
-		bool flag = ObjectExtension.IsTruthy((object?)GraphPropertiesHelper.GetStringProperty(device, "MotionEnabled"));
-		bool flag2 = !ObjectExtension.IsTruthy(device.GetProperty("Failsafe"));
+		bool motionEnabled = ObjectExtension.IsTruthy(GraphPropertiesHelper.GetStringProperty(device, "MotionEnabled"));
+		bool notFailsafe = !ObjectExtension.IsTruthy(device.GetProperty("Failsafe"));
 		// Utilization is dropped only for a failsafe device with motion off. Motion on, or no
 		// truthy Failsafe, keeps the list unchanged.
-		if (flag || flag2)
+		if (motionEnabled || notFailsafe)
 		{
 			return list;
 		}
@@ -354,13 +354,13 @@ public class LimitsViewModel : ModuleViewModelBase, IObserver
 	private List<LimitItemData> RemoveMotionControl(IEnumerable<LimitItemData> deviceSettings, IBusinessObject device)
 	{
 		List<LimitItemData> list = deviceSettings.ToList();
-		string text = GraphPropertiesHelper.GetStringProperty(device, "MotionEnabled");
-		string text2 = GraphPropertiesHelper.GetStringProperty(device, "SynchronizationFunctionality");
+		string motionEnabledText = GraphPropertiesHelper.GetStringProperty(device, "MotionEnabled");
+		string synchronization = GraphPropertiesHelper.GetStringProperty(device, "SynchronizationFunctionality");
 		// With motion on, only a Relative synchronization drops the extended motion resources
 		// setting. With motion off, the whole motion control CPU load topic goes.
-		if (ObjectExtension.IsTruthy((object?)text))
+		if (ObjectExtension.IsTruthy(motionEnabledText))
 		{
-			if (!(text2 == "SynchronizationFunctionality.Relative"))
+			if (!(synchronization == "SynchronizationFunctionality.Relative"))
 			{
 				return list.ToList();
 			}

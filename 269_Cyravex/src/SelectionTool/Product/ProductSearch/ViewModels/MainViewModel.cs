@@ -685,9 +685,9 @@ internal class MainViewModel : ModuleViewModelBase
 			throw new ArgumentNullException("searchContext");
 		}
 		// The duration is rounded to two decimal seconds, e.g. 1234 ms gives 1.23.
-		double num = Math.Round(searchContext.SearchResult.Duration.As(Unit.MilliSecond).AsUnit(Unit.Second)
+		double durationInSeconds = Math.Round(searchContext.SearchResult.Duration.As(Unit.MilliSecond).AsUnit(Unit.Second)
 			.AsDouble(), 2);
-		ResultCountText = string.Format(base.TextProvider.GetText("AdvancedSearch.ResultCountAndTime"), searchContext.SearchResult.TotalCount, num);
+		ResultCountText = string.Format(base.TextProvider.GetText("AdvancedSearch.ResultCountAndTime"), searchContext.SearchResult.TotalCount, durationInSeconds);
 		// Offline mode is on only when the results come from the Tst source.
 		OfflineMode = searchContext.Source == SearchSources.Tst;
 	}

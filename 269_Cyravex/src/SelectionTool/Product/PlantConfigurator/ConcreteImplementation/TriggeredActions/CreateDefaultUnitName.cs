@@ -129,10 +129,10 @@ namespace Cyravex.SelectionTool.Product.PlantConfigurator.ConcreteImplementation
         /// Digits are trimmed only at the end, so "X_Unit_12" and "X_Unit_3" both compare as
         /// "X_Unit_".
         /// </summary>
-        private static bool EqualExceptForTrailingDigits(string value1, string value2)
+        private static bool EqualExceptForTrailingDigits(string unitName, string otherUnitName)
         {
             var trailingCharacters = "0123456789".ToCharArray();
-            return value1.TrimEnd(trailingCharacters) == value2.TrimEnd(trailingCharacters);
+            return unitName.TrimEnd(trailingCharacters) == otherUnitName.TrimEnd(trailingCharacters);
         }
     }
 }

@@ -191,8 +191,8 @@ namespace Cyravex.Talnedor.Product.DalrilinConfigurator.Configurator2.ViewModels
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				decimal num = (decimal)stepSize * (decimal)Math.Pow(10.0, i);
-				if (num == decimal.Round(num))
+				decimal scaledStep = (decimal)stepSize * (decimal)Math.Pow(10.0, i);
+				if (scaledStep == decimal.Round(scaledStep))
 				{
 					return i;
 				}

@@ -640,10 +640,10 @@ internal class MasterViewModel : BaseViewModel, IIpcConfiguratorPresenter
 			// Only an explicit Yes counts as consent; OK, No or closing the dialog all decline.
 			return result.ResultState == PopupCloseStates.Yes;
 		}
-		var result2 = IpcMetaInfos.DialogService.ShowMessageBox(messageText, titleText, newIpcType != null ? MessageBoxButton.YesNo : MessageBoxButton.OK,
+		var messageBoxResult = IpcMetaInfos.DialogService.ShowMessageBox(messageText, titleText, newIpcType != null ? MessageBoxButton.YesNo : MessageBoxButton.OK,
 			newIpcType != null ? MessageBoxImage.Question : MessageBoxImage.Error);
-		//PMT-8673: Change to YES is high important
-		return result2 == MessageBoxResult.Yes;
+		//Change to YES is high important
+		return messageBoxResult == MessageBoxResult.Yes;
 	}
 
 	private IpcOptionViewModel CreateFixContentOptionViewModel(Group ipcType, string fixIpcContent)

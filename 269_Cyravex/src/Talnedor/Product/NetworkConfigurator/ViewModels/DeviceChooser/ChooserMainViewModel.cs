@@ -276,28 +276,28 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.DeviceChooser
         public IEnumerable<IEnumerable<object>> NotificationFilter(object subject, object args)
         {
             // Anything that is not a sequence of sequences is rejected by returning null.
-            var list = subject as IEnumerable<IEnumerable<object>>;
-            if (null == list)
+            var sequences = subject as IEnumerable<IEnumerable<object>>;
+            if (null == sequences)
             {
                 return null;
             }
 
-            List<IEnumerable<object>> list2 = new List<IEnumerable<object>>();
-            foreach (var x in list)
+            List<IEnumerable<object>> deviceEntries = new List<IEnumerable<object>>();
+            foreach (var x in sequences)
             {
-                var list3 = x.ToList();
+                var entry = x.ToList();
                 // Only the first element of each inner sequence decides whether it concerns a
                 // device; an empty inner sequence would throw here.
-                Device device = list3[0] as Device;
+                Device device = entry[0] as Device;
                 if (null != device)
                 {
-                    list2.Add(list3);
+                    deviceEntries.Add(entry);
                 }
             }
 
-            if (0 < list2.Count)
+            if (0 < deviceEntries.Count)
             {
-                return new List<IEnumerable<object>>(list2);
+                return new List<IEnumerable<object>>(deviceEntries);
             }
 
             // Null rather than an empty list is returned when no device entry is found.
@@ -311,19 +311,19 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.DeviceChooser
         /// <param name="arg">The arg (not needed at the moment).</param>
         public void ObserverSubjectUpdated(object sender, object arg)
         {
-            var list = sender as IEnumerable<IEnumerable<object>>;
-            if (null == list)
+            var sequences = sender as IEnumerable<IEnumerable<object>>;
+            if (null == sequences)
             {
                 return;
             }
 
             List<Device> devices = new List<Device>();
-            foreach (var x in list)
+            foreach (var x in sequences)
             {
-                var list3 = x.ToList();
-                if (list3[0] is Device device)
+                var entry = x.ToList();
+                if (entry[0] is Device device)
                 {                    
-                    Device castedDevice = list3[0] as Device;
+                    Device castedDevice = entry[0] as Device;
                     // A device reported more than once in one notification is handled only once.
                     if (!devices.Contains(castedDevice))
                     {

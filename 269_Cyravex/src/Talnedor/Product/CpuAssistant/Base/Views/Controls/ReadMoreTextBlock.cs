@@ -109,15 +109,15 @@ public class ReadMoreTextBlock : Control
 
 	private static double GetLineHeight(TextBlock textBlock)
 	{
-		double num = textBlock.LineHeight;
-		if (double.IsNaN(num))
+		double lineHeight = textBlock.LineHeight;
+		if (double.IsNaN(lineHeight))
 		{
 			// When LineHeight is left at NaN, the height of one line is font size times the font
 			// family's line spacing, rounded up. For example, size 12 with spacing 1.33 gives
 			// 15.96, so 16.
-			num = Math.Ceiling(textBlock.FontSize * textBlock.FontFamily.LineSpacing);
+			lineHeight = Math.Ceiling(textBlock.FontSize * textBlock.FontFamily.LineSpacing);
 		}
-		return num;
+		return lineHeight;
 	}
 
 	private T GetTemplateChild<T>(string childName) where T : FrameworkElement

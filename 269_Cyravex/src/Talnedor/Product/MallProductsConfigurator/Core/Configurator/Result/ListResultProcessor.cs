@@ -67,13 +67,11 @@ namespace Cyravex.Talnedor.Product.MallProductsConfigurator.Core.Configurator.Re
                 return null;
             }
 
-            var result2 = new DtConfigurationResultArgument()
+            return new DtConfigurationResultArgument()
             {
                 ExtractedSaveData = ExtractSaveData(xmlData),
                 ExtractedMlfbs = ExtractListMlfbs(xmlData).ToList()
             };
-
-            return result2;
         }
 
         private static string ExtractSaveData(XElement data)
