@@ -97,7 +97,7 @@ internal class InfrastructurePageViewModel : PageViewModel
     #endregion
 
     #region private methods
-    private void NavigateToEquipmentIdentifierModule(IGraph obj1, object obj2)
+    private void NavigateToEquipmentIdentifierModule(IGraph graph, object parameter)
     {
         _navigationService.Navigate(_device, ProgramModule.EquipmentIdentifier);
     }
