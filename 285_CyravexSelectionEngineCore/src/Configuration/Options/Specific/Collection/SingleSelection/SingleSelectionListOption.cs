@@ -68,8 +68,8 @@ namespace Cyravex.SelectionEngine.Core.Configuration.Options.Specific.Collection
             {
                 foreach (var value in _list.Values)
                 {
-                    var flag = _selected(value);
-                    if (!ReferenceEquals(flag, chosen)) flag.Value = false;
+                    var selectedOption = _selected(value);
+                    if (!ReferenceEquals(selectedOption, chosen)) selectedOption.Value = false;
                 }
             }
             finally
