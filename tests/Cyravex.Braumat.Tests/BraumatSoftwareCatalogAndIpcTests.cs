@@ -15,7 +15,7 @@ namespace Cyravex.Braumat.Tests;
 /// <summary>
 /// The software device's catalog edits and the adapter's industrial PC lookup.
 /// </summary>
-public class Mends86G6BraumatTests
+public class BraumatSoftwareCatalogAndIpcTests
 {
     [Fact]
     public void Software_entry_edited_in_the_catalog_keeps_its_place_and_its_quantity()
