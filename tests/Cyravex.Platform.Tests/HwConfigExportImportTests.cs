@@ -10,10 +10,10 @@ using Xunit;
 namespace Cyravex.Platform.Tests;
 
 /// <summary>
-/// HW Config export and import on stations whose data the earlier code mishandled: an export must leave the
+/// HW Config export and import: an export must leave the
 /// user's configuration as it was, and an imported station may lack its subnet mask or DP address.
 /// </summary>
-public class Mends76HwConfigTests
+public class HwConfigExportImportTests
 {
     private const string ReplacedInterfaceModule = "6ES7153-2AR04-0XA0";
 

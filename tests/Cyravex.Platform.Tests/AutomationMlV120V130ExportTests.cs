@@ -19,10 +19,10 @@ using Xunit;
 namespace Cyravex.Platform.Tests;
 
 /// <summary>
-/// AutomationML export in the V18 format (V130 converters) of distributed IO stations the earlier code broke on
-/// or wrote wrongly: an empty main rack with an extension rack, and an interface module exported as IO-Device items.
+/// AutomationML export in the V18 format (V130 converters) of distributed IO stations: an empty main rack with an
+/// extension rack, and an interface module exported as IO-Device items.
 /// </summary>
-public class Mends76AutomationMlV120V130Tests
+public class AutomationMlV120V130ExportTests
 {
     [Fact]
     public async Task Et200AlWithExtensionRackAndEmptyMainRackIsExportedInTheV18Format()

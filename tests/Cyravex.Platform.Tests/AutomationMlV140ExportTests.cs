@@ -19,11 +19,11 @@ using Xunit;
 namespace Cyravex.Platform.Tests;
 
 /// <summary>
-/// AutomationML export (V140 converters) of stations the earlier code broke on or wrote wrongly: a
+/// AutomationML export (V140 converters) of stations: a
 /// motor management device with two modules of the same kind, a distributed IO station whose main rack is empty, a multi-rack
 /// switch with an unplugged accessory, and a CPU whose signal board sits behind an empty slot.
 /// </summary>
-public class Mends76AutomationMlV140Tests
+public class AutomationMlV140ExportTests
 {
     [Fact]
     public async Task MotorManagementDeviceWithTwoModulesOfTheSameKindIsExportedWithBoth()

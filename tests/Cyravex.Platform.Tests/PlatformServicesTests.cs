@@ -21,8 +21,8 @@ using Xunit;
 
 namespace Cyravex.Platform.Tests;
 
-/// <summary>Issue 76, platform services: catalog, data XML, feature flag JSON, logs, option handling, versions.</summary>
-public class Mends76MiscTests
+/// <summary>Platform services: catalog, data XML, feature flag JSON, logs, option handling, versions.</summary>
+public class PlatformServicesTests
 {
     [Fact]
     public async Task AMigrationLookupThatThrowsStillCallsBack()
@@ -39,7 +39,7 @@ public class Mends76MiscTests
     [Fact]
     public void XmlGraphsAndPropertyGridsReadTheirElements()
     {
-        var data = Directory.CreateTempSubdirectory("mends76").FullName;
+        var data = Directory.CreateTempSubdirectory("platform").FullName;
         try
         {
             Directory.CreateDirectory(Path.Combine(data, "F"));
