@@ -26,7 +26,7 @@ namespace Cyravex.SafetyEvaluation.Tests;
 /// delete of a group while another group of the same device has no use case yet, and a changed test interval in the
 /// two-channel safety-values dialog.
 /// </summary>
-public class Mends86G8SafetyEvaluationTests
+public class SafetyEvaluationEditingTests
 {
     private static readonly ICultureProvider Culture = Mock.Of<ICultureProvider>(c => c.GetCurrentCulture() == CultureInfo.InvariantCulture);
 

@@ -19,7 +19,7 @@ namespace Cyravex.SafetyEvaluation.Tests;
 /// Safety evaluation: deleting one warning about automatically removed parts, a two-channel group under IEC 62061
 /// and the duplicate of its function, the formatting of results, and the built-in library's part-number lookup.
 /// </summary>
-public class Mends86G7SafetyEvaluationTests
+public class SafetyEvaluationCalculationTests
 {
     private static readonly ICultureProvider Culture = Mock.Of<ICultureProvider>(c => c.GetCurrentCulture() == CultureInfo.InvariantCulture);
 
