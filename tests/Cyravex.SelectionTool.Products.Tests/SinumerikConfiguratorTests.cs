@@ -22,7 +22,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// Sinumerik configurator: the CNC software count, the change checks of the IPC, panel and periphery saves and the
 /// maximum messages of the rules.
 /// </summary>
-public class Mends86G4SinumerikTests
+public class SinumerikConfiguratorTests
 {
     [Fact]
     public void LoweringACncSoftwareCountToZeroDeselectsTheSoftware()

@@ -18,7 +18,7 @@ using Xunit;
 namespace Cyravex.SelectionTool.Products.Tests;
 
 [Collection("ServiceLocator")]
-public class Mends84G6ProductsTests
+public class IdentRepairFuseAndNetworkConfiguratorTests
 {
     private const string AntennaCount = "RfidConfigurator.TransponderAndReaderPage.AntennaCount";
     private const string ReaderCommunicationType = "RfidConfigurator.CommunicationPage.ReaderCommunicationType";

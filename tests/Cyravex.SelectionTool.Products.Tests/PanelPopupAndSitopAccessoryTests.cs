@@ -20,7 +20,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// project with a power supply device that lacks its power supply article.
 /// </summary>
 [Collection("ServiceLocator")]
-public class Mends86G5SelectionToolProductsTests
+public class PanelPopupAndSitopAccessoryTests
 {
     [Fact]
     public void ThePanelPopupShowsStoredAccessoryCountsAndLocksOnlyOtherCablesWhileACableSetIsChosen()

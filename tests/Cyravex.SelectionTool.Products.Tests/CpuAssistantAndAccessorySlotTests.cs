@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Cyravex.SelectionTool.Products.Tests;
 
-public class Mends84G5ProductsTests
+public class CpuAssistantAndAccessorySlotTests
 {
     /// <summary>
     /// The first end-type slice finishes an earlier run; the run time counts from the start-type slice to the next

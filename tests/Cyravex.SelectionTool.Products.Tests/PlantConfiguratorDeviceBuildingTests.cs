@@ -27,7 +27,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// without collected devices.
 /// </summary>
 [Collection("ServiceLocator")]
-public class Mends84G7SelectionToolProductsTests
+public class PlantConfiguratorDeviceBuildingTests
 {
     private static readonly Dictionary<string, double> Supplies = new() { ["PS1"] = 1, ["PS2"] = 2, ["PS3"] = 3 };
 

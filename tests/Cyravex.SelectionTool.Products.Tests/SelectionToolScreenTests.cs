@@ -26,7 +26,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// catalog entry.
 /// </summary>
 [Collection("ServiceLocator")]
-public class Mends84G8SelectionToolProductsTests
+public class SelectionToolScreenTests
 {
     [Fact]
     public void MovingUpKeepsASelectedBlockAtTheTopInItsOrder()

@@ -22,7 +22,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// The power-supply assistant's selective hedging, on the page model its factory builds: the automatic connection of
 /// consumers to selectivity modules, and the 8600 rule's error text on the CNX extension page.
 /// </summary>
-public class Mends86G3PsuAssistantTests
+public class PsuAssistantSelectiveHedgingTests
 {
     private const string Psu = "PSU";
 
@@ -32,7 +32,7 @@ public class Mends86G3PsuAssistantTests
     private readonly IGraph _model;
     private readonly UserSelectionConfiguratorCore _core;
 
-    public Mends86G3PsuAssistantTests()
+    public PsuAssistantSelectiveHedgingTests()
     {
         _products.Setup(p => p.GetArticlePropertyValue(It.IsAny<string>(), It.IsAny<string>())).Returns(ValueWithUnit.CreateNull(null));
         _products.Setup(p => p.GetArticlePropertyValue(Psu, "OutputCurrent")).Returns(ValueWithUnit.Create(20.0, Unit.Ampere));

@@ -26,7 +26,7 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// article hit is followed by a device family hit.
 /// </summary>
 [Collection("ServiceLocator")]
-public class Mends86G2SelectionToolProductsTests
+public class DcUpsTableAndProductSearchTests
 {
     [Fact]
     public void RowsListingTheSameMainModulesInAnotherOrderMakeOneBatteryConfiguration()

@@ -23,12 +23,12 @@ namespace Cyravex.SelectionTool.Products.Tests;
 /// whose cable is preassembled, and the position an other device's interface takes when the typed one is held.
 /// </summary>
 [Collection("ServiceLocator")]
-public class Mends86G1ProductsTests
+public class NetworkConfigurationTests
 {
     private readonly SolutionGraph _graph = new();
     private readonly Device _device;
 
-    public Mends86G1ProductsTests() =>
+    public NetworkConfigurationTests() =>
         _device = _graph.CreateDevice(_graph.CreateProject(_graph.CreateSolution("S"), "P"), "PLC", "S7_1500");
 
     [Fact]
