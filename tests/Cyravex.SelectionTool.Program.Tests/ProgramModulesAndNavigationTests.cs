@@ -34,7 +34,7 @@ namespace Cyravex.SelectionTool.Program.Tests;
 /// the current device, and a module selection made elsewhere in the program.
 /// </summary>
 [Collection("ServiceLocator")]
-public sealed class Mends76ProgramModulesTests
+public sealed class ProgramModulesAndNavigationTests
 {
     [Fact]
     public async Task TheSupportLinkOfAnUnknownNumberWithoutCandidatesDoesNothing()
