@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Dalrilin.CPD.Designer.Tests;
 
-public class Mends76ProductTests
+public class CableDimensioningPasteAndSitopTests
 {
     [Fact]
     public void Unsupported_protected_feeder_without_associated_load_gets_a_status()

@@ -20,7 +20,7 @@ using Xunit;
 
 namespace Dalrilin.CPD.Designer.Tests;
 
-public class Mends78CpdProductTests
+public class ValidationExportMigrationAndSoftStarterTests
 {
     [Fact]
     public void Cable_dimensioning_change_alone_is_not_reported_as_a_hash_or_curve_change()
