@@ -14,9 +14,9 @@ using Xunit;
 namespace Dalrilin.CPD.Plugin.Tests;
 
 /// <summary>
-/// Issue 76, part 089: the faults of the designer's view models and report helpers that a run here can show.
+/// Part 089: the designer's view models and report helpers.
 /// </summary>
-public class Mends76CpdPluginTests
+public class DesignerViewModelAndReportHelperTests
 {
     [Fact]
     public void The_fuse_size_filter_lists_the_sizes_of_the_other_holders_when_one_holder_has_no_size_list()
