@@ -7,9 +7,9 @@ using Xunit;
 namespace Dalrilin.CPD.Tests;
 
 /// <summary>
-/// Issue 76, device selection (090): cases that fail on plain input without the mends.
+/// Device selection (090): cases on plain input.
 /// </summary>
-public class Mends76DeviceSelectionTests
+public class DeviceSelectionPlainInputTests
 {
     private static readonly string[] TwoColumns = ["a", "A", "b", "B"];
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Dalrilin.CPD.Tests;
 
-public class Mends78DataLibTests
+public class CurveAndPmdDataLibTests
 {
     [Fact]
     public void A_limiter_does_not_match_the_file_of_a_longer_named_limiter()

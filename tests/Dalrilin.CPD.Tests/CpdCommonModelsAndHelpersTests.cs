@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Dalrilin.CPD.Tests;
 
-public class Mends76CpdCommonTests
+public class CpdCommonModelsAndHelpersTests
 {
     [Fact]
     public void Saved_results_cables_and_ul_feeders_come_back_as_they_were_stored()
