@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Dalrilin.Tests;
 
-public class Mends76CableUiProductTests
+public class CableDimensioningCalculationTests
 {
     private static CableSectionSpecificArgsIec Section(Section section, int length, double ratedCurrent = 20) =>
         new(IECInstallationMethod.C, IsolationMaterial.PVC, ConductorMaterial.Copper, 1, 40, 30, CableDataIec.StandardCurrentI2FactorIec60947, length, ratedCurrent, section);

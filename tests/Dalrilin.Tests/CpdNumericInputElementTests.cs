@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Dalrilin.Tests;
 
-public class Mends78StsTests
+public class CpdNumericInputElementTests
 {
     private sealed class NoNotifications : INotificationService
     {
