@@ -22,9 +22,9 @@ using Xunit;
 namespace Desktop.Axis.Tests;
 
 /// <summary>
-/// Issue 78's mends in the axis rules (099) and brokers (096).
+/// The axis rules (099) and brokers (096).
 /// </summary>
-public class Mends78AxisTests
+public class AxisRulesAndBrokersTests
 {
     [Fact]
     public void ConfigCombinationErrorRule_ShowsTheStoredError_OnceTheValidationIsDone()
