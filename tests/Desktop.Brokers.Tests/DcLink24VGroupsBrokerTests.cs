@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Desktop.Brokers.Tests;
 
-public class Mends80G1DCLinkBrokerTests
+public class DcLink24VGroupsBrokerTests
 {
     [Fact]
     public void DcLink24VStrategy_RaisesInputChanged_WhenAnAxisIsAssignedToTheDcLink()

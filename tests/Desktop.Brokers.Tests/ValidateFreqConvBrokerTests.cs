@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Desktop.Brokers.Tests;
 
-public class Mends78ConverterInfraTests
+public class ValidateFreqConvBrokerTests
 {
     [Fact]
     public void FreqConvStrategy_RebindsToTheAxisFrequencyConverter_WhenTheAxisReportsAConverterChange()
