@@ -30,7 +30,7 @@ using CeFunctionModule = Shared.Common.DomainModel.Commons.Enums.FunctionModule;
 
 namespace Desktop.CE.Tests;
 
-public class Mends78CeTests
+public class CeBrokersControllersAndAssignmentsTests
 {
     private static AxisPropertyContainer[] Containers(params string[] axisIds) => axisIds.Select(id => new AxisPropertyContainer { ItemId = id }).ToArray();
 

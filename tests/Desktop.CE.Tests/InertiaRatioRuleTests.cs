@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Desktop.CE.Tests;
 
-public class Mends80G4RulesTests
+public class InertiaRatioRuleTests
 {
     /// <summary>
     /// 179's inertia ratio hint warns of the motor whose stored ratio check gave a warning, and not of a motor
