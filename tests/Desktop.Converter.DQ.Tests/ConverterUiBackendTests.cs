@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Desktop.Converter.DQ.Tests;
 
-public class Mends78ConverterUiTests
+public class ConverterUiBackendTests
 {
     [Fact]
     public void Converter_settings_controller_initializes_without_an_axis()

@@ -34,7 +34,7 @@ using Xunit;
 
 namespace Desktop.Converter.DQ.Tests;
 
-public class Mends80G3DQTests
+public class DriveCliqConfiguratorAndDriveOverviewTests
 {
     [Fact]
     public void Accessory_result_listeners_see_the_new_accessory()

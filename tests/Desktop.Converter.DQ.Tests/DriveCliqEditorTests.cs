@@ -23,7 +23,7 @@ using Xunit;
 namespace Desktop.Converter.DQ.Tests;
 
 /// <summary>158's DRIVE-CLiQ editor controllers and helpers, on plain input.</summary>
-public class Mends80G2DQTests
+public class DriveCliqEditorTests
 {
     [Fact]
     public void A_hub_name_template_that_starts_with_the_number_still_gives_a_default_name()

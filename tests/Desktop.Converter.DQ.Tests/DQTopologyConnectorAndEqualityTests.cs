@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Desktop.Converter.DQ.Tests;
 
-public class Mends82G7DQTests
+public class DQTopologyConnectorAndEqualityTests
 {
     private static DriveCliqEndpoint Endpoint(string id, EndpointDevice device, params Port[] ports) =>
         new(id)
