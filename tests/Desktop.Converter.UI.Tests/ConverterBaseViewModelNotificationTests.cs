@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Desktop.Converter.UI.Tests;
 
-public class Mends78ConverterUiTests
+public class ConverterBaseViewModelNotificationTests
 {
     private sealed class DimSpecsViewModel(BaseDimSpecsController controller) : BaseDimSpecsViewModel(controller)
     {

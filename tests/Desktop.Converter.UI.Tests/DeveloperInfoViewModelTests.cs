@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Desktop.Converter.UI.Tests;
 
-public class Mends80G1ConverterUiTests
+public class DeveloperInfoViewModelTests
 {
     [Fact]
     public void Developer_info_loaded_after_binding_notifies_the_list()

@@ -11,9 +11,9 @@ using Xunit;
 namespace Desktop.Converter.UI.Tests;
 
 /// <summary>
-/// Issue 78's mends in the cable UI frontend (109).
+/// The cable UI frontend (109).
 /// </summary>
-public class Mends78CableUiTests
+public class CableUiFrontendTests
 {
     [Fact]
     public void PreSelection_WithAnUnknownVariantListedFirst_WritesThePickedVariant()
