@@ -22,7 +22,7 @@ using Xunit;
 namespace Desktop.DCLink.Tests;
 
 /// <summary>149's arrangement repair and 150's braking module choice, on plain input.</summary>
-public class Mends80G2DCLinkTests
+public class ArrangementRepairAndBrakingModuleTests
 {
     private static ILogicalConnection Axis(string id, Dictionary<string, string> properties)
     {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Desktop.DCLink.Tests;
 
-public class Mends80G1DCLinkRulesTests
+public class MotorModuleDeletionRuleTests
 {
     [Fact]
     public void Motor_modules_removed_from_two_axes_reset_the_construction_of_the_second_when_the_first_axis_is_gone()
