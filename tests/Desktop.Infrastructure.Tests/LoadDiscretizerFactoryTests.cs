@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Desktop.Infrastructure.Tests;
 
-public class Mends80G3LoadFactoriesTests
+public class LoadDiscretizerFactoryTests
 {
     [Fact]
     public void Discretizer_is_built_for_a_mechanical_system_whose_definition_is_not_found()

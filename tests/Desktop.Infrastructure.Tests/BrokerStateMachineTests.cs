@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Desktop.Infrastructure.Tests;
 
-public class Mends78CeTests
+public class BrokerStateMachineTests
 {
     [Fact]
     public void Broker_KeepsFailed_WhenTheRunningServiceFinishesAfterGatheringNewInputFailed()

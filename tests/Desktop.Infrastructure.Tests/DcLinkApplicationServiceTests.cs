@@ -28,7 +28,7 @@ using Xunit;
 
 namespace Desktop.Infrastructure.Tests;
 
-public class Mends82G6DcLinkTests
+public class DcLinkApplicationServiceTests
 {
     private static readonly ISizerLogging Logging = Fake<ISizerLogging>.Of((name, _) => name == "GetLogger" ? Fake<ISizerLogger>.Of() : null);
     private static readonly ServiceInfrastructure Infrastructure = new(null, Logging);
