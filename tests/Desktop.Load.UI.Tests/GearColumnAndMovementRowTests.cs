@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Desktop.Load.UI.Tests;
 
-public class Mends80G4LoadUITests
+public class GearColumnAndMovementRowTests
 {
     /// <summary>
     /// 172's gear column is built for a transmission element that has no stored entry for one of the gear's
