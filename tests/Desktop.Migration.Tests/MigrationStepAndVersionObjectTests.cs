@@ -1,4 +1,4 @@
-// Issue 78's mends of 125's migration steps and version objects, on projects the test writes into the host's graph (see ProjectMigrationTests).
+// 125's migration steps and version objects, on projects the test writes into the host's graph (see ProjectMigrationTests).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +23,7 @@ using Xunit;
 
 namespace Desktop.Migration.Tests;
 
-public class Mends78MigrationTests
+public class MigrationStepAndVersionObjectTests
 {
     [Fact]
     public void An1PH1AxisWithoutStoredFrequencyConverterOptions_IsNarrowedTo1PH1_WithoutAnException()
