@@ -23,7 +23,7 @@ namespace Desktop.Motor.Tests;
 /// <summary>
 /// Motor devices, their drive-train networks and paste rule (180), and the drive-system reset and details views (181, 182).
 /// </summary>
-public class Mends80G5MotorTests
+public class MotorDeviceAndDriveSystemTests
 {
     /// <summary>A graph object that keeps its properties as the host does, by key.</summary>
     private static T WithProperties<T>(Dictionary<string, string> properties, Func<string, object[], object> other = null) where T : class

@@ -11,7 +11,7 @@ namespace Desktop.Motor.Tests;
 /// <summary>
 /// The print data source that 185's factory picks for an axis with a customer-defined motor.
 /// </summary>
-public class Mends80G7MotorPrintingTests
+public class MotorDataSourceFactoryTests
 {
     [Fact]
     public void AlienMotorSource_ReportsTheSelectedMotor_SoTheOverviewPrintsItsMotorSection()
