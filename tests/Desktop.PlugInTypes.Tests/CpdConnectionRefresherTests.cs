@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Desktop.PlugInTypes.Tests;
 
-public class Mends78CeTests
+public class CpdConnectionRefresherTests
 {
     [Fact]
     public void CpdConnectionRefresher_ReconnectsEachCable_ToThePrimaryArticleItCameFrom()

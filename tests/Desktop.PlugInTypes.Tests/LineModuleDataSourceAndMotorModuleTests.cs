@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Desktop.PlugInTypes.Tests;
 
-public class Mends78ConverterInfraTests
+public class LineModuleDataSourceAndMotorModuleTests
 {
     [Fact]
     public void LineModuleCombiOverview_IsNull_ForAnAxisThatTheValidationResultDoesNotHold()
