@@ -28,7 +28,7 @@ namespace Desktop.Plugin.Tests;
 /// Converter services of 229 as 190 registers them: the restore after load and the inputs its
 /// searches are cached by.
 /// </summary>
-public class Mends82G4PluginTests
+public class ConverterServiceTests
 {
     [Fact]
     public void Restoring_after_load_skips_an_entry_without_data_id_and_still_restores_the_others()

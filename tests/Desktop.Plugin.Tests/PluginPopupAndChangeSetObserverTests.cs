@@ -17,7 +17,7 @@ namespace Desktop.Plugin.Tests;
 /// <summary>
 /// Popups of the drive-sizing plug-in and the project's change-set observer (194).
 /// </summary>
-public class Mends80G8PluginTests
+public class PluginPopupAndChangeSetObserverTests
 {
     [Fact]
     public void A_popup_whose_default_button_is_yes_reaches_the_host_with_yes_as_default()
