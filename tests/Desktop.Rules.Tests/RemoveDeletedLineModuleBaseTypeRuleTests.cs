@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Desktop.Rules.Tests;
 
-public class Mends78CeTests
+public class RemoveDeletedLineModuleBaseTypeRuleTests
 {
     [Fact]
     public void RemoveDeletedLineModuleBaseTypeRule_DisconnectsEveryLineModule_WhoseBaseTypeWasClearedInOneChangeSet()

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Desktop.Rules.Tests;
 
-public class Mends78ConverterInfraTests
+public class ConverterInfrastructureRuleTests
 {
     private static IPersistentStorage Storage(string id, string key, object value) => Fake<IPersistentStorage>.Of((name, args) =>
     {

@@ -14,7 +14,7 @@ namespace Desktop.Rules.Tests;
 /// <summary>
 /// 191's multi-axis structure manipulator, as 186's MultiAxis calls it when axes of a multi-axis group become single axes.
 /// </summary>
-public class Mends80G8ProjectAdapterTests
+public class MultiAxisStructureManipulatorTests
 {
     [Fact]
     public void Axes_leaving_a_dc_link_take_its_line_module_only_when_no_other_axis_stays()
