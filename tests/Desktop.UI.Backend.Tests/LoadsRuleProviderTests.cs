@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Desktop.UI.Backend.Tests;
 
-public class Mends80G3LoadRulesTests
+public class LoadsRuleProviderTests
 {
     [Fact]
     public void Stored_motion_profile_without_a_movement_list_is_reported_ok()

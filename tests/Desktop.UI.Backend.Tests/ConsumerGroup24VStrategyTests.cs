@@ -13,7 +13,7 @@ using Xunit;
 namespace Desktop.UI.Backend.Tests;
 
 /// <summary>150's 24 V consumer-group strategy, on plain input.</summary>
-public class Mends80G2DcLink24VTests
+public class ConsumerGroup24VStrategyTests
 {
     [Fact]
     public void A_change_of_the_DC_link_assignment_recalculates_the_consumer_groups()

@@ -7,9 +7,9 @@ using Xunit;
 namespace Desktop.UI.Backend.Tests;
 
 /// <summary>
-/// Issue 78's mends in the axis UI backend (101).
+/// The axis UI backend (101).
 /// </summary>
-public class Mends78AxisTests
+public class UpdateFrequencyConvertersBasedOnMotorListTests
 {
     private static PossibleOption Option(string name, bool isChecked) => new(name, [], null, null, null, null, isChecked, 0, true, null);
 

@@ -24,7 +24,7 @@ using LoadData = Shared.Load.DomainModel.LoadCycle.DomainObjects.Load;
 
 namespace Desktop.UI.Backend.Tests;
 
-public class Mends80G4BackendTests
+public class LoadUIBackendControllerTests
 {
     /// <summary>
     /// 171's configuration controller reloads the mechanical data when the mechanical system reports that a parameter
