@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Desktop.UI.Frontend.Tests;
 
-public class Mends78CeTests
+public class AssignmentViewModelTests
 {
     [Fact]
     public void AssignmentViewModel_RequeriesAssignAllAndUnassignAll_WhenTheAssignmentChanges()

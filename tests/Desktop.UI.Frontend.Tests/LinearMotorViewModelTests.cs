@@ -14,7 +14,7 @@ namespace Desktop.UI.Frontend.Tests;
 /// <summary>
 /// The linear motor screens of 183 over controllers that the test makes.
 /// </summary>
-public class Mends80G6MotorTests
+public class LinearMotorViewModelTests
 {
     [Fact]
     public void Linear_motor_list_releases_input_once_the_configuration_of_the_selected_motor_succeeds()

@@ -12,9 +12,9 @@ using Xunit;
 namespace Desktop.UI.Frontend.Tests;
 
 /// <summary>
-/// Issue 78's mends in the axis UI frontend (102).
+/// The axis UI frontend (102).
 /// </summary>
-public class Mends78AxisTests
+public class SupplyViewModelTests
 {
     [Fact]
     public void SupplyViewModel_WithNoMatchingSupplySystem_AcceptsAnEditedDivergentVoltage()

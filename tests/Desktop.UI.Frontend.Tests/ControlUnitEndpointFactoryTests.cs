@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Desktop.UI.Frontend.Tests;
 
-public class Mends82G1FrontendTests
+public class ControlUnitEndpointFactoryTests
 {
     private static IControlUnitAdapter NxModule(string id) => Fake<IControlUnitAdapter>.Of((name, _) => name switch
     {

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Desktop.UI.Frontend.Tests;
 
-public class Mends78CommonUiTests
+public class CommonFrontendViewModelTests
 {
     private static readonly ISizerGlobalization Globalization = Fake<ISizerGlobalization>.Of((m, args) => m == "GetTranslatedText" ? args[0] : CultureInfo.InvariantCulture);
 
