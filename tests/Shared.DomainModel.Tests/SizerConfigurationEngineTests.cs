@@ -10,7 +10,7 @@ namespace Shared.DomainModel.Tests;
 /// <summary>
 /// The configuration engine as the program builds it, over definitions written for the run.
 /// </summary>
-public class Mends82G4DomainModelTests
+public class SizerConfigurationEngineTests
 {
     private sealed class NoLogging : ISizerLogging, ISizerLogger
     {

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Shared.DomainModel.Tests;
 
-public class Mends82G2DomainModelTests
+public class CommonDomainModelTests
 {
     [Fact]
     public void Limits_of_a_curve_without_usable_points_are_NaN()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Shared.DomainModel.Tests;
 
-public class Mends82G1DomainModelTests
+public class ConnectionValidationResultTests
 {
     /// <summary>Writes the value and reads it back through its serialization constructor, as data
     /// stored before the entry <paramref name="missingEntry"/> existed.</summary>

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Shared.DomainModel.Tests;
 
-public class Mends82G8DomainModelTests
+public class LoadDomainModelTests
 {
     /// <summary>Writes the value and reads it back through its serialization constructor.</summary>
     private static T ReadBack<T>(T value) where T : ISerializable
