@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends84G1DomainServicesTests
+public class ObjectsEditorTests
 {
     private static NullablePinnableDouble Value(double? value) => new(value, true, false) { MinValue = 0.001, MaxValue = 99.99 };
 

@@ -26,7 +26,7 @@ using ValidationResult = Shared.Common.DomainModel.Commons.Enums.ValidationResul
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends82G8DomainServicesTests
+public class LoadDomainServicesTests
 {
     private sealed class FixedValidator(ValidationResults results) : Shared.Load.DomainServices.Interfaces.IMechanicalSystemValidator
     {

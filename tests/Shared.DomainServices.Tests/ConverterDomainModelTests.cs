@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends82G5DomainServicesTests
+public class ConverterDomainModelTests
 {
     [Fact]
     public void General_data_without_product_dimensions_equals_an_identical_copy()

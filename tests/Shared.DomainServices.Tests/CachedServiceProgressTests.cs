@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends82G2DomainServicesTests
+public class CachedServiceProgressTests
 {
     private sealed class NoLogging : ISizerLogging, ISizerLogger
     {

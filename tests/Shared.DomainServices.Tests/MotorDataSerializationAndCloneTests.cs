@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends84G2DomainServicesTests
+public class MotorDataSerializationAndCloneTests
 {
     private static SerializationInfo Written(ISerializable value)
     {
@@ -49,11 +49,11 @@ public class Mends84G2DomainServicesTests
     {
         Assert.Equal(42, new MechanicalBrakeEmergencyCalculationResult { BrakingEnergy = 42 }.Clone().BrakingEnergy);
 
-        var chain = Mends82G4DomainServicesTests.Node<ITransmissionChain>.Of((_, _) => null);
+        var chain = GraphPersistenceAndNavigationTests.Node<ITransmissionChain>.Of((_, _) => null);
         var loads = new AllLoadsAtStage(null, null, null, null, 1, 2, 3, 4, null) { TransmissionChain = chain };
         Assert.Same(chain, loads.Clone().TransmissionChain);
 
-        var thermalCycle = Mends82G4DomainServicesTests.Node<ILoadCycleAtStage>.Of((_, _) => null);
+        var thermalCycle = GraphPersistenceAndNavigationTests.Node<ILoadCycleAtStage>.Of((_, _) => null);
         Assert.False(loads.Equals(new AllLoadsAtStage(null, null, null, null, 1, 2, 3, 4, null)));
         Assert.False(new AllLoadsAtStage(null, null, null, thermalCycle, 1, 2, 3, 4, null)
             .Equals(new AllLoadsAtStage(null, null, null, null, 1, 2, 3, 4, null)));

@@ -21,7 +21,7 @@ using Xunit;
 
 namespace Shared.DomainServices.Tests;
 
-public class Mends82G3DomainServicesTests
+public class CommonDomainServicesTests
 {
     [Fact]
     public void Configuration_inputs_and_results_compare_and_hash_consistently()

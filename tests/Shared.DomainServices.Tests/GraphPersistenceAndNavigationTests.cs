@@ -17,7 +17,7 @@ namespace Shared.DomainServices.Tests;
 /// Filter persistence, logical connections and article lookup of 221 and 226 over a small project
 /// graph held in memory (the host program holds the real one).
 /// </summary>
-public class Mends82G4DomainServicesTests
+public class GraphPersistenceAndNavigationTests
 {
     /// <summary>Graph node stand-in: answers each call through a handler, else with the return type's default.</summary>
     public class Node<T> : DispatchProxy where T : class
