@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Shared.Infrastructure.Tests;
 
-public class Mends82G1InfrastructureTests
+public class QuerySensorModuleConsumptionTests
 {
     private sealed class Consumptions : ICable24VConsumptionProviderForCe
     {

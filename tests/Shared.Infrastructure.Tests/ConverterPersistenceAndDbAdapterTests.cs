@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Shared.Infrastructure.Tests;
 
-public class Mends82G6DatabaseAdapterTests
+public class ConverterPersistenceAndDbAdapterTests
 {
     /// <summary>A device of the project graph whose properties are kept in a dictionary.</summary>
     public class DeviceProperties : DispatchProxy

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Shared.Infrastructure.Tests;
 
-public class Mends78CommonUiTests
+public class SelectableItemWithInfoTests
 {
     [Fact]
     public void Clearing_the_message_ids_resets_the_tooltip_duration()

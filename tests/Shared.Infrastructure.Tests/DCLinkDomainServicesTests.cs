@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Shared.Infrastructure.Tests;
 
-public class Mends82G7DCLinkTests
+public class DCLinkDomainServicesTests
 {
     /// <summary>Converter data that answers only its thermal time constant.</summary>
     public class ConverterWithTimeConstant : DispatchProxy

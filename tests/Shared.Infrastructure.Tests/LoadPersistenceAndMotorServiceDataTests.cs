@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Shared.Infrastructure.Tests;
 
-public class Mends84G1InfrastructureTests
+public class LoadPersistenceAndMotorServiceDataTests
 {
     [Fact]
     public void Values_without_validation_limits_are_saved_and_load_back()
