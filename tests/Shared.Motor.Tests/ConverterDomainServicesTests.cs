@@ -22,7 +22,7 @@ using Xunit;
 
 namespace Shared.Motor.Tests;
 
-public class Mends82G5MotorTests
+public class ConverterDomainServicesTests
 {
     [Fact]
     public void Currents_without_a_load_cycle_stay_underated_when_no_low_output_frequency_data_is_given()

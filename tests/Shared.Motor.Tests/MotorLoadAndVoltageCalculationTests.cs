@@ -22,7 +22,7 @@ using Xunit;
 
 namespace Shared.Motor.Tests;
 
-public class Mends84G4MotorTests
+public class MotorLoadAndVoltageCalculationTests
 {
     /// <summary>Answers an interface's calls by member name; unanswered calls return the default.</summary>
     public class Stub : DispatchProxy

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Shared.Motor.Tests;
 
-public class Mends82G1MotorTests
+public class AxisDomainServicesTests
 {
     /// <summary>Answers the portfolio adapter's manufacturer lookups; every other call returns the default.</summary>
     public class PortfolioAdapter : DispatchProxy

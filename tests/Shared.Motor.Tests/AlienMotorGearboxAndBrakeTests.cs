@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Shared.Motor.Tests;
 
-public class Mends84G3MotorTests
+public class AlienMotorGearboxAndBrakeTests
 {
     private static AlienMotorInputDataChecker AlienMotor(string orderNumber, double ratedTorque, double maxTorque) =>
         new(Technology.RotarySynchronous, new AlienMotorProductData(
