@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Shared.Services.Tests;
 
-public class Mends84G5ServicesTests
+public class PreviewDeviceViewModelTests
 {
     /// <summary>
     /// Both lines of a device are priced in EUR; when a price update finds no price for one of them any more, the

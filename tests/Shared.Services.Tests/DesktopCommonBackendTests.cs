@@ -18,7 +18,7 @@ using Xunit;
 
 namespace Shared.Services.Tests;
 
-public class Mends78CommonUiTests
+public class DesktopCommonBackendTests
 {
     private sealed class PropertyContainer : IPropertyContainer
     {

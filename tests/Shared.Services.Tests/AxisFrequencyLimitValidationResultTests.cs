@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Shared.Services.Tests;
 
-public class Mends82G1ServicesTests
+public class AxisFrequencyLimitValidationResultTests
 {
     /// <summary>Writes the result and reads it back through its serialization constructor, as the
     /// control unit's stored validation result is read.</summary>
