@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Shared.Tests;
 
-public class Mends82G6DatabaseTests
+public class ProductDatabaseTests
 {
     [Fact]
     public void OrderNumberLongerThanItsPattern_GivesALikePattern()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Shared.Tests;
 
-public class Mends78CeTests
+public class CsvOptionalColumnTests
 {
     public class NamedRow
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Shared.Tests;
 
-public class Mends84G2SharedTests
+public class ThermalConductanceCalculatorTests
 {
     [Fact]
     public void Housing_at_ambient_temperature_transfers_heat_by_radiation()
