@@ -294,7 +294,7 @@ public static class ConditionedActionHelper
             return false;
         }
 
-        // EX-5286 If the value of an OptionNumber is 0 in this ConditionExpression,
+        // If the value of an OptionNumber is 0 in this ConditionExpression,
         // and the CompareOperator is '==', '>=' or '<=',
         // then it is possible to hide this Option and all Options that depend on it unintentionally.
         bool expression1IsSuspiciousDueToOptionNumber = operand1.Target is OptionNumber &&
@@ -327,7 +327,7 @@ public static class ConditionedActionHelper
     }
 
     /// <summary>
-    /// EX-5924 It's better to update our conditioned actions before counting the amount of metal parts that are
+    /// It's better to update our conditioned actions before counting the amount of metal parts that are
     /// used in a product definition. Otherwise, giving every plug in a constant amount of metal parts doesn't work.
     /// Sorting the conditioned actions so that every ConditionAction that most likely counts metal parts is at the
     /// beginning of the ListContainer will be done in the following method

@@ -94,7 +94,7 @@ public static class ProcessorValueHelper
             if (userValue != null)
             {
                 // required to ignore initial value after reloading the product definition
-                // (due to article assistant on order entry, see issue #711)
+                // (due to article assistant on order entry)
                 var dontTakeUserValue = source is ArticleOption
                                         && userValue is Value value
                                         && value.StringValue == null && value.ListValue.Count == 0;

@@ -479,7 +479,7 @@ namespace Cyravex.SelectionTool.Platform.Services
 
                 var relativeFilePath = imageType + "\\" + properties.Path;
 
-                // AHCAD-2970: apply editions replacements for GraphicSet relative paths
+                // apply editions replacements for GraphicSet relative paths
                 var relativeFilePathAfterEditions = Path.Combine(_configuration.GraphicsPath, relativeFilePath);
                 relativeFilePathAfterEditions = _editionsService.GetReplacedGraphicPath(relativeFilePathAfterEditions);
 

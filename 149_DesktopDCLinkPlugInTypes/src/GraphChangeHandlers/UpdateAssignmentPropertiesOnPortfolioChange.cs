@@ -70,7 +70,7 @@ public sealed class UpdateAssignmentPropertiesOnPortfolioChange : IGraphChangeHa
     private static AxisPropertyContainer CreatePropertyContainer(AxisDataForDcLinkAssignment axisData)
     {
         // Although the engine says otherwise, we also need the portfolio properties here,
-        // e.g. for the dc link voltage comparison (SIZ-22993)
+        // e.g. for the dc link voltage comparison
         return new AxisPropertyContainer(
             null,
             axisData.SupplySystem,

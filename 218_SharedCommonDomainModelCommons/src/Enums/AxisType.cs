@@ -1,7 +1,7 @@
 namespace Shared.Common.DomainModel.Commons.Enums
 {
     /// <summary>
-    /// Axis type as defined in ADO-230520
+    /// Axis type
     /// </summary>
     public enum AxisType
     {

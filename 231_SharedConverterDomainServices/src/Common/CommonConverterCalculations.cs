@@ -532,7 +532,6 @@ namespace Shared.Converter.DomainServices.Common
                     notContinuous = true;
                 }
 
-                // issue 66313
                 if (Compare.Double.IsGreater(maxPulseFrequencyFromCpu.Value, minPulseFrequency))
                 {
                     minPulseFrequency = maxPulseFrequencyFromCpu.Value.Value;

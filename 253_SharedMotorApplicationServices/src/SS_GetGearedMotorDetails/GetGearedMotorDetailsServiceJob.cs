@@ -40,8 +40,6 @@ using System.Linq;
 using System.Threading;
 using Shared.Motor.DomainServices.BrakeCalculations;
 using Shared.Motor.DomainServices.Interfaces;
-using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
-using Shared.Motor.DomainServices.MotorCalculations;
 
 namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
     /// <summary>
@@ -289,7 +287,7 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
 
             var motorForSimoGear = ExtendWithMotorGearBoxCombinationData(vivSizerDataAndUiDataForPrintingHelper, requiredProductsTuple.systSyemicDataAtGearbox.SystemicDataAtGearboxInput, requiredProductsTuple.systSyemicDataAtGearbox.SystemicDataAtGearboxOutput);
 
-            //CR-11175 create parameter boundaries
+            //create parameter boundaries
             var motorCatalogData = GearedMotorQueryHelper.CreateGearedMotorCatalogDataFromProductAndAdjustedData(requiredProductsTuple.MotorProductDataWithThermalParameter.MotorProductData, gearedMotorOrDriveSystemData.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData.AdjustedData);
 
             var motorSeriesName = gearedMotorOrDriveSystemData.GearedMotorOrDriveSystemData.MotorCompleteDimensioningData.ProductData.BasicData.SeriesName;
@@ -792,7 +790,6 @@ namespace Shared.Motor.ApplicationServices.SS_GetGearedMotorDetails {
                 true, default(LoadDistributionType), new IntegratedComponentsData(null, null), null);
         }
 
-        //CR-11273
         private GearedMotorOrDriveSystemData ExtendWithMotorGearBoxCombinationData(GearedMotorOrDriveSystemData gearedMotorOrDriveSystemDataWithDetails, SystemicDataAtGearboxInput systemicDataAtGearboxInput, SystemicDataAtGearboxOutput systemicDataAtGearboxOutput) {
             // The systemic printing figures are built from the gearbox ratio, the rated output
             // torque and the adjusted continuous curve. The systemic input and output may be null

@@ -65,7 +65,7 @@ public class CellDetailsTypeConverter : IValueConverter
 		switch (parameter.ToString())
 		{
 			case Value:
-				// #257814: Bei Summen und Betriebsdaten wird hier eine Ausnahme geworfen
+				// Bei Summen und Betriebsdaten wird hier eine Ausnahme geworfen
 				return result.ValueWithUnit.AsLimitsDisplayValue(culture);
 			case Completed:
 				// The "not completed" marker is visible while the calculation is incomplete.

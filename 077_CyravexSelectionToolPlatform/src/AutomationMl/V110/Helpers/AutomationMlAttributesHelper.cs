@@ -76,7 +76,7 @@ internal static class AutomationMlAttributesHelper
     {
         moduleItem.PositionNumber = busAdapterPositionNumber;
 
-        // TIA-8549: We need the number as part of the name, otherwise TIA will set the information incorrectly.
+        // We need the number as part of the name, otherwise TIA will set the information incorrectly.
         moduleItem.Name = $"{GetEncodingModuleName(productService, article.Mlfb)}_{busAdapterPositionNumber}";
         moduleItem.TypeName = GetEncodingModuleName(productService, article.Mlfb);
         moduleItem.BuiltIn = false;

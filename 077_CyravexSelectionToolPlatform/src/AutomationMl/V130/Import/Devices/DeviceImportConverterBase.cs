@@ -373,7 +373,7 @@ namespace Cyravex.SelectionTool.Platform.AutomationMl.V130.Import.Devices
 
 		protected static void TrySetDeviceName(IDevice automationDevice, Device tstDevice)
 		{
-			//GWSC-2449: Koppelkopf hat nicht den Produktnamen als Namen, sondern seinen Typnamen (CPU 1516HF-2 PN) stattdessen Namen des HeadModules nehmen
+			//Koppelkopf hat nicht den Produktnamen als Namen, sondern seinen Typnamen (CPU 1516HF-2 PN) stattdessen Namen des HeadModules nehmen
 			var deviceItem = automationDevice.GetDeviceItems()
 				.FirstOrDefault(item => item.DeviceItemType != null && (item.DeviceItemType == "HeadModule" || item.DeviceItemType == "CPU"));
 			if (deviceItem == null)

@@ -115,9 +115,8 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
                 return;
             }
 
-            // 28286 Sonderkabelungen schränken die Steckerwahl bei einem bereits gewählten Stecker ein (als Bypass ein zweites Kabel)
+            // Sonderkabelungen schränken die Steckerwahl bei einem bereits gewählten Stecker ein (als Bypass ein zweites Kabel)
             // => das Wirken auf den Port mit der vorhandenen Steckerwahl deaktivieren
-            // bis Issue 31679 umgesetzt (28286 ist Subissue 31679 vor)
             if (_configuratorCore.SolutionGraph.GetPhysicalConnections(connectorTuple.Item1).Count(conn => conn.TransmissionMedium != null) > 1)
             {
                 ResetPlugs("NetworkConfigurator.Edit.Plug");
@@ -701,7 +700,6 @@ namespace Cyravex.Talnedor.Product.NetworkConfigurator.ViewModels.Dialogs
         {
             // Sonderkabelungen schränken die Steckerwahl bei einem bereits gewählten Stecker ein (als Bypass ein zweites Kabel)
             // => das Wirken auf den Port mit der vorhandenen Steckerwahl deaktivieren
-            // bis Issue 31679 umgesetzt (28286 ist Subissue 31679 vor)
             if (IsBlockedConnector)
             {
                 return;
