@@ -13,14 +13,10 @@ using Cyravex.Graph;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.Auto;
 using Cyravex.Business.SelectionTool.Specific.IndustrialCommunication;
 using Cyravex.Business.SelectionTool.Specific.IoLink;
 using Microsoft.VisualBasic;
 using System.Linq;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication;
 
 namespace Cyravex.SelectionTool.Business.Rules.IdentificationSystems.Auto
 {

@@ -13,9 +13,6 @@ using Cyravex.Graph;
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.SelectionTool.Business.Rules.Facts;
 using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems;
-using Cyravex.SelectionTool.Business.Rules.IdentificationSystems.Auto;
 using Cyravex.Business.SelectionTool.Specific.IndustrialCommunication;
 using Cyravex.Business.SelectionTool.Specific.IoLink;
 using Microsoft.VisualBasic;
@@ -23,7 +20,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using Cyravex.SelectionTool.Business.Rules.IndustrialCommunication;
 
 namespace Cyravex.SelectionTool.Business.Rules.IndustrialCommunication.Auto
 {
