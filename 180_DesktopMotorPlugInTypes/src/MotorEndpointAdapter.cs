@@ -16,10 +16,7 @@ using Shared.Motor.Infrastructure.Interfaces.Persistence.AlienMotor;
 using Shared.Motor.Infrastructure.Persistence.AlienMotor;
 using Desktop.Common.PlugIn.Types.Article;
 using Shared.Common.DomainModel.Commons;
-using Shared.Common.DomainModel.Commons.Enums;
-using Shared.Common.Infrastructure.Commons;
 using Shared.Common.PlugIn.Article;
-using Shared.Common.PlugIn.Persistence;
 
 namespace Desktop.Motor.PlugIn.Types
 {

@@ -12,7 +12,6 @@ using Shared.Common.PlugIn;
 using Shared.Common.PlugIn.Persistence;
 using Desktop.Common.Infrastructure.Globalization;
 using Siemens.Sizer.Significance;
-using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Commons.DriveCliq;
 
 namespace Desktop.Motor.PlugIn.Types

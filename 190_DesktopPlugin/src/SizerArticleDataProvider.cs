@@ -49,7 +49,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Media.Imaging;
-using Desktop.DQ.UI.Backend.Helpers;
 using Features = Shared.Plugin.Features;
 
 namespace Desktop.Plugin

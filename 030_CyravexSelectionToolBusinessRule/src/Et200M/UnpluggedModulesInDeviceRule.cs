@@ -1,7 +1,6 @@
 using Cyravex.SelectionTool.Business.Rules.Base;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
-using Cyravex.SelectionTool.Business.Rules.Base;
 
 namespace Cyravex.SelectionTool.Business.Rules.Et200M
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Collections.Concurrent;
 using Cyravex.Rule;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model;
-using Cyravex.Business.SelectionTool.Model.Extensions;
 using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.ComponentModel;
 using Cyravex.SelectionTool.Business.Rules.Base;

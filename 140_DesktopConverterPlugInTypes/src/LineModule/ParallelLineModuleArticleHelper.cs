@@ -5,8 +5,6 @@ using Shared.Common.PlugIn.SerializationHelper;
 
 using Cyravex.Plugin;
 
-using Shared.Common.DomainModel.Commons.Enums;
-
 using Siemens.Sizer.ConfigurationEngineInterface;
 
 using Desktop.Common.PlugIn.Types;

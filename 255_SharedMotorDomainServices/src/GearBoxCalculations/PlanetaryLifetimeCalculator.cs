@@ -9,7 +9,6 @@ using Shared.Motor.DomainModel.ProductData;
 using Shared.Motor.DomainServices.ConfigurationEngine;
 using Shared.Motor.DomainServices.Interfaces.Loads4MotorDimensioning;
 using Shared.Motor.DomainServices.Interfaces.Transmission;
-using Shared.Common.DomainModel.Commons.Load;
 using Siemens.Sizer.Significance;
 using Shared.Motor.DomainServices.LoadCalculations.Loads4Dimensioning.RotaryMotor;
 using Shared.Motor.DomainServices.LoadCalculations;

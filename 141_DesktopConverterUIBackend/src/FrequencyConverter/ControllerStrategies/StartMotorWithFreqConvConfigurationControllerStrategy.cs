@@ -14,7 +14,6 @@ using Shared.Converter.DomainModel.FrequencyConverter;
 using Shared.Converter.DomainServices.Interfaces.Database;
 using Shared.Converter.DomainServices.Interfaces.Internal;
 using Shared.Motor.DomainModel;
-using Shared.Motor.DomainServices.UpdateArticles.ConfigInputBuilder;
 using Shared.Motor.Infrastructure.Interfaces.Factories;
 
 namespace Desktop.Converter.UI.Backend.FrequencyConverter.ControllerStrategies;

@@ -9,7 +9,6 @@ using Desktop.Converter.UI.Frontend.Common.Models;
 using Cyravex.Collections.Generic;
 using Desktop.Common.Infrastructure.Globalization;
 using Desktop.Common.Infrastructure.Statistics;
-using Desktop.Converter.Infrastructure.Globalization;
 using Shared.Common.DomainModel.Commons;
 using Shared.Common.DomainModel.Commons.Enums;
 using Shared.Common.Infrastructure.Globalization;

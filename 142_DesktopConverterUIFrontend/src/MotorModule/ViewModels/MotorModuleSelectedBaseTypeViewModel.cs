@@ -32,7 +32,6 @@ using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
 using Desktop.Common.UI.Backend.Controller;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
-using Shared.Converter.Infrastructure.Factories.Interfaces;
 using Desktop.Common.UI.Backend.Interfaces;
 
 namespace Desktop.Converter.UI.Frontend.MotorModule.ViewModels

@@ -5,7 +5,6 @@ using Desktop.Common.UI.Printing.Helpers;
 using Desktop.Motor.UI.Backend.Helpers.Alien;
 using Shared.Axis.Infrastructure.Adapter.Interfaces;
 using System;
-using System.Collections.Generic;
 
 
 namespace Desktop.Motor.UI.Printing.DataCollector.Alien;

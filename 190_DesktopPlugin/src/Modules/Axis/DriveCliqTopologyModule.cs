@@ -20,7 +20,6 @@ using Shared.DQ.DomainServices.Interfaces.Database;
 using Shared.DQ.Infrastructure.Adapter.Interfaces;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Desktop.DQ.UI.Frontend.ViewModels;
 
 namespace Desktop.Plugin.Modules.Axis;
 

@@ -17,7 +17,6 @@ using Shared.DQ.DomainServices.Interfaces.Database;
 using Siemens.Sizer.Logging.Interfaces;
 using Shared.Common.PlugIn.Factories.ProgramModuleFactories;
 using Desktop.DQ.UI.Backend.ControllerContext.Factories;
-using Desktop.DQ.UI.Frontend.ViewModels;
 
 namespace Desktop.Plugin.Modules.ControlUnit
 {

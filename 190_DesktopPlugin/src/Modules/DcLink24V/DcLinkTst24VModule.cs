@@ -8,7 +8,6 @@ using Shared.Common.Infrastructure.Commons.InstanceProvider;
 using Cyravex.Plugin;
 using Shared.DCLink.ApplicationServices.DcLink24V.SS_Get24VConsumerGroups;
 using Shared.Project.Infrastructure.Adapter.Interfaces;
-using Desktop.DCLink.UI.Backend.DcLink24V;
 
 namespace Desktop.Plugin.Modules.DcLink24V
 {

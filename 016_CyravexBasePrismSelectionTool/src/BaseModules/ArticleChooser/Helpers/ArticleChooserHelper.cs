@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.Generic;
 using Cyravex.Collections.Generic;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.ArticleChooser.Helpers

@@ -9,7 +9,6 @@ using Cyravex.Base.Services.Resources;
 using Cyravex.Business.Configuration;
 using Cyravex.Shared.Units;
 using System.Globalization;
-using System.Threading.Tasks;
 
 namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Information.Printing
 {

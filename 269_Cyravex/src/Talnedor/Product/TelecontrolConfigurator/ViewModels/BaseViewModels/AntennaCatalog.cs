@@ -16,7 +16,6 @@ using Cyravex.Graph;
 using Cyravex.Messaging;
 using Cyravex.Talnedor.Base.UserSelection.Engine.Core;
 using Cyravex.Talnedor.Product.TelecontrolConfigurator.Helpers;
-using System.Linq;
 using Cyravex.Business.SelectionTool.Constants;
 
 namespace Cyravex.Talnedor.Product.TelecontrolConfigurator.ViewModels.BaseViewModels;

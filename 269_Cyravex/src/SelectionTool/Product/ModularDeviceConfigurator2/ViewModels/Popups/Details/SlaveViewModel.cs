@@ -13,7 +13,6 @@ using Cyravex.Logging;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Core;
 using Cyravex.Text;
 using Cyravex.Windows;
-using Cyravex.Windows.Prism;
 using Cyravex.Windows.Prism.Popup;
 using Cyravex.Base.Prism.SelectionTool.BaseModules.Image.ViewModels.Areas;
 

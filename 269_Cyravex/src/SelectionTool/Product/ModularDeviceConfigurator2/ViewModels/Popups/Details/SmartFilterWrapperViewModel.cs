@@ -7,7 +7,6 @@ using Cyravex.Windows.Prism;
 using Cyravex.Logging;
 using Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.Views.Popups.Details;
 using Cyravex.Windows;
-using Cyravex.Windows.Prism;
 using PopupCloseStates = Cyravex.Windows.Prism.Popup.PopupCloseStates;
 
 namespace Cyravex.SelectionTool.Product.ModularDeviceConfigurator2.ViewModels.Popups.Details
