@@ -19,7 +19,7 @@ namespace Cyravex.Business.InferenceEngine
 		/// <summary>
 		/// Each yielded array holds the four inputs plus the matching facts as a fifth element.
 		/// </summary>
-		private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2, Func<TInputData1, TInputData2, TInputData3, TInputData4, TProvidedFact, bool> predicate)
+		private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts, Func<TInputData1, TInputData2, TInputData3, TInputData4, TProvidedFact, bool> predicate)
 		{
 			foreach (var o in inputData)
 			{
@@ -33,15 +33,13 @@ namespace Cyravex.Business.InferenceEngine
 
 				if (predicate == null)
 				{
-					var result = ObjectPool.GetObject(o0, o1, o2, o3, data2.AsEnumerable());
-					yield return result;
+					yield return ObjectPool.GetObject(o0, o1, o2, o3, facts.AsEnumerable());
 				}
 				else
 				{
 					// The Where is deferred: the predicate runs only when the child enumerates
 					// this sequence, once per enumeration.
-					var result = ObjectPool.GetObject(o0, o1, o2, o3, data2.Where(d => predicate((TInputData1) o0, (TInputData2) o1, (TInputData3) o2, (TInputData4) o3, d)));
-					yield return result;
+					yield return ObjectPool.GetObject(o0, o1, o2, o3, facts.Where(d => predicate((TInputData1) o0, (TInputData2) o1, (TInputData3) o2, (TInputData4) o3, d)));
 				}
 			}
 		}
@@ -55,8 +53,8 @@ namespace Cyravex.Business.InferenceEngine
 		{
 			// Facts are materialized once per run so every input combination filters the same
 			// snapshot.
-			var data2 = library.Facts<TProvidedFact>().ToList();
-			Child.Run(library, Combine(data, data2, _predicate));
+			var facts = library.Facts<TProvidedFact>().ToList();
+			Child.Run(library, Combine(data, facts, _predicate));
 		}
 	}
 }

@@ -41,7 +41,7 @@ namespace Cyravex.Business.InferenceEngine
             _predicate = predicate;
         }
 
-        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> data2,
+        private IEnumerable<object[]> Combine(IEnumerable<object[]> inputData, List<TProvidedFact> facts,
             System.Func<TInputData1, TProvidedFact, bool> predicate)
         {
             foreach (object[] tuple in inputData)
@@ -50,13 +50,12 @@ namespace Cyravex.Business.InferenceEngine
                 // The value is copied before the tuple is pooled, because the pooled array may be
                 // reused.
                 ObjectPool.GiveObjectBack(tuple);
-                foreach (TProvidedFact fact in data2)
+                foreach (TProvidedFact fact in facts)
                 {
                     // A null predicate keeps every pair.
                     if (predicate == null || predicate((TInputData1) d0, fact))
                     {
-                        object[] newTuple = ObjectPool.GetObject(d0, fact);
-                        yield return newTuple;
+                        yield return ObjectPool.GetObject(d0, fact);
                     }
                 }
             }
@@ -71,8 +70,8 @@ namespace Cyravex.Business.InferenceEngine
         {
             // The list is taken once per run, so facts added further down the chain are not joined
             // here.
-            List<TProvidedFact> data2 = library.Facts<TProvidedFact>().ToList();
-            Child.Run(library, Combine(data, data2, _predicate));
+            List<TProvidedFact> facts = library.Facts<TProvidedFact>().ToList();
+            Child.Run(library, Combine(data, facts, _predicate));
         }
     }
 }
