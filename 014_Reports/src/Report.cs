@@ -185,7 +185,7 @@ namespace Reports
         /// </summary>
         public void Text12_BeforePrint(object sender, EventArgs e)
         {
-            (Text12).TagValue = (object)"PageName";
+            (Text12).TagValue = "PageName";
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace Reports
         /// </summary>
         public void Image2_BeforePrint(object sender, EventArgs e)
         {
-            (Image2).TagValue = (object)"SiemensLogo";
+            (Image2).TagValue = "SiemensLogo";
         }
 
         public void Text42__GetBookmark(object sender, StiValueEventArgs e)
@@ -216,7 +216,7 @@ namespace Reports
         /// </summary>
         public void Text42_BeforePrint(object sender, EventArgs e)
         {
-            (Text1).TagValue = (object)"Header";
+            (Text1).TagValue = "Header";
         }
 
         /// <summary>
@@ -224,7 +224,7 @@ namespace Reports
         /// </summary>
         public void Text118_BeforePrint(object sender, EventArgs e)
         {
-            (Text118).TagValue = (object)"Page";
+            (Text118).TagValue = "Page";
         }
 
         public void Text13__GetValue(object sender, StiGetValueEventArgs e)
@@ -240,7 +240,7 @@ namespace Reports
         /// </summary>
         public void Text14_BeforePrint(object sender, EventArgs e)
         {
-            (Text14).TagValue = (object)"ExportDate";
+            (Text14).TagValue = "ExportDate";
         }
 
         public void Text1__GetBookmark(object sender, StiValueEventArgs e)
@@ -258,7 +258,7 @@ namespace Reports
 
         public void Text1_BeforePrint(object sender, EventArgs e)
         {
-            (Text1).TagValue = (object)"Header";
+            (Text1).TagValue = "Header";
         }
 
         private void HeaderBand2_Conditions(object sender, EventArgs e)

@@ -180,7 +180,7 @@ namespace Reports
 			// cells are disabled by their own conditions.
 			if (!(bool)Stimulsoft.Report.StiReport.ChangeType((IpcCatalog.Accessories.IsArticle), typeof(bool), true) == true)
 			{
-				Stimulsoft.Report.Components.StiConditionHelper.Apply((object)sender, "SubHeaderStyle");
+				Stimulsoft.Report.Components.StiConditionHelper.Apply(sender, "SubHeaderStyle");
 				((Stimulsoft.Report.Components.StiComponent)sender).Enabled = true;
 			}
 		}
@@ -433,7 +433,7 @@ namespace Reports
 			// rows are shown as sub-headers with only their name.
 			if (!(bool)Stimulsoft.Report.StiReport.ChangeType((IpcCatalog.IpcData.SystemComponents.IsArticle), typeof(bool), true) == true)
 			{
-				Stimulsoft.Report.Components.StiConditionHelper.Apply((object)sender, "SubHeaderStyle");
+				Stimulsoft.Report.Components.StiConditionHelper.Apply(sender, "SubHeaderStyle");
 				((Stimulsoft.Report.Components.StiComponent)sender).Enabled = true;
 			}
 		}
