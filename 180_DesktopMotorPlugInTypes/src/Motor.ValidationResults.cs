@@ -206,7 +206,7 @@ namespace Desktop.Motor.PlugIn.Types
             MechanicalBrakeCheckStatus mechanicalBrakeCheckStatus,
             Shared.Motor.DomainServices.Interfaces.DomainClasses.DriveSystemBrakingResistorDimensioningStatus brakingResistorCheckStatus)
         {
-            // Here the inverter configuration result takes the position that the 140 overload
+            // Here the inverter configuration result takes the position that the motor-and-gearbox overload
             // fills with the adapter/gearbox result. That position stays null in this call.
             InternalSetValidationResults(null, sumOfMotorInertia, requiredOutputFrequency,
            false, dimensioningStatusConstraints, dimensioningStatusEnvironment, dimensioningStatusLoadMotor, dimensioningStatusMains, dimensioningStatusPortfolioSettings,
