@@ -274,11 +274,11 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 
 	private IEnumerable<string> GetPluginPaths()
 	{
-		IEnumerable<string> nativePluginPaths = GetNativePluginPaths();
+		IEnumerable<string> collection = GetNativePluginPaths();
 		// Native plugin folders are always scanned; external ones only when loading is not
 		// skipped.
-		IEnumerable<string> externalPluginPaths = (_skipLoading ? new List<string>() : GetExternalPluginPaths());
-		return nativePluginPaths.Concat(externalPluginPaths).Select(Path.GetFullPath);
+		IEnumerable<string> collection2 = (_skipLoading ? new List<string>() : GetExternalPluginPaths());
+		return collection.Concat(collection2).Select(Path.GetFullPath);
 	}
 
 	private static bool HasCorrectName(string path)
@@ -298,27 +298,27 @@ public class PluginAssembliesLoader : IPluginAssembliesLoader
 			return false;
 		}
 		using BinaryReader binaryReader = new BinaryReader(fileStream);
-		uint peHeaderOffset = binaryReader.ReadUInt32();
-		fileStream.Position = peHeaderOffset + 24;
+		uint num = binaryReader.ReadUInt32();
+		fileStream.Position = num + 24;
 		if (fileStream.Position >= fileStream.Length)
 		{
 			return false;
 		}
 		// 267 (0x10B) is PE32 and 523 (0x20B) is PE32+; the data-directory table sits 96 or 112
 		// bytes into the optional header.
-		int dataDirectoryOffset = (binaryReader.ReadUInt16() switch
+		int num2 = (binaryReader.ReadUInt16() switch
 		{
 			267 => 96, 
 			523 => 112, 
 			_ => -1, 
 		});
-		if (dataDirectoryOffset == -1)
+		if (num2 == -1)
 		{
 			return false;
 		}
 		// The 112 bytes skip 14 directory entries to reach the CLR runtime header, whose non-zero
 		// address marks a managed assembly.
-		fileStream.Position = peHeaderOffset + 24 + dataDirectoryOffset + 112;
+		fileStream.Position = num + 24 + num2 + 112;
 		if (fileStream.Position >= fileStream.Length)
 		{
 			return false;
