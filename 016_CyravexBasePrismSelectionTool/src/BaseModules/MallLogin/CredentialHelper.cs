@@ -20,11 +20,11 @@ internal static class CredentialHelper
 		{
 			throw new ArgumentNullException("text");
 		}
-		byte[] array = Convert.FromBase64String(text);
-		byte[] array2 = Encoding.UTF8.GetBytes(CredentialsKeys);
+		byte[] encryptedBytes = Convert.FromBase64String(text);
+		byte[] entropy = Encoding.UTF8.GetBytes(CredentialsKeys);
 		// CurrentUser scope: only the same Windows user can decrypt; for another user, or for
 		// altered data, Unprotect throws.
-		byte[] bytes = ProtectedData.Unprotect(array, array2, DataProtectionScope.CurrentUser);
+		byte[] bytes = ProtectedData.Unprotect(encryptedBytes, entropy, DataProtectionScope.CurrentUser);
 		return Encoding.UTF8.GetString(bytes);
 	}
 
@@ -38,8 +38,8 @@ internal static class CredentialHelper
 			throw new ArgumentNullException("text");
 		}
 		byte[] bytes = Encoding.UTF8.GetBytes(text);
-		byte[] array = Encoding.UTF8.GetBytes(CredentialsKeys);
+		byte[] entropy = Encoding.UTF8.GetBytes(CredentialsKeys);
 		// The encrypted bytes are Base64 encoded so they can be stored as text.
-		return Convert.ToBase64String(ProtectedData.Protect(bytes, array, DataProtectionScope.CurrentUser));
+		return Convert.ToBase64String(ProtectedData.Protect(bytes, entropy, DataProtectionScope.CurrentUser));
 	}
 }

@@ -240,8 +240,8 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Helpers
                     // description with ordinal comparison, so case and culture rules do not apply.
                     if (hierarchicalOrderItem.OrderGrouping?.IsOfType<Device>() != true)
                     {
-                        groupDataObjects.Sort((item1, item2) => string.Compare(item1.GroupedObject.Description,
-                            item2.GroupedObject.Description, StringComparison.Ordinal));
+                        groupDataObjects.Sort((left, right) => string.Compare(left.GroupedObject.Description,
+                            right.GroupedObject.Description, StringComparison.Ordinal));
                     }
 
                     printObject.GroupDataObjects.AddRange(groupDataObjects);
@@ -501,7 +501,7 @@ namespace Cyravex.Base.Prism.SelectionTool.Printing.Helpers
             {
                 // get all groups with their children
                 List<IGrouping<HierarchicalGroupDataObject, HierarchicalGroupDataObject>> fullGroups = groups
-                    .GroupBy(item1 => groups.FirstOrDefault(item2 => !item2.Price.HasValue && item2.Id == item1.ParentId))
+                    .GroupBy(child => groups.FirstOrDefault(parent => !parent.Price.HasValue && parent.Id == child.ParentId))
                     .ToList();
 
                 // Path group should not be included
