@@ -102,8 +102,8 @@ public class AxisDataSource : BaseDataSource, IAxisDataSource, IBaseDataSource
 		};
 		// Messages are grouped before being turned into printable entries; 96.0 is the DPI used
 		// for rendered icons, matching the mechanics state icon.
-		IList<StatusMessage>[] array = Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GroupMessages(AxisDataSourceHelper.CollectMessages(accessor, _projectAdapter, base.StatusCalculationService).ToList());
-		deviceStatusMessagesData.MessageList = Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GenerateItemNotes(Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GenerateDeviceMessages(array, 96.0, base.FormatHelper), accessor, 96.0, base.FormatHelper).ToList();
+		IList<StatusMessage>[] messageGroups = Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GroupMessages(AxisDataSourceHelper.CollectMessages(accessor, _projectAdapter, base.StatusCalculationService).ToList());
+		deviceStatusMessagesData.MessageList = Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GenerateItemNotes(Desktop.Common.Infrastructure.PrintingModule.Helpers.DataSourceHelper.GenerateDeviceMessages(messageGroups, 96.0, base.FormatHelper), accessor, 96.0, base.FormatHelper).ToList();
 		// With no notes the label is cleared, so the template prints no heading above an empty
 		// list.
 		if (deviceStatusMessagesData.MessageList.Count == 0)
@@ -120,9 +120,9 @@ public class AxisDataSource : BaseDataSource, IAxisDataSource, IBaseDataSource
 			// The output follows the order of ProductCertificatesShortList, not the order of the
 			// stored flags, and flags absent from that list are never printed.
 			List<ProductCertificates> certFlags = EnumHelpers.GetValues(_axisAdapter.GetPortfolioSettings().GetProductCertificates());
-			List<string> list = (from x in CountryPreselectionConstants.ProductCertificatesShortList.Where((KeyValuePair<ProductCertificates, string> x) => certFlags.Contains(x.Key))
+			List<string> certificateNames = (from x in CountryPreselectionConstants.ProductCertificatesShortList.Where((KeyValuePair<ProductCertificates, string> x) => certFlags.Contains(x.Key))
 				select base.FormatHelper.GetTranslatedText(x.Value)).ToList();
-			string value = string.Join(", ", list);
+			string value = string.Join(", ", certificateNames);
 			return GetTableDataFromString(value, "ID_PortfolioSelection_Country_Certificates_Standards");
 		}
 		catch (NullReferenceException e)
@@ -223,12 +223,12 @@ public class AxisDataSource : BaseDataSource, IAxisDataSource, IBaseDataSource
 	public string GetRegenerativeTextForCommonOverview()
 	{
 		int selectedFreqConvSeriesId = _axisAdapter.GetSelectedFreqConvSeriesId();
-		bool? flag = _dBAdapterForPortfolioSelection.IsRegenerativeBrakingSupportedForSeriesId(selectedFreqConvSeriesId);
-		if (!flag.HasValue)
+		bool? isRegenerativeBrakingSupported = _dBAdapterForPortfolioSelection.IsRegenerativeBrakingSupportedForSeriesId(selectedFreqConvSeriesId);
+		if (!isRegenerativeBrakingSupported.HasValue)
 		{
 			return string.Empty;
 		}
-		if (!flag.Value)
+		if (!isRegenerativeBrakingSupported.Value)
 		{
 			return base.FormatHelper.GetTranslatedText("ID_PrintingNewGen_CommonOverview_SubHeader_NonRegenerative");
 		}
