@@ -93,23 +93,23 @@ namespace Desktop.Axis.Infrastructure.Rules
 		/// </summary>
 		private void HandleCopyPasteEdgeCases(IStatusCalculationService statusCalculationService, IReadOnlyGraph graph, GraphChangeSet changeSet)
 		{
-			List<IReadOnlyExtensibleGroup> list = changeSet.CreatedGroups.OfType<IReadOnlyExtensibleGroup>().Where((IReadOnlyExtensibleGroup x) => x.Type is AxisGroupType).ToList();
-			IEnumerable<IReadOnlyDevice> source = changeSet.CreatedDevices.OfType<IReadOnlyDevice>();
-			if (!list.Any() && source.Any())
+			List<IReadOnlyExtensibleGroup> axisGroups = changeSet.CreatedGroups.OfType<IReadOnlyExtensibleGroup>().Where((IReadOnlyExtensibleGroup x) => x.Type is AxisGroupType).ToList();
+			IEnumerable<IReadOnlyDevice> createdDevices = changeSet.CreatedDevices.OfType<IReadOnlyDevice>();
+			if (!axisGroups.Any() && createdDevices.Any())
 			{
-				foreach (IReadOnlyGroup item in from x in source.Where((IReadOnlyDevice x) => x.GetGroup()?.GetParent() != null)
+				foreach (IReadOnlyGroup parentGroup in from x in createdDevices.Where((IReadOnlyDevice x) => x.GetGroup()?.GetParent() != null)
 					select x.GetGroup().GetParent())
 				{
-					if (item is IReadOnlyExtensibleGroup readOnlyExtensibleGroup && readOnlyExtensibleGroup.Type is AxisGroupType)
+					if (parentGroup is IReadOnlyExtensibleGroup readOnlyExtensibleGroup && readOnlyExtensibleGroup.Type is AxisGroupType)
 					{
-						list.Add(readOnlyExtensibleGroup);
+						axisGroups.Add(readOnlyExtensibleGroup);
 					}
 				}
 			}
-			foreach (IReadOnlyExtensibleGroup item2 in list)
+			foreach (IReadOnlyExtensibleGroup axisGroup in axisGroups)
 			{
-				IReadOnlyDevice mechs = GetMechFromAxisGroup(item2);
-				CheckMechanicAndMotorSolutionCompatibility(statusCalculationService, item2, mechs);
+				IReadOnlyDevice mechs = GetMechFromAxisGroup(axisGroup);
+				CheckMechanicAndMotorSolutionCompatibility(statusCalculationService, axisGroup, mechs);
 			}
 		}
 
