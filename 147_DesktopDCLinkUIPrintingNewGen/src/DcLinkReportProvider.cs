@@ -34,7 +34,7 @@ public class DcLinkReportProvider : GroupReportProviderBase
 
     public override IEnumerable<IReportResult> CreateResults(IEnumerable<IReadOnlyAccessor> sources)
     {
-        List<IReportResult> list = new List<IReportResult>();
+        List<IReportResult> results = new List<IReportResult>();
         foreach (IReadOnlyAccessor printable in GetPrintables(sources))
         {
             IReadOnlyGroup? group = printable as IReadOnlyGroup;
@@ -46,43 +46,42 @@ public class DcLinkReportProvider : GroupReportProviderBase
             IReportObject reportObject = CreateReportObject(printable, reportDevice);
             // Each printable yields exactly one result, whether or not it has a line module, and
             // the result lists that printable as its only source.
-            list.Add(new PrintReportResult(reportObject, ContentName, new IReadOnlyAccessor[] { printable }, TemplatePath));
+            results.Add(new PrintReportResult(reportObject, ContentName, new IReadOnlyAccessor[] { printable }, TemplatePath));
         }
-        return list;
+        return results;
     }
 
     private IReportObject CreateReportObject(IReadOnlyAccessor device, IReadOnlyAccessor? child)
     {
         (IDcLinkDataSource, ILineModuleDataSource) dataSource = GetDataSource(device, child);
-        IDcLinkDataSource item = dataSource.Item1;
-        ILineModuleDataSource item2 = dataSource.Item2;
+        IDcLinkDataSource dcLinkDataSource = dataSource.Item1;
+        ILineModuleDataSource lineModuleDataSource = dataSource.Item2;
         LineModuleDevicePropertiesReportObject lineModuleDevicePropertiesReportObject = null;
         // The nested line module object exists only when a matching device was found; otherwise
         // LineModuleReportObject stays null.
         if (child != null)
         {
-            LineModuleDevicePropertiesReportObject obj = new LineModuleDevicePropertiesReportObject
+            lineModuleDevicePropertiesReportObject = new LineModuleDevicePropertiesReportObject
             {
-                GeneralLabels = item2?.GetGeneralLabels(child),
-                SpecialProductProperties = item2?.GetPropertiesData(child),
-                OverallState = item2?.GetOverallState(child),
-                DetailsAndOptions = item2?.GetDetailsAndOptions(child),
-                ArticleNumbers = item2?.GetArticleNumbers(child),
-                CatalogData = item2?.GetCatalogData(child),
-                TypeDescription = item2?.GetTypeDescription(child),
-                Utilization = item2?.GetUtilizationData(child),
-                ProductImage = item2?.GetProductImage(child)
+                GeneralLabels = lineModuleDataSource?.GetGeneralLabels(child),
+                SpecialProductProperties = lineModuleDataSource?.GetPropertiesData(child),
+                OverallState = lineModuleDataSource?.GetOverallState(child),
+                DetailsAndOptions = lineModuleDataSource?.GetDetailsAndOptions(child),
+                ArticleNumbers = lineModuleDataSource?.GetArticleNumbers(child),
+                CatalogData = lineModuleDataSource?.GetCatalogData(child),
+                TypeDescription = lineModuleDataSource?.GetTypeDescription(child),
+                Utilization = lineModuleDataSource?.GetUtilizationData(child),
+                ProductImage = lineModuleDataSource?.GetProductImage(child)
             };
-            lineModuleDevicePropertiesReportObject = obj;
         }
         return new DcLinkReportObject
         {
-            SpecialProductProperties = item?.GetPropertiesData(device),
-            OverallState = item?.GetOverallState(device),
-            GeneralLabels = item?.GetGeneralLabels(device),
-            TableData = item?.GetTableData(),
-            PowerCalculationMethod = (item?.GetPowerCalculationMethod() ?? default),
-            AllDeviceStatusMessages = item?.GetAllDeviceStatusMessages(device),
+            SpecialProductProperties = dcLinkDataSource?.GetPropertiesData(device),
+            OverallState = dcLinkDataSource?.GetOverallState(device),
+            GeneralLabels = dcLinkDataSource?.GetGeneralLabels(device),
+            TableData = dcLinkDataSource?.GetTableData(),
+            PowerCalculationMethod = (dcLinkDataSource?.GetPowerCalculationMethod() ?? default),
+            AllDeviceStatusMessages = dcLinkDataSource?.GetAllDeviceStatusMessages(device),
             LineModuleReportObject = lineModuleDevicePropertiesReportObject
         };
     }
@@ -96,10 +95,10 @@ public class DcLinkReportProvider : GroupReportProviderBase
             return (null, null);
         }
         ILineModuleDataSourceFactory lineModuleDataSourceFactory = base.Resolver.Resolve<ILineModuleDataSourceFactory>();
-        IDcLinkDataSource? item = lineModuleDataSourceFactory?.GetDcLinkDataSource(device.Id);
+        IDcLinkDataSource? dcLinkDataSource = lineModuleDataSourceFactory?.GetDcLinkDataSource(device.Id);
         // The line module source is looked up by the group's id, not the child device's id. It is
         // only requested when a line module device was found.
-        ILineModuleDataSource? item2 = ((child == null) ? null : lineModuleDataSourceFactory?.GetLineModuleDataSource(device.Id));
-        return (item, item2);
+        ILineModuleDataSource? lineModuleDataSource = ((child == null) ? null : lineModuleDataSourceFactory?.GetLineModuleDataSource(device.Id));
+        return (dcLinkDataSource, lineModuleDataSource);
     }
 }
