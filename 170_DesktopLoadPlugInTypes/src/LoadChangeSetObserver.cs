@@ -36,31 +36,31 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 		HashSet<int> notificationObjectTypes = new HashSet<int> { 60000, 60001 };
 		// Gantry and main/sub changes are checked here without a device type, meaning they match
 		// additional load devices.
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = WereAdditionalLoadsCreatedOrRemoved(changeSet);
-		hashSet.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet));
-		hashSet.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet));
-		ChangeSetObserver.AddNotifications(changeNotifications, hashSet, notificationObjectTypes);
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = WereAdditionalLoadsCreatedOrRemoved(changeSet);
+		axisChanges.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet));
+		axisChanges.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet));
+		ChangeSetObserver.AddNotifications(changeNotifications, axisChanges, notificationObjectTypes);
 	}
 
 	private void HandleMechanicalSystemChanges(GraphChangeSet changeSet, HashSet<OccurredNotifications> changeNotifications)
 	{
 		HashSet<int> notificationObjectTypes = new HashSet<int> { 60000, 60002 };
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
-		hashSet.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
-		hashSet.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, SpindleWithLoadPointsDeviceType.SizerDeviceTypeId));
-		hashSet.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
-		hashSet.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
-		ChangeSetObserver.AddNotifications(changeNotifications, hashSet, notificationObjectTypes);
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
+		axisChanges.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
+		axisChanges.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, SpindleWithLoadPointsDeviceType.SizerDeviceTypeId));
+		axisChanges.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
+		axisChanges.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet, MechanicalDataDeviceType.SizerDeviceTypeId));
+		ChangeSetObserver.AddNotifications(changeNotifications, axisChanges, notificationObjectTypes);
 	}
 
 	private void HandleMotionProfileChanges(GraphChangeSet changeSet, HashSet<OccurredNotifications> changeNotifications)
 	{
 		HashSet<int> notificationObjectTypes = new HashSet<int> { 60000, 60003 };
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
-		hashSet.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
-		hashSet.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
-		hashSet.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
-		ChangeSetObserver.AddNotifications(changeNotifications, hashSet, notificationObjectTypes);
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
+		axisChanges.UnionWith(WereMechanicsCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
+		axisChanges.UnionWith(WereGantryAxesCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
+		axisChanges.UnionWith(WereMainSubAxesCreatedOrRemoved(changeSet, MotionProfileDeviceType.SizerDeviceTypeId));
+		ChangeSetObserver.AddNotifications(changeNotifications, axisChanges, notificationObjectTypes);
 	}
 
 	private static HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> WereAdditionalLoadsCreatedOrRemoved(GraphChangeSet changes)
@@ -95,17 +95,17 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			// yielding an empty result.
 			throw new ArgumentNullException("changeSet");
 		}
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
 		IEnumerable<(string LoadId, IReadOnlyGroup ParentAxis)> idAndLoadAndParentAxisTuples = from device in changeSet.CreatedDevices
 			where device.DeviceType.DeviceTypeId == mechanicsDeviceTypeId.ToString() && device.GetGroup()?.GetParent() != null
 			select ValueTuple.Create(device.Id, device.GetGroup()?.GetParent());
-		hashSet.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples));
-		foreach (DeviceRemoval item in changeSet.RemovedDevices.Where((DeviceRemoval deviceRemoval) => deviceRemoval.Device.DeviceType.DeviceTypeId == mechanicsDeviceTypeId.ToString()))
+		axisChanges.UnionWith(CollectRelevantChanges(idAndLoadAndParentAxisTuples));
+		foreach (DeviceRemoval mechanicsRemoval in changeSet.RemovedDevices.Where((DeviceRemoval deviceRemoval) => deviceRemoval.Device.DeviceType.DeviceTypeId == mechanicsDeviceTypeId.ToString()))
 		{
 			// Resolves the axis from the removal of the device's group, or else from a changed
 			// group's current parent; null means no axis can be tied to the device and it is
 			// skipped.
-			IReadOnlyGroup axisForDeletedLoadDevice = GetAxisForDeletedLoadDevice(changeSet, item.Group.Id);
+			IReadOnlyGroup axisForDeletedLoadDevice = GetAxisForDeletedLoadDevice(changeSet, mechanicsRemoval.Group.Id);
 			if (axisForDeletedLoadDevice == null)
 			{
 				continue;
@@ -114,21 +114,21 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			// sibling axes are reported for the removed device.
 			if (!axisForDeletedLoadDevice.GetParent().IsLoadDistributionGroup())
 			{
-				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+				axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(axisForDeletedLoadDevice.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Deleted) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(axisForDeletedLoadDevice.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(mechanicsRemoval.Device.Id, ObjectChangeType.Deleted) })
 				});
 				continue;
 			}
-			foreach (IReadOnlyGroup item2 in axisForDeletedLoadDevice.GetParent().GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
+			foreach (IReadOnlyGroup siblingAxis in axisForDeletedLoadDevice.GetParent().GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
 			{
-				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+				axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(item2.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(item.Device.Id, ObjectChangeType.Deleted) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(siblingAxis.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(mechanicsRemoval.Device.Id, ObjectChangeType.Deleted) })
 				});
 			}
 		}
-		return hashSet;
+		return axisChanges;
 	}
 
 	/// <summary>
@@ -137,7 +137,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 	/// </summary>
 	private static HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> CollectRelevantChanges(IEnumerable<(string LoadId, IReadOnlyGroup ParentAxis)> loadAxisPairs, ObjectChangeType objectChangeType = ObjectChangeType.Created)
 	{
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
 		foreach (var loadAxisPair in loadAxisPairs)
 		{
 			var (loadId, axis) = loadAxisPair;
@@ -145,21 +145,21 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			// the load, so each sibling axis is reported instead of just the one.
 			if (!axis.GetParent().IsLoadDistributionGroup())
 			{
-				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+				axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
 					new Tuple<string, HashSet<ObjectExistenceEntry>>(axis.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadId, objectChangeType) })
 				});
 				continue;
 			}
-			foreach (IReadOnlyGroup item in axis.GetParent().GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
+			foreach (IReadOnlyGroup siblingAxis in axis.GetParent().GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
 			{
-				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+				axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
-					new Tuple<string, HashSet<ObjectExistenceEntry>>(item.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadId, objectChangeType) })
+					new Tuple<string, HashSet<ObjectExistenceEntry>>(siblingAxis.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadId, objectChangeType) })
 				});
 			}
 		}
-		return hashSet;
+		return axisChanges;
 	}
 
 	private static HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> WereGantryAxesCreatedOrRemoved(GraphChangeSet changes, Guid? mechanicsDeviceTypeId = null)
@@ -179,7 +179,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 	/// </summary>
 	private static HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> WereAxesCreatedOrRemoved(GraphChangeSet changes, Func<IReadOnlyGroup, bool> isGroupType, Func<IReadOnlyGroup, IReadOnlyGroup> getPrimaryAxis, string parentGroupTypeId, string primaryAxisIdentifierKey, Guid? mechanicsDeviceTypeId = null)
 	{
-		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> hashSet = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
+		HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>> axisChanges = new HashSet<Tuple<string, HashSet<ObjectExistenceEntry>>>();
 		foreach (IReadOnlyGroup createdGroup in changes.CreatedGroups)
 		{
 			if (!isGroupType(createdGroup))
@@ -196,11 +196,11 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 				// A newly created gantry or main/sub group is reported for each member axis, all
 				// pointing at the load found on the primary axis; if the primary axis has no
 				// matching load, nothing is reported.
-				foreach (IReadOnlyGroup item in createdGroup.GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
+				foreach (IReadOnlyGroup memberAxis in createdGroup.GetGroups().Where((IReadOnlyGroup x) => x.IsAxis()))
 				{
-					hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+					axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 					{
-						new Tuple<string, HashSet<ObjectExistenceEntry>>(item.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDeviceFromLoadGroup.Id, ObjectChangeType.Created) })
+						new Tuple<string, HashSet<ObjectExistenceEntry>>(memberAxis.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDeviceFromLoadGroup.Id, ObjectChangeType.Created) })
 					});
 				}
 			}
@@ -221,20 +221,20 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			IReadOnlyDevice loadDevice = GetLoadDevice(changes, leadingAxis, mechanicsDeviceTypeId);
 			if (loadDevice != null)
 			{
-				hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+				axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 				{
 					new Tuple<string, HashSet<ObjectExistenceEntry>>(groupRemoval.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Deleted) })
 				});
 				if (leadingAxis != null)
 				{
-					hashSet.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
+					axisChanges.UnionWith(new Tuple<string, HashSet<ObjectExistenceEntry>>[1]
 					{
 						new Tuple<string, HashSet<ObjectExistenceEntry>>(leadingAxis.Group.Id, new HashSet<ObjectExistenceEntry> { new ObjectExistenceEntry(loadDevice.Id, ObjectChangeType.Deleted) })
 					});
 				}
 			}
 		}
-		return hashSet;
+		return axisChanges;
 	}
 
 	private static IReadOnlyDevice GetLoadDevice(GraphChangeSet changes, GroupChange leadingAxis, Guid? mechanicsDeviceTypeId)
@@ -259,7 +259,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 			return loadGroup?.GetDevices().FirstOrDefault((IReadOnlyDevice x) => x.DeviceType.DeviceTypeId == mechanicsDeviceTypeId.ToString());
 		}
 		// Ids that are not valid Guids are treated as non-matching instead of throwing.
-		return loadGroup?.GetDevices().FirstOrDefault((IReadOnlyDevice device) => Guid.TryParse(device.DeviceType.DeviceTypeId, out var result) && AdditionalLoadCycleDeviceTypes.Contains(result));
+		return loadGroup?.GetDevices().FirstOrDefault((IReadOnlyDevice device) => Guid.TryParse(device.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId));
 	}
 
 	private static bool IsLoadDevice(IReadOnlyDevice loadDevice, Guid? mechanicsDeviceTypeId)
@@ -268,7 +268,7 @@ public class LoadChangeSetObserver : ChangeSetObserver, ILoadChangeSetObserver, 
 		{
 			return loadDevice.DeviceType.DeviceTypeId == mechanicsDeviceTypeId.ToString();
 		}
-		return Guid.TryParse(loadDevice.DeviceType.DeviceTypeId, out var result) && AdditionalLoadCycleDeviceTypes.Contains(result);
+		return Guid.TryParse(loadDevice.DeviceType.DeviceTypeId, out var deviceTypeId) && AdditionalLoadCycleDeviceTypes.Contains(deviceTypeId);
 	}
 
 	/// <summary>
