@@ -166,7 +166,7 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
             // dispatcher; the result is passed out through the captured local.
             Dispatcher.CurrentDispatcher.Invoke(delegate
             {
-                ChartData chartData2 = new ChartData
+                chartData = new ChartData
                 {
                     Chart = RenderToByteArray(delegate
                     {
@@ -174,7 +174,6 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     }, 192.0),
                     HeaderText = FormatHelper.GetTranslatedText("ID_LoadCharacteristic_Curve", culture)
                 };
-                chartData = chartData2;
             });
             return chartData;
         }
@@ -188,11 +187,10 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                     return null;
                 }
 
-                List<PointSeries> list = new List<PointSeries>();
-                IList<PointSeries> collection = LoadCharacteristicCurveFactory.CreateSeries(curveData);
-                list.AddRange(collection);
+                List<PointSeries> series = new List<PointSeries>();
+                series.AddRange(LoadCharacteristicCurveFactory.CreateSeries(curveData));
                 // The chart is laid out at a fixed 1050 x 350 before rendering.
-                Chart control = chartCreator.CreateChartControl(list, 1050.0, 350.0);
+                Chart control = chartCreator.CreateChartControl(series, 1050.0, 350.0);
                 control.LegendPlacement = LegendPlacement.Bottom;
                 control.LegendBorderBrush = Brushes.Black;
                 control.LegendBorderThickness = new Thickness(1.0);
@@ -222,16 +220,16 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                 };
                 if (_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints)
                 {
-                    List<AdditionalLoadPoint> list = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
+                    List<AdditionalLoadPoint> nonEmptyLoadPoints = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
                     // For OnlyLoadPoints the non-empty points are split between two tables: this
                     // one takes the first half, rounded up, and GetFurtherLoadPointsTableData
                     // takes the rest. With 5 points this table shows indices 0..2 (ceil(5/2) = 3)
                     // and the other shows 3..4; with 0 points neither shows any. Both methods must
                     // use the same split expression or points get dropped or printed twice.
-                    int firstHalfCount = list.Count / 2 + list.Count % 2;
+                    int firstHalfCount = nonEmptyLoadPoints.Count / 2 + nonEmptyLoadPoints.Count % 2;
                     for (int i = 0; i < firstHalfCount; i++)
                     {
-                        AdditionalLoadPoint additionalLoadPoint = list[i];
+                        AdditionalLoadPoint additionalLoadPoint = nonEmptyLoadPoints[i];
                         // The printed number is the point's own Index plus one, not its position
                         // in the filtered list, so skipped empty points leave gaps in the
                         // numbering.
@@ -321,15 +319,15 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
 
                     // Rows without a number start with a lone tab so the names line up under the
                     // numbered first row.
-                    string text = "\t";
+                    string namePrefix = "\t";
                     if (loadPointIndex.HasValue)
                     {
-                        text = "       " + loadPointIndex.ToString() + " \t";
+                        namePrefix = "       " + loadPointIndex.ToString() + " \t";
                     }
 
                     ParameterRow parameterRow = new ParameterRow
                     {
-                        Name = text + FormatHelper.GetTranslatedText(name, culture),
+                        Name = namePrefix + FormatHelper.GetTranslatedText(name, culture),
                         Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, showUnitText: true)
                     };
                     data.Rows.Add(parameterRow);
@@ -358,12 +356,12 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                 };
                 if (_loadCharacteristicData.CharacteristicType == CharacteristicType.OnlyLoadPoints)
                 {
-                    List<AdditionalLoadPoint> list = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
+                    List<AdditionalLoadPoint> nonEmptyLoadPoints = _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty).ToList();
                     // Starts where GetInputParameterTableData stopped (count/2 + count%2), so with
                     // 5 non-empty points this prints list positions 3 and 4 only.
-                    for (int index = list.Count / 2 + list.Count % 2; index < list.Count; index++)
+                    for (int index = nonEmptyLoadPoints.Count / 2 + nonEmptyLoadPoints.Count % 2; index < nonEmptyLoadPoints.Count; index++)
                     {
-                        AdditionalLoadPoint additionalLoadPoint = list[index];
+                        AdditionalLoadPoint additionalLoadPoint = nonEmptyLoadPoints[index];
                         FurtherLoadRow furtherLoadRow = new FurtherLoadRow
                         {
                             Index = additionalLoadPoint.Index + 1,
@@ -395,51 +393,51 @@ namespace Desktop.Load.UI.Printing.LoadCharacteristic
                 {
                     // For curve types every non-empty further point goes into this table, numbered
                     // by its own Index plus one.
-                    foreach (AdditionalLoadPoint item in _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty))
+                    foreach (AdditionalLoadPoint additionalLoadPoint in _loadCharacteristicData.AdditionalLoadPoints.Where((AdditionalLoadPoint x) => !x.IsEmpty))
                     {
                         FurtherLoadRow furtherLoadRow = new FurtherLoadRow
                         {
-                            Index = item.Index + 1,
+                            Index = additionalLoadPoint.Index + 1,
                             Rows = new List<ParameterRow>()
                         };
                         if (_loadCharacteristicData.BaseLoadPower.IsEditable)
                         {
-                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsBasePowerUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", additionalLoadPoint.BaseLoadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsBasePowerUnit);
                         }
                         else
                         {
-                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", item.BaseLoadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsBaseTorqueUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_BaseLoad", additionalLoadPoint.BaseLoadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsBaseTorqueUnit);
                         }
 
                         if (_loadCharacteristicData.OverloadPowerAtMaxLoadSpeed.IsEditable)
                         {
-                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsOverloadPowerUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", additionalLoadPoint.OverloadPower, UnitGroupId.Power, _loadCharacteristicUnits.FurtherLoadPointsOverloadPowerUnit);
                         }
                         else
                         {
-                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", item.OverloadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsOverloadTorqueUnit);
+                            InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_Overload", additionalLoadPoint.OverloadTorque, UnitGroupId.Torque, _loadCharacteristicUnits.FurtherLoadPointsOverloadTorqueUnit);
                         }
 
-                        InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed", item.LoadSpeed, UnitGroupId.Rotation, _loadCharacteristicUnits.FurtherLoadPointsLoadSpeedUnit);
+                        InsertRow(furtherLoadRow.Rows, "ID_LoadCharacteristic_FurtherLoadPoints_LoadSpeed", additionalLoadPoint.LoadSpeed, UnitGroupId.Rotation, _loadCharacteristicUnits.FurtherLoadPointsLoadSpeedUnit);
                         printableTable.Rows.Add(furtherLoadRow);
                     }
                 }
 
                 return printableTable;
 
-                void InsertRow(List<ParameterRow> list, string name, NullablePinnableDouble value, UnitGroupId unitGroupId, UnitId targetUnit)
+                void InsertRow(List<ParameterRow> rows, string name, NullablePinnableDouble value, UnitGroupId unitGroupId, UnitId targetUnit)
                 {
                     if (!value.Value.HasValue && value.IsValid)
                     {
                         return;
                     }
 
-                    ParameterRow item2 = new ParameterRow
+                    ParameterRow parameterRow = new ParameterRow
                     {
                         Name = FormatHelper.GetTranslatedText(name, culture),
                         Value = FormatHelper.FormatValueUnit(value.Value, value.Significance, unitGroupId, targetUnit, culture, showUnitText: true)
                     };
-                    list.Add(item2);
+                    rows.Add(parameterRow);
                 }
             }
             catch (Exception)
