@@ -79,47 +79,47 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
                 UserSelectionConfiguratorBusinessObject targetObject = UserSelectionConfiguratorHelper.GetChild(targetModel, targetComposition, optionName);
                 switch (sourceObject)
                 {
-                    case UserSelectionConfiguratorOptionalString source:
-                        UserSelectionConfiguratorOptionalString target = targetObject as UserSelectionConfiguratorOptionalString;
+                    case UserSelectionConfiguratorOptionalString sourceString:
+                        UserSelectionConfiguratorOptionalString targetString = targetObject as UserSelectionConfiguratorOptionalString;
                         // An unset source clears the target, so the target never keeps a stale
                         // value the source no longer has; Visible is left as it was in that case.
-                        if (HasNoValue(source))
+                        if (HasNoValue(sourceString))
                         {
-                            target.ClearValue();
+                            targetString.ClearValue();
                             break;
                         }
-                        target.Value = source.Value;
-                        target.Visible = source.Visible;
+                        targetString.Value = sourceString.Value;
+                        targetString.Visible = sourceString.Visible;
                         break;
-                    case UserSelectionConfiguratorOptionalDouble source3:
-                        UserSelectionConfiguratorOptionalDouble target3 = targetObject as UserSelectionConfiguratorOptionalDouble;
-                        if (HasNoValue(source3))
+                    case UserSelectionConfiguratorOptionalDouble sourceDouble:
+                        UserSelectionConfiguratorOptionalDouble targetDouble = targetObject as UserSelectionConfiguratorOptionalDouble;
+                        if (HasNoValue(sourceDouble))
                         {
-                            target3.ClearValue();
+                            targetDouble.ClearValue();
                             break;
                         }
-                        target3.Value = source3.Value;
-                        target3.Visible = source3.Visible;
+                        targetDouble.Value = sourceDouble.Value;
+                        targetDouble.Visible = sourceDouble.Visible;
                         break;
-                    case UserSelectionConfiguratorOptionalInt source2:
-                        UserSelectionConfiguratorOptionalInt target2 = targetObject as UserSelectionConfiguratorOptionalInt;
-                        if (HasNoValue(source2))
+                    case UserSelectionConfiguratorOptionalInt sourceInt:
+                        UserSelectionConfiguratorOptionalInt targetInt = targetObject as UserSelectionConfiguratorOptionalInt;
+                        if (HasNoValue(sourceInt))
                         {
-                            target2.ClearValue();
+                            targetInt.ClearValue();
                             break;
                         }
-                        target2.Value = source2.Value;
-                        target2.Visible = source2.Visible;
+                        targetInt.Value = sourceInt.Value;
+                        targetInt.Visible = sourceInt.Visible;
                         break;
-                    case UserSelectionConfiguratorOptionalBool source4:
-                        UserSelectionConfiguratorOptionalBool target4 = targetObject as UserSelectionConfiguratorOptionalBool;
-                        if (HasNoValue(source4))
+                    case UserSelectionConfiguratorOptionalBool sourceBool:
+                        UserSelectionConfiguratorOptionalBool targetBool = targetObject as UserSelectionConfiguratorOptionalBool;
+                        if (HasNoValue(sourceBool))
                         {
-                            target4.ClearValue();
+                            targetBool.ClearValue();
                             break;
                         }
-                        target4.Value = source4.Value;
-                        target4.Visible = source4.Visible;
+                        targetBool.Value = sourceBool.Value;
+                        targetBool.Visible = sourceBool.Visible;
                         break;
                     case UserSelectionConfiguratorList sourceList:
                         UserSelectionConfiguratorList targetList = targetObject as UserSelectionConfiguratorList;
@@ -129,10 +129,10 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Core.ResultCalculation
                     // Nested compositions are copied with additionalOptionsNames as their option
                     // list, not optionNames, and recursion passes no further additional names, so
                     // only one level of nesting is filled.
-                    case UserSelectionConfiguratorComposition source5:
-                        UserSelectionConfiguratorComposition target5 = UserSelectionConfiguratorHelper.GetChild(targetModel, targetComposition, source5.Name) as UserSelectionConfiguratorComposition;
-                        target5.Visible = source5.Visible;
-                        CopyComposition(sourceModel, targetModel, source5, target5, additionalOptionsNames);
+                    case UserSelectionConfiguratorComposition nestedSourceComposition:
+                        UserSelectionConfiguratorComposition nestedTargetComposition = UserSelectionConfiguratorHelper.GetChild(targetModel, targetComposition, nestedSourceComposition.Name) as UserSelectionConfiguratorComposition;
+                        nestedTargetComposition.Visible = nestedSourceComposition.Visible;
+                        CopyComposition(sourceModel, targetModel, nestedSourceComposition, nestedTargetComposition, additionalOptionsNames);
                         break;
                 }
             }
