@@ -145,15 +145,15 @@ internal class PluginCatalogDataSource : DataSource
 	{
 		foreach (PluginCatalogEntry entry in _entries)
 		{
-			Tuple<string, string, ValueWithUnit>? obj = TryCreateDeviceType(entry);
-			if (obj != null)
+			Tuple<string, string, ValueWithUnit>? deviceTypeProperty = TryCreateDeviceType(entry);
+			if (deviceTypeProperty != null)
 			{
-				yield return obj;
+				yield return deviceTypeProperty;
 			}
-			Tuple<string, string, ValueWithUnit>? obj2 = TryCreateTextShortProperty(entry);
-			if (obj2 != null)
+			Tuple<string, string, ValueWithUnit>? textShortProperty = TryCreateTextShortProperty(entry);
+			if (textShortProperty != null)
 			{
-				yield return obj2;
+				yield return textShortProperty;
 			}
 		}
 	}

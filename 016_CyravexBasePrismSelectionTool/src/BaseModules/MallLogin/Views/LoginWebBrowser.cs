@@ -54,16 +54,16 @@ internal class LoginWebBrowser : WebBrowser
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
 		// The whole string is URL-decoded before splitting, so an encoded '&' or '=' inside a
 		// value also splits it.
-		string[] array = WebUtility.UrlDecode(postData).Split('&');
-		foreach (string text in array)
+		string[] pairs = WebUtility.UrlDecode(postData).Split('&');
+		foreach (string pair in pairs)
 		{
 			// Splits at the first '=' only, so values may contain '='; parts without '=' are
 			// dropped.
-			string[] array2 = text.Split('=', 2);
-			if (array2.Length == 2)
+			string[] keyAndValue = pair.Split('=', 2);
+			if (keyAndValue.Length == 2)
 			{
 				// A repeated key makes Add throw.
-				dictionary.Add(array2[0], array2[1]);
+				dictionary.Add(keyAndValue[0], keyAndValue[1]);
 			}
 		}
 		return dictionary;
