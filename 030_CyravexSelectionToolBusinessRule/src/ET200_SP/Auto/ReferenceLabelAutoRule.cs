@@ -104,11 +104,11 @@ namespace Cyravex.SelectionTool.Business.Rules.ET200_SP.Auto
 
                 IEnumerable<Module> modules = device.GetArticlesAllWithOrderOnly<Module>(solutionGraph);
 
-                object? flag = device.GetProperty("ReferenceLabel");
+                object? referenceLabel = device.GetProperty("ReferenceLabel");
                 // Any value other than the text "True", including a missing property, counts as
                 // off and removes the labels.
-                if ((flag != null) &&
-                    (flag.ToString() == bool.TrueString))
+                if ((referenceLabel != null) &&
+                    (referenceLabel.ToString() == bool.TrueString))
                 {
                     somethingHasBeenChanged = AddReferenceLabels(solutionGraph,
                         deviceGraph, modules);
