@@ -383,9 +383,9 @@ namespace Cyravex.Shared.Units
          }
 
          // order of factors does not matter; try other order
-         var data2 = Tuple.Create(rhs, lhs);
+         var swappedData = Tuple.Create(rhs, lhs);
 
-         return MultiplicationTable.ContainsKey(data2) ? MultiplicationTable[data2] : null;
+         return MultiplicationTable.ContainsKey(swappedData) ? MultiplicationTable[swappedData] : null;
       }
 
       /// <summary>
