@@ -12,16 +12,16 @@ namespace Siemens.Dalrilin.CurveDataLib.JSON
 		{
 			if (reader.TokenType == JsonTokenType.StartArray)
 			{
-				short[]? array = JsonSerializer.Deserialize<short[]>(ref reader);
-				byte[] array2 = new byte[array.Length];
-				for (int i = 0; i < array.Length; i++)
+				short[]? numbers = JsonSerializer.Deserialize<short[]>(ref reader);
+				byte[] bytes = new byte[numbers.Length];
+				for (int i = 0; i < numbers.Length; i++)
 				{
 					// Values outside 0 to 255 wrap around instead of raising an error, for example
 					// 256 becomes 0.
-					array2[i] = (byte)array[i];
+					bytes[i] = (byte)numbers[i];
 				}
 
-				return array2;
+				return bytes;
 			}
 
 			return reader.GetBytesFromBase64();
