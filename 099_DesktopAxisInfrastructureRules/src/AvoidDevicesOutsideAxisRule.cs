@@ -79,14 +79,14 @@ namespace Desktop.Axis.Infrastructure.Rules
 
             // Candidates are collected first and removed afterwards, so the graph is never changed
             // while the created devices are being enumerated.
-            List<IReadOnlyDevice> list = new List<IReadOnlyDevice>();
-            ISet<IReadOnlyGroup> set = new HashSet<IReadOnlyGroup>();
+            List<IReadOnlyDevice> devicesToRemove = new List<IReadOnlyDevice>();
+            ISet<IReadOnlyGroup> groups = new HashSet<IReadOnlyGroup>();
             foreach (IReadOnlyDevice item in changeSet.CreatedDevices)
             {
                 if (DeviceTypeIdIsSizerDeviceTypeIdRelevantForAxis(item.DeviceType.DeviceTypeId))
                 {
                     IReadOnlyGroup group = item.GetGroup();
-                    set.Add(group);
+                    groups.Add(group);
                     // A device with no group, or a group without an id, counts as outside any axis
                     // and is removed.
                     IReadOnlyExtensibleGroup readOnlyExtensibleGroup = ((object)group == null || group.Id == null) ? null : graph.GetExtensibleGroup(group?.Id);
@@ -96,21 +96,21 @@ namespace Desktop.Axis.Infrastructure.Rules
                         // other extensible group type leads to removal.
                         if (readOnlyExtensibleGroup.Type != AxisGroupType.GetInstance() && readOnlyExtensibleGroup.Type != Desktop.Load.PlugIn.Types.LoadContainerGroup.LoadContainerGroupType.GetInstance())
                         {
-                            list.Add(item);
+                            devicesToRemove.Add(item);
                         }
                     }
                     else
                     {
-                        list.Add(item);
+                        devicesToRemove.Add(item);
                     }
                 }
             }
 
-            foreach (IReadOnlyDevice item2 in list)
+            foreach (IReadOnlyDevice deviceToRemove in devicesToRemove)
             {
                 // Each device is removed in its own call, so a later removal runs against the
                 // graph left by the earlier ones.
-                graph.Remove(new IReadOnlyDevice[1] { item2 });
+                graph.Remove(new IReadOnlyDevice[1] { deviceToRemove });
             }
         }
 
