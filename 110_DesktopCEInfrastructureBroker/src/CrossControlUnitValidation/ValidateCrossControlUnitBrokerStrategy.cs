@@ -97,10 +97,10 @@ namespace Desktop.CE.Infrastructure.Broker.CrossControlUnitValidation
 
 			// Results are keyed by control unit ID; IDs with no matching unit in the project are
 			// skipped.
-			foreach (var (cpuCuId, result1) in result.ControlUnitValidationData)
+			foreach (var (cpuCuId, validationData) in result.ControlUnitValidationData)
 			{
 				var cu = _project.ControlElectronics.GetControlUnit(cpuCuId);
-				cu?.CrossControlUnitValidator.SetResult(result1);
+				cu?.CrossControlUnitValidator.SetResult(validationData);
 			}
 		}
 
