@@ -53,19 +53,19 @@ namespace Cyravex.Talnedor.Product.IdentConfigurator.Helper
 		/// <summary>
 		/// Returns the smaller value, ignoring a null side; null only when both are null.
 		/// </summary>
-		private static ValueWithUnit PickLowerUnlessNull(ValueWithUnit num1, ValueWithUnit num2)
+		private static ValueWithUnit PickLowerUnlessNull(ValueWithUnit first, ValueWithUnit second)
 		{
-			if (num1.IsNull)
+			if (first.IsNull)
 			{
-				return num2;
+				return second;
 			}
 
-			if (num2.IsNull)
+			if (second.IsNull)
 			{
-				return num1;
+				return first;
 			}
 
-			return (num1 <= num2 ? num1 : num2);
+			return (first <= second ? first : second);
 		}
 
 		public static int GetMaxReaderCount(IProductService productService, string communicationModuleMlfb, string readerMlfb)

@@ -105,19 +105,18 @@ internal abstract class MotionControlRuntimeCalculatorBase : ICpuRuntimeCalculat
         // sum and the .Value read below cannot fail.
         foreach (IMotionControlAxisAccessor provider in _accessorProvider.Providers)
         {
-            int? num = keyValueAsInt;
+            int? currentCount = keyValueAsInt;
             int connectedAxesCount = provider.GetConnectedAxesCount(_device, technologyType);
-            int? num2;
-            if (!num.HasValue)
+            int? newCount;
+            if (!currentCount.HasValue)
             {
-                int? num3 = null;
-                num2 = num3;
+                newCount = null;
             }
             else
             {
-                num2 = num.GetValueOrDefault() + connectedAxesCount;
+                newCount = currentCount.GetValueOrDefault() + connectedAxesCount;
             }
-            keyValueAsInt = num2;
+            keyValueAsInt = newCount;
         }
         return keyValueAsInt.Value.As(Unit.Number);
     }
