@@ -390,5 +390,5 @@ internal static class IsoPfhdLookUp
     /// Deriving from Tuple gives value equality and hashing over the category and coverage. The
     /// dictionary relies on this, so the base type must keep that behaviour if it is ever replaced.
     /// </summary>
-    private sealed class Combination(ArchitectureIso item1, DcAvg item2) : Tuple<ArchitectureIso, DcAvg>(item1, item2);
+    private sealed class Combination(ArchitectureIso category, DcAvg dcAverage) : Tuple<ArchitectureIso, DcAvg>(category, dcAverage);
 }
