@@ -93,9 +93,9 @@ namespace Cyravex.Base.Prism.SelectionTool.Commands.Applications
                         return;
                 }
 
-                // The file is named after ProjectName, so two projects with the same name
-                // overwrite each other in the temp folder.
-                var tempFile = Path.Combine( GetTemporaryCloudRootPath(), $"{ProjectName}.tiacloud" );
+                // The file is named after the last part of ProjectName, so it stays in the temp folder,
+                // and two projects with the same name overwrite each other there.
+                var tempFile = Path.Combine( GetTemporaryCloudRootPath(), $"{Path.GetFileName( ProjectName )}.tiacloud" );
 
                 // FileMode.Create replaces an earlier download of the same name.
                 using ( var outStream = new FileStream( tempFile, FileMode.Create, FileAccess.Write ) )
