@@ -44,9 +44,9 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
 
         private void OnCommercialCallback(IEnumerable<Business.SelectionTool.Model.CommercialData> data)
         {
-            // Only a List is accepted; any other enumerable type is treated as empty and no price
+            // Any sequence is copied to a list once; a null one is treated as empty and no price
             // is set.
-            var commercialDatas = data as List<Business.SelectionTool.Model.CommercialData> ??
+            var commercialDatas = data?.ToList() ??
                                   [];
 
             if (!commercialDatas.Any()) return;

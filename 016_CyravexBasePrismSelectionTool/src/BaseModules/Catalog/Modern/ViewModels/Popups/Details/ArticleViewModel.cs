@@ -14,7 +14,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.Catalog.Modern.ViewModels
         }
 
         public string ArticleNumber { get; }
-        public string SinglePrice { get; set; }
+        public string SinglePrice { get; set { field = value; RaisePropertyChanged(); } }
         public string Text { get; }
     }
 }
