@@ -32,11 +32,12 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RulesViewer.Model
             _violationsInformationService = violationsInformationService;
             _solutionGraph = solutionGraph;
             _textProvider = textProvider;
-            // If the violated object is not a graph element, the constructor stops here, so
-            // Source, SourceObjectTree and SelectionStrategy stay null and CanPublishGoTo stays
-            // false.
+            // If the violated object is not a graph element, the constructor stops here, setting
+            // only SelectionStrategy, so Source and SourceObjectTree stay null and CanPublishGoTo
+            // stays false.
             if (violation.Object is not GraphElement)
             {
+                SelectionStrategy = new RuleMessageSelectionStrategy(violationsInformationService, textProvider, this, violation);
                 return;
             }
 
