@@ -28,10 +28,10 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.Core.Trigg
             var groupService = ServiceLocator.Current.GetInstance<IGroupService>();
             var runtimeCpus = groupService.GetGroupMembers("RuntimeOptions");
             var productService = ServiceLocator.Current.GetInstance<IProductService>();
-            // Only the first device type id of each article is compared, so an article listed
-            // under several types matches only through its first one.
+            // Every device type id of each article is compared, as every one of them is offered
+            // as a type, so an article listed under several types matches through each of them.
             var availableCpus = runtimeCpus.Where(
-                runtimeCpu => productService.GetDeviceTypeIdsForArticle(runtimeCpu).FirstOrDefault() == cpuType).ToList();
+                runtimeCpu => productService.GetDeviceTypeIdsForArticle(runtimeCpu).Contains(cpuType)).ToList();
             // OrderBy is stable and false sorts before true, so articles outside the "Siplus"
             // group come first, keeping their relative order.
             availableCpus = availableCpus.OrderBy(
@@ -109,7 +109,7 @@ namespace Cyravex.Base.Prism.SelectionTool.BaseModules.RuntimeOptions.Core.Trigg
             var productService = ServiceLocator.Current.GetInstance<IProductService>();
             var availablePanels =
                 runTimeArticles.Where(
-                    runtimePanel => productService.GetDeviceTypeIdsForArticle(runtimePanel).FirstOrDefault() == panelType);
+                    runtimePanel => productService.GetDeviceTypeIdsForArticle(runtimePanel).Contains(panelType));
             SetAvailableValuesAndTrySelectValue(panelMlfbOption, availablePanels);
         }
     }
