@@ -15,7 +15,7 @@ namespace Cyravex.Base.Prism.Tests;
 
 /// <summary>
 /// Business commands run in a transaction of the solution graph's app component: a failing command, module creation
-/// into a slot and undo.
+/// into a slot, backplane bus links and undo.
 /// </summary>
 [Collection("ServiceLocator")]
 public class BusinessCommandTests
@@ -75,6 +75,29 @@ public class BusinessCommandTests
 
         Assert.Equal(["CPU", "DI"], command.CreatedModules.Select(module => module.Mlfb));
         Assert.All(command.CreatedModules, module => Assert.Same(device, graph.GetParent<Device>(module)));
+    }
+
+    [Fact]
+    public void RemovingTheBackplaneBusLinkOfAnInterfaceModuleWithoutLinksLeavesTheGraphAsItIs()
+    {
+        var graph = SolutionFactory.CreateGraphWithSolutionAndProject("Solution", "Project");
+        var device = SolutionFactory.CreateDevice("ET200AL_1", "ET200_AL");
+        ProjectHelper.AddDevice(graph, graph.GetProjects(graph.GetSolution()).First(), device);
+        var rack = SolutionFactory.CreateRack("Rack");
+        device.Add(rack, graph, 0);
+        var slot = SolutionFactory.CreateSlot("1");
+        rack.Add([slot], graph);
+        var interfaceModule = SolutionFactory.CreateModule("IM");
+        slot.Add(interfaceModule, graph);
+        Locator.Install(new Dictionary<Type, object>
+        {
+            [typeof(ISolutionGraph)] = graph,
+            [typeof(ISolutionGraphAppComponent)] = Mock.Of<ISolutionGraphAppComponent>(a => a.TryFireAllRules(It.IsAny<object[]>()))
+        });
+
+        new ConnectBackplaneBusCommand { InterfaceModule = interfaceModule, InterfaceModulePortNumber = 0 }.Execute(null);
+
+        Assert.Empty(graph.GetConnections(interfaceModule));
     }
 
     [Fact]

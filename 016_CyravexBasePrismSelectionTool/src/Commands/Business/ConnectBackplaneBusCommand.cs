@@ -108,8 +108,8 @@ public class ConnectBackplaneBusCommand : BusinessCommand
         var connections =
             SolutionGraph.GetConnections(InterfaceModule).ToList();
 
-        // A null TargetModule with no existing connections falls through to CreateNewConnection,
-        // which then passes a null target to ConnectionHelper.Add.
+        // A null TargetModule with no existing connections has nothing to remove, so nothing
+        // changes.
         if (connections.Any())
         {
             if (null == TargetModule)
@@ -121,7 +121,7 @@ public class ConnectBackplaneBusCommand : BusinessCommand
                 ReplaceConnection(connections, portNumber);
             }
         }
-        else
+        else if (null != TargetModule)
         {
             CreateNewConnection(portNumber);
         }
