@@ -30,11 +30,10 @@ internal class TerminalModuleEt200EcoPn : IAccessoryTypeFilter
     }
 
     /// <summary>
-    /// Returns an empty sequence, not the input list, so a caller that uses the result gets no
-    /// accessory order numbers from this filter.
+    /// Returns the input list unchanged.
     /// </summary>
     public IEnumerable<string> MapAccessoryMlfbs(string catalogMlfb, IEnumerable<string> accessoryMlfbs, Device device, Slot slot, ISolutionGraph solutionGraph)
     {
-        return Enumerable.Empty<string>();
+        return accessoryMlfbs;
     }
 }
