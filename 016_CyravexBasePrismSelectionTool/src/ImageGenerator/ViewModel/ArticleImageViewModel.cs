@@ -8,6 +8,7 @@ namespace Cyravex.Base.Prism.SelectionTool.ImageGenerator.ViewModel
 
     using Cyravex.Business.SelectionTool.Model;
     using Cyravex.Business.SelectionTool.Services;
+    using Cyravex.ServiceLocation;
 
     #endregion
 
@@ -30,8 +31,7 @@ namespace Cyravex.Base.Prism.SelectionTool.ImageGenerator.ViewModel
 
         /// <summary>
         /// The base constructor call runs first, so a null mlfbs list throws ArgumentNullException
-        /// from ToList before the ArticleImageException below. This path and the slots constructor
-        /// never set the product service.
+        /// from ToList before the ArticleImageException below.
         /// </summary>
         public ArticleImageViewModel(Identifiable item, IEnumerable<string?>? mlfbs)
             : this(new List<IEnumerable<string?>>
@@ -52,8 +52,7 @@ namespace Cyravex.Base.Prism.SelectionTool.ImageGenerator.ViewModel
                 throw new ArticleImageException("Slots are null.");
             }
 
-            // Without a product service, any non-empty MLFB fails when its slot is built. Only
-            // empty slots work here.
+            _productService = ServiceLocator.Current.GetInstance<IProductService>();
             RefreshRackImage(slots);
         }
 
