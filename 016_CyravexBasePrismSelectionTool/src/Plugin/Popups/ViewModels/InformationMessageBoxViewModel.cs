@@ -5,8 +5,7 @@ using Cyravex.Windows.Prism.Popup.Controls;
 namespace Cyravex.Base.Prism.SelectionTool.Plugin.Popups.ViewModels;
 
 /// <summary>
-/// Message box with only an OK button. Acknowledgement works as in the acknowledgeable box, but
-/// here the checkbox state is applied in reverse.
+/// Message box with only an OK button. Acknowledgement works as in the acknowledgeable box.
 /// </summary>
 public class InformationMessageBoxViewModel : BasePopupViewModel
 {
@@ -109,7 +108,7 @@ public class InformationMessageBoxViewModel : BasePopupViewModel
         {
             return;
         }
-        if (IsAcknowledged)
+        if (!IsAcknowledged)
         {
             return;
         }
