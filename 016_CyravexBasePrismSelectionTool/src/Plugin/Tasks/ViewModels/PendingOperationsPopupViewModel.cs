@@ -160,11 +160,11 @@ internal class PendingOperationsPopupViewModel : BasePopupViewModel
         string description  = textProvider.GetText(ConfirmIgnorePendingDescriptionTextId);
         string title        = textProvider.GetText(ConfirmIgnorePendingTextId);
 
-        // Skipping waiting needs a Yes confirmation and closes with the same Closed state as
+        // Skipping waiting needs a Yes confirmation and closes with Cancel, not the Closed state of
         // normal completion.
         if (_dialogService.ShowMessageBox(description, title, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
         {
-            Close(PopupCloseStates.Closed);
+            Close(PopupCloseStates.Cancel);
         }
     }
 
