@@ -43,8 +43,8 @@ namespace Cyravex.Base.Ui.Controls
         }
 
         /// <summary>
-        /// Follows the first child at each level until one is selected; returns that child, or the
-        /// root ItemsSource when a level has no children. Passing null starts from ItemsSource,
+        /// Follows the child holding the selection at each level until one is selected; returns that
+        /// child, or the root ItemsSource when a level has no children. Passing null starts from ItemsSource,
         /// which must then be non-null.
         /// </summary>
         private CatalogControlItem GetCurrentSelectedItem(CatalogControlItem items)
@@ -55,10 +55,10 @@ namespace Cyravex.Base.Ui.Controls
                 return ItemsSource;
             }
 
-            var currentCollector = collector.Items.FirstOrDefault();
+            var currentCollector = collector.Items.FirstOrDefault(item => item.SelfAndDescendants().Any(i => i.IsSelected)) ?? collector.Items.First();
 
-            // Only the first child is examined, so the walk descends only along first children,
-            // never into later siblings.
+            // The walk descends into the child that is or holds the selected item; with no selection
+            // it follows first children.
             if (!currentCollector.IsSelected)
             {
                 return GetCurrentSelectedItem(currentCollector);
