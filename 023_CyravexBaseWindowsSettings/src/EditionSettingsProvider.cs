@@ -46,13 +46,14 @@ namespace Cyravex.Base.Windows.Settings {
       if (currentValue == value) {
         return;
       }
+      // A null value makes the Item constructor throw, so a property cannot be set to null; it throws
+      // before the old setting is removed, which is then kept.
+      var newItem = Map(new Item(property, value));
       if (currentValue != null) {
         var itemToRemove = Map(new Item(property, currentValue));
         _appSettings.RemoveEditionSetting(itemToRemove);
       }
 
-      // A null value makes the Item constructor throw, so a property cannot be set to null.
-      var newItem = Map(new Item(property, value));
       _appSettings.AddEditionSetting(newItem);
 
     }
