@@ -80,8 +80,8 @@ internal class CatalogFilterScalanceX500 : CatalogFilterScalanceBase
     }
 
     bool isL3CapableDevice = productService.IsMemberOfArticleGroup(switchMlfb, "L3");
-    // True when the "IsModular" property has no value at all, not when it is false.
-    bool isModular = productService.GetArticlePropertyValue(switchMlfb, "IsModular") == null;
+    // True only when the "IsModular" property prints as "True".
+    bool isModular = productService.GetArticlePropertyValue(switchMlfb, "IsModular").ToString() == bool.TrueString;
     // Membership in "ScalanceWithNetworkCable" is what counts as managed here.
     bool isUnmanaged = !productService.IsMemberOfArticleGroup(switchMlfb, "ScalanceWithNetworkCable");
     bool hasVoltageDc24Volt = SwitchHelper.HasVoltageDc24Volt(productService, switchMlfb);
