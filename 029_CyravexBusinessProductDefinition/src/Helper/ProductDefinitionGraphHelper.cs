@@ -210,9 +210,8 @@ namespace Cyravex.Business.ProductDefinition.Helper
       {
         if (!inputElement.Delivery)
         {
-          // The node is removed before its conditioned actions are looked up, and the first
+          // The node is removed only after its conditioned actions are looked up, and the first
           // element still in use aborts with an exception, leaving earlier removals in place.
-          productDefinitionGraph.RemoveNode(inputElement);
           var conditionedActions = productDefinitionGraph.GetConditionedActions(inputElement).ToList();
           if (conditionedActions.Any())
           {
@@ -221,6 +220,7 @@ namespace Cyravex.Business.ProductDefinition.Helper
             conditionedActions.ForEach(ca => message = message + ca.Name + "\r\n");
             throw new GraphHelperException(message);
           }
+          productDefinitionGraph.RemoveNode(inputElement);
         }
       }
     }
