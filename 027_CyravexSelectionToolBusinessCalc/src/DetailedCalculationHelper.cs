@@ -1081,10 +1081,8 @@ namespace Cyravex.SelectionTool.Business.Calculation
 
                     var calculationResultMlfb = new CalculationResult(ValueWithUnit.Create(carriedModule.Mlfb, Unit.String));
                     var calculationResultSlotName = new CalculationResult(ValueWithUnit.Create(slotName, Unit.String));
-                    // This tests the value object for null, not its IsNull flag as the other
-                    // tables do.
                     var calculationResultWeightCurrent =
-                        new CalculationResult(weight, weight == null ? CalculationStatus.Incomplete : CalculationStatus.Complete);
+                        new CalculationResult(weight, weight.IsNull ? CalculationStatus.Incomplete : CalculationStatus.Complete);
 
                     table.Rows.Add(calculationResultMlfb, calculationResultSlotName, calculationResultWeightCurrent);
                 }

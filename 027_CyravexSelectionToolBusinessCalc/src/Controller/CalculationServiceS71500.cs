@@ -424,7 +424,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.Controller
                 return new CalculationResult(ValueWithUnit.CreateNull(Unit.Ampere));
             }
 
-            ValueWithUnit limit = this.ProductService.GetArticlePropertyValue(module.Mlfb, "AdressSpaceOutput");
+            ValueWithUnit limit = this.ProductService.GetArticlePropertyValue(module.Mlfb, "MaxSumCurrent");
             if (!limit.IsNull)
             {
                 return new CalculationResult(limit);

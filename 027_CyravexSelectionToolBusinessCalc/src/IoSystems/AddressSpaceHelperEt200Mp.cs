@@ -12,10 +12,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         /// </summary>
         public static ValueWithUnit AnalogInput(IProductService productService, Module module)
         {
-            // This null check compares the reference, unlike the IsNull check in DigitalInput, so
-            // a returned null-valued object goes on to the multiplication.
             var analogInputCount = productService.GetArticlePropertyValue(module.Mlfb, "AnalogInputCount");
-            if (null == analogInputCount)
+            if (analogInputCount.IsNull)
             {
                 return ValueWithUnit.CreateNull(Unit.Bit);
             }
@@ -30,7 +28,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         public static ValueWithUnit AnalogOutput(IProductService productService, Module module)
         {
             var analogOutputCount = productService.GetArticlePropertyValue(module.Mlfb, "AnalogOutputCount");
-            if (null == analogOutputCount)
+            if (analogOutputCount.IsNull)
             {
                 return ValueWithUnit.CreateNull(Unit.Bit);
             }
@@ -63,7 +61,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
         public static ValueWithUnit DigitalOutput(IProductService productService, Module module)
         {
             var digitalOutputCount = productService.GetArticlePropertyValue(module.Mlfb, "DigitalOutputCount");
-            if (null == digitalOutputCount)
+            if (digitalOutputCount.IsNull)
             {
                 return ValueWithUnit.CreateNull(Unit.Bit);
             }

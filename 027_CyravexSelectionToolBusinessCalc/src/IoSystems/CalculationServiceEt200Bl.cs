@@ -478,9 +478,9 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
         var isMissingPropertiesValue = false;
         foreach (var module in modulesList.Where(module => IsNotDigitalOutputRelay(ProductService, module)))
         {
-            if (ProductService.GetArticlePropertyValue(module.Mlfb, "MaxSumCurrent") != null
+            if (!ProductService.GetArticlePropertyValue(module.Mlfb, "MaxSumCurrent").IsNull
                 || module["SumCurrent"] != null
-                || ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion") != null)
+                || !ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion").IsNull)
             {
                 continue;
             }
@@ -633,7 +633,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
                     var sumCurrent = ValueWithUnit.Create(module["SumCurrent"] as string, Unit.Ampere);
                     var currentConsumption = ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion");
 
-                    if (sumCurrent == null && currentConsumption == null)
+                    if (sumCurrent.IsNull && currentConsumption.IsNull)
                     {
                         dataComplete = false;
                     }
@@ -645,7 +645,7 @@ internal sealed class CalculationServiceEt200Bl(IProductService productService) 
                 {
                     var relayCurrentConsumption = ProductService.GetArticlePropertyValue(module.Mlfb, "RelayCurrentConsumption");
 
-                    if (relayCurrentConsumption == null)
+                    if (relayCurrentConsumption.IsNull)
                     {
                         dataComplete = false;
                     }

@@ -140,7 +140,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             {
                 // A module without the property marks the result Failed, but summing continues so
                 // the partial total is still reported.
-                if (null == value)
+                if (value.IsNull)
                 {
                     status = CalculationStatus.Incomplete;
                     continue;

@@ -388,10 +388,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
             var moduleGroupNames = ProductService.GetArticleGroupNames(module.Mlfb).ToList();
             var countModuleAddressSpaceOutput = ProductService.GetArticlePropertyValue(module.Mlfb, "AdressSpaceOutput");
 
-            // Output paths test the property for a null reference, while input paths test IsNull.
-            // For a value object with a null state this branch may take modules the input path
-            // skips.
-            if (null != countModuleAddressSpaceOutput && !moduleGroupNames.Intersect(ModulesWithAddressSpaceChoice).Any() &&
+            if (!countModuleAddressSpaceOutput.IsNull && !moduleGroupNames.Intersect(ModulesWithAddressSpaceChoice).Any() &&
                 !moduleGroupNames.Intersect(moduleGroups).Any())
             {
                 totalValidOutputAddressSpace += countModuleAddressSpaceOutput;
@@ -493,7 +490,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
             var moduleGroupNames = ProductService.GetArticleGroupNames(module.Mlfb).ToList();
             var countModuleAddressSpaceOutput = ProductService.GetArticlePropertyValue(module.Mlfb, "AdressSpaceOutput");
 
-            if (null != countModuleAddressSpaceOutput && !moduleGroupNames.Intersect(ModulesWithAddressSpaceChoice).Any() &&
+            if (!countModuleAddressSpaceOutput.IsNull && !moduleGroupNames.Intersect(ModulesWithAddressSpaceChoice).Any() &&
                 !moduleGroupNames.Intersect(moduleGroups).Any())
             {
                 totalValidOutputAddressSpace += countModuleAddressSpaceOutput;
@@ -845,7 +842,7 @@ public class CalculationServiceEt200S(IProductService productService) : Calculat
                 {
                     var currentConsumtion = ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion");
 
-                    if (currentConsumtion == null)
+                    if (currentConsumtion.IsNull)
                     {
                         validResult = false;
                     }

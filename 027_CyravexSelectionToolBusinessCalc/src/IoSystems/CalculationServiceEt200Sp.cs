@@ -516,7 +516,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     {
                         var sumCurrentByTerminalModule = ValueWithUnit.Create(module["SumCurrent"] as string, Unit.Ampere);
                         var articleSumCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.CurrentConsumtion);
-                        if (null == sumCurrentByTerminalModule && null == articleSumCurrent)
+                        if (sumCurrentByTerminalModule.IsNull && articleSumCurrent.IsNull)
                         {
                             sumCurrentComplete = false;
                         }
@@ -527,7 +527,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     else
                     {
                         var relayCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.RelayCurrentConsumption);
-                        if (null == relayCurrent)
+                        if (relayCurrent.IsNull)
                         {
                             sumCurrentComplete = false;
                         }
@@ -1542,10 +1542,9 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             // ST 3667, ST 3537
             foreach (var module in modulesList.Where(module => IsNotDigitalOutputRelay(ProductService, module)))
             {
-                if (ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.MaxSumCurrent) == null &&
+                if (ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.MaxSumCurrent).IsNull &&
                     module[ExistingKeyNameCommon.SumCurrent] == null &&
-                    ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.CurrentConsumtion) ==
-                    null)
+                    ProductService.GetArticlePropertyValue(module.Mlfb, ArticlePropertyKey.CurrentConsumtion).IsNull)
                 {
                     dataIsComplete = false;
                 }
@@ -1596,7 +1595,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             }
 
             var value = productService.GetArticlePropertyValue(article.Mlfb, propertyKey);
-            return null != value ? new CalculationResult(value) : result;
+            return !value.IsNull ? new CalculationResult(value) : result;
         }
 
         /// <summary>

@@ -297,7 +297,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                             ValueWithUnit.Create(module["SumCurrent"] as string, Unit.Ampere);
                         var currentConsumption =
                             ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion");
-                        if (sumCurrent == null && currentConsumption == null)
+                        if (sumCurrent.IsNull && currentConsumption.IsNull)
                         {
                             isDataComplete = false;
                         }
@@ -308,7 +308,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
                     else
                     {
                         var relayCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, "RelayCurrentConsumption");
-                        if (relayCurrent == null)
+                        if (relayCurrent.IsNull)
                         {
                             isDataComplete = false;
                         }
@@ -1100,8 +1100,8 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
             foreach (var module in modulesWithoutRelays)
             {
                 var maxSumCurrent = ProductService.GetArticlePropertyValue(module.Mlfb, "MaxSumCurrent");
-                if (maxSumCurrent == null && module["SumCurrent"] == null &&
-                    ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion") == null)
+                if (maxSumCurrent.IsNull && module["SumCurrent"] == null &&
+                    ProductService.GetArticlePropertyValue(module.Mlfb, "CurrentConsumtion").IsNull)
                 {
                     isDataComplete = false;
                 }
@@ -1221,7 +1221,7 @@ namespace Cyravex.SelectionTool.Business.Calculation.IoSystems
 
             var value = productService.GetArticlePropertyValue(article.Mlfb, propertyKey);
 
-            if (null != value)
+            if (!value.IsNull)
             {
                 return new CalculationResult(value);
             }

@@ -20,7 +20,7 @@ internal class CalculationServiceEtSpecialModules : CalculationServiceBase
         return valueName switch
         {
             "Limits.Sketch.Width" => CalculationHelper.CalculateDeviceDimensionWidth(device, solutionGraph, ProductService),
-            "Limits.Sketch.Height" => CalculationHelper.CalculateDeviceDimensionWidth(device, solutionGraph, ProductService),
+            "Limits.Sketch.Height" => CalculationHelper.CalculateDimensionHeight(device, solutionGraph, ProductService),
             _ => throw new CalculationServiceException($"Calculation for '{valueName}' on '{device.ProductType}' not possible!")
         };
     }
