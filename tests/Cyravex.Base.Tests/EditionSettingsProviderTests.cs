@@ -22,8 +22,9 @@ public class EditionSettingsProviderTests
         appSettings.Setup(s => s.EditionSettings).Returns(_editionSettings);
         appSettings.Setup(s => s.AddEditionSetting(It.IsAny<string>())).Callback<string>(_editionSettings.Add);
         appSettings.Setup(s => s.RemoveEditionSetting(It.IsAny<string>())).Callback<string>(v => _editionSettings.Remove(v));
-        var locator = new Locator(appSettings.Object);
-        ServiceLocator.SetLocatorProvider(() => locator);
+        var locator = new Mock<IServiceLocator>();
+        locator.Setup(l => l.GetInstance<IAppSettings>()).Returns(appSettings.Object);
+        ServiceLocator.SetLocatorProvider(() => locator.Object);
         _provider = new EditionSettingsProvider();
     }
 
@@ -35,18 +36,5 @@ public class EditionSettingsProviderTests
         Assert.ThrowsAny<Exception>(() => _provider.SetProperty("Region", value));
 
         Assert.Equal("EU", _provider.GetProperty("Region"));
-    }
-
-    private sealed class Locator(IAppSettings appSettings) : IServiceLocator
-    {
-        public object GetService(Type serviceType) => serviceType == typeof(IAppSettings) ? appSettings : null;
-        public object GetInstance(Type serviceType) => GetService(serviceType);
-        public object GetInstance(Type serviceType, string key) => GetService(serviceType);
-        public TService GetInstance<TService>() => (TService)GetService(typeof(TService));
-        public TService GetInstance<TService>(string key) => GetInstance<TService>();
-        public TService TryGetInstance<TService>() => GetInstance<TService>();
-        public TService TryGetInstance<TService>(string key) => GetInstance<TService>();
-        public IEnumerable<object> GetAllInstances(Type serviceType) => [GetService(serviceType)];
-        public IEnumerable<TService> GetAllInstances<TService>() => [GetInstance<TService>()];
     }
 }
