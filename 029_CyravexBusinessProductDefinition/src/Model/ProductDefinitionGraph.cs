@@ -1985,15 +1985,9 @@ namespace Cyravex.Business.ProductDefinition.Model
         public IEnumerable<T> GetIncomingAssociations<T>(InputElement inputElement, System.Func<T, bool> predicate) where T : IdentifiableAssociation
         {
             ArgumentNullException.ThrowIfNull(predicate, nameof(predicate));
-            if (predicate is not System.Func<IXEdge, bool> incomingPredicate)
-            {
-                throw new InvalidCastException(nameof(predicate));
-            }
 
-            // The predicate must also be usable as a Func<IXEdge, bool>. Otherwise
-            // InvalidCastException is thrown.
             return GetIncomingEdges(inputElement, AggregationType.Composition)
-                .Where(incomingPredicate).OfType<T>();
+                .OfType<T>().Where(predicate);
         }
 
         public InputElement GetInputElement(string id)
@@ -2351,9 +2345,8 @@ namespace Cyravex.Business.ProductDefinition.Model
         /// <returns>Outoing associations where a specified condition is fulfilled.</returns>
         public IEnumerable<T> GetOutgoingAssociations<T>(InputElement inputElement, System.Func<T, bool> predicate) where T : IdentifiableAssociation
         {
-            // The predicate is cast with as. A predicate that is not an IXEdge predicate arrives
-            // as null.
-            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingEdges(this, inputElement, null, AggregationType.Composition, predicate as System.Func<IXEdge, bool>).OfType<T>();
+            // Only edges of type T that fulfil the predicate are followed.
+            return Search<IXGraph, IXNode, IXEdge>.BreathFirst.OutgoingEdges(this, inputElement, null, AggregationType.Composition, edge => edge is T association && predicate(association)).OfType<T>();
         }
 
         /// <summary>
