@@ -3,8 +3,7 @@ using Cyravex.Business.SelectionTool.Model.Catalog.Visitor;
 namespace Cyravex.Business.SelectionTool.Model.Catalog;
 
 /// <summary>
-/// Cloning a smart folder produces a plain FolderCatalogItem, because this class inherits
-/// CreateClonePrototype without overriding it.
+/// A folder node that visitors handle through their own smart folder callback.
 /// </summary>
 public class SmartFolderCatalogItem : FolderCatalogItem
 {
@@ -20,5 +19,13 @@ public class SmartFolderCatalogItem : FolderCatalogItem
   public override T Visit<T>(ICatalogVisitor<T> visitor)
   {
     return visitor.DoForSmartFolderCatalogItem(this);
+  }
+
+  /// <summary>
+  /// The clone prototype carries only Name and Id, and base cloning builds on it.
+  /// </summary>
+  protected override ICatalogNode CreateClonePrototype()
+  {
+    return new SmartFolderCatalogItem(Name, Id);
   }
 }
