@@ -60,6 +60,11 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_400.Auto
                 return false;
             }
 
+            if (this.FactLocator.Resolve<IRulePassedFact<FrontConnectorCountChangeAutoRule>>(this).FirstOrDefault() == null)
+            {
+                return false;
+            }
+
             if (this.FactLocator.Resolve<IRulePassedFact<HighCpus2SynchModulesAutoRule>>(this).FirstOrDefault() == null)
             {
                 return false;
@@ -90,7 +95,7 @@ namespace Cyravex.SelectionTool.Business.Rules.S7_400.Auto
                 return false;
             }
 
-            // Reached only when all nine listed rules have inserted their passed fact.
+            // Reached only when all ten listed rules have inserted their passed fact.
             return true;
         }
     }
