@@ -32,20 +32,12 @@ namespace Cyravex.Graph
             {
                 List<object> children = recordedObject.ToList();
 
-                // Only records whose first item is the graph and whose second item is
-                // ObjectChangedEventArgs yield here.
-                if (children[0] is IGraph)
+                // The strategy records an element added to or removed from the graph as the
+                // element followed by the collection action; a Replace record holds the graph
+                // itself and is skipped.
+                if (!(children[0] is IGraph) && children[1] is NotifyCollectionChangedAction action)
                 {
-                    ObjectChangedEventArgs eventArgs = children[1] as ObjectChangedEventArgs;
-
-                    if (null != eventArgs && ObjectChangedAction.CollectionChanged == eventArgs.Action)
-                    {
-                        KeyValuePair<NotifyCollectionChangedAction, object> change = eventArgs.NotifyCollectionChangedEventArgs.GetEventData();
-
-                        // Reset events carry no single item and are skipped.
-                        if (NotifyCollectionChangedAction.Reset != change.Key)
-                            yield return change;
-                    }
+                    yield return new KeyValuePair<NotifyCollectionChangedAction, object>(action, children[0]);
                 }
             }
         }
