@@ -42,6 +42,13 @@ namespace Cyravex.XGraph.Actions
             {
                 throw new ArgumentNullException( "patch" );
             }
+            var node = value as IXNode;
+            if( node == null )
+            {
+                return patch.Value;
+            }
+            patch.Value.AddNode( node );
+
             return patch.Value;
         }
 
