@@ -24,9 +24,9 @@ public static class StringFormatter
 
         try
         {
-            // Escape doubles non-index brace groups and Unescape collapses every doubled brace
-            // afterwards, so the literal groups come through unchanged.
-            return Unescape(string.Format(Escape(format), parameters));
+            // Escape doubles non-index brace groups and string.Format collapses them again, so
+            // the literal groups come through unchanged and the inserted values stay as given.
+            return string.Format(Escape(format), parameters);
         }
         catch (FormatException)
         {
