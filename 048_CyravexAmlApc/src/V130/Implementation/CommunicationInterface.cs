@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Xml.Serialization;
 using Cyravex.Aml.Apc.Common;
 using Cyravex.Aml.Apc.V130.Interface;
@@ -6,24 +7,13 @@ using Cyravex.Aml.Apc.V130.Interface;
 namespace Cyravex.Aml.Apc.V130.Implementation;
 
 /// <summary>
-/// V130 communication interface that adds device item properties by forwarding them to a private
-/// DeviceItem.
+/// V130 communication interface that adds device item properties, stored in this element's
+/// attributes as in the V130 DeviceItem.
 /// </summary>
 [ApcVersion(ApcVersion.V130)]
 internal class CommunicationInterface : Apc.V100.Implementation.CommunicationInterface,
     ICommunicationInterface
 {
-    private readonly DeviceItem _deviceItemImplementation;
-
-    /// <summary>
-    /// The forwarded values are stored on the separate instance, not in this interface's
-    /// attributes.
-    /// </summary>
-    public CommunicationInterface()
-    {
-        _deviceItemImplementation = new DeviceItem();
-    }
-
     [XmlIgnore] public string? Type
     {
         get => TryGetAttributeValue("Type");
@@ -31,30 +21,81 @@ internal class CommunicationInterface : Apc.V100.Implementation.CommunicationInt
     }
         
     /// <inheritdoc cref="Interface.IDeviceItem.InstallationDate"/>
+    [XmlIgnore]
     public DateTime? InstallationDate
     {
-        get => _deviceItemImplementation.InstallationDate;
-        set => _deviceItemImplementation.InstallationDate = value;
+        get
+        {
+            string? stringValue = TryGetAttributeValue("InstallationDate");
+
+            if (stringValue is null)
+            {
+                return null;
+            }
+
+            if (!DateTime.TryParse(stringValue, out var dateTimeValue))
+            {
+                throw new FormatException($"Value {stringValue} has no valid date/time format.");
+            }
+
+            return dateTimeValue;
+        }
+        set => SetAttributeValue("InstallationDate", value);
     }
 
     /// <inheritdoc cref="Interface.IDeviceItem.DeviceItemTypeCustomized"/>
+    [XmlIgnore]
     public bool? DeviceItemTypeCustomized
     {
-        get => _deviceItemImplementation.DeviceItemTypeCustomized;
-        set => _deviceItemImplementation.DeviceItemTypeCustomized = value;
+        get
+        {
+            var attribute = TryGetAttribute("DeviceItemType")
+                ?.Attributes.FirstOrDefault(a => a.Name == "Customized");
+            if (attribute is null)
+            {
+                return null;
+            }
+
+            if (!bool.TryParse(attribute.Value.ToString(), out var result))
+            {
+                throw new FormatException($"Value {attribute.Value} has no valid boolean format.");
+            }
+
+            return result;
+        }
+        set
+        {
+            var attribute = TryGetAttribute("DeviceItemType");
+            if (attribute is null)
+            {
+                throw new ArgumentException("Attribut DeviceItemType was not found.");
+            }
+
+            var subAttribute = attribute.Attributes.FirstOrDefault(a => a.Name == "Customized");
+            if (subAttribute is not null)
+            {
+                subAttribute.Value = value;
+            }
+            else
+            {
+                attribute.AddAttribute("Customized", value);
+            }
+        }
     }
      
     /// <inheritdoc cref="Interface.IDeviceItem.Manufacturer"/>
+    [XmlIgnore]
     public string? Manufacturer
     {
-        get => _deviceItemImplementation.Manufacturer;
-        set => _deviceItemImplementation.Manufacturer = value;
+        get => TryGetAttributeValue("Manufacturer");
+        set => SetAttributeValue("Manufacturer", value);
     }
      
     /// <inheritdoc cref="Interface.IDeviceItem.ProductDesignationIec"/>
+    [XmlIgnore]
     public string? ProductDesignationIec
     {
-        get => _deviceItemImplementation.ProductDesignationIec;
-        set => _deviceItemImplementation.ProductDesignationIec = value;
+        get => TryGetAttributeValue("ProductDesignation IEC");
+        set => SetAttributeValue("ProductDesignation IEC", value);
     }
 }
