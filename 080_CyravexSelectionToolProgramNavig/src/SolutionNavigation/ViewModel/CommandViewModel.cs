@@ -88,9 +88,7 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
                 return false;
             }
 
-            // The move is checked with InsertPositions.Undefined instead of the actual before or after
-            // position.
-            return this.NavigationObject.Modifier.CanMove(data.Datas, InsertPositions.Undefined);
+            return this.NavigationObject.Modifier.CanMove(data.Datas, data.InsertPosition);
         }
 
         #region Methods

@@ -137,7 +137,6 @@ namespace Cyravex.SelectionTool.Program.Navigation.SolutionNavigation.ViewModel
                 return false;
             }
 
-            // Unlike CommandViewModel, the real insert position is passed to the move check here.
             return this.NavigationObject.Modifier.CanMove(data.Datas, data.InsertPosition);
         }
 
