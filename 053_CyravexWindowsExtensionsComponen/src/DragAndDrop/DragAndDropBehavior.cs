@@ -168,12 +168,12 @@ public class DragAndDropBehavior : Behavior<FrameworkElement>
     /// </summary>
     private void OnAssociatedObjectLoaded(object sender, RoutedEventArgs args)
     {
-        // Detaching right away makes registration happen on the first load only; a later reload
-        // does not register again.
+        // Detaching right away makes registration happen once per load; the next unload subscribes
+        // again so that a reload registers again.
         AssociatedObject.Loaded -= OnAssociatedObjectLoaded;
 
-        // The data context is checked once, here; if it changes afterwards, whether the element is
-        // a source or a target does not change with it.
+        // The data context is checked here, on load; if it changes while loaded, whether the element
+        // is a source or a target does not change with it.
         RegisterDragSource();
         RegisterDropTarget();
     }
@@ -183,8 +183,10 @@ public class DragAndDropBehavior : Behavior<FrameworkElement>
     /// </summary>
     private void OnAssociatedObjectUnloaded(object sender, RoutedEventArgs args)
     {
-        // Like Loaded, this runs once; after the first unload the element stays unregistered.
-        AssociatedObject.Unloaded -= OnAssociatedObjectUnloaded;
+        // Runs on every unload; Loaded is subscribed again so the element registers on its next load.
+        // Removing first keeps a repeated unload from subscribing it twice.
+        AssociatedObject.Loaded -= OnAssociatedObjectLoaded;
+        AssociatedObject.Loaded += OnAssociatedObjectLoaded;
 
         UnregisterDragSource();
         UnregisterDropTarget();
