@@ -61,8 +61,7 @@ namespace com.siemens.pridarex.logikleser.modell {
         }
 
         // Placeholders are filled from the caller's own code. <M> is its base part, <O> its '+'
-        // options, <P> its '~' options, and <N> is <O> with every two-character sequence "\+"
-        // removed.
+        // options, <P> its '~' options, and <N> is <O> with its '+' signs removed.
         if (logikzeile.Contains("<")) {
             // A '#' is placed before each option. "!#" is then folded back so that a negation
             // stays glued to its option. For example, "ABC+X!+Y" becomes "ABC#+X#!+Y".
@@ -98,7 +97,7 @@ namespace com.siemens.pridarex.logikleser.modell {
             }
             // Alle Optionen
             logikzeile = logikzeile.Replace("<M>", ergebnis)
-                .Replace("<N>", optionenMitPlus.ToString().Replace("\\+", ""))
+                .Replace("<N>", optionenMitPlus.ToString().Replace("+", ""))
                 .Replace("<O>",optionenMitPlus.ToString()).Replace("<P>",optionenMitTilde.ToString());
             // Teilstrings <M1>, <M2>, ...
             if (Regex.IsMatch(logikzeile, @".*<M\d*.*")) {
