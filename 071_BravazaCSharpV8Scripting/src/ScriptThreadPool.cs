@@ -69,8 +69,13 @@ public sealed class ScriptThreadPool : IDisposable
         {
             _threads[i].Join();
         }
-        // Actions still queued at cancellation are never run, so their tasks never complete.
+        // Actions still queued at cancellation, or added before CompleteAdding, run here on the
+        // disposing thread, so their tasks complete.
         _queue?.CompleteAdding();
+        foreach (Action action in _queue.GetConsumingEnumerable())
+        {
+            action();
+        }
         _queue?.Dispose();
         _cancellationTokenSource?.Dispose();
     }
