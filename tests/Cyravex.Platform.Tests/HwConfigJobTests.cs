@@ -47,6 +47,7 @@ public class HwConfigJobTests : IDisposable
         _catalogue.Setup(p => p.GetDeviceFamily(It.IsAny<string>())).Returns(new DeviceFamily("Controller"));
         _catalogue.Setup(p => p.GetArticlePropertyValue(It.IsAny<string>(), It.IsAny<string>()))
             .Returns(ValueWithUnit.CreateNull(Unit.String));
+        _catalogue.Setup(p => p.GetArticlePropertyValue(It.IsAny<string>(), "IsFailsafe")).Returns(ValueWithUnit.Create(false));
         _catalogue.Setup(p => p.GetNetworkInterfacesWithNetworkPorts(It.IsAny<string>()))
             .Returns(() => new Dictionary<NetworkInterface, IEnumerable<Port>>());
         _catalogue.Setup(p => p.GetSlotTypes(Rack, "S7_300", It.IsAny<string>()))
@@ -86,11 +87,10 @@ public class HwConfigJobTests : IDisposable
         var station = Assert.Single(imported.GetDevices());
         Assert.Equal("Line-1-PLC", station.Name);
         Assert.Equal("S7_300", station.DeviceTypeId);
-        // The I/O modules come back in their slots. (The CPU's line is read into the station's properties, where
-        // GetNetworkSlots finds its slot; the import does not plug it again.)
+        // The CPU, the first module after the rack line, and the I/O modules come back in their slots.
         var modules = station.GetArticlesPluggedInRacks<Module>(imported)
             .ToDictionary(module => module.GetSlotIncoming(imported).Name, module => module.Mlfb);
-        Assert.Equal(new Dictionary<string, string> { ["4"] = DigitalInput, ["5"] = AnalogOutput }, modules);
+        Assert.Equal(new Dictionary<string, string> { ["2"] = Cpu, ["4"] = DigitalInput, ["5"] = AnalogOutput }, modules);
     }
 
     private static Device CreateStation(SolutionGraph graph, string name)

@@ -39,9 +39,7 @@ public static class HwConfigParse
 
 		hwImportDeviceItem.AddModule(AddModule(hwImportDeviceItem, lineIndex, fileLines, out lineIndex,
 			productService));
-		// AddModule stops on the END line; step past it so the caller does not read that END
-		// again.
-		lineIndex++;
+		// AddModule stops on the END line, like a module block; the caller's loop steps past it.
 
 		currentLineIndex = lineIndex;
 
