@@ -1,9 +1,11 @@
 using System.Globalization;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Business.SelectionTool.Model.Extensions;
+using Cyravex.Business.SelectionTool.Model.Network;
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.SelectionTool.Platform.HwConfig.Export;
 using Cyravex.SelectionTool.Platform.HwConfig.Import;
+using Cyravex.SelectionTool.Platform.HwConfig.Import.ET200ImportHelper;
 using Moq;
 using Xunit;
 
@@ -11,7 +13,8 @@ namespace Cyravex.Platform.Tests;
 
 /// <summary>
 /// HW Config export and import: an export must leave the
-/// user's configuration as it was, and an imported station may lack its subnet mask or DP address.
+/// user's configuration as it was, an imported station may lack its subnet mask or DP address, and an ET 200MP module
+/// known only by its shortened GSD id is still placed.
 /// </summary>
 public class HwConfigExportImportTests
 {
@@ -58,5 +61,33 @@ public class HwConfigExportImportTests
         profibusStation.Properties["SUBSYSTEM"] = "DPSUBSYSTEM 1";
         profibusStation.ConnectNetwork(module, graph);
         Assert.Null(profibus.Address);
+    }
+
+    [Fact]
+    public void Et200MpModuleFoundOnTheRetryWithoutItsSuffixIsPlaced()
+    {
+        const string digitalInput = "6ES7521-1BL00-0AB0";
+        var catalogue = new Mock<IProductService> { DefaultValue = DefaultValue.Empty };
+        // The catalogue knows the GSD id only without its " MSI" suffix.
+        catalogue.Setup(p => p.GetMlfbByGsdId("ET200_MP", "DI 32x24VDC HF")).Returns(digitalInput);
+        catalogue.Setup(p => p.IdIsArticle(digitalInput)).Returns(true);
+        catalogue.Setup(p => p.GetArticleGroupNames(digitalInput)).Returns(["DigitalInput"]);
+        catalogue.Setup(p => p.GetNetworkInterfacesWithNetworkPorts(It.IsAny<string>()))
+            .Returns(() => new Dictionary<NetworkInterface, IEnumerable<Port>>());
+        Locator.Install(new Dictionary<Type, object> { [typeof(IProductService)] = catalogue.Object });
+        var graph = new SolutionGraph();
+        var project = graph.CreateProject(graph.CreateSolution("Plant"), "Plant");
+        var station = new HwConfigImportDevice("IM 155-5 DP ST", "Remote IO");
+        var entry = new HwConfigImportModule();
+        entry.Properties["SLOT"] = "2";
+        entry.Properties["MLFB"] = "<DI 32x24VDC HF MSI>";
+        station.AddModule(entry);
+
+        var device = HwConfigEt200MpImportHelper.ImportDevice(station, graph, catalogue.Object, project,
+            new Dictionary<string, object> { ["ConnectionTechnology"] = "PushIn" }, out var wrongConfigured, out _);
+
+        Assert.Empty(wrongConfigured);
+        var placed = Assert.Single(device.GetArticlesPluggedInRacks<Module>(graph));
+        Assert.Equal((digitalInput, "2"), (placed.Mlfb, placed.GetSlotIncoming(graph).Name));
     }
 }

@@ -140,15 +140,15 @@ public static class HwConfigEt200MpImportHelper
                     {
                         readMlfb = productService.GetMlfbByGsdId(currentDevice.DeviceTypeId, gsdIdWithOutAdditionalSpace);
                     }
-                    if (readMlfb != null)
+                    // A match on the retry is placed below like a first-try match; only a miss
+                    // reaches the log.
+                    if (readMlfb == null)
                     {
-                        // A match on the retry still skips the module; nothing is placed for it,
-                        // and only a miss reaches the log.
-                        continue;
+                        GLog.Info((object)"HwConfigEt200MImportHelper", "MLFB == null! GSID=" + gsdId + ", ET200Mp");
                     }
-                    GLog.Info((object)"HwConfigEt200MImportHelper", "MLFB == null! GSID=" + gsdId + ", ET200Mp");
                 }
-                else
+
+                if (readMlfb != null)
                 {
                     // Convert symbolic name to mlfb
                     string currentMlfb = readMlfb;
