@@ -318,19 +318,18 @@ internal static class AutomationMlStructureHelper
 
         foreach (var deviceItem in deviceItems)
         {
-            // Children are collected before the item itself. The resulting list holds descendants
-            // first, so FirstOrDefault on it may return a nested article and not the top-level
-            // one.
-            if (deviceItem.Elements.OfType<IDeviceItem>().Any())
-            {
-                var subDeviceItems = deviceItem.Elements.OfType<IDeviceItem>();
-                AddDeviceItemArticlesRecursive(articles, subDeviceItems, productService);
-            }
-
+            // The item itself is collected before its children, so FirstOrDefault on the list
+            // returns the top-level article when the item has one.
             var itemArticle = CreateArticleFromDeviceItem(deviceItem);
             if (itemArticle is not null)
             {
                 articles.Add(itemArticle);
+            }
+
+            if (deviceItem.Elements.OfType<IDeviceItem>().Any())
+            {
+                var subDeviceItems = deviceItem.Elements.OfType<IDeviceItem>();
+                AddDeviceItemArticlesRecursive(articles, subDeviceItems, productService);
             }
         }
 
