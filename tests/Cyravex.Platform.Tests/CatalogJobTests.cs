@@ -1,10 +1,12 @@
 using System.Globalization;
+using System.Xml.Serialization;
 using Cyravex.Base.Locale;
 using Cyravex.Base.Services;
 using Cyravex.Business.SelectionTool.CatalogFilters;
 using Cyravex.Business.SelectionTool.Services.Editions;
 using Cyravex.SelectionTool.Platform.Data.DatabaseService;
 using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService;
+using Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas;
 using Cyravex.SelectionTool.Platform.Data.XmlService;
 using Cyravex.SelectionTool.Platform.Product;
 using Cyravex.SelectionTool.Platform.Product.Provider;
@@ -18,7 +20,8 @@ namespace Cyravex.Platform.Tests;
 
 /// <summary>
 /// The product catalog as XmlProductService reads it through XmlDatabaseService from the data folder that the settings
-/// name: a device type's catalog tree with its texts, and an order number found in it.
+/// name: a device type's catalog tree with its texts, and an order number found in it; and a relation between two
+/// property keys as its schema reads it.
 /// </summary>
 public class CatalogJobTests : IDisposable
 {
@@ -89,6 +92,21 @@ public class CatalogJobTests : IDisposable
         Assert.Equal("CPU 1513-1 PN", found.Text);
         Assert.Equal(["0.1.2"], productService.GetSearchCatalogItemResult("S7_1500", "6ES7513", CultureInfo.GetCultureInfo("en-US")));
         Assert.Empty(productService.GetSearchCatalogItemResult("S7_1500", "6ES7999", CultureInfo.GetCultureInfo("en-US")));
+    }
+
+    [Fact]
+    public void APropertiesRelationBetweenTwoPropertyKeysIsRead()
+    {
+        var serializer = new XmlSerializer(typeof(PropertiesRelationsPropertiesRelation),
+            new XmlRootAttribute("PropertiesRelation") { Namespace = $"{Ns}PropertiesRelations" });
+        using var reader = new StringReader($"""
+            <PropertiesRelation xmlns="{Ns}PropertiesRelations" Id="1" PropertyKey1="Voltage" PropertyValue1="24"
+                                PropertyKey2="Current" PropertyValue2="2" RelationType="Requires" />
+            """);
+
+        var relation = (PropertiesRelationsPropertiesRelation)serializer.Deserialize(reader)!;
+
+        Assert.Equal(("Voltage", "24", "Current", "2"), (relation.PropertyKey1, relation.PropertyValue1, relation.PropertyKey2, relation.PropertyValue2));
     }
 
     /// <summary>The product service as the bootstrapper builds it over the XML database of the data folder.</summary>

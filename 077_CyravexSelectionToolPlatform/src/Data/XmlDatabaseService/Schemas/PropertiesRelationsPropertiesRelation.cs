@@ -16,7 +16,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas
     public class PropertiesRelationsPropertiesRelation
     {
         private string idField;
-        private int propertyKey1Field;
+        private string propertyKey1Field;
         private string propertyValue1Field;
         private string propertyKey2Field;
         private string propertyValue2Field;
@@ -36,7 +36,7 @@ namespace Cyravex.SelectionTool.Platform.Data.XmlDatabaseService.Schemas
         }
 
         [XmlAttributeAttribute()]
-        public int PropertyKey1
+        public string PropertyKey1
         {
             get
             {
