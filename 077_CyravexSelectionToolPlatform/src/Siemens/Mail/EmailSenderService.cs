@@ -1,7 +1,7 @@
 using Cyravex.Business.SelectionTool.Services;
 using Cyravex.TstCloud.Business.Web.Services;
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net.Mail;
 using NLog;
 
@@ -9,14 +9,15 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mail
 {
     /// <summary>
     /// Sends mail through an ISmtpClient and keeps each mail's state under a new GUID until
-    /// RemoveState is called. The state map is a plain Dictionary with no locking.
+    /// RemoveState is called. The state map is a ConcurrentDictionary, because completion
+    /// callbacks come on mail threads.
     /// </summary>
     public class EmailSenderService : IEmailSenderService
     {
         private readonly ITstWebConfiguration _configuration;
         private readonly ISmtpClient _smtpClient;
         private readonly ILogger _logger;
-        private readonly Dictionary<Guid, EmailState> _emailStates = new Dictionary<Guid, EmailState>();
+        private readonly ConcurrentDictionary<Guid, EmailState> _emailStates = new ConcurrentDictionary<Guid, EmailState>();
 
         public EmailSenderService(ITstWebConfiguration configuration, ISmtpClient smtpClient)
         {
@@ -30,7 +31,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mail
             var emailId = Guid.NewGuid();
             // The Sending state is stored before sending starts, so the completion callback always
             // finds an entry to overwrite.
-            _emailStates.Add(emailId, EmailState.Sending);
+            _emailStates.TryAdd(emailId, EmailState.Sending);
             _logger.Debug($"sending message with emailId:'{emailId}'...");
             try
             {
@@ -38,6 +39,7 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mail
             }
             catch (Exception e)
             {
+                _emailStates[emailId] = EmailState.Error;
                 _logger.Error(e, "SmtpClient SendAsync failed");
             }
 
@@ -69,12 +71,12 @@ namespace Cyravex.SelectionTool.Platform.Siemens.Mail
         /// </summary>
         public EmailState? GetState(Guid guid)
         {
-            return _emailStates.ContainsKey(guid) ? _emailStates[guid] : (EmailState?)null;
+            return _emailStates.TryGetValue(guid, out var state) ? state : (EmailState?)null;
         }
 
         public void RemoveState(Guid guid)
         {
-            _emailStates.Remove(guid);
+            _emailStates.TryRemove(guid, out _);
         }
     }
 }
