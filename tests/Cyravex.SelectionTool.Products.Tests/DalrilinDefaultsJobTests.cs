@@ -2,8 +2,10 @@ using System.Linq;
 using Cyravex.Business.SelectionTool.Model;
 using Cyravex.Talnedor.Product.Dalrilin.GlobalSettings.Core;
 using Cyravex.Talnedor.Product.Dalrilin.MainCircuit;
+using Cyravex.Plugin.Product.ElectricalSettings;
 using Moq;
 using Siemens.Dalrilin.CPD.Common.Helpers;
+using Siemens.Dalrilin.CPD.Common.Models;
 using Xunit;
 using IecUtilizationCategory = Cyravex.Plugin.Product.LoadFeeder.IecUtilizationCategory;
 
@@ -40,5 +42,17 @@ public class DalrilinDefaultsJobTests
 
         Assert.Equal(IecUtilizationCategory.AC3, new LoadDefaultsIecHelper(environment.LoadDefaultsIec).UtilizationCategory);
         Assert.Equal(Cyravex.Plugin.Product.LoadFeeder.SystemConfiguration.NeutralEarthedStar, new Siemens.Dalrilin.CPD.InfeedDefaultsIecHelper(environment.InfeedDefaultsIec).SystemConfiguration);
+    }
+
+    [Fact]
+    public void FeederDefaultsAbove1000MetresGiveANewInfeedTheHigherAltitude()
+    {
+        var environment = new MainCircuitEnvironment(Mock.Of<ISolutionGraph>());
+        var feederDefaults = environment.FeederDefaultsIec;
+        feederDefaults.InstallationAltitude = InstallationAltitudeIec.GreaterThan1000M;
+
+        var settings = SerializableInfeedIecSettings.CreateFromGlobalDefaults(environment.InfeedDefaultsIec, feederDefaults);
+
+        Assert.Equal(2000, settings.MaximumInstallationAltitude);
     }
 }

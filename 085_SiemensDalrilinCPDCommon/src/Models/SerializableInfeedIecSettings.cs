@@ -83,7 +83,7 @@ namespace Siemens.Dalrilin.CPD.Common.Models
 
         private static int SetFromFeederDefaultsIec(IFeederDefaultsIec iecFeederDefaults)
         {
-            var maximumInstallationAltitude = iecFeederDefaults?.InstallationAltitude == InstallationAltitudeIec.GreaterThan1000M ? 1000 : 1000;
+            var maximumInstallationAltitude = iecFeederDefaults?.InstallationAltitude == InstallationAltitudeIec.GreaterThan1000M ? IecConstants.MaximumInstallationAltitudeStandard : 1000;
             return maximumInstallationAltitude;
         }
 
