@@ -122,4 +122,27 @@ public class UlFeederSelectionTests
         // Reopened, the page selects that row: its comparer matches the saved initial configuration's rating to the row's.
         Assert.Equal(DeviceSelectionTests.Breaker, Open().CalculationAndResultsViewModel.SelectedStarter?.ShortCircuitProtectionMlfb.ArticleMlfb);
     }
+
+    [Fact]
+    public void Switching_the_ul_feeders_control_supply_between_ac_and_dc_gives_120_v_ac_and_24_v_dc()
+    {
+        DeviceSelectionTests.WritePmdDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var infeed = host.Plugin.InfeedHelperUl.CreateNewInfeed(host.Graph, host.Store.Project, "test");
+        host.Plugin.LoadFeederUlGroupCreator.CreateNewLoadFeeder(
+            new CreateLoadFeederGroupInfo(infeed.Group) { ElectricalLoadType = CpdElectricalLoadType.MotorDirectlySwitched }, host.Graph);
+        var feeder = Assert.Single(host.Plugin.Environments.Ul.GetFeeders(host.Graph));
+        var page = (FeederUlConfigureViewModel)new FeederUlContainerViewModel(new FeederViewModelArgs
+        {
+            Cyravex = { ControlDeviceGroup = feeder.ControlDevicesGroup, Services = host.Plugin.Services },
+            Cpd = { Common = { Service = host.Plugin.CpdService, Assistant = host.Plugin.CpdService.Assistant,
+                    Statistics = host.Plugin.CpdService.Statistics, PluginCommandFactory = Mock.Of<IPluginCommandFactory>() },
+                Ul = { FeederDevicesCreator = host.Plugin.FeederDevicesCreatorUl, MainCircuitEnvironment = host.Plugin.Environments.Ul } },
+        }).ActiveConfigurator;
+
+        page.SelectedTypeControlSupplyVoltage = VoltageType.Ac;
+        Assert.Equal(120, page.SelectedControlSupplyVoltage);
+        page.SelectedTypeControlSupplyVoltage = VoltageType.Dc;
+        Assert.Equal(24, page.SelectedControlSupplyVoltage);
+    }
 }

@@ -198,15 +198,15 @@ public class FeederUlConfigureBaseViewModel<TResult> : FeederConfigureViewModel<
             var selectedControlSupplyVoltage = SelectedControlSupplyVoltage;
 
             // Switching between AC and DC resets the voltage to a fixed default for the new type:
-            // 120 V when going to DC and 24 V when going to AC. Selecting the same type again
+            // 24 V when going to DC and 120 V when going to AC. Selecting the same type again
             // keeps the current voltage.
             if (value == VoltageType.Dc && previousValue == VoltageType.Ac)
             {
-                selectedControlSupplyVoltage = 120;
+                selectedControlSupplyVoltage = 24;
             }
             else if (value == VoltageType.Ac && previousValue == VoltageType.Dc)
             {
-                selectedControlSupplyVoltage = 24;
+                selectedControlSupplyVoltage = 120;
             }
 
             FeederUl.ControlSupplyVoltage = selectedControlSupplyVoltage
