@@ -55,4 +55,30 @@ public class PmdDataTests
         Assert.Equal(3, PmdHelper.GetPmdValue("3RV2021-4AA10", Pmds.Breaker3RV.NumberOfPoles).IntValue);
         Assert.Null(PmdHelper.GetPmdValue("3RV2031-4AA10", Pmds.Breaker3RV.RatedCurrent));
     }
+
+    [Fact]
+    public void Pmd_query_reads_the_handle_type_of_a_3LD_switch_from_its_catalogue_column()
+    {
+        PmdDatabaseRelational.IsHashCheckedDisabled = true;
+        var path = Path.Combine(Path.GetTempPath(), $"Pmd3LD_{Guid.NewGuid():N}.db");
+        try
+        {
+            using var db = new PmdDatabaseRelational();
+            db.Initialize(path, isReadonly: false);
+            // The catalogue names each column by its PMD code, as for the switch type beside it.
+            string[] columns = [Pmds.Switch3LD.TypeOfSwitch.Key, "PMD_ABR170_001_000"];
+            db.CreateTable(DatabaseHelper.TableNameDict["3LD"], columns, ["TEXT", "TEXT"]);
+            db.Insert(DatabaseHelper.TableNameDict["3LD"],
+                [new PmdSqlEntryModel { Mlfb = "3LD2003-0TK51", PmdValuesByKey = [(columns[0], "Frontbefestigt"), (columns[1], "Drehantrieb, schwarz")] }]);
+
+            var handle = PmdHelper.GetPmdValue("3LD2003-0TK51", Pmds.Switch3LD.TypeOfHandle, db);
+
+            Assert.Equal(Siemens.Dalrilin.CPD.Common.TypeOfHandle3LD.RotaryBlack, handle.EnumValue);
+        }
+        finally
+        {
+            Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
+            File.Delete(path);
+        }
+    }
 }

@@ -204,7 +204,7 @@ namespace Siemens.Dalrilin.PmdDataLib.Common
 
             public static PmdDescr TypeOfFuseUl { get; } = new PmdDescr(PmdName.TypeOfFuseUl, "PMD_ACR853_001_000", "", PmdValueType.PmdString, "type of fuse / according to UL");
 
-            public static PmdDescr TypeOfHandle { get; } = new PmdDescr(PmdName.TypeOfHandle, "ABR170_001_000", "", PmdValueType.PmdEnum, TypeOfHandle3LD.None, PmdToEnum.GetTypeOfHandle3LD, "design of handle");
+            public static PmdDescr TypeOfHandle { get; } = new PmdDescr(PmdName.TypeOfHandle, "PMD_ABR170_001_000", "", PmdValueType.PmdEnum, TypeOfHandle3LD.None, PmdToEnum.GetTypeOfHandle3LD, "design of handle");
 
             public static PmdDescr TypeOfSwitch { get; } = new PmdDescr(PmdName.TypeOfSwitch, "PMD_ABN953_001_000", "", PmdValueType.PmdEnum, SwitchType3LD.None, PmdToEnum.GetSwitchType3LD, "type of switch");
 
