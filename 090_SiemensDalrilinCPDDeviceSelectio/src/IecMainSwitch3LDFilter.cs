@@ -112,9 +112,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 // Requires a supply current of at least 15 times the rated current, rounded.
                 // Example: 20 A rated needs at least 300.
                 FilterHandler.AddInt(PmdDataLib.Common.PmdName.ControlSupplyCurrent, PmdCompareCondition.GreaterOrEqual, (int)Math.Round(15 * inputArgs.RatedCurrent), invert);
-                // Chooses only the smallest catalogue rated current that is at least the rounded
-                // input current.
-                FilterHandler.AddDouble(PmdDataLib.Common.PmdName.RatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, Math.Round(inputArgs.RatedCurrent), invert);
+                // Chooses only the smallest catalogue rated current that is at least the input
+                // current rounded up.
+                FilterHandler.AddDouble(PmdDataLib.Common.PmdName.RatedCurrent, PmdCompareCondition.SmallestOfGreaterOrEqual, Math.Ceiling(inputArgs.RatedCurrent), invert);
 
                 if (!unSupportedVoltageAndRatedCurrent)
                 {

@@ -64,6 +64,26 @@ public class MainSwitchSelectionTests
     }
 
     [Fact]
+    public void The_iec_main_switch_page_offers_no_3ld_rated_below_a_current_just_above_its_step()
+    {
+        DeviceSelectionTests.WritePmdDatabase();
+        var host = new DesignerHost(new DeviceSelectionTests.Catalogue());
+        var infeed = host.Plugin.InfeedHelperIec.GetInfeedFromInfeedGroup(
+            host.Plugin.InfeedHelperIec.CreateNewInfeed(host.Graph, host.Store.Project, "test").Group);
+        var args = new MainSwitch3LDFilterInputArgs
+        {
+            Voltage = new IecNetVoltage(400), RatedCurrent = 63.4, Ikmax3Pole = 50000, Poles = Poles.Three, Standard = NetStandard.IEC,
+            TemperatureInsidePanel = host.Plugin.Environments.Iec.GetDefaultOrHighestTemperatureForInfeed(infeed),
+            Color = infeed.MainSwitch.OperatorColor3LD, SwitchType = infeed.MainSwitch.SwitchType3LD,
+        };
+
+        // 63.4 A of the feeders is above the only switch's 63 A: none, for its rated current.
+        Assert.Empty(new IecMainSwitch3LDFilter { Services = host.Plugin.Services.Backend }
+            .SelectDevice(args, System.Globalization.CultureInfo.InvariantCulture, out var log));
+        Assert.Equal(ReasonNoResult.RatedCurrentNotSupported, Assert.Single(log.FailureReasons.Reasons).ReasonNoResult);
+    }
+
+    [Fact]
     public void The_ul_main_switch_sizes_its_conductors_from_the_breakers_of_two_ul_feeders()
     {
         DeviceSelectionTests.WritePmdDatabase();
