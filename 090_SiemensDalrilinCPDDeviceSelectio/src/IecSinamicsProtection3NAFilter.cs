@@ -86,13 +86,17 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         // passed in by the caller is rejected.
                         throw new InvalidOperationException("parameter mlfbSearchSpace not supported for sinamics protection devices");
                     }
-                    // MlfbHandler.SearchSpace is set only for the 3NA type; for any other type the
-                    // space left from an earlier call is checked below.
+                    // MlfbHandler.SearchSpace is built only for the 3NA type; for any other type it
+                    // is cleared, so no fuse is searched and the invalid-device reason is logged.
                     if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.Fuse_3NA)
                     {
                         MlfbHandler.SearchSpace = deviceData.CreateProtectionDeviceSearchSpace((MlfbRegex)args.SinamicsMlfb, new MlfbRegex("^3NA.*"),
                             args.Standard, args.Poles, args.Ikmax3Pole, args.Ikmax1Pole, args.Voltage, args.RatedCurrent, DoUnitTest,
                             Services, out searchSpaceProtectionDevice);
+                    }
+                    else
+                    {
+                        MlfbHandler.SearchSpace = null;
                     }
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {

@@ -64,10 +64,12 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     // search space cannot be combined with it.
                     if (mlfbSearchSpace != null)
                         throw new InvalidOperationException("parameter mlfbSearchSpace not supported for sinamics protection devices");
-                    // Only the 3VA type builds a new search space; for other device types the
-                    // previously set MlfbHandler.SearchSpace is used as it stands.
+                    // Only the 3VA type builds a new search space; for other device types it is
+                    // cleared, so no breaker is searched and the invalid-device reason is logged.
                     if (args.ProtectionDeviceType == ShortCircuitProtectionDeviceType.MotorStarterProtector_3VA)
                         MlfbHandler.SearchSpace = deviceDataSinamics.CreateProtectionDeviceSearchSpace((MlfbRegex)args.SinamicsMlfb, (MlfbRegex)"^3VA", args.Standard, args.Poles, args.Ikmax3Pole, args.Ikmax1Pole, args.Voltage, args.RatedCurrent, DoUnitTest, Services, out dictDashedMlfb2Entry);
+                    else
+                        MlfbHandler.SearchSpace = null;
                     if (MlfbHandler.SearchSpace == null || MlfbHandler.SearchSpace.Count <= 0)
                     {
                         filterLog.FailureReasons.AddReason(ReasonNoResult.InvalidProtectionDeviceForSinamics, EnumUtility.GetDescription(PmdProductGroup.PmdSinamicsProtDev), "3VA", null);

@@ -129,9 +129,9 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
 
                 FilterHandler.AddInt(PmdName.AmbientTemperatureMax, PmdCompareCondition.GreaterOrEqual, inputArgs.TemperatureInsidePanel);
 
-                // The rated current is rounded and only the smallest catalogue current that is at
-                // least this value is kept, e.g. 37.6 A becomes 38 A.
-                FilterHandler.AddInt(PmdName.RatedCurrentUl, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Round(inputArgs.RatedCurrent));
+                // The rated current is rounded up and only the smallest catalogue current that is at
+                // least this value is kept, e.g. 37.2 A becomes 38 A.
+                FilterHandler.AddInt(PmdName.RatedCurrentUl, PmdCompareCondition.SmallestOfGreaterOrEqual, (int)System.Math.Ceiling(inputArgs.RatedCurrent));
 
 
                 // if the Voltage or Current is too high, probably no mlfb will be found, therefor dont do it!
