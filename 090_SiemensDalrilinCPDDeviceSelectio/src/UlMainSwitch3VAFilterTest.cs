@@ -134,7 +134,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         {
                                             case 240: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.None);
                                                 break;
-                                            case 480: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC240);
+                                            case 480: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC480Y_277);
                                                 break;
                                             case 600: inputArg.Voltage = new UlNetVoltage(UlMainCircuitVoltage.AC600Y_347);
                                                 break;
