@@ -1216,7 +1216,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     foundAllExpected = false;                                        
                 }
 
-                if (sina.GetNamedIntFromPmd(sinaResult.Mlfb, PmdName.RatedCurrent) < sinaProtectionInput.Ikmax3Pole)
+                // The breaking capacity is held in kA, the short-circuit current in A.
+                if (sina.GetNamedIntFromPmd(sinaResult.Mlfb, PmdName.ShortCircuitBreakingCapacityIcuIec60269) * 1000 < sinaProtectionInput.Ikmax3Pole)
                 {
                     foundAllExpected = false;                    
                 }

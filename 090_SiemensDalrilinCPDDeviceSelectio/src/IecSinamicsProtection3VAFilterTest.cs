@@ -70,11 +70,11 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                 new DeviceData3VA();
                 if (((Base3VAFilterResult)result).Voltage < (int)arg.Voltage)
                     hasExpectedProperties = false;
-                // Double-pole cases must withstand the single-pole short-circuit current,
-                // single-pole cases the three-pole one.
-                if (arg.Poles == Poles.Two && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax1Pole)
+                // Single-phase cases must withstand the single-pole short-circuit current,
+                // three-phase cases the three-pole one.
+                if (arg.Poles == Poles.One && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax1Pole)
                     hasExpectedProperties = false;
-                if (arg.Poles == Poles.One && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax3Pole)
+                if (arg.Poles == Poles.Three && ((Base3VAFilterResult)result).BreakingCapacityIcu < arg.Ikmax3Pole)
                     hasExpectedProperties = false;
                 if (((Base3VAFilterResult)result).NumberOfPoles != BaseDeviceData.GetNumberOfPoles(arg.Poles))
                     hasExpectedProperties = false;

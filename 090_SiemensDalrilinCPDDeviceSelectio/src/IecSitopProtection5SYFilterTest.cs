@@ -143,7 +143,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
             {
                 expectInResult = false; //3 Pole Sitop is intended for 400V applications, so this test parameter can be excluded.
             }
-            else if (args.Poles != Poles.One && args.Poles != Poles.Two)
+            else if (sitopPoles != 3 && args.Poles != Poles.One && args.Poles != Poles.Two)
             {
                 if (!deviceDataSitop.IsTwoPhaseCapable(args.SitopMlfb) || args.Poles != Poles.TWO_OF_THREE)
                 {
@@ -169,8 +169,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         resultContainsNoErrors = false;
                     }
 
-                    // Check whether result has sufficient breaking capacity
-                    if (filterResult.BreakingCapacityIcuIec60947 < args.Ikmax1Pole)
+                    // Check whether result has sufficient breaking capacity (held in kA)
+                    if (filterResult.BreakingCapacityIcuIec60947 * 1000 < args.Ikmax1Pole)
                     {
                         resultContainsNoErrors = false;
                     }
@@ -183,8 +183,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         resultContainsNoErrors = false;
                     }
 
-                    // Check whether result has sufficient breaking capacity
-                    if (filterResult.BreakingCapacityIcuIec60947 < args.Ikmax3Pole)
+                    // Check whether result has sufficient breaking capacity (held in kA)
+                    if (filterResult.BreakingCapacityIcuIec60947 * 1000 < args.Ikmax3Pole)
                     {
                         resultContainsNoErrors = false;
                     }

@@ -150,7 +150,8 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         expectedFilterResult = false;
                     }
 
-                    if (iecResult.BreakingCapacityIcuIec60947 < userLoadInputArgs.Ikmax1Pole)
+                    // The breaking capacity is held in kA, the short-circuit currents in A.
+                    if (iecResult.BreakingCapacityIcuIec60947 * 1000 < userLoadInputArgs.Ikmax1Pole)
                     {
                         expectedFilterResult = false;
                     }
@@ -162,7 +163,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                     {
                         expectedFilterResult = false;
                     }
-                    if (iecResult.BreakingCapacityIcuIec60947 < userLoadInputArgs.Ikmax3Pole)
+                    if (iecResult.BreakingCapacityIcuIec60947 * 1000 < userLoadInputArgs.Ikmax3Pole)
                     {
                         expectedFilterResult = false;
                     }
@@ -185,7 +186,7 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                         break;
                     case Poles.Three:
                         // always the full pole number for 3-pole
-                        if (iecResult.NumberOfPoles != 2)
+                        if (iecResult.NumberOfPoles != 3)
                         {
                             expectedFilterResult = false;
                         }

@@ -148,10 +148,10 @@ namespace Siemens.Dalrilin.CPD.DeviceSelection
                                         connectionTypes = defaultConnectionTypes;
                                     foreach (ConnectionType connectionType in connectionTypes)
                                     {
-                                        // Single-phase drives use Poles.Two and three-phase
-                                        // drives Poles.One; this mapping applies only when the
+                                        // Single-phase drives use Poles.One and three-phase
+                                        // drives Poles.Three; this mapping applies only when the
                                         // template's Poles is Six.
-                                        Poles poles = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? Poles.Two : Poles.One;
+                                        Poles poles = supportedVoltagesAndPhaseCount.PhaseCount == 1 ? Poles.One : Poles.Three;
                                         foreach (Poles polarity in argsTemplate.Poles == Poles.Six ? new Poles[1]
                                         {
                       poles
