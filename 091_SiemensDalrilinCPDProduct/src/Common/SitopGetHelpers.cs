@@ -111,9 +111,9 @@ namespace Siemens.Dalrilin.CPD.Product.Common
             foreach (var sitopOption in availableSitops)
             {
                 var articleId = sitopOption.Article.Mlfb;
-                // A single-pole article is checked as two-pole for the infeed check, and any other
-                // pole count as one-pole.
-                var poles = db.GetNumberOfPoles(articleId) == 1 ? Poles.Two : Poles.One;
+                // A single-pole article is checked on the phase voltage, and any other pole count on
+                // the full net voltage.
+                var poles = db.GetNumberOfPoles(articleId) == 1 ? Poles.One : Poles.DELTA;
                 var result = db.CheckSitopForInfeed(articleId, voltage, poles, altitude);
 
                 // Generic power supply devices are always kept, even when the infeed check reports

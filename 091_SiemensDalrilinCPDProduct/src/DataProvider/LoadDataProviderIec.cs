@@ -254,11 +254,10 @@ namespace Siemens.Dalrilin.CPD.Product.DataProvider
             electricalLoad.Device = device;
             electricalLoad.ElectricalNet = supplyVoltage?.ElectricalNet;
 
-            // This branch applies only to frequency converter loads and depends on the result of
-            // the line-side device lookup. It requires SetSinamicsLoadHelper to have been called
-            // first.
+            // This branch applies only to frequency converter loads whose line-side device lookup
+            // finds a Sizer device. It requires SetSinamicsLoadHelper to have been called first.
             if (electricalLoad.LoadType == CpdElectricalLoadType.MotorSinamicsControlled &&
-                !m_SinamicsLoadHelper.TryGetSizerLineSideDevice(device, out var lineSideDevice).found)
+                m_SinamicsLoadHelper.TryGetSizerLineSideDevice(device, out var lineSideDevice).found)
             {
                 m_SinamicsLoadHelper.UpdateLoadFromFrequencyConverter(electricalLoad, lineSideDevice);
             }

@@ -75,9 +75,9 @@ namespace Siemens.Dalrilin.CPD.Product.Objects.Feeder.FeederBase.FeederDevicesCo
             ITechnicalDataProvider? technicalDataProvider,
             ICollection<(PropertyInfo Info, bool Visible)>? properties)
         {
-            // With direct start, the target current is the load current divided by
+            // With star-delta start, the target current is the load current divided by
             // Constants.ChainingFactor. Every other start type uses the load current unchanged.
-            var targetCurrent = startType == StartType.Direct
+            var targetCurrent = startType == StartType.StarDelta
                 ? loadCurrent / Constants.ChainingFactor
                 : loadCurrent;
             // The target current is always added. Its second constructor argument is null here, as
