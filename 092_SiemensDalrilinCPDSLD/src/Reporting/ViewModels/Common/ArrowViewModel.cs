@@ -10,7 +10,7 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common
         public UIElement ArrowIcon { get; set; }
 
         /// <summary>
-        /// Any arrow type other than In or Out leaves ArrowIcon null.
+        /// An arrow to the previous sheet points in and one to the next sheet points out.
         /// </summary>
         public ArrowViewModel(ArrowType arrowType)
         {
@@ -18,9 +18,11 @@ namespace Siemens.Dalrilin.CPD.SLD.Reporting.ViewModels.Common
             switch (arrowType)
             {
                 case ArrowType.Inward:
+                case ArrowType.ArrowToPreviousSheet:
                     ArrowIcon = new InwardArrow();
                     break;
                 case ArrowType.Outward:
+                case ArrowType.ArrowToNextSheet:
                     ArrowIcon = new OutwardArrow();
                     break;
             }
