@@ -110,11 +110,11 @@ public abstract class LoadDistributionStructureManipulator : ILoadDistributionSt
 
         EnsureThatItsCorrectConstellationType(loadDistributionGroup);
 
+        string dcLinkId = GetDcLinkId(primaryAxis);
+
         // The primary axis is moved out first. This keeps it out of the loop below, which removes
         // every axis still in the group.
         MoveAxisToGroup(graph, loadDistributionGroup.GetParent(), primaryAxis);
-
-        string dcLinkId = GetDcLinkId(primaryAxis);
 
         RemoveProperties(primaryAxis);
 
