@@ -45,8 +45,7 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
             {
                 _safetyFunctions = value;
                 // Only SafetyFunctions raises DataChanged, so subscribers should read the other
-                // two properties in the same handler; they are set right after it and may still
-                // hold old values.
+                // two properties in the same handler; they are set just before it.
                 DataChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -117,12 +116,12 @@ namespace Desktop.Axis.UI.Backend.PortfolioControllers
         public void HandleChangeOrCreated()
         {
             // Falls back to None, None and SIL3 when the axis or the stored value is null.
-            SafetyFunctions =
-                (SafetyFunctions?)_axis?.GetPortfolioSettings().GetSafetyFunctions() ?? SafetyFunctions.None;
             SafetyActualValueSensing =
                 _axis?.GetPortfolioSettings().GetSafetyActualValueSensing() ?? SafetyActualValueSensing.None;
             SafetyIntegrityLevel = (SILLevel?)_axis?.GetPortfolioSettings().GetSafetyIntegrityLevel() ??
                                    SILLevel.SIL3;
+            SafetyFunctions =
+                (SafetyFunctions?)_axis?.GetPortfolioSettings().GetSafetyFunctions() ?? SafetyFunctions.None;
         }
     }
 }
