@@ -9,7 +9,7 @@ namespace Dalrilin.CPD.Tests;
 /// The UL main switch 3VA filter test that 090 ships (its case generator), on a plain template. The converter and UL 3LD
 /// filters run on the host's catalogue in Dalrilin.CPD.Plugin.Tests (SinamicsAndUlMainSwitchFilterTests).
 /// </summary>
-public class SinamicsAndUlMainSwitchFilterTests
+public class UlMainSwitchFilterTests
 {
     [Fact]
     public void Ul_main_switch_3va_cases_of_the_480_volt_group_are_built_for_480Y_277_volts()

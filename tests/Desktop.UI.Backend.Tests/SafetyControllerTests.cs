@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Desktop.UI.Backend.Tests;
 
-public class SafetyAndUpdateArticleTests
+public class SafetyControllerTests
 {
     [Fact]
     public void Safety_page_reads_the_new_sensing_and_level_when_the_controller_reports_a_change()
