@@ -54,13 +54,13 @@ namespace Desktop.Cable.Infrastructure.Factories
 
         
         /// <summary>
-        /// axis.Id is read before the null-conditional GetCable call, so a null axis throws here
-        /// rather than producing an empty context.
+        /// A null axis (an id the project does not know) hands a null id to the selected-motor
+        /// factory and gives a context with no cable length and no extensions.
         /// </summary>
         internal PowerCableContextForOneAxis CreatePowerCableContextForAxis(IReadOnlyAxis axis)
         {
             var selectedMotorInfo =
-                SelectedMotorInfoFactory.GetSelectedMotorInfo(axis.Id);
+                SelectedMotorInfoFactory.GetSelectedMotorInfo(axis?.Id);
 
             var (cableLength, cableCount) = GetCableLengthsAndNumberExtensions(axis?.GetCable());
 
