@@ -2342,7 +2342,10 @@ namespace Desktop.Cable.PlugIn.Types
             // With no container, the stored value reads as null. A null input therefore counts as
             // unchanged, and a non-null input counts as changed.
             var updateNeededCableSegmentationType = (oldContainer?.RestoreEnum<CableSegmentationType>("CableSegmentationType") != value);
-
+            if (isContainerCreationNeeded && !updateNeededCableSegmentationType)
+            {
+                return;
+            }
 
             var command = new SizerCommand("ID_CommandSetMachineEncoderSegmentationType", graphAccessor =>
             {
