@@ -17,8 +17,8 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
 {
     private readonly IReadOnlyProject _project;
     /// <summary>
-    /// Not set by the constructor; CreateSmx4SignalConn reads it, so SetTstDependencies must run
-    /// before GetSensorModules or that call throws on a null reference.
+    /// Not set by the constructor; until SetTstDependencies runs, CreateSmx4SignalConn leaves the
+    /// translated motor-encoder prefix of its description empty.
     /// </summary>
     private ISizerGlobalization _sizerGlobalization;
 
@@ -125,7 +125,7 @@ public sealed class Cable24ConsumerAdapter : ICable24ConsumerAdapter
         string consumerId = cable.Get24VConsumerId(CableConnectionType.Signal);
         // Only this description is translated, hence the instance field; the DMS descriptions use
         // fixed prefixes and need no globalization, so those methods stay static.
-        string description = $"{_sizerGlobalization.GetTranslatedText(UITexts.ID_MotorEncoder, returnIdIfNotFound: true)} - {connectionType.GetSmxName()}";
+        string description = $"{_sizerGlobalization?.GetTranslatedText(UITexts.ID_MotorEncoder, returnIdIfNotFound: true)} - {connectionType.GetSmxName()}";
         return new Cable24VConsumerInfo(consumerId, description, orderNumberInfo?.OrderNumber, CableConnectionType.Signal, connectionType);
     }
 
