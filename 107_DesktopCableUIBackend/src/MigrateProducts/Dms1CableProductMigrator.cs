@@ -11,7 +11,7 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts;
 
 /// <summary>
 /// Migrates the basic cable of the first DMS connection. The shared signal-cable routine does the
-/// work, tagged as DriveData1.
+/// work, tagged as DirectMeasurementSystem1.
 /// </summary>
 public class Dms1CableProductMigrator : IProductMigrator
 {

@@ -11,7 +11,7 @@ namespace Desktop.Cable.UI.Backend.MigrateProducts;
 
 /// <summary>
 /// Migrates the basic cable of the second DMS connection in the same way as the DMS1 migrator,
-/// tagged as DriveData2.
+/// tagged as DirectMeasurementSystem2.
 /// </summary>
 public class Dms2CableProductMigrator : IProductMigrator
 {
