@@ -86,9 +86,9 @@ public class MaxNx10ModulesAssignmentRule : ValidationTriggeredRuleBase
 			}
 		}
 
-		// Empty title and message with type Invalid is the result when there is nothing to report
+		// Empty title and message with type Unknown is the result when there is nothing to report
 		// or no stored result.
-		return new TstCalculationResult(string.Empty, string.Empty, Cyravex.Plugin.CalculationResultType.Error);
+		return new TstCalculationResult(string.Empty, string.Empty, Cyravex.Plugin.CalculationResultType.Unknown);
 	}
 
 	private TstCalculationResult GetTstCalculationResultForValidationResult(ControlElectronicsValidationResult result)

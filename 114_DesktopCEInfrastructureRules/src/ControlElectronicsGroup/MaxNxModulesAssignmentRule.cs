@@ -86,9 +86,9 @@ public class MaxNxModulesAssignmentRule : ValidationTriggeredRuleBase
 			}
 		}
 
-		// Empty title and message with type Invalid is the result when there is nothing to report
+		// Empty title and message with type Unknown is the result when there is nothing to report
 		// or no stored result.
-		return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Error);
+		return new TstCalculationResult(string.Empty, string.Empty, CalculationResultType.Unknown);
 	}
 
 	private TstCalculationResult GetTstCalculationResultForValidationResult(ControlElectronicsValidationResult result)
