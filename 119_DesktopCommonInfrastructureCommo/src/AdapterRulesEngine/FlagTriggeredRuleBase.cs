@@ -93,10 +93,9 @@ public abstract class FlagTriggeredRuleBase : IStorageTriggeredRule, IStatusRule
             string status = string.Empty;
             CalculationResultType calculationResultType = default;
 
-            // Reads only whether the flag exists: a stored value, even false, gives Status and the
-            // description, while a missing value writes an empty result of the default type and so
-            // clears the status.
-            if (storage.TryGetValue(relevantBusinessObjectId, RelevantStoragePropertyNames[0], out bool checkActivated))
+            // A flag stored as true gives Status and the description, while a missing or false value
+            // writes an empty result of the default type and so clears the status.
+            if (storage.TryGetValue(relevantBusinessObjectId, RelevantStoragePropertyNames[0], out bool checkActivated) && checkActivated)
             {
                 status = GetDescription(storage, relevantBusinessObjectId);
                 calculationResultType = Status;
