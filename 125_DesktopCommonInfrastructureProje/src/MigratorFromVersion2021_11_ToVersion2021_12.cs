@@ -328,9 +328,13 @@ public class MigratorFromVersion2021_11_ToVersion2021_12 : IMigrationStep
             var serializedMotionProfileUnits = motionProfileDevice.GetProperty("MotionProfileUnits");
             if (serializedMotionProfileUnits != null)
             {
-                // The result is dereferenced without a null check, so unreadable units would throw
-                // here.
+                // A null result leaves the stored units unchanged.
                 var motionProfileUnits2021 = SerializationHelperCommons.DeserializeData<V2021_11VersionObjects.MotionProfileTableUnits>(serializedMotionProfileUnits);
+                if (motionProfileUnits2021 == null)
+                {
+                    return;
+                }
+
                 // Copies every old unit and sets the new AdditionalForceByMotor unit to Newton.
                 var motionProfileUnits2022 = new V2022_06VersionObjects.MotionProfileTableUnits(modelType ?? ModelType.RotaryModel)
                                              {
