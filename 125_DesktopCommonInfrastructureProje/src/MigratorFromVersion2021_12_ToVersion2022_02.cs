@@ -124,10 +124,10 @@ namespace Desktop.Common.Infrastructure.ProjectMigration
                         switch (inverterMounting)
                         {
                             case InverterMounting.MotorMounted:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMountedSystem;
                                 break;
                             case InverterMounting.WallMounted:
-                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.MotorMountedSystem;
+                                newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.WallMountedSystem;
                                 break;
                             case InverterMounting.ControlCabinet:
                                 newValue = Shared.Common.DomainModel.Commons.Enums.PortfolioFcMounting.Irrelevant;
