@@ -40,7 +40,7 @@ namespace Desktop.Common.UI.Helpers
         public void UpdateAxisLimits(IEnumerable<SeriesMinMaxPoints> visibleCurvesMinMaxData)
         {
             // Several curves may share one Y axis; each axis gets the lowest YMin and highest YMax
-            // of its curves. An empty input throws in the X Max call below.
+            // of its curves. An empty input gives no Y entries and an X range of 0 to 0.
             var axises = visibleCurvesMinMaxData.Select(minMax => minMax.AxisId).Distinct();
             var yAxisLimits = new Dictionary<string, AxisMinMaxPoints>();
 
@@ -68,8 +68,8 @@ namespace Desktop.Common.UI.Helpers
             }
 
             // X limits get 2.5 % headroom; e.g. a largest X of 200 gives an axis maximum of 205.
-            this.XMax = visibleCurvesMinMaxData.Max(point => point.XMax) * 1.025;
-            double minValue = visibleCurvesMinMaxData.Min(point => point.XMin) * 1.025;
+            this.XMax = visibleCurvesMinMaxData.Select(point => point.XMax).DefaultIfEmpty().Max() * 1.025;
+            double minValue = visibleCurvesMinMaxData.Select(point => point.XMin).DefaultIfEmpty().Min() * 1.025;
             // A positive minimum is pulled down to 0 so the X axis starts at the origin; a
             // negative minimum keeps its 2.5 % headroom, e.g. -40 becomes -41.
             this.XMin = minValue > 0 ? 0 : minValue;
