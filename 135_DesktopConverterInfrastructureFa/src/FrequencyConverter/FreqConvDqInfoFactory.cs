@@ -56,6 +56,7 @@ namespace Desktop.Converter.Infrastructure.Factories.FrequencyConverter
 
             // Only the first article of the frequency converter type is used.
             var freqConvArticle = articles.FirstOrDefault(x => x.Type is ArticleType.PrimaryProduct);
+            if (freqConvArticle is null) { return defaultResult; }
 
             return new FreqConvDqInfo(freqConvArticle.OrderNumberWithoutShortOptions, freqConvArticle.ShortOptions);
         }
