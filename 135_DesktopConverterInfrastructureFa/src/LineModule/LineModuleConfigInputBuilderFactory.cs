@@ -170,11 +170,11 @@ public sealed class LineModuleConfigInputBuilderFactory : ILineModuleConfigInput
     /// </summary>
     private static (string, List<IOrderNumberWithQuantity>) GetPreviousProductOrderNumbers(IReadOnlyBaseConverter converter)
     {
-        // FirstOrDefault(...).OrderNumber throws when no converter article exists, unless the
-        // article type is a value type.
+        // With no converter article stored yet the product order number is null, so the caller
+        // falls back to the base type.
         var articles = converter.GetArticles();
         var productArticle = articles
-            .FirstOrDefault(product => product.Type == ArticleType.PrimaryProduct).OrderNumber;
+            .FirstOrDefault(product => product.Type == ArticleType.PrimaryProduct)?.OrderNumber;
         
         var expansionModules = new List<IOrderNumberWithQuantity>();
         // Expansion entries carry only the order number and quantity; the first two constructor
