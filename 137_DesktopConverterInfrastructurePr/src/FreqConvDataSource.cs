@@ -316,9 +316,9 @@ public class FreqConvDataSource : BaseDataSource, IFreqConvDataSource
                                          .Ok_Converter_Overload_Calculated ??
                                      ValidationResult.Unknown;
                 // Overload row is printed only when the overload check produced a real verdict. A
-                // missing status defaults to ProcedureInvalid, so both "not calculated" and OK
-                // suppress the row entirely; any other result (warning, error) shows it.
-                if (statusOverload is not ValidationResult.Unknown and not ValidationResult.Ok)
+                // missing status defaults to Unknown, so "not calculated" suppresses the row
+                // entirely; any other result (OK, warning, error) shows it.
+                if (statusOverload is not ValidationResult.Unknown)
                 {
                     var overloadUtilization =
                         _getFreqConvDetailsResult.CompleteDimensioningData.DimensioningResultsOverload

@@ -275,10 +275,10 @@ public class MotorModuleDataSource : BaseDataSource, IMotorModuleDataSource
                 // than Ok. That default is what hides the row.
                 ValidationResult statusOverload = _getMotorModuleDetailsResult.BaseTypeData.DimensioningStatus?.Load.Ok_Converter_Overload_Calculated ?? ValidationResult.Unknown;
 
-                // The overload row is added only when the status reports a problem. A missing
-                // status defaults to NotAvailable, so both Ok and missing leave the row out and
+                // The overload row is added only when the status holds a verdict. A missing
+                // status defaults to NotAvailable, so only a missing status leaves the row out and
                 // the table shrinks by one row.
-                if (statusOverload is not ValidationResult.Unknown and not ValidationResult.Ok)
+                if (statusOverload is not ValidationResult.Unknown)
                 {   
                     // Shows "≥ 120" text instead of a number once overload utilization reaches
                     // 120. A missing overload result becomes 0 through GetValueOrDefault and then
