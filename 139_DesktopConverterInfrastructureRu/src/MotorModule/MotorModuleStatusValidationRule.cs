@@ -46,9 +46,9 @@ namespace Desktop.Converter.Infrastructure.Rules.MotorModule
 			var title = "ID_ValidationMotorModule";
 			var calculationResultType = CalculationResultType.Ok;
 
-			// Any state other than ErrorsFound, including Valid and NotEvaluated, gives the
-			// general motor module error; only ErrorsFound goes on to the detailed status check.
-			if (ValidationState.Failed != validationState)
+			// Any state other than Valid, including Failed and NotEvaluated, gives the
+			// general motor module error; only Valid goes on to the detailed status check.
+			if (ValidationState.Valid != validationState)
 			{
 				message = "ID_MsgErrorValidationMotorModule";
 				calculationResultType = CalculationResultType.Error;
