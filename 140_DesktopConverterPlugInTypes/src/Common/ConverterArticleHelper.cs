@@ -10,7 +10,8 @@ public static class ConverterArticleHelper
 {
     /// <summary>
     /// Returns the stored articles with the primary swapped for migratedFullArticle, which keeps
-    /// the old primary's type, quantity and manufacturer. Secondary removals and additions from
+    /// the old primary's type, quantity and manufacturer; without a stored primary it is added
+    /// once, with no manufacturer. Secondary removals and additions from
     /// every update are then applied. A null container or empty article gives an empty list.
     /// </summary>
     public static IEnumerable<ArticleWithQuantity> MigrateArticlesInContainer(IReadOnlyArticleContainer? container, string? migratedFullArticle, IReadOnlyList<UpdatedDeviceArticles> updatedArticles)
@@ -27,7 +28,7 @@ public static class ConverterArticleHelper
         var complete = ArticleSerializationHelper
             .RestoreArticlesInArticleContainer(container).ToList();
         var primaryArticle = complete.FirstOrDefault(a => a.Type == ArticleType.PrimaryProduct);
-        var migratedArticle = new ArticleWithQuantity(migratedFullArticle, primaryArticle!.Type, primaryArticle!.Quantity, primaryArticle!.ManufacturerName);
+        var migratedArticle = new ArticleWithQuantity(migratedFullArticle, primaryArticle?.Type ?? ArticleType.PrimaryProduct, primaryArticle?.Quantity ?? 1, primaryArticle?.ManufacturerName);
         complete.Remove(primaryArticle);
         complete.Add(migratedArticle);
         var removedSecondaryArticles = new List<ArticleWithQuantity>();
