@@ -249,7 +249,7 @@ namespace Desktop.Converter.PlugIn.Types.LineModule
             if (updatedArticles != null && updatedArticles.Any())
             {
                 // FirstOrDefault can yield null when no entry matches this device.
-                // SetUpdatedArticlesInTransaction then dereferences it.
+                // SetUpdatedArticlesInTransaction then changes no articles.
                 SetUpdatedArticlesInTransaction(updatedArticles.FirstOrDefault(x => x.DeviceId == Id), writableLineModule, lmConfig);
                 _24VAdapter.Set24VPortsInTransaction(graph, writableLineModule.Id, GetTypeOfConstruction());
                 _graphChangeDispatcher.Dispatch<LineModuleConfigChanged>(new LineModuleConfigChanged(graph, writableLineModule));
