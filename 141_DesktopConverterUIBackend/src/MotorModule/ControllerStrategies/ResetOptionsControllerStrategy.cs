@@ -94,10 +94,10 @@ namespace Desktop.Converter.UI.Backend.MotorModule.ControllerStrategies
         return null;
       }
 
-      IConfigInputBuilder input = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, null, this._culture);
+      IConfigInputBuilder input = _configInputBuilderFactory.GetMotorModuleInputBuilder(_axis.Id, _orderNumbers, null, this._culture);
 
-      // The reset runs as a reset configuration built from the axis's current motor module
-      // input.
+      // The reset runs as a reset configuration built from the base-type order numbers that
+      // ResetOptions prepared.
       return new StartConfigurationInput(input, ConfigurationUseCase.Reset);
     }
 
