@@ -100,9 +100,8 @@ public class ResetOptionsControllerStrategy : IResetOptionsControllerStrategy
             return null;
         }
 
-        var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(_axis.Id, null, _culture);
-        // The builder reads the axis state itself; the stored order numbers act only as a gate and
-        // are not passed on.
+        var configInputBuilder = _configInputBuilderFactory.GetFreqConvInputBuilder(_axis.Id, _orderNumbers, null, _culture);
+        // The builder starts from the base-type order numbers that ResetOptions prepared.
         return new StartConfigurationInput( configInputBuilder, ConfigurationUseCase.Reset);
     }
 
