@@ -72,9 +72,9 @@ public class ResetConfigurationLineModuleControllerStrategy : IResetOptionsContr
 
     public StartConfigurationInput GetInputData()
     {
-        // The builder is created with a null second argument and the culture given at
-        // construction.
-        return new StartConfigurationInput(_lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(_lineModule.Id, null, _culture), ConfigurationUseCase.Reset);
+        // The builder starts from the base-type order numbers that ResetOptions prepared, with the
+        // culture given at construction.
+        return new StartConfigurationInput(_lineModuleConfigInputBuilderFactory.GetLineModuleInputBuilder(_lineModule.Id, _orderNumbers, null, _culture), ConfigurationUseCase.Reset);
     }
 
     public ValidationState GetStateOfInputs()
