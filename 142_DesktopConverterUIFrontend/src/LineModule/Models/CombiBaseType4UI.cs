@@ -171,18 +171,18 @@ namespace Desktop.Converter.UI.Frontend.LineModule.Models
             }
 
             // Each reason is added once when any axis carries that flag, in a fixed order. Entries
-            // with null factors are not skipped in these checks.
-            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.OutputFrequency)))
+            // with null factors carry no flag.
+            if (axisValidationResult.Any(x => x.DeratingFactors?.Reason.HasFlag(DeratingReason.OutputFrequency) == true))
             {
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_LowOutputFrequencies", globalization.GetCurrentCulture())}");
             }
 
-            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.PulseFrequency)))
+            if (axisValidationResult.Any(x => x.DeratingFactors?.Reason.HasFlag(DeratingReason.PulseFrequency) == true))
             {
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_PulseFrequency", globalization.GetCurrentCulture())}");
             }
 
-            if (axisValidationResult.Any(x => x.DeratingFactors.Reason.HasFlag(DeratingReason.AmbientCondition)))
+            if (axisValidationResult.Any(x => x.DeratingFactors?.Reason.HasFlag(DeratingReason.AmbientCondition) == true))
             {
                 sb.Append($"\n{globalization.GetTranslatedText("Sizer_ID_Converter_Derating_Tooltip_AmbientConditions", globalization.GetCurrentCulture())}");
             }
