@@ -170,12 +170,12 @@ namespace Desktop.Converter.UI.Frontend.LineModule.ViewModels
             if (_controllerStrategy.Result?.OrderNumber != null)
             {
                 // Order number of the first MLFB article of the first line module; null when there
-                // is no line module. If no MLFB article exists, reading OrderNumber throws.
+                // is no line module or no MLFB article, and the result's order number is used then.
                 var orderNumber = _dcLink.GetLineModules()
                     .FirstOrDefault()
                     ?.GetArticles()
                     .FirstOrDefault(x => x.Type == ArticleType.PrimaryProduct)
-                    .OrderNumber;
+                    ?.OrderNumber;
                 // The combi view is used when either the current or the successor base type is a
                 // combi.
                 if (_controllerStrategy.Result.BaseTypeData is CombiBaseTypeData ||
