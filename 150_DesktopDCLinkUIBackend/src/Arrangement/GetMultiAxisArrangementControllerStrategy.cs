@@ -56,7 +56,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
     }
 
     /// <summary>
-    /// The validation flag is true only when the DC link result is exactly Invalid; any other
+    /// The validation flag is true only when the DC link result is exactly Ok; any other
     /// result yields false.
     /// </summary>
     public override GetDcLinkArrangementInput GetInputData()
@@ -69,7 +69,7 @@ public sealed class GetMultiAxisArrangementControllerStrategy : GetSingleAxisArr
 
         var dataForDcLink = _inputCollector.GetDataForDcLink(_dcLink.Id);
 
-        var validation = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Error;
+        var validation = _dcLink.GetValidationResult() == Shared.Common.DomainModel.Commons.Enums.ValidationResult.Ok;
 
         var showPowerComponents = _dcLink.GetShowPowerComponents();
 
