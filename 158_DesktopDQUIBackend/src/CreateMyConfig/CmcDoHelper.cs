@@ -125,7 +125,7 @@ public class CmcDoHelper
             EndpointDevice.TM150 => 3006,
             EndpointDevice.TM31 => 200,
             EndpointDevice.TM41 or EndpointDevice.TM41_3 => 201,
-            EndpointDevice.TM54F => 3006,
+            EndpointDevice.TM54F => 205,
             EndpointDevice.TM120 => 207,
             EndpointDevice.DMC20 or EndpointDevice.DME20 => 150,
             _ => 0
