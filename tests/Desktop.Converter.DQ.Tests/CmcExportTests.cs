@@ -14,7 +14,8 @@ namespace Desktop.Converter.DQ.Tests;
 
 /// <summary>
 /// 158's Create-My-Config export of an NCU topology (its save dialog is WPF, so the test starts at the NCU bus that
-/// ExportCmc fills): an NCU's integrated control unit drives a single motor module, and a terminal module hangs behind it.
+/// ExportCmc fills): an NCU's integrated control unit drives a single motor module, and a terminal module hangs behind it;
+/// each device carries its drive-object type.
 /// </summary>
 public class CmcExportTests
 {
@@ -47,5 +48,22 @@ public class CmcExportTests
         Assert.Equal(CmcDoHelper.DoType4Mm.ToString(), module.GetAttribute("dotype"));
         Assert.NotNull(module.SelectSingleNode("cliq[@uplink='true']"));
         Assert.NotNull(module.SelectSingleNode("cliq/terminal_module"));
+    }
+
+    [Fact]
+    public void A_TM54F_is_exported_with_its_own_drive_object_type_and_not_the_TM150_one()
+    {
+        var ncu = Endpoint("ncu", EndpointDevice.Integrated, Port.X100);
+        var tm54F = Endpoint("tm54f", EndpointDevice.TM54F, Port.X500);
+        var endpoints = new List<DriveCliqEndpoint> { ncu, tm54F };
+        var cables = new List<DriveCliqConnection> { Cable(ncu, Port.X100, tm54F, Port.X500) };
+        var export = new CmcExport(Fake<IProject>.Of(), "ce-1", [(cables, endpoints)]);
+        var bus = export.Document.AppendChild(export.Document.CreateElement("bus"));
+
+        export.AddNcu(ncu, cables, endpoints, bus);
+
+        var terminalModule = (XmlElement)bus.SelectSingleNode("slave/control_unit_ncu/cliq/terminal_module");
+        Assert.NotNull(terminalModule);
+        Assert.Equal("205", terminalModule.GetAttribute("dotype"));
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Cyravex.Base.Prism.Tests;
 using Cyravex.Plugin;
-using Cyravex.ServiceLocation;
 using Cyravex.Text;
 using Desktop.Cable.Infrastructure.Factories;
 using Desktop.Cable.PlugIn.Types;
@@ -157,7 +157,7 @@ public class CableSegmentationAndSensorModuleTests
             services[type] = HostServices.Create(type, writableGraph);
         }
 
-        ServiceLocator.SetLocatorProvider(() => new Locator(services));
+        Locator.Install(services);
     }
 
     /// <summary>The host's internal plug-in services: the accessor factory hands out the given graph, rules pass.</summary>
@@ -178,18 +178,5 @@ public class CableSegmentationAndSensorModuleTests
             "TryFireAllRules" => true,
             _ => null
         };
-    }
-
-    private sealed class Locator(Dictionary<Type, object> services) : IServiceLocator
-    {
-        public object GetService(Type serviceType) => services.GetValueOrDefault(serviceType);
-        public object GetInstance(Type serviceType) => GetService(serviceType);
-        public object GetInstance(Type serviceType, string key) => GetService(serviceType);
-        public TService GetInstance<TService>() => (TService)GetService(typeof(TService));
-        public TService GetInstance<TService>(string key) => GetInstance<TService>();
-        public TService TryGetInstance<TService>() => GetInstance<TService>();
-        public TService TryGetInstance<TService>(string key) => GetInstance<TService>();
-        public IEnumerable<object> GetAllInstances(Type serviceType) => [GetService(serviceType)];
-        public IEnumerable<TService> GetAllInstances<TService>() => [GetInstance<TService>()];
     }
 }
